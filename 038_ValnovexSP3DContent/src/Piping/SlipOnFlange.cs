@@ -1,0 +1,276 @@
+using System;
+using System.Linq;
+
+using Valnovex.SP3D.Common.Middle;
+using Valnovex.SP3D.Common.Middle.Services;
+using Valnovex.SP3D.ReferenceData.Middle;
+using Valnovex.SP3D.ReferenceData.Middle.Services;
+using Valnovex.SP3D.Equipment.Middle;
+using Valnovex.SP3D.CommonSymbolFunctions;
+
+namespace Valnovex.SP3D.Content.Piping
+{
+   [SymbolVersion("1.0.0.0")]
+   [CacheOption(CacheOptionType.NonCached)]
+    public class SlipOnFlange:CustomSymbolDefinition
+    {
+        //----------------------------------------------------------------------------
+        //Custom Symbol writer should describe the definition of each input, output, representation,
+        //parameters/aspect/custom interfaces here: 
+
+        //***InputCatalogParts describes the part (Found in Piping Commodity - Bulk Material catalog) used in determining Equipment/Piping component property values
+        [InputCatalogPart(1)]
+        public InputCatalogPart partFclt;
+
+        //***InputDouble describes a parameter used in the symbol (an input by end user)
+        [InputDouble(2, "InsulationThickness", "Insulation Thickness", 0.025)]
+        public InputDouble m_InsulationThickness;
+
+        //***Physical aspect description and creation of associated output/graphics
+        [SymbolOutput("PNoz2", "Nozzle 2")]
+        [SymbolOutput("CylinderPort1", "Cylinder of Port1")]
+        [SymbolOutput("CylinderPort2", "Cylinder of Port2")]
+        [Aspect("Physical", "Physical", AspectID.SimplePhysical)]
+        [SymbolOutput("PNoz1", "Nozzle 1")]
+        public AspectDefinition m_Physical;
+
+        //***Insulation aspect description and creation of associated outputs/graphics 
+        [SymbolOutput("InsulatedBody", "Insulated Body")]
+        [Aspect("Insulation", "Insulation", AspectID.Insulation)]
+        [SymbolOutput("PNoz1", "Nozzle 1")]
+        [SymbolOutput("PNoz2", "Nozzle 2")]
+        [SymbolOutput("CylinderPort1", "Cylinder of Port1")]
+        [SymbolOutput("CylinderPort2", "Cylinder of Port2")]
+        public AspectDefinition m_Insulation;
+
+        //----------------------------------------------------------------------------
+        double parInsulationThickness;
+        int partDataBasis;
+
+        public SlipOnFlange()
+        {
+            // The shared function library must be loaded before any UtilityFunctions or PortHelper
+            // call in ConstructOutputs.
+            CommonSymbolFunctionLoader.Load();
+        }
+
+        //----------------------------------------------------------------------------
+        protected override void ConstructOutputs()
+        {
+            try
+            {
+                //Load all inputs
+                //While accessing an input, symbol writer should refrain from using m_<<input name>> object rather should use its corresponding attribute,
+                //as m_<<input name>> object may not always contain the latest data entered by the end user.
+                //Example: Instead of writing, End User Input = m_UserInput.Value;
+                // It should be:
+                // If m_UserInput.IsValueOverridden Then
+                //       End User Input = m_UserInput.Value
+                // Else
+                //       End User Input = m_UserInput.DefaultValue
+                // End If
+                // The above code snippet belongs to Visual Basic.Net and should be ported accordingly to respective language used in the symbol.
+
+                parInsulationThickness = m_InsulationThickness.Value;
+
+                ReferenceData.Middle.PipeComponent pipeComponent = (ReferenceData.Middle.PipeComponent)partFclt.Value;
+                SP3DConnection pConnection = this.OccurrenceConnection;
+
+                partDataBasis = pipeComponent.PartDataBasis;
+
+                // Only part data bases 1, 15 and 20 are drawn; any other value raises a
+                // not-implemented error.
+                switch (partDataBasis)
+                {
+                    case 1:
+                    case 15:
+                    case 20:
+                        Run(pipeComponent, pConnection);
+                        break;
+                    default:
+                        UtilityFunctions.RaisePDBNotImplementedError((CustomSymbolDefinition)this, partDataBasis);
+                        break;
+                }
+
+            }
+            catch (Exception e)
+            {
+                //------------------------------------------------------------
+                // Please do not consume/handle exception here. Let it be handled by default exception handler.
+                // The exception is being rethrown to preserve the current state.
+                //------------------------------------------------------------
+                throw e;
+            }
+        }
+
+        void Run(ReferenceData.Middle.PipeComponent pipeComponent, SP3DConnection connection)
+        {
+            bool Preconnected;
+            double dCPTemp, PortDepth = 0, dBore = 0, StartOverLe, StartOverRe;
+            double OutsideDia = 0, defDist, CompanyPracticeGap;
+            double dLRF, dCPTempLen = 0;
+            double dInsulatedBodyLength = 0, dCapScrewLength = 0;
+
+            Preconnected = true;
+
+            // Part data basis 15 reads port data as not preconnected; 1 and 20 read it as
+            // preconnected.
+            if (partDataBasis == 15)
+            {
+                Preconnected = false;
+            }
+
+            PipeNozzle pNozzle;
+
+            pNozzle = default(PipeNozzle);
+            // Port 1 sits at the origin facing -X, so port 2 is placed along +X at the setback
+            // distance chosen below.
+            pNozzle = PortHelper.CreatePipeNozzle(pipeComponent, connection, true, 1, new Position(0, 0, 0), new Vector(-1, 0, 0), true, true);
+            m_Physical.Outputs["PNoz1"] = pNozzle;
+
+            // Reads port 2 data first so PortDepth is available as the fallback setback when no
+            // catalogued gap applies.
+            UtilityFunctions.GetPipingPortData(2, pipeComponent, ref dBore, ref dInsulatedBodyLength, ref OutsideDia, ref PortDepth, ref dCapScrewLength, Preconnected);
+
+            defDist = 0;
+            CompanyPracticeGap = 0;
+            // The catalogued setback is looked up from port 1's NPD and end standard; either
+            // missing-data exception leaves port 2 at port 2's depth.
+            try
+            {
+                //Get Component index for which the catalog port is needed
+                int PortIndex = 1;
+                //Get pipe port object to get SBE, SBL, endStandard and NPD
+                PipePortDef pPort = pipeComponent.PortDefinitions[PortIndex] as PipePortDef;
+                CatalogOutfittingHelper outfitting = new CatalogOutfittingHelper();
+                CompanyPracticeGap = outfitting.GetSlipOnFlangeSetbackDistance(pPort.NPD, pPort.EndStandard).CompanyPracticeGap;
+                defDist = CompanyPracticeGap;
+
+
+            }
+            catch (ReferenceData.Exceptions.SlipOnFlangeSetBackDistanceDataNotDefinedException)
+            {
+                defDist = PortDepth;
+            }
+            catch (ReferenceData.Exceptions.SlipOnFlangeSetBackDistanceDataNotFoundException)
+            {
+                defDist = PortDepth;
+            }
+            // A catalogued gap of zero is treated like a missing entry, so port 2 never collapses
+            // onto port 1 when a depth exists.
+            if ((CompanyPracticeGap == 0))
+            {
+                defDist = PortDepth;
+            }
+            pNozzle = default(PipeNozzle);
+            pNozzle = PortHelper.CreatePipeNozzle(pipeComponent, connection, true, 2, new Position(defDist, 0, 0), new Vector(1, 0, 0), false, true);
+            m_Physical.Outputs["PNoz2"] = pNozzle;
+
+            // Switches to port 1 data; dLRF keeps port 1's depth for the length of the second
+            // cylinder.
+            UtilityFunctions.GetPipingPortData(1, pipeComponent, ref dBore, ref dInsulatedBodyLength, ref OutsideDia, ref PortDepth, ref dCapScrewLength, Preconnected);
+
+            dLRF = PortDepth;
+
+
+            // Diameter fallback used when port 2 has no outside diameter; for bore 0.1 and OD 0.2
+            // this gives 0.1 + 0.3 * 0.1 = 0.13.
+            dCPTemp = dBore + (0.3 * (OutsideDia - dBore));
+
+
+            // A zero length would give a degenerate cylinder, so a minimal 0.0001 length is used
+            // instead.
+            if ((dInsulatedBodyLength == 0))
+            {
+                dInsulatedBodyLength = 0.0001;
+            }
+            if ((OutsideDia == 0))
+            {
+                OutsideDia = dBore;
+            }
+
+            Position BottomPoint, TopPoint;
+            Projection3d catCyl_Port1;
+            BottomPoint = new Position(0, 0, 0);
+            TopPoint = new Position(dInsulatedBodyLength, 0, 0);
+            catCyl_Port1 = Graphics3D.CreateCylinder(BottomPoint, TopPoint, OutsideDia, true);
+            m_Physical.Outputs["CylinderPort1"] = catCyl_Port1;
+
+            // Reloads port 2 values; every output after this depends on the order of these port
+            // reads.
+            UtilityFunctions.GetPipingPortData(2, pipeComponent, ref dBore, ref dInsulatedBodyLength, ref OutsideDia, ref PortDepth, ref dCapScrewLength, Preconnected);
+
+            // Length falls back from port 2's body length to its cap screw length and then to
+            // 0.0001 when either is below that threshold.
+            StartOverLe = dInsulatedBodyLength;
+            if (dInsulatedBodyLength < 0.0001)
+            {
+                StartOverLe = dCapScrewLength;
+                if (dCapScrewLength < 0.0001)
+                {
+                    StartOverLe = 0.0001;
+                }
+            }
+            BottomPoint.Set(0, 0, 0);
+            TopPoint.Set(StartOverLe + dLRF, 0, 0);
+
+            if ((OutsideDia == 0))
+            {
+                StartOverRe = dCPTemp;
+            }
+            else
+            {
+                StartOverRe = OutsideDia;
+            }
+            if ((TopPoint.X == 0))
+            {
+                TopPoint.X = 0.0001;
+            }
+            // Last fallback keeps the cylinder diameter nonzero when both OD and the computed
+            // value are zero.
+            if ((StartOverRe == 0))
+            {
+                StartOverRe = dBore;
+            }
+
+            Projection3d catCyl_Port2 = null;
+            catCyl_Port2 = Graphics3D.CreateCylinder(BottomPoint, TopPoint, StartOverRe, true);
+            m_Physical.Outputs["CylinderPort2"] = catCyl_Port2;
+            //Create Insulation object
+            UtilityFunctions.GetPipingPortData(1, pipeComponent, ref dBore, ref dInsulatedBodyLength, ref OutsideDia, ref PortDepth, ref dCapScrewLength, true);
+            double InsulatedBodyDiameter;
+            // Insulation adds the thickness on both sides; OD 0.2 with thickness 0.025 gives 0.25.
+            InsulatedBodyDiameter = OutsideDia + (parInsulationThickness * 2);
+            if ((OutsideDia == 0))
+            {
+                InsulatedBodyDiameter = dBore + (parInsulationThickness * 2);
+            }
+
+            //Create Insulation body length
+            UtilityFunctions.GetPipingPortData(2, pipeComponent, ref dBore, ref dCPTempLen, ref OutsideDia, ref PortDepth, ref dCapScrewLength, true);
+            double dInsulatedBodyLength_Updated;
+
+            // Insulation spans the longer of port 2's length and port 1's length plus one
+            // insulation thickness.
+            if (UtilityFunctions.CompareDoubleGreaterThanOrEqualTo(dCPTempLen, dInsulatedBodyLength + parInsulationThickness))
+            {
+                dInsulatedBodyLength_Updated = dCPTempLen;
+            }
+            else
+            {
+                dInsulatedBodyLength_Updated = dInsulatedBodyLength + parInsulationThickness;
+            }
+
+            Position oPoint1 = new Position(dInsulatedBodyLength_Updated, 0, 0);
+            // Axis runs from the origin to the end point; its length is taken before normalizing
+            // so the projection keeps the full extent.
+            Vector oInsulationAxis = new Vector(oPoint1.X - (0), oPoint1.Y - (0), oPoint1.Z - (0));
+            double insulationLength = oInsulationAxis.Length;
+            oInsulationAxis.Length = 1;
+            Valnovex.SP3D.Common.Middle.Circle3d CenterSK = Graphics3D.CreateCircle(new Position(0, 0, 0), oInsulationAxis, (InsulatedBodyDiameter / 2));
+            Projection3d oInsulated_Port3 = Graphics3D.CreateProjection(CenterSK, oInsulationAxis, insulationLength, true);
+
+            m_Insulation.Outputs["InsulatedBody"] = oInsulated_Port3;
+        }
+    }
+}
