@@ -1,3 +1,4 @@
+using System.IO;
 using System.Reflection;
 using Valnovex.SP3D.Common.Middle.Services;
 
@@ -13,7 +14,7 @@ namespace Valnovex.SP3D.Content
         {
             if (!(MiddleServiceProvider.SiteMgr.ActiveSite == null || MiddleServiceProvider.SiteMgr.ActiveSite.ActivePlant == null))
             {
-                Assembly.LoadFile(MiddleServiceProvider.SiteMgr.ActiveSite.ActivePlant.PlantCatalog.SymbolShare + "\\Custom Symbols\\CommonSymbolFunctions.dll");
+                Assembly.LoadFile(Path.Combine(MiddleServiceProvider.SiteMgr.ActiveSite.ActivePlant.PlantCatalog.SymbolShare, "Custom Symbols", "CommonSymbolFunctions.dll"));
             }
         }
     }

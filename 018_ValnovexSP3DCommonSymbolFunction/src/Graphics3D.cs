@@ -4130,7 +4130,7 @@ namespace Valnovex.SP3D.CommonSymbolFunctions
             {
                 // The factory is released in every case, including when creation or conversion
                 // fails.
-                if (oGeomFactory != null)
+                if (oGeomFactory != null && Marshal.IsComObject(oGeomFactory))
                 {
                     Marshal.ReleaseComObject(oGeomFactory);
                 }
@@ -4204,7 +4204,7 @@ namespace Valnovex.SP3D.CommonSymbolFunctions
             }
             finally
             {
-                if (oGeomFactory != null)
+                if (oGeomFactory != null && Marshal.IsComObject(oGeomFactory))
                 {
                     Marshal.ReleaseComObject(oGeomFactory);
                 }
@@ -4287,7 +4287,7 @@ namespace Valnovex.SP3D.CommonSymbolFunctions
             }
             finally
             {
-                if (oGeomFactory != null)
+                if (oGeomFactory != null && Marshal.IsComObject(oGeomFactory))
                 {
                     Marshal.ReleaseComObject(oGeomFactory);
                 }

@@ -206,7 +206,7 @@ namespace Valnovex.SP3D.CommonSymbolFunctions
         private static bool IsPortOnFace(int endPreparation)
         {
             bool isPortOnFace = false;
-            String cataPath = MiddleServiceProvider.SiteMgr.ActiveSite.ActivePlant.PlantCatalog.SymbolShare + "\\" + "Xml" + "\\" + "EndPreparationsWithPortOnFace.xml";
+            String cataPath = Path.Combine(MiddleServiceProvider.SiteMgr.ActiveSite.ActivePlant.PlantCatalog.SymbolShare, "Xml", "EndPreparationsWithPortOnFace.xml");
 
             if (File.Exists(cataPath))
             {
@@ -363,7 +363,7 @@ namespace Valnovex.SP3D.CommonSymbolFunctions
             }
             finally
             {
-                if (nozzleFactory != null)
+                if (nozzleFactory != null && System.Runtime.InteropServices.Marshal.IsComObject(nozzleFactory))
                 {
                     // The factory's COM reference is released on every path, including failures,
                     // so the runtime wrapper does not keep it until finalization.

@@ -286,9 +286,9 @@ namespace Valnovex.SP3D.CommonSymbolFunctions
                 {
                     break;
                 }
+                PipePortDef = null;
             }
-            // Zeros are returned if no port matches. The loop leaves the last pipe port set even
-            // when it does not match, so its values may come back instead.
+            // Zeros are returned if no port matches.
             pipeDiam = 0;
             flangeThick = 0;
             flangeDiam = 0;
@@ -879,7 +879,7 @@ namespace Valnovex.SP3D.CommonSymbolFunctions
             Double actualOD = 0.0;
 
             String siteShareFolder = MiddleServiceProvider.SiteMgr.ActiveSite.ActivePlant.PlantCatalog.SymbolShare;
-            String outsideDiameterXMLPath = siteShareFolder + "\\Xml\\" + "OutsideDiameterforSymbolGraphics.xml";
+            String outsideDiameterXMLPath = Path.Combine(siteShareFolder, "Xml", "OutsideDiameterforSymbolGraphics.xml");
 
             PipePortDef portDef = pipeComponent.PortDefinitions[portIndex - 1] as PipePortDef;
             // Termination class 10 and a missing table file both fall back to the catalog piping
@@ -968,7 +968,7 @@ namespace Valnovex.SP3D.CommonSymbolFunctions
             Double actualOD = 0.0;
 
             String siteShareFolder = MiddleServiceProvider.SiteMgr.ActiveSite.ActivePlant.PlantCatalog.SymbolShare;
-            String outsideDiameterXMLPath = siteShareFolder + "\\Xml\\" + "OutsideDiameterforSymbolGraphics.xml";
+            String outsideDiameterXMLPath = Path.Combine(siteShareFolder, "Xml", "OutsideDiameterforSymbolGraphics.xml");
 
             // Same rules as the port-index overload, but the values come from the placed nozzle
             // instead of the catalog port definition.
@@ -1268,7 +1268,7 @@ namespace Valnovex.SP3D.CommonSymbolFunctions
                     Assembly vwAssembly = null;
 
                     //Assembly may not be loaded at this stage as its dependent custom symbol is placed initially and then HVACCustomVolume Symbol
-                    if (AppDomain.CurrentDomain.GetAssemblies().Count(x => x.Location.ToLower().EndsWith("\\HVACCustomVolumeCoG.dll".ToLower())) == 0)
+                    if (AppDomain.CurrentDomain.GetAssemblies().Count(x => x.Location.ToLower().EndsWith((Path.DirectorySeparatorChar + "HVACCustomVolumeCoG.dll").ToLower())) == 0)
                     {
                         String[] installedPath = Directory.GetFiles(siteShareFolder, "HVACCustomVolumeCoG.dll", SearchOption.AllDirectories);
                         if (installedPath.Length > 0)
@@ -1276,7 +1276,7 @@ namespace Valnovex.SP3D.CommonSymbolFunctions
                     }
                     else
                     {
-                        vwAssembly = AppDomain.CurrentDomain.GetAssemblies().First(x => x.Location.ToLower().EndsWith("\\HVACCustomVolumeCoG.dll".ToLower()));
+                        vwAssembly = AppDomain.CurrentDomain.GetAssemblies().First(x => x.Location.ToLower().EndsWith((Path.DirectorySeparatorChar + "HVACCustomVolumeCoG.dll").ToLower()));
                     }
                     
                     if (vwAssembly != null)
@@ -1490,17 +1490,19 @@ namespace Valnovex.SP3D.CommonSymbolFunctions
                     // holds are not kept by this wrapper.
                     removedBoundaries.Clear();
 
-                    if (removedBoundaries != null)
+                    if (removedBoundaries != null && Marshal.IsComObject(removedBoundaries))
                         Marshal.ReleaseComObject(removedBoundaries);
-                    if (structCutoutContourFactory != null)
+                    if (structCutoutContourFactory != null && Marshal.IsComObject(structCutoutContourFactory))
                         Marshal.ReleaseComObject(structCutoutContourFactory);
-                    if (cutoutContour != null)
+                    if (cutoutContour != null && Marshal.IsComObject(cutoutContour))
                         Marshal.ReleaseComObject(cutoutContour);
-                    if (boundaryProperties != null)
+                    if (boundaryProperties != null && Marshal.IsComObject(boundaryProperties))
                         Marshal.ReleaseComObject(boundaryProperties);
-                    Marshal.ReleaseComObject(structOperationPattern);
-                    Marshal.ReleaseComObject(supportConnectable);
-                    if (cutoutConnectable != null)
+                    if (Marshal.IsComObject(structOperationPattern))
+                        Marshal.ReleaseComObject(structOperationPattern);
+                    if (Marshal.IsComObject(supportConnectable))
+                        Marshal.ReleaseComObject(supportConnectable);
+                    if (cutoutConnectable != null && Marshal.IsComObject(cutoutConnectable))
                         Marshal.ReleaseComObject(cutoutConnectable);
                     removedBoundaries = null;
                     structCutoutContourFactory = null;
