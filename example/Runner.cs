@@ -37,7 +37,7 @@ namespace SymbolRunner
             var text = new StringBuilder();
             if (symbol.ToDoListMessage != null)
                 text.AppendLine("ToDo " + symbol.ToDoListMessage.Type + ": " + symbol.ToDoListMessage.Text);
-            foreach (AspectDefinition aspect in symbol.Aspects)
+            foreach (AspectDefinition aspect in symbol.AspectDefinitions)
             {
                 text.AppendLine("Aspect " + aspect.Name + " (" + aspect.AspectID + "): " + aspect.Outputs.Count + " outputs");
                 foreach (KeyValuePair<string, object> output in aspect.Outputs)

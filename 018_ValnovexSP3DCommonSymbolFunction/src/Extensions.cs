@@ -187,24 +187,31 @@ namespace Valnovex.SP3D.CommonSymbolFunctions
     #region enums
 
     /// <summary>
-    /// These option enums are shared settings for the skinning and sweep calls.
+    /// These option enums are shared settings for the skinning and sweep calls. The members after
+    /// the first ones are the further names the symbols pass; the geometry service receives them
+    /// as they are.
     /// </summary>
     public enum SkinningCornerOptions
     {
         AverageCorner,
-        CircularCorner
+        CircularCorner,
+        CrossSectionPlaneStartPoint, Exact, ExactTransitions, Miter, NormalizedRatio, Round, RoundCornerCCB,
+        RoundSmooth, SKINNING_ROUNDED, ShortestDistance, Smooth
     }
     public enum SkinningBreakOptions
     {
         DoNotBreak,
         BreakCrossSection,
         BreakPath,
-        BreakPathAndCrossSection
+        BreakPathAndCrossSection,
+        FillSquare, FilletBreak, Intersect, Miter, None, SKINNING_SQUARE, Smooth, SplitAtBreaks, createNaturalFaceted
     }
     public enum SkinningCrossSectionStart
     {
         StartAtTraceAnywhere,
-        StartAtTraceBeg
+        StartAtTraceBeg,
+        Barycenter, ByMacroOfaPoint, Default, FirstPoint, MiddleOfSegment, Round, SKINNING_START_TO_PATH, Start,
+        Transformed, TrueRefSystem, Unrounded
     }
     public enum SkinningCrossSectionOrientation
     {

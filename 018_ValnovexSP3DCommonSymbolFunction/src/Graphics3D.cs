@@ -827,6 +827,14 @@ namespace Valnovex.SP3D.CommonSymbolFunctions
         }
 
         /// <summary>
+        /// A solid sphere.
+        /// </summary>
+        public static SMT.Sphere3d CreateSphere(SMT.Position center, double radius)
+        {
+            return CreateSphere(center, radius, true);
+        }
+
+        /// <summary>
         /// Creates a new projection by cloning an existing projection.
         /// </summary>
         ///
@@ -865,6 +873,14 @@ namespace Valnovex.SP3D.CommonSymbolFunctions
             SMT.Vector direction, double length, bool isCapped)
         {
             return new SMT.Projection3d(curve, direction, length, isCapped);
+        }
+
+        /// <summary>
+        /// A capped projection of the curve.
+        /// </summary>
+        public static SMT.Projection3d CreateProjection(SMT.ICurve curve, SMT.Vector direction, double length)
+        {
+            return CreateProjection(curve, direction, length, true);
         }
 
         /// <summary>
@@ -911,6 +927,14 @@ namespace Valnovex.SP3D.CommonSymbolFunctions
         }
 
         /// <summary>
+        /// A capped ruled surface between the two curves.
+        /// </summary>
+        public static SMT.Ruled3d CreateRuledSurface(SMT.ICurve baseCurve, SMT.ICurve topCurve)
+        {
+            return CreateRuledSurface(baseCurve, topCurve, true);
+        }
+
+        /// <summary>
         /// Creates a new revolution by cloning an existing revolution.
         /// </summary>
         ///
@@ -954,6 +978,14 @@ namespace Valnovex.SP3D.CommonSymbolFunctions
         }
 
         /// <summary>
+        /// A capped revolution of the curve.
+        /// </summary>
+        public static SMT.Revolution3d CreateRevolution(SMT.ICurve curve, SMT.Vector axis, SMT.Position center, double sweepAngle)
+        {
+            return CreateRevolution(curve, axis, center, sweepAngle, true);
+        }
+
+        /// <summary>
         /// Creates a new torus by cloning an existing torus.
         /// </summary>
         ///
@@ -994,6 +1026,14 @@ namespace Valnovex.SP3D.CommonSymbolFunctions
             SMT.Vector vecOrig, double majorRadius, double minorRadius, bool isSolid)
         {
             return new SMT.Torus3d(center, axis, vecOrig, majorRadius, minorRadius, isSolid);
+        }
+
+        /// <summary>
+        /// A solid torus.
+        /// </summary>
+        public static SMT.Torus3d CreateTorus(SMT.Position center, SMT.Vector axis, SMT.Vector vecOrig, double majorRadius, double minorRadius)
+        {
+            return CreateTorus(center, axis, vecOrig, majorRadius, minorRadius, true);
         }
 
         /// <summary>
@@ -3367,6 +3407,14 @@ namespace Valnovex.SP3D.CommonSymbolFunctions
         }
 
         /// <summary>
+        /// A capped regular polygon; the number of sides may be given as a double.
+        /// </summary>
+        public static SMT.Projection3d CreatePolygon(ref SymbolGeometryHelper symbolGeomHlpr, double numberOfSides, double sideLength, double height)
+        {
+            return CreatePolygon(ref symbolGeomHlpr, (long)numberOfSides, sideLength, height, true);
+        }
+
+        /// <summary>
         /// Creates a new projection by the given parameters.
         /// </summary>
         ///
@@ -3384,6 +3432,14 @@ namespace Valnovex.SP3D.CommonSymbolFunctions
             SMT.Circle3d circle = CreateCircle(startPos, vec, diameter / 2);
             SMT.Projection3d cylinder = CreateProjection(circle, vec, vec.Length, isCapped);
             return cylinder;
+        }
+
+        /// <summary>
+        /// A capped cylinder between the two positions.
+        /// </summary>
+        public static SMT.Projection3d CreateCylinder(SMT.Position startPos, SMT.Position endPos, double diameter)
+        {
+            return CreateCylinder(startPos, endPos, diameter, true);
         }
 
         /// <summary>
@@ -3448,6 +3504,14 @@ namespace Valnovex.SP3D.CommonSymbolFunctions
             {
                 throw exception;
             }
+        }
+
+        /// <summary>
+        /// A capped cone between the two centres.
+        /// </summary>
+        public static SMT.Cone3d CreateCone(SMT.Position centerBase, SMT.Position centerTop, double radius1, double radius2)
+        {
+            return CreateCone(centerBase, centerTop, radius1, radius2, true);
         }
 
         /// <summary>

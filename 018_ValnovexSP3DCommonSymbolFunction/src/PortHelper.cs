@@ -168,6 +168,19 @@ namespace Valnovex.SP3D.CommonSymbolFunctions
             return pipeNozzle;
         }
 
+        /// <summary>
+        /// A nozzle at the port's face position; flange dimensions include the face projection.
+        /// </summary>
+        public static PipeNozzle CreatePipeNozzle(Part part, SP3DConnection connection, bool lightWeightGraphics, int index, Position portPosition, Vector dir)
+        {
+            return CreatePipeNozzle(part, connection, lightWeightGraphics, index, portPosition, dir, true, true);
+        }
+
+        public static PipeNozzle CreatePipeNozzle(Part part, SP3DConnection connection, bool lightWeightGraphics, int index, Position portPosition, Vector dir, bool isFacePosition)
+        {
+            return CreatePipeNozzle(part, connection, lightWeightGraphics, index, portPosition, dir, isFacePosition, true);
+        }
+
         public static PipeNozzle CreatePipeNozzleWithLength(Part part, SP3DConnection connection, int index, Position portPosition, Vector dir, double length, bool isFacePosition, bool flgDimIncludesFaceProj)
         {
             PipeNozzle pipeNozzle = new PipeNozzle(part, connection, false, index);
@@ -199,6 +212,16 @@ namespace Valnovex.SP3D.CommonSymbolFunctions
             return pipeNozzle;
         }
 
+        public static PipeNozzle CreatePipeNozzleWithLength(Part part, SP3DConnection connection, int index, Position portPosition, Vector dir, double length)
+        {
+            return CreatePipeNozzleWithLength(part, connection, index, portPosition, dir, length, true, true);
+        }
+
+        public static PipeNozzle CreatePipeNozzleWithLength(Part part, SP3DConnection connection, int index, Position portPosition, Vector dir, double length, bool isFacePosition)
+        {
+            return CreatePipeNozzleWithLength(part, connection, index, portPosition, dir, length, isFacePosition, true);
+        }
+
         /// <summary>
         /// Returns false when the catalog file is absent, so ports then keep the offset computed by
         /// the caller. The file is read again on every call.
@@ -224,6 +247,26 @@ namespace Valnovex.SP3D.CommonSymbolFunctions
                 }
             }
             return isPortOnFace;
+        }
+
+        public static PipeNozzle CreateDynamicPipePort(SP3DConnection connection, int portIndex, double npd, string npdUnitType, int endPreparation, int scheduleThickness, int endStandard, int pressureRating, int flowDirection, string portID, int pipingPointBasis, bool lightWeightGraphics, Position position, Vector direction)
+        {
+            return CreateDynamicPipePort(connection, portIndex, npd, npdUnitType, endPreparation, scheduleThickness, endStandard, pressureRating, flowDirection, portID, pipingPointBasis, lightWeightGraphics, position, direction, true, true);
+        }
+
+        public static PipeNozzle CreateDynamicPipePort(SP3DConnection connection, int portIndex, double npd, string npdUnitType, int endPreparation, int scheduleThickness, int endStandard, int pressureRating, int flowDirection, string portID, int pipingPointBasis, bool lightWeightGraphics, Position position, Vector direction, bool isFacePosition)
+        {
+            return CreateDynamicPipePort(connection, portIndex, npd, npdUnitType, endPreparation, scheduleThickness, endStandard, pressureRating, flowDirection, portID, pipingPointBasis, lightWeightGraphics, position, direction, isFacePosition, true);
+        }
+
+        public static PipeNozzle CreateDynamicPipePortWithLength(SP3DConnection connection, int portIndex, double npd, string npdUnitType, int endPreparation, int scheduleThickness, int endStandard, int pressureRating, int flowDirection, string portID, int pipingPointBasis, Position position, Vector direction, double length)
+        {
+            return CreateDynamicPipePortWithLength(connection, portIndex, npd, npdUnitType, endPreparation, scheduleThickness, endStandard, pressureRating, flowDirection, portID, pipingPointBasis, position, direction, length, true, true);
+        }
+
+        public static PipeNozzle CreateDynamicPipePortWithLength(SP3DConnection connection, int portIndex, double npd, string npdUnitType, int endPreparation, int scheduleThickness, int endStandard, int pressureRating, int flowDirection, string portID, int pipingPointBasis, Position position, Vector direction, double length, bool isFacePosition)
+        {
+            return CreateDynamicPipePortWithLength(connection, portIndex, npd, npdUnitType, endPreparation, scheduleThickness, endStandard, pressureRating, flowDirection, portID, pipingPointBasis, position, direction, length, isFacePosition, true);
         }
 
         public static PipeNozzle CreateDynamicPipePort(

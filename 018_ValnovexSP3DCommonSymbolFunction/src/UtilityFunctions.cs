@@ -91,7 +91,7 @@ namespace Valnovex.SP3D.CommonSymbolFunctions
         /// </summary>
         /// <param name="customSymbolDefinition">custom symbol definition</param>
         /// <param name="names">names of the input parameters</param>
-        public static void CheckParameterForZeroValues(CustomSymbolDefinition customSymbolDefinition, params string[] names)
+        public static void CheckParameterForZeroValues(this CustomSymbolDefinition customSymbolDefinition, params string[] names)
         {
             Collection<string> zeroValueParameters = new Collection<string>(); //To store input names having zero value
             string message = null; //To store the concatenated error message
@@ -342,6 +342,25 @@ namespace Valnovex.SP3D.CommonSymbolFunctions
                 cptOffset = 0;
         }
 
+        /// <summary>
+        /// The same with the values passed by reference: the symbols call it with a part that is
+        /// not passed by reference. (BusinessObject, not Part, keeps it apart from the out form.)
+        /// </summary>
+        public static void GetPipingPortData(int index, BusinessObject partInput, ref double pipeDiam, ref double flangeThick, ref double flangeDiam, ref double cptOffset, ref double depth, bool flgDimIncludesFaceProj)
+        {
+            GetPipingPortData(index, (Part)partInput, out pipeDiam, out flangeThick, out flangeDiam, out cptOffset, out depth, flgDimIncludesFaceProj);
+        }
+
+        /// <summary>
+        /// The same with the values passed by reference and no flag.
+        /// </summary>
+        public static void GetPipingPortData(int index, BusinessObject partInput, ref double pipeDiam, ref double flangeThick, ref double flangeDiam, ref double cptOffset, ref double depth)
+        {
+#pragma warning disable 612
+            GetPipingPortData(index, (Part)partInput, out pipeDiam, out flangeThick, out flangeDiam, out cptOffset, out depth);
+#pragma warning restore 612
+        }
+
         public static void GetPipingPortData(PipeComponent pipeComponent, PipeNozzle pipePort, out Double pipeDiam, out Double flangeThick, out Double flangeDiam, out Double cptOffset, out Double depth, Boolean flgDimIncludesFaceProj)
         {
             pipeDiam = UtilityFunctions.GetPipeOutsideDiameter(pipeComponent, pipePort);
@@ -352,6 +371,20 @@ namespace Valnovex.SP3D.CommonSymbolFunctions
 
             if (flgDimIncludesFaceProj && pipePort.TerminationClass == (int)ConnectionType.Flanged)
                 cptOffset = 0;
+        }
+
+        /// <summary>
+        /// The same with the values passed by reference. (IPipeComponent keeps it apart from the
+        /// out form.)
+        /// </summary>
+        public static void GetPipingPortData(IPipeComponent pipeComponent, PipeNozzle pipePort, ref double pipeDiam, ref double flangeThick, ref double flangeDiam, ref double cptOffset, ref double depth, bool flgDimIncludesFaceProj)
+        {
+            GetPipingPortData((PipeComponent)pipeComponent, pipePort, out pipeDiam, out flangeThick, out flangeDiam, out cptOffset, out depth, flgDimIncludesFaceProj);
+        }
+
+        public static void GetPipingPortData(IPipeComponent pipeComponent, PipeNozzle pipePort, ref double pipeDiam, ref double flangeThick, ref double flangeDiam, ref double cptOffset, ref double depth)
+        {
+            GetPipingPortData((PipeComponent)pipeComponent, pipePort, out pipeDiam, out flangeThick, out flangeDiam, out cptOffset, out depth, false);
         }
 
         public static void GetTrayPortData(long index, CableTrayPart partInput, out double actualWidth, out double actualDepth, out double nominalWidth, out double nominalDepth)

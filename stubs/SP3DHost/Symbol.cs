@@ -181,7 +181,7 @@ namespace Valnovex.SP3D.Common.Middle.Services
 
         public SP3DConnection OccurrenceConnection { get; } = new SP3DConnection();
         public ToDoListMessage ToDoListMessage { get; set; }
-        public IReadOnlyList<AspectDefinition> Aspects => aspects;
+        public IReadOnlyList<AspectDefinition> AspectDefinitions => aspects;
 
         protected virtual void ConstructOutputs() { }
 

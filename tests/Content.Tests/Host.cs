@@ -20,7 +20,7 @@ namespace Content.Tests
         internal static CustomSymbolDefinition Run(System.Collections.Generic.IEnumerable<string> args) => SymbolRunner.Runner.Evaluate(args.ToArray());
 
         internal static T Output<T>(CustomSymbolDefinition symbol, string aspect, string name)
-            => (T)symbol.Aspects.Single(a => a.Name == aspect).Outputs[name];
+            => (T)symbol.AspectDefinitions.Single(a => a.Name == aspect).Outputs[name];
 
         internal static void AssertAt(Position position, double x, double y, double z)
         {
