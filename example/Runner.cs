@@ -90,6 +90,9 @@ namespace SymbolRunner
             List<string[]> pairs = settings.Select(Split).ToList();
             bool isOperator = pairs.Any(p => p[0] == "Part" && p[1] == "ValveOperator");
             Part part = isOperator ? new ValveOperator { DimensionalBasis = basis } : (Part)new PipeComponent { PartDataBasis = basis };
+            // The catalog data the command line gives (CatalogData.Name=value); unset, the stand-in's defaults.
+            Valnovex.SP3D.ReferenceData.Middle.Services.CatalogData.EccentricOffsetBasis = default(OutsidePipingBasis);
+            Valnovex.SP3D.ReferenceData.Middle.Services.CatalogData.SlipOnFlangeSetbackDistances.Clear();
             ValveOperator valveOperator = null;
             foreach (string[] pair in pairs.Where(p => p[0] != "Part"))
             {
@@ -119,14 +122,63 @@ namespace SymbolRunner
         private static void Apply(Part part, string name, string value)
         {
             string[] path = name.Split('.');
-            if (path.Length == 2 && path[0].StartsWith("Port", StringComparison.Ordinal) && int.TryParse(path[0].Substring(4), out int index))
-                SetPortField(part, index, path[1], value);
+            if (path.Length >= 2 && path[0] == "CatalogData")
+                SetCatalogData(name.Substring(path[0].Length + 1), value);
+            else if (path.Length >= 2 && path[0].StartsWith("Port", StringComparison.Ordinal) && int.TryParse(path[0].Substring(4), out int index))
+                SetPortField(part, index, name.Substring(path[0].Length + 1), value);
+            else if (path[0].StartsWith("Accessory", StringComparison.Ordinal) && int.TryParse(path[0].Substring(9), out int portIndex))
+                SetAccessory((ValveOperator)part, portIndex, path.Length > 1 ? path[1] : null, value);
             else if (path.Length == 2)
                 part.SetPropertyValue(Parse(value), path[0], path[1]);
             else if (part.GetType().GetProperty(name) is PropertyInfo property && property.CanWrite && property.DeclaringType != typeof(BusinessObject))
+            {
                 property.SetValue(part, Convert(value, property.PropertyType));
+                // A dimension the part class holds (BendRadius) is also an attribute inputs bind from.
+                if (property.PropertyType == typeof(double)) part.SetAttribute(name, value);
+            }
             else
                 part.SetAttribute(name, value);
+        }
+
+        /// <summary>
+        /// CatalogData.EccentricOffsetBasis=Ends sets catalog data the helpers read;
+        /// CatalogData.SlipOnFlangeSetback.Field=value (Npd, NpdUnitType, EndStandard, CompanyPracticeGap)
+        /// sets a field of the setback table's one entry, made as needed.
+        /// </summary>
+        private static void SetCatalogData(string name, string value)
+        {
+            const string setback = "SlipOnFlangeSetback.";
+            if (!name.StartsWith(setback, StringComparison.Ordinal))
+            {
+                PropertyInfo property = typeof(Valnovex.SP3D.ReferenceData.Middle.Services.CatalogData).GetProperty(name) ?? throw new ArgumentException("The catalog has no data " + name + ".");
+                property.SetValue(null, Convert(value, property.PropertyType));
+                return;
+            }
+            var table = Valnovex.SP3D.ReferenceData.Middle.Services.CatalogData.SlipOnFlangeSetbackDistances;
+            if (table.Count == 0) table.Add(new Valnovex.SP3D.ReferenceData.Middle.Services.SlipOnFlangeSetbackDistanceData());
+            string field = name.Substring(setback.Length);
+            if (field == "Npd") table[0].NPD.Size = double.Parse(value, CultureInfo.InvariantCulture);
+            else if (field == "NpdUnitType") table[0].NPD.Units = value;
+            else
+            {
+                PropertyInfo property = table[0].GetType().GetProperty(field) ?? throw new ArgumentException("A setback entry has no field " + field + ".");
+                property.SetValue(table[0], Convert(value, property.PropertyType));
+            }
+        }
+
+        /// <summary>AccessoryN=Name gives the operator an accessory at port N; AccessoryN.XOffset,
+        /// .YOffset, .RotationAngle set its mounting orientation, AccessoryN.OperatorNumber its number.</summary>
+        private static void SetAccessory(ValveOperator valveOperator, int portIndex, string field, string value)
+        {
+            ValveOperator accessory;
+            if (!valveOperator.ValveAccessoriesAndPortIndices.TryGetValue(portIndex, out accessory))
+                valveOperator.ValveAccessoriesAndPortIndices[portIndex] = accessory = new ValveOperator();
+            if (field == null) { accessory.SetAttribute("Name", value); return; }
+            if (field == "OperatorNumber") { accessory.OperatorNumber = int.Parse(value, CultureInfo.InvariantCulture); return; }
+            ValveAccessoryMountingOrientation orientation = valveOperator.GetValveAccessoryMountingOrientation(accessory.OperatorNumber, portIndex);
+            valveOperator.MountingOrientations[(accessory.OperatorNumber, portIndex)] = orientation;
+            PropertyInfo property = typeof(ValveAccessoryMountingOrientation).GetProperty(field) ?? throw new ArgumentException("An accessory has no field " + field + ".");
+            property.SetValue(orientation, double.Parse(value, CultureInfo.InvariantCulture));
         }
 
         /// <summary>Sets a field of catalog port N, making the port (and any before it) as needed.</summary>
@@ -143,8 +195,17 @@ namespace SymbolRunner
             else if (field == "NpdUnitType") port.NPD.Units = value;
             else
             {
-                PropertyInfo property = typeof(PipePortDef).GetProperty(field) ?? throw new ArgumentException("A port has no field " + field + ".");
-                property.SetValue(port, Convert(value, property.PropertyType));
+                // A dotted field (DrillingTemplate.Length) sets a field of the port's catalog data, made as needed.
+                object target = port;
+                string[] fields = field.Split('.');
+                for (int i = 0; i < fields.Length; i++)
+                {
+                    PropertyInfo property = target.GetType().GetProperty(fields[i]) ?? throw new ArgumentException("A port has no field " + field + ".");
+                    if (i == fields.Length - 1) { property.SetValue(target, Convert(value, property.PropertyType)); break; }
+                    object inner = property.GetValue(target);
+                    if (inner == null) property.SetValue(target, inner = Activator.CreateInstance(property.PropertyType));
+                    target = inner;
+                }
             }
         }
 

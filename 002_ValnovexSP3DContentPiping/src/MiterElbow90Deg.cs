@@ -165,7 +165,7 @@ namespace Valnovex.SP3D.Content.Piping
                 sp.Set((parFacetoCenter * Math.Cos(parAngle)), parFacetoCenter * Math.Sin(parAngle), 0.0);
                 // Port 2's insulation is clamped to the origin once flange plus insulation reach
                 // past the centre along the branch direction.
-                if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(((parFacetoCenter - flangeThick2 - parInsulationThickness) * Math.Cos(parAngle)), 0))
+                if (UtilityFunctions.CompareDoubleLessThanOrEqualTo((parFacetoCenter - flangeThick2 - parInsulationThickness), 0))
                 {
                     ep.Set(0, 0, 0);
                 }
@@ -252,7 +252,7 @@ namespace Valnovex.SP3D.Content.Piping
                 if (UtilityFunctions.CompareDoubleGreaterThan(flangeThick2, 0.000001)) //Avoiding insulation creation on a Zero length Insulation cylinder.
                 {
                     spTangent2.Set(((parFacetoCenter + parTangentLength2) * Math.Cos(parAngle)), (parFacetoCenter + parTangentLength2) * Math.Sin(parAngle), 0.0);
-                    if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(((parFacetoCenter + parTangentLength2 - flangeThick2 - parInsulationThickness) * Math.Cos(parAngle)), 0.000001))
+                    if (UtilityFunctions.CompareDoubleLessThanOrEqualTo((parFacetoCenter + parTangentLength2 - flangeThick2 - parInsulationThickness), 0.000001))
                     {
                         epTangent2.Set(0, 0, 0);
                     }
@@ -284,7 +284,7 @@ namespace Valnovex.SP3D.Content.Piping
             Position center = new Position();
             int n;
             string strFileName = "MiteredElbowAngles.xml";
-            string strXMLPath = Valnovex.SP3D.Common.Middle.Services.MiddleServiceProvider.SiteMgr.ActiveSite.ActivePlant.PlantCatalog.SymbolShare + "\\Xml\\" + strFileName;
+            string strXMLPath = Path.Combine(Valnovex.SP3D.Common.Middle.Services.MiddleServiceProvider.SiteMgr.ActiveSite.ActivePlant.PlantCatalog.SymbolShare, "Xml", strFileName);
             // The table is used only when the file exists and an entry matches this symbol,
             // segment count and elbow angle; otherwise every end segment gets Angle / (2 * cuts)
             // and the middle segments share the remainder evenly.

@@ -1360,9 +1360,8 @@ namespace Valnovex.SP3D.Content.Piping
                 tempVec.Set(System.Math.Sin(parAngle / 2.0), -System.Math.Cos(parAngle / 2.0), 0);
                 tempVec.Length = 1.2 * pipeDiam1 + 2 * parInsulationThickness;
                 centerPos = centerPos.Offset(tempVec);
-                // The arguments here are in start, end, mid order, while the body arc above used
-                // start, mid, end.
-                arc = Graphics3D.CreateArc(offsetStart, offsetEnd, centerPos);
+                // Start, mid, end, as for the body arc above.
+                arc = Graphics3D.CreateArc(offsetStart, centerPos, offsetEnd);
 
                 startpos.Set(-D1, insRadius, 0);
                 tempVec.Set(System.Math.Sin(miterAngle), -System.Math.Cos(miterAngle), 0);
@@ -1493,7 +1492,7 @@ namespace Valnovex.SP3D.Content.Piping
 				if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(flangeDiam1, 0))
 				{
 					pipeDiameter = od1 + parInsulationThickness * 2.0;
-					startPos.Set(RefDist * .99 * Math.Cos(dAngle), parSeat1toCenter * .99 * Math.Sin(dAngle), 0);
+					startPos.Set(parSeat1toCenter * .99 * Math.Cos(dAngle), parSeat1toCenter * .99 * Math.Sin(dAngle), 0);
 				}
 				else
 				{
@@ -1564,7 +1563,7 @@ namespace Valnovex.SP3D.Content.Piping
 
 				Position endPlace = new Position(-parFacetoCenter + parA, 0, 0);
 				m_Physical.Outputs.Add("Body", Graphics3D.CreateCylinder(bodyPlace, endPlace, od[0], true));
-				m_Insulation.Outputs.Add("InsulatedBody", Graphics3D.CreateCylinder(bodyPlace, endPlace, od[0] + parInsulationThickness, true));
+				m_Insulation.Outputs.Add("InsulatedBody", Graphics3D.CreateCylinder(bodyPlace, endPlace, od[0] + 2 * parInsulationThickness, true));
 
                 Circle3d circle = Graphics3D.CreateCircle(new Position(z * Math.Cos(Math.PI/4.0), z * Math.Sin(Math.PI/4.0), 0), new Vector(Math.Cos(Math.PI/4.0), Math.Sin(Math.PI/4.0), 0), od[1] / 2.0);
 				Vector projVector = new Vector(-Math.Cos(Math.PI/4.0), -Math.Sin(Math.PI/4.0), 0);
@@ -1746,7 +1745,7 @@ namespace Valnovex.SP3D.Content.Piping
                 startPos.Set((parSeat2toCenter + depth2 - cptOffset2 - flangeThick2 - parInsulationThickness) * Math.Cos(dAngle), (parSeat2toCenter + depth2 - cptOffset2 - flangeThick2 - parInsulationThickness) * Math.Sin(dAngle), 0);
                 endPos.Set((parSeat2toCenter + depth2 - cptOffset2) * Math.Cos(dAngle), (parSeat2toCenter + depth2 - cptOffset2) * Math.Sin(dAngle), 0);
                 pipeDiameter = od2 + parInsulationThickness * 2.0;
-                if (UtilityFunctions.CompareDoubleGreaterThan(flangeDiam2, od1))
+                if (UtilityFunctions.CompareDoubleGreaterThan(flangeDiam2, od2))
                     pipeDiameter = flangeDiam2 + 2 * parInsulationThickness;
                 //Note: cut back is computed only when the end prep is butt weld
                 if (UtilityFunctions.CompareDoubleEqualTo(flangeThick2, 0))

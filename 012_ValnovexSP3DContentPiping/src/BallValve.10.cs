@@ -80,8 +80,8 @@ namespace Valnovex.SP3D.Content.Piping
                 Projection3d valveBody = Graphics3D.CreateBox(oPos, oPos1);
                 this.m_Physical.Outputs.Add("ValveBody", valveBody);
 
-                oPos.Set(-parFacetoFace / 2 + sptOffset2, 0.4 * flangeDiam, -0.2 * pipeDiam);
-                oPos1.Set(-parFacetoFace / 2 + sptOffset2 + flangeThick, 0.6 * flangeDiam, 0.2 * pipeDiam);
+                oPos.Set(-parFacetoFace / 2 + sptOffset, 0.4 * flangeDiam, -0.2 * pipeDiam);
+                oPos1.Set(-parFacetoFace / 2 + sptOffset + flangeThick, 0.6 * flangeDiam, 0.2 * pipeDiam);
                 // When the two corners meet in X or Y, the box would be flat in that direction, so
                 // the far corner is moved 0.00001 away. Y coincides, for example, when flangeDiam
                 // is 0.

@@ -361,7 +361,7 @@ namespace Valnovex.SP3D.Content.Piping
 
                 if (pdb == 2461)
                 {
-                    UtilityFunctions.CheckParameterForZeroValues(this, "ValveFacetcenter", "NippleLength");
+                    UtilityFunctions.CheckParameterForZeroValues(this, "ValveFacetoCenter", "NippleLength");
                 }
 
                 //Get port data

@@ -1,6 +1,7 @@
 namespace Valnovex.SP3D.Content.Piping
 {
 
+    using System;
     using Valnovex.SP3D.Common.Middle;    
     using Valnovex.SP3D.Common.Middle.Services;
     using Valnovex.SP3D.Equipment.Middle;

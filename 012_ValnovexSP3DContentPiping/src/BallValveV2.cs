@@ -47,7 +47,7 @@ if (this.partDataBasis == 1004)
                 UtilityFunctions.CheckParameterForZeroValues(this, "Face1toCenter","Face2toCenter");
 
                 if (this.partDataBasis == 1008)
-                    UtilityFunctions.CheckParameterForZeroValues(this, "SeatoSeat");
+                    UtilityFunctions.CheckParameterForZeroValues(this, "SeattoSeat");
                      if (this.partDataBasis == 1010)
                       UtilityFunctions.CheckParameterForZeroValues(this, "Seat1toCenter","Seat2toCenter");
 if (this.partDataBasis == 2023)

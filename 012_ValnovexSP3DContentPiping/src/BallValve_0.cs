@@ -41,14 +41,14 @@ namespace Valnovex.SP3D.Content.Piping
                 if (pdBasis == 2264)
                 {
                     //Check for zero values
-                    UtilityFunctions.CheckParameterForZeroValues(this, "ValveFacetcenter");
+                    UtilityFunctions.CheckParameterForZeroValues(this, "ValveFacetoCenter");
                 }
                 // Basis 2265 also needs a nonzero nipple length, because that length places port 1
                 // and sizes the left nipple.
                 if (pdBasis == 2265)
                 {
                     //Check for zero values
-                    UtilityFunctions.CheckParameterForZeroValues(this, "ValveFacetcenter", "NippleLength");
+                    UtilityFunctions.CheckParameterForZeroValues(this, "ValveFacetoCenter", "NippleLength");
                 }
                 // For these bases the face-to-face length is derived from the face-to-center
                 // value, so a face-to-center of 0.15 gives 0.3. Everything built below depends on

@@ -6,6 +6,8 @@ using Valnovex.SP3D.Common.Middle;
 using Valnovex.SP3D.Common.Middle.Services;
 using Valnovex.SP3D.CommonSymbolFunctions;
 using Valnovex.SP3D.ReferenceData.Middle;
+// Aspects is the host's AspectID under another name.
+using Aspects = Valnovex.SP3D.Common.Middle.AspectID;
 #endregion
 
 namespace Valnovex.SP3D.Content.Piping

@@ -250,13 +250,12 @@ namespace Valnovex.SP3D.Content.Piping
 
                 m_Insulation.Outputs.Add("InsCurve Body 5", Graphics3D.CreateProjection(curveComplexString, new Vector(-1, 0, 0), diameter, true));
 
-                Projection3d girthBox4b2 = Graphics3D.CreateProjection(curveComplexString, new Vector(-1, 0, 0), thinnerWidth, true);
+                Projection3d girthBox4b2 = Graphics3D.CreateProjection(curveComplexString, new Vector(-1, 0, 0), diameter, true);
                 matrix2.SetIdentity();
                 matrix2.SetIndexValue(10, -1);
                 girthBox4b2.Transform(matrix2);
-                // This insulation mirror takes the projection depth from thinnerWidth, not
-                // diameter, and is added under the name "Curve Body 6", the same name used by the
-                // physical output above.
+                // This insulation mirror is added under the name "Curve Body 6", the same name
+                // used by the physical output above.
                 m_Insulation.Outputs.Add("Curve Body 6", girthBox4b2);
 
                 // Creates Girth Part for the Symbol.

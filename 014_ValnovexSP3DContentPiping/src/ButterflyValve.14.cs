@@ -299,7 +299,7 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Physical.Outputs.Add("LeftStrip", localProjection2);
 
                 //interface
-                ComponentOcc vo = UtilityFunctions.CreateOperator(this, connection,pipeComponent,new Position(0, 0, 0), new Vector(System.Math.Cos(parHandwheelAngle), System.Math.Sin(parHandwheelAngle), 0), new Vector( 0,1,0));
+                ComponentOcc vo = UtilityFunctions.CreateOperator(this, connection,pipeComponent,new Position(0, 0, 0), new Vector(System.Math.Cos(parHandwheelAngle), 0, System.Math.Sin(parHandwheelAngle)), new Vector( 0,1,0));
                 // OffsetFrmValCen is passed on only when the operator occurrence has this
                 // interface. Otherwise the operator keeps its own value.
                 if (vo.SupportsInterface("IJUAOffsetFrmValCen"))

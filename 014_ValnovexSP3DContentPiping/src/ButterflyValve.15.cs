@@ -7,63 +7,8 @@ namespace Valnovex.SP3D.Content.Piping
     using Valnovex.SP3D.ReferenceData.Middle;
     using Valnovex.SP3D.CommonSymbolFunctions;
 
-    [SymbolVersion("1.0.0.1")]
-    [CacheOption(CacheOptionType.NonCached)]
-    [VariableOutputs]
-    public class ButterflyValve : CustomSymbolDefinition
+    public partial class ButterflyValve : CustomSymbolDefinition
     {
-        /// <summary>
-        /// Face to face dimension of the Valve
-        /// </summary>
-        private double parFacetoFace;
-
-        /// <summary>
-        /// Thickness of the Insulation cylinder
-        /// </summary>
-        private double parInsulationThickness;
-
-        /// <summary>
-        /// Angle direction of handwheel rotation
-        /// </summary>
-        private double parHandwheelAngle;
-
-        /// <summary>
-        /// valCenLineToBot
-        /// </summary>
-        private double parValCenLineToBot;
-
-        /// <summary>
-        /// parOffsetFrmValCen
-        /// </summary>
-        private double parOffsetFrmValCen;
-
-        /// <summary>
-        /// parA
-        /// </summary>
-        private double parA;
-
-        /// <summary>
-        /// parB
-        /// </summary>
-        private double parB;
-
-        /// <summary>
-        /// Create physical aspect
-        /// </summary>
-        [Aspect("Physical", "Physical", AspectID.SimplePhysical)]
-        [SymbolOutput("ValveBody", "Cylinder")]
-        [SymbolOutput("ValveOperator", "Valve Operator")]
-        [SymbolOutput("PNoz1", "Nozzle 1")]
-        [SymbolOutput("PNoz2", "Nozzle 2")]
-        public AspectDefinition m_Physical;
-
-        /// <summary>
-        /// Create Insulation aspet
-        /// </summary>
-        [Aspect("Insulation", "Insulation", AspectID.Insulation)]
-        [SymbolOutput("InsulCylinder", "Insulation Cylinder")]
-        public AspectDefinition m_Insulation;
-
         /// <param name="pipeComponent">
         /// The instance of <see cref="PipeComponent"/>
         /// </param>

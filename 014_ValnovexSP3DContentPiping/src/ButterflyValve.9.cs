@@ -364,7 +364,7 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Physical.Outputs.Add("Box 3", Graphics3D.CreateBox(position1, position2));
 
                 //Create Insulation Box 3
-                double Bzd1 = Math.Max(Bzd + 2 * insulationThickness, facetoFace);
+                double Bzd1 = Math.Min(Bzd + 2 * insulationThickness, facetoFace);
                 position1.Set(-Bzd1 / 2, Bxd2op, Br / 2);
                 position2.Set(Bzd1 / 2, Byb + insulationThickness, Bya + insulationThickness);
                 m_Insulation.Outputs.Add("InsBox 3", Graphics3D.CreateBox(position1, position2));

@@ -1074,7 +1074,7 @@ namespace Valnovex.SP3D.CommonSymbolFunctions
             // one.
             SMT.Vector direction = new SMT.Vector(symbolGeomHlpr.ActivePrimary);
             direction.Length = length;
-            symbolGeomHlpr.ActivePosition.Offset(direction);
+            symbolGeomHlpr.ActivePosition = symbolGeomHlpr.ActivePosition.Offset(direction);
             return CreateProjection(curve, direction, length, isCapped);
         }
 
@@ -1330,7 +1330,7 @@ namespace Valnovex.SP3D.CommonSymbolFunctions
             symbolGeomHlpr.ActivePosition = new Position(0, 0, 0);
             symbolGeomHlpr.SetOrientation(new Vector(0, 1, 0), new Vector(0, 0, 1));
             //// Create the hub
-            var hubBoCylinder = symbolGeomHlpr.CreateCylinder(null, hubDiameter, hubHeight);
+            var hubBoCylinder = symbolGeomHlpr.CreateCylinder(null, hubDiameter / 2, hubHeight);
             outputColl.Add(hubBoCylinder);
 
             //// Create the Grip
@@ -2819,7 +2819,7 @@ namespace Valnovex.SP3D.CommonSymbolFunctions
             symbolGeomHlpr.ActivePosition = new Position(0, 0, 0);
             symbolGeomHlpr.SetOrientation(new Vector(0, 1, 0), new Vector(0, 0, 1));
             //// Create the hub
-            var hubBoCylinder = symbolGeomHlpr.CreateCylinder(null, hubDiameter, hubHeight);
+            var hubBoCylinder = symbolGeomHlpr.CreateCylinder(null, hubDiameter / 2, hubHeight);
             outputColl.Add(hubBoCylinder);
 
             //// Create the Grip
@@ -3317,9 +3317,10 @@ namespace Valnovex.SP3D.CommonSymbolFunctions
             dirVec.Length = length;
             centerPosition.Set(0, diameter2 / 2, 0);
             // The half-height change (d1 - d2) / 2 is divided by length, so the arc falls from
-            // diameter1 / 2 to diameter2 / 2 across the length.
+            // diameter1 / 2 to diameter2 / 2 across the length. It runs about -Z from -pi/2 to 0,
+            // so it starts where the first line ends.
             double ratio = (diameter1 - diameter2) / (2 * length);
-            EllipticalArc3d quarterArcTop = new EllipticalArc3d(centerPosition, normVec, dirVec, ratio, 0, Math.PI / 2);
+            EllipticalArc3d quarterArcTop = new EllipticalArc3d(centerPosition, new Vector(0, 0, -1), dirVec, ratio, -Math.PI / 2, Math.PI / 2);
             curveCollection.Add(quarterArcTop);
 
             //// create the third line
@@ -3987,6 +3988,15 @@ namespace Valnovex.SP3D.CommonSymbolFunctions
             int numCaps;
             return CreateBySingleSweepWCaps(null, traceBO, crossSectionBO, cornerOption, breakOption, csStart, SkinningCrossSectionOrientation.TraditionalOrientation,
                 ref startNormal, ref endNormal, isCapped, out numCaps);
+        }
+
+        /// <summary>
+        /// The same, capped.
+        /// </summary>
+        public static ReadOnlyCollection<BusinessObject> CreateBySingleSweepWCaps(BusinessObject traceBO, BusinessObject crossSectionBO,
+                                         SkinningCornerOptions cornerOption, SkinningBreakOptions breakOption, SkinningCrossSectionStart csStart)
+        {
+            return CreateBySingleSweepWCaps(traceBO, crossSectionBO, cornerOption, breakOption, csStart, true);
         }
 
         /// <summary>

@@ -181,6 +181,14 @@ namespace Valnovex.SP3D.CommonSymbolFunctions
             return CreatePipeNozzle(part, connection, lightWeightGraphics, index, portPosition, dir, isFacePosition, true);
         }
 
+        /// <summary>
+        /// The same with the port named by its order on the part.
+        /// </summary>
+        public static PipeNozzle CreatePipeNozzle(Part part, SP3DConnection connection, bool lightWeightGraphics, PipingPortOrder index, Position portPosition, Vector dir, bool isFacePosition)
+        {
+            return CreatePipeNozzle(part, connection, lightWeightGraphics, (int)index, portPosition, dir, isFacePosition, true);
+        }
+
         public static PipeNozzle CreatePipeNozzleWithLength(Part part, SP3DConnection connection, int index, Position portPosition, Vector dir, double length, bool isFacePosition, bool flgDimIncludesFaceProj)
         {
             PipeNozzle pipeNozzle = new PipeNozzle(part, connection, false, index);
@@ -220,6 +228,11 @@ namespace Valnovex.SP3D.CommonSymbolFunctions
         public static PipeNozzle CreatePipeNozzleWithLength(Part part, SP3DConnection connection, int index, Position portPosition, Vector dir, double length, bool isFacePosition)
         {
             return CreatePipeNozzleWithLength(part, connection, index, portPosition, dir, length, isFacePosition, true);
+        }
+
+        public static PipeNozzle CreatePipeNozzleWithLength(Part part, SP3DConnection connection, PipingPortOrder index, Position portPosition, Vector dir, double length, bool isFacePosition)
+        {
+            return CreatePipeNozzleWithLength(part, connection, (int)index, portPosition, dir, length, isFacePosition, true);
         }
 
         /// <summary>

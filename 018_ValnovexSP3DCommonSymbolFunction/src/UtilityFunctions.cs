@@ -361,6 +361,14 @@ namespace Valnovex.SP3D.CommonSymbolFunctions
 #pragma warning restore 612
         }
 
+        /// <summary>
+        /// The same with the port named by its order on the part.
+        /// </summary>
+        public static void GetPipingPortData(PipingPortOrder index, BusinessObject partInput, ref double pipeDiam, ref double flangeThick, ref double flangeDiam, ref double cptOffset, ref double depth)
+        {
+            GetPipingPortData((int)index, partInput, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth);
+        }
+
         public static void GetPipingPortData(PipeComponent pipeComponent, PipeNozzle pipePort, out Double pipeDiam, out Double flangeThick, out Double flangeDiam, out Double cptOffset, out Double depth, Boolean flgDimIncludesFaceProj)
         {
             pipeDiam = UtilityFunctions.GetPipeOutsideDiameter(pipeComponent, pipePort);

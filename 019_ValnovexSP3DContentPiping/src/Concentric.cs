@@ -361,7 +361,7 @@ namespace Valnovex.SP3D.Content.Piping
                 }
                 else
                 {
-                    double insulationDiameter = Math.Max((dFlangeDiameter1), (dFlangeDiameter2)) + parInsulationThickness;
+                    double insulationDiameter = Math.Max((dFlangeDiameter1), (dFlangeDiameter2)) + 2 * parInsulationThickness;
 
                     insulation = Graphics3D.CreateCylinder(new Position(-parFacetoFace / 2, 0, 0), new Position(parFacetoFace / 2, 0, 0), insulationDiameter, true);
 
@@ -479,7 +479,7 @@ namespace Valnovex.SP3D.Content.Piping
                 //-------------------------------------------------------------------------------------
                 // General checks for parameters
                 //-------------------------------------------------------------------------------------
-                UtilityFunctions.CheckParameterForZeroValues(this, "parLayingLength");
+                UtilityFunctions.CheckParameterForZeroValues(this, "LayingLength");
                 double dEpd1 = 0.0, dEpd2 = 0.0, dActualThickness1 = 0.0, dActualThickness2 = 0.0, dFlangeDiameter1 = 0.0, dFlangeDiameter2 = 0.0, dCptOffset1 = 0.0, dCptOffset2 = 0.0, dDepth1 = 0.0, dDepth2 = 0.0;
               
                 //--------------------------------------------------------------------------------
@@ -1536,13 +1536,12 @@ namespace Valnovex.SP3D.Content.Piping
                 Projection3d oCylinder2 = Graphics3D.CreateCylinder(oStart, oEnd, dEpd2 + (2 * parInsulationThickness), true);
                 this.m_Insulation.Outputs.Add("InsCylinder", oCylinder2);
 
-                // The nozzles sit beyond the seat ends by each port's offset. The port 1 call
-                // passes false in the seventh argument, where every other call in this class
-                // passes true.
+                // The nozzles sit beyond the seat ends by each port's offset, so neither is a face
+                // position.
                 PipeNozzle oPipeNozzle1 = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 1, new Position(-parSeattoSeat / 2.0 - dCptOffset1, 0.0, 0.0), new Vector(-1, 0, 0), false, true);
                 this.m_Physical.Outputs.Add("PNoz1", oPipeNozzle1);
 
-                PipeNozzle oPipeNozzle2 = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 2, new Position(+parSeattoSeat / 2.0 + dCptOffset2, 0.0, 0.0), new Vector(1, 0, 0), true, true);
+                PipeNozzle oPipeNozzle2 = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 2, new Position(+parSeattoSeat / 2.0 + dCptOffset2, 0.0, 0.0), new Vector(1, 0, 0), false, true);
                 this.m_Physical.Outputs.Add("PNoz2", oPipeNozzle2);
 
                 if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(dFlangeDiameter1, 0.0))

@@ -744,7 +744,7 @@ namespace Valnovex.SP3D.Content.Piping
 				Y2 = H - D - B;
 				// This mirror of the upper bend uses -Y2 and a -Z axis, so it turns down to port
 				// 4.
-				circle2 = Graphics3D.CreateCircle(new Position(-X2, -Y2, 0d), new Vector(1d, 0d, 0d), Port3Diameter / 2);
+				circle2 = Graphics3D.CreateCircle(new Position(-X2, -Y2, 0d), new Vector(1d, 0d, 0d), Port4Diameter / 2);
 				Y2 = H - D;
                 this.m_SimplePhysical.Outputs.Add("BranchNozLen1", Graphics3D.CreateRevolution(circle2, new Vector(0d, 0d, -1d), new Position(-X2, -Y2, 0d), System.Math.PI / 2, true));
 				//Branch Nozzle 2
@@ -989,7 +989,7 @@ namespace Valnovex.SP3D.Content.Piping
                 double C_X = 0;
                 Position P1;
                 Vector P1_Normal;
-                Equipment.Middle.PipeNozzle nozzle;
+                PipeNozzle nozzle;
                 Position P2;
                 Vector P2_Normal;
                 Position P3;
@@ -1191,7 +1191,7 @@ namespace Valnovex.SP3D.Content.Piping
                 // Branch Cross
                 P2.Set(0, -H, 0);
                 P3.Set(0, -(H - port1Insdia / 2), 0);
-                Header = Graphics3D.CreateCylinder(P2, P3, Port3Diameter, true);
+                Header = Graphics3D.CreateCylinder(P2, P3, Port4Diameter, true);
                 this.m_SimplePhysical.Outputs.Add("Port4Body", Header);
 
                 double port1InsDia = 0;
@@ -1261,13 +1261,13 @@ namespace Valnovex.SP3D.Content.Piping
                 ins_dia = Body_Dia / 2 + parInsulationThickness;
                 projection7 = Graphics3D.CreateCylinder(new Position(0, -H, 0), new Position(0, -(H - C_Y), 0), 2 * ins_dia, true);
                 this.m_Insulation.Outputs.Add("Port4Insulation", projection7);
-                // Both branch flange insulations take their diameter and length from port 2 data,
+                // Both branch flange insulations take their diameter and length from ports 3 and 4,
                 // with the length capped at H.
-                this.GetInsDiaAndThick(2, pipeComponent, connection, ref port1InsDia, ref port1InsThickness, parInsulationThickness);
+                this.GetInsDiaAndThick(3, pipeComponent, connection, ref port1InsDia, ref port1InsThickness, parInsulationThickness);
                 port1InsThickness = Math.Min(H, port1InsThickness);
                 projection8 = Graphics3D.CreateCylinder(new Position(0, H, 0), new Position(0, H - port1InsThickness, 0), port1InsDia, true);
                 this.m_Insulation.Outputs.Add("BranchInsulation1", projection8);
-                this.GetInsDiaAndThick(2, pipeComponent, connection, ref port1InsDia, ref port1InsThickness, parInsulationThickness);
+                this.GetInsDiaAndThick(4, pipeComponent, connection, ref port1InsDia, ref port1InsThickness, parInsulationThickness);
                 port1InsThickness = Math.Min(H, port1InsThickness);
                 projection5 = Graphics3D.CreateCylinder(new Position(0, -H, 0), new Position(0, -(H - port1InsThickness), 0), port1InsDia, true);
                 this.m_Insulation.Outputs.Add("InsPort4", projection5);
@@ -1352,7 +1352,7 @@ namespace Valnovex.SP3D.Content.Piping
                 Vector tempVector;
                 tempPos = new Position(-this.parFacetoCenter, 0, 0);
                 tempVector = new Vector(-1, 0, 0);
-                Equipment.Middle.PipeNozzle nozzle = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 1, tempPos, tempVector, true, true);
+                PipeNozzle nozzle = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 1, tempPos, tempVector, true, true);
                 this.m_SimplePhysical.Outputs.Add("MainNozwithLen", nozzle);
 
                 tempPos.Set(this.parFacetoCenter, 0, 0);
@@ -1511,7 +1511,7 @@ namespace Valnovex.SP3D.Content.Piping
 			    double R = 0.05 * this.parFacetoCenter;
 			    Position p = new Position(-this.parFacetoCenter, 0, 0);
 			    Vector normal = new Vector(-1, 0, 0);
-			    Equipment.Middle.PipeNozzle nozzle = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 1, p, normal, true, true);
+			    PipeNozzle nozzle = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 1, p, normal, true, true);
                 this.m_SimplePhysical.Outputs.Add("MainNozwithLen", nozzle);
 
                 Position p1 = new Position(-this.parFacetoCenter * 0.75, 0, 0);
@@ -1695,7 +1695,7 @@ namespace Valnovex.SP3D.Content.Piping
 
                 Position p = new Position(-this.parFace1toCenter, 0, 0);
                 Vector normal = new Vector(-1, 0, 0);
-                Equipment.Middle.PipeNozzle nozzle = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 1, p, normal, true, true);
+                PipeNozzle nozzle = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 1, p, normal, true, true);
                 this.m_SimplePhysical.Outputs.Add("MainNozwithLen", nozzle);
 
                 p.Set(this.parFace1toCenter, 0, 0);
@@ -1756,13 +1756,13 @@ namespace Valnovex.SP3D.Content.Piping
             // Port1InsulationDensity.
             Position P1 = new Position(-this.parFace1toCenter - Port1InsulationThickness + Port1InsulationDensity, 0, 0);
             Vector normal = new Vector(-1, 0, 0);
-            Equipment.Middle.PipeNozzle port1 = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 1, P1, normal, this.parFace1toCenter, true, true);
+            PipeNozzle port1 = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 1, P1, normal, this.parFace1toCenter, true, true);
             this.m_SimplePhysical.Outputs.Add("MainNozwithLen", port1);
 
             UtilityFunctions.GetPipingPortData(2, pipeComponent, ref Port2Diameter, ref Port2Thickness, ref Port2InsulationDiameter, ref Port2InsulationThickness, ref Port2InsulationDensity, true);
             P1.Set(this.parFace2toCenter + Port2InsulationThickness - Port2InsulationDensity, 0, 0);
             normal.Set(1, 0, 0);
-            Equipment.Middle.PipeNozzle port2 = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 2, P1, normal, true, true);
+            PipeNozzle port2 = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 2, P1, normal, true, true);
             this.m_SimplePhysical.Outputs.Add("Nozzle", port2);
             Circle3d geomCirc1 =
                     Graphics3D.CreateCircle(
@@ -1788,7 +1788,7 @@ namespace Valnovex.SP3D.Content.Piping
             normal.Set(0, 1, 0);
             // A branch body length is never shorter than the port's own thickness.
             double t = Math.Max(this.parFace3toCenter ,  Port1Thickness);
-            Equipment.Middle.PipeNozzle port3 = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 3, P1, normal, t, true, true);
+            PipeNozzle port3 = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 3, P1, normal, t, true, true);
             this.m_SimplePhysical.Outputs.Add("BranchNozLen", port3);
 
             UtilityFunctions.GetPipingPortData(4, pipeComponent, ref Port1Diameter, ref Port1Thickness, ref Port1InsulationDiameter, ref Port1InsulationThickness, ref Port1InsulationDensity, true);
@@ -1796,7 +1796,7 @@ namespace Valnovex.SP3D.Content.Piping
             normal.Set(0, -1, 0);
             t = this.parFace4toCenter;
             t = Math.Max(t ,  Port1Thickness);
-            Equipment.Middle.PipeNozzle port4 = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 4, P1, normal, t, true, true);
+            PipeNozzle port4 = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 4, P1, normal, t, true, true);
             this.m_SimplePhysical.Outputs.Add("BranchNozLen1", port4);
 
             // Insulation

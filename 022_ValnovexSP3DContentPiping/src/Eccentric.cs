@@ -41,7 +41,7 @@ namespace Valnovex.SP3D.Content.Piping
         [SymbolOutput("PNoz1", "Nozzle 1")]
         public AspectDefinition m_Physical;
 
-        [Aspect("Insulation", "Insulation", AspectID.Conditions)]
+        [Aspect("Insulation", "Insulation", AspectID.Insulation)]
         [SymbolOutput("InsulatedBody", "Insulated Body")]
         public AspectDefinition m_Insulation;
 
@@ -274,7 +274,7 @@ namespace Valnovex.SP3D.Content.Piping
                         pipeComponent, connection, 1,
                         new Position(-parFacetoFace / 2, eccentricOffset / 2, 0), new Vector(-1, 0, 0), t1, true, true));
 
-                if (UtilityFunctions.CompareDoubleGreaterThan(flangeThickness2, (t2)))
+                if (UtilityFunctions.CompareDoubleGreaterThan(flangeThickness2, (parFacetoFace / 3)))
                     this.m_Physical.Outputs.Add("PNoz2", PortHelper.CreatePipeNozzle(
                         pipeComponent, connection, false, 2,
                         new Position(parFacetoFace / 2, -eccentricOffset / 2, 0), new Vector(1, 0, 0), true, true));

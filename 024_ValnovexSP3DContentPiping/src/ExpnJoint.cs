@@ -3091,12 +3091,12 @@ namespace Valnovex.SP3D.Content.Piping
                         index++;
                     }
                     //create insulation for Flange2
-                    if (!UtilityFunctions.CompareDoubleEqualTo(flangeThick, 0))
+                    if (!UtilityFunctions.CompareDoubleEqualTo(flangeThick1, 0))
                     {
-                        sepDis = flangeThick + parInsulationThickness;
+                        sepDis = flangeThick1 + parInsulationThickness;
                         ptFlg11.Set(parFacetoFace / 2.0, 0, 0);
                         ptFlg12.Set(parFacetoFace / 2.0 - sepDis, 0, 0);
-                        newFlangeDiam = flangeDiam + (2 * parInsulationThickness);
+                        newFlangeDiam = flangeDiam1 + (2 * parInsulationThickness);
                         m_InsulationAspect.Outputs["ObjIns_" + index] = Graphics3D.CreateCylinder(ptFlg11, ptFlg12, newFlangeDiam, true);
                     }
                 }
@@ -3120,12 +3120,12 @@ namespace Valnovex.SP3D.Content.Piping
                         index++;
                     }
                     //create insulation for Flange2
-                    if (!UtilityFunctions.CompareDoubleEqualTo(flangeThick, 0))
+                    if (!UtilityFunctions.CompareDoubleEqualTo(flangeThick1, 0))
                     {
-                        sepDis = flangeThick + parInsulationThickness;
+                        sepDis = flangeThick1 + parInsulationThickness;
                         ptFlg11.Set(parFacetoFace / 2.0, 0, 0);
                         ptFlg12.Set(parFacetoFace / 2.0 - sepDis, 0, 0);
-                        newFlangeDiam = flangeDiam + (2 * parInsulationThickness);
+                        newFlangeDiam = flangeDiam1 + (2 * parInsulationThickness);
                         m_InsulationAspect.Outputs["ObjIns_" + (index)] =
                             Graphics3D.CreateCylinder(ptFlg11, ptFlg12, newFlangeDiam, true);
                     }
@@ -3157,14 +3157,14 @@ namespace Valnovex.SP3D.Content.Piping
                         index++;
                     }
                     //create insulation for Flange2
-                    if (!UtilityFunctions.CompareDoubleEqualTo(flangeThick, 0))
+                    if (!UtilityFunctions.CompareDoubleEqualTo(flangeThick1, 0))
                     {
-                        sepDis = flangeThick + parInsulationThickness;
+                        sepDis = flangeThick1 + parInsulationThickness;
                         // The second flange of the elbow style lies on the Y axis, so its
                         // insulation runs along Y from the port 2 face.
                         ptFlg11.Set(0, -parFace2toCenter, 0);
                         ptFlg12.Set(0, -parFace2toCenter + sepDis, 0);
-                        newFlangeDiam = flangeDiam + (2 * parInsulationThickness);
+                        newFlangeDiam = flangeDiam1 + (2 * parInsulationThickness);
                         m_InsulationAspect.Outputs["ObjIns_" + (index)] =
                             Graphics3D.CreateCylinder(ptFlg11, ptFlg12, newFlangeDiam, true);
                     }

@@ -1510,8 +1510,8 @@ namespace Valnovex.SP3D.Content.Piping
                 Torus3d t = CreateHandwheelWithSpokes(firstPosition, axis, 6, handwheelDiameter, (double)0.1 * parHwXOffsetFrmOpStem);
                 this.m_Physical.Outputs.Add("Output11", t);
 
-                firstPosition.Set(0.775 * parHwXOffsetFrmOpStem, parOffsetFrmValCen + upperLimit, -parHwZOffsetOpFrmStem + (double)0.5 * parHandwheelDiameter - (double)0.05 * parHwXOffsetFrmOpStem);
-                secondPosition.Set(parHwXOffsetFrmOpStem, parOffsetFrmValCen + upperLimit, -parHwZOffsetOpFrmStem + (double)0.5 * parHandwheelDiameter - (double)0.05 * parHwXOffsetFrmOpStem);
+                firstPosition.Set(0.775 * parHwXOffsetFrmOpStem, parOffsetFrmValCen + upperLimit, -parHwZOffsetOpFrmStem + (double)0.5 * handwheelDiameter - (double)0.05 * parHwXOffsetFrmOpStem);
+                secondPosition.Set(parHwXOffsetFrmOpStem, parOffsetFrmValCen + upperLimit, -parHwZOffsetOpFrmStem + (double)0.5 * handwheelDiameter - (double)0.05 * parHwXOffsetFrmOpStem);
                 Projection3d spokeInner = Graphics3D.CreateCylinder(firstPosition, secondPosition, (double)0.1 * parHwXOffsetFrmOpStem);
                 this.m_Physical.Outputs.Add("Output12", spokeInner);
 
@@ -1729,7 +1729,7 @@ namespace Valnovex.SP3D.Content.Piping
                     arc2 = Graphics3D.CreateEllipticalArc(new Position(0, parOffsetFrmValCen + parB + 0.55 * parA, 0), new Vector(0, 0, 1), new Vector((double)0.45 * parGearBoxDia, 0, 0), (0.25 * parA / (0.45 * parGearBoxDia)), 0, Math.PI / 2);
                 }
                 else
-                    arc2 = Graphics3D.CreateEllipticalArc(new Position(0, parOffsetFrmValCen + parB + (double)0.55 * parA, 0), new Vector(0, 0, 1), new Vector(0, (0.15 * parA), 0), (0.45 * parGearBoxDia) / (0.25 * parA), 3 * Math.PI / 2, Math.PI / 2);
+                    arc2 = Graphics3D.CreateEllipticalArc(new Position(0, parOffsetFrmValCen + parB + (double)0.55 * parA, 0), new Vector(0, 0, 1), new Vector(0, (0.25 * parA), 0), (0.45 * parGearBoxDia) / (0.25 * parA), 3 * Math.PI / 2, Math.PI / 2);
 
                 Collection<ICurve> pntColl1 = new Collection<ICurve>();
                 pntColl1.Add(line1);

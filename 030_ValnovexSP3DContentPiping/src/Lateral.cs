@@ -307,7 +307,7 @@ namespace Valnovex.SP3D.Content.Piping
             port2Temperature = Math.Max(port2Temperature, 0.0001);
             origin.Set(nozzleOffset2, 0, 0);
             endPoint.Set(nozzleOffset2 - Math.Min(port2Temperature + parInsulationThickness, instLength), 0, 0);
-            parGripPipeOD = Math.Max(port1Diameter, port2Pressure) + parInsulationThickness * 2;
+            parGripPipeOD = Math.Max(port2Diameter, port2Pressure) + parInsulationThickness * 2;
             Projection3d instPort2 = Graphics3D.CreateCylinder(origin, endPoint, parGripPipeOD, true);
             m_Insulation.Outputs.Add("InsulatedPort2", instPort2);
 

@@ -616,8 +616,8 @@ namespace Valnovex.SP3D.Content.Piping
 
                     Collection<ICurve> colSurfaceCurves = new Collection<ICurve>();
                     colSurfaceCurves.Add(dMaintLine1);
-                    colSurfaceCurves.Add(dMaintLine2);
                     colSurfaceCurves.Add(dMaintArc);
+                    colSurfaceCurves.Add(dMaintLine2);
 
 
                     var dComplexStringBounding = Graphics3D.CreateComplexString(colSurfaceCurves);

@@ -9,36 +9,8 @@ namespace Valnovex.SP3D.Content.Piping
     /// <summary>
     ///  Clamp Icon Symbol
     /// </summary>
-    [VariableOutputs]
-    [SymbolVersion("1.0.0.1")]
-    [CacheOption(CacheOptionType.Cached)]
-    public class Clamp : CustomSymbolDefinition
+    public partial class Clamp : CustomSymbolDefinition
     {
-        //---------------------------------------------------------------------------------
-        // Variables that hold user input for the symbol
-        //  Names must be the same as haspmed on the PluginAssembly as value, type, position
-        double parInsulationThickness;
-        double parClampLength;
-        double parClampWidth;
-        double parBoltLength;
-        double parBoltDiameter;
-        double parClampInsideDiameter;
-        double parClampOutsideDiameter;
-
-        //----------------------------------------------------------------------------------
-        // Defines the UI representation according to the aspect aspect
-        //  Definition of aspects, outputs
-
-        // Made variable for calling it later on
-        [SymbolOutput("ClampBody", "Clamp Body ")]
-        [Aspect("Physical", "Physical", AspectID.Physical)]
-        public AspectDefinition m_Physical;
-
-        [SymbolOutput("ClampBodyInsulation", "Clamp Body Insulation")]
-        [Aspect("Insulation", "Insulation", AspectID.Insulation)]
-        public AspectDefinition m_Insulation;
-
-
         /// <summary>
         /// This function runs pdb 2385 plus function
         /// </summary>

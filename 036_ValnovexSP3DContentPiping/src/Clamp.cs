@@ -8,7 +8,6 @@ using Valnovex.SP3D.Content.Support.Symbols;
 using Valnovex.SP3D.Content.Support.Middle;
 using Valnovex.SP3D.Support.Middle;
 using Valnovex.SP3D.CommonSymbolFunctions;
-using Valnovex.SP3D.CommonSymbolFunctions.Proxies.V1;
 using Valnovex.SP3D.Content.Support.Symbols.Services;
 
 namespace Valnovex.SP3D.Content.Piping

@@ -1860,8 +1860,8 @@ namespace Valnovex.SP3D.Content.Piping
                 {
                     flangeLength = 0.0001;
                 }
-                pos4.Set(0, port2Y, 0);
-                pos3.Set(0, port2Y + flangeLength + parInsulationThickness, 0);
+                pos4.Set(poseX3, port2Y, 0);
+                pos3.Set(poseX3 - flangeLength - parInsulationThickness, port2Y, 0);
                 insDiameter = System.Math.Max(npd, schdThickness) + parInsulationThickness * 2;
                 var pP2 = Graphics3D.CreateCylinder(pos4, pos3, insDiameter, true);
                 m_Insulation.Outputs["InsPort2"] = pP2;

@@ -23,7 +23,7 @@ namespace Valnovex.SP3D.Content.Piping
         {
             // The common symbol functions are loaded when the definition is created, before
             // ConstructOutputs uses Graphics3D and UtilityFunctions.
-            Valnovex.SP3D.CommonSymbolFunctions.CommonSymbolFunctionLoader.Load();
+            Valnovex.SP3D.Content.CommonSymbolFunctionLoader.Load();
         }
 
         /// <summary>

@@ -7,6 +7,8 @@ using Valnovex.SP3D.Equipment.Middle;
 using Valnovex.SP3D.ReferenceData.Middle;
 
 using CommonExceptions = Valnovex.SP3D.Common.Exceptions;
+using Nozzle = Valnovex.SP3D.Equipment.Middle.PipeNozzle;
+using Port = Valnovex.SP3D.ReferenceData.Middle.PipingPortOrder;
 using Valnovex.SP3D.CommonSymbolFunctions;
 
 namespace Valnovex.SP3D.Content.Piping

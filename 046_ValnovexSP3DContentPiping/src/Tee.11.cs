@@ -6,7 +6,7 @@ namespace Valnovex.SP3D.Content.Piping
     using Valnovex.SP3D.Common.Middle.Services;
     using Valnovex.SP3D.ReferenceData.Middle;
     using Valnovex.SP3D.Equipment.Middle;
-    using Valnovex.SP3D.ReferenceData.Middle.Service;
+    using Valnovex.SP3D.ReferenceData.Middle.Services;
     using Valnovex.SP3D.CommonSymbolFunctions;
     
     /// <summary>

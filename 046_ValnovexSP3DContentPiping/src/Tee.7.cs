@@ -541,9 +541,8 @@ namespace Valnovex.SP3D.Content.Piping
                 Projection3d insulatedPort2 = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateCylinder(minPosition, maxPosition, diameter, true);
                 this.m_Insulation.Outputs.Add("InsulatedPort2", insulatedPort2);
 
-                // The branch cylinder is sized from the port 1 pipe diameter held in the field,
-                // not from pipeDiam3.
-                diameter = this.pipeDiam + (this.parInsulationThickness * 2);
+                // The branch cylinder is sized from the port 3 pipe diameter.
+                diameter = pipeDiam3 + (this.parInsulationThickness * 2);
                 minPosition.Set(0, 0, 0);
                 maxPosition.Set(((this.parFace3toCenter - flangeThick3) * Math.Cos(this.parAngle)), ((this.parFace3toCenter - flangeThick3) * Math.Sin(this.parAngle)), 0);
 

@@ -226,7 +226,7 @@ namespace Valnovex.SP3D.Content.Piping
         {
             // Loading the common symbol function library up front keeps runtime binding from
             // failing when the symbol is first loaded.
-            Valnovex.SP3D.CommonSymbolFunctions.CommonSymbolFunctionLoader.Load(); //this target dll gets loaded to avoid symbol loading error caused due to runtime binding
+            Valnovex.SP3D.Content.CommonSymbolFunctionLoader.Load(); //this target dll gets loaded to avoid symbol loading error caused due to runtime binding
         }
    
         protected override void ConstructOutputs()

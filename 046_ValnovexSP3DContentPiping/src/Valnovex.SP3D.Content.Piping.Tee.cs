@@ -24,11 +24,11 @@ namespace Valnovex.SP3D.Content.Piping
 			// for the header nozzle.
 			try
 			{
-				UtilityFunctions.GetPipingPortData(1, pipeComponent, ref this.pipeDiam, ref this.flangeThick, ref this.flangeDiam, ref this.cptOffset, ref this.depth, flangeExists: true);
+				UtilityFunctions.GetPipingPortData(1, pipeComponent, ref this.pipeDiam, ref this.flangeThick, ref this.flangeDiam, ref this.cptOffset, ref this.depth, flgDimIncludesFaceProj: true);
 				double depth2 = 0, depth3 = 0;
                 // Port 2 reuses the shared diameter and flange fields, while its offset and depth
                 // go into the locals depth2 and depth3.
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref this.pipeDiam, ref this.flangeThick, ref this.flangeDiam, ref depth2, ref depth3, flangeExists: true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref this.pipeDiam, ref this.flangeThick, ref this.flangeDiam, ref depth2, ref depth3, flgDimIncludesFaceProj: true);
                 // The header nozzle runs seat to seat plus both port depths. For example, seats of
                 // 0.2 and 0.2 with depths 0.01 and 0.01 give 0.42.
                 double nozLength = this.parSeat1toCenter + this.parSeat2toCenter + depth + depth3;
@@ -40,7 +40,7 @@ namespace Valnovex.SP3D.Content.Piping
                 this.m_Physical.Outputs.Add("PNoz2", pipeNozzle);
 				// Port 3 data overwrites depth2 and this.depth, so both now hold branch values;
 				// port 1's depth is no longer available after this call.
-				UtilityFunctions.GetPipingPortData(3, pipeComponent, ref this.pipeDiam, ref this.flangeThick, ref this.flangeDiam, ref depth2, ref this.depth, flangeExists: true);
+				UtilityFunctions.GetPipingPortData(3, pipeComponent, ref this.pipeDiam, ref this.flangeThick, ref this.flangeDiam, ref depth2, ref this.depth, flgDimIncludesFaceProj: true);
                 // The branch lies in the XY plane at parAngle from +X. Its position and direction
                 // both use cos and sin of the angle, so at 90 degrees it points along +Y.
                 pipeNozzle = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 3, new Position((parSeat3toCenter + depth2) * System.Math.Cos(this.parAngle), (parSeat3toCenter + depth2) * System.Math.Sin(this.parAngle), 0), new Vector(System.Math.Cos(this.parAngle), System.Math.Sin(this.parAngle), 0), parSeat3toCenter + this.depth, false, true);
@@ -69,11 +69,11 @@ namespace Valnovex.SP3D.Content.Piping
 				int partdatabasis = pipeComponent.PartDataBasis;
 				double pipeDiam2 = 0, flangeThick2 = 0, flangeDiam2 = 0, depth4 = 0, depth2 = 0;
 				double pipeDiam1 = 0, flangeThick1 = 0, flangeDiam1 = 0, depth5 = 0, depth3 = 0;
-				UtilityFunctions.GetPipingPortData(1, pipeComponent, ref this.pipeDiam, ref this.flangeThick, ref this.flangeDiam, ref this.cptOffset, ref this.depth, flangeExists: true);
+				UtilityFunctions.GetPipingPortData(1, pipeComponent, ref this.pipeDiam, ref this.flangeThick, ref this.flangeDiam, ref this.cptOffset, ref this.depth, flgDimIncludesFaceProj: true);
 				// Each port writes to its own locals here, so the flange sizes of ports 2 and 3
 				// stay separate from port 1's instance fields.
-				UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiam2, ref flangeThick2, ref flangeDiam2, ref depth4, ref depth2, flangeExists: true);
-				UtilityFunctions.GetPipingPortData(3, pipeComponent, ref pipeDiam1, ref flangeThick1, ref flangeDiam1, ref depth5, ref depth3, flangeExists: true);
+				UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiam2, ref flangeThick2, ref flangeDiam2, ref depth4, ref depth2, flgDimIncludesFaceProj: true);
+				UtilityFunctions.GetPipingPortData(3, pipeComponent, ref pipeDiam1, ref flangeThick1, ref flangeDiam1, ref depth5, ref depth3, flgDimIncludesFaceProj: true);
 
 				switch (partdatabasis)
 				{
@@ -251,11 +251,11 @@ namespace Valnovex.SP3D.Content.Piping
 		{
 			try
 			{
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref this.pipeDiam, ref this.flangeThick, ref this.flangeDiam, ref this.cptOffset, ref this.depth, flangeExists: true);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref this.pipeDiam, ref this.flangeThick, ref this.flangeDiam, ref this.cptOffset, ref this.depth, flgDimIncludesFaceProj: true);
 				double pipeDiam1 = 0, flangeThick1 = 0, flangeDiam1 = 0, depth2 = 0, depth3 = 0;
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiam1, ref flangeThick1, ref flangeDiam1, ref depth2, ref depth3, flangeExists: true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiam1, ref flangeThick1, ref flangeDiam1, ref depth2, ref depth3, flgDimIncludesFaceProj: true);
 				double pipeDiam2 = 0, flangeThick2 = 0, flangeDiam2 = 0, depth4 = 0, depth5 = 0;
-				UtilityFunctions.GetPipingPortData(3, pipeComponent, ref pipeDiam2, ref flangeThick2, ref flangeDiam2, ref depth4, ref depth5, flangeExists: true);
+				UtilityFunctions.GetPipingPortData(3, pipeComponent, ref pipeDiam2, ref flangeThick2, ref flangeDiam2, ref depth4, ref depth5, flgDimIncludesFaceProj: true);
 
 				#region Create objPipePhysical
 				// The rib runs along X, one pipe diameter wide and parRibThickness thick, and
@@ -384,9 +384,9 @@ namespace Valnovex.SP3D.Content.Piping
 			double pipeDiam1 = 0, flangeThick1 = 0, flangeDiam1 = 0, depth4 = 0, depth5 = 0;
 			try
 			{
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref this.pipeDiam, ref this.flangeThick, ref this.flangeDiam, ref this.cptOffset, ref this.depth, flangeExists: true);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiam2, ref flangeThick2, ref flangeDiam2, ref depth2, ref depth3, flangeExists: true);
-                UtilityFunctions.GetPipingPortData(3, pipeComponent, ref pipeDiam1, ref flangeThick1, ref flangeDiam1, ref depth4, ref depth5, flangeExists: true);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref this.pipeDiam, ref this.flangeThick, ref this.flangeDiam, ref this.cptOffset, ref this.depth, flgDimIncludesFaceProj: true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiam2, ref flangeThick2, ref flangeDiam2, ref depth2, ref depth3, flgDimIncludesFaceProj: true);
+                UtilityFunctions.GetPipingPortData(3, pipeComponent, ref pipeDiam1, ref flangeThick1, ref flangeDiam1, ref depth4, ref depth5, flgDimIncludesFaceProj: true);
 
 				double length;
 
@@ -462,9 +462,8 @@ namespace Valnovex.SP3D.Content.Piping
 
 				pr = Graphics3D.CreateCylinder(pos, pos1, diameter);
                 this.m_Insulation.Outputs.Add("InsulatedPort2", pr);
-				// The branch insulation uses the header pipe diameter, not the branch pipe
-				// diameter.
-				diameter = this.pipeDiam + this.parInsulationThickness * 2;
+				// The branch insulation uses the branch (port 3) pipe diameter.
+				diameter = pipeDiam1 + this.parInsulationThickness * 2;
                 Projection3d Branch;
                 Position pos2 = new Position((parFace3toCenter- flangeThick1)*System.Math.Cos(this.parAngle),(parFace3toCenter- flangeThick1) * System.Math.Sin(this.parAngle), 0);
                 // The branch insulation runs from the origin to the back of the port 3 flange.

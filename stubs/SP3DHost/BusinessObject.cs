@@ -11,7 +11,7 @@ namespace Valnovex.SP3D.Common.Middle
         public string Name { get; }
     }
 
-    public class BusinessObject
+    public class BusinessObject : IMSRelation.IJDAssocRelation, IMSEntitySupport.IJDObject
     {
         private readonly Dictionary<string, object> properties = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
         private readonly HashSet<string> interfaces = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
@@ -51,6 +51,29 @@ namespace Valnovex.SP3D.Common.Middle
         {
             relations[relation + "::" + role] = new RelationCollection(new List<BusinessObject>(targets));
         }
+
+        /// <summary>The COM view of the same relations: the collection named by interface and role.</summary>
+        object IMSRelation.IJDAssocRelation.get_CollectionRelations(string interfaceName, string collectionName)
+            => new RelationshipCollection(GetRelationship(interfaceName, collectionName).TargetObjects);
+
+        /// <summary>The object's resource manager, kept as its IJDObject::ResourceManager property.</summary>
+        object IMSEntitySupport.IJDObject.ResourceManager => GetPropertyValue("IJDObject", "ResourceManager");
+
+        void IMSEntitySupport.IJDObject.Remove() { SetPropertyValue(true, "IJDObject", "Removed"); }
+
+        private sealed class RelationshipCollection : IMSRelation.IJDRelationshipCol
+        {
+            private readonly IList<BusinessObject> targets;
+            internal RelationshipCollection(IList<BusinessObject> relationTargets) { targets = relationTargets; }
+            public int Count => targets.Count;
+            public object this[int index] => new Relationship(targets[index - 1]);
+        }
+
+        private sealed class Relationship : IMSRelation.IJDRelationship
+        {
+            internal Relationship(object target) { Target = target; }
+            public object Target { get; }
+        }
     }
 
     public class RelationCollection
@@ -68,4 +91,11 @@ namespace Valnovex.SP3D.Common.Middle
     }
 
     public class PrivateBusinessObject : BusinessObject { }
+}
+
+// Named by a using in the symbols, nothing in it is called; a namespace exists in an assembly only
+// through a type, hence the empty one.
+namespace Valnovex.SP3D.Common.Middle.ServerPersistent
+{
+    internal static class NamespaceAnchor { }
 }

@@ -122,14 +122,36 @@ namespace Valnovex.SP3D.Equipment.Middle.Services
 
 namespace Valnovex.SP3D.Structure.Middle
 {
-    public class Wall : BusinessObject, IConnectable, Valnovex.SP3D.Interop.StructGenericTools.IJConnectable
+    public class Wall : StructEntity
     {
-        public double Thickness { get; set; }
     }
 
-    public class Slab : BusinessObject, IConnectable, Valnovex.SP3D.Interop.StructGenericTools.IJConnectable, Valnovex.SP3D.Interop.SPSSlabs.ISPSSlabEntity
+    public class Slab : StructEntity, Valnovex.SP3D.Interop.SPSSlabs.ISPSSlabEntity
     {
+    }
+
+    /// <summary>A wall or slab: its thickness and its operation patterns (the operators, such as
+    /// cutout contours, kept per operation).</summary>
+    public abstract class StructEntity : BusinessObject, IConnectable, Valnovex.SP3D.Interop.StructGenericTools.IJConnectable, Valnovex.SP3D.Interop.StructGeneric.IJStructOperationPattern
+    {
+        private readonly System.Collections.Generic.Dictionary<string, (Valnovex.SP3D.Common.Middle.Services.Hidden.IJElements, object)> patterns
+            = new System.Collections.Generic.Dictionary<string, (Valnovex.SP3D.Common.Middle.Services.Hidden.IJElements, object)>();
+
         public double Thickness { get; set; }
+
+        /// <summary>The operators of the operation, or null when it has none.</summary>
+        public void GetOperationPattern(string operationProgId, out Valnovex.SP3D.Common.Middle.Services.Hidden.IJElements operators, out object operation)
+        {
+            (Valnovex.SP3D.Common.Middle.Services.Hidden.IJElements, object) pattern;
+            patterns.TryGetValue(operationProgId, out pattern);
+            operators = pattern.Item1 == null ? null : new Valnovex.SP3D.Common.Middle.Services.Hidden.Elements(Enumerable.Range(1, pattern.Item1.Count).Select(i => pattern.Item1[i]));
+            operation = pattern.Item2;
+        }
+
+        public void SetOperationPattern(string operationProgId, Valnovex.SP3D.Common.Middle.Services.Hidden.IJElements operators, ref object operation)
+        {
+            patterns[operationProgId] = (new Valnovex.SP3D.Common.Middle.Services.Hidden.Elements(Enumerable.Range(1, operators.Count).Select(i => operators[i])), operation);
+        }
     }
 }
 
@@ -148,6 +170,12 @@ namespace Valnovex.SP3D.Common.Middle
     public interface ILocalCoordinateSystem
     {
         Matrix4X4 Matrix { get; }
+    }
+
+    /// <summary>A coordinate system placed in the model by its matrix.</summary>
+    public class CoordinateSystem : BusinessObject, ILocalCoordinateSystem
+    {
+        public Matrix4X4 Matrix { get; set; } = new Matrix4X4();
     }
 
     public class TopologyPort : BusinessObject

@@ -356,7 +356,8 @@ namespace Valnovex.SP3D.Common.Middle
     {
         private Collection<ICurve> curves;
 
-        public ComplexString3d(Collection<ICurve> curveCollection) { curves = new Collection<ICurve>(curveCollection.ToList()); }
+        /// <summary>The string holds copies of the curves, as a host object made from them would.</summary>
+        public ComplexString3d(Collection<ICurve> curveCollection) { curves = new Collection<ICurve>(curveCollection.Select(c => (ICurve)((Geometry3d)c).Clone()).ToList()); }
         public ComplexString3d(Collection<ICurve> curveCollection, bool checkContinuity) : this(curveCollection) { }
         public ComplexString3d(SP3DConnection connection, Collection<ICurve> curveCollection) : this(curveCollection) { }
         public ComplexString3d(BSplineCurve3d curve, double tolerance) { curves = new Collection<ICurve> { curve }; }
@@ -453,6 +454,7 @@ namespace Valnovex.SP3D.Common.Middle
         public Vector Normal => new Vector(normal);
         public void AddHole(ComplexString3d hole) { holes.Add(hole); }
         public void AddBoundary(ComplexString3d boundaryCurve) { boundary = boundaryCurve; }
+        internal ComplexString3d Boundary => boundary;
 
         /// <summary>Where the (infinite) line meets the plane, as one Point3d; none when parallel.</summary>
         public void Intersect(Line3d line, out Collection<BusinessObject> intersections, out GeometryIntersectionType type)

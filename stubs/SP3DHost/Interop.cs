@@ -75,7 +75,8 @@ namespace ValnovexGeom3D
         IJGeometryServices GeometryServices { get; }
     }
 
-    /// <summary>Sweeps and skins give one body holding their inputs; a projection is a real projection.</summary>
+    /// <summary>Sweeps and skins give one body holding their inputs; a projection is a real projection
+    /// (of a plane: of its boundary).</summary>
     public class GeometryFactoryClass : GeometryFactory, IJGeometryServices
     {
         public IJGeometryServices GeometryServices => this;
@@ -84,17 +85,20 @@ namespace ValnovexGeom3D
         {
             numCaps = isCapped ? 2 : 0;
             string options = "sweep " + cornerOption + " " + breakOption + " " + crossSectionStart + " " + crossSectionOrientation;
+            // Given end normals (position and direction, six values each) are kept in the description.
+            if (startNormal != null && startNormal.Length > 0) options += " start [" + string.Join(", ", startNormal.Cast<double>().Select(Format.Number)) + "]";
+            if (endNormal != null && endNormal.Length > 0) options += " end [" + string.Join(", ", endNormal.Cast<double>().Select(Format.Number)) + "]";
             return new Elements(new object[] { new SweptBody3d(options, trace as ICurve, new[] { crossSection }) });
         }
 
         public IJElements CreateBySkinning(object resourceManager, IJElements traces, IJElements crossSections, int isCapped)
         {
             var sections = Enumerable.Range(1, crossSections.Count).Select(i => crossSections[i]);
-            return new Elements(new object[] { new SweptBody3d("skinning", traces.Count > 0 ? traces[1] as ICurve : null, sections) });
+            return new Elements(new object[] { new SweptBody3d("skinning", traces.Count > 0 ? traces[1] as ICurve : null, sections) { OtherPaths = Enumerable.Range(2, Math.Max(traces.Count - 1, 0)).Select(i => traces[i] as ICurve).ToList() } });
         }
 
         public IJElements CreateByProjection(object resourceManager, object crossSection, double x, double y, double z, double length, int isCapped)
-            => new Elements(new object[] { new Projection3d((ICurve)crossSection, new Vector(x, y, z), length, isCapped != 0) });
+            => new Elements(new object[] { new Projection3d(crossSection is Plane3d plane ? plane.Boundary : (ICurve)crossSection, new Vector(x, y, z), length, isCapped != 0) });
     }
 }
 
@@ -260,7 +264,7 @@ namespace Valnovex.SP3D.Interop.StructGeneric
     public interface IJStructGeometryToEntity { }
 
     /// <summary>A cutout contour: it keeps its input curve, distances and flags.</summary>
-    public class CutoutContour : StructCutoutContour, IJDStructCutoutTool, IMSEntitySupport.IJControlFlags, IMSEntitySupport.IJDObject
+    public class CutoutContour : BusinessObject, StructCutoutContour, IJDStructCutoutTool, IMSEntitySupport.IJControlFlags, IMSEntitySupport.IJDObject
     {
         public object InputContour { get; set; }
         public double MaxCutOutDistance { get; set; }
@@ -271,6 +275,9 @@ namespace Valnovex.SP3D.Interop.StructGeneric
         public void set_ControlFlags(int mask, int value) { ControlFlags = (ControlFlags & ~mask) | (value & mask); }
         public void Remove() { Removed = true; }
     }
+
+    /// <summary>The geometry of a structural entity (a wall's or slab's compact graph).</summary>
+    public class StructEntityGeometry : BusinessObject, IJStructCompactGraph, IJStructGeometryToEntity { }
 
     public class StructCutoutContourFactoryClass : StructCutoutContourFactory, IJDStructCutoutContourFactory
     {

@@ -14,6 +14,13 @@ namespace Valnovex.SP3D.ReferenceData.Middle
     public enum MultiPortValveOperatorRequirement { OnePerComponent = 1, MorThanOnePerComponent = 2 }
     public enum FlowDirection { Undefined = 0, In = 1, Out = 2, Bidirectional = 3 }
     public enum UnitType { Distance, Npd }
+    /// <summary>A port's piping point basis; Axial is the 5 the other dynamic-port callers pass.</summary>
+    public enum PortAxisType { Axial = 5 }
+    /// <summary>A piping point basis passed as an int (no cast at its callers); HeaderRotation is
+    /// given for run ports, where the other dynamic-port callers pass Axial.</summary>
+    public static class PortRotationType { public const int HeaderRotation = (int)PortAxisType.Axial; }
+    /// <summary>Port indices by their order on the part (cast to int by their callers).</summary>
+    public enum PipingPortOrder { Port1 = 1, Port2 = 2 }
 
     public interface IPart { }
 
@@ -138,6 +145,8 @@ namespace Valnovex.SP3D.ReferenceData.Middle
         public double FlangeProjectionOrSocketOffset { get; set; }
         public double SeatingOrGrooveOrSocketDepth { get; set; }
         public double WallThicknessOrGrooveSetback { get; set; }
+        /// <summary>The port's flange drilling template, filled by the caller.</summary>
+        public Services.DrillingTemplatePatternData DrillingTemplate { get; set; }
     }
 
     public class CrossSection : BusinessObject
@@ -182,6 +191,16 @@ namespace Valnovex.SP3D.ReferenceData.Middle.Services
         public static Dictionary<string, List<BusinessObject>> NamingRules { get; } = new Dictionary<string, List<BusinessObject>>();
         public static Dictionary<(string, string), CrossSection> CrossSections { get; } = new Dictionary<(string, string), CrossSection>();
         public static OutsidePipingBasis EccentricOffsetBasis { get; set; }
+        /// <summary>The slip-on flange setback table; empty means the catalog defines none.</summary>
+        public static List<SlipOnFlangeSetbackDistanceData> SlipOnFlangeSetbackDistances { get; } = new List<SlipOnFlangeSetbackDistanceData>();
+    }
+
+    /// <summary>A slip-on flange setback entry for an NPD and end standard.</summary>
+    public class SlipOnFlangeSetbackDistanceData
+    {
+        public NominalDiameter NPD { get; set; } = new NominalDiameter();
+        public int EndStandard { get; set; }
+        public double CompanyPracticeGap { get; set; }
     }
 
     /// <summary>Sets an object's active name rule (kept as its IJNamedItem::ActiveNameRule property).</summary>
@@ -220,6 +239,27 @@ namespace Valnovex.SP3D.ReferenceData.Middle.Services
     {
         public OutsidePipingBasis EccentricOffsetBasis => CatalogData.EccentricOffsetBasis;
         public MultiPortValveOperatorRequirement GetMultiPortValveOperatorRequirement(PipeComponent pipeComponent) => pipeComponent.MultiPortValveOperatorRequirement;
+
+        public DrillingTemplatePatternData GetDrillingTemplatePatternData(PipePortDef portDef)
+            => portDef.DrillingTemplate ?? throw new ArgumentException("No drilling template for port " + portDef.PortIndex + ".");
+
+        /// <summary>The setback entry for the NPD and end standard: with no table "not defined", with no entry "not found".</summary>
+        public SlipOnFlangeSetbackDistanceData GetSlipOnFlangeSetbackDistance(NominalDiameter npd, int endStandard)
+        {
+            if (CatalogData.SlipOnFlangeSetbackDistances.Count == 0) throw new SlipOnFlangeSetBackDistanceDataNotDefinedException();
+            return CatalogData.SlipOnFlangeSetbackDistances.FirstOrDefault(d => d.NPD.Size == npd.Size && d.NPD.Units == npd.Units && d.EndStandard == endStandard)
+                ?? throw new SlipOnFlangeSetBackDistanceDataNotFoundException();
+        }
+    }
+
+    public enum DrillingTemplatePatternType { TypeII = 2, TypeIII, TypeIV, TypeV, TypeVI, TypeVII, TypeVIII, TypeIX, TypeX, TypeXII = 12 }
+
+    public class DrillingTemplatePatternData
+    {
+        public DrillingTemplatePatternType DrillingTemplatePattern { get; set; }
+        public double Length { get; set; }
+        public double Width { get; set; }
+        public double Offset { get; set; }
     }
 }
 
@@ -229,4 +269,18 @@ namespace Valnovex.SP3D.ReferenceData.Exceptions
     public class RefDataNoOperatorDefinedException : Exception { }
     public class ValveOperatorPartNotFound : Exception { }
     public class MultiPortValveOperatorDataNotFound : Exception { }
+    public class SlipOnFlangeSetBackDistanceDataNotDefinedException : Exception { }
+    public class SlipOnFlangeSetBackDistanceDataNotFoundException : Exception { }
+}
+
+// Named by a using in the symbols, nothing in it is called; a namespace exists in an assembly only
+// through a type, hence the empty one.
+namespace Valnovex.SP3D.ReferenceData.Middle.Extensions
+{
+    internal static class NamespaceAnchor { }
+}
+
+namespace Valnovex.SP3D.ReferenceData.Middle.Exceptions
+{
+    internal static class NamespaceAnchor { }
 }

@@ -170,6 +170,10 @@ namespace Valnovex.SP3D.Common.Middle.Services
         public string Operation => operation;
         public ICurve Path => path;
         public IReadOnlyList<object> Sections => sections;
+
+        /// <summary>A skin over several traces: the traces after the first (Path).</summary>
+        private List<ICurve> otherPaths = new List<ICurve>();
+        public IReadOnlyList<ICurve> OtherPaths { get => otherPaths; internal set => otherPaths = value.ToList(); }
     }
 
     public class GeometryServices

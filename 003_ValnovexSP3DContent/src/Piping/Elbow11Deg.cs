@@ -468,7 +468,7 @@ namespace Valnovex.SP3D.Content.Piping
                     position1.Set((H) * System.Math.Cos(parAngle), (H) * System.Math.Sin(parAngle), 0);
                     position2.Set((((H) - (T1)) * System.Math.Cos(parAngle)), (((H) - (T1)) * System.Math.Sin(parAngle)), 0);
                     Projection3d insulatedTangent2 = Graphics3D.CreateCylinder
-                        (position1, position2, diameter1 + this.parInsulationThickness * 2, true);
+                        (position1, position2, diameter2 + this.parInsulationThickness * 2, true);
                     m_Insulation.Outputs.Add("InsulatedTangent2", insulatedTangent2);
                 }
  
@@ -495,10 +495,9 @@ namespace Valnovex.SP3D.Content.Piping
                 position1.Set((H) * System.Math.Cos(parAngle), (H) * System.Math.Sin(parAngle), 0);
                 position2.Set((((H) - diameter2atend - parInsulationThickness) * System.Math.Cos(parAngle)), (((H) - 
                     (diameter2atend) - parInsulationThickness) * System.Math.Sin(parAngle)), 0);
-                Outerdiameter1 = diameter1 + this.parInsulationThickness * 2;
-                // This compares with diameter1, so the override happens only when insdiameterpar2
-                // is larger than port 1's diameter.
-                if (true == UtilityFunctions.CompareDoubleGreaterThan(insdiameterpar2, diameter1))
+                Outerdiameter1 = diameter2 + this.parInsulationThickness * 2;
+                // A larger insulation diameter from port 2's data overrides its pipe diameter.
+                if (true == UtilityFunctions.CompareDoubleGreaterThan(insdiameterpar2, diameter2))
                 {
                     Outerdiameter1 = insdiameterpar2 + 2 * parInsulationThickness;
                 }

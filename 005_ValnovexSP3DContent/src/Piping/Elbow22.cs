@@ -215,14 +215,14 @@ namespace Valnovex.SP3D.Content.Piping
             {
                 // Get the Port data
                 double pipeDiameter, flangeThickness1, flangeDiameter1, sptOffset1, depth1;
-                double flangeThickness2, flangeDiameter2, sptOffset2, depth2;
-                // pipeDiameter is filled by both port calls, so the value from port 2 is the one
-                // used for every shape.
+                double pipeDiameter2, flangeThickness2, flangeDiameter2, sptOffset2, depth2;
+                // The body and port 1 use port 1's pipe diameter; port 2's straight and insulation
+                // use port 2's.
                 pipeDiameter = flangeThickness1 = flangeDiameter1 = sptOffset1 = depth1 = 0.0;
-                flangeThickness2 = flangeDiameter2 = sptOffset2 = depth2 = 0.0;
+                pipeDiameter2 = flangeThickness2 = flangeDiameter2 = sptOffset2 = depth2 = 0.0;
 
                 UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiameter, ref flangeThickness1, ref flangeDiameter1, ref sptOffset1, ref depth1, true);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiameter, ref flangeThickness2, ref flangeDiameter2, ref sptOffset2, ref depth2, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiameter2, ref flangeThickness2, ref flangeDiameter2, ref sptOffset2, ref depth2, true);
 
                 // 22.5 degrees in radians
                 double angle = Math.PI / 8;
@@ -591,7 +591,7 @@ namespace Valnovex.SP3D.Content.Piping
                     begin.Set(osalVTL * Math.Cos(parAngle), osalVTL * Math.Sin(parAngle), 0);
                     end.Set((osalVTL - osalShift) * Math.Cos(parAngle), (osalVTL - osalShift) * Math.Sin(parAngle), 0);
 
-                    Projection3d insulatedTangent2 = Graphics3D.CreateCylinder(begin, end, pipeDiameter + parInsulationThickness * 2, true);
+                    Projection3d insulatedTangent2 = Graphics3D.CreateCylinder(begin, end, pipeDiameter2 + parInsulationThickness * 2, true);
 
                     this.m_Insulation.Outputs.Add("InsulatedTangent2", insulatedTangent2);
                 }
@@ -615,7 +615,7 @@ namespace Valnovex.SP3D.Content.Piping
                 // port 1.
                 end.Set((osalVTL - flangeThickness2 - parInsulationThickness) * Math.Cos(parAngle), (osalVTL - flangeThickness2 - parInsulationThickness) * Math.Sin(parAngle), 0);
 
-                diameter = Math.Max(flangeDiameter2, pipeDiameter) + parInsulationThickness * 2;
+                diameter = Math.Max(flangeDiameter2, pipeDiameter2) + parInsulationThickness * 2;
 
                 if (UtilityFunctions.CompareDoubleEqualTo(flangeThickness2, 0))
                     end.Set((osalVTL - 0.0001) * Math.Cos(parAngle), (osalVTL - 0.0001) * Math.Sin(parAngle), 0);

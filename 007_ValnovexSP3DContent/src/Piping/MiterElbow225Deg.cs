@@ -131,6 +131,7 @@ namespace Valnovex.SP3D.Content.Piping
         {
             double Port1NPS;
             double PortBore;
+            double Port1Bore;
             double Port1Wth1;
             double Port1Wth2;
             double Port1Depth;
@@ -144,7 +145,7 @@ namespace Valnovex.SP3D.Content.Piping
                 UtilityFunctions.CheckParameterForZeroValues(this, "Angle", "FacetoCenter");
 
                 // Ports
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, out Port1NPS, out PortBore, out Port1Wth1, out Port1Wth2, out Port1Depth);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, out Port1NPS, out Port1Bore, out Port1Wth1, out Port1Wth2, out Port1Depth);
 
 
                 //          O
@@ -187,8 +188,7 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Insulation.Outputs["InsTangentAtPort1"] = Graphics3D.CreateRuledSurface(circle1, ellipse2, true);
 
 
-                // PortBore is overwritten here with the port 2 value, and every later use of
-                // PortBore reads port 2's value, including the nozzle 1 insulation.
+                // PortBore holds port 2's value; nozzle 1's insulation reads Port1Bore.
                 UtilityFunctions.GetPipingPortData(2, pipeComponent, out Port2NPS, out PortBore, out Port2Wth1, out Port2Wth2, out Port2Depth);
 
 
@@ -313,10 +313,10 @@ namespace Valnovex.SP3D.Content.Piping
                 pos1.Set(-parFacetoCenter, 0, 0);
                 // The nozzle 1 insulation runs from the face inward over bore plus thickness, but
                 // never past the bend center at x = 0.
-                pos2.Set(System.Math.Min(-parFacetoCenter + PortBore + parInsulationThickness, 0), 0, 0);
-                // A zero PortBore would give an insulation cylinder of zero length, so a 0.0001
+                pos2.Set(System.Math.Min(-parFacetoCenter + Port1Bore + parInsulationThickness, 0), 0, 0);
+                // A zero Port1Bore would give an insulation cylinder of zero length, so a 0.0001
                 // length is used instead.
-                if (UtilityFunctions.CompareDoubleEqualTo(PortBore, 0))
+                if (UtilityFunctions.CompareDoubleEqualTo(Port1Bore, 0))
                     pos2.Set(-parFacetoCenter + 0.0001, 0, 0);
 
                 // The insulation diameter is the larger of flange width and pipe size, plus

@@ -211,6 +211,7 @@ namespace Valnovex.SP3D.Content.Piping
                 switch (partDataBasis)
                 {
                     case 1:
+                    case 180:
                         UtilityFunctions.CheckParameterForZeroValues(this, "Face2toCenter", "Face1toCenter");
                         xLowPoint = parTangentLength1;
                         outputArcCenterPointY = parTangentLength2;
@@ -226,11 +227,13 @@ namespace Valnovex.SP3D.Content.Piping
                         if (!UtilityFunctions.CompareDoubleEqualTo(parBendRadius, 0.0))
                         {
                             nozzleLength1 = parBendRadius;
-                            outputArcCenterPointX = (parBendRadius * (Math.Tan(elbowAngle / 2))) + parTangentLength1;
+                            outputArcCenterPointX = (parBendRadius * (Math.Tan(elbowAngle / 2))) + xLowPoint;
                             outputArcCenterPointZ = (parBendRadius * (Math.Tan(elbowAngle / 2))) + parTangentLength2;
                         }
                         else
                         {
+                            outputArcCenterPointX = parFace1toCenter;
+                            outputArcCenterPointZ = parFace2toCenter;
                             // Without a bend radius, the radius is derived from the face-to-centre
                             // distances after removing the tangents. The shorter remaining leg
                             // sets the radius, and the excess on the other side is added to that
@@ -295,8 +298,6 @@ namespace Valnovex.SP3D.Content.Piping
                         outputArcCenterPointX = parTangentLength1 + (parBendRadius * (Math.Tan(elbowAngle / 2)));
                         outputArcCenterPointY = 0.0;
                         outputArcCenterPointZ = (parBendRadius * (Math.Tan(elbowAngle / 2)));
-                        break;
-                    case 180:
                         break;
                     case 181:
                         // No straights are given. The radius comes from Face2toCenter, and port

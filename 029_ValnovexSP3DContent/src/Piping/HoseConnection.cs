@@ -116,7 +116,7 @@ namespace Valnovex.SP3D.Content.Piping
                 dummystart.Set(-parFacetoFace / 2.0 + CPoff1, 0.0, 0.0);
                 // The body spans from CPoff1 inside end 1 to CPoff2 inside end 2; with FacetoFace
                 // 0.4, CPoff1 0.05 and CPoff2 0.05 it runs from -0.15 to 0.15.
-                dummystop.Set(dummystart.X + parFacetoFace - CPoff2, 0.0, 0.0);
+                dummystop.Set(parFacetoFace / 2.0 - CPoff2, 0.0, 0.0);
                 // The body diameter takes the largest of both connection diameters and offsets,
                 // plus insulation on both sides; e.g. max 0.1 with thickness 0.025 gives 0.15.
                 dummyDia = (new[] { CP1, CPoff1, CP2, CPoff2 }).Max() + (parInsulationThickness * 2);

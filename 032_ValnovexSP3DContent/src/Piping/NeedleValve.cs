@@ -481,7 +481,7 @@ namespace Valnovex.SP3D.Content.Piping
             try
             {
                 // look up pipe component data
-                UtilityFunctions.CheckParameterForZeroValues(this, "FacetoFace");
+                UtilityFunctions.CheckParameterForZeroValues(this, "FacetoCenter");
 
                 double port1D = 0.0, port1D1 = 0.0, port1D2 = 0.0, port1W = 0.0;
                 double port1T = 0.0, port2D = 0.0, port2D1 = 0.0, port2D2 = 0.0;

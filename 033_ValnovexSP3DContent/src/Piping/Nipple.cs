@@ -113,7 +113,7 @@ namespace Valnovex.SP3D.Content.Piping
                 Projection3d geomBody = Graphics3D.CreateCylinder(new Position(0, 0, 0), port2Pos, dAngle, false);
                 m_Physical.Outputs.Add("Body", geomBody);
 
-                Equipment.Middle.PipeNozzle pipeNozzle;
+                Valnovex.SP3D.Equipment.Middle.PipeNozzle pipeNozzle;
                 // Port 1 faces -X and port 2 faces +X, so the two connections point away from each
                 // other along the pipe axis.
                 pipeNozzle = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 1, new Position(0.0, 0.0, 0.0), new Vector(-1, 0, 0), true, true);

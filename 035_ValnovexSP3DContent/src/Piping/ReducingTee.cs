@@ -245,7 +245,7 @@ namespace Valnovex.SP3D.Content.Piping
                 // 
                 //Check the various PDB parameters for ZeroValue
                 //
-                string[] inputName = new string[2] { "EndtoCenter2 ", "EndtoCenter3"};
+                string[] inputName = new string[2] { "EndtoCenter2", "EndtoCenter3"};
                 UtilityFunctions.CheckParameterForZeroValues(this, inputName);
 
                 UtilityFunctions.GetPipingPortData(1, pipeComponent,
@@ -518,9 +518,9 @@ namespace Valnovex.SP3D.Content.Piping
 	    
                 //This is the insulation Body for port 3
 			    double insBranchDiameter = flangeDiameter3 + this.parInsulationThickness * 2;		
-			    // The branch insulation tapers from the port 2 insulation diameter, still held in
-			    // insDiameter, to the port 3 insulation diameter.
-			    m_Insulation.Outputs.Add("InsulatedBranch", Graphics3D.CreateCone(startPoint, endPoint, insDiameter / 2, insBranchDiameter / 2, true));
+			    // The branch insulation tapers, as the body cone does, from the port 1 insulation
+			    // diameter to the port 3 insulation diameter.
+			    m_Insulation.Outputs.Add("InsulatedBranch", Graphics3D.CreateCone(startPoint, endPoint, (flangeDiameter1 + this.parInsulationThickness * 2) / 2, insBranchDiameter / 2, true));
 			
 			    startPoint.Set(xVariable, 0, 0);			
 			    endPoint.Set(xVariable - dummyWallThickness3 - this.parInsulationThickness, 0, 0);

@@ -141,7 +141,7 @@ namespace Valnovex.SP3D.Content.Piping
                 //Get Component index for which the catalog port is needed
                 int PortIndex = 1;
                 //Get pipe port object to get SBE, SBL, endStandard and NPD
-                PipePortDef pPort = pipeComponent.PortDefinitions[PortIndex] as PipePortDef;
+                PipePortDef pPort = pipeComponent.PortDefinitions[PortIndex - 1] as PipePortDef;
                 CatalogOutfittingHelper outfitting = new CatalogOutfittingHelper();
                 CompanyPracticeGap = outfitting.GetSlipOnFlangeSetbackDistance(pPort.NPD, pPort.EndStandard).CompanyPracticeGap;
                 defDist = CompanyPracticeGap;

@@ -429,7 +429,7 @@ namespace Valnovex.SP3D.Content.Piping
 
                     if (!pipeComponent.IsModelComponent)
                     {
-                        pipeNozzle = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 2, contectPosition, normalVector, true, true);
+                        pipeNozzle = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 2, contectPosition, normalVector, false, true);
                     }
                 }
                 else if (pipingPDB <= 1 || pipingPDB == 85)
@@ -1152,10 +1152,9 @@ namespace Valnovex.SP3D.Content.Piping
             {
                 double pipeDiameter = 0;
                 ReadOnlyCollection<BusinessObject> portDef = pipeComponent.PortDefinitions;
-                // Indexes the port definitions directly with the passed index, while
-                // GetRaisedFlangeFaceProjection uses index - 1; callers pass 1 here, so this reads
-                // the definition after the first one.
-                PipePortDef pipePort = (PipePortDef)portDef[index];
+                // Port numbers are 1-based and the definition list is 0-based, as in
+                // GetRaisedFlangeFaceProjection.
+                PipePortDef pipePort = (PipePortDef)portDef[index - 1];
                 //End Prep       -Setting diameter 
                 if (pipePort.TerminationClass == 5)
                 {
@@ -1184,9 +1183,8 @@ namespace Valnovex.SP3D.Content.Piping
             {
                 double pipeDiameter = 0;
                 ReadOnlyCollection<BusinessObject> portDef = pipeComponent.PortDefinitions;
-                // Indexes PortDefinitions directly with the passed index, like GetDiameter1,
-                // without the index - 1 shift used for the flange projection.
-                PipePortDef pipePort = (PipePortDef)portDef[index];
+                // Port numbers are 1-based and the definition list is 0-based, like GetDiameter1.
+                PipePortDef pipePort = (PipePortDef)portDef[index - 1];
                 //End Prep       -Setting diameter 
                 if (pipePort.TerminationClass == 5)
                 {

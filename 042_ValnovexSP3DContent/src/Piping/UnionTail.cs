@@ -399,14 +399,12 @@ namespace Valnovex.SP3D.Content.Piping
                         double port2IsCorrodedLength = (UtilityFunctions.CompareDoubleGreaterThanOrEqualTo(port2Length, 0.0001)) ? port2Length : 0.0001;
                         position2.Set(position1.X - port2IsCorrodedLength, 0, 0);
 
-                        // This value is then reused as a diameter. It becomes nPD_1 when there is
-                        // no stub, or when nPD_1 is at least bP_1; otherwise it keeps the stub
-                        // length.
+                        // This value is then reused as a diameter: nPD_1 when there is no stub,
+                        // else the larger of nPD_1 and bP_1.
                         if (UtilityFunctions.CompareDoubleEqualTo(port2Length, 1E-06))
                             port2IsCorrodedLength = nPD_1;
-
-                        if (UtilityFunctions.CompareDoubleGreaterThanOrEqualTo(nPD_1, bP_1))
-                            port2IsCorrodedLength = nPD_1;
+                        else
+                            port2IsCorrodedLength = Math.Max(nPD_1, bP_1);
 
                         // The output key spelling "InuslatedPort2" is the stored name, so changing
                         // it changes the output key.

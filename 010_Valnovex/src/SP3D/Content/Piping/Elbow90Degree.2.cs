@@ -34,11 +34,10 @@ namespace Valnovex.SP3D.Content.Piping
                         // If default properties are not set
                         //
                         elbowRadius1 = (parFacetoCenter - flangeThickness) / Math.Tan(bendAngle90Deg / 2);
-                        // Both radii use the same formula and inputs, so the comparison below
-                        // always picks the same value. When bendAngle90Deg is a right angle, tan
-                        // of half is 1; with parFacetoCenter 0.2 and flangeThickness 0.02 the
-                        // radius is 0.18.
-                        elbowRadius2 = (parFacetoCenter - flangeThickness) / Math.Tan(bendAngle90Deg / 2);
+                        // Each port's radius uses its own flange, as the physical body does, so the
+                        // smaller is kept. When bendAngle90Deg is a right angle, tan of half is 1;
+                        // with parFacetoCenter 0.2 and flangeThickness2 0.02 the radius is 0.18.
+                        elbowRadius2 = (parFacetoCenter - flangeThickness2) / Math.Tan(bendAngle90Deg / 2);
                         if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(elbowRadius1, elbowRadius2))
                         {
                             elbowRadius = elbowRadius1;

@@ -821,7 +821,7 @@ namespace Valnovex.SP3D.Content.Piping
                 else
                 {
                     // Half of each port diameter gives the start and end radii of the body.
-                    ReadOnlyCollection<BusinessObject> elbows = CreateElbow(pipeComponent, this.pipeDiameter / 2, this.pipeDiameter2 / 2, AspectID.SimplePhysical);
+                    ReadOnlyCollection<BusinessObject> elbows = CreateElbow(pipeComponent, this.pipeDiameter / 2, this.pipeDiameter2 / 2, AspectID.Physical);
                     int elbowIndex = 0;
                     foreach (BusinessObject elbow in elbows)
                     {

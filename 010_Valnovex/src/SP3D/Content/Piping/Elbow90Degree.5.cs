@@ -49,7 +49,7 @@ namespace Valnovex.SP3D.Content.Piping
 
                 pos1.Set(0, -0.9 * parFacetoCenter, 0);
                 pos2.Set(0, -parFacetoCenter, 0);
-                m_PhysicalAspect.Outputs["Cone2"] = Graphics3D.CreateCone(pos1, pos2, 0.6 * pipeDiameter2, 0.5 * pipeDiameter, true);
+                m_PhysicalAspect.Outputs["Cone2"] = Graphics3D.CreateCone(pos1, pos2, 0.6 * pipeDiameter2, 0.5 * pipeDiameter2, true);
 
                 m_PhysicalAspect.Outputs["PNoz1"] = PortHelper.CreatePipeNozzle(pipeComponent, connection, true, 1, new Position(-parFacetoCenter, 0, 0), new Vector(-1, 0, 0), false, true);
                 m_PhysicalAspect.Outputs["PNoz2"] = PortHelper.CreatePipeNozzle(pipeComponent, connection, true, 2, new Position(0, -parFacetoCenter, 0), new Vector(0, -1, 0), false, true);
@@ -76,7 +76,7 @@ namespace Valnovex.SP3D.Content.Piping
 
                 pos1.Set(0, -0.9 * parFacetoCenter + parInsulationThickness, 0);
                 pos2.Set(0, -parFacetoCenter, 0);
-                m_InsulationAspect.Outputs["InsCone2"] = Graphics3D.CreateCone(pos1, pos2, 0.6 * pipeDiameter2 + parInsulationThickness, 0.5 * pipeDiameter + parInsulationThickness, true);
+                m_InsulationAspect.Outputs["InsCone2"] = Graphics3D.CreateCone(pos1, pos2, 0.6 * pipeDiameter2 + parInsulationThickness, 0.5 * pipeDiameter2 + parInsulationThickness, true);
             }
             catch
             {
@@ -241,7 +241,7 @@ namespace Valnovex.SP3D.Content.Piping
 
 
                 pos1.Set(-parFacetoCenter, 0, 0);
-                pos2.Set(-parA, 0, 0);
+                pos2.Set(-parFacetoCenter + parA, 0, 0);
                 double outerDiameter = pipeDiameter + 2 * parInsulationThickness;
                 // Insulation diameter is capped at twice the face-to-center. For example, a 0.2
                 // pipe with 0.05 insulation and a 0.12 face-to-center would give 0.3; this caps it

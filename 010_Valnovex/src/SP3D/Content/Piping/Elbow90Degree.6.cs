@@ -110,6 +110,7 @@ namespace Valnovex.SP3D.Content.Piping
 
                
                 UtilityFunctions.GetPipingPortData(1, (Part)pipeComponent, ref port1Diameter, ref port1FlangeThickness, ref port1FlangeDiameter, ref xCenter, ref zCenter, true);
+                UtilityFunctions.GetPipingPortData(2, (Part)pipeComponent, ref port2Diameter, ref port2FlangeThickness, ref port2FlangeDiameter, ref xCenter, ref zCenter, true);
                
                 // The bend starts where tangent 1 ends, at x = −R·tan(angle/2), which is where the
                 // cross-section circle is placed.
@@ -146,9 +147,9 @@ namespace Valnovex.SP3D.Content.Piping
                 pos.Set(xPoint * Math.Cos(this.parAngle), xPoint * Math.Sin(this.parAngle), 0);
                 normal.Set(Math.Cos(this.parAngle), Math.Sin(this.parAngle), 0);
                 length = tangentLength2;
-                if (UtilityFunctions.CompareDoubleLessThan(length, port1FlangeThickness))
+                if (UtilityFunctions.CompareDoubleLessThan(length, port2FlangeThickness))
                 {
-                    length = port1FlangeThickness;
+                    length = port2FlangeThickness;
                 }
 
                 physicalPort = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 2, pos, normal, length, true, true);

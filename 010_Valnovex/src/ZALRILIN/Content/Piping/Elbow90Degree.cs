@@ -1,11 +1,11 @@
 using System;
 
-using Valnovex.ZALRILIN.Common.Middle;
-using Valnovex.ZALRILIN.Common.Middle.Services;
-using Valnovex.ZALRILIN.ReferenceData.Middle;
-using Valnovex.ZALRILIN.CommonSymbolFunctions;
+using Valnovex.SP3D.Common.Middle;
+using Valnovex.SP3D.Common.Middle.Services;
+using Valnovex.SP3D.ReferenceData.Middle;
+using Valnovex.SP3D.CommonSymbolFunctions;
 
-namespace Valnovex.ZALRILIN.Content.Piping
+namespace Valnovex.SP3D.Content.Piping
 {
     /// <summary>
     /// Elbow90Degree Symbol Definition Class
@@ -17,8 +17,8 @@ namespace Valnovex.ZALRILIN.Content.Piping
         /// are the outputs of graphic construction of Elbow90Degree.
         /// 
         /// PipeComponenet.
-        /// ZALRILINConnection.
-        private void RunPDB2150(PipeComponent pipeComponent , ZALRILINConnection connection)
+        /// SP3DConnection.
+        private void RunPDB2150(PipeComponent pipeComponent , SP3DConnection connection)
         {
          
             try
@@ -45,10 +45,9 @@ namespace Valnovex.ZALRILIN.Content.Piping
                 if (depend == false)
                     parElbowRadius = Math.Min(parFace1toCenter, parFace2toCenter) - arcStartToCenter;
 
-                // The port-1 tangent is taken from Face2 and the port-2 tangent from Face1. Both
-                // are equal when the faces are equal.
-                tangentLength1 = parFace2toCenter - parElbowRadius - arcStartToCenter;
-                tangentLength2 = parFace1toCenter - parElbowRadius - arcStartToCenter;
+                // Each port's tangent is taken from its own face.
+                tangentLength1 = parFace1toCenter - parElbowRadius - arcStartToCenter;
+                tangentLength2 = parFace2toCenter - parElbowRadius - arcStartToCenter;
                 arcStPointToCenter = parElbowRadius ;
                 yPosition = parElbowRadius;
 
@@ -113,8 +112,8 @@ namespace Valnovex.ZALRILIN.Content.Piping
         ///   are the outputs of graphic construction of Elbow90Degree.
         /// 
         /// PipeComponenet.
-        /// ZALRILINConnection.      
-        private void RunPDB2151(PipeComponent pipeComponent, ZALRILINConnection connection)
+        /// SP3DConnection.      
+        private void RunPDB2151(PipeComponent pipeComponent, SP3DConnection connection)
         {
             try
             {     
@@ -137,8 +136,8 @@ namespace Valnovex.ZALRILIN.Content.Piping
                 if (depend == false)
                     parElbowRadius = Math.Min(parFace1toCenter, parFace2toCenter) - endClub - arcStartToCenter;
 
-                tangentLength1 = parFace2toCenter - parElbowRadius - endClub - arcStartToCenter;
-                tangentLength2 = parFace1toCenter - parElbowRadius - endClub - arcStartToCenter;
+                tangentLength1 = parFace1toCenter - parElbowRadius - endClub - arcStartToCenter;
+                tangentLength2 = parFace2toCenter - parElbowRadius - endClub - arcStartToCenter;
                 arcStPointToCenter = parElbowRadius ;
                 yPosition = parElbowRadius;
 
@@ -215,8 +214,8 @@ namespace Valnovex.ZALRILIN.Content.Piping
         ///   are the outputs of graphic construction of Elbow90Degree.
         /// 
         /// PipeComponenet.
-        /// ZALRILINConnection.      
-        private void RunPDB2152(PipeComponent pipeComponent, ZALRILINConnection connection)
+        /// SP3DConnection.      
+        private void RunPDB2152(PipeComponent pipeComponent, SP3DConnection connection)
         {
             try
             {
@@ -317,8 +316,8 @@ namespace Valnovex.ZALRILIN.Content.Piping
         ///   are the outputs of graphic construction of Elbow90Degree.
         /// 
         /// PipeComponenet.
-        /// ZALRILINConnection.      
-        private void RunPDB2154(PipeComponent pipeComponent, ZALRILINConnection connection)
+        /// SP3DConnection.      
+        private void RunPDB2154(PipeComponent pipeComponent, SP3DConnection connection)
         {
             try
             {
@@ -364,8 +363,8 @@ namespace Valnovex.ZALRILIN.Content.Piping
         ///   are the outputs of graphic construction of Elbow90Degree.
         /// 
         /// PipeComponenet.
-        /// ZALRILINConnection.      
-        private void RunPDB2155(PipeComponent pipeComponent, ZALRILINConnection connection)
+        /// SP3DConnection.      
+        private void RunPDB2155(PipeComponent pipeComponent, SP3DConnection connection)
         {
             try
             {

@@ -8,48 +8,10 @@ using System;
 using System.Collections.ObjectModel;
 using System.Reflection;
 
-namespace Valnovex.SP3D.Content
-{
-    static class CommonSymbolFunctionLoader
-    {
-        internal static void Load()
-        {
-            if (MiddleServiceProvider.SiteMgr.ActiveSite != null && MiddleServiceProvider.SiteMgr.ActiveSite.ActivePlant != null)
-            {
-                Assembly.LoadFile(MiddleServiceProvider.SiteMgr.ActiveSite.ActivePlant.PlantCatalog.SymbolShare + @"\Custom Symbols\CommonSymbolFunctions.dll");
-            }
-        }
-    }
-}
 namespace Valnovex.SP3D.Content.Piping
 {
-    [VariableOutputs]
-    [SymbolVersion("1.0.0.4")]
-
-    [CacheOption(CacheOptionType.Part)]
-
-    public class BallValve : CustomSymbolDefinition
+    public partial class BallValve : CustomSymbolDefinition
     {
-        double parFacetoFace;
-        double parInsulationThickness;
-        double parHandwheelAngle;
-        double parFace1toCenter;
-        double parOffsetFrmValCen;  // Offset from valve center line to the Operator support point
-        double parInletOutletXOffset;
-        double parInletOutletYOffset;
-        [SymbolOutput("ValveBody", "Sphere")]
-        [SymbolOutput("ValveOperator", "Valve Operator")]
-        [SymbolOutput("RightCone", "Cone")]
-        [SymbolOutput("LeftCone", "Cone")]
-        [SymbolOutput("PNoz1", "Nozzle 1")]
-        [SymbolOutput("PNoz2", "Nozzle 2")]
-        [Aspect("Physical", "Physical", AspectID.Physical)]
-        public AspectDefinition m_Physical;
-
-        [SymbolOutput("BallInsulation", "Sphere")]
-        [Aspect("Insulation", "Insulation", AspectID.Insulation)]
-        public AspectDefinition m_Insulation;
-
         /// <summary>
         /// Builds every output in a frame centred on the valve: x runs along the main run, port 1
         /// sits at x = -f1 and port 2 at x = +f2, and side ports 3 and 4 lie on ±z.

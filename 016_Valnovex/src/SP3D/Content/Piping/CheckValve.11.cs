@@ -126,7 +126,7 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // If the bottom of the stem insulation would reach past the jacket outlet
                 // position, it is clipped to end exactly at that outlet.
-                if (UtilityFunctions.CompareDoubleGreaterThan((port1[0] + parInsulationThickness), parYOffJacketOutlet))
+                if (UtilityFunctions.CompareDoubleGreaterThan((port1[0] / 2 + parInsulationThickness), parYOffJacketOutlet))
                 {
                     offsetPos.Set(0, -parYOffJacketOutlet, 0);
                 }

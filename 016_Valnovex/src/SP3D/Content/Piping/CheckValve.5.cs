@@ -44,6 +44,7 @@ namespace Valnovex.SP3D.Content.Piping
 
 
                     Collection<Position> curveCenters = new Collection<Position>();
+                    UtilityFunctions.GetPipingPortData(2, pipeComponent, out port2Diameter, out port2W, out port2CA, out port2Thickness, out port2Diameter2, true);
 
                     // Profile points in the XY plane are revolved about the X axis. The first and
                     // last points lie on the axis, so the revolution closes into a solid.
@@ -52,17 +53,11 @@ namespace Valnovex.SP3D.Content.Piping
                     curveCenters.Add(new Position(0, 0.3 * parBodyDiameter, 0));
                     curveCenters.Add(new Position(0, 0.4 * parBodyDiameter, 0));
                     curveCenters.Add(new Position(0.2 * parFacetoFace, 0.4 * parBodyDiameter, 0));
-                    curveCenters.Add(new Position(0.2 * parFacetoFace, port1Diameter / 2, 0));
-                    curveCenters.Add(new Position(parFacetoFace / 2, port1Diameter / 2, 0));
+                    curveCenters.Add(new Position(0.2 * parFacetoFace, port2Diameter / 2, 0));
+                    curveCenters.Add(new Position(parFacetoFace / 2, port2Diameter / 2, 0));
                     curveCenters.Add(new Position(parFacetoFace / 2, 0, 0));
 
                     m_Physical.Outputs["Body"] = Graphics3D.CreateRevolution(Graphics3D.CreateLineString(curveCenters), new Vector(1, 0, 0), new Position(0, 0, 0), 2 * Math.PI, true);
-
-                    // Port 2 data is read into the port 1 variables here, so from this point on in
-                    // the 455/456 branch port1Diameter and port1W hold port 2 values, and the left
-                    // end (Body_2, Body_3) is sized from port 2. The 2021 and lug branches still
-                    // see the real port 1 values.
-                    UtilityFunctions.GetPipingPortData(2, pipeComponent, out port1Diameter, out port1W, out port1CA, out port1Thickness, out port1Diameter2, true);
 
                     Origin.Set(-0.1 * parFacetoFace / 2, -0.1 * parBodyDiameter, 0);
                     Point.Set(-0.5 * parFacetoFace / 2, -0.1 * parBodyDiameter, 0);
@@ -192,8 +187,8 @@ namespace Valnovex.SP3D.Content.Piping
                 }
 
                 // The insulation section below recomputes its own sizes and reuses temp, temp1,
-                // Origin and Point. Port 2 data is read only here, so the port2 variables keep
-                // their zero starting values until this line.
+                // Origin and Point. Port 2 data is read here (455/456 read it before the body
+                // too), so the port2 variables keep their zero starting values until then.
                 UtilityFunctions.GetPipingPortData(2, pipeComponent, out port2Diameter, out port2W, out port2CA, out port2Thickness, out port2Diameter2, true);
 
                 if (partDataBasis == 455 || partDataBasis == 456)

@@ -60,7 +60,7 @@ namespace Valnovex.SP3D.Content.Piping
                 var insulationLength = 0.35 * parFacetoFace + parInsulationThickness;
                 // When the widened arc would reach past the flange face, it is clipped to end
                 // exactly at the flange.
-                if(!UtilityFunctions.CompareDoubleLessThan(insulationLength, 0.5*parFacetoFace - parInsulationThickness))
+                if(!UtilityFunctions.CompareDoubleLessThan(insulationLength, 0.5*parFacetoFace - flangeThickness))
                 {
                     insulationLength = 0.5 * parFacetoFace - flangeThickness;
                 }                

@@ -88,7 +88,7 @@ namespace Valnovex.SP3D.Content.Piping
             profiles.Add(curve);
 
             circle = Graphics3D.CreateCircle(new Position(-this.parFace1toCenter, 0, 0), new Vector(1, 0, 0), pipeDiameter / 2 + this.parInsulationThickness);
-            profiles.Add(circle);
+            sections.Add(circle);
 
             circle = Graphics3D.CreateCircle(new Position(0, -0.075 * pipeDiameter, 0), new Vector(1, 0, 0), 0.775 * pipeDiameter + this.parInsulationThickness);
             sections.Add(circle);

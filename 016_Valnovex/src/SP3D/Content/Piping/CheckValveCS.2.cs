@@ -4,6 +4,7 @@ using System.Linq;
 using Valnovex.SP3D.Common.Middle;
 using Valnovex.SP3D.Common.Middle.Services;
 using Valnovex.SP3D.ReferenceData.Middle;
+using Valnovex.SP3D.Equipment.Middle;
 using Valnovex.SP3D.Content.Piping;
 using Valnovex.SP3D.CommonSymbolFunctions;
 

@@ -434,7 +434,7 @@ namespace Valnovex.SP3D.Content.Piping
                 {
                     // port1:insulating cyclinder - THIS OUTPUT WILL BE CREATED BASED ON VALUES OF WALL THICKNESS (W1),(TK1),AND OFFSET VALUE (X)
                     Pport1.Set(-0.5 * parFacetoFace, 0, 0);
-                    if (UtilityFunctions.CompareDoubleGreaterThan(parFacetoFace, (-0.5 * parFacetoFace + W1 + parInsulationThickness)))
+                    if (UtilityFunctions.CompareDoubleGreaterThan(parFacetoFace, (W1 + parInsulationThickness)))
                     {
                         Pport2.Set(-0.5 * parFacetoFace + W1 + parInsulationThickness, 0, 0);
                     }
@@ -452,7 +452,7 @@ namespace Valnovex.SP3D.Content.Piping
                 {
                     // port 2:insulating cyclinder - THIS OUTPUT WILL BE CREATED BASED ON VALUES OF WALL THICKNESS (W1),(TK1),AND OFFSET VALUE (X)
                     Pport1.Set(0.5 * parFacetoFace, 0, 0);
-                    if (UtilityFunctions.CompareDoubleGreaterThan(parFacetoFace, (-0.5 * parFacetoFace + W1 + parInsulationThickness)))
+                    if (UtilityFunctions.CompareDoubleGreaterThan(parFacetoFace, (W1 + parInsulationThickness)))
                     {
                         // The port 2 shell runs inward from the right face by the port length plus
                         // the insulation thickness.

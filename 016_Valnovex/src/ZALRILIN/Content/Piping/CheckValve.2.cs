@@ -1,16 +1,16 @@
-namespace Valnovex.ZALRILIN.Content.Piping
+namespace Valnovex.SP3D.Content.Piping
 {
     #region namespaces
     using System;
     using System.Collections.ObjectModel;
 
-    using Valnovex.ZALRILIN.Common;
-    using Valnovex.ZALRILIN.Common.Middle;
-    using Valnovex.ZALRILIN.Common.Middle.Services;
-    using Valnovex.ZALRILIN.CommonSymbolFunctions;
-    using Valnovex.ZALRILIN.ReferenceData;
-    using Valnovex.ZALRILIN.ReferenceData.Middle;
-    using Valnovex.ZALRILIN.Equipment.Middle;
+    using Valnovex.SP3D.Common;
+    using Valnovex.SP3D.Common.Middle;
+    using Valnovex.SP3D.Common.Middle.Services;
+    using Valnovex.SP3D.CommonSymbolFunctions;
+    using Valnovex.SP3D.ReferenceData;
+    using Valnovex.SP3D.ReferenceData.Middle;
+    using Valnovex.SP3D.Equipment.Middle;
     #endregion //namespaces
 
     /// <summary>
@@ -18,7 +18,7 @@ namespace Valnovex.ZALRILIN.Content.Piping
     /// </summary>
     public partial class CheckValve : CustomSymbolDefinition
     {
-        private void RunPDB2144(PipeComponent pipeComponent, ZALRILINConnection connection)
+        private void RunPDB2144(PipeComponent pipeComponent, SP3DConnection connection)
         {
             double flowArea = 0, dNominalFacetoFace = 0, flowWidth = 0, dNominalCenterToPos1 = 0,
                 dFace1toCenter = 0, dNominalCenterToPos2 = 0, dFace2toCenter = 0;

@@ -1,12 +1,12 @@
-namespace Valnovex.ZALRILIN.Content.Piping
+namespace Valnovex.SP3D.Content.Piping
 {
     using System;
     using System.Collections.ObjectModel;
-    using Valnovex.ZALRILIN.Common.Middle;
-    using Valnovex.ZALRILIN.Common.Middle.Services;
-    using Valnovex.ZALRILIN.CommonSymbolFunctions;
-    using Valnovex.ZALRILIN.ReferenceData.Middle;
-    using Valnovex.ZALRILIN.Equipment.Middle;
+    using Valnovex.SP3D.Common.Middle;
+    using Valnovex.SP3D.Common.Middle.Services;
+    using Valnovex.SP3D.CommonSymbolFunctions;
+    using Valnovex.SP3D.ReferenceData.Middle;
+    using Valnovex.SP3D.Equipment.Middle;
 
     public partial class CheckValve : CustomSymbolDefinition
     {
@@ -15,7 +15,7 @@ namespace Valnovex.ZALRILIN.Content.Piping
         /// </summary>
         /// <param name = "pipeComponent">Pipe component instance.</param>
         /// <param name = "connection">Active connection.</param>
-        private void RunPDB3183(PipeComponent pipeComponent, ZALRILINConnection connection)
+        private void RunPDB3183(PipeComponent pipeComponent, SP3DConnection connection)
         {
             try
             {
@@ -151,7 +151,7 @@ namespace Valnovex.ZALRILIN.Content.Piping
                 endPosition.Set(0, parHeightFrmValCen + parInsulationThickness, 0);
                 // The body insulation diameter is limited to the face-to-face so it does not reach
                 // past the end ports.
-                maxPipeDiam = Math.Min(parDiameter + parInsulationThickness, parFacetoFace);
+                maxPipeDiam = Math.Min(parDiameter + 2 * parInsulationThickness, parFacetoFace);
                 m_Insulation.Outputs.Add("InsulatedBody", Graphics3D.CreateCylinder(startPosition, endPosition, maxPipeDiam));
 
                 // A port gets an insulation stub only when its insulation thickness is non-zero.
@@ -199,7 +199,7 @@ namespace Valnovex.ZALRILIN.Content.Piping
         /// </summary>
         /// <param name = "pipeComponent">Pipe component instance.</param>
         /// <param name = "connection">Active connection.</param>
-        private void RunCheckVWithNippleEnds(PipeComponent pipeComponent, ZALRILINConnection connection)
+        private void RunCheckVWithNippleEnds(PipeComponent pipeComponent, SP3DConnection connection)
         {
             double pipeDiam1 = 0, insDiam1 = 0, pipeDiam2 = 0, insDiam2 = 0, insThickness1 = 0, insThickness2 = 0, flag1 = 0, flag2 = 0, flag3 = 0, flag4 = 0;
             try
@@ -333,7 +333,7 @@ namespace Valnovex.ZALRILIN.Content.Piping
         /// </summary>
         /// <param name = "pipeComponent">Pipe component instance.</param>
         /// <param name = "connection">Active connection.</param>
-        private void RunPDB3146(PipeComponent pipeComponent, ZALRILINConnection connection)
+        private void RunPDB3146(PipeComponent pipeComponent, SP3DConnection connection)
         {
             try
             {

@@ -1,0 +1,210 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Valnovex.SP3D.Common.Exceptions;
+using Valnovex.SP3D.Common.Middle;
+using Valnovex.SP3D.Common.Middle.Services;
+using Valnovex.SP3D.Equipment.Middle;
+using Xunit;
+using static Content.Tests.Host;
+
+namespace Content.Tests
+{
+    /// <summary>Tees, crosses, laterals and wyes (folders 021, 023, 030, 035, 040, 046), evaluated as the example does.</summary>
+    public class TeeTests
+    {
+        /// <summary>Catalog port N: pipe OD, flange thickness, flange OD.</summary>
+        private static IEnumerable<string> Port(int n, double od, double thick, double flangeOd) => new[]
+        {
+            "Port" + n + ".PipingOutsideDiameter=" + od, "Port" + n + ".FlangeOrHubThickness=" + thick, "Port" + n + ".FlangeOrHubOutsideDiameter=" + flangeOd,
+        };
+
+        private static CustomSymbolDefinition Run(string symbol, string pdb, IEnumerable<string> ports, params string[] inputs)
+            => Host.Run(new[] { symbol, pdb }.Concat(inputs).Concat(ports));
+
+        // Run ports 0.2 OD (flange 0.3), branch port 3 0.1 OD (flange 0.2).
+        private static readonly IEnumerable<string> ReducingPorts = Port(1, 0.2, 0.02, 0.3).Concat(Port(2, 0.2, 0.02, 0.3)).Concat(Port(3, 0.1, 0.015, 0.2));
+
+        private static double RadiusOf(object body) => body switch
+        {
+            Projection3d p => ((Circle3d)p.Curve).Radius,
+            Revolution3d r => ((Circle3d)r.Curve).Radius,
+            _ => throw new ArgumentException(body.GetType().Name),
+        };
+
+        [Fact]
+        public void EccentricReducingTeeOffsetsTheBranchByHalfTheSizeDifference()
+        {
+            var tee = Run("EccentricReducingTee", "1", ReducingPorts, "Face1toCenter=0.3", "Face2toCenter=0.25", "InsulationThickness=0.05");
+            var noz1 = Output<PipeNozzle>(tee, "Physical", "PNoz1");
+            AssertAt(noz1.Location, -0.3, 0, 0);
+            Assert.Equal(2 * 0.3 - 0.02, noz1.Length, 9);
+            var noz3 = Output<PipeNozzle>(tee, "Physical", "PNoz3");
+            AssertAt(noz3.Location, 0, 0.25, (0.2 - 0.1) / 2);
+            AssertAlong(noz3.NormalVector, 0, 1, 0);
+            var branch = Output<Projection3d>(tee, "Insulation", "InsulatedBranch");
+            AssertAt(((Circle3d)branch.Curve).Center, 0, 0, 0.05);
+            Assert.Equal((0.1 + 2 * 0.05) / 2, RadiusOf(branch), 9);
+        }
+
+        [Fact]
+        public void CrossGenericPlacesFourPortsAndTapersToPortTwo()
+        {
+            var ports = Port(1, 0.2, 0.02, 0.3).Concat(Port(2, 0.15, 0.03, 0.25)).Concat(Port(3, 0.2, 0.02, 0.3)).Concat(Port(4, 0.2, 0.02, 0.3));
+            var cross = Run("CrossGeneric", "1", ports, "Face1toCenter=0.3", "Face2toCenter=0.35", "Face3toCenter=0.25", "Face4toCenter=0.2");
+            var main = Output<PipeNozzle>(cross, "Physical", "MainNozwithLen");
+            AssertAt(main.Location, -0.3, 0, 0);
+            Assert.Equal(0.3, main.Length, 9);
+            AssertAt(Output<PipeNozzle>(cross, "Physical", "Nozzle").Location, 0.35, 0, 0);
+            AssertAt(Output<PipeNozzle>(cross, "Physical", "BranchNozLen").Location, 0, 0.25, 0);
+            AssertAt(Output<PipeNozzle>(cross, "Physical", "BranchNozLen1").Location, 0, -0.2, 0);
+            var taper = Output<Ruled3d>(cross, "Physical", "TaperCone");
+            Assert.Equal(0.1, ((Circle3d)taper.FirstCurve).Radius, 9);
+            AssertAt(((Circle3d)taper.SecondCurve).Center, 0.35 - 0.03, 0, 0);
+            Assert.Equal(0.075, ((Circle3d)taper.SecondCurve).Radius, 9);
+        }
+
+        [Fact]
+        public void CrossGenericSizesEachBranchFromItsOwnPort()
+        {
+            // Ports 3 and 4 differ from each other and from port 2.
+            var ports = Port(1, 0.2, 0.02, 0.3).Concat(Port(2, 0.2, 0.02, 0.3)).Concat(Port(3, 0.2, 0.02, 0.25)).Concat(Port(4, 0.1, 0.015, 0.15));
+            var bend = Run("CrossGeneric", "589", ports, "Face1toCenter=0.3", "Face2toCenter=0.3", "Face3toCenter=0.25", "InsulationThickness=0.05");
+            Assert.Equal(0.1, RadiusOf(Output<Revolution3d>(bend, "Physical", "TaperCone")), 9);
+            Assert.Equal(0.05, RadiusOf(Output<Revolution3d>(bend, "Physical", "BranchNozLen1")), 9);
+
+            var cross = Run("CrossGeneric", "2099", ports, "FacetoCenter=0.3", "BranchFacetoCenter=0.25", "InsulationThickness=0.05");
+            Assert.Equal(0.05, RadiusOf(Output<Projection3d>(cross, "Physical", "Port4Body")), 9);
+            var flange3 = Output<Projection3d>(cross, "Insulation", "BranchInsulation1");
+            Assert.Equal((0.25 + 0.1) / 2, RadiusOf(flange3), 9);
+            Assert.Equal(0.02 + 0.05, flange3.Length, 9);
+            var flange4 = Output<Projection3d>(cross, "Insulation", "InsPort4");
+            Assert.Equal((0.15 + 0.1) / 2, RadiusOf(flange4), 9);
+            Assert.Equal(0.015 + 0.05, flange4.Length, 9);
+        }
+
+        [Fact]
+        public void LateralPlacesTheBranchAlongTheAngle()
+        {
+            var ports = Port(1, 0.2, 0.02, 0.3).Concat(Port(2, 0.2, 0.03, 0)).Concat(Port(3, 0.1, 0.015, 0.2));
+            var lateral = Run("Lateral", "13", ports, "Face1toCenter=0.3", "Face2toCenter=0.25", "Angle=0.6");
+            var noz1 = Output<PipeNozzle>(lateral, "Physical", "PNoz1");
+            AssertAt(noz1.Location, -0.3, 0, 0);
+            Assert.Equal(0.3 + 0.25 - 0.03, noz1.Length, 9);
+            AssertAt(Output<PipeNozzle>(lateral, "Physical", "PNoz2").Location, 0.25, 0, 0);
+            var noz3 = Output<PipeNozzle>(lateral, "Physical", "PNoz3");
+            AssertAt(noz3.Location, 0.25 * Math.Cos(0.6), 0.25 * Math.Sin(0.6), 0);
+            AssertAlong(noz3.NormalVector, Math.Cos(0.6), Math.Sin(0.6), 0);
+            Assert.Equal(0.25, noz3.Length, 9);
+        }
+
+        [Fact]
+        public void LateralInsulatesPortTwoFromPortTwo()
+        {
+            var ports = Port(1, 0.2, 0.02, 0).Concat(Port(2, 0.3, 0.03, 0)).Concat(Port(3, 0.1, 0.015, 0));
+            var lateral = Run("Lateral", "13", ports, "Face1toCenter=0.3", "Face2toCenter=0.25", "InsulationThickness=0.05");
+            Assert.Equal((0.3 + 0.1) / 2, RadiusOf(Output<Projection3d>(lateral, "Insulation", "InsulatedPort2")), 9);
+        }
+
+        [Fact]
+        public void ReducingTeeTapersTheRunToPortTwo()
+        {
+            var ports = Port(1, 0.2, 0.02, 0.3).Concat(Port(2, 0.1, 0.03, 0)).Concat(Port(3, 0.15, 0.015, 0.2));
+            var tee = Run("ReducingTee", "1", ports, "Face1toCenter=0.3", "Face2toCenter=0.25", "Face3toCenter=0.35");
+            var noz1 = Output<PipeNozzle>(tee, "Physical", "PNoz1");
+            AssertAt(noz1.Location, -0.3, 0, 0);
+            Assert.Equal(0.3, noz1.Length, 9);
+            AssertAt(Output<PipeNozzle>(tee, "Physical", "PNoz2").Location, 0.25, 0, 0);
+            var noz3 = Output<PipeNozzle>(tee, "Physical", "PNoz3");
+            AssertAt(noz3.Location, 0, 0.35, 0);
+            Assert.Equal(0.35, noz3.Length, 9);
+            var cone = Output<Cone3d>(tee, "Physical", "TruncCone");
+            Assert.Equal(0.1, cone.BaseRadius, 9);
+            AssertAt(cone.TopCenter, 0.25 - 0.03, 0, 0);
+            Assert.Equal(0.05, cone.TopRadius, 9);
+        }
+
+        [Fact]
+        public void ReducingTeeInsulatesTheRunConeFromPortOneAndChecksEndtoCenter2()
+        {
+            var ports = Port(1, 0.2, 0.02, 0.3).Concat(Port(2, 0.1, 0.03, 0)).Concat(Port(3, 0.15, 0.015, 0.2));
+            var tee = Run("ReducingTee", "2160", ports, "Face1toCenter=0.3", "Face2toCenter=0.25", "Face3toCenter=0.35", "InsulationThickness=0.05");
+            var physical = Output<Cone3d>(tee, "Physical", "TruncCone");
+            var insulation = Output<Cone3d>(tee, "Insulation", "InsulatedBranch");
+            Assert.Equal(physical.BaseRadius + 0.05, insulation.BaseRadius, 9);
+            Assert.Equal(physical.TopRadius + 0.05, insulation.TopRadius, 9);
+
+            var unchecked2 = Run("ReducingTee", "2133", ports, "SeattoCenter1=0.25", "EndtoCenter2=0", "EndtoCenter3=0.22");
+            Assert.Contains("EndtoCenter2", unchecked2.ToDoListMessage.Text);
+        }
+
+        [Fact]
+        public void TrueWyeSplitsTheBranchesAboutTheRunAndTakesFace3ByBasis()
+        {
+            var ports = ReducingPorts;
+            var inputs = new[] { "Face1toCenter=0.3", "Face2toCenter=0.25", "Face3toCenter=0.2", "Angle=1.2" };
+            var wye = Run("TrueWye", "1", ports, inputs);
+            var noz1 = Output<PipeNozzle>(wye, "SimplePhysical", "PNoz1");
+            AssertAt(noz1.Location, -0.3, 0, 0);
+            Assert.Equal(0.3, noz1.Length, 9);
+            var noz2 = Output<PipeNozzle>(wye, "SimplePhysical", "PNoz2");
+            AssertAt(noz2.Location, 0.25 * Math.Cos(0.6), -0.25 * Math.Sin(0.6), 0);
+            AssertAlong(noz2.NormalVector, Math.Cos(0.6), -Math.Sin(0.6), 0);
+            // Basis 1 takes port 3's distance from Face2toCenter, basis 155 from Face3toCenter.
+            AssertAt(Output<PipeNozzle>(wye, "SimplePhysical", "PNoz3").Location, 0.25 * Math.Cos(0.6), 0.25 * Math.Sin(0.6), 0);
+            var wye155 = Run("TrueWye", "155", ports, inputs);
+            var noz3 = Output<PipeNozzle>(wye155, "SimplePhysical", "PNoz3");
+            AssertAt(noz3.Location, 0.2 * Math.Cos(0.6), 0.2 * Math.Sin(0.6), 0);
+            Assert.Equal(0.2, noz3.Length, 9);
+        }
+
+        [Fact]
+        public void TeeBuildsBodyAndBranchFromPortDiameters()
+        {
+            var tee = Run("Tee", "3310", ReducingPorts, "FacetoCenter=0.3", "BranchOutOff=0.05");
+            var body = Output<Projection3d>(tee, "Physical", "Body");
+            AssertAt(((Circle3d)body.Curve).Center, -0.3, 0, 0);
+            Assert.Equal(0.6, body.Length, 9);
+            Assert.Equal(0.1, RadiusOf(body), 9);
+            var branch = Output<Projection3d>(tee, "Physical", "Branch");
+            Assert.Equal(0.1 + 0.05, branch.Length, 9);
+            Assert.Equal(0.05, RadiusOf(branch), 9);
+            AssertAt(Output<PipeNozzle>(tee, "Physical", "PNoz2").Location, 0.3, 0, 0);
+            var noz3 = Output<PipeNozzle>(tee, "Physical", "PNoz3");
+            AssertAt(noz3.Location, 0, 0.15, 0);
+            AssertAlong(noz3.NormalVector, 0, 1, 0);
+        }
+
+        [Fact]
+        public void TeeInsulatesTheBranchFromPortThree()
+        {
+            // 843 (Tee.7) and 852 (the file that reads port data with a named flag).
+            var welded = Run("Tee", "843", ReducingPorts, "Seat1toCenter=0.25", "Seat1toSeat2=0.5", "Seat3toCenter=0.2", "Face2toCenter=0.25", "Face3toCenter=0.25", "InsulationThickness=0.05");
+            Assert.Equal((0.1 + 0.1) / 2, RadiusOf(Output<Projection3d>(welded, "Insulation", "InsulatedBranch")), 9);
+            var flanged = Run("Tee", "852", ReducingPorts, "Face1toCenter=0.3", "FacetoFace=0.6", "Face3toCenter=0.25", "InsulationThickness=0.05");
+            var branch = Output<Projection3d>(flanged, "Insulation", "InsulatedBranch");
+            Assert.Equal((0.1 + 0.1) / 2, RadiusOf(branch), 9);
+            Assert.Equal(0.25 - 0.015, branch.Length, 9);
+        }
+
+        [Theory]
+        [InlineData("CrossGeneric")]
+        [InlineData("EccentricReducingTee")]
+        [InlineData("ReducingTee")]
+        [InlineData("TrueWye")]
+        [InlineData("Tee")]
+        public void UnlistedBasisGivesTheNotSupportedWarning(string symbol)
+        {
+            var result = Host.Run(symbol, "77");
+            Assert.Equal(ToDoMessageTypes.Warning, result.ToDoListMessage.Type);
+            Assert.Contains("77", result.ToDoListMessage.Text);
+        }
+
+        [Fact]
+        public void LateralRefusesAnUnlistedBasis()
+        {
+            var error = Assert.Throws<SymbolErrorException>(() => Host.Run("Lateral", "77"));
+            Assert.Contains("77", error.Message);
+        }
+    }
+}
