@@ -11,11 +11,6 @@ namespace Content.Tests
     /// <summary>ButterflyValve (folder 014) and CheckValve (folder 016), evaluated as the example does.</summary>
     public class ButterflyCheckValveTests
     {
-        private static string[] Ports(double od1, double od2, params string[] more)
-            => new[] { "Port1.PipingOutsideDiameter=" + od1, "Port2.PipingOutsideDiameter=" + od2 }.Concat(more).ToArray();
-
-        private static double Radius(Projection3d cylinder) => ((Circle3d)cylinder.Curve).Radius;
-
         [Fact]
         public void ButterflyValveBodyPortsAndOperatorFollowInputs()
         {

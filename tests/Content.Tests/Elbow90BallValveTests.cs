@@ -12,9 +12,6 @@ namespace Content.Tests
     /// <summary>Elbow90Degree (folder 010) and BallValve (folder 012), evaluated as the example does.</summary>
     public class Elbow90BallValveTests
     {
-        private static string[] Ports(double od1, double od2, params string[] more)
-            => new[] { "Port1.PipingOutsideDiameter=" + od1, "Port2.PipingOutsideDiameter=" + od2 }.Concat(more).ToArray();
-
         private static double EndX(Projection3d body) => ((Circle3d)body.Curve).Center.X + body.Direction.X / body.Direction.Length * body.Length;
 
         [Fact]

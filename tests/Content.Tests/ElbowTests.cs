@@ -20,8 +20,6 @@ namespace Content.Tests
 
         private static CustomSymbolDefinition RunWith(string[] ports, params string[] args) => Run(args.Concat(ports));
 
-        private static double Radius(Projection3d cylinder) => ((Circle3d)cylinder.Curve).Radius;
-
         private static void AssertPort(CustomSymbolDefinition symbol, string name, double x, double y, double dx, double dy, string aspect = "Physical")
         {
             var nozzle = Output<PipeNozzle>(symbol, aspect, name);

@@ -11,10 +11,6 @@ namespace Content.Tests
     /// <summary>ExpnJoint (024), Flange (026), NeedleValve (032), SnglBStrainer (037), TeeStrainer (039) and WyeStrainer (044).</summary>
     public class FlangeStrainerTests
     {
-        /// <summary>Port N with pipe OD, flange thickness and flange OD.</summary>
-        private static string[] Port(int n, double od, double thickness = 0, double flangeOd = 0)
-            => new[] { $"Port{n}.PipingOutsideDiameter={od}", $"Port{n}.FlangeOrHubThickness={thickness}", $"Port{n}.FlangeOrHubOutsideDiameter={flangeOd}" };
-
         private static string[] Args(string symbol, string basis, params string[][] parts)
             => new[] { symbol, basis }.Concat(parts.SelectMany(p => p)).ToArray();
 

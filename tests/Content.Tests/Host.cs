@@ -19,6 +19,17 @@ namespace Content.Tests
 
         internal static CustomSymbolDefinition Run(System.Collections.Generic.IEnumerable<string> args) => SymbolRunner.Runner.Evaluate(args.ToArray());
 
+        /// <summary>Catalog port N: pipe OD, flange thickness, flange OD, then any further Field=value.</summary>
+        internal static string[] Port(int n, double od, double thickness = 0, double flangeOd = 0, params string[] more)
+            => new[] { "PipingOutsideDiameter=" + od, "FlangeOrHubThickness=" + thickness, "FlangeOrHubOutsideDiameter=" + flangeOd }.Concat(more).Select(s => "Port" + n + "." + s).ToArray();
+
+        /// <summary>The pipe ODs of ports 1 and 2, then any further settings.</summary>
+        internal static string[] Ports(double od1, double od2, params string[] more)
+            => new[] { "Port1.PipingOutsideDiameter=" + od1, "Port2.PipingOutsideDiameter=" + od2 }.Concat(more).ToArray();
+
+        /// <summary>The radius of a cylinder's circle.</summary>
+        internal static double Radius(Projection3d cylinder) => ((Circle3d)cylinder.Curve).Radius;
+
         internal static T Output<T>(CustomSymbolDefinition symbol, string aspect, string name)
             => (T)symbol.AspectDefinitions.Single(a => a.Name == aspect).Outputs[name];
 

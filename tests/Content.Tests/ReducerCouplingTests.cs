@@ -14,17 +14,11 @@ namespace Content.Tests
     /// 020, 022, 025, 029, 033, 034, 038, 041, 042, 045), evaluated as the example does.</summary>
     public class ReducerCouplingTests
     {
-        /// <summary>Catalog port N: pipe OD, flange thickness, flange OD, then any further Field=value.</summary>
-        private static IEnumerable<string> Port(int n, double od, double thick, double flangeOd, params string[] more)
-            => new[] { "PipingOutsideDiameter=" + od, "FlangeOrHubThickness=" + thick, "FlangeOrHubOutsideDiameter=" + flangeOd }.Concat(more).Select(s => "Port" + n + "." + s);
-
         // Port 1: 0.168 OD (flange 0.02 thick, 0.28 OD); port 2: 0.114 OD (flange 0.015 thick, 0.22 OD).
         private static readonly IEnumerable<string> Reducing = Port(1, 0.168, 0.02, 0.28).Concat(Port(2, 0.114, 0.015, 0.22));
 
         private static CustomSymbolDefinition Run(string symbol, string pdb, IEnumerable<string> ports, params string[] inputs)
             => Host.Run(new[] { symbol, pdb }.Concat(inputs).Concat(ports));
-
-        private static double Radius(Projection3d body) => ((Circle3d)body.Curve).Radius;
 
         private static Collection<Position> Points(LineString3d line)
         {

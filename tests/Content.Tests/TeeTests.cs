@@ -13,12 +13,6 @@ namespace Content.Tests
     /// <summary>Tees, crosses, laterals and wyes (folders 021, 023, 030, 035, 040, 046), evaluated as the example does.</summary>
     public class TeeTests
     {
-        /// <summary>Catalog port N: pipe OD, flange thickness, flange OD.</summary>
-        private static IEnumerable<string> Port(int n, double od, double thick, double flangeOd) => new[]
-        {
-            "Port" + n + ".PipingOutsideDiameter=" + od, "Port" + n + ".FlangeOrHubThickness=" + thick, "Port" + n + ".FlangeOrHubOutsideDiameter=" + flangeOd,
-        };
-
         private static CustomSymbolDefinition Run(string symbol, string pdb, IEnumerable<string> ports, params string[] inputs)
             => Host.Run(new[] { symbol, pdb }.Concat(inputs).Concat(ports));
 
