@@ -186,7 +186,7 @@ namespace Valnovex.SP3D.CommonSymbolFunctions
         /// </summary>
         public static PipeNozzle CreatePipeNozzle(Part part, SP3DConnection connection, bool lightWeightGraphics, PipingPortOrder index, Position portPosition, Vector dir, bool isFacePosition)
         {
-            return CreatePipeNozzle(part, connection, lightWeightGraphics, (int)index, portPosition, dir, isFacePosition, true);
+            return CreatePipeNozzle(part, connection, lightWeightGraphics, (int)index, portPosition, dir, isFacePosition);
         }
 
         public static PipeNozzle CreatePipeNozzleWithLength(Part part, SP3DConnection connection, int index, Position portPosition, Vector dir, double length, bool isFacePosition, bool flgDimIncludesFaceProj)
@@ -232,7 +232,7 @@ namespace Valnovex.SP3D.CommonSymbolFunctions
 
         public static PipeNozzle CreatePipeNozzleWithLength(Part part, SP3DConnection connection, PipingPortOrder index, Position portPosition, Vector dir, double length, bool isFacePosition)
         {
-            return CreatePipeNozzleWithLength(part, connection, (int)index, portPosition, dir, length, isFacePosition, true);
+            return CreatePipeNozzleWithLength(part, connection, (int)index, portPosition, dir, length, isFacePosition);
         }
 
         /// <summary>
