@@ -9,7 +9,7 @@ using Valnovex.SP3D.ReferenceData.Exceptions;
 
 namespace Valnovex.SP3D.ReferenceData.Middle
 {
-    public enum ConnectionType { Process = 0, Flanged = 1, Male = 2, Female = 3, Mechanical = 4, Unflanged = 5 }
+    public enum ConnectionType { Process = 0, Male = 2, Female = 3, Mechanical = 4, Flanged = 5, Unflanged = 10 }
     public enum OutsidePipingBasis { OutsideDiameter = 0, Ends = 1 }
     public enum MultiPortValveOperatorRequirement { OnePerComponent = 1, MorThanOnePerComponent = 2 }
     public enum FlowDirection { Undefined = 0, In = 1, Out = 2, Bidirectional = 3 }

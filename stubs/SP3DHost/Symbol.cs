@@ -10,7 +10,7 @@ using Valnovex.SP3D.ReferenceData.Middle;
 
 namespace Valnovex.SP3D.Common.Middle
 {
-    public enum AspectID { SimplePhysical = 1, Insulation = 2, Operation = 4, Maintenance = 8, Reference = 16, Physical = 32, Conditions = 64, SimplePhysical_Insulation = 3 }
+    public enum AspectID { SimplePhysical = 1, Physical = 2, Operation = 4, Maintenance = 8, Reference = 16, Insulation = 32, Conditions = 64, SimplePhysical_Insulation = 33 }
 
     public enum CacheOptionType
     {

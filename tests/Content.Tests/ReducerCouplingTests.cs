@@ -84,7 +84,7 @@ namespace Content.Tests
         [Fact]
         public void EccentricOffsetOfWeldedEndsFollowsTheCatalogBasis()
         {
-            var welded = Port(1, 0.168, 0, 0, "PipingInsideDiameter=0.15", "TerminationClass=5").Concat(Port(2, 0.114, 0, 0, "PipingInsideDiameter=0.1", "TerminationClass=5"));
+            var welded = Port(1, 0.168, 0, 0, "PipingInsideDiameter=0.15", "TerminationClass=10").Concat(Port(2, 0.114, 0, 0, "PipingInsideDiameter=0.1", "TerminationClass=10"));
             var ends = Run("Eccentric", "1", welded, "FacetoFace=0.2", "CatalogData.EccentricOffsetBasis=Ends");
             AssertAt(Output<PipeNozzle>(ends, "Physical", "PNoz1").Location, -0.1, (0.15 - 0.1) / 4, 0);
             var outside = Run("Eccentric", "1", welded, "FacetoFace=0.2");

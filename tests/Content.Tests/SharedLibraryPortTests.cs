@@ -234,10 +234,16 @@ namespace Content.Tests
                 UtilityFunctions.UpdateCustomVolumeAndCoG(Connection, cap, 60, physical);
                 IJDAttributesCol values = ((IJDAttributes)physical.Outputs["StrippedWCG"]).get_CollectionOfAttributes("IJWCGPropHolder");
                 Assert.Equal(new object[] { 0.05, 0.025, 0.0, 0.0 }, new[] { "Volume", "CGX", "CGY", "CGZ" }.Select(n => values[n].Value));
-                // No volume, no output; other aspects get none either.
+                // The insulation aspect gets its own output; other aspects, or no volume, get none.
                 AspectDefinition insulation = cap.AspectDefinitions.Single(a => a.Name == "Insulation");
                 UtilityFunctions.UpdateCustomVolumeAndCoG(Connection, cap, 60, insulation);
-                Assert.False(insulation.Outputs.ContainsKey("InsulationWCG") || insulation.Outputs.ContainsKey("StrippedWCG"));
+                Assert.Equal(new[] { "InsulationWCG" }, insulation.Outputs.Select(o => o.Key).Where(k => k.EndsWith("WCG")));
+                foreach (AspectID id in new[] { AspectID.Physical, AspectID.Maintenance })
+                {
+                    var other = new AspectDefinition("Other", "Other", id);
+                    UtilityFunctions.UpdateCustomVolumeAndCoG(Connection, cap, 60, other);
+                    Assert.Empty(other.Outputs);
+                }
                 Assert.Throws<ArgumentNullException>(() => UtilityFunctions.GetVolumeAndCoG(null, 1, 0, 0, 0));
             }
         }
@@ -314,26 +320,26 @@ namespace Content.Tests
             using (var share = new TemporaryShare())
             {
                 // Without the table the nozzle's own diameter; a flanged port drops its projection.
-                Assert.Equal(new[] { 0.06, 0.02, 0.2, 0, 0.01 }, PlacedPortData(5, 1, 0.06, 3, "in"));
+                Assert.Equal(new[] { 0.06, 0.02, 0.2, 0, 0.01 }, PlacedPortData(5, 5, 0.06, 3, "in"));
                 Assert.Equal(0.003, PlacedPortData(5, 2, 0.06, 3, "in")[3]);
                 share.Write("Xml/OutsideDiameterforSymbolGraphics.xml", OutsideDiameterTable);
                 // Estimated basis: interpolated by NPD between 2.375 in and 114.3 mm (4.5 in).
-                Assert.Equal(3.4375 * 0.0254, PlacedPortData(5, 1, 0.06, 3, "in")[0], 9);
-                Assert.Equal(3.4375 * 0.0254, PlacedPortData(5, 1, 0.06, 75, "mm")[0], 9);
+                Assert.Equal(3.4375 * 0.0254, PlacedPortData(5, 5, 0.06, 3, "in")[0], 9);
+                Assert.Equal(3.4375 * 0.0254, PlacedPortData(5, 5, 0.06, 75, "mm")[0], 9);
                 // Other bases: the nozzle's diameter, or a flange factor where it has none.
-                Assert.Equal(0.06, PlacedPortData(6, 1, 0.06, 3, "in")[0]);
-                Assert.Equal(0.1, PlacedPortData(6, 1, 0, 3, "in")[0], 9);
+                Assert.Equal(0.06, PlacedPortData(6, 5, 0.06, 3, "in")[0]);
+                Assert.Equal(0.1, PlacedPortData(6, 5, 0, 3, "in")[0], 9);
                 Assert.Equal(0.06, PlacedPortData(5, 10, 0.06, 3, "in")[0]);
             }
         }
     }
 
-    /// <summary>The site's volume plugin (HVACCustomVolumeCoG.dll): a cylinder of the part's FacetoEnd length, unit section.</summary>
+    /// <summary>The site's volume plugin (HVACCustomVolumeCoG.dll): a cylinder of the part's FacetoEnd length, unit section; none for maintenance.</summary>
     public class HVACVolumeWeightCoG
     {
         public void GetVolumeCoG(string symbol, int partDataBasis, Dictionary<string, double> inputs, out double volume, out double cogX, out double cogY, out double cogZ, AspectID aspect)
         {
-            volume = aspect == AspectID.SimplePhysical ? inputs["FacetoEnd"] : 0;
+            volume = aspect == AspectID.Maintenance ? 0 : inputs["FacetoEnd"];
             cogX = volume / 2;
             cogY = cogZ = 0;
         }
