@@ -41,6 +41,18 @@ namespace Content.Tests
         }
 
         [Fact]
+        public void Basis819InsulationStraightEndsWhereTheBodyStraightEnds()
+        {
+            // The insulation profile's straight and arc start back by depth less offset (0.008), as the body's do.
+            var cap = Run(new[] { "Cap", "819", "CapLength=0.04", "TangentLength=0.02", "CapInsideDia=0.02", "InsulationThickness=0.025", "Port1.SeatingOrGrooveOrSocketDepth=0.01" }.Concat(Port));
+            var body = ((ComplexString3d)Output<Revolution3d>(cap, "Physical", "Body").Curve).Curves;
+            var insulation = ((ComplexString3d)Output<Revolution3d>(cap, "Insulation", "InsulatedBody").Curve).Curves;
+            Assert.Equal(0.012, ((Line3d)body[0]).EndPoint.X, 9);
+            Assert.Equal(0.012, ((Line3d)insulation[0]).EndPoint.X, 9);
+            AssertAt(((EllipticalArc3d)insulation[1]).Center, 0.012, 0.01, 0);
+        }
+
+        [Fact]
         public void UnlistedBasisGivesTheNotSupportedWarning()
         {
             var cap = Run("Cap", "999");

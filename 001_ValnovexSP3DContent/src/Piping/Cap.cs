@@ -271,7 +271,7 @@ namespace Valnovex.SP3D.Content.Piping
                 curveCollection.Clear();
 
                 startPos.Set(-(depth - schedulefaceDiameter), flangeDiameter / 2 + parInsulationThickness, 0.0);
-                endPos.Set(tanLen, startPos.Y, startPos.Z);
+                endPos.Set(-(depth - schedulefaceDiameter - tanLen), startPos.Y, startPos.Z);
                 curveCollection.Add(Graphics3D.CreateLine(startPos, endPos));
 
                 // Same ratio as the body arc with the insulation thickness added to both axes, so
