@@ -507,9 +507,6 @@ namespace Valnovex.SP3D.Content.Piping
 
 
                         /* Updating the Parameters*/
-                        theta = theta - miteredAngle_1;
-
-                        psi = theta + miteredAngle_1 / 2;
                         cosx = 0.5 * pipeDiam / Math.Cos(miteredAngle_1 / 2) * Math.Cos(theta);
                         cosy = 0.5 * pipeDiam / Math.Cos(miteredAngle_1 / 2) * Math.Sin(theta);
                         vecMinor.Set(cosy, -cosx, 0);
@@ -518,6 +515,9 @@ namespace Valnovex.SP3D.Content.Piping
                         cosy = (0.5 * pipeDiam2 + parInsulationThickness) / Math.Cos(miteredAngle_1 / 2) * Math.Sin(theta);
                         vecMinor.Set(cosy, -cosx, 0);
                         pipeMiterCut2 = Graphics3D.CreateEllipse(center, vecMajor, vecMinor, Math.Cos(miteredAngle));
+                        theta = theta - miteredAngle_1;
+
+                        psi = theta + miteredAngle_1 / 2;
                     }
                 }
             }

@@ -27,6 +27,18 @@ namespace Content.Tests
             AssertAlong(nozzle.NormalVector, dx, dy, 0);
         }
 
+        // Three cuts: the second middle segment starts on the cut ellipse the first ended on, pipe and insulation.
+        private static void AssertMiddleSegmentsJoin(CustomSymbolDefinition elbow)
+        {
+            foreach (string aspect in new[] { "Physical", "Insulation" })
+            {
+                var end = (Ellipse3d)Output<Ruled3d>(elbow, aspect, "MiddleSegment_1").SecondCurve;
+                var start = (Ellipse3d)Output<Ruled3d>(elbow, aspect, "MiddleSegment_2").FirstCurve;
+                AssertAt(start.Center, end.Center.X, end.Center.Y, end.Center.Z);
+                AssertAt(start.StartPoint, end.StartPoint.X, end.StartPoint.Y, end.StartPoint.Z);
+            }
+        }
+
         private static readonly double C45 = Math.Cos(Math.PI / 4), T225 = Math.Tan(Math.PI / 8);
 
         [Fact]
@@ -61,6 +73,13 @@ namespace Content.Tests
         }
 
         [Fact]
+        public void MiterElbow90DegMiddleSegmentStartsOnTheCutThePreviousOneEndedOn()
+        {
+            // Without the angle table, each middle segment starts on the previous segment's end ellipse.
+            AssertMiddleSegmentsJoin(RunWith(Ports, "MiterElbow90Deg", "1", "FacetoCenter=0.3", "NoOfMiterCuts=3", "InsulationThickness=0.01"));
+        }
+
+        [Fact]
         public void BentElbow11DegInsulatesPort2FromPort2Data()
         {
             // PDB 10 (reducing): the bend radius leaves port 1's flange as its straight.
@@ -90,6 +109,13 @@ namespace Content.Tests
             var two = RunWith(Ports, "004_ValnovexSP3DContent:Elbow11Deg", "1", "FacetoCenter=0.3", "NoOfMiterCuts=2");
             AssertAt(((Ellipse3d)Output<Ruled3d>(two, "Physical", "Body").SecondCurve).Center, -0.3 + 0.3 / Math.Tan(a / 2) * Math.Tan(a / 4), 0, 0);
             Assert.True(two.AspectDefinitions[0].Outputs.ContainsKey("MiddleSegment_1"));
+        }
+
+        [Fact]
+        public void MiteredElbow11DegMiddleSegmentStartsOnTheCutThePreviousOneEndedOn()
+        {
+            // Each middle segment starts on the previous segment's end ellipse.
+            AssertMiddleSegmentsJoin(RunWith(Ports, "004_ValnovexSP3DContent:Elbow11Deg", "1", "FacetoCenter=0.3", "NoOfMiterCuts=3", "InsulationThickness=0.01"));
         }
 
         [Fact]
@@ -138,6 +164,13 @@ namespace Content.Tests
             AssertPort(elbow, "PNoz2", 0.3 * Math.Cos(a), 0.3 * Math.Sin(a), Math.Cos(a), Math.Sin(a));
             Assert.Equal(0.02 + 0.01, Output<Projection3d>(elbow, "Insulation", "InsulatedNozzle1").Length, 9);
             Assert.Equal(0.015 + 0.01, Output<Projection3d>(elbow, "Insulation", "InsulatedNozzle2").Length, 9);
+        }
+
+        [Fact]
+        public void MiterElbow225DegMiddleSegmentStartsOnTheCutThePreviousOneEndedOn()
+        {
+            // Each middle segment starts on the previous segment's end ellipse.
+            AssertMiddleSegmentsJoin(RunWith(Ports, "MiterElbow225Deg", "1", "FacetoCenter=0.3", "NoOfMiterCuts=3", "InsulationThickness=0.01"));
         }
 
         [Fact]

@@ -189,14 +189,14 @@ namespace Valnovex.SP3D.Content.Piping
 
                         v2.Set(((0.5 * nominalDiameter + parInsulationThickness) / Math.Cos(deltaPhi / 2)) * Math.Sin(dBodyID), -(((0.5 * nominalDiameter + parInsulationThickness) / Math.Cos(deltaPhi / 2)) * Math.Cos(dBodyID)), 0);
                         this.m_Insulation.Outputs["MiddleSegment_" + i.ToString()] = Graphics3D.CreateRuledSurface(circle, Graphics3D.CreateEllipse(position, v1, v2, Math.Cos(deltaAngle)), true);
-                        dBodyID = dBodyID - deltaPhi;
-                        phi = dBodyID + deltaPhi / 2;
-                        // The far ellipses are rebuilt for the next pass with the lowered angle,
-                        // at the same position.
+                        // The far ellipses are rebuilt for the next pass at the same position and
+                        // angle, so the next segment starts on this cut; then the angle is lowered.
                         v2.Set((0.5 * nominalDiameter / Math.Cos(deltaPhi / 2)) * Math.Sin(dBodyID), -((0.5 * nominalDiameter / Math.Cos(deltaPhi / 2)) * Math.Cos(dBodyID)), 0);
                         centerEllipse = Graphics3D.CreateEllipse(position, v1, v2, Math.Cos(deltaAngle));
                         v2.Set(((0.5 * nominalDiameter + parInsulationThickness) / Math.Cos(deltaPhi / 2)) * Math.Sin(dBodyID), -(((0.5 * nominalDiameter + parInsulationThickness) / Math.Cos(deltaPhi / 2)) * Math.Cos(dBodyID)), 0);
                         circle = Graphics3D.CreateEllipse(position, v1, v2, Math.Cos(deltaAngle));
+                        dBodyID = dBodyID - deltaPhi;
+                        phi = dBodyID + deltaPhi / 2;
                     }
                 }
 

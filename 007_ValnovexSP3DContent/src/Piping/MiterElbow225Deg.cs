@@ -281,11 +281,6 @@ namespace Valnovex.SP3D.Content.Piping
                         m_Insulation.Outputs["MiddleSegment_" + i.ToString()] = Graphics3D.CreateRuledSurface(ellipse2, insulationCurve2, true);
 
 
-                        // Moves back by one segment angle so the next pass uses the next cut
-                        // plane.
-                        miterAngle = miterAngle - gamma;
-                        parNormalOutputAngle = miterAngle + gamma / 2;
-                        
                         //Physical Aspect
                         minorAxis.Set(0.5 * Port1NPS / System.Math.Cos(gamma / 2) * System.Math.Sin(miterAngle), -((0.5 * Port1NPS) / System.Math.Cos(gamma / 2) * System.Math.Cos(miterAngle)), 0);
                         ellipse1 = Graphics3D.CreateEllipse(normalOutputPosition, majorAxis, minorAxis, System.Math.Cos(parHalfMiterAngle));
@@ -294,6 +289,11 @@ namespace Valnovex.SP3D.Content.Piping
                         minorAxis.Set((0.5 * Port1NPS + parInsulationThickness) / System.Math.Cos(gamma / 2) * System.Math.Sin(miterAngle), -((0.5 * Port1NPS + parInsulationThickness) / System.Math.Cos(
                                                       gamma / 2) * System.Math.Cos(miterAngle)), 0.00);
                         ellipse2 = Graphics3D.CreateEllipse(normalOutputPosition, majorAxis, minorAxis, System.Math.Cos(parHalfMiterAngle));
+
+                        // Moves back by one segment angle so the next pass uses the next cut
+                        // plane.
+                        miterAngle = miterAngle - gamma;
+                        parNormalOutputAngle = miterAngle + gamma / 2;
                     }
 
                 }
