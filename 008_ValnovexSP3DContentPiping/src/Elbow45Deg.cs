@@ -563,6 +563,7 @@ namespace Valnovex.SP3D.Content.Piping
                             // distances equal the bend's own trim distance, so each nozzle sits
                             // right at the end of the arc.
                             D1 = D2 = Temp * System.Math.Tan(parAngle / 2.0);
+                            T1 = T2 = 0.0;
                             dTrimDist = D1;
                         }
                         else
@@ -1715,7 +1716,7 @@ namespace Valnovex.SP3D.Content.Piping
                 //Cylinder      
                 startPos.Set(endPos.X, endPos.Y, 0);
                 // The port-2 leg continues from the cone end up to the port-2 flange face.
-                endPos.Set(startPos.X + (parSeat2toCenter + depth2 - cptOffset2 - flangeThick2) * Math.Cos(dAngle), startPos.Y + (parSeat2toCenter + depth2 - cptOffset2 - flangeThick2) * Math.Sin(dAngle), 0);
+                endPos.Set((parSeat2toCenter + depth2 - cptOffset2 - flangeThick2) * Math.Cos(dAngle), (parSeat2toCenter + depth2 - cptOffset2 - flangeThick2) * Math.Sin(dAngle), 0);
 
                 m_Physical.Outputs.Add("Cylinder", Graphics3D.CreateCylinder(startPos, endPos, od2, true));
                 m_Insulation.Outputs.Add("InsCylinder", Graphics3D.CreateCylinder(startPos, endPos, od2 + parInsulationThickness * 2.0, true));

@@ -209,6 +209,22 @@ namespace Content.Tests
         }
 
         [Fact]
+        public void Elbow45DegMaxRadiusDropsTheTangentsAndBasis3306CylinderStopsAtThePort2Flange()
+        {
+            // Max radius (basis 1, radius from F 0.04 below the pipe radius): no tangents, the insulation profile starts with the arc.
+            var max = RunWith(Ports, "Elbow45Deg", "1", "FacetoCenter=0.04", "InsulationThickness=0.05");
+            Assert.Equal(-0.04, ((Circle3d)Output<Revolution3d>(max, "Physical", "Body").Curve).Center.X, 9);
+            Assert.Equal(-0.04, ((BSplineCurve3d)Output<Revolution3d>(max, "Insulation", "InsulatedBody").Curve).StartPoint.X, 9);
+            Assert.False(max.AspectDefinitions.Single(a => a.Name == "Insulation").Outputs.ContainsKey("InsulatedTangent2"));
+            // 3306: the port-2 cylinder ends Seat2toCenter less the flange (0.25 - 0.015) from the centre.
+            var e3306 = RunWith(Ports, "Elbow45Deg", "3306", "Seat1toCenter=0.3", "Seat2toCenter=0.25");
+            var cylinder = Output<Projection3d>(e3306, "Physical", "Cylinder");
+            var run = cylinder.Direction;
+            run.Length = cylinder.Length;
+            AssertAt(((Circle3d)cylinder.Curve).Center.Offset(run), 0.235 * C45, 0.235 * C45, 0);
+        }
+
+        [Fact]
         public void LTElbow45DegPlacesPortsFromTangentsAndRadius()
         {
             var elbow = RunWith(Ports, "LTElbow45Deg", "170", "TangentLength1=0.1", "TangentLength2=0.15", "BendRadius=0.2");
