@@ -148,6 +148,20 @@ namespace Content.Tests
         }
 
         [Fact]
+        public void CheckValveSeatBasesShiftTheirNozzlesBySocketDepthAndOffsetOnlyOnce()
+        {
+            // 2143 and 2144 move each nozzle by offset less depth themselves, so it is not a face position (as in 2142).
+            foreach (var pdb in new[] { "2143", "2144" })
+            {
+                var valve = Run(new[] { "CheckValve", pdb, "Face1toCenter=0.15", "Face2toCenter=0.15", "OffsetFrmValCen=0.4" }
+                    .Concat(Ports(0.1, 0.1, "Port1.SeatingOrGrooveOrSocketDepth=0.02", "Port1.FlangeProjectionOrSocketOffset=0.005",
+                                            "Port2.SeatingOrGrooveOrSocketDepth=0.02", "Port2.FlangeProjectionOrSocketOffset=0.005")));
+                AssertAt(Output<PipeNozzle>(valve, "Physical", "PNoz1").Location, -0.135, 0, 0);
+                AssertAt(Output<PipeNozzle>(valve, "Physical", "PNoz2").Location, 0.135, 0, 0);
+            }
+        }
+
+        [Fact]
         public void CheckValveInsulatedSkinHasTheSameThreeSectionsAsTheBody()
         {
             var valve = Run(new[] { "CheckValve", "2143", "Face1toCenter=0.15", "Face2toCenter=0.15", "InsulationThickness=0.025", "OffsetFrmValCen=0.4" }

@@ -156,7 +156,7 @@ namespace Valnovex.SP3D.Content.Piping
             Position port1Position = new Position(-this.parFace1toCenter - cptOffset + depth, 0, 0);
             Vector port1Direction = new Vector(-1, 0, 0);
             PipeNozzle pn1 = (PipeNozzle)PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 1, port1Position, port1Direction,
-                true, true);
+                false, true);
             m_Physical.Outputs.Add("PNoz1", pn1);
 
             // Get port2 dimensions
@@ -166,7 +166,7 @@ namespace Valnovex.SP3D.Content.Piping
             port1Position.Set(this.parFace2toCenter + cptOffset - depth, 0, 0);
             port1Direction.Set(1, 0, 0);
             PipeNozzle pn2 = (PipeNozzle)PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 2, port1Position, port1Direction,
-               true, true);
+               false, true);
             m_Physical.Outputs.Add("PNoz2", pn2);
 
             //Insulation

@@ -135,7 +135,7 @@ namespace Valnovex.SP3D.Content.Piping
                 Position position = new Position(-parFace1toCenter - dFace1toCenter + dNominalCenterToPos1, 0, 0);
                 Vector direction = new Vector(-1, 0, 0);
                 PipeNozzle nozzle = PortHelper.CreatePipeNozzle(pipeComponent, connection,
-                    false, 1, position, direction, true, true);
+                    false, 1, position, direction, false, true);
 
                 m_Physical.Outputs.Add("PNoz1", nozzle);
 
@@ -148,7 +148,7 @@ namespace Valnovex.SP3D.Content.Piping
                 direction.Set(1, 0, 0);
 
                 nozzle = PortHelper.CreatePipeNozzle(pipeComponent, connection, false,
-                    2, position, direction, true, true);
+                    2, position, direction, false, true);
 
                 m_Physical.Outputs.Add("PNoz2", nozzle);
 
