@@ -1733,9 +1733,8 @@ namespace Valnovex.SP3D.Content.Piping
             }
         }
         /// <summary>
-        /// Like base 1, but each nozzle is shifted outward by its port's insulation thickness minus
-        /// its insulation density from the catalogue port data. Ports 3 and 4 reuse the Port1
-        /// variables.
+        /// Like base 1: each nozzle is placed at its face, and each branch nozzle is at least as
+        /// long as its port's thickness. Ports 3 and 4 reuse the Port1 variables.
         /// </summary>
         private void RunPDB3581(PipeComponent pipeComponent, SP3DConnection connection)
         {
@@ -1752,15 +1751,13 @@ namespace Valnovex.SP3D.Content.Piping
             try
             {
             UtilityFunctions.GetPipingPortData(1, pipeComponent, ref Port1Diameter, ref Port1Thickness, ref Port1InsulationDiameter, ref Port1InsulationThickness, ref Port1InsulationDensity, true);
-            // For port 1, the nozzle moves out along -X by Port1InsulationThickness and back by
-            // Port1InsulationDensity.
-            Position P1 = new Position(-this.parFace1toCenter - Port1InsulationThickness + Port1InsulationDensity, 0, 0);
+            Position P1 = new Position(-this.parFace1toCenter, 0, 0);
             Vector normal = new Vector(-1, 0, 0);
             PipeNozzle port1 = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 1, P1, normal, this.parFace1toCenter, true, true);
             this.m_SimplePhysical.Outputs.Add("MainNozwithLen", port1);
 
             UtilityFunctions.GetPipingPortData(2, pipeComponent, ref Port2Diameter, ref Port2Thickness, ref Port2InsulationDiameter, ref Port2InsulationThickness, ref Port2InsulationDensity, true);
-            P1.Set(this.parFace2toCenter + Port2InsulationThickness - Port2InsulationDensity, 0, 0);
+            P1.Set(this.parFace2toCenter, 0, 0);
             normal.Set(1, 0, 0);
             PipeNozzle port2 = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 2, P1, normal, true, true);
             this.m_SimplePhysical.Outputs.Add("Nozzle", port2);
@@ -1784,7 +1781,7 @@ namespace Valnovex.SP3D.Content.Piping
             // From here, Port1Diameter and the other Port1 variables hold port 3 data, then port 4
             // data. Port 1 must be read again before its insulation.
             UtilityFunctions.GetPipingPortData(3, pipeComponent, ref Port1Diameter, ref Port1Thickness, ref Port1InsulationDiameter, ref Port1InsulationThickness, ref Port1InsulationDensity, true);
-            P1.Set(0, this.parFace3toCenter + Port1InsulationThickness - Port1InsulationDensity, 0);
+            P1.Set(0, this.parFace3toCenter, 0);
             normal.Set(0, 1, 0);
             // A branch body length is never shorter than the port's own thickness.
             double t = Math.Max(this.parFace3toCenter ,  Port1Thickness);
@@ -1792,7 +1789,7 @@ namespace Valnovex.SP3D.Content.Piping
             this.m_SimplePhysical.Outputs.Add("BranchNozLen", port3);
 
             UtilityFunctions.GetPipingPortData(4, pipeComponent, ref Port1Diameter, ref Port1Thickness, ref Port1InsulationDiameter, ref Port1InsulationThickness, ref Port1InsulationDensity, true);
-            P1.Set(0, -this.parFace4toCenter - Port1InsulationThickness + Port1InsulationDensity, 0);
+            P1.Set(0, -this.parFace4toCenter, 0);
             normal.Set(0, -1, 0);
             t = this.parFace4toCenter;
             t = Math.Max(t ,  Port1Thickness);

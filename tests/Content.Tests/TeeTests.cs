@@ -78,6 +78,18 @@ namespace Content.Tests
         }
 
         [Fact]
+        public void CrossGeneric3581PlacesEachPortAtItsFaceLikeBasisOne()
+        {
+            // The socket depth and face projection shift each port once, as basis 1 does.
+            var ports = Enumerable.Range(1, 4).SelectMany(n => Port(n, 0.2, 0.02, 0.3, "SeatingOrGrooveOrSocketDepth=0.02", "FlangeProjectionOrSocketOffset=0.005"));
+            var cross = Run("CrossGeneric", "3581", ports, "Face1toCenter=0.3", "Face2toCenter=0.3", "Face3toCenter=0.2", "Face4toCenter=0.2");
+            AssertAt(Output<PipeNozzle>(cross, "Physical", "MainNozwithLen").Location, -0.285, 0, 0);
+            AssertAt(Output<PipeNozzle>(cross, "Physical", "Nozzle").Location, 0.285, 0, 0);
+            AssertAt(Output<PipeNozzle>(cross, "Physical", "BranchNozLen").Location, 0, 0.185, 0);
+            AssertAt(Output<PipeNozzle>(cross, "Physical", "BranchNozLen1").Location, 0, -0.185, 0);
+        }
+
+        [Fact]
         public void LateralPlacesTheBranchAlongTheAngle()
         {
             var ports = Port(1, 0.2, 0.02, 0.3).Concat(Port(2, 0.2, 0.03, 0)).Concat(Port(3, 0.1, 0.015, 0.2));
