@@ -402,7 +402,7 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Insulation.Outputs.Add("InsulatedPort2", Graphics3D.CreateCylinder(pos1, pos2, dDiam, true));
                 // Insulated Port_3
                 dDiam = port1Diameter + 2 * parInsulationThickness;
-                pos1.Set(-(dHead - port1Spec), 0, 0);
+                pos1.Set(-(parSeat1toCenter + port1Status - port1Spec), 0, 0);
                 pos2.Set(dRight - port1Spec, 0, 0);
                 m_Insulation.Outputs.Add("InsulatedPort3", Graphics3D.CreateCylinder(pos1, pos2, dDiam, true));
 
@@ -993,9 +993,8 @@ namespace Valnovex.SP3D.Content.Piping
                 physicalNoz = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 2, position, orientation, true, true);
                 m_Physical.Outputs.Add("PNoz2", physicalNoz);
                 UtilityFunctions.GetPipingPortData(3, pipeComponent, ref port3Diameter, ref port3Temperature, ref port3Pressure, ref port3Rating, ref port3Thickness, true);
-                // Port 3 sits along the Angle input at Face3toCenter, plus the port's rating value
-                // and less its thickness value.
-                position.Set(origin.X + ((parFace3toCenter + port3Rating) - port3Thickness) * Math.Cos(parAngle), origin.Y + ((parFace3toCenter + port3Rating) - port3Thickness) * Math.Sin(parAngle), origin.Z);
+                // Port 3 sits along the Angle input at its face, Face3toCenter, as ports 1 and 2 do.
+                position.Set(origin.X + parFace3toCenter * Math.Cos(parAngle), origin.Y + parFace3toCenter * Math.Sin(parAngle), origin.Z);
                 orientation.Set(Math.Cos(parAngle), Math.Sin(parAngle), 0);
                 physicalNoz = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 3, position, orientation, parFace3toCenter, true, true);
                 m_Physical.Outputs.Add("PNoz3", physicalNoz);

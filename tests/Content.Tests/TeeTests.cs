@@ -113,6 +113,20 @@ namespace Content.Tests
         }
 
         [Fact]
+        public void LateralShiftsPortThreeOnceAndStartsTheRunInsulationFromPortOne()
+        {
+            var ports = Port(1, 0.2, 0.02, 0.3).Concat(Port(2, 0.2, 0.02, 0.3)).Concat(Port(3, 0.2, 0.02, 0.3));
+            // 3580: port 3 is placed at its face, like ports 1 and 2, and shifted once by depth less offset.
+            var lateral = Run("Lateral", "3580", ports.Concat(new[] { "Port3.SeatingOrGrooveOrSocketDepth=0.01", "Port3.FlangeProjectionOrSocketOffset=0.003" }),
+                "Face1toCenter=0.3", "Face2toCenter=0.3", "Face3toCenter=0.25", "Angle=0.6");
+            AssertAt(Output<PipeNozzle>(lateral, "Physical", "PNoz3").Location, 0.243 * Math.Cos(0.6), 0.243 * Math.Sin(0.6), 0);
+            // 2088: the run insulation starts a flange thickness in from port 1's end, Seat1 + port-1 depth (not port 3's).
+            var seats = Run("Lateral", "2088", ports.Concat(new[] { "Port1.SeatingOrGrooveOrSocketDepth=0.01", "Port3.SeatingOrGrooveOrSocketDepth=0.004" }),
+                "Seat1toCenter=0.185", "Seat3toCenter=0.185", "Angle=0.6", "InsulationThickness=0.05");
+            AssertAt(((Circle3d)Output<Projection3d>(seats, "Insulation", "InsulatedPort3").Curve).Center, -(0.185 + 0.01 - 0.02), 0, 0);
+        }
+
+        [Fact]
         public void ReducingTeeTapersTheRunToPortTwo()
         {
             var ports = Port(1, 0.2, 0.02, 0.3).Concat(Port(2, 0.1, 0.03, 0)).Concat(Port(3, 0.15, 0.015, 0.2));
