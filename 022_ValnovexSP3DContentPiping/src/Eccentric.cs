@@ -729,7 +729,7 @@ namespace Valnovex.SP3D.Content.Piping
                 {
                     startPoint.Set(-parSeattoSeat / 2 - (depth1 - cptOffset1), 0, 0);
                     endPoint.Set(-parSeattoSeat / 2 - (depth1 - cptOffset1) + flangeThickness1 + parInsulationThickness, 0, 0);
-                    if (!UtilityFunctions.CompareDoubleLessThanOrEqualTo(0.2 * parSeattoSeat, parInsulationThickness))
+                    if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(0.2 * parSeattoSeat, parInsulationThickness))
                         endPoint.Set(-parSeattoSeat / 2 - (depth1 - cptOffset1) + flangeThickness1 + 0.25 * parSeattoSeat, 0, 0);
                     m_Insulation.Outputs.Add("InsPort1", Graphics3D.CreateCylinder(startPoint, endPoint, flangeDiameter1 + 2 * parInsulationThickness, true));
                 }
@@ -737,7 +737,7 @@ namespace Valnovex.SP3D.Content.Piping
                 {
                     startPoint.Set(parSeattoSeat / 2 + (depth2 - cptOffset2), 0, 0);
                     endPoint.Set(parSeattoSeat / 2 + (depth2 - cptOffset2) - flangeThickness2 - parInsulationThickness, 0, 0);
-                    if (!UtilityFunctions.CompareDoubleLessThanOrEqualTo(parSeattoSeat / 2, parInsulationThickness))
+                    if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(parSeattoSeat / 2, parInsulationThickness))
                         endPoint.Set(0, 0, 0);
                     m_Insulation.Outputs.Add("InsulatedPort2", Graphics3D.CreateCylinder(startPoint, endPoint, flangeDiameter2 + 2 * parInsulationThickness, true));
                 }

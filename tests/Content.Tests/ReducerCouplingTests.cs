@@ -102,6 +102,16 @@ namespace Content.Tests
         }
 
         [Fact]
+        public void Eccentric3316LimitsItsFlangeInsulationOnlyWhenTheInsulationIsThickLikeConcentric3317()
+        {
+            // With insulation thinner than the limits, each flange insulation runs flange thickness plus insulation.
+            var ports = Port(1, 0.1, 0.015, 0.2).Concat(Port(2, 0.2, 0.02, 0.3));
+            var reducer = Run("Eccentric", "3316", ports, "SeattoSeat=0.4", "InsulationThickness=0.025");
+            Assert.Equal(0.015 + 0.025, Output<Projection3d>(reducer, "Insulation", "InsPort1").Length, 9);
+            Assert.Equal(0.02 + 0.025, Output<Projection3d>(reducer, "Insulation", "InsulatedPort2").Length, 9);
+        }
+
+        [Fact]
         public void FerruleInsulationStepsFromTheFlangeToPortTwoAfterTheFerrule()
         {
             var ferrule = Run("Ferrule", "2072", Port(1, 0.06, 0.01, 0.1).Concat(Port(2, 0.05, 0.008, 0.09)), "FacetoFace=0.08", "FerruleThickness=0.005", "InsulationThickness=0.025");
