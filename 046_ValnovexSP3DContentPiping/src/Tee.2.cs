@@ -186,7 +186,7 @@ namespace Valnovex.SP3D.Content.Piping
                 //But as projection points set the origin at (0,0,0) as the body is a symmetric component in XY plane
                 m_Physical.Outputs.Add("Body",
                     Graphics3D.CreateCylinder(new Position(-(parFacetoCenter + holeDiameter[0]), 0, 0),
-                    new Position((parFace2toCenter - holeDiameter[1]), 0, 0),
+                    new Position((parFace2toCenter + holeDiameter[1]), 0, 0),
                     nominalDiameter[0], true));
                 m_Physical.Outputs.Add("Branch",
                     Graphics3D.CreateCylinder(new Position(0, 0, 0), new Position(0, (parFace3toCenter - holeDiameter[2]), 0),
@@ -242,9 +242,8 @@ namespace Valnovex.SP3D.Content.Piping
 
                 if (UtilityFunctions.CompareDoubleEqualTo(depth[1], 0))
                     depth[1] = 0.0001;
-                // Ports 2 and 3 size their insulation from flangeDiam against pipeDiam, while port
-                // 1 takes the larger of its outside and nominal diameters instead.
-                if (UtilityFunctions.CompareDoubleGreaterThan(flangeDiam, pipeDiam))
+                // Ports 2 and 3, like port 1, take the larger of their outside and nominal diameters.
+                if (UtilityFunctions.CompareDoubleGreaterThan(outsideDiameter[1], nominalDiameter[1]))
                     dvarOutDia = (outsideDiameter[1] + (2 * parInsulationThickness));
                 else
                 dvarOutDia = (nominalDiameter[1] + (2 * parInsulationThickness));
@@ -266,7 +265,7 @@ namespace Valnovex.SP3D.Content.Piping
                 // branch insulation reach the full parFace3toCenter.
                 if (UtilityFunctions.CompareDoubleEqualTo(depth[2], 0))
                     depth[2] = 0.0001;
-                if (UtilityFunctions.CompareDoubleGreaterThan(flangeDiam, pipeDiam))
+                if (UtilityFunctions.CompareDoubleGreaterThan(outsideDiameter[2], nominalDiameter[2]))
                     dvarOutDia = (outsideDiameter[2] + (2 * parInsulationThickness));
                 else
                 dvarOutDia = (nominalDiameter[2] + (2 * parInsulationThickness));

@@ -369,8 +369,9 @@ namespace Valnovex.SP3D.Content.Piping
 				oPort = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 1, new Position(-parSeat1toCenter - cptOffset, 0, 0), new Vector(-1, 0, 0), parSeat1toSeat2 + depth + depth3, false, true);
 				m_Physical.Outputs.Add("PNoz1", oPort);
 
-				// Port 2 sits at seat 1 to seat 2 distance minus seat 1 to centre, plus port 1's
+				// Port 2 sits at seat 1 to seat 2 distance minus seat 1 to centre, plus its own
 				// cptOffset, facing +X.
+				UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth, true);
 				oPort = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 2, new Position(parSeat1toSeat2 - parSeat1toCenter + cptOffset, 0, 0), new Vector(+1, 0, 0), false, true);
 				m_Physical.Outputs.Add("PNoz2", oPort);
 				// Port 3 faces outward along parAngle at seat-to-centre plus its own cptOffset.
@@ -401,7 +402,7 @@ namespace Valnovex.SP3D.Content.Piping
 				outputNumber = 1;
 				m_Insulation.Outputs.Add("CurSur_" + outputNumber, revsurface);
 				
-				// Re-reads port 1 data, because the port 3 read above overwrote flangeThick and
+				// Re-reads port 1 data, because the port 2 and 3 reads above overwrote flangeThick and
 				// flangeDiam.
 				UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth, true);
 				double flangeThick1 = 0, flangeDiam1 = 0, cptOffset1 = 0, depth1 = 0;

@@ -383,9 +383,6 @@ namespace Valnovex.SP3D.Content.Piping
                     Diam1 = parSeat3toCenter + depth;
                     Diam2 = parSeat3toCenter + depth;
                 }
-                // This replaces the value computed above. The swept circle radius here is the
-                // branch diameter plus twice the insulation, then limited below Diam1.
-                insThick = (m_ASDiameter + (2 * parInsulationThickness));
                 //If padd thick > surf pipe rad
                 if (UtilityFunctions.CompareDoubleLessThan(Diam1, insThick))
                 {

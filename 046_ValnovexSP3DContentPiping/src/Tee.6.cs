@@ -201,11 +201,11 @@ namespace Valnovex.SP3D.Content.Piping
                 {
                     insDiam = flangeDiam3 + 2 * parInsulationThickness;
                     pointLCS.Set(parFace3toCenter * Math.Cos(parAngle),
-                                 parFace3toCenter * Math.Sin(parAngle), flangeDiam3 / 2);
+                                 parFace3toCenter * Math.Sin(parAngle), -flangeDiam3 / 2);
                     // The branch flange insulation extends one insulation thickness past the
                     // flange toward the header.
                     pointRCS.Set((parFace3toCenter - flangeThick3 - parInsulationThickness) * Math.Cos(parAngle),
-                                 (parFace3toCenter - flangeThick3 - parInsulationThickness) * Math.Sin(parAngle), flangeDiam3 / 2);
+                                 (parFace3toCenter - flangeThick3 - parInsulationThickness) * Math.Sin(parAngle), -flangeDiam3 / 2);
                     objOutputBody = Graphics3D.CreateCylinder(pointLCS, pointRCS, insDiam, true);
                     m_Insulation.Outputs.Add("InsulatedBody", objOutputBody);
                     branchCount++;

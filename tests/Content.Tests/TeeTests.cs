@@ -196,6 +196,31 @@ namespace Content.Tests
         }
 
         [Fact]
+        public void TeeBodiesPortsAndInsulationMeetTheirOwnPorts()
+        {
+            // 1: the body reaches both ports (face plus projection); ports 2 and 3 insulate over their own flanges.
+            var ports = Enumerable.Range(1, 3).SelectMany(n => Port(n, 0.2, 0.02, 0.3, "FlangeProjectionOrSocketOffset=0.003"));
+            var tee = Run("Tee", "1", ports, "FacetoCenter=0.2", "InsulationThickness=0.025");
+            var body = Output<Projection3d>(tee, "Physical", "Body");
+            AssertAt(((Circle3d)body.Curve).Center, -0.203, 0, 0);
+            Assert.Equal(0.406, body.Length, 9);
+            Assert.Equal(0.175, RadiusOf(Output<Projection3d>(tee, "Insulation", "InsulatedPort2")), 9);
+            Assert.Equal(0.175, RadiusOf(Output<Projection3d>(tee, "Insulation", "InsulatedPort3")), 9);
+            // 828: port 2 sits out by its own offset.
+            var small = Enumerable.Range(1, 4).SelectMany(n => Port(n, 0.1, 0.02, 0.1));
+            var seats = Run("Tee", "828", small.Concat(new[] { "Port1.FlangeProjectionOrSocketOffset=0.004", "Port2.FlangeProjectionOrSocketOffset=0.001" }),
+                "Seat1toCenter=0.15", "Seat1toSeat2=0.33", "Seat3toCenter=0.15");
+            AssertAt(Output<PipeNozzle>(seats, "Physical", "PNoz2").Location, 0.181, 0, 0);
+            // 832: the insulated sweep's radius is half the branch OD plus the insulation.
+            var reduced = Run("Tee", "832", Ports(0.2, 0.2, "Port3.PipingOutsideDiameter=0.1"), "FacetoFace=0.4", "Face1toCenter=0.2", "Face3toCenter=0.2", "InsulationThickness=0.025");
+            Assert.Equal(0.05 + 0.025, RadiusOf(Output<Revolution3d>(reduced, "Insulation", "CurSur_1")), 9);
+            // 836: port 3's flange insulation sits on port 3's side (-Z).
+            var twin = Run("Tee", "836", small, "FacetoFace=0.4", "Face1toCenter=0.2", "Face3toCenter=0.2", "InsulationThickness=0.025");
+            AssertAt(Output<PipeNozzle>(twin, "Physical", "PNoz2").Location, 0, 0.2, -0.05);
+            AssertAt(((Circle3d)Output<Projection3d>(twin, "Insulation", "InsulatedBody").Curve).Center, 0, 0.2, -0.05);
+        }
+
+        [Fact]
         public void TeeInsulatesTheBranchFromPortThree()
         {
             // 843 (Tee.7) and 852 (the file that reads port data with a named flag).
