@@ -3066,15 +3066,15 @@ namespace Valnovex.SP3D.Content.Piping
             }
             else
             {
-                // Casing styles: the insulation body is twice the pipe diameter, matching the
-                // casing cylinder rather than the specialty diameter.
+                // Casing styles: the insulation body is the casing cylinder (twice the pipe
+                // diameter) plus the insulation, rather than the specialty diameter.
                 if (partDataBasis == 937 || partDataBasis == 944)
                 {
                     // Create insulation
                     ptFlg11.Set(-(parFacetoFace / 2.0), 0, 0);
                     ptFlg12.Set((parFacetoFace / 2.0), 0, 0);
                     m_InsulationAspect.Outputs["ObjCyl_1"] =
-                        Graphics3D.CreateCylinder(ptFlg11, ptFlg12, 2.0 * pipeDiam, true);
+                        Graphics3D.CreateCylinder(ptFlg11, ptFlg12, (2.0 * pipeDiam + (2 * parInsulationThickness)), true);
                     //create insulation for Flange1
                     index = 1;
                     // Flange insulation is added only when the port has a flange; a zero thickness

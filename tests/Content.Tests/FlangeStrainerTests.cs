@@ -71,6 +71,19 @@ namespace Content.Tests
         }
 
         [Fact]
+        public void ExpansionJointCasingInsulationAddsTheThicknessOnEachSide()
+        {
+            // PDB 937 and 944: the body insulation is the casing (twice the pipe OD) plus 2t.
+            foreach (var basis in new[] { "937", "944" })
+                foreach (var thickness in new[] { 0.025, 0.1 })
+                {
+                    var joint = Run(Args("ExpnJoint", basis, new[] { "FacetoFace=0.3", "OuterCasingLength=0.2", "InsulationThickness=" + thickness },
+                        Port(1, 0.114), Port(2, 0.114), Port(3, 0.03), Port(4, 0.03)));
+                    Assert.Equal(0.114 + thickness, Circle(joint, "Insulation", "ObjCyl_1").Radius, 9);
+                }
+        }
+
+        [Fact]
         public void FlangeBodyIsThePortPipeOverFaceToFace()
         {
             var flange = Run(Args("Flange", "3417", new[] { "FacetoFace=0.12", "InsulationThickness=0.02" }, Port(1, 0.1, 0.02, 0.2), Port(2, 0.08, 0.01, 0.15)));
