@@ -738,13 +738,13 @@ namespace Valnovex.SP3D.Content.Piping
                     // X is set back by half the insulated length so the box centres on the origin.
                     // Y uses the same midpoint rule as pattern VI above.
                     helper.ActivePosition = new Position(-insulatedLength / 2, (-h1 / 2 + (length / 2 + offset)) / 2, 0);
-                    boInsulatedBody = helper.CreateBox(null, insulatedLength, h1 / 2 + (length / 2 + offset), insulatedDia);
+                    boInsulatedBody = helper.CreateBox(null, insulatedLength, h1 / 2 + (length / 2 + offset) + (2 * parInsulationThickness), insulatedDia);
                     m_Insulation.Outputs["InsulatedBody"] = boInsulatedBody;
                 }
                 else if (drillingTemplatePattern == DrillingTemplatePatternType.TypeVIII)
                 {
                     helper.ActivePosition = new Position(-insulatedLength / 2, (0.85 * offset - 0.15 * width) / 2, 0);
-                    boInsulatedBody = helper.CreateBox(null, insulatedLength, 1.15 * (width + offset), insulatedDia);
+                    boInsulatedBody = helper.CreateBox(null, insulatedLength, 1.15 * (width + offset) + 2 * parInsulationThickness, insulatedDia);
                     m_Insulation.Outputs["InsulatedBody"] = boInsulatedBody;
                 }
             }

@@ -119,6 +119,23 @@ namespace Content.Tests
         }
 
         [Fact]
+        public void FlangeWithSidePortInsulationBoxAddsTheThicknessAboveAndBelow()
+        {
+            // PDB 991: the Type VI and Type VIII boxes reach t beyond the body on each side in Y, as PDB 1's do.
+            foreach (var (pattern, low, high) in new[] { ("TypeVI", -0.1145, 0.15), ("TypeVIII", -0.0725, 0.1) })
+                foreach (var thickness in new[] { 0.025, 0.1 })
+                {
+                    var flange = Run(Args("Flange", "991", new[] { "InsulationThickness=" + thickness }, Port(1, 0.1, 0.02, 0.229), Port(2, 0.05),
+                        new[] { "Port1.TerminationClass=5", "Port1.DrillingTemplate.DrillingTemplatePattern=" + pattern, "Port1.DrillingTemplate.Length=0.2",
+                            "Port1.DrillingTemplate.Width=0.1", "Port1.DrillingTemplate.Offset=0.05" }));
+                    var points = new Collection<Position>();
+                    ((LineString3d)Output<Projection3d>(flange, "Insulation", "InsulatedBody").Curve).GetPoints(ref points);
+                    Assert.Equal(low - thickness, points.Min(p => p.Y), 9);
+                    Assert.Equal(high + thickness, points.Max(p => p.Y), 9);
+                }
+        }
+
+        [Fact]
         public void NeedleValvePlacesBodyPortsAndItsOperator()
         {
             var valve = Run(Args("NeedleValve", "1", new[] { "FacetoFace=0.1", "OperatorHeight=0.2", "OffsetFrmValCen=0.03", "HandwheelAngle=1.5707963267948966",
