@@ -141,11 +141,11 @@ namespace Content.Tests
             var valve = Run(Args("NeedleValve", "1", new[] { "FacetoFace=0.1", "OperatorHeight=0.2", "OffsetFrmValCen=0.03", "HandwheelAngle=1.5707963267948966",
                 "InsulationThickness=0.025", "Port1.SeatingOrGrooveOrSocketDepth=0.01", "Port2.SeatingOrGrooveOrSocketDepth=0.01",
                 "Operator=Handwheel", "Operator.IJUAOffsetFrmValCen.OffsetFrmValCen=0", "Operator.IJUAValveOperator.OperatorHeight=0" }, Port(1, 0.05), Port(2, 0.05)));
-            // The body stands 0.6 * OperatorHeight tall, 0.7 * (F - both depths) across.
+            // The body stands 0.6 * OperatorHeight tall, 0.7 * (F - both flange thicknesses) across; socket depths do not count.
             var body = Output<Projection3d>(valve, "Physical", "Body");
             AssertAlong(body.Direction, 0, 1, 0);
             Assert.Equal(0.12, body.Length, 9);
-            Assert.Equal(0.35 * 0.08, ((Circle3d)body.Curve).Radius, 9);
+            Assert.Equal(0.35 * 0.1, ((Circle3d)body.Curve).Radius, 9);
             var port1 = Output<PipeNozzle>(valve, "Physical", "PNoz1");
             Assert.Equal(0.05, port1.Length, 9);
             var operatorOcc = Output<ComponentOcc>(valve, "Physical", "ValveOperator");
@@ -153,6 +153,18 @@ namespace Content.Tests
             AssertAlong(operatorOcc.XAxis, 0, 0, 1);
             Assert.Equal(0.03, operatorOcc.GetPropertyValue("IJUAOffsetFrmValCen", "OffsetFrmValCen"));
             Assert.Equal(0.2, operatorOcc.GetPropertyValue("IJUAValveOperator", "OperatorHeight"));
+        }
+
+        [Fact]
+        public void NeedleValveBodyNarrowsByTheFlangeThicknessesNotTheSocketDepths()
+        {
+            // Each basis sizes its body from the face-to-face length less both ports' flange thicknesses (0.1 - 2 * 0.01).
+            var ports = Port(1, 0.05, 0.01, 0.1, "SeatingOrGrooveOrSocketDepth=0.004").Concat(Port(2, 0.05, 0.01, 0.1, "SeatingOrGrooveOrSocketDepth=0.004")).ToArray();
+            foreach (var (basis, length, body, radius) in new[] { ("1", "FacetoFace=0.1", "Body", 0.35), ("1053", "FacetoFace=0.1", "ValveBody2", 0.45), ("1054", "FacetoCenter=0.05", "Body", 0.35) })
+            {
+                var valve = Run(Args("NeedleValve", basis, new[] { length, "Operator=Handwheel" }, ports));
+                Assert.Equal(radius * 0.08, Circle(valve, "Physical", body).Radius, 9);
+            }
         }
 
         [Fact]

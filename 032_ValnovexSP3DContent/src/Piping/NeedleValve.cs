@@ -274,10 +274,10 @@ namespace Valnovex.SP3D.Content.Piping
                 double port1T = 0.0, port2D = 0.0, port2D1 = 0.0, port2D2 = 0.0;
                 double port2W = 0.0, port2T = 0.0;
 
-                UtilityFunctions.GetPipingPortData(1, pipePart, ref port1D, ref port1D2,
-                                                   ref port1D1, ref port1W, ref port1T, true);
-                UtilityFunctions.GetPipingPortData(2, pipePart, ref port2D, ref port2D2,
-                                                   ref port2D1, ref port2W, ref port2T, true);
+                UtilityFunctions.GetPipingPortData(1, pipePart, ref port1D, ref port1T,
+                                                   ref port1D1, ref port1W, ref port1D2, true);
+                UtilityFunctions.GetPipingPortData(2, pipePart, ref port2D, ref port2T,
+                                                   ref port2D1, ref port2W, ref port2D2, true);
 
                 // parameters
                 parFacetoFace = m_FacetoFace.Value; // not used here; mm;
@@ -384,10 +384,10 @@ namespace Valnovex.SP3D.Content.Piping
                 double port1T = 0.0, port2D = 0.0, port2D1 = 0.0, port2D2 = 0.0;
                 double port2W = 0.0, port2T = 0.0;
 
-                UtilityFunctions.GetPipingPortData(1, pipePart, ref port1D, ref port1D2,
-                                                   ref port1D1, ref port1W, ref port1T, true);
-                UtilityFunctions.GetPipingPortData(2, pipePart, ref port2D, ref port2D2,
-                                                   ref port2D1, ref port2W, ref port2T, true);
+                UtilityFunctions.GetPipingPortData(1, pipePart, ref port1D, ref port1T,
+                                                   ref port1D1, ref port1W, ref port1D2, true);
+                UtilityFunctions.GetPipingPortData(2, pipePart, ref port2D, ref port2T,
+                                                   ref port2D1, ref port2W, ref port2D2, true);
 
                 // parameters
                 parFacetoFace = m_FacetoFace.Value; // not used here; mm;
@@ -487,10 +487,10 @@ namespace Valnovex.SP3D.Content.Piping
                 double port1T = 0.0, port2D = 0.0, port2D1 = 0.0, port2D2 = 0.0;
                 double port2W = 0.0, port2T = 0.0;
 
-                UtilityFunctions.GetPipingPortData(1, pipePart, ref port1D, ref port1D2,
-                                                   ref port1D1, ref port1W, ref port1T, true);
-                UtilityFunctions.GetPipingPortData(2, pipePart, ref port2D, ref port2D2,
-                                                   ref port2D1, ref port2W, ref port2T, true);
+                UtilityFunctions.GetPipingPortData(1, pipePart, ref port1D, ref port1T,
+                                                   ref port1D1, ref port1W, ref port1D2, true);
+                UtilityFunctions.GetPipingPortData(2, pipePart, ref port2D, ref port2T,
+                                                   ref port2D1, ref port2W, ref port2D2, true);
 
                 // parameters
                 parFacetoCenter = m_FacetoCenter.Value; // not used here; mm;
