@@ -1165,8 +1165,8 @@ namespace Valnovex.SP3D.Content.Piping
                         pipeNozzle2Origin.Set(-parCentertoBottom + drainOffset, -parOffset1 - coverDiameter / 2, 0);
                         pipeNozzle2Direction.Set(0, -1, 0);
                     }
-                // From here on, npd and the related values describe port 3. All insulation below
-                // is sized with them.
+                // From here on, npd and the related values describe port 3, until the port 1 and
+                // port 2 insulation below reads its own port's data again.
                 if (pipeComponent.IsModelComponent)
                 {
                     port3 = PortHelper.CreateDynamicPipePort(connection, 3, parNpd3, parNpdUnitType3, (int)parEndPreparation3, (int)parScheduleThickness3, (int)parEndStandard3, (int)parPressureRating3, (int)parFlowDirection3, parId3,
@@ -1283,6 +1283,14 @@ namespace Valnovex.SP3D.Content.Piping
                             pos1.Set(-parFace1toCenter, 0, 0);
                             pos2.Set(-parCentertoBottom, 0, 0);
                         }
+                if (pipeComponent.IsModelComponent)
+                {
+                    UtilityFunctions.GetPipingPortData(pipeComponent, port1, ref npd, ref insulationThickness, ref schdThickness, ref pressureRating, ref endPreparation);
+                }
+                else
+                {
+                    UtilityFunctions.GetPipingPortData(1, pipeComponent, ref npd, ref insulationThickness, ref schdThickness, ref pressureRating, ref endPreparation);
+                }
                 var insCover = Graphics3D.CreateCylinder(pos1, pos2, npd + 2.0 * parInsulationThickness, true);
                 m_Insulation.Outputs["InsCover"] = insCover;
 
@@ -1345,6 +1353,14 @@ namespace Valnovex.SP3D.Content.Piping
                                 pos1.Set(0, -parOffset1 - parFace2toBranch, 0);
                                 pos2.Set(0, -parOffset1, 0);
                             }
+                if (pipeComponent.IsModelComponent)
+                {
+                    UtilityFunctions.GetPipingPortData(pipeComponent, port2, ref npd, ref insulationThickness, ref schdThickness, ref pressureRating, ref endPreparation);
+                }
+                else
+                {
+                    UtilityFunctions.GetPipingPortData(2, pipeComponent, ref npd, ref insulationThickness, ref schdThickness, ref pressureRating, ref endPreparation);
+                }
                 var insPort2 = Graphics3D.CreateCylinder(pos1, pos2, npd + 2.0 * parInsulationThickness, true);
                 m_Insulation.Outputs["InsPort2"] = insPort2;
 
@@ -1624,6 +1640,15 @@ namespace Valnovex.SP3D.Content.Piping
                 insThickLength = npd + 2.0 * parInsulationThickness;
                 var insCover = Graphics3D.CreateCylinder(pos1, pos2, insThickLength, true);
                 m_Insulation.Outputs["InsCover"] = insCover;
+                // Each port's insulation below reads that port's data again; port 2's was read last.
+                if (pipeComponent.IsModelComponent)
+                {
+                    UtilityFunctions.GetPipingPortData(pipeComponent, port1, ref npd, ref insulationThickness, ref schdThickness, ref pressureRating, ref endPreparation);
+                }
+                else
+                {
+                    UtilityFunctions.GetPipingPortData(1, pipeComponent, ref npd, ref insulationThickness, ref schdThickness, ref pressureRating, ref endPreparation);
+                }
                 // A zero flange thickness becomes 0.0001 before it sets the port insulation
                 // length.
                 double flangeLength = insulationThickness;
@@ -1639,6 +1664,14 @@ namespace Valnovex.SP3D.Content.Piping
                 var insPort1 = Graphics3D.CreateCylinder(pos1, pos2, insThickLength, true);
                 m_Insulation.Outputs["InsPort1"] = insPort1;
 
+                if (pipeComponent.IsModelComponent)
+                {
+                    UtilityFunctions.GetPipingPortData(pipeComponent, port2, ref npd, ref insulationThickness, ref schdThickness, ref pressureRating, ref endPreparation);
+                }
+                else
+                {
+                    UtilityFunctions.GetPipingPortData(2, pipeComponent, ref npd, ref insulationThickness, ref schdThickness, ref pressureRating, ref endPreparation);
+                }
                 flangeLength = insulationThickness;
                 if (UtilityFunctions.CompareDoubleEqualTo(flangeLength, 0))
                 {
@@ -1652,6 +1685,14 @@ namespace Valnovex.SP3D.Content.Piping
 
                 double drainPortY = portDiameter / 2;
                 double drainPortX = -parCentertoBottom + parDrainOffset;
+                if (pipeComponent.IsModelComponent)
+                {
+                    UtilityFunctions.GetPipingPortData(pipeComponent, port3, ref npd, ref insulationThickness, ref schdThickness, ref pressureRating, ref endPreparation);
+                }
+                else
+                {
+                    UtilityFunctions.GetPipingPortData(3, pipeComponent, ref npd, ref insulationThickness, ref schdThickness, ref pressureRating, ref endPreparation);
+                }
                 flangeLength = insulationThickness;
                 if (UtilityFunctions.CompareDoubleEqualTo(flangeLength, 0))
                 {
@@ -1663,6 +1704,14 @@ namespace Valnovex.SP3D.Content.Piping
                 var insDrainPort = Graphics3D.CreateCylinder(pos1, pos2, insThickLength, true);
                 m_Insulation.Outputs["InsDrainPort"] = insDrainPort;
 
+                if (pipeComponent.IsModelComponent)
+                {
+                    UtilityFunctions.GetPipingPortData(pipeComponent, port1, ref npd, ref insulationThickness, ref schdThickness, ref pressureRating, ref endPreparation);
+                }
+                else
+                {
+                    UtilityFunctions.GetPipingPortData(1, pipeComponent, ref npd, ref insulationThickness, ref schdThickness, ref pressureRating, ref endPreparation);
+                }
                 pos1.Set(-parCentertoBottom, 0, 0);
                 pos2.Set(-parCentertoBottom + drainPortLength, 0, 0);
                 insThickLength = Math.Max(npd, schdThickness) + parInsulationThickness * 2;
@@ -1696,7 +1745,7 @@ namespace Valnovex.SP3D.Content.Piping
                     if (UtilityFunctions.CompareDoubleEqualTo(parFacetoFace, 0)) parFacetoFace = 0.787;
 
                     // Port 1 is created with length 0. Its real length is set before output.
-                    port1 = PortHelper.CreateDynamicPipePortWithLength(connection, 1, parNpd1, parNpdUnitType1, (int)parEndPreparation1, (int)parScheduleThickness1, (int)parEndStandard1, (int)parPressureRating1, (int)parFlowDirection1, parId1, 5, new Position(-parFacetoCenter, 0, 0), new Vector(-1, 0, 0), port1Length);
+                    port1 = PortHelper.CreateDynamicPipePortWithLength(connection, 1, parNpd1, parNpdUnitType1, (int)parEndPreparation1, (int)parScheduleThickness1, (int)parEndStandard1, (int)parPressureRating1, (int)parFlowDirection1, parId1, 5, new Position(partDataBasis == 147 ? -parFacetoFace + parFacetoCenter : -parFacetoFace / 2, 0, 0), new Vector(-1, 0, 0), port1Length);
                     UtilityFunctions.GetPipingPortData(pipeComponent, port1, ref npd, ref insulationThickness, ref schdThickness, ref pressureRating, ref endPreparation);
                 }
                 else

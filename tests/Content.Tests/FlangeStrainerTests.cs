@@ -209,6 +209,28 @@ namespace Content.Tests
         }
 
         [Fact]
+        public void BasketStrainerInsulatesEachPortWithItsOwnDataAndPlacesModelPortOneAtTheFace()
+        {
+            // Port insulation is sized from the port it covers, not the port read last; a model component's port 1 sits where the catalog's does.
+            var args = Args("SnglBStrainer", "1091", new[] { "FacetoFace=0.5", "CoverDiameter=0.3", "Diameter=0.2", "StrainerHeight=0.6", "CentertoBottom=0.3",
+                "FacetoCenter=0.35", "Nozzle2toBottom=0.1", "DrainOffset=0.1", "InsulationThickness=0.025" }, Port(1, 0.2, 0.025, 0.28), Port(2, 0.15, 0.02, 0.23), Port(3, 0.03, 0.01, 0.08));
+            var strainer = Run(args);
+            Assert.Equal(0.165, Circle(strainer, "Insulation", "InsPort1").Radius, 9);
+            Assert.Equal(0.05, Output<Projection3d>(strainer, "Insulation", "InsPort1").Length, 9);
+            Assert.Equal(0.065, Circle(strainer, "Insulation", "InsDrainPort").Radius, 9);
+            Assert.Equal(0.165, Circle(strainer, "Insulation", "InsFlange").Radius, 9);
+            args[1] = "2063";
+            strainer = Run(args);
+            Assert.Equal(0.125, Circle(strainer, "Insulation", "InsCover").Radius, 9);
+            Assert.Equal(0.165, Circle(strainer, "Insulation", "InsPort1").Radius, 9);
+            Assert.Equal(0.1, Circle(strainer, "Insulation", "InsPort2").Radius, 9);
+            Assert.Equal(0.14, Circle(strainer, "Insulation", "Flange2").Radius, 9);
+            Assert.Equal(0.045, Output<Projection3d>(strainer, "Insulation", "Flange2").Length, 9);
+            strainer = Run(Args("SnglBStrainer", "1", new[] { "IsModelComponent=true", "FacetoFace=0.6", "FacetoCenter=0.35", "StrainerHeight=0.5", "CentertoBottom=0.2" }));
+            AssertPort(strainer, "Port1", -0.3, 0, 0, -1, 0, 0);
+        }
+
+        [Fact]
         public void TeeStrainerPortsSitFaceToCenterOnTheRunAndBranch()
         {
             var strainer = Run(Args("TeeStrainer", "1", new[] { "FacetoCenter=0.09", "InsulationThickness=0.02" }, Port(1, 0.1), Port(2, 0.1), Port(3, 0.1)));
