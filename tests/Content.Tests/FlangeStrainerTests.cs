@@ -243,6 +243,24 @@ namespace Content.Tests
         }
 
         [Fact]
+        public void TeeStrainerInsulatesTheRunAndEachPortWithItsOwnPortData()
+        {
+            // The run and ports 1 and 2 take their own port's data, not that of branch port 3 read last.
+            foreach (var basis in new[] { "1", "85", "90" })
+            {
+                var strainer = Run(Args("TeeStrainer", basis, new[] { "FacetoCenter=0.15", "FacetoFace=0.3", "InsulationThickness=0.025" },
+                    Port(1, 0.114, 0.02, 0.229), Port(2, 0.114, 0.022, 0.24), Port(3, 0.06, 0.015, 0.15)));
+                Assert.Equal(0.082, Circle(strainer, "Insulation", "InsStrainer").Radius, 9);
+                Assert.Equal(0.055, Circle(strainer, "Insulation", "InsBranch").Radius, 9);
+                Assert.Equal(0.1395, Circle(strainer, "Insulation", "InsPort1").Radius, 9);
+                Assert.Equal(0.045, Output<Projection3d>(strainer, "Insulation", "InsPort1").Length, 9);
+                Assert.Equal(0.145, Circle(strainer, "Insulation", "InsPort2").Radius, 9);
+                Assert.Equal(0.047, Output<Projection3d>(strainer, "Insulation", "InsPort2").Length, 9);
+                Assert.Equal(0.1, Circle(strainer, "Insulation", "InsPort3").Radius, 9);
+            }
+        }
+
+        [Fact]
         public void TeeStrainerShiftsEachRunPortBySocketDepthOnce()
         {
             var strainer = Run(Args("TeeStrainer", "90", new[] { "FacetoFace=0.3", "Port1.SeatingOrGrooveOrSocketDepth=0.01", "Port2.SeatingOrGrooveOrSocketDepth=0.01" },

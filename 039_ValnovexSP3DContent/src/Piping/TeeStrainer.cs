@@ -508,11 +508,20 @@ namespace Valnovex.SP3D.Content.Piping
                 Position positionStrainer1 = new Position();
                 Position positionStrainer2 = new Position();
 
+                // Each insulation below reads its own port's data again; port 3's was read last.
+                if (pipeComponent.IsModelComponent)
+                {
+                    UtilityFunctions.GetPipingPortData(pipeComponent, pipingPort1, ref in_pipeDiameter, ref in_faceToFace, ref in_FlangeDiameter, ref in_FlangeThickness, ref in_endprep, true);
+                }
+                else
+                {
+                    UtilityFunctions.GetPipingPortData(1, pipeComponent, ref in_pipeDiameter, ref in_faceToFace, ref in_FlangeDiameter, ref in_FlangeThickness, ref in_endprep, true);
+                }
+
                 if (pipingPDB == 90)
                 {
                     // The run insulation covers the length between the two flange ends, which is
-                    // each face minus the port face-to-face length. It uses port 3's data because
-                    // that port was queried last.
+                    // each face minus the port face-to-face length. It uses port 1's data.
                     positionStrainer1.Set(-this.parFacetoFace / 2 + in_faceToFace, 0, 0);
                     positionStrainer2.Set(this.parFacetoFace / 2 - in_faceToFace, 0, 0);
                 }
@@ -528,6 +537,15 @@ namespace Valnovex.SP3D.Content.Piping
 
                 this.m_Insulation.Outputs.Add("InsStrainer", InsuStrainer);
 
+                if (pipeComponent.IsModelComponent)
+                {
+                    UtilityFunctions.GetPipingPortData(pipeComponent, pipingPort3, ref in_pipeDiameter, ref in_faceToFace, ref in_FlangeDiameter, ref in_FlangeThickness, ref in_endprep, true);
+                }
+                else
+                {
+                    UtilityFunctions.GetPipingPortData(3, pipeComponent, ref in_pipeDiameter, ref in_faceToFace, ref in_FlangeDiameter, ref in_FlangeThickness, ref in_endprep, true);
+                }
+
                 if (pipingPDB <= 1 || pipingPDB == 85 || pipingPDB == 90)
                 {
                     // Create the Insulation for Branch
@@ -539,6 +557,15 @@ namespace Valnovex.SP3D.Content.Piping
 
                 Projection3d InsuBranch = Graphics3D.CreateCylinder(positionStrainer1, positionStrainer2, insDiameter, true);
                 this.m_Insulation.Outputs.Add("InsBranch", InsuBranch);
+
+                if (pipeComponent.IsModelComponent)
+                {
+                    UtilityFunctions.GetPipingPortData(pipeComponent, pipingPort1, ref in_pipeDiameter, ref in_faceToFace, ref in_FlangeDiameter, ref in_FlangeThickness, ref in_endprep, true);
+                }
+                else
+                {
+                    UtilityFunctions.GetPipingPortData(1, pipeComponent, ref in_pipeDiameter, ref in_faceToFace, ref in_FlangeDiameter, ref in_FlangeThickness, ref in_endprep, true);
+                }
 
                 // A zero face-to-face is raised to 0.0001 so that the flange insulation cylinders
                 // always have a nonzero length.
@@ -575,6 +602,15 @@ namespace Valnovex.SP3D.Content.Piping
                 // which relies on the class's VariableOutputs attribute.
                 this.m_Insulation.Outputs.Add("InsPort1", InsuPort1);
                                 
+                if (pipeComponent.IsModelComponent)
+                {
+                    UtilityFunctions.GetPipingPortData(pipeComponent, pipingPort2, ref in_pipeDiameter, ref in_faceToFace, ref in_FlangeDiameter, ref in_FlangeThickness, ref in_endprep, true);
+                }
+                else
+                {
+                    UtilityFunctions.GetPipingPortData(2, pipeComponent, ref in_pipeDiameter, ref in_faceToFace, ref in_FlangeDiameter, ref in_FlangeThickness, ref in_endprep, true);
+                }
+
                 if (UtilityFunctions.CompareDoubleEqualTo(in_faceToFace, 0))
                 {
                     in_faceToFace = 0.0001;
@@ -601,6 +637,15 @@ namespace Valnovex.SP3D.Content.Piping
                 Projection3d InsuPort2 = Graphics3D.CreateCylinder(positionStrainer1, positionStrainer2, insDiameter, true);
 
                 this.m_Insulation.Outputs.Add("InsPort2", InsuPort2);
+
+                if (pipeComponent.IsModelComponent)
+                {
+                    UtilityFunctions.GetPipingPortData(pipeComponent, pipingPort3, ref in_pipeDiameter, ref in_faceToFace, ref in_FlangeDiameter, ref in_FlangeThickness, ref in_endprep, true);
+                }
+                else
+                {
+                    UtilityFunctions.GetPipingPortData(3, pipeComponent, ref in_pipeDiameter, ref in_faceToFace, ref in_FlangeDiameter, ref in_FlangeThickness, ref in_endprep, true);
+                }
 
                 if (UtilityFunctions.CompareDoubleEqualTo(in_faceToFace, 0))
                 {
