@@ -449,9 +449,8 @@ namespace Valnovex.SP3D.Content.Piping
 
                 oStartPosition.Set(xOffsetFromFace1, -vOffsetFromFace1, 0.0);
                 oEndPosition.Set(xOffsetFromFace1 - (FaceDiameter2 + parInsulationThickness) * Math.Sin(45 * Math.PI / 180), -vOffsetFromFace1 + (FaceDiameter2 + parInsulationThickness) * Math.Cos(45 * Math.PI / 180), 0.0);
-                // Port 3 data is read again here, which replaces the earlier values, including the
-                // 0.0001 face diameter and the nozzle-length fallback for FacetoPort2. The check
-                // just below therefore guards the diameter on its own.
+                // Port 3 data is read again here, which replaces the earlier values, so the
+                // nozzle-length fallback for FacetoPort2 is applied again after it.
                 if (pipePart.IsModelComponent)
                 {
                     CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(pipePart, oPort3, ref NozzleLength2, ref FaceDiameter2, ref FacetoPort2, ref FlangeThickness2, ref GasketThickness2, true);
@@ -460,6 +459,7 @@ namespace Valnovex.SP3D.Content.Piping
                 {
                     CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(3, pipePart, ref NozzleLength2, ref FaceDiameter2, ref FacetoPort2, ref FlangeThickness2, ref GasketThickness2, true);
                 }
+                if (UtilityFunctions.CompareDoubleEqualTo(FacetoPort2, 0)) FacetoPort2 = NozzleLength2;
                 insulationDiameter = FacetoPort2 + 2 * parInsulationThickness;
                 // A non-positive face-to-port would give a degenerate cylinder, so a minimal
                 // diameter of 0.0001 is used instead.

@@ -295,6 +295,18 @@ namespace Content.Tests
         }
 
         [Fact]
+        public void WyeStrainerBranchWithoutFlangeInsulatesItsPipeDiameter()
+        {
+            // With no flange at port 3 the branch-end insulation falls back to the pipe OD + 2t, as PDB 3598 does.
+            foreach (var basis in new[] { "1", "100", "3598" })
+            {
+                var strainer = Run(Args("WyeStrainer", basis, new[] { "FacetoFace=0.4", "Offset=0.1", "Face1toCenter=0.15", "Face2toCenter=0.17", "Face3toCenter=0.2",
+                    "BranchAngle=0.7853981633974483", "InsulationThickness=0.025" }, Port(1, 0.1, 0.02, 0.2), Port(2, 0.1, 0.02, 0.2), Port(3, 0.03)));
+                Assert.Equal(0.015 + 0.025, Circle(strainer, "Insulation", "InsStrainerCover").Radius, 9);
+            }
+        }
+
+        [Fact]
         public void WyeStrainerSplitsFaceToFaceOneToThreeAndRenamesItsPorts()
         {
             var strainer = Run(Args("WyeStrainer", "1", new[] { "FacetoFace=0.4", "Offset=0.1" }, Port(1, 0.1), Port(2, 0.1), Port(3, 0.05)));
