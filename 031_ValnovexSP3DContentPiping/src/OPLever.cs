@@ -462,9 +462,9 @@ namespace Valnovex.SP3D.Content.Piping
 
                     var dComplexStringBounding = Graphics3D.CreateComplexString(colSurfaceCurves);
 
-                    // The sector starts at offset - height1 and is projected up by LeverHeight1 +
-                    // LeverHeight2. It uses the raw parameters, not the defaulted height1.
-                    var projProf = Graphics3D.CreateProjection(dComplexStringBounding, new Vector(0, 1, 0), parLeverHeight1 + parLeverHeight2);
+                    // The sector starts at offset - height1 and is projected up by height1 +
+                    // height2, to offset + height2 as the full disc above.
+                    var projProf = Graphics3D.CreateProjection(dComplexStringBounding, new Vector(0, 1, 0), height1 + height2);
 
                     m_Maintenance.Outputs["Maintenance"] = projProf;
                 }

@@ -89,6 +89,16 @@ namespace Content.Tests
         }
 
         [Fact]
+        public void LeverSweptMaintenanceSpansTheDefaultedLeverHeights()
+        {
+            // The sector rises from offset - height1 to offset + height2, with height1 defaulted to 1.2 * LeverHeight1, like the full disc.
+            var lever = Run("OPLever", "60", "Part=ValveOperator", "LeverLength=0.18", "LeverHeight1=0.05", "OffsetFrmValCen=0.1", "MaintenanceSweepAngle=1.5707963267948966");
+            var sector = Output<Projection3d>(lever, "Maintenance", "Maintenance");
+            Assert.Equal(0.04, ((Curve3d)((ComplexString3d)sector.Curve).Curves[0]).StartPoint.Y, 9);
+            Assert.Equal(0.06 + 0.05, sector.Length, 9);
+        }
+
+        [Fact]
         public void WrenchBaseAndHandleFollowTheirWidthAndLength()
         {
             var wrench = Run("Wrench", "176", "Part=ValveOperator", "BaseWidth=0.1", "Height=0.18", "HandleLength=0.2");
