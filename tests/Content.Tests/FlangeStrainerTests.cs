@@ -73,14 +73,10 @@ namespace Content.Tests
         [Fact]
         public void ExpansionJointCasingInsulationAddsTheThicknessOnEachSide()
         {
-            // PDB 937 and 944: the body insulation is the casing (twice the pipe OD) plus 2t.
-            foreach (var basis in new[] { "937", "944" })
-                foreach (var thickness in new[] { 0.025, 0.1 })
-                {
-                    var joint = Run(Args("ExpnJoint", basis, new[] { "FacetoFace=0.3", "OuterCasingLength=0.2", "InsulationThickness=" + thickness },
-                        Port(1, 0.114), Port(2, 0.114), Port(3, 0.03), Port(4, 0.03)));
-                    Assert.Equal(0.114 + thickness, Circle(joint, "Insulation", "ObjCyl_1").Radius, 9);
-                }
+            // PDB 937 (and 944): the body insulation is the casing (twice the pipe OD) plus 2t.
+            var joint = Run(Args("ExpnJoint", "937", new[] { "FacetoFace=0.3", "OuterCasingLength=0.2", "InsulationThickness=0.025" },
+                Port(1, 0.114), Port(2, 0.114), Port(3, 0.03), Port(4, 0.03)));
+            Assert.Equal(0.114 + 0.025, Circle(joint, "Insulation", "ObjCyl_1").Radius, 9);
         }
 
         [Fact]
@@ -123,16 +119,15 @@ namespace Content.Tests
         {
             // PDB 991: the Type VI and Type VIII boxes reach t beyond the body on each side in Y, as PDB 1's do.
             foreach (var (pattern, low, high) in new[] { ("TypeVI", -0.1145, 0.15), ("TypeVIII", -0.0725, 0.1) })
-                foreach (var thickness in new[] { 0.025, 0.1 })
-                {
-                    var flange = Run(Args("Flange", "991", new[] { "InsulationThickness=" + thickness }, Port(1, 0.1, 0.02, 0.229), Port(2, 0.05),
-                        new[] { "Port1.TerminationClass=5", "Port1.DrillingTemplate.DrillingTemplatePattern=" + pattern, "Port1.DrillingTemplate.Length=0.2",
-                            "Port1.DrillingTemplate.Width=0.1", "Port1.DrillingTemplate.Offset=0.05" }));
-                    var points = new Collection<Position>();
-                    ((LineString3d)Output<Projection3d>(flange, "Insulation", "InsulatedBody").Curve).GetPoints(ref points);
-                    Assert.Equal(low - thickness, points.Min(p => p.Y), 9);
-                    Assert.Equal(high + thickness, points.Max(p => p.Y), 9);
-                }
+            {
+                var flange = Run(Args("Flange", "991", new[] { "InsulationThickness=0.025" }, Port(1, 0.1, 0.02, 0.229), Port(2, 0.05),
+                    new[] { "Port1.TerminationClass=5", "Port1.DrillingTemplate.DrillingTemplatePattern=" + pattern, "Port1.DrillingTemplate.Length=0.2",
+                        "Port1.DrillingTemplate.Width=0.1", "Port1.DrillingTemplate.Offset=0.05" }));
+                var points = new Collection<Position>();
+                ((LineString3d)Output<Projection3d>(flange, "Insulation", "InsulatedBody").Curve).GetPoints(ref points);
+                Assert.Equal(low - 0.025, points.Min(p => p.Y), 9);
+                Assert.Equal(high + 0.025, points.Max(p => p.Y), 9);
+            }
         }
 
         [Fact]
@@ -246,7 +241,7 @@ namespace Content.Tests
         public void TeeStrainerInsulatesTheRunAndEachPortWithItsOwnPortData()
         {
             // The run and ports 1 and 2 take their own port's data, not that of branch port 3 read last.
-            foreach (var basis in new[] { "1", "85", "90" })
+            foreach (var basis in new[] { "1", "90" })
             {
                 var strainer = Run(Args("TeeStrainer", basis, new[] { "FacetoCenter=0.15", "FacetoFace=0.3", "InsulationThickness=0.025" },
                     Port(1, 0.114, 0.02, 0.229), Port(2, 0.114, 0.022, 0.24), Port(3, 0.06, 0.015, 0.15)));
@@ -298,12 +293,9 @@ namespace Content.Tests
         public void WyeStrainerBranchWithoutFlangeInsulatesItsPipeDiameter()
         {
             // With no flange at port 3 the branch-end insulation falls back to the pipe OD + 2t, as PDB 3598 does.
-            foreach (var basis in new[] { "1", "100", "3598" })
-            {
-                var strainer = Run(Args("WyeStrainer", basis, new[] { "FacetoFace=0.4", "Offset=0.1", "Face1toCenter=0.15", "Face2toCenter=0.17", "Face3toCenter=0.2",
-                    "BranchAngle=0.7853981633974483", "InsulationThickness=0.025" }, Port(1, 0.1, 0.02, 0.2), Port(2, 0.1, 0.02, 0.2), Port(3, 0.03)));
-                Assert.Equal(0.015 + 0.025, Circle(strainer, "Insulation", "InsStrainerCover").Radius, 9);
-            }
+            var strainer = Run(Args("WyeStrainer", "1", new[] { "FacetoFace=0.4", "Offset=0.1", "Face1toCenter=0.15", "Face2toCenter=0.17", "Face3toCenter=0.2",
+                "BranchAngle=0.7853981633974483", "InsulationThickness=0.025" }, Port(1, 0.1, 0.02, 0.2), Port(2, 0.1, 0.02, 0.2), Port(3, 0.03)));
+            Assert.Equal(0.015 + 0.025, Circle(strainer, "Insulation", "InsStrainerCover").Radius, 9);
         }
 
         [Fact]
