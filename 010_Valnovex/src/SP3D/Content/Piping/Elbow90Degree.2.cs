@@ -75,7 +75,7 @@ namespace Valnovex.SP3D.Content.Piping
                             face2ToCenter = parFacetoCenter;
                             tangentLength1 = face1ToCenter - elbowRadius * Math.Tan(bendAngle90Deg / 2);
                             tangentLength2 = face2ToCenter - elbowRadius * Math.Tan(bendAngle90Deg / 2);
-                            arcStPointToCenter = face1ToCenter - tangentLength1;
+                            arcStPointToCenter = elbowRadius * Math.Tan(parAngle / 2);
                             yPosition = elbowRadius;
                             face1ToCenter = elbowRadius * Math.Tan(parAngle / 2) + tangentLength1;
                             face2ToCenter = elbowRadius * Math.Tan(parAngle / 2) + tangentLength2;
@@ -206,9 +206,9 @@ namespace Valnovex.SP3D.Content.Piping
                         else if (partDataBasis == 2080)
                             tangentLength2 = parFace2toCenter - pipeDiameter / 2.0;
 
-                        // The circle is shifted by half the insulation thickness and enlarged by
-                        // the same half. This gives this body a different section from the other
-                        // bases.
+                        // The circle is shifted down by half the insulation thickness and enlarged
+                        // by the same half, so its top stays on the bend axis (y = D/2) and the
+                        // revolution never crosses that axis.
                         Circle3d insArc = Graphics3D.CreateCircle(new Position(-arcStPointToCenter, -parInsulationThickness / 2.0, 0), new Vector(1, 0, 0), pipeDiameter / 2.0 + parInsulationThickness / 2.0);
 
                         m_InsulationAspect.Outputs.Add("InsulatedBody", Graphics3D.CreateRevolution(insArc, new Vector(0, 0, 1), new Position(-arcStPointToCenter, yPosition, 0), parAngle, true));
