@@ -494,12 +494,11 @@ namespace Valnovex.SP3D.Content.Piping
                             // below raise to the flange thickness.
                             tangentLength1 = face1ToCenter - (elbowRadius * (Math.Tan(bendAngle90Deg / 2.0)));
                             tangentLength2 = face2ToCenter - (elbowRadius * (Math.Tan(bendAngle90Deg / 2.0)));
-                            arcStPointToCenter = face1ToCenter - tangentLength1;
+                            arcStPointToCenter = elbowRadius * (Math.Tan(parAngle / 2.0));
                             yPosition = elbowRadius;
 
-                            // These are recomputed after arcStPointToCenter is taken, so the arc
-                            // start uses the 90 degree geometry while the port positions use the
-                            // Angle input.
+                            // These are recomputed from the Angle input, so the arc start and the
+                            // port positions both use the Angle input.
                             face1ToCenter = (elbowRadius * (Math.Tan(parAngle / 2.0))) + (tangentLength1);
                             face2ToCenter = (elbowRadius * (Math.Tan(parAngle / 2.0))) + (tangentLength2);
                             break;
