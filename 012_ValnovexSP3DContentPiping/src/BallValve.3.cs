@@ -216,7 +216,7 @@ namespace Valnovex.SP3D.Content.Piping
 
                 Pos1.Set(-L2 / 2 + L - 0.0001, 0, 0);
                 Pos2.Set(-L2 / 2 + L - F[0] - depth[0] - parInsulationThickness, 0, 0);
-                if (UtilityFunctions.CompareDoubleGreaterThan((F[0] + depth[0] + parInsulationThickness), parBodyLength))
+                if (UtilityFunctions.CompareDoubleGreaterThan((F[0] + depth[0] + parInsulationThickness), L))
                     Pos2.Set(-L2 / 2, 0, 0);
                 
                 Projection3d InsCyl4 = Graphics3D.CreateCylinder(Pos1, Pos2, CptOffset[0] + 2 * parInsulationThickness, true);
