@@ -52,9 +52,11 @@ namespace Valnovex.SP3D.Content.Piping
                 Projection3d cyl = Graphics3D.CreateCylinder(p1, p2, inPortPipeDia[0], true);
                 m_Physical.Outputs.Add("LeftCone", cyl);
                 
-                // The insulation starts at -0.5*parEndtoEnd for both bases, so for the
-                // left-flanged basis it does not follow the physical LeftCone start.
-                p1.Set(-0.5 * parEndtoEnd, 0, 0);
+                // The insulation starts at the physical LeftCone start for each basis.
+                if (numPartDataBasis == 2381)
+                    p1.Set(-0.5 * parEndtoEnd, 0, 0);
+                else
+                    p1.Set(-(parEndtoEnd - 0.5 * parValveFacetoFace), 0, 0);
                 p2.Set(-0.5 * parValveFacetoFace, 0, 0);
 
                 // Insulation
@@ -160,10 +162,11 @@ namespace Valnovex.SP3D.Content.Piping
 				// Insulation for the ports
 				if (!UtilityFunctions.CompareDoubleEqualTo(inPortFlangeThk[0], 0))
                 {
-                    p1.Set(-0.5 * parEndtoEnd, 0, 0);
+                    double port1Start = (numPartDataBasis == 2381) ? -0.5 * parEndtoEnd : -(parEndtoEnd - 0.5 * parValveFacetoFace);
+                    p1.Set(port1Start, 0, 0);
 					// The insulation runs inward from the left end by the flange thickness plus
 					// the insulation thickness.
-					p2.Set(-0.5 * parEndtoEnd + inPortFlangeThk[0]+ parInsulationThickness, 0, 0); 
+					p2.Set(port1Start + inPortFlangeThk[0]+ parInsulationThickness, 0, 0); 
 
 					// When flange plus insulation exceeds the whole end-to-end length, the
 					// insulation cylinder is cut off at the valve centre.
