@@ -370,7 +370,7 @@ namespace Valnovex.SP3D.Content.Piping
                     else
                     {
                         points.Set(0.7 * parValveFacetoFace + temp, 0, 0);
-                        points2.Set(0.7 * parValveFacetoFace + temp - parInsulationThickness, 0, 0);
+                        points2.Set(0.7 * parValveFacetoFace + temp - portArray4FlangeThickness[1] - parInsulationThickness, 0, 0);
                     }
                     if (UtilityFunctions.CompareDoubleGreaterThan(portArray4FlangeThickness[1] + parInsulationThickness, parEndtoEnd))
                         points2.Set(0, 0, 0);
