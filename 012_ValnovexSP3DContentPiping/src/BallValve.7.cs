@@ -83,13 +83,11 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Physical.Outputs["RightCone"] = leftCone;
 
                 PipeNozzle PNoz1;
-                // The port sits at -lenCylinder/2 - flangeThick, which works out to -F/2 +
-                // (flangeThick2 - flangeThick)/2. That equals the body end only when both flanges
-                // have the same thickness.
-                PNoz1 = Valnovex.SP3D.CommonSymbolFunctions.PortHelper.CreatePipeNozzle (pipeComponent, connection, false, 1, new Position(-lenCylinder / 2 - flangeThick, 0, 0), new Vector(-1,0,0), true, true);
+                // The port sits at the outer end, -F/2, whatever the flange thicknesses.
+                PNoz1 = Valnovex.SP3D.CommonSymbolFunctions.PortHelper.CreatePipeNozzle (pipeComponent, connection, false, 1, new Position(-parFacetoFace / 2, 0, 0), new Vector(-1,0,0), true, true);
                 m_Physical.Outputs["PNoz1"] = PNoz1;
                 PipeNozzle PNoz2;
-                PNoz2 = Valnovex.SP3D.CommonSymbolFunctions.PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 2, new Position(lenCylinder / 2 + flangeThick2, 0, 0), new Vector(1,0,0), true, true);
+                PNoz2 = Valnovex.SP3D.CommonSymbolFunctions.PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 2, new Position(parFacetoFace / 2, 0, 0), new Vector(1,0,0), true, true);
                 m_Physical.Outputs["PNoz2"] = PNoz2;
 
 
@@ -211,7 +209,7 @@ namespace Valnovex.SP3D.Content.Piping
                 EllipticalArc3d arc1 = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateEllipticalArc(startPos, normal, majorAxis, minorRadius, tmpStart, tmpEnd);
                 profileElements.Add(arc1);
 
-                bottomPos.Set(-0.3 * parWidth, 0.6 * bigDiam, 0);
+                bottomPos.Set(-0.5 * parWidth, 0.6 * bigDiam, 0);
                 topPos.Set(0, 0.6 * bigDiam, 0);
                 Line3d line2 = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateLine(bottomPos, topPos);
                 profileElements.Add(line2);
