@@ -223,7 +223,7 @@ if (this.partDataBasis == 2023)
 
                 Collection<Position> ValveBodyCone = new Collection<Position>();
                 // The bottom projection is built only for these bases. For 2023 only four outputs
-                // are added, and the output names after this shift by one.
+                // are added, and the "ValveBody" name is skipped.
                 if (partDataBasis == 1002 || partDataBasis == 1004 || partDataBasis == 1006 || partDataBasis == 1008 || partDataBasis == 1010)
                 {
                     //Operator
@@ -238,6 +238,8 @@ if (this.partDataBasis == 2023)
                     m_Physical.Outputs.Add(Outputcoll[count], Graphics3D.CreateRevolution(ValveBodyConeLine, new Vector(0, -1, 0), new Position(0, 0, 0), 2 * System.Math.PI, true));
                     count = count + 1;
                 }
+                else
+                    count = count + 1;
 
                 //Valve Body cone
                 radiusOfShortestPipe = 0.4 * BallRadius;
