@@ -200,7 +200,7 @@ namespace Valnovex.SP3D.Content.Piping
                     ComponentOcc occ = UtilityFunctions.CreateOperator(this, connection, pipeComponent, new Position(0.0, 0.0, 0.0), new Vector(Math.Cos(this.parHandwheelAngle), 0.0, Math.Sin(this.parHandwheelAngle)), new Vector(0.0, 1.0, 0.0));
                     if (occ.SupportsInterface("IJUAOffsetFrmValCen"))
                     {
-                        occ.SetPropertyValue(new double?(this.parOffsetFrmValCen), "IJUAOffsetFrmValCen", "OffsetFrmValCen");
+                        occ.SetPropertyValue(new double?(num), "IJUAOffsetFrmValCen", "OffsetFrmValCen");
                     }
                     this.m_Physical.Outputs.Add("ValveOperator", occ);
                 }
