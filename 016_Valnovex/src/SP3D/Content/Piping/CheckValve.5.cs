@@ -25,9 +25,9 @@ namespace Valnovex.SP3D.Content.Piping
                 double temp1 = 0;
                 // These zero-value checks cover only the parameters each basis needs. Basis 2021
                 // uses FacetoFace but never uses BodyDiameter.
-                if (partDataBasis == 455 || partDataBasis == 456 || partDataBasis == 2021)
+                if (partDataBasis == 455 || partDataBasis == 456)
                     UtilityFunctions.CheckParameterForZeroValues(this, "FacetoFace", "BodyDiameter");
-                if (partDataBasis == 2046 || partDataBasis == 2047)
+                if (partDataBasis == 2021 || partDataBasis == 2046 || partDataBasis == 2047)
                     UtilityFunctions.CheckParameterForZeroValues(this, "FacetoFace");
                 Position Origin;
                 Position Point;
