@@ -120,11 +120,11 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // Ports
                 m_Physical.Outputs["PNoz1"] = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 1,
-                        new Position(-0.25 * parFacetoFace - W1 + X, 0, 0), new Vector(-1, 0, 0));
+                        new Position(-0.25 * parFacetoFace + W1 - X, 0, 0), new Vector(-1, 0, 0));
                 // The nozzle positions mirror the asymmetric body, so each port lies at its body
-                // end moved outward by W1 and back by X.
+                // end moved outward by X.
                 m_Physical.Outputs["PNoz2"] = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 2,
-                        new Position(0.75 * parFacetoFace + W1 - X, 0, 0), new Vector(1, 0, 0));
+                        new Position(0.75 * parFacetoFace - W1 + X, 0, 0), new Vector(1, 0, 0));
 
                 // insulation: modelling equalizer insulation
                 double insEqRadius = 0.1 * D1 + parInsulationThickness;
@@ -212,7 +212,7 @@ namespace Valnovex.SP3D.Content.Piping
                 endPort.Set(-0.1 * parFacetoFace, 0, parWidth / 2);
                 m_Physical.Outputs["CheckValve_6"] = Graphics3D.CreateCylinder(startPort, endPort, 0.2 * parFacetoFace);
 
-                // These nozzles use -W1 + X, which is the mirror of the sign used in PDB2198.
+                // These nozzles use the same W1 and X sign convention as PDB2198.
                 m_Physical.Outputs["PNoz1"] = PortHelper.CreatePipeNozzle(pipeComponent, connection, false,
                         1, new Position(-0.5 * parFacetoFace + W1 - X, 0, 0), new Vector(-1, 0, 0));
 
