@@ -41,7 +41,7 @@ namespace Valnovex.SP3D.CommonSymbolFunctions
             // value is used as a curve parameter, so it equals a length only where the curve is
             // parameterised by length.
             if (fromCurveEnd == false)
-                comCurve.Evaluate(distanceAlongCurve, out posX, out posY, out posZ, out tanX, out tanY, out tanZ, out nrmX, out nrmY, out nrmZ);
+                comCurve.Evaluate((startParameter + distanceAlongCurve), out posX, out posY, out posZ, out tanX, out tanY, out tanZ, out nrmX, out nrmY, out nrmZ);
             else
                 comCurve.Evaluate((endParameter - distanceAlongCurve), out posX, out posY, out posZ, out tanX, out tanY, out tanZ, out nrmX, out nrmY, out nrmZ);
 
