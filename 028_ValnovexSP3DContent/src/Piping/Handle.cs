@@ -247,9 +247,9 @@ namespace Valnovex.SP3D.Content.Piping
         {
             try
             {
-                // Width is not in this check; with Width zero, several bodies and handle parts
-                // collapse to zero size.
-                UtilityFunctions.CheckParameterForZeroValues(this, "Diameter", "Height", "HandleLength");
+                // Width is in this check too, since several bodies and handle parts scale with
+                // it.
+                UtilityFunctions.CheckParameterForZeroValues(this, "Diameter", "Height", "HandleLength", "Width");
 
                 Position Pos1 = new Position (0, parOffsetFrmValCen, 0);
 
