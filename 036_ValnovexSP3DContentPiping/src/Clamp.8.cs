@@ -629,6 +629,7 @@ namespace Valnovex.SP3D.Content.Piping
                 #endregion
 
                 #region "Right Insulation"
+                colPoints.Clear();
                 //#### POINT GENERATION
 
                 _isdblGreater = UtilityFunctions.CompareDoubleGreaterThan(parInsulationThickness, 1e-06);
