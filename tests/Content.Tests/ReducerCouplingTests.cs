@@ -192,12 +192,12 @@ namespace Content.Tests
         }
 
         [Fact]
-        public void UnionHeadNutRunsFromHalfToOneAndAHalfFaceToFace()
+        public void UnionHeadNutRunsFromHalfToOneFaceToFace()
         {
             var union = Run("UnionHead", "1", Port(1, 0.06, 0.01, 0.1).Concat(Port(2, 0.05, 0.008, 0.09)), "FacetoFace=0.08", "InsulationThickness=0.025");
             var nut = Output<Projection3d>(union, "Physical", "Nut");
             AssertAt(((Circle3d)nut.Curve).Center, 0.04, 0, 0);
-            Assert.Equal(0.08, nut.Length, 9);
+            Assert.Equal(0.04, nut.Length, 9);
             Assert.Equal(0.06, Radius(nut), 9);
             Assert.Equal(0.08, Output<PipeNozzle>(union, "Physical", "PNoz1").Length, 9);
             AssertAt(Output<PipeNozzle>(union, "Physical", "PNoz2").Location, 0.08, 0, 0);

@@ -146,9 +146,9 @@ namespace Valnovex.SP3D.Content.Piping
                 // The nut diameter is taken as twice H1.
                 DP = H1 * 2; // Assumed Nut diameter 
                 Position NutOrigin1 = new Position(parFacetoFace / 2, 0, 0);
-                // The nut spans from half to one and a half face-to-face along +X. With FacetoFace
-                // 0.08 it runs from 0.04 to 0.12.
-                Position NutOrigin2 = new Position(1.5 * parFacetoFace, 0, 0);
+                // The nut spans from half to one face-to-face along +X. With FacetoFace
+                // 0.08 it runs from 0.04 to 0.08.
+                Position NutOrigin2 = new Position(parFacetoFace, 0, 0);
                 Projection3d bodyCyl = Graphics3D.CreateCylinder(NutOrigin1, NutOrigin2, DP);
                 m_Physical.Outputs.Add("Nut", bodyCyl);
 
