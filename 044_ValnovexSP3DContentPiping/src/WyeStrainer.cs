@@ -293,9 +293,10 @@ namespace Valnovex.SP3D.Content.Piping
 
             Equipment.Middle.PipeNozzle oPort1 = null, oPort2 = null, oPort3 = null;
 
-            // RunPDB sizes the run from FacetoFace, so that parameter is checked for zero before
-            // anything is built.
-            CommonSymbolFunctions.UtilityFunctions.CheckParameterForZeroValues(this, "FacetoFace");
+            // Except for basis 100, which keeps Face1toCenter and Face2toCenter, RunPDB sizes the
+            // run from FacetoFace, so that parameter is checked for zero before anything is built.
+            if (pipePart.PartDataBasis != 100)
+                CommonSymbolFunctions.UtilityFunctions.CheckParameterForZeroValues(this, "FacetoFace");
 
             try
             {
