@@ -423,10 +423,10 @@ namespace Valnovex.SP3D.Content.Piping
             double op2Dia = 0, op2FlangeThic = 0, op2FlangeDiam = 0, op2CptOffset = 0, op2Depth = 0;
             double op1Height, op2Height, op3Height;
             UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth, true);
-            // flangeDiam is overwritten with port 2 data and then port 3 data. The later
-            // max(flangeDiam, pipeDiam) therefore uses port 3's flange diameter.
-            UtilityFunctions.GetPipingPortData(2, pipeComponent, ref op1Dia, ref op1FlangeThic, ref flangeDiam, ref op1CptOffset, ref op1Depth, true);
-            UtilityFunctions.GetPipingPortData(3, pipeComponent, ref op2Dia, ref op2FlangeThic, ref flangeDiam, ref op2CptOffset, ref op2Depth, true);
+            // Ports 2 and 3 read their flange diameters into their own locals, so the later
+            // max(flangeDiam, pipeDiam) uses port 1's flange diameter.
+            UtilityFunctions.GetPipingPortData(2, pipeComponent, ref op1Dia, ref op1FlangeThic, ref op1FlangeDiam, ref op1CptOffset, ref op1Depth, true);
+            UtilityFunctions.GetPipingPortData(3, pipeComponent, ref op2Dia, ref op2FlangeThic, ref op2FlangeDiam, ref op2CptOffset, ref op2Depth, true);
 
             if (UtilityFunctions.CompareDoubleEqualTo(parFaceToFace, 0))
             {
@@ -483,7 +483,7 @@ namespace Valnovex.SP3D.Content.Piping
             }
 
             endPosition.Set(0, parBranchFacetoCenter, 0);
-            addCylinder = Graphics3D.CreateCylinder(startPosition, endPosition, 1.2 * op1Dia);
+            addCylinder = Graphics3D.CreateCylinder(startPosition, endPosition, 1.2 * op2Dia);
             this.m_Physical.Outputs["ObjCyl2"] = addCylinder;
 
             PipeNozzle pipePort = PortHelper.CreatePipeNozzleWithLength(pipeComponent as Part, connection, 1, new Position(-parFaceToFace, 0, 0), new Vector(-1, 0, 0), op1Height, true, true);
@@ -510,9 +510,8 @@ namespace Valnovex.SP3D.Content.Piping
                 startPosition.Set(0, -parBranchFacetoCenter - parInsulationThickness, 0);
             }
             endPosition.Set(0, parBranchFacetoCenter, 0);
-            // Here 1.2 × op1Dia is halved before the insulation is added, unlike the run
-            // insulation.
-            Projection3d insCylinder1 = Graphics3D.CreateCylinder(startPosition, endPosition, 1.2 * op1Dia / 2 + 2 * parInsulationThickness);
+            // Here the insulation is added to 1.2 × op2Dia, as for the run insulation.
+            Projection3d insCylinder1 = Graphics3D.CreateCylinder(startPosition, endPosition, 1.2 * op2Dia + 2 * parInsulationThickness);
             this.m_Insulation.Outputs["InsulatedBody1"] = insCylinder1;
 
             double insDiameter = Math.Max(flangeDiam, pipeDiam) + 2 * parInsulationThickness;
