@@ -30,7 +30,7 @@ namespace Valnovex.SP3D.Content.Piping
             Position position = new Position(-parFace1toCenter + flangeThick, 0.0, 0.0);
             // The run body covers only 95% of the face-to-face length. The remaining 5% is left
             // for the plug cap, which starts where this cylinder ends.
-            Position position2 = new Position(position.X + 0.95 * parFacetoFace, position.Y, position.Z);
+            Position position2 = new Position(-parFace1toCenter + 0.95 * parFacetoFace, position.Y, position.Z);
             Projection3d output = Graphics3D.CreateCylinder(position, position2, pipeDiam, true);
             m_Physical.Outputs.Add("PNoz1", output);
             position.Set(-parFace1toCenter + 0.95 * parFacetoFace, 0.0, 0.0);
