@@ -266,8 +266,8 @@ namespace Valnovex.SP3D.Content.Piping
 				{
 					if (flangeThick != 0)
 					{
-						StartPt.Set(parOutOffsetPort1 - parFace3toCenter, parOutFacetoCenter * Math.Cos(45 * (Math.PI / 180)), parOutFacetoCenter * Math.Sin(45 * (Math.PI / 180)));
-						EndPt.Set(parOutOffsetPort1 - parFace3toCenter, (parOutFacetoCenter - flangeThick) * Math.Cos(45 * (Math.PI / 180)), (parOutFacetoCenter - flangeThick) * Math.Sin(45 * (Math.PI / 180)));
+						StartPt.Set(parOutOffsetPort1 - parFace1toCenter, parOutFacetoCenter * Math.Cos(45 * (Math.PI / 180)), parOutFacetoCenter * Math.Sin(45 * (Math.PI / 180)));
+						EndPt.Set(parOutOffsetPort1 - parFace1toCenter, (parOutFacetoCenter - flangeThick) * Math.Cos(45 * (Math.PI / 180)), (parOutFacetoCenter - flangeThick) * Math.Sin(45 * (Math.PI / 180)));
 						
 						outputNumber = outputNumber + 1;
 						Projection3d ObjInsulatedPort4 = Graphics3D.CreateCylinder(StartPt, EndPt, insulatedLength, true);
@@ -279,8 +279,8 @@ namespace Valnovex.SP3D.Content.Piping
 				{
 					if (flangeThick != 0)
 					{
-						StartPt.Set(parOutOffsetPort1 - parFace3toCenter, parOutFacetoCenter * Math.Cos(45 * (Math.PI / 180)), -parOutFacetoCenter * Math.Sin(45 * (Math.PI / 180)));
-						EndPt.Set(parOutOffsetPort1 - parFace3toCenter, (parOutFacetoCenter - flangeThick) * Math.Cos(45 * (Math.PI / 180)), -(parOutFacetoCenter - flangeThick) * Math.Sin(45 * (Math.PI / 180)));
+						StartPt.Set(parOutOffsetPort1 - parFace1toCenter, parOutFacetoCenter * Math.Cos(45 * (Math.PI / 180)), -parOutFacetoCenter * Math.Sin(45 * (Math.PI / 180)));
+						EndPt.Set(parOutOffsetPort1 - parFace1toCenter, (parOutFacetoCenter - flangeThick) * Math.Cos(45 * (Math.PI / 180)), -(parOutFacetoCenter - flangeThick) * Math.Sin(45 * (Math.PI / 180)));
 					
 						outputNumber = outputNumber + 1;
 						Projection3d ObjInsulatedPort4 = Graphics3D.CreateCylinder(StartPt, EndPt, insulatedLength, true);
@@ -291,8 +291,8 @@ namespace Valnovex.SP3D.Content.Piping
 				{
 					if (flangeThick != 0)
 					{
-						StartPt.Set(parOutOffsetPort1 - parFace3toCenter, parOutFacetoCenter * Math.Cos(45 * (Math.PI / 180)), parOutFacetoCenter * Math.Sin(45 * (Math.PI / 180)));
-						EndPt.Set(parOutOffsetPort1 - parFace3toCenter, (parOutFacetoCenter - flangeThick) * Math.Cos(45 * (Math.PI / 180)), (parOutFacetoCenter - flangeThick) * Math.Sin(45 * (Math.PI / 180)));
+						StartPt.Set(parOutOffsetPort1 - parFace1toCenter, parOutFacetoCenter * Math.Cos(45 * (Math.PI / 180)), parOutFacetoCenter * Math.Sin(45 * (Math.PI / 180)));
+						EndPt.Set(parOutOffsetPort1 - parFace1toCenter, (parOutFacetoCenter - flangeThick) * Math.Cos(45 * (Math.PI / 180)), (parOutFacetoCenter - flangeThick) * Math.Sin(45 * (Math.PI / 180)));
 						
 						outputNumber = outputNumber + 1;
 						Projection3d ObjInsulatedPort4 = Graphics3D.CreateCylinder(StartPt, EndPt, insulatedLength, true);
@@ -303,8 +303,8 @@ namespace Valnovex.SP3D.Content.Piping
 					UtilityFunctions.GetPipingPortData(5, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth, true);
 					if (flangeThick != 0)
 					{
-						StartPt.Set(parOutOffsetPort1 - parFace3toCenter, parOutFacetoCenter * Math.Cos(45 * (Math.PI / 180)), -parOutFacetoCenter * Math.Sin(45 * (Math.PI / 180)));
-						EndPt.Set(parOutOffsetPort1 - parFace3toCenter, (parOutFacetoCenter - flangeThick) * Math.Cos(45 * (Math.PI / 180)), -(parOutFacetoCenter - flangeThick) * Math.Sin(45 * (Math.PI / 180)));
+						StartPt.Set(parOutOffsetPort1 - parFace1toCenter, parOutFacetoCenter * Math.Cos(45 * (Math.PI / 180)), -parOutFacetoCenter * Math.Sin(45 * (Math.PI / 180)));
+						EndPt.Set(parOutOffsetPort1 - parFace1toCenter, (parOutFacetoCenter - flangeThick) * Math.Cos(45 * (Math.PI / 180)), -(parOutFacetoCenter - flangeThick) * Math.Sin(45 * (Math.PI / 180)));
 						outputNumber = outputNumber + 1;
 						insulatedLength = flangeDiam + 2 * parInsulationThickness;
 						Projection3d ObjInsulatedPort5 = Graphics3D.CreateCylinder(StartPt, EndPt, insulatedLength, true);
@@ -366,7 +366,9 @@ namespace Valnovex.SP3D.Content.Piping
 				PipeNozzle oPort;
 				// Port 1's nozzle length spans seat 1 to seat 2 plus both depths, so the one
 				// nozzle graphic also draws the straight run.
-				oPort = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 1, new Position(-parSeat1toCenter - cptOffset, 0, 0), new Vector(-1, 0, 0), parSeat1toSeat2 + depth + depth3, false, true);
+				double pipeDiam2 = 0, flangeThick2 = 0, flangeDiam2 = 0, cptOffset2 = 0, depth2 = 0;
+				UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiam2, ref flangeThick2, ref flangeDiam2, ref cptOffset2, ref depth2, true);
+				oPort = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 1, new Position(-parSeat1toCenter - cptOffset, 0, 0), new Vector(-1, 0, 0), parSeat1toSeat2 + depth + depth2, false, true);
 				m_Physical.Outputs.Add("PNoz1", oPort);
 
 				// Port 2 sits at seat 1 to seat 2 distance minus seat 1 to centre, plus its own
