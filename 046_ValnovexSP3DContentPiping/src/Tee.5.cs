@@ -149,7 +149,7 @@ namespace Valnovex.SP3D.Content.Piping
                 }
                 else if (partDataBasis == 834 || partDataBasis == 855)
                 {
-                    Ellipse3d ellPort2UpDwn = Graphics3D.CreateEllipse(new Position(this.parOutOffsetPort1 - parFace1toCenter - 0.2 * csValue4, 0, 0), new Vector(0, 0, 1), new Vector(-(this.parOutOffsetPort1 - parFace1toCenter + 0.7 * csValue4) + this.parInsulationThickness, 0, 0), insulationParOutOffsetPort1);
+                    Ellipse3d ellPort2UpDwn = Graphics3D.CreateEllipse(new Position(this.parOutOffsetPort1 - parFace1toCenter - 0.2 * csValue4, 0, 0), new Vector(0, 0, 1), new Vector(-(this.parOutOffsetPort1 - parFace1toCenter + 0.7 * csValue4 + this.parInsulationThickness), 0, 0), insulationParOutOffsetPort1);
                     Circle3d circleBranchDwn = Graphics3D.CreateCircle(new Position(this.parOutOffsetPort1 - parFace1toCenter, 0, -0.7 * parOutFacetoCenter), new Vector(0, 0, -1), csValue4 / 2 + this.parInsulationThickness);
                     Ruled3d insObjCurBranchDwn = Graphics3D.CreateRuledSurface(ellPort2UpDwn, circleBranchDwn, true);
                     m_Insulation.Outputs.Add("ObjCur_" + k, insObjCurBranchDwn);
