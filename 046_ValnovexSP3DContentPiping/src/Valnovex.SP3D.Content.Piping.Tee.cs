@@ -280,15 +280,15 @@ namespace Valnovex.SP3D.Content.Piping
 				#endregion
 
                 double nozLength = this.parSeat1toCenter + this.parSeat2toCenter + this.depth + depth3;
-                // Here port 1's X position is scaled by sin(parAngle), so the header port only
-                // lies at the full seat distance when the branch is at 90 degrees.
-                var pipeNozzle = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 1, new Position((-parSeat1toCenter - this.cptOffset) * System.Math.Sin(this.parAngle), 0, 0), new Vector(-1, 0, 0), nozLength, false, true);
+                // Port 1 sits on the negative X axis at the full seat distance, pulled outward
+                // by its offset, whatever the branch angle.
+                var pipeNozzle = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 1, new Position(-parSeat1toCenter - this.cptOffset, 0, 0), new Vector(-1, 0, 0), nozLength, false, true);
                 this.m_Physical.Outputs.Add("PNoz1", pipeNozzle);
                 pipeNozzle = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 2, new Position(parSeat2toCenter + depth2, 0, 0), new Vector(1, 0, 0), false, true);
                 this.m_Physical.Outputs.Add("PNoz2", pipeNozzle);
                 // The branch offset uses depth4, which is port 3's offset, while the length uses
-                // port 1's depth from the instance field.
-                pipeNozzle = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 3, new Position((parSeat3toCenter + depth4) * System.Math.Cos(this.parAngle), (parSeat3toCenter + depth4) * System.Math.Sin(this.parAngle), 0), new Vector(System.Math.Cos(this.parAngle), System.Math.Sin(this.parAngle), 0), parSeat3toCenter + this.depth, false, true);
+                // port 3's depth, depth5.
+                pipeNozzle = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 3, new Position((parSeat3toCenter + depth4) * System.Math.Cos(this.parAngle), (parSeat3toCenter + depth4) * System.Math.Sin(this.parAngle), 0), new Vector(System.Math.Cos(this.parAngle), System.Math.Sin(this.parAngle), 0), parSeat3toCenter + depth5, false, true);
                 this.m_Physical.Outputs.Add("PNoz3", pipeNozzle);
 
 				#region Create insulation part
