@@ -50,10 +50,8 @@ namespace Valnovex.SP3D.Content.Piping
                 // Port 1 data fills the shared fields pipeDiam, flangeThick, flangeDiam, cptOffset
                 // and depth. flangeThick decides below whether a default flange length is derived.
                 UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth, true);
-                // Port 2 data goes into the pa5 locals. This call also overwrites the shared
-                // flangeDiam, so from here on flangeDiam holds the port 2 value, not the port 1
-                // value.
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pa5F1HD, ref pa5F2HD, ref flangeDiam, ref pa5CptOffset, ref pa5Depth, true);
+                // Port 2 data goes into the pa5 locals.
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pa5F1HD, ref pa5F2HD, ref pa5FlangeDiam, ref pa5CptOffset, ref pa5Depth, true);
 
                 // This default suits a symmetric run. Every basis except 862 replaces it in the
                 // switch below.
@@ -299,9 +297,8 @@ namespace Valnovex.SP3D.Content.Piping
                             m_Physical.Outputs.Add("PNoz3", oSph);
                             break;
                         default:
-                            // Port 3 data is read here only for the nozzle lengths. The call
-                            // overwrites flangeDiam again.
-                            UtilityFunctions.GetPipingPortData(3, pipeComponent, ref pa6F1HD, ref pa6F2HD, ref flangeDiam, ref pa6CptOffset, ref pa6Depth, true);
+                            // Port 3 data is read here only for the nozzle lengths.
+                            UtilityFunctions.GetPipingPortData(3, pipeComponent, ref pa6F1HD, ref pa6F2HD, ref pa6FlangeDiam, ref pa6CptOffset, ref pa6Depth, true);
                             if (UtilityFunctions.CompareDoubleLessThan(FlangeT, pa5F2HD))
                             {
                                 FlangeT = pa5F2HD;
@@ -494,8 +491,6 @@ namespace Valnovex.SP3D.Content.Piping
                                 }
                                 break;
                         }
-                        // flangeDiam here holds the value from the last port data read, not port
-                        // 1's.
                         Projection3d oInsP1 = Graphics3D.CreateCylinder( pos1, pos2, System.Math.Max(flangeDiam, pipeDiam) + 2 * parInsulationThickness,true);
                         m_Insulation.Outputs.Add("InsulatedPort2", oInsP1);
                     }
@@ -508,8 +503,6 @@ namespace Valnovex.SP3D.Content.Piping
                                 Position pos2;
                                 // pa5F2HD = 0 falls back to FlangeT. If the flange plus insulation
                                 // exceeds the leg, the sleeve is run back to the tee center.
-                                // pa5FlangeDiam is never assigned from port data, so Max picks
-                                // pa5F1HD unless that value is negative.
                                 if (UtilityFunctions.CompareDoubleEqualTo(pa5F2HD, 0))
                                 {
                                     pos2 = new Position(0,parFace3toCenter - FlangeT,0);
@@ -536,7 +529,7 @@ namespace Valnovex.SP3D.Content.Piping
                             {
                                 // Port 3 data is read again. This refreshes pa6F2HD, which sizes
                                 // the port 3 sleeve below.
-                                UtilityFunctions.GetPipingPortData(3, pipeComponent, ref pa6F1HD, ref pa6F2HD, ref flangeDiam, ref pa6CptOffset, ref pa6Depth, true);
+                                UtilityFunctions.GetPipingPortData(3, pipeComponent, ref pa6F1HD, ref pa6F2HD, ref pa6FlangeDiam, ref pa6CptOffset, ref pa6Depth, true);
                                 Position pos1 = new Position(parFacetoFace - dFaceToCenter, 0, 0);
                                 Position pos2;
                                 if (UtilityFunctions.CompareDoubleEqualTo(pa5F2HD, 0))
