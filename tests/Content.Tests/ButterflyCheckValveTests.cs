@@ -114,6 +114,16 @@ namespace Content.Tests
         }
 
         [Fact]
+        public void CheckValve2198NozzlesSitAtItsOffCentreBodyEnds()
+        {
+            // 2198: the body runs from -F/4 + W1 to 3F/4 - W1; each nozzle sits at its end, as in 2200 and 2232.
+            var valve = Run(new[] { "CheckValve", "2198", "FacetoFace=0.4", "Diameter=0.1" }
+                .Concat(Ports(0.1, 0.1, "Port1.FlangeOrHubThickness=0.03", "Port2.FlangeOrHubThickness=0.03")));
+            AssertAt(Output<PipeNozzle>(valve, "Physical", "PNoz1").Location, -0.07, 0, 0);
+            AssertAt(Output<PipeNozzle>(valve, "Physical", "PNoz2").Location, 0.27, 0, 0);
+        }
+
+        [Fact]
         public void CheckValveEndsAreSizedFromTheirOwnPorts()
         {
             // 455: the offset inlet at PNoz1 takes port 1's OD, the outlet end at PNoz2 port 2's.

@@ -90,6 +90,17 @@ namespace Content.Tests
         }
 
         [Fact]
+        public void Pdb2382RightLugInsulationOutlinesOnlyItsOwnSide()
+        {
+            var clamp = Run("Clamp", "2382", "ClampOutsideDiameter=0.2", "ClampInsideDiameter=0.16", "ClampLength=0.3", "BoltLength=0.1", "BoltLugWidth=0.03", "InsulationThickness=0.02");
+            // One closed five-point outline on the negative-z side: z from -(ID/2 + 0.1 (OD - ID)) to -(L/2 + t).
+            var points = Points(Output<Projection3d>(clamp, "Insulation", "Right Box ").Curve);
+            Assert.Equal(5, points.Count);
+            AssertAt(points[0], -0.035, 0.07, -0.084);
+            AssertAt(points[1], -0.035, 0.07, -0.17);
+        }
+
+        [Fact]
         public void Pdb3048BlockIsProjectedAcrossTheWidthFromItsPlane()
         {
             var clamp = Run("Clamp", "3048", "ClampOutsideDiameter=0.2", "ClampInsideDiameter=0.16", "ClampWidth=0.1", "ClampLength=0.3");

@@ -31,6 +31,14 @@ namespace Content.Tests
             AssertAt(port2.Location, 0, 0.152, 0);
             AssertAlong(port2.NormalVector, 0, 1, 0);
             Assert.Equal(0.05715 + 0.025, ((Circle3d)Output<Revolution3d>(elbow, "Insulation", "InsulatedBody").Curve).Radius, 9);
+
+            // PDB 55 bent to 60 degrees: body and insulation start where nozzle 1 ends, R tan(A/2) from the centre.
+            var bent = Run(new[] { "Elbow90Degree", "55", "FacetoCenter=0.2", "ElbowRadius=0.15", "Angle=1.0471975511965976", "InsulationThickness=0.025" }.Concat(Ports(0.1, 0.1)));
+            double arcStart = 0.15 * Math.Tan(Math.PI / 6);
+            var nozzle1 = Output<PipeNozzle>(bent, "Physical", "PNoz1");
+            Assert.Equal(-arcStart, nozzle1.Location.X + nozzle1.Length, 9);
+            AssertAt(((Circle3d)Output<Revolution3d>(bent, "Physical", "Elbow").Curve).Center, -arcStart, 0, 0);
+            AssertAt(((Circle3d)Output<Revolution3d>(bent, "Insulation", "InsulatedBody").Curve).Center, -arcStart, 0, 0);
         }
 
         [Fact]
@@ -112,6 +120,24 @@ namespace Content.Tests
             // Without an operator part, none is placed and the rest still stands.
             var bare = Run(args);
             Assert.DoesNotContain("ValveOperator", bare.AspectDefinitions.Single(a => a.Name == "Physical").Outputs.Select(o => o.Key));
+
+            // PDB 2200 with one flanged and one plain end: the ports still sit at the faces, ±F/2.
+            var unequal = Run(new[] { "BallValve", "2200", "FacetoFace=0.3", "Width=0.2" }.Concat(Ports(0.1, 0.1, "Port1.FlangeOrHubThickness=0.02")));
+            AssertAt(Output<PipeNozzle>(unequal, "Physical", "PNoz1").Location, -0.15, 0, 0);
+            AssertAt(Output<PipeNozzle>(unequal, "Physical", "PNoz2").Location, 0.15, 0, 0);
+
+            // PDB 2023 builds no bottom body, yet its nozzles keep their own names.
+            var noBottom = Run(new[] { "BallValve", "2023", "FacetoFace=0.4", "Face1toCenter=0.15" }.Concat(Ports(0.1, 0.1)));
+            AssertAt(Output<PipeNozzle>(noBottom, "Physical", "PNoz1").Location, -0.15, 0, 0);
+            AssertAt(Output<PipeNozzle>(noBottom, "Physical", "PNoz2").Location, 0.25, 0, 0);
+
+            // PDB 2232: the revolved body's profile ends where it starts, on the stem axis.
+            var revolved = Run(new[] { "BallValve", "2232", "FacetoFace=0.3", "Width=0.2", "ValCenLineToBot=0.1" }.Concat(Ports(0.1, 0.1)));
+            var profile = ((ComplexString3d)Output<Revolution3d>(revolved, "Physical", "ValveBody").Curve).Curves;
+            Position first, last, unused;
+            profile.First().EndPoints(out first, out unused);
+            profile.Last().EndPoints(out unused, out last);
+            AssertAt(last, first.X, first.Y, first.Z);
         }
 
         [Fact]

@@ -218,6 +218,20 @@ namespace Content.Tests
             var twin = Run("Tee", "836", small, "FacetoFace=0.4", "Face1toCenter=0.2", "Face3toCenter=0.2", "InsulationThickness=0.025");
             AssertAt(Output<PipeNozzle>(twin, "Physical", "PNoz2").Location, 0, 0.2, -0.05);
             AssertAt(((Circle3d)Output<Projection3d>(twin, "Insulation", "InsulatedBody").Curve).Center, 0, 0.2, -0.05);
+            // 851: port 1 sits at its full seat distance whatever the angle; the branch nozzle adds port 3's depth.
+            var based = Run("Tee", "851", small.Append("Port3.SeatingOrGrooveOrSocketDepth=0.005"), "Seat1toCenter=0.25", "Seat2toCenter=0.25", "Seat3toCenter=0.2", "Angle=1");
+            AssertAt(Output<PipeNozzle>(based, "Physical", "PNoz1").Location, -0.25, 0, 0);
+            Assert.Equal(0.2 + 0.005, Output<PipeNozzle>(based, "Physical", "PNoz3").Length, 9);
+            // 828: the run nozzle spans seat to seat plus the depths of ports 1 and 2.
+            var deep = Run("Tee", "828", small.Append("Port2.SeatingOrGrooveOrSocketDepth=0.02"), "Seat1toCenter=0.15", "Seat1toSeat2=0.33", "Seat3toCenter=0.15");
+            Assert.Equal(0.33 + 0.02, Output<PipeNozzle>(deep, "Physical", "PNoz1").Length, 9);
+            // 2119: the branch body is sized from port 3; port 1 insulates over its own flange.
+            var vortex = Run("Tee", "2119", ReducingPorts, "Face1toCenter=0.3", "BranchFacetoCenter=0.25", "InsulationThickness=0.05");
+            Assert.Equal(1.2 * 0.1 / 2, RadiusOf(Output<Projection3d>(vortex, "Physical", "ObjCyl2")), 9);
+            Assert.Equal((0.3 + 0.1) / 2, RadiusOf(Output<Projection3d>(vortex, "Insulation", "InsulatedPort1")), 9);
+            // 2434: the run body stops where the plug starts.
+            var plugged = Run("Tee", "2434", small, "Face1toCenter=0.2", "FacetoFace=0.4", "Seat3toCenter=0.2");
+            Assert.Equal(0.95 * 0.4 - 0.02, Output<Projection3d>(plugged, "Physical", "PNoz1").Length, 9);
         }
 
         [Fact]
@@ -230,6 +244,10 @@ namespace Content.Tests
             var branch = Output<Projection3d>(flanged, "Insulation", "InsulatedBranch");
             Assert.Equal((0.1 + 0.1) / 2, RadiusOf(branch), 9);
             Assert.Equal(0.25 - 0.015, branch.Length, 9);
+            // 862 (Tee.9): port 1 and port 3 insulate over their own flanges.
+            var sleeves = Run("Tee", "862", ReducingPorts, "FacetoFace=0.6", "Face3toCenter=0.25", "InsulationThickness=0.05");
+            Assert.Equal((0.3 + 0.1) / 2, RadiusOf(Output<Projection3d>(sleeves, "Insulation", "InsulatedPort2")), 9);
+            Assert.Equal((0.2 + 0.1) / 2, RadiusOf(Output<Projection3d>(sleeves, "Insulation", "InsulatedPort3")), 9);
         }
 
         [Theory]
