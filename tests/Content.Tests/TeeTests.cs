@@ -237,14 +237,14 @@ namespace Content.Tests
         [Fact]
         public void TeeInsulatesTheBranchFromPortThree()
         {
-            // 843 (Tee.7) and 852 (the file that reads port data with a named flag).
+            // 843 and 852 (the piece that reads port data with a named flag).
             var welded = Run("Tee", "843", ReducingPorts, "Seat1toCenter=0.25", "Seat1toSeat2=0.5", "Seat3toCenter=0.2", "Face2toCenter=0.25", "Face3toCenter=0.25", "InsulationThickness=0.05");
             Assert.Equal((0.1 + 0.1) / 2, RadiusOf(Output<Projection3d>(welded, "Insulation", "InsulatedBranch")), 9);
             var flanged = Run("Tee", "852", ReducingPorts, "Face1toCenter=0.3", "FacetoFace=0.6", "Face3toCenter=0.25", "InsulationThickness=0.05");
             var branch = Output<Projection3d>(flanged, "Insulation", "InsulatedBranch");
             Assert.Equal((0.1 + 0.1) / 2, RadiusOf(branch), 9);
             Assert.Equal(0.25 - 0.015, branch.Length, 9);
-            // 862 (Tee.9): port 1 and port 3 insulate over their own flanges.
+            // 862: port 1 and port 3 insulate over their own flanges.
             var sleeves = Run("Tee", "862", ReducingPorts, "FacetoFace=0.6", "Face3toCenter=0.25", "InsulationThickness=0.05");
             Assert.Equal((0.3 + 0.1) / 2, RadiusOf(Output<Projection3d>(sleeves, "Insulation", "InsulatedPort2")), 9);
             Assert.Equal((0.2 + 0.1) / 2, RadiusOf(Output<Projection3d>(sleeves, "Insulation", "InsulatedPort3")), 9);
