@@ -66,7 +66,7 @@ namespace Valnovex.SP3D.Content.Piping
         [InputDouble(9, "InsulationThickness", "Insulation Thickness", 0.025)]
         public InputDouble m_InsulationThickness;
 
-        [InputDouble(10, "Angle", "Angle", 1.5707963267948966, true)]
+        [InputDouble(10, "Angle", "Angle", Math.PI / 2, true)]
         public InputDouble m_Angle;
 
         [Aspect("SimplePhysical", "Physical", AspectID.SimplePhysical)]

@@ -45,7 +45,7 @@ namespace Valnovex.SP3D.Content.Piping
                 double radiusRatio = (0.2 * this.pipeDiam) / majorAxis.Z;
                 // This half ellipse, swept from 0 to π, joins the two Z = ±0.5 × pipe diameter
                 // line ends. It gives the lower rounded edge of the closed profile.
-                geometries.Add(Graphics3D.CreateEllipticalArc(position4, vector2, majorAxis, radiusRatio, 0.0, 3.1415926535897931));
+                geometries.Add(Graphics3D.CreateEllipticalArc(position4, vector2, majorAxis, radiusRatio, 0.0, Math.PI));
                 startPoint.Set(-0.4 * this.parWidth, -0.4 * this.pipeDiam, -0.5 * this.pipeDiam);
                 endPoint.Set(-0.4 * this.parWidth, 0.6 * this.pipeDiam, -0.5 * this.pipeDiam);
                 geometries.Add(Graphics3D.CreateLine(startPoint, endPoint));

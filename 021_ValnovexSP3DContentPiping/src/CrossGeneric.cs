@@ -66,7 +66,7 @@ namespace Valnovex.SP3D.Content.Piping
         /// Angle defaults to PI/2. Only bases 589 to 605 read it, through Sin and Cos, to tilt the
         /// main run. At PI/2, port 1 sits at (-L, 0, 0) and port 2 at (W - L, 0, 0).
         /// </summary>
-        [InputDouble(8, "Angle", "Angle Between Branch and Run", 1.5707963267948966, true)]
+        [InputDouble(8, "Angle", "Angle Between Branch and Run", Math.PI / 2, true)]
         public InputDouble m_Angle;
         [InputDouble(9, "Face5toCenter", "Face 5 to Center", (double)0, true)]
         public InputDouble m_Face5toCenter;

@@ -120,7 +120,7 @@ namespace Valnovex.SP3D.Content.Piping
                 //-(ClampBoltLugWidth/2)  ClampParam4*PI()*ClampInsideDiameter/720     ClampInsideDiameter/2+0.15*(ClampOutsideDiameter-ClampInsideDiameter)
                 //-(ClampBoltLugWidth/2)  ClampParam4*PI()*ClampInsideDiameter/720     ClampInsideDiameter/2+0.1*(ClampOutsideDiameter-ClampInsideDiameter)
 
-                colPoints.Add(new Position(-0.5 * this.parBoltLugWidth, (3.141592653589793 * this.parClampInsideDiameter) / 720, (this.parClampInsideDiameter / 2) + (.1 * (this.parClampOutsideDiameter - this.parClampInsideDiameter))));
+                colPoints.Add(new Position(-0.5 * this.parBoltLugWidth, (Math.PI * this.parClampInsideDiameter) / 720, (this.parClampInsideDiameter / 2) + (.1 * (this.parClampOutsideDiameter - this.parClampInsideDiameter))));
                 // The lug starts at z = ID/2 + 0.1*(OD-ID), which is 5 + 0.1*1 = 5.1 with the
                 // sample values, so it rises from inside the shell wall. Its outer edge is at y =
                 // LugSeparation/2 = 2.5.
@@ -131,9 +131,9 @@ namespace Valnovex.SP3D.Content.Piping
                 // the sample values, leaves room for the bolt whose axis lies at z = 3.5.
                 colPoints.Add(new Position(-0.5 * this.parBoltLugWidth, (0.3 * this.parLugSeparation), 0.5 * (this.parBoltCenterToCenter - this.parBoltDiameter)));
                 colPoints.Add(new Position(-0.5 * this.parBoltLugWidth, (0.2 * this.parLugSeparation), 0.5 * (this.parBoltCenterToCenter - this.parBoltDiameter)));
-                colPoints.Add(new Position(-0.5 * this.parBoltLugWidth, (3.141592653589793 * this.parClampInsideDiameter) / 720, (this.parClampInsideDiameter) / 2 + (0.15) * (this.parClampOutsideDiameter - this.parClampInsideDiameter)));
+                colPoints.Add(new Position(-0.5 * this.parBoltLugWidth, (Math.PI * this.parClampInsideDiameter) / 720, (this.parClampInsideDiameter) / 2 + (0.15) * (this.parClampOutsideDiameter - this.parClampInsideDiameter)));
                 // The last point equals the first and closes the lug outline.
-                colPoints.Add(new Position(-0.5 * this.parBoltLugWidth, (3.141592653589793 * this.parClampInsideDiameter) / 720, (this.parClampInsideDiameter) / 2 + (0.1) * (this.parClampOutsideDiameter - this.parClampInsideDiameter)));
+                colPoints.Add(new Position(-0.5 * this.parBoltLugWidth, (Math.PI * this.parClampInsideDiameter) / 720, (this.parClampInsideDiameter) / 2 + (0.1) * (this.parClampOutsideDiameter - this.parClampInsideDiameter)));
                 LineString3d line3 = Graphics3D.CreateLineString(colPoints);
 
                 //#### PHYSICAL ASPECT GENERATION
@@ -154,7 +154,7 @@ namespace Valnovex.SP3D.Content.Piping
                 Matrix4X4 transform = new Matrix4X4();
                 // A half turn about Y maps (x,y,z) to (-x,y,-z). This gives the lug on the other
                 // side of the pipe at the same y.
-                transform.Rotate(3.141592653589793, new Vector(0, 1, 0));
+                transform.Rotate(Math.PI, new Vector(0, 1, 0));
                 body3.Transform(transform);
                 m_Physical.Outputs.Add("RightTop Box ", body3);
 
@@ -164,7 +164,7 @@ namespace Valnovex.SP3D.Content.Piping
                 transform.SetIdentity();
                 // A half turn about Z maps (x,y,z) to (-x,-y,z). This moves the lug to the
                 // negative-y side.
-                transform.Rotate(3.141592653589793, new Vector(0, 0, 1));
+                transform.Rotate(Math.PI, new Vector(0, 0, 1));
                 body4.Transform(transform);
                 m_Physical.Outputs.Add("LeftBottom Box ", body4);
 
@@ -173,10 +173,10 @@ namespace Valnovex.SP3D.Content.Piping
                 // The order here matters. Z first gives (-x,-y,z), and the half turn about -Y then
                 // gives (x,-y,-z), the remaining quadrant. The matrix is reset between the two
                 // steps, so each Transform applies a single rotation.
-                transform.Rotate(3.141592653589793, new Vector(0, 0, 1));
+                transform.Rotate(Math.PI, new Vector(0, 0, 1));
                 body5.Transform(transform);
                 transform.SetIdentity();
-                transform.Rotate(3.141592653589793, new Vector(0, -1, 0));
+                transform.Rotate(Math.PI, new Vector(0, -1, 0));
                 body5.Transform(transform);
                 m_Physical.Outputs.Add("RightBottom Box ", body5);
                 #endregion
@@ -225,23 +225,23 @@ namespace Valnovex.SP3D.Content.Piping
                 Projection3d body7 = Graphics3D.CreateProjection(line4, new Vector(-1, 0, 0), this.parBoltPitch - 2.0 * this.parBoltDiameter, true);
                 // The reset is required because transform still holds the last lug rotation.
                 transform.SetIdentity();
-                transform.Rotate(3.141592653589793, new Vector(0, 1, 0));
+                transform.Rotate(Math.PI, new Vector(0, 1, 0));
                 body7.Transform(transform);
                 m_Physical.Outputs.Add("RightTop Triangular ", body7);
 
                 Projection3d body8 = Graphics3D.CreateProjection(line4, new Vector(-1, 0, 0), this.parBoltPitch - 2.0 * this.parBoltDiameter, true);
                 transform.SetIdentity();
-                transform.Rotate(3.141592653589793, new Vector(0, 0, 1));
+                transform.Rotate(Math.PI, new Vector(0, 0, 1));
                 body8.Transform(transform);
                 m_Physical.Outputs.Add("LeftBottom Triangular ", body8);
 
                 Projection3d body9 = Graphics3D.CreateProjection(line4, new Vector(-1, 0, 0), this.parBoltPitch - 2.0 * this.parBoltDiameter, true);
                 // Z then -Y half turns again give (x,-y,-z), matching the RightBottom lug.
                 transform.SetIdentity();
-                transform.Rotate(3.141592653589793, new Vector(0, 0, 1));
+                transform.Rotate(Math.PI, new Vector(0, 0, 1));
                 body9.Transform(transform);
                 transform.SetIdentity();
-                transform.Rotate(3.141592653589793, new Vector(0, -1, 0));
+                transform.Rotate(Math.PI, new Vector(0, -1, 0));
                 body9.Transform(transform);
                 m_Physical.Outputs.Add("RightBottom Triangular ", body9);
                 #endregion
@@ -268,7 +268,7 @@ namespace Valnovex.SP3D.Content.Piping
                 Vector vec2 = new Vector(0, 0, 1);
                 // The rotation is applied while the nut is still at the origin. Rotating after the
                 // translation would swing the nut away from its bolt.
-                transform.Rotate((1.5707963267948966), vec2);
+                transform.Rotate((Math.PI / 2), vec2);
                 polygon.Transform(transform);
 
                 // The matrix is reset so that the translation is not combined with the quarter
@@ -296,7 +296,7 @@ namespace Valnovex.SP3D.Content.Piping
                 //AXIAL ROTATION BY 90
                 transform.SetIdentity();
                 vec2.Set(0, 0, 1);
-                transform.Rotate((1.5707963267948966), vec2);
+                transform.Rotate((Math.PI / 2), vec2);
                 polygon.Transform(transform);
 
                 transform.SetIdentity();
@@ -322,7 +322,7 @@ namespace Valnovex.SP3D.Content.Piping
                 transform.SetIdentity();
                 vec2.Set(0, 0, 1);
 
-                transform.Rotate((1.5707963267948966), vec2);
+                transform.Rotate((Math.PI / 2), vec2);
                 polygon.Transform(transform);
 
                 transform.SetIdentity();
@@ -349,7 +349,7 @@ namespace Valnovex.SP3D.Content.Piping
                 transform.SetIdentity();
                 vec2.Set(0, 0, 1);
 
-                transform.Rotate((1.5707963267948966), vec2);
+                transform.Rotate((Math.PI / 2), vec2);
                 polygon.Transform(transform);
 
                 transform.SetIdentity();
@@ -374,7 +374,7 @@ namespace Valnovex.SP3D.Content.Piping
                 //AXIAL ROTATION BY 90
                 transform.SetIdentity();
                 vec2.Set(0, 0, 1);
-                transform.Rotate((1.5707963267948966), vec2);
+                transform.Rotate((Math.PI / 2), vec2);
 
                 polygon.Transform(transform);
 
@@ -402,7 +402,7 @@ namespace Valnovex.SP3D.Content.Piping
                 transform.SetIdentity();
                 vec2.Set(0, 0, 1);
 
-                transform.Rotate((1.5707963267948966), vec2);
+                transform.Rotate((Math.PI / 2), vec2);
                 polygon.Transform(transform);
 
                 transform.SetIdentity();
@@ -427,7 +427,7 @@ namespace Valnovex.SP3D.Content.Piping
                 transform.SetIdentity();
                 vec2.Set(0, 0, 1);
 
-                transform.Rotate((1.5707963267948966), vec2);
+                transform.Rotate((Math.PI / 2), vec2);
                 polygon.Transform(transform);
 
                 transform.SetIdentity();
@@ -455,7 +455,7 @@ namespace Valnovex.SP3D.Content.Piping
                 //AXIAL ROTATION BY 90
                 vec2.Set(0, 0, 1);
 
-                transform.Rotate((1.5707963267948966), vec2);
+                transform.Rotate((Math.PI / 2), vec2);
                 polygon.Transform(transform);
 
                 transform.SetIdentity();
@@ -564,7 +564,7 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // The insulation profile is revolved a full 2π about X, unlike the physical shell.
                 // It covers the shell width plus the insulation thickness on each side.
-                m_Insulation.Outputs.Add("ClampBodyInsulation", Graphics3D.CreateRevolution(Graphics3D.CreateLineString(colPoints), new Vector(1, 0, 0), new Position(0, 0, 0), (6.283185307179586), true));
+                m_Insulation.Outputs.Add("ClampBodyInsulation", Graphics3D.CreateRevolution(Graphics3D.CreateLineString(colPoints), new Vector(1, 0, 0), new Position(0, 0, 0), (2 * Math.PI), true));
 
                 #endregion
                 #region "Lugs Insulation"

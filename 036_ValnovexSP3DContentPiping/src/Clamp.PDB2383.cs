@@ -1,5 +1,6 @@
 namespace Valnovex.SP3D.Content.Piping
 {
+    using System;
     using System.Collections.ObjectModel;
     using Valnovex.SP3D.Common.Middle;
     using Valnovex.SP3D.Common.Middle.Services;
@@ -60,11 +61,11 @@ namespace Valnovex.SP3D.Content.Piping
                 // The bolt box profile lies in the plane x = -width/2 and is offset from y = 0 by
                 // pi * innerDiameter / 720. Its z range runs from the inner radius out to the
                 // clamp end.
-                positions.Add(new Position((-0.5 * this.parClampWidth), ((3.1415926535897931 * innerDiameter / 720.0)), (innerDiameter / 2.0)));
-                positions.Add(new Position((-0.5 * this.parClampWidth), (((3.1415926535897931 * innerDiameter / 720.0) + (0.3 * this.parBoltLength))), (innerDiameter / 2.0)));
-                positions.Add(new Position((-0.5 * this.parClampWidth), (((3.1415926535897931 * innerDiameter / 720.0) + (0.3 * this.parBoltLength))), (0.5 * this.parClampLength)));
-                positions.Add(new Position((-0.5 * this.parClampWidth), ((3.1415926535897931 * innerDiameter / 720.0)), ((0.5 * this.parClampLength) - (0.5 * this.parBoltDiameter))));
-                positions.Add(new Position((-0.5 * this.parClampWidth), ((3.1415926535897931 * innerDiameter / 720.0)), (innerDiameter / 2.0)));
+                positions.Add(new Position((-0.5 * this.parClampWidth), ((Math.PI * innerDiameter / 720.0)), (innerDiameter / 2.0)));
+                positions.Add(new Position((-0.5 * this.parClampWidth), (((Math.PI * innerDiameter / 720.0) + (0.3 * this.parBoltLength))), (innerDiameter / 2.0)));
+                positions.Add(new Position((-0.5 * this.parClampWidth), (((Math.PI * innerDiameter / 720.0) + (0.3 * this.parBoltLength))), (0.5 * this.parClampLength)));
+                positions.Add(new Position((-0.5 * this.parClampWidth), ((Math.PI * innerDiameter / 720.0)), ((0.5 * this.parClampLength) - (0.5 * this.parBoltDiameter))));
+                positions.Add(new Position((-0.5 * this.parClampWidth), ((Math.PI * innerDiameter / 720.0)), (innerDiameter / 2.0)));
                 LineString3d lineString3d3 = Graphics3D.CreateLineString(positions);
                 // The box is projected along +X by the full width, so it spans the clamp from
                 // -width/2 to +width/2.
@@ -75,7 +76,7 @@ namespace Valnovex.SP3D.Content.Piping
                 Matrix4X4 matrix4X4 = new Matrix4X4();
                 // A half turn about Y moves the box to the negative Z side. The box is symmetric
                 // in X, so it still spans the same width.
-                matrix4X4.Rotate(3.1415926535897931, new Vector(0.0, 1.0, 0.0));
+                matrix4X4.Rotate(Math.PI, new Vector(0.0, 1.0, 0.0));
                 ((Geometry3d)projection3d).Transform(matrix4X4);
                 this.m_Physical.Outputs.Add("RightTop Box ", (object)projection3d);
                 Projection3d projection3d2 = Graphics3D.CreateProjection((ICurve)lineString3d3, new Vector(1.0, 0.0, 0.0), this.parClampWidth, true);
@@ -83,17 +84,17 @@ namespace Valnovex.SP3D.Content.Piping
                 // would stack.
                 matrix4X4.SetIdentity();
                 // A half turn about Z flips both X and Y, which puts the copy below the clamp.
-                matrix4X4.Rotate(3.1415926535897931, new Vector(0.0, 0.0, 1.0));
+                matrix4X4.Rotate(Math.PI, new Vector(0.0, 0.0, 1.0));
                 ((Geometry3d)projection3d2).Transform(matrix4X4);
                 this.m_Physical.Outputs.Add("LeftBottom Box ", (object)projection3d2);
                 Projection3d projection3d3 = Graphics3D.CreateProjection((ICurve)lineString3d3, new Vector(1.0, 0.0, 0.0), this.parClampWidth, true);
                 matrix4X4.SetIdentity();
-                matrix4X4.Rotate(3.1415926535897931, new Vector(0.0, 0.0, 1.0));
+                matrix4X4.Rotate(Math.PI, new Vector(0.0, 0.0, 1.0));
                 ((Geometry3d)projection3d3).Transform(matrix4X4);
                 // The second half turn, about -Y, is applied after the Z turn. Together they move
                 // this copy to the lower side at negative Z.
                 matrix4X4.SetIdentity();
-                matrix4X4.Rotate(3.1415926535897931, new Vector(0.0, -1.0, 0.0));
+                matrix4X4.Rotate(Math.PI, new Vector(0.0, -1.0, 0.0));
                 ((Geometry3d)projection3d3).Transform(matrix4X4);
                 this.m_Physical.Outputs.Add("RightBottom Box ", (object)projection3d3);
                 SymbolGeometryHelper geomHelper = new SymbolGeometryHelper();
@@ -105,7 +106,7 @@ namespace Valnovex.SP3D.Content.Piping
                 Vector vector = new Vector(0.0, 0.0, 1.0);
                 // The nut is rotated about the origin before it is moved. Reversing these two
                 // steps would swing the nut around the origin instead of turning it in place.
-                matrix4X4.Rotate(1.5707963267948966, vector);
+                matrix4X4.Rotate(Math.PI / 2, vector);
                 ((Geometry3d)projection3d4).Transform(matrix4X4);
                 matrix4X4.SetIdentity();
                 // The nut sits at y = 0.3 times the bolt length and is inset 1.25 bolt diameters
@@ -121,7 +122,7 @@ namespace Valnovex.SP3D.Content.Piping
                 // The vector holds the translation from the previous nut, so it is reset to the Z
                 // axis before the rotation.
                 vector.Set(0.0, 0.0, 1.0);
-                matrix4X4.Rotate(1.5707963267948966, vector);
+                matrix4X4.Rotate(Math.PI / 2, vector);
                 ((Geometry3d)projection3d5).Transform(matrix4X4);
                 matrix4X4.SetIdentity();
                 vector.Set(0.325 * this.parClampWidth, (0.3 * this.parBoltLength), ((0.5 * this.parClampLength) - (1.25 * this.parBoltDiameter)));
@@ -132,7 +133,7 @@ namespace Valnovex.SP3D.Content.Piping
                 Projection3d projection3d6 = Graphics3D.CreatePolygon(ref geomHelper, 6L, this.parBoltDiameter, (0.1 * this.parBoltLength), true);
                 matrix4X4.SetIdentity();
                 vector.Set(0.0, 0.0, 1.0);
-                matrix4X4.Rotate(1.5707963267948966, vector);
+                matrix4X4.Rotate(Math.PI / 2, vector);
                 ((Geometry3d)projection3d6).Transform(matrix4X4);
                 matrix4X4.SetIdentity();
                 // Nuts 3 and 4 mirror nuts 1 and 2 at the negative Z end of the clamp.
@@ -144,7 +145,7 @@ namespace Valnovex.SP3D.Content.Piping
                 Projection3d projection3d7 = Graphics3D.CreatePolygon(ref geomHelper, 6L, this.parBoltDiameter, (0.1 * this.parBoltLength), true);
                 matrix4X4.SetIdentity();
                 vector.Set(0.0, 0.0, 1.0);
-                matrix4X4.Rotate(1.5707963267948966, vector);
+                matrix4X4.Rotate(Math.PI / 2, vector);
                 ((Geometry3d)projection3d7).Transform(matrix4X4);
                 matrix4X4.SetIdentity();
                 vector.Set(0.325 * this.parClampWidth, (0.3 * this.parBoltLength), (-0.5 * this.parClampLength + 1.25 * this.parBoltDiameter));
@@ -154,25 +155,25 @@ namespace Valnovex.SP3D.Content.Piping
                 // The bolt starts 0.3 bolt lengths below the box offset. Its length is the bolt
                 // length minus 0.6 diameters, which is taken up by the head.
                 this.m_Physical.Outputs.Add("Bolt 1", (object)Graphics3D.CreateCylinder(
-                    new Position((-0.175 * this.parClampWidth), ((-0.3 * this.parBoltLength) - 3.1415926535897931 * innerDiameter / 720.0), (0.5 * this.parClampLength - 1.25 * this.parBoltDiameter)),
-                    new Position((-0.175 * this.parClampWidth), ((-0.3 * this.parBoltLength) - 3.1415926535897931 * innerDiameter / 720.0 + this.parBoltLength - 0.6 * this.parBoltDiameter), (0.5 * this.parClampLength - 1.25 * this.parBoltDiameter)),
+                    new Position((-0.175 * this.parClampWidth), ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0), (0.5 * this.parClampLength - 1.25 * this.parBoltDiameter)),
+                    new Position((-0.175 * this.parClampWidth), ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0 + this.parBoltLength - 0.6 * this.parBoltDiameter), (0.5 * this.parClampLength - 1.25 * this.parBoltDiameter)),
                     this.parBoltDiameter, true));
                 // The head is an arc centred on the bolt start, with a radius of 0.6 bolt
                 // diameters, revolved a full turn about Y into a dome.
                 this.m_Physical.Outputs.Add("Bolt Head 1", (object)Graphics3D.CreateRevolution(
-                    (ICurve)Graphics3D.CreateArc(new Position((-0.175 * this.parClampWidth), ((-0.3 * this.parBoltLength) - 3.1415926535897931 * innerDiameter / 720.0), (0.5 * this.parClampLength - 1.25 * this.parBoltDiameter)),
+                    (ICurve)Graphics3D.CreateArc(new Position((-0.175 * this.parClampWidth), ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0), (0.5 * this.parClampLength - 1.25 * this.parBoltDiameter)),
                     (Vector)null,
-                    new Position((-0.175 * this.parClampWidth), ((-0.3 * this.parBoltLength) - 3.1415926535897931 * innerDiameter / 720.0), (0.5 * this.parClampLength - 1.25 * this.parBoltDiameter + 0.6 * this.parBoltDiameter)),
-                    new Position((-0.175 * this.parClampWidth), ((-0.3 * this.parBoltLength) - 3.1415926535897931 * innerDiameter / 720.0 - 0.6 * this.parBoltDiameter), (0.5 * this.parClampLength - 1.25 * this.parBoltDiameter))),
+                    new Position((-0.175 * this.parClampWidth), ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0), (0.5 * this.parClampLength - 1.25 * this.parBoltDiameter + 0.6 * this.parBoltDiameter)),
+                    new Position((-0.175 * this.parClampWidth), ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0 - 0.6 * this.parBoltDiameter), (0.5 * this.parClampLength - 1.25 * this.parBoltDiameter))),
                     new Vector(0.0, 1.0, 0.0),
-                    new Position((-0.175 * this.parClampWidth), ((-0.3 * this.parBoltLength) - 3.1415926535897931 * innerDiameter / 720.0), (0.5 * this.parClampLength - 1.25 * this.parBoltDiameter)),
-                    2 * 3.1415926535897931, true));
-                this.m_Physical.Outputs.Add("Bolt 2", (object)Graphics3D.CreateCylinder(new Position(0.325 * this.parClampWidth, ((-0.3 * this.parBoltLength) - 3.1415926535897931 * innerDiameter / 720.0), (0.5 * this.parClampLength - 1.25 * this.parBoltDiameter)), new Position(0.325 * this.parClampWidth, ((-0.3 * this.parBoltLength) - 3.1415926535897931 * innerDiameter / 720.0 + this.parBoltLength - 0.6 * this.parBoltDiameter), (0.5 * this.parClampLength - 1.25 * this.parBoltDiameter)), this.parBoltDiameter, true));
-                this.m_Physical.Outputs.Add("Bolt Head 2", (object)Graphics3D.CreateRevolution((ICurve)Graphics3D.CreateArc(new Position(0.325 * this.parClampWidth, ((-0.3 * this.parBoltLength) - 3.1415926535897931 * innerDiameter / 720.0), (0.5 * this.parClampLength - 1.25 * this.parBoltDiameter)), (Vector)null, new Position(0.325 * this.parClampWidth, ((-0.3 * this.parBoltLength) - 3.1415926535897931 * innerDiameter / 720.0), (0.5 * this.parClampLength - 1.25 * this.parBoltDiameter + 0.6 * this.parBoltDiameter)), new Position(0.325 * this.parClampWidth, ((-0.3 * this.parBoltLength) - 3.1415926535897931 * innerDiameter / 720.0 - 0.6 * this.parBoltDiameter), (0.5 * this.parClampLength - 1.25 * this.parBoltDiameter))), new Vector(0.0, 1.0, 0.0), new Position(0.325 * this.parClampWidth, ((-0.3 * this.parBoltLength) - 3.1415926535897931 * innerDiameter / 720.0), (0.5 * this.parClampLength - 1.25 * this.parBoltDiameter)), 2 * 3.1415926535897931, true));
-                this.m_Physical.Outputs.Add("Bolt 3", (object)Graphics3D.CreateCylinder(new Position((-0.175 * this.parClampWidth), ((-0.3 * this.parBoltLength) - 3.1415926535897931 * innerDiameter / 720.0), (-0.5 * this.parClampLength + 1.25 * this.parBoltDiameter)), new Position((-0.175 * this.parClampWidth), ((-0.3 * this.parBoltLength) - 3.1415926535897931 * innerDiameter / 720.0 + this.parBoltLength - 0.6 * this.parBoltDiameter), (-0.5 * this.parClampLength + 1.25 * this.parBoltDiameter)), this.parBoltDiameter, true));
-                this.m_Physical.Outputs.Add("Bolt Head 3", (object)Graphics3D.CreateRevolution((ICurve)Graphics3D.CreateArc(new Position((-0.175 * this.parClampWidth), ((-0.3 * this.parBoltLength) - 3.1415926535897931 * innerDiameter / 720.0), (-0.5 * this.parClampLength + 1.25 * this.parBoltDiameter)), (Vector)null, new Position((-0.175 * this.parClampWidth), ((-0.3 * this.parBoltLength) - 3.1415926535897931 * innerDiameter / 720.0), (-0.5 * this.parClampLength + 1.25 * this.parBoltDiameter + 0.6 * this.parBoltDiameter)), new Position((-0.175 * this.parClampWidth), ((-0.3 * this.parBoltLength) - 3.1415926535897931 * innerDiameter / 720.0 - 0.6 * this.parBoltDiameter), (-0.5 * this.parClampLength + 1.25 * this.parBoltDiameter))), new Vector(0.0, 1.0, 0.0), new Position((-0.175 * this.parClampWidth), ((-0.3 * this.parBoltLength) - 3.1415926535897931 * innerDiameter / 720.0), (-0.5 * this.parClampLength + 1.25 * this.parBoltDiameter)), 2 * 3.1415926535897931, true));
-                this.m_Physical.Outputs.Add("Bolt 4", (object)Graphics3D.CreateCylinder(new Position(0.325 * this.parClampWidth, ((-0.3 * this.parBoltLength) - 3.1415926535897931 * innerDiameter / 720.0), (-0.5 * this.parClampLength + 1.25 * this.parBoltDiameter)), new Position(0.325 * this.parClampWidth, ((-0.3 * this.parBoltLength) - 3.1415926535897931 * innerDiameter / 720.0 + this.parBoltLength - 0.6 * this.parBoltDiameter), (-0.5 * this.parClampLength + 1.25 * this.parBoltDiameter)), this.parBoltDiameter, true));
-                this.m_Physical.Outputs.Add("Bolt Head 4", (object)Graphics3D.CreateRevolution((ICurve)Graphics3D.CreateArc(new Position(0.325 * this.parClampWidth, ((-0.3 * this.parBoltLength) - 3.1415926535897931 * innerDiameter / 720.0), (-0.5 * this.parClampLength + 1.25 * this.parBoltDiameter)), (Vector)null, new Position(0.325 * this.parClampWidth, ((-0.3 * this.parBoltLength) - 3.1415926535897931 * innerDiameter / 720.0), (-0.5 * this.parClampLength + 1.25 * this.parBoltDiameter + 0.6 * this.parBoltDiameter)), new Position(0.325 * this.parClampWidth, ((-0.3 * this.parBoltLength) - 3.1415926535897931 * innerDiameter / 720.0 - 0.6 * this.parBoltDiameter), (-0.5 * this.parClampLength + 1.25 * this.parBoltDiameter))), new Vector(0.0, 1.0, 0.0), new Position(0.325 * this.parClampWidth, ((-0.3 * this.parBoltLength) - 3.1415926535897931 * innerDiameter / 720.0), (-0.5 * this.parClampLength + 1.25 * this.parBoltDiameter)), 2 * 3.1415926535897931, true));
+                    new Position((-0.175 * this.parClampWidth), ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0), (0.5 * this.parClampLength - 1.25 * this.parBoltDiameter)),
+                    2 * Math.PI, true));
+                this.m_Physical.Outputs.Add("Bolt 2", (object)Graphics3D.CreateCylinder(new Position(0.325 * this.parClampWidth, ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0), (0.5 * this.parClampLength - 1.25 * this.parBoltDiameter)), new Position(0.325 * this.parClampWidth, ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0 + this.parBoltLength - 0.6 * this.parBoltDiameter), (0.5 * this.parClampLength - 1.25 * this.parBoltDiameter)), this.parBoltDiameter, true));
+                this.m_Physical.Outputs.Add("Bolt Head 2", (object)Graphics3D.CreateRevolution((ICurve)Graphics3D.CreateArc(new Position(0.325 * this.parClampWidth, ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0), (0.5 * this.parClampLength - 1.25 * this.parBoltDiameter)), (Vector)null, new Position(0.325 * this.parClampWidth, ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0), (0.5 * this.parClampLength - 1.25 * this.parBoltDiameter + 0.6 * this.parBoltDiameter)), new Position(0.325 * this.parClampWidth, ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0 - 0.6 * this.parBoltDiameter), (0.5 * this.parClampLength - 1.25 * this.parBoltDiameter))), new Vector(0.0, 1.0, 0.0), new Position(0.325 * this.parClampWidth, ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0), (0.5 * this.parClampLength - 1.25 * this.parBoltDiameter)), 2 * Math.PI, true));
+                this.m_Physical.Outputs.Add("Bolt 3", (object)Graphics3D.CreateCylinder(new Position((-0.175 * this.parClampWidth), ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0), (-0.5 * this.parClampLength + 1.25 * this.parBoltDiameter)), new Position((-0.175 * this.parClampWidth), ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0 + this.parBoltLength - 0.6 * this.parBoltDiameter), (-0.5 * this.parClampLength + 1.25 * this.parBoltDiameter)), this.parBoltDiameter, true));
+                this.m_Physical.Outputs.Add("Bolt Head 3", (object)Graphics3D.CreateRevolution((ICurve)Graphics3D.CreateArc(new Position((-0.175 * this.parClampWidth), ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0), (-0.5 * this.parClampLength + 1.25 * this.parBoltDiameter)), (Vector)null, new Position((-0.175 * this.parClampWidth), ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0), (-0.5 * this.parClampLength + 1.25 * this.parBoltDiameter + 0.6 * this.parBoltDiameter)), new Position((-0.175 * this.parClampWidth), ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0 - 0.6 * this.parBoltDiameter), (-0.5 * this.parClampLength + 1.25 * this.parBoltDiameter))), new Vector(0.0, 1.0, 0.0), new Position((-0.175 * this.parClampWidth), ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0), (-0.5 * this.parClampLength + 1.25 * this.parBoltDiameter)), 2 * Math.PI, true));
+                this.m_Physical.Outputs.Add("Bolt 4", (object)Graphics3D.CreateCylinder(new Position(0.325 * this.parClampWidth, ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0), (-0.5 * this.parClampLength + 1.25 * this.parBoltDiameter)), new Position(0.325 * this.parClampWidth, ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0 + this.parBoltLength - 0.6 * this.parBoltDiameter), (-0.5 * this.parClampLength + 1.25 * this.parBoltDiameter)), this.parBoltDiameter, true));
+                this.m_Physical.Outputs.Add("Bolt Head 4", (object)Graphics3D.CreateRevolution((ICurve)Graphics3D.CreateArc(new Position(0.325 * this.parClampWidth, ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0), (-0.5 * this.parClampLength + 1.25 * this.parBoltDiameter)), (Vector)null, new Position(0.325 * this.parClampWidth, ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0), (-0.5 * this.parClampLength + 1.25 * this.parBoltDiameter + 0.6 * this.parBoltDiameter)), new Position(0.325 * this.parClampWidth, ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0 - 0.6 * this.parBoltDiameter), (-0.5 * this.parClampLength + 1.25 * this.parBoltDiameter))), new Vector(0.0, 1.0, 0.0), new Position(0.325 * this.parClampWidth, ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0), (-0.5 * this.parClampLength + 1.25 * this.parBoltDiameter)), 2 * Math.PI, true));
                 positions.Clear();
                 // The inside diameter is set from the same fraction as innerDiameter, so the
                 // insulation profile's inner edge matches the clamp's inner edge.
@@ -205,7 +206,7 @@ namespace Valnovex.SP3D.Content.Piping
                     positions.Add(new Position(-0.002, 0.001, 0));
                 }
                 // Draw the Insulation of Clamp
-                this.m_Insulation.Outputs.Add("ClampBodyInsulation", (object)Graphics3D.CreateRevolution((ICurve)Graphics3D.CreateLineString(positions), new Vector(1.0, 0.0, 0.0), new Position(0.0, 0.0, 0.0), (2 * 3.1415926535897931), true));
+                this.m_Insulation.Outputs.Add("ClampBodyInsulation", (object)Graphics3D.CreateRevolution((ICurve)Graphics3D.CreateLineString(positions), new Vector(1.0, 0.0, 0.0), new Position(0.0, 0.0, 0.0), (2 * Math.PI), true));
                 positions.Clear();
                 if (UtilityFunctions.CompareDoubleGreaterThan(this.parInsulationThickness, 0.000001))
                 {

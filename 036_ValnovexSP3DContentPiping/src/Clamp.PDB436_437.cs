@@ -39,7 +39,7 @@ namespace Valnovex.SP3D.Content.Piping
                 double sumAngle;// twice of beta
                 double hingejointlength;//the length of the hinge join cylinder axis
                 double closedlength;//the distance between the two edges of flat upper surface of the clamp body when it is closed
-                double ar_4by5C_1 = 6.283185307179586;//angle of the outer circle
+                double ar_4by5C_1 = 2 * Math.PI;//angle of the outer circle
                 Collection<Position> numPoints1; //Points to build the clamp body
                 Position posStart; //A Position representing the start point of an inndividual object
                 Position posEnd; //A Position representing the end point of an individual object

@@ -41,8 +41,8 @@ namespace Valnovex.SP3D.Content.Piping
             // the major axis, an F2F of 0.4 and a pipe diameter of 0.1 give a ratio of 0.05 / 0.02
             // = 2.5. That case falls into the branch below.
             double axisRatio = 0.5 * pipeDiam / (0.05 * parFacetoFace);
-            double startAngle = -1.5707963267948966;
-            double sweepAngle = 1.5707963267948966;
+            double startAngle = -Math.PI / 2;
+            double sweepAngle = Math.PI / 2;
             // When the plug length is not longer than the pipe radius, the major axis moves to Y
             // and the ratio is inverted. For example, F2F 0.2 and pipe diameter 0.1 give a major
             // axis of 0.05 and a ratio of 0.01 / 0.05 = 0.2. The start angle also changes, so the
@@ -53,14 +53,14 @@ namespace Valnovex.SP3D.Content.Piping
                 majorAxisY = 0.5 * pipeDiam;
                 majorAxisZ = 0.0;
                 axisRatio = 0.05 * parFacetoFace / (0.5 * pipeDiam);
-                startAngle = 1.5707963267948966;
-                sweepAngle = 1.5707963267948966;
+                startAngle = Math.PI / 2;
+                sweepAngle = Math.PI / 2;
             }
             EllipticalArc3d curve = Graphics3D.CreateEllipticalArc(position, new Vector(0.0, 0.0, -1.0), new Vector(majorAxisX, majorAxisY, majorAxisZ), axisRatio, startAngle, sweepAngle);
             Vector axisVector = new Vector(1.0, 0.0, 0.0);
             // A full turn of the quarter ellipse about X closes the plug as a dome of solid
             // revolution.
-            Revolution3d output2 = Graphics3D.CreateRevolution(curve, axisVector, position, 6.2831853071795862, false);
+            Revolution3d output2 = Graphics3D.CreateRevolution(curve, axisVector, position, 2 * Math.PI, false);
             m_Physical.Outputs.Add("Plug", output2);
             // The bend radius is 75% of the shorter free length of the run or branch, measured
             // inside the flanges, so the bend fits within both legs.

@@ -243,7 +243,7 @@ namespace Valnovex.SP3D.Content.Piping
                     oCircle = Graphics3D.CreateCircle(new Position(-1 * DimBranchRadius,0,0), new Vector(-1, 0, 0), DimDiameter / 2);
                     oBasePosition = new Position(-1 * DimBranchRadius, DimBranchRadius, 0);
                     BaseNormal = new Vector(0, 0, 1);
-                    oRevol = Graphics3D.CreateRevolution(oCircle, BaseNormal, oBasePosition, 1.5707963267948966, true);
+                    oRevol = Graphics3D.CreateRevolution(oCircle, BaseNormal, oBasePosition, System.Math.PI / 2, true);
                     m_Physical.Outputs.Add("CurSur1", oRevol);
 
                     {
@@ -327,7 +327,7 @@ namespace Valnovex.SP3D.Content.Piping
                                 oCircle = Graphics3D.CreateCircle(new Position(DimBranchRadius,0,0), new Vector(1,0,0), DimDiameter / 2);
                                 oBasePosition.Set(DimBranchRadius, DimBranchRadius, 0);
                                 BaseNormal = new Vector(0, 0, -1);
-                                oRevol = Graphics3D.CreateRevolution(oCircle, BaseNormal, oBasePosition, 1.5707963267948966, true);
+                                oRevol = Graphics3D.CreateRevolution(oCircle, BaseNormal, oBasePosition, System.Math.PI / 2, true);
                                 m_Physical.Outputs.Add("CurSur2", oRevol);
                                 double[] arrPts = new double[9];
                                 arrPts[0] = -1 * DimBranchRadius;
@@ -436,7 +436,7 @@ namespace Valnovex.SP3D.Content.Piping
                             oCircle = Graphics3D.CreateCircle(new Position(-1 * DimBranchRadius, 0, 0), new Vector(-1, 0, 0), DimDiameter / 2 + parInsulationThickness);
                             oBasePosition.Set(-1 * DimBranchRadius, DimBranchRadius, 0);
                             BaseNormal.Set(0, 0, 1);
-                            oRevol =  Graphics3D.CreateRevolution(oCircle, BaseNormal, oBasePosition, 1.5707963267948966, true);
+                            oRevol =  Graphics3D.CreateRevolution(oCircle, BaseNormal, oBasePosition, System.Math.PI / 2, true);
                             m_Insulation.Outputs.Add("InsCurSur1", oRevol);
                         }
                     }
@@ -587,7 +587,7 @@ namespace Valnovex.SP3D.Content.Piping
                                     oCircle =  Graphics3D.CreateCircle(new Position(DimBranchRadius, 0, 0), new Vector(1, 0, 0), DimDiameter / 2 + parInsulationThickness);
                                     oBasePosition.Set(DimBranchRadius,DimBranchRadius,0);
                                     BaseNormal.Set(0,0,-1);
-                                    oRevol = Graphics3D.CreateRevolution(oCircle, BaseNormal, oBasePosition, 1.5707963267948966, true);
+                                    oRevol = Graphics3D.CreateRevolution(oCircle, BaseNormal, oBasePosition, System.Math.PI / 2, true);
                                     m_Insulation.Outputs.Add("InsCurSur2", oRevol);
                                     double[] arrPts = new double[9];
                                     arrPts[0] = -1 * DimBranchRadius;
