@@ -17,23 +17,23 @@ namespace Valnovex.SP3D.Content.Piping
         {
             try
             {
-                double[] nominalDiameter = new double[3];
-                double[] outsideDiameter = new double[3];
+                double[] pipeDiameter = new double[3];
+                double[] flangeDiameter = new double[3];
+                double[] flangeThickness = new double[3];
+                double[] cptOffset = new double[3];
                 double[] depth = new double[3];
-                double[] holeDiameter = new double[3];
-                double[] dOffset = new double[3];
 
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref nominalDiameter[0], ref depth[0],
-                    ref outsideDiameter[0], ref holeDiameter[0], ref dOffset[0], true);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref nominalDiameter[1], ref depth[1],
-                    ref outsideDiameter[1], ref holeDiameter[1], ref dOffset[1], true);
-                UtilityFunctions.GetPipingPortData(3, pipeComponent, ref nominalDiameter[2], ref depth[2],
-                    ref outsideDiameter[2], ref holeDiameter[2], ref dOffset[2], true);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiameter[0], ref flangeThickness[0],
+                    ref flangeDiameter[0], ref cptOffset[0], ref depth[0], true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiameter[1], ref flangeThickness[1],
+                    ref flangeDiameter[1], ref cptOffset[1], ref depth[1], true);
+                UtilityFunctions.GetPipingPortData(3, pipeComponent, ref pipeDiameter[2], ref flangeThickness[2],
+                    ref flangeDiameter[2], ref cptOffset[2], ref depth[2], true);
 
-                // The central box is sized from the larger of the port 1 and port 3 nominal
+                // The central box is sized from the larger of the port 1 and port 3 pipe
                 // diameters. Port 2's diameter is not used, so the run cylinders start at ±MaxD/2,
                 // on the box faces.
-                double MaxD = Math.Max(nominalDiameter[0], nominalDiameter[2]);
+                double MaxD = Math.Max(pipeDiameter[0], pipeDiameter[2]);
 
                 Position point1 = new Position((MaxD / 2), (MaxD / 2), (MaxD / 2));
                 Position point2 = new Position(-(MaxD / 2), -(MaxD / 2), -(MaxD / 2));
@@ -41,20 +41,20 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Physical.Outputs.Add("Output1", projBox);
 
                 point1.Set(-(MaxD / 2), 0, 0);
-                // Each run cylinder stops short of its face by that port's socket depth. For
-                // example, parFacetoFace 0.3 and depth 0.02 end it at x = -0.13.
-                point2.Set(-((parFacetoFace / 2) - depth[0]), 0, 0);
-                Projection3d projCylinder = Graphics3D.CreateCylinder(point1, point2, nominalDiameter[0], true);
+                // Each run cylinder stops short of its face by that port's flange thickness.
+                // For example, parFacetoFace 0.3 and thickness 0.02 end it at x = -0.13.
+                point2.Set(-((parFacetoFace / 2) - flangeThickness[0]), 0, 0);
+                Projection3d projCylinder = Graphics3D.CreateCylinder(point1, point2, pipeDiameter[0], true);
                 m_Physical.Outputs.Add("Output2", projCylinder);
                 point1.Set((MaxD / 2), 0, 0);
-                point2.Set(((parFacetoFace / 2) - depth[1]), 0, 0);
-                projCylinder = Graphics3D.CreateCylinder(point1, point2, nominalDiameter[1], true);
+                point2.Set(((parFacetoFace / 2) - flangeThickness[1]), 0, 0);
+                projCylinder = Graphics3D.CreateCylinder(point1, point2, pipeDiameter[1], true);
                 m_Physical.Outputs.Add("Output3", projCylinder);
                 point1.Set(0, -(MaxD / 2), 0);
                 // In this layout the branch goes along -Y, with its face parFacetoCenter from the
                 // origin. In the other layout it goes along +Y or at parAngle.
-                point2.Set(0, -(parFacetoCenter - depth[2]), 0);
-                projCylinder = Graphics3D.CreateCylinder(point1, point2, nominalDiameter[2], true);
+                point2.Set(0, -(parFacetoCenter - flangeThickness[2]), 0);
+                projCylinder = Graphics3D.CreateCylinder(point1, point2, pipeDiameter[2], true);
                 m_Physical.Outputs.Add("Output4", projCylinder);
 
                 //Create a pipe nozzle
@@ -83,44 +83,44 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Insulation.Outputs.Add("InsulatedBody", projBoxIns);
 
                 point1.Set(-(MaxD / 2), 0, 0);
-                point2.Set(-((parFacetoFace / 2) - (depth[0])), 0, 0);
-                Projection3d projCylinderIns = Graphics3D.CreateCylinder(point1, point2, nominalDiameter[0] + 2 * (parInsulationThickness), true);
+                point2.Set(-((parFacetoFace / 2) - (flangeThickness[0])), 0, 0);
+                Projection3d projCylinderIns = Graphics3D.CreateCylinder(point1, point2, pipeDiameter[0] + 2 * (parInsulationThickness), true);
                 m_Insulation.Outputs.Add("InsulatedBranch", projCylinderIns);
                 point1.Set((MaxD / 2), 0, 0);
-                point2.Set(((parFacetoFace / 2) - depth[1]), 0, 0);
-                projCylinderIns = Graphics3D.CreateCylinder(point1, point2, nominalDiameter[1] + 2 * (parInsulationThickness), true);
+                point2.Set(((parFacetoFace / 2) - flangeThickness[1]), 0, 0);
+                projCylinderIns = Graphics3D.CreateCylinder(point1, point2, pipeDiameter[1] + 2 * (parInsulationThickness), true);
                 m_Insulation.Outputs.Add("InsOutput3", projCylinderIns);
                 point1.Set(0, -(MaxD / 2), 0);
-                point2.Set(0, -(parFacetoCenter - depth[2]), 0);
-                projCylinderIns = Graphics3D.CreateCylinder(point1, point2, nominalDiameter[2] + 2 * (parInsulationThickness), true);
+                point2.Set(0, -(parFacetoCenter - flangeThickness[2]), 0);
+                projCylinderIns = Graphics3D.CreateCylinder(point1, point2, pipeDiameter[2] + 2 * (parInsulationThickness), true);
                 m_Insulation.Outputs.Add("InsOutput4", projCylinderIns);
 
                 Projection3d InsulatedPort1, InsulatedPort2, InsulatedPort3;
-                // Port insulation is added only for sockets deeper than 1e-6. When a port is
+                // Port insulation is added only for flanges thicker than 1e-6. When a port is
                 // skipped, no output with that name is produced.
-                if (UtilityFunctions.CompareDoubleGreaterThan(depth[0], 0.000001))
+                if (UtilityFunctions.CompareDoubleGreaterThan(flangeThickness[0], 0.000001))
                 {
                     point1.Set(-(parFacetoFace / 2), 0, 0);
-                    // The insulation runs from the port face inward for the socket depth plus one
+                    // The insulation runs from the port face inward for the flange thickness plus one
                     // insulation thickness, so it overlaps the run insulation.
-                    point2.Set(-(parFacetoFace / 2) + depth[0] + parInsulationThickness, 0, 0);
-                    InsulatedPort1 = Graphics3D.CreateCylinder(point1, point2, outsideDiameter[0] + 2 * parInsulationThickness, true);
+                    point2.Set(-(parFacetoFace / 2) + flangeThickness[0] + parInsulationThickness, 0, 0);
+                    InsulatedPort1 = Graphics3D.CreateCylinder(point1, point2, flangeDiameter[0] + 2 * parInsulationThickness, true);
                     m_Insulation.Outputs.Add("InsulatedPort1", InsulatedPort1);
                 }
 
-                if (UtilityFunctions.CompareDoubleGreaterThan(depth[1], 0.000001))
+                if (UtilityFunctions.CompareDoubleGreaterThan(flangeThickness[1], 0.000001))
                 {
                     point1.Set(parFacetoFace / 2, 0, 0);
-                    point2.Set((parFacetoFace / 2) - depth[1] - parInsulationThickness, 0, 0);
-                    InsulatedPort2 = Graphics3D.CreateCylinder(point1, point2, outsideDiameter[1] + 2 * parInsulationThickness, true);
+                    point2.Set((parFacetoFace / 2) - flangeThickness[1] - parInsulationThickness, 0, 0);
+                    InsulatedPort2 = Graphics3D.CreateCylinder(point1, point2, flangeDiameter[1] + 2 * parInsulationThickness, true);
                     m_Insulation.Outputs.Add("InsulatedPort2", InsulatedPort2);
                 }
 
-                if (UtilityFunctions.CompareDoubleGreaterThan(depth[2], 0.000001))
+                if (UtilityFunctions.CompareDoubleGreaterThan(flangeThickness[2], 0.000001))
                 {
                     point1.Set(0, -parFacetoCenter, 0);
-                    point2.Set(0, -parFacetoCenter + depth[2] + parInsulationThickness, 0);
-                    InsulatedPort3 = Graphics3D.CreateCylinder(point1, point2, outsideDiameter[2] + 2 * parInsulationThickness, true);
+                    point2.Set(0, -parFacetoCenter + flangeThickness[2] + parInsulationThickness, 0);
+                    InsulatedPort3 = Graphics3D.CreateCylinder(point1, point2, flangeDiameter[2] + 2 * parInsulationThickness, true);
                     m_Insulation.Outputs.Add("InsulatedPort3", InsulatedPort3);
                 }
             }
@@ -170,41 +170,39 @@ namespace Valnovex.SP3D.Content.Piping
                 UtilityFunctions.CheckParameterForZeroValues(this, "FacetoCenter");
 
 
-                double[] nominalDiameter = new double[3];
-                double[] outsideDiameter = new double[3];
+                double[] pipeDiameter = new double[3];
+                double[] flangeDiameter = new double[3];
+                double[] flangeThickness = new double[3];
+                double[] cptOffset = new double[3];
                 double[] depth = new double[3];
-                double[] holeDiameter = new double[3];
-                double[] dOffset = new double[3];
 
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref nominalDiameter[0], ref depth[0],
-                    ref outsideDiameter[0], ref holeDiameter[0], ref dOffset[0], false);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref nominalDiameter[1], ref depth[1],
-                    ref outsideDiameter[1], ref holeDiameter[1], ref dOffset[1], false);
-                UtilityFunctions.GetPipingPortData(3, pipeComponent, ref nominalDiameter[2], ref depth[2],
-                    ref outsideDiameter[2], ref holeDiameter[2], ref dOffset[2], false);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiameter[0], ref flangeThickness[0],
+                    ref flangeDiameter[0], ref cptOffset[0], ref depth[0], false);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiameter[1], ref flangeThickness[1],
+                    ref flangeDiameter[1], ref cptOffset[1], ref depth[1], false);
+                UtilityFunctions.GetPipingPortData(3, pipeComponent, ref pipeDiameter[2], ref flangeThickness[2],
+                    ref flangeDiameter[2], ref cptOffset[2], ref depth[2], false);
 
                 //But as projection points set the origin at (0,0,0) as the body is a symmetric component in XY plane
                 m_Physical.Outputs.Add("Body",
-                    Graphics3D.CreateCylinder(new Position(-(parFacetoCenter + holeDiameter[0]), 0, 0),
-                    new Position((parFace2toCenter + holeDiameter[1]), 0, 0),
-                    nominalDiameter[0], true));
+                    Graphics3D.CreateCylinder(new Position(-(parFacetoCenter + cptOffset[0]), 0, 0),
+                    new Position((parFace2toCenter + cptOffset[1]), 0, 0),
+                    pipeDiameter[0], true));
                 m_Physical.Outputs.Add("Branch",
-                    Graphics3D.CreateCylinder(new Position(0, 0, 0), new Position(0, (parFace3toCenter - holeDiameter[2]), 0),
-                    nominalDiameter[2], true));
+                    Graphics3D.CreateCylinder(new Position(0, 0, 0), new Position(0, (parFace3toCenter - cptOffset[2]), 0),
+                    pipeDiameter[2], true));
 
                 // The port data is read again with the last argument true, and every later step
                 // uses these values for the nozzles and insulation. The Body and Branch cylinders
                 // above were built from the earlier read with false, so those two outputs must
                 // stay before this block.
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref nominalDiameter[0], ref depth[0],
-                    ref outsideDiameter[0], ref holeDiameter[0], ref dOffset[0], true);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref nominalDiameter[1], ref depth[1],
-                    ref outsideDiameter[1], ref holeDiameter[1], ref dOffset[1], true);
-                UtilityFunctions.GetPipingPortData(3, pipeComponent, ref nominalDiameter[2], ref depth[2],
-                    ref outsideDiameter[2], ref holeDiameter[2], ref dOffset[2], true);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiameter[0], ref flangeThickness[0],
+                    ref flangeDiameter[0], ref cptOffset[0], ref depth[0], true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiameter[1], ref flangeThickness[1],
+                    ref flangeDiameter[1], ref cptOffset[1], ref depth[1], true);
+                UtilityFunctions.GetPipingPortData(3, pipeComponent, ref pipeDiameter[2], ref flangeThickness[2],
+                    ref flangeDiameter[2], ref cptOffset[2], ref depth[2], true);
 
-                // dvarTempDouble4 is computed and then not read again in this method.
-                double dvarTempDouble4 = parFacetoCenter + parFace2toCenter - flangeThick;
                 // PNoz3 sits on a ray at parAngle from +X in the XY plane, so with parAngle = π/2
                 // the branch port lands at (0, parFace3toCenter, 0); parAngle is passed straight
                 // to Math.Cos and Math.Sin, so it must be in radians.
@@ -222,57 +220,57 @@ namespace Valnovex.SP3D.Content.Piping
                     new Vector(Math.Cos(parAngle), Math.Sin(parAngle), 0), true));
 
                 //Inspsulation
-                double dvarOutDia = (nominalDiameter[0] + (parInsulationThickness * 2));
+                double dvarOutDia = (pipeDiameter[0] + (parInsulationThickness * 2));
                 m_Insulation.Outputs.Add("InsulatedBody",
-                    Graphics3D.CreateCylinder(new Position(-(parFacetoCenter - depth[0]), 0, 0),
-                    new Position(parFace2toCenter - depth[1], 0, 0),
+                    Graphics3D.CreateCylinder(new Position(-(parFacetoCenter - flangeThickness[0]), 0, 0),
+                    new Position(parFace2toCenter - flangeThickness[1], 0, 0),
                     dvarOutDia, true));
 
 
-                // A zero socket depth is raised to 0.0001 so the port insulation cylinder still
-                // has a length. With depth 0 and parInsulationThickness 0, both ends would fall on
+                // A zero flange thickness is raised to 0.0001 so the port insulation cylinder still
+                // has a length. With thickness 0 and parInsulationThickness 0, both ends would fall on
                 // the same point.
-                if (UtilityFunctions.CompareDoubleEqualTo(depth[0], 0))
-                    depth[0] = 0.0001;
-                dvarOutDia = (Math.Max(outsideDiameter[0], nominalDiameter[0])) + (2 * parInsulationThickness);
+                if (UtilityFunctions.CompareDoubleEqualTo(flangeThickness[0], 0))
+                    flangeThickness[0] = 0.0001;
+                dvarOutDia = (Math.Max(flangeDiameter[0], pipeDiameter[0])) + (2 * parInsulationThickness);
                 m_Insulation.Outputs.Add("InsulatedPort1",
                     Graphics3D.CreateCylinder(new Position(-(parFacetoCenter), 0, 0),
-                    new Position(-(parFacetoCenter - depth[0] - parInsulationThickness), 0, 0),
+                    new Position(-(parFacetoCenter - flangeThickness[0] - parInsulationThickness), 0, 0),
                     dvarOutDia, true));
 
-                if (UtilityFunctions.CompareDoubleEqualTo(depth[1], 0))
-                    depth[1] = 0.0001;
-                // Ports 2 and 3, like port 1, take the larger of their outside and nominal diameters.
-                if (UtilityFunctions.CompareDoubleGreaterThan(outsideDiameter[1], nominalDiameter[1]))
-                    dvarOutDia = (outsideDiameter[1] + (2 * parInsulationThickness));
+                if (UtilityFunctions.CompareDoubleEqualTo(flangeThickness[1], 0))
+                    flangeThickness[1] = 0.0001;
+                // Ports 2 and 3, like port 1, take the larger of their flange and pipe diameters.
+                if (UtilityFunctions.CompareDoubleGreaterThan(flangeDiameter[1], pipeDiameter[1]))
+                    dvarOutDia = (flangeDiameter[1] + (2 * parInsulationThickness));
                 else
-                dvarOutDia = (nominalDiameter[1] + (2 * parInsulationThickness));
+                dvarOutDia = (pipeDiameter[1] + (2 * parInsulationThickness));
                 m_Insulation.Outputs.Add("InsulatedPort2",
                     Graphics3D.CreateCylinder(new Position(parFace2toCenter, 0, 0),
-                    new Position(parFace2toCenter - depth[1] - parInsulationThickness, 0, 0),
+                    new Position(parFace2toCenter - flangeThickness[1] - parInsulationThickness, 0, 0),
                     dvarOutDia, true));
 
-                dvarOutDia = (nominalDiameter[2] + (parInsulationThickness * 2));
+                dvarOutDia = (pipeDiameter[2] + (parInsulationThickness * 2));
                 // The branch insulation follows parAngle, but the bare Branch cylinder above
                 // always points along +Y. The two line up only when parAngle is π/2.
                 m_Insulation.Outputs.Add("InsulatedBranch",
                     Graphics3D.CreateCylinder(new Position(0, 0, 0),
-                    new Position((parFace3toCenter - depth[2]) * Math.Cos(parAngle),
-                    (parFace3toCenter - depth[2]) * Math.Sin(parAngle), 0),
+                    new Position((parFace3toCenter - flangeThickness[2]) * Math.Cos(parAngle),
+                    (parFace3toCenter - flangeThickness[2]) * Math.Sin(parAngle), 0),
                     dvarOutDia, true));
 
-                // This clamp comes after InsulatedBranch, so a zero depth on port 3 still lets the
+                // This clamp comes after InsulatedBranch, so a zero thickness on port 3 still lets the
                 // branch insulation reach the full parFace3toCenter.
-                if (UtilityFunctions.CompareDoubleEqualTo(depth[2], 0))
-                    depth[2] = 0.0001;
-                if (UtilityFunctions.CompareDoubleGreaterThan(outsideDiameter[2], nominalDiameter[2]))
-                    dvarOutDia = (outsideDiameter[2] + (2 * parInsulationThickness));
+                if (UtilityFunctions.CompareDoubleEqualTo(flangeThickness[2], 0))
+                    flangeThickness[2] = 0.0001;
+                if (UtilityFunctions.CompareDoubleGreaterThan(flangeDiameter[2], pipeDiameter[2]))
+                    dvarOutDia = (flangeDiameter[2] + (2 * parInsulationThickness));
                 else
-                dvarOutDia = (nominalDiameter[2] + (2 * parInsulationThickness));
+                dvarOutDia = (pipeDiameter[2] + (2 * parInsulationThickness));
                 m_Insulation.Outputs.Add("InsulatedPort3",
                     Graphics3D.CreateCylinder(new Position(parFace3toCenter * Math.Cos(parAngle), parFace3toCenter * Math.Sin(parAngle), 0),
-                    new Position((parFace3toCenter - depth[2] - parInsulationThickness) * Math.Cos(parAngle),
-                    (parFace3toCenter - depth[2] - parInsulationThickness) * Math.Sin(parAngle), 0),
+                    new Position((parFace3toCenter - flangeThickness[2] - parInsulationThickness) * Math.Cos(parAngle),
+                    (parFace3toCenter - flangeThickness[2] - parInsulationThickness) * Math.Sin(parAngle), 0),
                     dvarOutDia, true));
             }
             catch (Exception exc)
