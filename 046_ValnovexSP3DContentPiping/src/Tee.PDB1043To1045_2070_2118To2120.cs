@@ -411,58 +411,58 @@ namespace Valnovex.SP3D.Content.Piping
         {
             // Fallback order: Face1, then Face3 (checked before the port data is read), then the
             // branch face-to-center.
-            double parFaceToFace = parFace1toCenter;
+            double faceToCenter = parFace1toCenter;
 
-            if (UtilityFunctions.CompareDoubleEqualTo(parFaceToFace, 0))
+            if (UtilityFunctions.CompareDoubleEqualTo(faceToCenter, 0))
             {
-                parFaceToFace = parFace3toCenter;
+                faceToCenter = parFace3toCenter;
             }
 
-            // Retrieve operator values
-            double op1Dia = 0, op1FlangeThic = 0, op1FlangeDiam = 0, op1CptOffset = 0, op1Depth = 0;
-            double op2Dia = 0, op2FlangeThic = 0, op2FlangeDiam = 0, op2CptOffset = 0, op2Depth = 0;
+            // Retrieve port 2 and port 3 values
+            double port2Dia = 0, port2FlangeThic = 0, port2FlangeDiam = 0, port2CptOffset = 0, port2Depth = 0;
+            double port3Dia = 0, port3FlangeThic = 0, port3FlangeDiam = 0, port3CptOffset = 0, port3Depth = 0;
             double op1Height, op2Height, op3Height;
             UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth, true);
             // Ports 2 and 3 read their flange diameters into their own locals, so the later
             // max(flangeDiam, pipeDiam) uses port 1's flange diameter.
-            UtilityFunctions.GetPipingPortData(2, pipeComponent, ref op1Dia, ref op1FlangeThic, ref op1FlangeDiam, ref op1CptOffset, ref op1Depth, true);
-            UtilityFunctions.GetPipingPortData(3, pipeComponent, ref op2Dia, ref op2FlangeThic, ref op2FlangeDiam, ref op2CptOffset, ref op2Depth, true);
+            UtilityFunctions.GetPipingPortData(2, pipeComponent, ref port2Dia, ref port2FlangeThic, ref port2FlangeDiam, ref port2CptOffset, ref port2Depth, true);
+            UtilityFunctions.GetPipingPortData(3, pipeComponent, ref port3Dia, ref port3FlangeThic, ref port3FlangeDiam, ref port3CptOffset, ref port3Depth, true);
 
-            if (UtilityFunctions.CompareDoubleEqualTo(parFaceToFace, 0))
+            if (UtilityFunctions.CompareDoubleEqualTo(faceToCenter, 0))
             {
-                parFaceToFace = parBranchFacetoCenter;
+                faceToCenter = parBranchFacetoCenter;
             }
 
             if (UtilityFunctions.CompareDoubleEqualTo(flangeThick, 0))
             {
                 // When there is no flange, the nozzle length defaults to a quarter of the face
                 // distance: 0.25 × 0.2 gives 0.05.
-                op1Height = 0.25 * parFaceToFace;
+                op1Height = 0.25 * faceToCenter;
             }
             else
             {
                 op1Height = flangeThick;
             }
-            if (UtilityFunctions.CompareDoubleEqualTo(op1FlangeThic, 0))
+            if (UtilityFunctions.CompareDoubleEqualTo(port2FlangeThic, 0))
             {
-                op2Height = 0.25 * parFaceToFace;
+                op2Height = 0.25 * faceToCenter;
             }
             else
             {
-                op2Height = op1FlangeThic;
+                op2Height = port2FlangeThic;
             }
-            if (UtilityFunctions.CompareDoubleEqualTo(op2FlangeThic, 0))
+            if (UtilityFunctions.CompareDoubleEqualTo(port3FlangeThic, 0))
             {
-                op3Height = 0.25 * parFaceToFace;
+                op3Height = 0.25 * faceToCenter;
             }
             else
             {
-                op3Height = op2FlangeThic;
+                op3Height = port3FlangeThic;
             }
 
             // Main symbol body
-            Position startPosition = new Position(-parFaceToFace, 0, 0);
-            Position endPosition = new Position(parFaceToFace, 0, 0);
+            Position startPosition = new Position(-faceToCenter, 0, 0);
+            Position endPosition = new Position(faceToCenter, 0, 0);
             Projection3d addCylinder = Graphics3D.CreateCylinder(startPosition, endPosition, 1.2 * pipeDiam);
             this.m_Physical.Outputs["objcyl1"] = addCylinder;
 
@@ -483,19 +483,19 @@ namespace Valnovex.SP3D.Content.Piping
             }
 
             endPosition.Set(0, parBranchFacetoCenter, 0);
-            addCylinder = Graphics3D.CreateCylinder(startPosition, endPosition, 1.2 * op2Dia);
+            addCylinder = Graphics3D.CreateCylinder(startPosition, endPosition, 1.2 * port3Dia);
             this.m_Physical.Outputs["ObjCyl2"] = addCylinder;
 
-            PipeNozzle pipePort = PortHelper.CreatePipeNozzleWithLength(pipeComponent as Part, connection, 1, new Position(-parFaceToFace, 0, 0), new Vector(-1, 0, 0), op1Height, true, true);
+            PipeNozzle pipePort = PortHelper.CreatePipeNozzleWithLength(pipeComponent as Part, connection, 1, new Position(-faceToCenter, 0, 0), new Vector(-1, 0, 0), op1Height, true, true);
             this.m_Physical.Outputs["PNoz1"] = pipePort;
-            pipePort = PortHelper.CreatePipeNozzleWithLength(pipeComponent as Part, connection, 2, new Position(parFaceToFace, 0, 0), new Vector(1, 0, 0), op2Height, true, true);
+            pipePort = PortHelper.CreatePipeNozzleWithLength(pipeComponent as Part, connection, 2, new Position(faceToCenter, 0, 0), new Vector(1, 0, 0), op2Height, true, true);
             this.m_Physical.Outputs["PNoz2"] = pipePort;
             pipePort = PortHelper.CreatePipeNozzleWithLength(pipeComponent as Part, connection, 3, new Position(0, parBranchFacetoCenter, 0), new Vector(0, 1, 0), op3Height, true, true);
             this.m_Physical.Outputs["PNoz3"] = pipePort;
 
             // 1.	Insulation Figure:
-            startPosition.Set(-parFaceToFace - parInsulationThickness, 0, 0);
-            endPosition.Set(parFaceToFace + parInsulationThickness, 0, 0);
+            startPosition.Set(-faceToCenter - parInsulationThickness, 0, 0);
+            endPosition.Set(faceToCenter + parInsulationThickness, 0, 0);
             Projection3d insCylinder = Graphics3D.CreateCylinder(startPosition, endPosition, 1.2 * pipeDiam + 2 * parInsulationThickness);
             this.m_Insulation.Outputs["InsulatedBody"] = insCylinder;
 
@@ -510,30 +510,30 @@ namespace Valnovex.SP3D.Content.Piping
                 startPosition.Set(0, -parBranchFacetoCenter - parInsulationThickness, 0);
             }
             endPosition.Set(0, parBranchFacetoCenter, 0);
-            // Here the insulation is added to 1.2 × op2Dia, as for the run insulation.
-            Projection3d insCylinder1 = Graphics3D.CreateCylinder(startPosition, endPosition, 1.2 * op2Dia + 2 * parInsulationThickness);
+            // Here the insulation is added to 1.2 × port3Dia, as for the run insulation.
+            Projection3d insCylinder1 = Graphics3D.CreateCylinder(startPosition, endPosition, 1.2 * port3Dia + 2 * parInsulationThickness);
             this.m_Insulation.Outputs["InsulatedBody1"] = insCylinder1;
 
             double insDiameter = Math.Max(flangeDiam, pipeDiam) + 2 * parInsulationThickness;
             double height = UtilityFunctions.CompareDoubleGreaterThan(flangeThick, 0.0001) ? flangeThick : 0.0001;
-            startPosition.Set(-parFaceToFace, 0, 0);
-            endPosition.Set(-parFaceToFace + height, 0, 0);
+            startPosition.Set(-faceToCenter, 0, 0);
+            endPosition.Set(-faceToCenter + height, 0, 0);
             Projection3d insProj = Graphics3D.CreateCylinder(startPosition, endPosition, insDiameter);
             this.m_Insulation.Outputs["InsulatedPort1"] = insProj;
 
-            insDiameter = Math.Max(op1FlangeDiam, op1Dia) + 2 * parInsulationThickness;
-            height = UtilityFunctions.CompareDoubleGreaterThan(op1FlangeThic, 0.0001) ? op1FlangeThic : 0.0001;
+            insDiameter = Math.Max(port2FlangeDiam, port2Dia) + 2 * parInsulationThickness;
+            height = UtilityFunctions.CompareDoubleGreaterThan(port2FlangeThic, 0.0001) ? port2FlangeThic : 0.0001;
             // The port 2 insulation runs from inside the face to the centre, not just for the
             // flange thickness.
-            startPosition.Set(parFaceToFace - height, 0, 0);
+            startPosition.Set(faceToCenter - height, 0, 0);
             endPosition.Set(0, 0, 0);
             Projection3d insProj1 = Graphics3D.CreateCylinder(startPosition, endPosition, insDiameter);
             this.m_Insulation.Outputs["InsulatedPort2"] = insProj1;
 
-            insDiameter = Math.Max(op2FlangeDiam, op2Dia) + 2 * parInsulationThickness;
+            insDiameter = Math.Max(port3FlangeDiam, port3Dia) + 2 * parInsulationThickness;
             // Only the height computed here is used below. The branch insulation diameter is
             // replaced by the run pipe diameter on the next line.
-            height = UtilityFunctions.CompareDoubleGreaterThan(op2FlangeThic, 0.0001) ? op2FlangeThic : 0.0001;
+            height = UtilityFunctions.CompareDoubleGreaterThan(port3FlangeThic, 0.0001) ? port3FlangeThic : 0.0001;
 
             insDiameter = pipeDiam + 2 * parInsulationThickness;
             startPosition.Set(0, parBranchFacetoCenter - height, 0);
