@@ -189,7 +189,7 @@ namespace Valnovex.SP3D.Content.Piping
 				// port 5 data was loaded last.
 				UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth, true);
 
-				double insulatedLength;
+				double insulatedDiameter;
 				outputNumber = 0;
 				// Flange insulation is drawn only when the port has a flange; a zero thickness
 				// means a plain end.
@@ -199,10 +199,10 @@ namespace Valnovex.SP3D.Content.Piping
 					
 					// Flange insulation diameter example: flangeDiam 0.3 with 0.05 insulation
 					// gives 0.4.
-					insulatedLength = flangeDiam + 2 * parInsulationThickness;
+					insulatedDiameter = flangeDiam + 2 * parInsulationThickness;
 					StartPt.Set(-parFace1toCenter, 0, 0);
 					EndPt.Set(-parFace1toCenter + dia, 0, 0);
-					Projection3d ObjInsulatedPort1 = Graphics3D.CreateCylinder(StartPt, EndPt, insulatedLength, true);
+					Projection3d ObjInsulatedPort1 = Graphics3D.CreateCylinder(StartPt, EndPt, insulatedDiameter, true);
 					
 					outputNumber = outputNumber + 1;
 					m_Insulation.Outputs.Add("ObjIns_" + outputNumber, ObjInsulatedPort1);
@@ -212,8 +212,8 @@ namespace Valnovex.SP3D.Content.Piping
 				StartPt.Set(-parFace1toCenter + flangeThick, 0, 0);
 					EndPt.Set(parFacetoFace - parFace1toCenter, 0, 0);
 					outputNumber = outputNumber + 1;
-					Projection3d ObjInsulatedBranch = Graphics3D.CreateCylinder(StartPt, EndPt, diameter, true);
-					m_Insulation.Outputs.Add("ObjIns_" + outputNumber, ObjInsulatedBranch);
+					Projection3d ObjInsulatedRun = Graphics3D.CreateCylinder(StartPt, EndPt, diameter, true);
+					m_Insulation.Outputs.Add("ObjIns_" + outputNumber, ObjInsulatedRun);
 				
 
 				// Loads port 2 so its flange insulation uses its own thickness and diameter.
@@ -222,45 +222,43 @@ namespace Valnovex.SP3D.Content.Piping
 				if (flangeThick != 0)
 				{
 					outputNumber = outputNumber + 1;
-					double dia = Math.Min(parFacetoFace, flangeThick + parInsulationThickness);
 					
-					insulatedLength = flangeDiam + 2 * parInsulationThickness;
+					insulatedDiameter = flangeDiam + 2 * parInsulationThickness;
 					StartPt.Set(parFacetoFace - parFace1toCenter, 0, 0);
 					EndPt.Set(parFacetoFace - parFace1toCenter - flangeThick, 0, 0);
-					Projection3d ObjInsulatedPort3 = Graphics3D.CreateCylinder(StartPt, EndPt, insulatedLength, true);
+					Projection3d ObjInsulatedPort2 = Graphics3D.CreateCylinder(StartPt, EndPt, insulatedDiameter, true);
 				
 					outputNumber = outputNumber + 1;
-					m_Insulation.Outputs.Add("ObjIns_" + outputNumber, ObjInsulatedPort3);
+					m_Insulation.Outputs.Add("ObjIns_" + outputNumber, ObjInsulatedPort2);
 				}
 
 				UtilityFunctions.GetPipingPortData(3, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth, true);
 				
 				if (flangeThick != 0)
 				{
-					double dia = Math.Min(parFacetoFace, flangeThick + parInsulationThickness);
 					
-					insulatedLength = flangeDiam + 2 * parInsulationThickness;
+					insulatedDiameter = flangeDiam + 2 * parInsulationThickness;
 					StartPt.Set(parFace3toCenter * Math.Cos(parAngle), parFace3toCenter * Math.Sin(parAngle), 0);
 					EndPt.Set((parFace3toCenter - flangeThick - parInsulationThickness) * Math.Cos(parAngle), (parFace3toCenter - flangeThick - parInsulationThickness) * Math.Sin(parAngle), 0);
-					Projection3d ObjInsulatedPort2 = Graphics3D.CreateCylinder(StartPt, EndPt, insulatedLength, true);
+					Projection3d ObjInsulatedPort3 = Graphics3D.CreateCylinder(StartPt, EndPt, insulatedDiameter, true);
 				
 					outputNumber = outputNumber + 1;
-					m_Insulation.Outputs.Add("ObjIns_" + outputNumber, ObjInsulatedPort2);
+					m_Insulation.Outputs.Add("ObjIns_" + outputNumber, ObjInsulatedPort3);
 				}
 
 					// Branch insulation runs from port 3's insulation start point back to the
 					// origin along parAngle, using port 3's pipe diameter.
 					StartPt.Set((parFace3toCenter + cptOffset - depth) * Math.Cos(parAngle), (parFace3toCenter + cptOffset - depth) * Math.Sin(parAngle), 0);
 					EndPt.Set(0, 0, 0);
-					insulatedLength = pipeDiam + 2 * parInsulationThickness;
-					Projection3d ObjInsulatedBody = Graphics3D.CreateCylinder(StartPt, EndPt, insulatedLength, true);
+					insulatedDiameter = pipeDiam + 2 * parInsulationThickness;
+					Projection3d ObjInsulatedBody = Graphics3D.CreateCylinder(StartPt, EndPt, insulatedDiameter, true);
 					m_Insulation.Outputs.Add("InsulatedBody", ObjInsulatedBody);
 				
 
 				// Port 4 flange insulation is drawn from its face inward along the 45-degree
 				// outlet by the flange thickness.
 				UtilityFunctions.GetPipingPortData(4, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth, true);
-				insulatedLength = flangeDiam + 2 * parInsulationThickness;
+				insulatedDiameter = flangeDiam + 2 * parInsulationThickness;
 				
 				if (partDataBasis == 825)
 				{
@@ -270,7 +268,7 @@ namespace Valnovex.SP3D.Content.Piping
 						EndPt.Set(parOutOffsetPort1 - parFace1toCenter, (parOutFacetoCenter - flangeThick) * Math.Cos(45 * (Math.PI / 180)), (parOutFacetoCenter - flangeThick) * Math.Sin(45 * (Math.PI / 180)));
 						
 						outputNumber = outputNumber + 1;
-						Projection3d ObjInsulatedPort4 = Graphics3D.CreateCylinder(StartPt, EndPt, insulatedLength, true);
+						Projection3d ObjInsulatedPort4 = Graphics3D.CreateCylinder(StartPt, EndPt, insulatedDiameter, true);
 						m_Insulation.Outputs.Add("ObjIns_" + outputNumber, ObjInsulatedPort4);
 					}
 				}
@@ -283,7 +281,7 @@ namespace Valnovex.SP3D.Content.Piping
 						EndPt.Set(parOutOffsetPort1 - parFace1toCenter, (parOutFacetoCenter - flangeThick) * Math.Cos(45 * (Math.PI / 180)), -(parOutFacetoCenter - flangeThick) * Math.Sin(45 * (Math.PI / 180)));
 					
 						outputNumber = outputNumber + 1;
-						Projection3d ObjInsulatedPort4 = Graphics3D.CreateCylinder(StartPt, EndPt, insulatedLength, true);
+						Projection3d ObjInsulatedPort4 = Graphics3D.CreateCylinder(StartPt, EndPt, insulatedDiameter, true);
 						m_Insulation.Outputs.Add("ObjIns_" + outputNumber, ObjInsulatedPort4);
 					}
 				}
@@ -295,7 +293,7 @@ namespace Valnovex.SP3D.Content.Piping
 						EndPt.Set(parOutOffsetPort1 - parFace1toCenter, (parOutFacetoCenter - flangeThick) * Math.Cos(45 * (Math.PI / 180)), (parOutFacetoCenter - flangeThick) * Math.Sin(45 * (Math.PI / 180)));
 						
 						outputNumber = outputNumber + 1;
-						Projection3d ObjInsulatedPort4 = Graphics3D.CreateCylinder(StartPt, EndPt, insulatedLength, true);
+						Projection3d ObjInsulatedPort4 = Graphics3D.CreateCylinder(StartPt, EndPt, insulatedDiameter, true);
 						m_Insulation.Outputs.Add("ObjIns_" + outputNumber, ObjInsulatedPort4);
 					}
 					
@@ -306,8 +304,8 @@ namespace Valnovex.SP3D.Content.Piping
 						StartPt.Set(parOutOffsetPort1 - parFace1toCenter, parOutFacetoCenter * Math.Cos(45 * (Math.PI / 180)), -parOutFacetoCenter * Math.Sin(45 * (Math.PI / 180)));
 						EndPt.Set(parOutOffsetPort1 - parFace1toCenter, (parOutFacetoCenter - flangeThick) * Math.Cos(45 * (Math.PI / 180)), -(parOutFacetoCenter - flangeThick) * Math.Sin(45 * (Math.PI / 180)));
 						outputNumber = outputNumber + 1;
-						insulatedLength = flangeDiam + 2 * parInsulationThickness;
-						Projection3d ObjInsulatedPort5 = Graphics3D.CreateCylinder(StartPt, EndPt, insulatedLength, true);
+						insulatedDiameter = flangeDiam + 2 * parInsulationThickness;
+						Projection3d ObjInsulatedPort5 = Graphics3D.CreateCylinder(StartPt, EndPt, insulatedDiameter, true);
 						m_Insulation.Outputs.Add("ObjIns_" + outputNumber, ObjInsulatedPort5);
 					}
 				}
@@ -330,15 +328,15 @@ namespace Valnovex.SP3D.Content.Piping
 			{
 				UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth, true);
 				//Checks for Port3 largest point
-				double flangeDiam3 = 0, cptOffset3 = 0, depth3 = 0;
-				// Reads port 3's pipe diameter into flangeDiam3 and its offsets into cptOffset3
+				double port3Diam = 0, cptOffset3 = 0, depth3 = 0;
+				// Reads port 3's pipe diameter into port3Diam and its offsets into cptOffset3
 				// and depth3. This call also overwrites flangeThick and flangeDiam, which were
 				// loaded for port 1.
-				UtilityFunctions.GetPipingPortData(3, pipeComponent, ref flangeDiam3, ref flangeThick, ref flangeDiam, ref cptOffset3, ref depth3, true);
+				UtilityFunctions.GetPipingPortData(3, pipeComponent, ref port3Diam, ref flangeThick, ref flangeDiam, ref cptOffset3, ref depth3, true);
 
 				// Swept diameter is clamped so it never exceeds port 1's pipe diameter.
-				if (UtilityFunctions.CompareDoubleGreaterThan(flangeDiam3, pipeDiam))
-					flangeDiam3 = pipeDiam;
+				if (UtilityFunctions.CompareDoubleGreaterThan(port3Diam, pipeDiam))
+					port3Diam = pipeDiam;
 
 				// Distance from the centre to port 3's connection point. It is both the offset of
 				// the swept circle and, unless clamped, the arm of the sweep centre.
@@ -346,12 +344,12 @@ namespace Valnovex.SP3D.Content.Piping
 				double Dist = parSeat3toCenter + cptOffset3;
 				
 				//Creation of revolution solid
-				Circle3d basecurve = Graphics3D.CreateCircle(new Position(-Dist, 0, 0), new Vector(-1, 0, 0), flangeDiam3 / 2);
+				Circle3d basecurve = Graphics3D.CreateCircle(new Position(-Dist, 0, 0), new Vector(-1, 0, 0), port3Diam / 2);
 
 				// If that distance is smaller than the swept radius, the sweep centre moves out to
 				// the radius. Otherwise the swept profile would pass through its own axis.
-				if (UtilityFunctions.CompareDoubleLessThan(parSeat3toCenter + cptOffset3, flangeDiam3 / 2))
-					L = flangeDiam3 / 2;
+				if (UtilityFunctions.CompareDoubleLessThan(parSeat3toCenter + cptOffset3, port3Diam / 2))
+					L = port3Diam / 2;
 
 				Vector rev_axis = new Vector(0, 0, 1);
 				// The sweep centre sits at (-L, L, 0), so the circle at (-Dist, 0, 0) turns about
@@ -382,20 +380,20 @@ namespace Valnovex.SP3D.Content.Piping
 				
 				
 				//insulation creation
-				if (UtilityFunctions.CompareDoubleGreaterThan(pipeDiam, flangeDiam3))
-					pipeDiam = flangeDiam3;
+				if (UtilityFunctions.CompareDoubleGreaterThan(pipeDiam, port3Diam))
+					pipeDiam = port3Diam;
 
 				// This value is a radius, not a diameter: half the swept diameter plus the
 				// insulation thickness.
-				double insulatedDia = flangeDiam3 / 2 + parInsulationThickness;
+				double insulatedRadius = port3Diam / 2 + parInsulationThickness;
 				
 				// Insulation radius is capped just under L. With L = 0.05 and a radius of 0.06,
 				// the radius becomes 0.0499, which keeps the insulated sweep from reaching its
 				// axis.
-				if (UtilityFunctions.CompareDoubleLessThan(L, insulatedDia))
-					insulatedDia = L - 0.0001;
+				if (UtilityFunctions.CompareDoubleLessThan(L, insulatedRadius))
+					insulatedRadius = L - 0.0001;
 
-				basecurve = Graphics3D.CreateCircle(new Position(-Dist, 0, 0), new Vector(-1, 0, 0), insulatedDia);
+				basecurve = Graphics3D.CreateCircle(new Position(-Dist, 0, 0), new Vector(-1, 0, 0), insulatedRadius);
 				
 				rev_orig.Set(-L, L, 0);
 				rev_axis.Set(0, 0, 1);
@@ -461,8 +459,6 @@ namespace Valnovex.SP3D.Content.Piping
 				{
 					StartPt.Set(H - L1, 0, 0);
 					EndPt.Set(H - L1 - flangeThick1, 0, 0);
-					double dia;
-					dia = flangeThick1 + parInsulationThickness;
 					var diam = flangeDiam1 + 2 * parInsulationThickness;
 					Projection3d insPort2 = Graphics3D.CreateCylinder(StartPt, EndPt, diam, true);
 					
@@ -472,11 +468,11 @@ namespace Valnovex.SP3D.Content.Piping
 				double flangeThick3 = 0;
 				// Re-reads port 3 into its own flangeThick3; pipeDiam is overwritten here but is
 				// not used afterwards.
-				UtilityFunctions.GetPipingPortData(3, pipeComponent, ref pipeDiam, ref flangeThick3, ref flangeDiam3, ref cptOffset3, ref depth3, true);
+				UtilityFunctions.GetPipingPortData(3, pipeComponent, ref pipeDiam, ref flangeThick3, ref port3Diam, ref cptOffset3, ref depth3, true);
 				double loc = parSeat3toCenter + cptOffset3;
 				if (UtilityFunctions.CompareDoubleEqualTo(flangeThick3, 0) == false)
 				{
-					var diam = flangeDiam3 + 2 * parInsulationThickness;
+					var diam = port3Diam + 2 * parInsulationThickness;
 					StartPt.Set(loc * Math.Cos(parAngle), loc * Math.Sin(parAngle), 0);
 					// Port 3 insulation runs inward from the port face along the branch angle by
 					// the flange thickness plus the insulation thickness.
