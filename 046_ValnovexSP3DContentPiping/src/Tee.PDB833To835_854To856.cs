@@ -22,17 +22,17 @@ namespace Valnovex.SP3D.Content.Piping
                 int partDataBasis = pipeComponent.PartDataBasis;
                 double flangeDiam5 = 0, flangeThick5 = 0, cptOffset4 = 0;
                 double value5, value4;
-                double csValue2 = 0, flangeThick2 = 0, flangeDiam2 = 0, cptOffset2 = 0, facetoFaceLength2 = 0;
-                double csValue3 = 0, flangeThick3 = 0, flangeDiam3 = 0, cptOffset3 = 0, facetoFaceLength3 = 0;
-                double csValue4 = 0, flangeThick4 = 0, flangeDiam4 = 0, facetoFaceLength4 = 0;
-                double csValue5 = 0;
+                double pipeDiam2 = 0, flangeThick2 = 0, flangeDiam2 = 0, cptOffset2 = 0, depth2 = 0;
+                double pipeDiam3 = 0, flangeThick3 = 0, flangeDiam3 = 0, cptOffset3 = 0, depth3 = 0;
+                double pipeDiam4 = 0, flangeThick4 = 0, flangeDiam4 = 0, depth4 = 0;
+                double pipeDiam5 = 0;
                 UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth, true);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref csValue2, ref flangeThick2, ref flangeDiam2, ref cptOffset2, ref facetoFaceLength2, true);
-                UtilityFunctions.GetPipingPortData(3, pipeComponent, ref csValue3, ref flangeThick3, ref flangeDiam3, ref cptOffset3, ref facetoFaceLength3, true);
-                UtilityFunctions.GetPipingPortData(4, pipeComponent, ref csValue4, ref flangeThick4, ref flangeDiam4, ref cptOffset4, ref facetoFaceLength4, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiam2, ref flangeThick2, ref flangeDiam2, ref cptOffset2, ref depth2, true);
+                UtilityFunctions.GetPipingPortData(3, pipeComponent, ref pipeDiam3, ref flangeThick3, ref flangeDiam3, ref cptOffset3, ref depth3, true);
+                UtilityFunctions.GetPipingPortData(4, pipeComponent, ref pipeDiam4, ref flangeThick4, ref flangeDiam4, ref cptOffset4, ref depth4, true);
                 if (partDataBasis == 835 || partDataBasis == 856)
                 {
-                    UtilityFunctions.GetPipingPortData(5, pipeComponent, ref csValue5, ref flangeThick5, ref flangeDiam5, ref cptOffset, ref facetoFaceLength4, true);
+                    UtilityFunctions.GetPipingPortData(5, pipeComponent, ref pipeDiam5, ref flangeThick5, ref flangeDiam5, ref cptOffset, ref depth4, true);
                 }
                 if (partDataBasis == 854 || partDataBasis == 855 || partDataBasis == 856)
                 {
@@ -43,21 +43,21 @@ namespace Valnovex.SP3D.Content.Piping
                     this.parFace1toCenter = this.parSeat1toCenter + depth;
                     // The overall length adds the depths of ports 1 and 2 to the seat-to-seat
                     // length. For example, 0.60 + 0.02 + 0.03 gives 0.65.
-                    this.parFacetoFace = this.parSeat1toSeat2 + depth + facetoFaceLength2;
-                    this.parFace3toCenter = this.parSeat3toCenter + facetoFaceLength3;
-                    this.parOutFacetoCenter = this.parOutSeattoCenter + facetoFaceLength4;
+                    this.parFacetoFace = this.parSeat1toSeat2 + depth + depth2;
+                    this.parFace3toCenter = this.parSeat3toCenter + depth3;
+                    this.parOutFacetoCenter = this.parOutSeattoCenter + depth4;
                 }
                 // Both values are the seat distance of port 3, measured back from its face. They
                 // give the start radius of the curved body, so the sweep runs from seat to seat
                 // and not from face to face.
-                value5 = (this.parFace3toCenter - facetoFaceLength3);
-                value4 = (this.parFace3toCenter - facetoFaceLength3);
+                value5 = (this.parFace3toCenter - depth3);
+                value4 = (this.parFace3toCenter - depth3);
                 // The profile circle sits on the negative X axis at the port 3 seat distance and
                 // has half the port 3 pipe diameter as its radius.
-                Circle3d circleBottomPort3Accessory4 = Graphics3D.CreateCircle(new Position(-value4, 0, 0), new Vector(-1, 0, 0), csValue3 / 2);
+                Circle3d circleBottomPort3Accessory4 = Graphics3D.CreateCircle(new Position(-value4, 0, 0), new Vector(-1, 0, 0), pipeDiam3 / 2);
                 // The insulated diameter is the pipe diameter plus the thickness on both sides.
                 // For example, 0.10 + 2 × 0.05 gives 0.20.
-                double value3p = csValue3 + 2 * this.parInsulationThickness;
+                double value3p = pipeDiam3 + 2 * this.parInsulationThickness;
                 Circle3d circleInsBottomPort3Accessory4 = Graphics3D.CreateCircle(new Position(-value4, 0, 0), new Vector(-1, 0, 0), value3p / 2);
                 // The sweep centre is offset by the same distance along both X and Y. The profile
                 // is turned through parAngle about the Z axis around this point.
@@ -77,8 +77,8 @@ namespace Valnovex.SP3D.Content.Piping
                 // height.
                 if (partDataBasis == 833 || partDataBasis == 854)
                 {
-                    Ellipse3d ellPort2 = Graphics3D.CreateEllipse(new Position(this.parOutOffsetPort1 - parFace1toCenter - 0.2 * csValue4, 0, 0), new Vector(0, 0, -1), new Vector(this.parOutOffsetPort1 - parFace1toCenter + 0.7 * csValue4, 0, 0), ellLength);
-                    Circle3d circleBranch = Graphics3D.CreateCircle(new Position(this.parOutOffsetPort1 - parFace1toCenter, 0, 0.7 * parOutFacetoCenter), new Vector(0, 0, 1), csValue4 / 2);
+                    Ellipse3d ellPort2 = Graphics3D.CreateEllipse(new Position(this.parOutOffsetPort1 - parFace1toCenter - 0.2 * pipeDiam4, 0, 0), new Vector(0, 0, -1), new Vector(this.parOutOffsetPort1 - parFace1toCenter + 0.7 * pipeDiam4, 0, 0), ellLength);
+                    Circle3d circleBranch = Graphics3D.CreateCircle(new Position(this.parOutOffsetPort1 - parFace1toCenter, 0, 0.7 * parOutFacetoCenter), new Vector(0, 0, 1), pipeDiam4 / 2);
                     Ruled3d objCurBranch = Graphics3D.CreateRuledSurface(ellPort2, circleBranch, true);
                     m_Physical.Outputs.Add("ObjCur_" + k, objCurBranch);
                 }
@@ -86,19 +86,19 @@ namespace Valnovex.SP3D.Content.Piping
                 {
                     // The downward branch mirrors the upward one. The normal and the major-axis
                     // direction are both flipped, so the ruled surface opens toward negative Z.
-                    Ellipse3d ellPort2UpDwn = Graphics3D.CreateEllipse(new Position(this.parOutOffsetPort1 - parFace1toCenter - 0.2 * csValue4, 0, 0), new Vector(0, 0, 1), new Vector(-(this.parOutOffsetPort1 - parFace1toCenter + 0.7 * csValue4), 0, 0), ellLength);
-                    Circle3d circleBranchDwn = Graphics3D.CreateCircle(new Position(this.parOutOffsetPort1 - parFace1toCenter, 0, -0.7 * parOutFacetoCenter), new Vector(0, 0, -1), csValue4 / 2);
+                    Ellipse3d ellPort2UpDwn = Graphics3D.CreateEllipse(new Position(this.parOutOffsetPort1 - parFace1toCenter - 0.2 * pipeDiam4, 0, 0), new Vector(0, 0, 1), new Vector(-(this.parOutOffsetPort1 - parFace1toCenter + 0.7 * pipeDiam4), 0, 0), ellLength);
+                    Circle3d circleBranchDwn = Graphics3D.CreateCircle(new Position(this.parOutOffsetPort1 - parFace1toCenter, 0, -0.7 * parOutFacetoCenter), new Vector(0, 0, -1), pipeDiam4 / 2);
                     Ruled3d objCurBranchDwn = Graphics3D.CreateRuledSurface(ellPort2UpDwn, circleBranchDwn, true);
                     m_Physical.Outputs.Add("ObjCur_" + k, objCurBranchDwn);
                 }
                 else if (partDataBasis == 835 || partDataBasis == 856)
                 {
-                    Ellipse3d ellPort2Up = Graphics3D.CreateEllipse(new Position(this.parOutOffsetPort1 - parFace1toCenter - 0.2 * csValue4, 0, 0), new Vector(0, 0, -1), new Vector(this.parOutOffsetPort1 - parFace1toCenter + 0.7 * csValue4, 0, 0), ellLength);
-                    Circle3d circleBranchUp = Graphics3D.CreateCircle(new Position(this.parOutOffsetPort1 - parFace1toCenter, 0, 0.7 * parOutFacetoCenter), new Vector(0, 0, 1), csValue4 / 2);
+                    Ellipse3d ellPort2Up = Graphics3D.CreateEllipse(new Position(this.parOutOffsetPort1 - parFace1toCenter - 0.2 * pipeDiam4, 0, 0), new Vector(0, 0, -1), new Vector(this.parOutOffsetPort1 - parFace1toCenter + 0.7 * pipeDiam4, 0, 0), ellLength);
+                    Circle3d circleBranchUp = Graphics3D.CreateCircle(new Position(this.parOutOffsetPort1 - parFace1toCenter, 0, 0.7 * parOutFacetoCenter), new Vector(0, 0, 1), pipeDiam4 / 2);
                     Ruled3d objCurBranchUp = Graphics3D.CreateRuledSurface(ellPort2Up, circleBranchUp, true);
                     m_Physical.Outputs.Add("ObjCur_" + k, objCurBranchUp);
-                    Ellipse3d ellPort2Down = Graphics3D.CreateEllipse(new Position(this.parOutOffsetPort1 - parFace1toCenter - 0.2 * csValue4, 0, 0), new Vector(0, 0, 1), new Vector(-(this.parOutOffsetPort1 - parFace1toCenter + 0.7 * csValue4), 0, 0), ellLength);
-                    Circle3d circleBranchDown = Graphics3D.CreateCircle(new Position(this.parOutOffsetPort1 - parFace1toCenter, 0, -0.7 * parOutFacetoCenter), new Vector(0, 0, -1), csValue4 / 2);
+                    Ellipse3d ellPort2Down = Graphics3D.CreateEllipse(new Position(this.parOutOffsetPort1 - parFace1toCenter - 0.2 * pipeDiam4, 0, 0), new Vector(0, 0, 1), new Vector(-(this.parOutOffsetPort1 - parFace1toCenter + 0.7 * pipeDiam4), 0, 0), ellLength);
+                    Circle3d circleBranchDown = Graphics3D.CreateCircle(new Position(this.parOutOffsetPort1 - parFace1toCenter, 0, -0.7 * parOutFacetoCenter), new Vector(0, 0, -1), pipeDiam4 / 2);
                     Ruled3d objCurBranchDown = Graphics3D.CreateRuledSurface(ellPort2Down, circleBranchDown, true);
                     // The second branch needs its own output name. Reusing "ObjCur_1" would clash
                     // with the upward surface.
@@ -142,26 +142,26 @@ namespace Valnovex.SP3D.Content.Piping
                 k = 1;
                 if (partDataBasis == 833 || partDataBasis == 854)
                 {
-                    Ellipse3d ellPort2 = Graphics3D.CreateEllipse(new Position(this.parOutOffsetPort1 - parFace1toCenter - 0.2 * csValue4, 0, 0), new Vector(0, 0, -1), new Vector(this.parOutOffsetPort1 - parFace1toCenter + 0.7 * csValue4 + this.parInsulationThickness, 0, 0), insulationParOutOffsetPort1);
-                    Circle3d circleBranch = Graphics3D.CreateCircle(new Position(this.parOutOffsetPort1 - parFace1toCenter, 0, 0.7 * parOutFacetoCenter), new Vector(0, 0, 1), csValue4 / 2 + this.parInsulationThickness);
+                    Ellipse3d ellPort2 = Graphics3D.CreateEllipse(new Position(this.parOutOffsetPort1 - parFace1toCenter - 0.2 * pipeDiam4, 0, 0), new Vector(0, 0, -1), new Vector(this.parOutOffsetPort1 - parFace1toCenter + 0.7 * pipeDiam4 + this.parInsulationThickness, 0, 0), insulationParOutOffsetPort1);
+                    Circle3d circleBranch = Graphics3D.CreateCircle(new Position(this.parOutOffsetPort1 - parFace1toCenter, 0, 0.7 * parOutFacetoCenter), new Vector(0, 0, 1), pipeDiam4 / 2 + this.parInsulationThickness);
                     Ruled3d insObjCurBranch = Graphics3D.CreateRuledSurface(ellPort2, circleBranch, true);
                     m_Insulation.Outputs.Add("ObjCur_" + k, insObjCurBranch);
                 }
                 else if (partDataBasis == 834 || partDataBasis == 855)
                 {
-                    Ellipse3d ellPort2UpDwn = Graphics3D.CreateEllipse(new Position(this.parOutOffsetPort1 - parFace1toCenter - 0.2 * csValue4, 0, 0), new Vector(0, 0, 1), new Vector(-(this.parOutOffsetPort1 - parFace1toCenter + 0.7 * csValue4 + this.parInsulationThickness), 0, 0), insulationParOutOffsetPort1);
-                    Circle3d circleBranchDwn = Graphics3D.CreateCircle(new Position(this.parOutOffsetPort1 - parFace1toCenter, 0, -0.7 * parOutFacetoCenter), new Vector(0, 0, -1), csValue4 / 2 + this.parInsulationThickness);
+                    Ellipse3d ellPort2UpDwn = Graphics3D.CreateEllipse(new Position(this.parOutOffsetPort1 - parFace1toCenter - 0.2 * pipeDiam4, 0, 0), new Vector(0, 0, 1), new Vector(-(this.parOutOffsetPort1 - parFace1toCenter + 0.7 * pipeDiam4 + this.parInsulationThickness), 0, 0), insulationParOutOffsetPort1);
+                    Circle3d circleBranchDwn = Graphics3D.CreateCircle(new Position(this.parOutOffsetPort1 - parFace1toCenter, 0, -0.7 * parOutFacetoCenter), new Vector(0, 0, -1), pipeDiam4 / 2 + this.parInsulationThickness);
                     Ruled3d insObjCurBranchDwn = Graphics3D.CreateRuledSurface(ellPort2UpDwn, circleBranchDwn, true);
                     m_Insulation.Outputs.Add("ObjCur_" + k, insObjCurBranchDwn);
                 }
                 else if (partDataBasis == 835 || partDataBasis == 856)
                 {
-                    Ellipse3d ellPort2Up = Graphics3D.CreateEllipse(new Position(this.parOutOffsetPort1 - parFace1toCenter - 0.2 * csValue4, 0, 0), new Vector(0, 0, -1), new Vector(this.parOutOffsetPort1 - parFace1toCenter + 0.7 * csValue4 + this.parInsulationThickness, 0, 0), insulationParOutOffsetPort1);
-                    Circle3d circleBranchUp = Graphics3D.CreateCircle(new Position(this.parOutOffsetPort1 - parFace1toCenter, 0, 0.7 * parOutFacetoCenter), new Vector(0, 0, 1), csValue4 / 2 + this.parInsulationThickness);
+                    Ellipse3d ellPort2Up = Graphics3D.CreateEllipse(new Position(this.parOutOffsetPort1 - parFace1toCenter - 0.2 * pipeDiam4, 0, 0), new Vector(0, 0, -1), new Vector(this.parOutOffsetPort1 - parFace1toCenter + 0.7 * pipeDiam4 + this.parInsulationThickness, 0, 0), insulationParOutOffsetPort1);
+                    Circle3d circleBranchUp = Graphics3D.CreateCircle(new Position(this.parOutOffsetPort1 - parFace1toCenter, 0, 0.7 * parOutFacetoCenter), new Vector(0, 0, 1), pipeDiam4 / 2 + this.parInsulationThickness);
                     Ruled3d insObjCurBranchUp = Graphics3D.CreateRuledSurface(ellPort2Up, circleBranchUp, true);
                     m_Insulation.Outputs.Add("ObjCur_" + k, insObjCurBranchUp);
-                    Ellipse3d ellPort2Down = Graphics3D.CreateEllipse(new Position(this.parOutOffsetPort1 - parFace1toCenter - 0.2 * csValue4, 0, 0), new Vector(0, 0, 1), new Vector(-(this.parOutOffsetPort1 - parFace1toCenter + 0.7 * csValue4 + this.parInsulationThickness), 0, 0), insulationParOutOffsetPort1);
-                    Circle3d circleBranchDown = Graphics3D.CreateCircle(new Position(this.parOutOffsetPort1 - parFace1toCenter, 0, -0.7 * parOutFacetoCenter), new Vector(0, 0, -1), csValue4 / 2 + this.parInsulationThickness);
+                    Ellipse3d ellPort2Down = Graphics3D.CreateEllipse(new Position(this.parOutOffsetPort1 - parFace1toCenter - 0.2 * pipeDiam4, 0, 0), new Vector(0, 0, 1), new Vector(-(this.parOutOffsetPort1 - parFace1toCenter + 0.7 * pipeDiam4 + this.parInsulationThickness), 0, 0), insulationParOutOffsetPort1);
+                    Circle3d circleBranchDown = Graphics3D.CreateCircle(new Position(this.parOutOffsetPort1 - parFace1toCenter, 0, -0.7 * parOutFacetoCenter), new Vector(0, 0, -1), pipeDiam4 / 2 + this.parInsulationThickness);
                     k++;
                     Ruled3d insObjCurBranchDown = Graphics3D.CreateRuledSurface(ellPort2Down, circleBranchDown, true);
                     m_Insulation.Outputs.Add("ObjCur_" + k, insObjCurBranchDown);
@@ -251,7 +251,7 @@ namespace Valnovex.SP3D.Content.Piping
                     pos2.Set(this.parOutOffsetPort1 - parFace1toCenter, 0, -0.7 * this.parOutFacetoCenter);
                 }
                 // This diameter is reused for the extra upward branch cylinder below.
-                value3p = csValue4 + 2 * this.parInsulationThickness;
+                value3p = pipeDiam4 + 2 * this.parInsulationThickness;
                 Projection3d objCurPort2 = Graphics3D.CreateCylinder(pos1, pos2, value3p, true);
                 if (nPorts == 0) m_Insulation.Outputs.Add("InsulatedBody", objCurPort2); else if (nPorts == 1) m_Insulation.Outputs.Add("InsulatedPort1", objCurPort2); else m_Insulation.Outputs.Add("InsulatedPort2", objCurPort2);
                 //6. Pipe for the Port5;
