@@ -31,8 +31,8 @@ namespace Valnovex.SP3D.Content.Piping
             // The run body covers only 95% of the face-to-face length. The remaining 5% is left
             // for the plug cap, which starts where this cylinder ends.
             Position position2 = new Position(-parFace1toCenter + 0.95 * parFacetoFace, position.Y, position.Z);
-            Projection3d output = Graphics3D.CreateCylinder(position, position2, pipeDiam, true);
-            m_Physical.Outputs.Add("PNoz1", output);
+            Projection3d runBody = Graphics3D.CreateCylinder(position, position2, pipeDiam, true);
+            m_Physical.Outputs.Add("PNoz1", runBody);
             position.Set(-parFace1toCenter + 0.95 * parFacetoFace, 0.0, 0.0);
             double majorAxisX = 0.05 * parFacetoFace;
             double majorAxisY = 0.0;
@@ -60,8 +60,8 @@ namespace Valnovex.SP3D.Content.Piping
             Vector axisVector = new Vector(1.0, 0.0, 0.0);
             // A full turn of the quarter ellipse about X closes the plug as a dome of solid
             // revolution.
-            Revolution3d output2 = Graphics3D.CreateRevolution(curve, axisVector, position, 2 * Math.PI, false);
-            m_Physical.Outputs.Add("Plug", output2);
+            Revolution3d plug = Graphics3D.CreateRevolution(curve, axisVector, position, 2 * Math.PI, false);
+            m_Physical.Outputs.Add("Plug", plug);
             // The bend radius is 75% of the shorter free length of the run or branch, measured
             // inside the flanges, so the bend fits within both legs.
             double bendRadius = 0.75 * Math.Min(parFace1toCenter - flangeThick, seat3toCenter - flangeThick2);
@@ -98,18 +98,18 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Physical.Outputs.Add("Branch_" + outputIndex, sweptSurface);
                 outputIndex++;
             }
-            PipeNozzle output3;
-            output3 = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 1, new Position(-parFace1toCenter, 0.0, 0.0), new Vector(-1.0, 0.0, 0.0), true, true);
-            m_Physical.Outputs.Add("PNoz2", output3);
-            output3 = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 2, new Position(0.0, parSeat3toCenter + cptOffset2, 0.0), new Vector(0.0, 1.0, 0.0), false, true);
-            m_Physical.Outputs.Add("PNoz3", output3);
+            PipeNozzle nozzle;
+            nozzle = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 1, new Position(-parFace1toCenter, 0.0, 0.0), new Vector(-1.0, 0.0, 0.0), true, true);
+            m_Physical.Outputs.Add("PNoz2", nozzle);
+            nozzle = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 2, new Position(0.0, parSeat3toCenter + cptOffset2, 0.0), new Vector(0.0, 1.0, 0.0), false, true);
+            m_Physical.Outputs.Add("PNoz3", nozzle);
             position.Set(-parFace1toCenter + flangeThick, 0.0, 0.0);
             position2.Set(position.X + (parFacetoFace + parInsulationThickness), position.Y, position.Z);
             // The run insulation is limited to the branch seat distance less the pipe radius, so
             // it cannot pass the branch face.
             double diameter = pipeDiam + 2.0 * Math.Min(parInsulationThickness, seat3toCenter - 0.5 * pipeDiam);
-            Projection3d output4 = Graphics3D.CreateCylinder(position, position2, diameter, true);
-            m_Insulation.Outputs.Add("InsulatedBody", output4);
+            Projection3d insulatedBody = Graphics3D.CreateCylinder(position, position2, diameter, true);
+            m_Insulation.Outputs.Add("InsulatedBody", insulatedBody);
             // This recomputes the same bend radius as the physical branch, so the insulation
             // follows the same centreline.
             bendRadius = 0.75 * Math.Min(parFace1toCenter - flangeThick, seat3toCenter - flangeThick2);
@@ -166,8 +166,8 @@ namespace Valnovex.SP3D.Content.Piping
                 {
                     diameter = 2.0 * seat3toCenter;
                 }
-                Projection3d output5 = Graphics3D.CreateCylinder(position, position2, diameter, true);
-                m_Insulation.Outputs.Add("InsulatedPort1", output5);
+                Projection3d insulatedPort1 = Graphics3D.CreateCylinder(position, position2, diameter, true);
+                m_Insulation.Outputs.Add("InsulatedPort1", insulatedPort1);
                 outputIndex++;
             }
             if (UtilityFunctions.CompareDoubleGreaterThan(flangeThick2, 1E-06))
@@ -183,16 +183,16 @@ namespace Valnovex.SP3D.Content.Piping
                 {
                     diameter = 2.0 * parFace1toCenter;
                 }
-                Projection3d output6 = Graphics3D.CreateCylinder(position, position2, diameter, true);
+                Projection3d insulatedPort2 = Graphics3D.CreateCylinder(position, position2, diameter, true);
                 // Without a run port insulation, the branch port takes the first name, so the
                 // outputs are always named from InsulatedPort1 upward.
                 if (outputIndex == 1)
                 {
-                    m_Insulation.Outputs.Add("InsulatedPort2", output6);
+                    m_Insulation.Outputs.Add("InsulatedPort2", insulatedPort2);
                 }
                 else
                 {
-                    m_Insulation.Outputs.Add("InsulatedPort1", output6);
+                    m_Insulation.Outputs.Add("InsulatedPort1", insulatedPort2);
                 }
             }
         }
@@ -235,25 +235,25 @@ namespace Valnovex.SP3D.Content.Piping
             ComplexString3d curve = Graphics3D.CreateComplexString(collection);
             // The profile sits at the port 1 face and is projected over the full face-to-face
             // length along +X.
-            Projection3d output = Graphics3D.CreateProjection(curve, new Vector(1.0, 0.0, 0.0), parFacetoFace, true);
-            m_Physical.Outputs.Add("Output6", output);
-            PipeNozzle output2 = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 1, new Position((0.0 - parFacetoFace) / 2.0, 0.0, 0.0), new Vector(-1.0, 0.0, 0.0), true, true);
-            m_Physical.Outputs.Add("PNoz1", output2);
-            output2 = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 2, new Position(parFacetoFace / 2.0, 0.0, 0.0), new Vector(1.0, 0.0, 0.0), true, true);
-            m_Physical.Outputs.Add("PNoz2", output2);
+            Projection3d body = Graphics3D.CreateProjection(curve, new Vector(1.0, 0.0, 0.0), parFacetoFace, true);
+            m_Physical.Outputs.Add("Output6", body);
+            PipeNozzle nozzle = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 1, new Position((0.0 - parFacetoFace) / 2.0, 0.0, 0.0), new Vector(-1.0, 0.0, 0.0), true, true);
+            m_Physical.Outputs.Add("PNoz1", nozzle);
+            nozzle = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 2, new Position(parFacetoFace / 2.0, 0.0, 0.0), new Vector(1.0, 0.0, 0.0), true, true);
+            m_Physical.Outputs.Add("PNoz2", nozzle);
             // The branch nozzle is set past the seat by the port 3 connection offset.
-            output2 = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 3, new Position(0.0, 0.0 - parSeat3toCenter - cptOffset3, 0.0), new Vector(0.0, -1.0, 0.0), false, true);
-            m_Physical.Outputs.Add("PNoz3", output2);
+            nozzle = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 3, new Position(0.0, 0.0 - parSeat3toCenter - cptOffset3, 0.0), new Vector(0.0, -1.0, 0.0), false, true);
+            m_Physical.Outputs.Add("PNoz3", nozzle);
             begPoint.Set((0.0 - parFacetoFace) / 2.0, 0.0, 0.0);
             endPoint.Set(0.0, 0.0, 0.0);
             // The body insulation is split at the origin into two cylinders, one for each half of
             // the run.
-            Projection3d output3 = Graphics3D.CreateCylinder(begPoint, endPoint, bodyDiam + 2.0 * parInsulationThickness, true);
-            m_Insulation.Outputs.Add("InsulatedBody", output3);
+            Projection3d insulation = Graphics3D.CreateCylinder(begPoint, endPoint, bodyDiam + 2.0 * parInsulationThickness, true);
+            m_Insulation.Outputs.Add("InsulatedBody", insulation);
             begPoint.Set(0.0, 0.0, 0.0);
             endPoint.Set(parFacetoFace / 2.0, 0.0, 0.0);
-            output3 = Graphics3D.CreateCylinder(begPoint, endPoint, bodyDiam + 2.0 * parInsulationThickness, true);
-            m_Insulation.Outputs.Add("InsulatedPort1", output3);
+            insulation = Graphics3D.CreateCylinder(begPoint, endPoint, bodyDiam + 2.0 * parInsulationThickness, true);
+            m_Insulation.Outputs.Add("InsulatedPort1", insulation);
             // An unflanged end still gets a 0.0001 sliver instead of a zero-length cylinder. A
             // flanged end is insulated over the flange plus the insulation thickness.
             double insulationLength1 = flangeThick + (UtilityFunctions.CompareDoubleEqualTo(flangeThick, 0.0) ? 0.0001 : parInsulationThickness);
@@ -268,8 +268,8 @@ namespace Valnovex.SP3D.Content.Piping
             // Port insulation here uses the bare flange or pipe diameter, with no insulation
             // thickness added.
             double portDiam = Math.Max(flangeDiam, pipeDiam);
-            output3 = Graphics3D.CreateCylinder(begPoint, endPoint, portDiam, true);
-            m_Insulation.Outputs.Add("InsulatedPort2", output3);
+            insulation = Graphics3D.CreateCylinder(begPoint, endPoint, portDiam, true);
+            m_Insulation.Outputs.Add("InsulatedPort2", insulation);
             double insulationLength2 = flangeThick2 + (UtilityFunctions.CompareDoubleEqualTo(flangeThick2, 0.0) ? 0.0001 : parInsulationThickness);
             begPoint.Set(parFacetoFace / 2.0, 0.0, 0.0);
             endPoint.Set(parFacetoFace / 2.0 - insulationLength2, 0.0, 0.0);
@@ -278,8 +278,8 @@ namespace Valnovex.SP3D.Content.Piping
                 endPoint.Set((0.0 - parFacetoFace) / 2.0, 0.0, 0.0);
             }
             portDiam = Math.Max(flangeDiam2, pipeDiam2);
-            output3 = Graphics3D.CreateCylinder(begPoint, endPoint, portDiam, true);
-            m_Insulation.Outputs.Add("InsulatedBranch", output3);
+            insulation = Graphics3D.CreateCylinder(begPoint, endPoint, portDiam, true);
+            m_Insulation.Outputs.Add("InsulatedBranch", insulation);
         }
         /// <summary>
         /// Builds the jacketed tee. The core pipe runs along X across the face-to-face length. A
@@ -315,49 +315,49 @@ namespace Valnovex.SP3D.Content.Piping
             UtilityFunctions.GetPipingPortData(5, pipeComponent, ref pipeDiam5, ref flangeThick5, ref flangeDiam5, ref cptOffset5, ref depth5, true);
             Position begPoint = new Position(-0.5 * parFacetoFace, 0.0, 0.0);
             Position endPoint = new Position(0.5 * parFacetoFace, 0.0, 0.0);
-            Projection3d output = Graphics3D.CreateCylinder(begPoint, endPoint, pipeDiam, true);
-            m_Physical.Outputs.Add("Output1", output);
+            Projection3d cylinder = Graphics3D.CreateCylinder(begPoint, endPoint, pipeDiam, true);
+            m_Physical.Outputs.Add("Output1", cylinder);
             begPoint.Set(-0.5 * parJacketLength, 0.0, 0.0);
             endPoint.Set(0.5 * parJacketLength, 0.0, 0.0);
-            output = Graphics3D.CreateCylinder(begPoint, endPoint, 1.5 * pipeDiam, true);
-            m_Physical.Outputs.Add("Output2", output);
+            cylinder = Graphics3D.CreateCylinder(begPoint, endPoint, 1.5 * pipeDiam, true);
+            m_Physical.Outputs.Add("Output2", cylinder);
             begPoint.Set(0.0, 0.0 - parFace3toCenter, 0.0);
             endPoint.Set(0.0, 0.0, 0.0);
             // An unflanged branch is drawn at 1.2 times the run pipe diameter, so it stays visible
             // over the core pipe.
             double branchDiam = (!UtilityFunctions.CompareDoubleEqualTo(flangeDiam3, 0.0)) ? flangeDiam3 : (1.2 * pipeDiam);
-            output = Graphics3D.CreateCylinder(begPoint, endPoint, branchDiam, true);
-            m_Physical.Outputs.Add("Output3", output);
-            PipeNozzle output2 = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 1, new Position((0.0 - parFacetoFace) / 2.0, 0.0, 0.0), new Vector(-1.0, 0.0, 0.0), true, true);
-            m_Physical.Outputs.Add("PNoz1", output2);
-            output2 = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 2, new Position(parFacetoFace / 2.0, 0.0, 0.0), new Vector(1.0, 0.0, 0.0), true, true);
-            m_Physical.Outputs.Add("PNoz2", output2);
-            output2 = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 3, new Position(0.0, 0.0 - parFace3toCenter, 0.0), new Vector(0.0, -1.0, 0.0), true, true);
-            m_Physical.Outputs.Add("PNoz3", output2);
+            cylinder = Graphics3D.CreateCylinder(begPoint, endPoint, branchDiam, true);
+            m_Physical.Outputs.Add("Output3", cylinder);
+            PipeNozzle nozzle = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 1, new Position((0.0 - parFacetoFace) / 2.0, 0.0, 0.0), new Vector(-1.0, 0.0, 0.0), true, true);
+            m_Physical.Outputs.Add("PNoz1", nozzle);
+            nozzle = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 2, new Position(parFacetoFace / 2.0, 0.0, 0.0), new Vector(1.0, 0.0, 0.0), true, true);
+            m_Physical.Outputs.Add("PNoz2", nozzle);
+            nozzle = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 3, new Position(0.0, 0.0 - parFace3toCenter, 0.0), new Vector(0.0, -1.0, 0.0), true, true);
+            m_Physical.Outputs.Add("PNoz3", nozzle);
             // Ports 4 and 5 sit parOffset inward from each run face and point outward along the
             // run.
-            output2 = PortHelper.CreatePipeNozzle(pipeComponent, connection, true, 4, new Position(-0.5 * parFacetoFace + parOffset, 0.0, 0.0), new Vector(-1.0, 0.0, 0.0), true, true);
-            m_Physical.Outputs.Add("Output7", output2);
-            output2 = PortHelper.CreatePipeNozzle(pipeComponent, connection, true, 5, new Position(0.5 * parFacetoFace - parOffset, 0.0, 0.0), new Vector(1.0, 0.0, 0.0), true, true);
-            m_Physical.Outputs.Add("Output8", output2);
+            nozzle = PortHelper.CreatePipeNozzle(pipeComponent, connection, true, 4, new Position(-0.5 * parFacetoFace + parOffset, 0.0, 0.0), new Vector(-1.0, 0.0, 0.0), true, true);
+            m_Physical.Outputs.Add("Output7", nozzle);
+            nozzle = PortHelper.CreatePipeNozzle(pipeComponent, connection, true, 5, new Position(0.5 * parFacetoFace - parOffset, 0.0, 0.0), new Vector(1.0, 0.0, 0.0), true, true);
+            m_Physical.Outputs.Add("Output8", nozzle);
             begPoint.Set(-0.5 * parFacetoFace, 0.0, 0.0);
             endPoint.Set(0.5 * parFacetoFace, 0.0, 0.0);
-            output = Graphics3D.CreateCylinder(begPoint, endPoint, pipeDiam + 2.0 * parInsulationThickness, true);
-            m_Insulation.Outputs.Add("InsulatedBody", output);
+            cylinder = Graphics3D.CreateCylinder(begPoint, endPoint, pipeDiam + 2.0 * parInsulationThickness, true);
+            m_Insulation.Outputs.Add("InsulatedBody", cylinder);
             begPoint.Set(-0.5 * parJacketLength, 0.0, 0.0);
             endPoint.Set(0.5 * parJacketLength, 0.0, 0.0);
             // The jacket insulation adds the thickness to the 1.5 × pipe diameter of the jacket
             // itself.
-            output = Graphics3D.CreateCylinder(begPoint, endPoint, 1.5 * pipeDiam + 2.0 * parInsulationThickness, true);
-            m_Insulation.Outputs.Add("InsulatedPort1", output);
+            cylinder = Graphics3D.CreateCylinder(begPoint, endPoint, 1.5 * pipeDiam + 2.0 * parInsulationThickness, true);
+            m_Insulation.Outputs.Add("InsulatedPort1", cylinder);
             begPoint.Set(0.0, 0.0 - parFace3toCenter, 0.0);
             endPoint.Set(0.0, 0.0, 0.0);
             double branchInsulationDiam = UtilityFunctions.CompareDoubleEqualTo(flangeDiam3, 0.0) ? (1.2 * pipeDiam + 2.0 * parInsulationThickness) : (flangeDiam3 + 2.0 * parInsulationThickness);
             // The branch insulation diameter is capped at the face-to-face length, so it cannot
             // extend past the run ends.
             branchInsulationDiam = (UtilityFunctions.CompareDoubleGreaterThan(branchInsulationDiam, parFacetoFace) ? parFacetoFace : branchInsulationDiam);
-            output = Graphics3D.CreateCylinder(begPoint, endPoint, branchInsulationDiam, true);
-            m_Insulation.Outputs.Add("InsulatedPort2", output);
+            cylinder = Graphics3D.CreateCylinder(begPoint, endPoint, branchInsulationDiam, true);
+            m_Insulation.Outputs.Add("InsulatedPort2", cylinder);
             // As in the saddle tee, an unflanged end gets a 0.0001 sliver, and the length is
             // clamped to the opposite face when it is longer than the body.
             double insulationLength1 = flangeThick + (UtilityFunctions.CompareDoubleEqualTo(flangeThick, 0.0) ? 0.0001 : parInsulationThickness);
@@ -370,8 +370,8 @@ namespace Valnovex.SP3D.Content.Piping
             double portDiam = Math.Max(flangeDiam, pipeDiam);
             // Unlike the saddle tee, the port insulation here adds the insulation thickness around
             // the flange or pipe diameter.
-            Projection3d output3 = Graphics3D.CreateCylinder(begPoint, endPoint, portDiam + 2.0 * parInsulationThickness, true);
-            m_Insulation.Outputs.Add("InsulatedBranch", output3);
+            Projection3d portInsulation = Graphics3D.CreateCylinder(begPoint, endPoint, portDiam + 2.0 * parInsulationThickness, true);
+            m_Insulation.Outputs.Add("InsulatedBranch", portInsulation);
             double insulationLength2 = flangeThick2 + (UtilityFunctions.CompareDoubleEqualTo(flangeThick2, 0.0) ? 0.0001 : parInsulationThickness);
             begPoint.Set(parFacetoFace / 2.0, 0.0, 0.0);
             endPoint.Set(parFacetoFace / 2.0 - insulationLength2, 0.0, 0.0);
@@ -380,8 +380,8 @@ namespace Valnovex.SP3D.Content.Piping
                 endPoint.Set((0.0 - parFacetoFace) / 2.0, 0.0, 0.0);
             }
             portDiam = Math.Max(flangeDiam2, pipeDiam2);
-            output3 = Graphics3D.CreateCylinder(begPoint, endPoint, portDiam + 2.0 * parInsulationThickness, true);
-            m_Insulation.Outputs.Add("InsulatedPort3", output3);
+            portInsulation = Graphics3D.CreateCylinder(begPoint, endPoint, portDiam + 2.0 * parInsulationThickness, true);
+            m_Insulation.Outputs.Add("InsulatedPort3", portInsulation);
         }
     }
 }
