@@ -15,10 +15,9 @@ namespace Valnovex.SP3D.Content.Piping
         {
             try
             {
-                Clamp clamp = this;
                 // The outside diameter drives the inner diameter, the profile heights and the bolt
                 // offsets, so it is checked for zero before anything is built.
-                UtilityFunctions.CheckParameterForZeroValues((CustomSymbolDefinition)clamp, "ClampOutsideDiameter");
+                UtilityFunctions.CheckParameterForZeroValues(this, "ClampOutsideDiameter");
                 Collection<Position> positions = new Collection<Position>();
                 // The inner diameter is a fixed fraction of the outside diameter. For example, an
                 // outside diameter of 200 gives 157, so the profile's inner edge sits at y = 78.5.
@@ -34,13 +33,13 @@ namespace Valnovex.SP3D.Content.Piping
                 positions.Add(new Position((this.parClampWidth / 2.0), (0.9 * this.parClampOutsideDiameter / 2.0), 0.0));
                 positions.Add(new Position((this.parClampWidth / 2.0), (innerDiameter / 2.0), 0.0));
                 positions.Add(new Position((-1.0 * this.parClampWidth / 2.0), (innerDiameter / 2.0), 0.0));
-                LineString3d lineString3d = Graphics3D.CreateLineString((Collection<Position>)positions);
+                LineString3d lineString3d = Graphics3D.CreateLineString(positions);
                 // The same sweep is used for all four clamp quarters. Revolving one profile about
                 // +X and about -X gives two quarters that turn in opposite directions from the
                 // profile plane.
                 double sweepAngle = 1.5620696805349249;
-                this.m_Physical.Outputs.Add("ClampBody", (object)Graphics3D.CreateRevolution((ICurve)lineString3d, new Vector(1.0, 0.0, 0.0), new Position(0.0, 0.0, 0.0), sweepAngle, true));
-                this.m_Physical.Outputs.Add("LeftTop Clamp ", (object)Graphics3D.CreateRevolution((ICurve)lineString3d, new Vector(-1.0, 0.0, 0.0), new Position(0.0, 0.0, 0.0), sweepAngle, true));
+                this.m_Physical.Outputs.Add("ClampBody", Graphics3D.CreateRevolution(lineString3d, new Vector(1.0, 0.0, 0.0), new Position(0.0, 0.0, 0.0), sweepAngle, true));
+                this.m_Physical.Outputs.Add("LeftTop Clamp ", Graphics3D.CreateRevolution(lineString3d, new Vector(-1.0, 0.0, 0.0), new Position(0.0, 0.0, 0.0), sweepAngle, true));
                 // The collection is reused for each profile, so it must be cleared first or the
                 // next line string would include the old points.
                 positions.Clear();
@@ -54,9 +53,9 @@ namespace Valnovex.SP3D.Content.Piping
                 positions.Add(new Position((this.parClampWidth / 2.0), (-0.9 * this.parClampOutsideDiameter / 2.0), 0.0));
                 positions.Add(new Position((this.parClampWidth / 2.0), (-1.0 * innerDiameter / 2.0), 0.0));
                 positions.Add(new Position((-1.0 * this.parClampWidth / 2.0), (-1.0 * innerDiameter / 2.0), 0.0));
-                LineString3d lineString3d2 = Graphics3D.CreateLineString((Collection<Position>)positions);
-                this.m_Physical.Outputs.Add("RightBottom Clamp ", (object)Graphics3D.CreateRevolution((ICurve)lineString3d2, new Vector(1.0, 0.0, 0.0), new Position(0.0, 0.0, 0.0), sweepAngle, true));
-                this.m_Physical.Outputs.Add("LeftBottom Clamp ", (object)Graphics3D.CreateRevolution((ICurve)lineString3d2, new Vector(-1.0, 0.0, 0.0), new Position(0.0, 0.0, 0.0), sweepAngle, true));
+                LineString3d lineString3d2 = Graphics3D.CreateLineString(positions);
+                this.m_Physical.Outputs.Add("RightBottom Clamp ", Graphics3D.CreateRevolution(lineString3d2, new Vector(1.0, 0.0, 0.0), new Position(0.0, 0.0, 0.0), sweepAngle, true));
+                this.m_Physical.Outputs.Add("LeftBottom Clamp ", Graphics3D.CreateRevolution(lineString3d2, new Vector(-1.0, 0.0, 0.0), new Position(0.0, 0.0, 0.0), sweepAngle, true));
                 positions.Clear();
                 // The bolt box profile lies in the plane x = -width/2 and is offset from y = 0 by
                 // pi * innerDiameter / 720. Its z range runs from the inner radius out to the
@@ -69,25 +68,25 @@ namespace Valnovex.SP3D.Content.Piping
                 LineString3d lineString3d3 = Graphics3D.CreateLineString(positions);
                 // The box is projected along +X by the full width, so it spans the clamp from
                 // -width/2 to +width/2.
-                this.m_Physical.Outputs.Add("leftTop Box ", (object)Graphics3D.CreateProjection((ICurve)lineString3d3, new Vector(1.0, 0.0, 0.0), this.parClampWidth, true));
+                this.m_Physical.Outputs.Add("leftTop Box ", Graphics3D.CreateProjection(lineString3d3, new Vector(1.0, 0.0, 0.0), this.parClampWidth, true));
                 // Transform changes the object it is called on, so each rotated copy needs its own
                 // new projection.
-                Projection3d projection3d = Graphics3D.CreateProjection((ICurve)lineString3d3, new Vector(1.0, 0.0, 0.0), this.parClampWidth, true);
+                Projection3d projection3d = Graphics3D.CreateProjection(lineString3d3, new Vector(1.0, 0.0, 0.0), this.parClampWidth, true);
                 Matrix4X4 matrix4X4 = new Matrix4X4();
                 // A half turn about Y moves the box to the negative Z side. The box is symmetric
                 // in X, so it still spans the same width.
                 matrix4X4.Rotate(Math.PI, new Vector(0.0, 1.0, 0.0));
                 ((Geometry3d)projection3d).Transform(matrix4X4);
-                this.m_Physical.Outputs.Add("RightTop Box ", (object)projection3d);
-                Projection3d projection3d2 = Graphics3D.CreateProjection((ICurve)lineString3d3, new Vector(1.0, 0.0, 0.0), this.parClampWidth, true);
+                this.m_Physical.Outputs.Add("RightTop Box ", projection3d);
+                Projection3d projection3d2 = Graphics3D.CreateProjection(lineString3d3, new Vector(1.0, 0.0, 0.0), this.parClampWidth, true);
                 // The matrix is reused, so it must be reset to identity. Otherwise the rotations
                 // would stack.
                 matrix4X4.SetIdentity();
                 // A half turn about Z flips both X and Y, which puts the copy below the clamp.
                 matrix4X4.Rotate(Math.PI, new Vector(0.0, 0.0, 1.0));
                 ((Geometry3d)projection3d2).Transform(matrix4X4);
-                this.m_Physical.Outputs.Add("LeftBottom Box ", (object)projection3d2);
-                Projection3d projection3d3 = Graphics3D.CreateProjection((ICurve)lineString3d3, new Vector(1.0, 0.0, 0.0), this.parClampWidth, true);
+                this.m_Physical.Outputs.Add("LeftBottom Box ", projection3d2);
+                Projection3d projection3d3 = Graphics3D.CreateProjection(lineString3d3, new Vector(1.0, 0.0, 0.0), this.parClampWidth, true);
                 matrix4X4.SetIdentity();
                 matrix4X4.Rotate(Math.PI, new Vector(0.0, 0.0, 1.0));
                 ((Geometry3d)projection3d3).Transform(matrix4X4);
@@ -96,7 +95,7 @@ namespace Valnovex.SP3D.Content.Piping
                 matrix4X4.SetIdentity();
                 matrix4X4.Rotate(Math.PI, new Vector(0.0, -1.0, 0.0));
                 ((Geometry3d)projection3d3).Transform(matrix4X4);
-                this.m_Physical.Outputs.Add("RightBottom Box ", (object)projection3d3);
+                this.m_Physical.Outputs.Add("RightBottom Box ", projection3d3);
                 SymbolGeometryHelper geomHelper = new SymbolGeometryHelper();
                 UtilityFunctions.SetPosOrien(ref geomHelper, new Position(0.0, 0.0, 0.0), new Vector(1.0, 0.0, 0.0), new Vector(0.0, 1.0, 0.0));
                 // The nut is a six-sided prism sized to the bolt diameter, with a thickness of 0.1
@@ -115,7 +114,7 @@ namespace Valnovex.SP3D.Content.Piping
                 vector.Set(-0.175 * this.parClampWidth, (0.3 * this.parBoltLength), ((0.5 * this.parClampLength) - (1.25 * this.parBoltDiameter)));
                 matrix4X4.Translate(vector);
                 ((Geometry3d)projection3d4).Transform(matrix4X4);
-                this.m_Physical.Outputs.Add("HexagonalNut1", (object)projection3d4);
+                this.m_Physical.Outputs.Add("HexagonalNut1", projection3d4);
                 UtilityFunctions.SetPosOrien(ref geomHelper, new Position(0.0, 0.0, 0.0), new Vector(1.0, 0.0, 0.0), new Vector(0.0, 1.0, 0.0));
                 Projection3d projection3d5 = Graphics3D.CreatePolygon(ref geomHelper, 6L, this.parBoltDiameter, (0.1 * this.parBoltLength), true);
                 matrix4X4.SetIdentity();
@@ -128,7 +127,7 @@ namespace Valnovex.SP3D.Content.Piping
                 vector.Set(0.325 * this.parClampWidth, (0.3 * this.parBoltLength), ((0.5 * this.parClampLength) - (1.25 * this.parBoltDiameter)));
                 matrix4X4.Translate(vector);
                 ((Geometry3d)projection3d5).Transform(matrix4X4);
-                this.m_Physical.Outputs.Add("HexagonalNut2", (object)projection3d5);
+                this.m_Physical.Outputs.Add("HexagonalNut2", projection3d5);
                 UtilityFunctions.SetPosOrien(ref geomHelper, new Position(0.0, 0.0, 0.0), new Vector(1.0, 0.0, 0.0), new Vector(0.0, 1.0, 0.0));
                 Projection3d projection3d6 = Graphics3D.CreatePolygon(ref geomHelper, 6L, this.parBoltDiameter, (0.1 * this.parBoltLength), true);
                 matrix4X4.SetIdentity();
@@ -140,7 +139,7 @@ namespace Valnovex.SP3D.Content.Piping
                 vector.Set(-0.175 * this.parClampWidth, (0.3 * this.parBoltLength), (-0.5 * this.parClampLength + 1.25 * this.parBoltDiameter));
                 matrix4X4.Translate(vector);
                 ((Geometry3d)projection3d6).Transform(matrix4X4);
-                this.m_Physical.Outputs.Add("HexagonalNut3", (object)projection3d6);
+                this.m_Physical.Outputs.Add("HexagonalNut3", projection3d6);
                 UtilityFunctions.SetPosOrien(ref geomHelper, new Position(0.0, 0.0, 0.0), new Vector(1.0, 0.0, 0.0), new Vector(0.0, 1.0, 0.0));
                 Projection3d projection3d7 = Graphics3D.CreatePolygon(ref geomHelper, 6L, this.parBoltDiameter, (0.1 * this.parBoltLength), true);
                 matrix4X4.SetIdentity();
@@ -151,29 +150,29 @@ namespace Valnovex.SP3D.Content.Piping
                 vector.Set(0.325 * this.parClampWidth, (0.3 * this.parBoltLength), (-0.5 * this.parClampLength + 1.25 * this.parBoltDiameter));
                 matrix4X4.Translate(vector);
                 ((Geometry3d)projection3d7).Transform(matrix4X4);
-                this.m_Physical.Outputs.Add("HexagonalNut4", (object)projection3d7);
+                this.m_Physical.Outputs.Add("HexagonalNut4", projection3d7);
                 // The bolt starts 0.3 bolt lengths below the box offset. Its length is the bolt
                 // length minus 0.6 diameters, which is taken up by the head.
-                this.m_Physical.Outputs.Add("Bolt 1", (object)Graphics3D.CreateCylinder(
+                this.m_Physical.Outputs.Add("Bolt 1", Graphics3D.CreateCylinder(
                     new Position((-0.175 * this.parClampWidth), ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0), (0.5 * this.parClampLength - 1.25 * this.parBoltDiameter)),
                     new Position((-0.175 * this.parClampWidth), ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0 + this.parBoltLength - 0.6 * this.parBoltDiameter), (0.5 * this.parClampLength - 1.25 * this.parBoltDiameter)),
                     this.parBoltDiameter, true));
                 // The head is an arc centred on the bolt start, with a radius of 0.6 bolt
                 // diameters, revolved a full turn about Y into a dome.
-                this.m_Physical.Outputs.Add("Bolt Head 1", (object)Graphics3D.CreateRevolution(
-                    (ICurve)Graphics3D.CreateArc(new Position((-0.175 * this.parClampWidth), ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0), (0.5 * this.parClampLength - 1.25 * this.parBoltDiameter)),
+                this.m_Physical.Outputs.Add("Bolt Head 1", Graphics3D.CreateRevolution(
+                    Graphics3D.CreateArc(new Position((-0.175 * this.parClampWidth), ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0), (0.5 * this.parClampLength - 1.25 * this.parBoltDiameter)),
                     (Vector)null,
                     new Position((-0.175 * this.parClampWidth), ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0), (0.5 * this.parClampLength - 1.25 * this.parBoltDiameter + 0.6 * this.parBoltDiameter)),
                     new Position((-0.175 * this.parClampWidth), ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0 - 0.6 * this.parBoltDiameter), (0.5 * this.parClampLength - 1.25 * this.parBoltDiameter))),
                     new Vector(0.0, 1.0, 0.0),
                     new Position((-0.175 * this.parClampWidth), ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0), (0.5 * this.parClampLength - 1.25 * this.parBoltDiameter)),
                     2 * Math.PI, true));
-                this.m_Physical.Outputs.Add("Bolt 2", (object)Graphics3D.CreateCylinder(new Position(0.325 * this.parClampWidth, ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0), (0.5 * this.parClampLength - 1.25 * this.parBoltDiameter)), new Position(0.325 * this.parClampWidth, ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0 + this.parBoltLength - 0.6 * this.parBoltDiameter), (0.5 * this.parClampLength - 1.25 * this.parBoltDiameter)), this.parBoltDiameter, true));
-                this.m_Physical.Outputs.Add("Bolt Head 2", (object)Graphics3D.CreateRevolution((ICurve)Graphics3D.CreateArc(new Position(0.325 * this.parClampWidth, ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0), (0.5 * this.parClampLength - 1.25 * this.parBoltDiameter)), (Vector)null, new Position(0.325 * this.parClampWidth, ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0), (0.5 * this.parClampLength - 1.25 * this.parBoltDiameter + 0.6 * this.parBoltDiameter)), new Position(0.325 * this.parClampWidth, ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0 - 0.6 * this.parBoltDiameter), (0.5 * this.parClampLength - 1.25 * this.parBoltDiameter))), new Vector(0.0, 1.0, 0.0), new Position(0.325 * this.parClampWidth, ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0), (0.5 * this.parClampLength - 1.25 * this.parBoltDiameter)), 2 * Math.PI, true));
-                this.m_Physical.Outputs.Add("Bolt 3", (object)Graphics3D.CreateCylinder(new Position((-0.175 * this.parClampWidth), ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0), (-0.5 * this.parClampLength + 1.25 * this.parBoltDiameter)), new Position((-0.175 * this.parClampWidth), ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0 + this.parBoltLength - 0.6 * this.parBoltDiameter), (-0.5 * this.parClampLength + 1.25 * this.parBoltDiameter)), this.parBoltDiameter, true));
-                this.m_Physical.Outputs.Add("Bolt Head 3", (object)Graphics3D.CreateRevolution((ICurve)Graphics3D.CreateArc(new Position((-0.175 * this.parClampWidth), ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0), (-0.5 * this.parClampLength + 1.25 * this.parBoltDiameter)), (Vector)null, new Position((-0.175 * this.parClampWidth), ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0), (-0.5 * this.parClampLength + 1.25 * this.parBoltDiameter + 0.6 * this.parBoltDiameter)), new Position((-0.175 * this.parClampWidth), ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0 - 0.6 * this.parBoltDiameter), (-0.5 * this.parClampLength + 1.25 * this.parBoltDiameter))), new Vector(0.0, 1.0, 0.0), new Position((-0.175 * this.parClampWidth), ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0), (-0.5 * this.parClampLength + 1.25 * this.parBoltDiameter)), 2 * Math.PI, true));
-                this.m_Physical.Outputs.Add("Bolt 4", (object)Graphics3D.CreateCylinder(new Position(0.325 * this.parClampWidth, ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0), (-0.5 * this.parClampLength + 1.25 * this.parBoltDiameter)), new Position(0.325 * this.parClampWidth, ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0 + this.parBoltLength - 0.6 * this.parBoltDiameter), (-0.5 * this.parClampLength + 1.25 * this.parBoltDiameter)), this.parBoltDiameter, true));
-                this.m_Physical.Outputs.Add("Bolt Head 4", (object)Graphics3D.CreateRevolution((ICurve)Graphics3D.CreateArc(new Position(0.325 * this.parClampWidth, ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0), (-0.5 * this.parClampLength + 1.25 * this.parBoltDiameter)), (Vector)null, new Position(0.325 * this.parClampWidth, ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0), (-0.5 * this.parClampLength + 1.25 * this.parBoltDiameter + 0.6 * this.parBoltDiameter)), new Position(0.325 * this.parClampWidth, ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0 - 0.6 * this.parBoltDiameter), (-0.5 * this.parClampLength + 1.25 * this.parBoltDiameter))), new Vector(0.0, 1.0, 0.0), new Position(0.325 * this.parClampWidth, ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0), (-0.5 * this.parClampLength + 1.25 * this.parBoltDiameter)), 2 * Math.PI, true));
+                this.m_Physical.Outputs.Add("Bolt 2", Graphics3D.CreateCylinder(new Position(0.325 * this.parClampWidth, ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0), (0.5 * this.parClampLength - 1.25 * this.parBoltDiameter)), new Position(0.325 * this.parClampWidth, ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0 + this.parBoltLength - 0.6 * this.parBoltDiameter), (0.5 * this.parClampLength - 1.25 * this.parBoltDiameter)), this.parBoltDiameter, true));
+                this.m_Physical.Outputs.Add("Bolt Head 2", Graphics3D.CreateRevolution(Graphics3D.CreateArc(new Position(0.325 * this.parClampWidth, ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0), (0.5 * this.parClampLength - 1.25 * this.parBoltDiameter)), (Vector)null, new Position(0.325 * this.parClampWidth, ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0), (0.5 * this.parClampLength - 1.25 * this.parBoltDiameter + 0.6 * this.parBoltDiameter)), new Position(0.325 * this.parClampWidth, ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0 - 0.6 * this.parBoltDiameter), (0.5 * this.parClampLength - 1.25 * this.parBoltDiameter))), new Vector(0.0, 1.0, 0.0), new Position(0.325 * this.parClampWidth, ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0), (0.5 * this.parClampLength - 1.25 * this.parBoltDiameter)), 2 * Math.PI, true));
+                this.m_Physical.Outputs.Add("Bolt 3", Graphics3D.CreateCylinder(new Position((-0.175 * this.parClampWidth), ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0), (-0.5 * this.parClampLength + 1.25 * this.parBoltDiameter)), new Position((-0.175 * this.parClampWidth), ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0 + this.parBoltLength - 0.6 * this.parBoltDiameter), (-0.5 * this.parClampLength + 1.25 * this.parBoltDiameter)), this.parBoltDiameter, true));
+                this.m_Physical.Outputs.Add("Bolt Head 3", Graphics3D.CreateRevolution(Graphics3D.CreateArc(new Position((-0.175 * this.parClampWidth), ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0), (-0.5 * this.parClampLength + 1.25 * this.parBoltDiameter)), (Vector)null, new Position((-0.175 * this.parClampWidth), ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0), (-0.5 * this.parClampLength + 1.25 * this.parBoltDiameter + 0.6 * this.parBoltDiameter)), new Position((-0.175 * this.parClampWidth), ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0 - 0.6 * this.parBoltDiameter), (-0.5 * this.parClampLength + 1.25 * this.parBoltDiameter))), new Vector(0.0, 1.0, 0.0), new Position((-0.175 * this.parClampWidth), ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0), (-0.5 * this.parClampLength + 1.25 * this.parBoltDiameter)), 2 * Math.PI, true));
+                this.m_Physical.Outputs.Add("Bolt 4", Graphics3D.CreateCylinder(new Position(0.325 * this.parClampWidth, ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0), (-0.5 * this.parClampLength + 1.25 * this.parBoltDiameter)), new Position(0.325 * this.parClampWidth, ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0 + this.parBoltLength - 0.6 * this.parBoltDiameter), (-0.5 * this.parClampLength + 1.25 * this.parBoltDiameter)), this.parBoltDiameter, true));
+                this.m_Physical.Outputs.Add("Bolt Head 4", Graphics3D.CreateRevolution(Graphics3D.CreateArc(new Position(0.325 * this.parClampWidth, ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0), (-0.5 * this.parClampLength + 1.25 * this.parBoltDiameter)), (Vector)null, new Position(0.325 * this.parClampWidth, ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0), (-0.5 * this.parClampLength + 1.25 * this.parBoltDiameter + 0.6 * this.parBoltDiameter)), new Position(0.325 * this.parClampWidth, ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0 - 0.6 * this.parBoltDiameter), (-0.5 * this.parClampLength + 1.25 * this.parBoltDiameter))), new Vector(0.0, 1.0, 0.0), new Position(0.325 * this.parClampWidth, ((-0.3 * this.parBoltLength) - Math.PI * innerDiameter / 720.0), (-0.5 * this.parClampLength + 1.25 * this.parBoltDiameter)), 2 * Math.PI, true));
                 positions.Clear();
                 // The inside diameter is set from the same fraction as innerDiameter, so the
                 // insulation profile's inner edge matches the clamp's inner edge.
@@ -206,7 +205,7 @@ namespace Valnovex.SP3D.Content.Piping
                     positions.Add(new Position(-0.002, 0.001, 0));
                 }
                 // Draw the Insulation of Clamp
-                this.m_Insulation.Outputs.Add("ClampBodyInsulation", (object)Graphics3D.CreateRevolution((ICurve)Graphics3D.CreateLineString(positions), new Vector(1.0, 0.0, 0.0), new Position(0.0, 0.0, 0.0), (2 * Math.PI), true));
+                this.m_Insulation.Outputs.Add("ClampBodyInsulation", Graphics3D.CreateRevolution(Graphics3D.CreateLineString(positions), new Vector(1.0, 0.0, 0.0), new Position(0.0, 0.0, 0.0), (2 * Math.PI), true));
                 positions.Clear();
                 if (UtilityFunctions.CompareDoubleGreaterThan(this.parInsulationThickness, 0.000001))
                 {
@@ -231,7 +230,7 @@ namespace Valnovex.SP3D.Content.Piping
                 LineString3d lineString3d4 = Graphics3D.CreateLineString(positions);
                 // The profile starts at x = -width/2 - thickness, so a projection of width + 2 *
                 // thickness reaches +width/2 + thickness. The placeholder is projected only 0.001.
-                this.m_Insulation.Outputs.Add("left Box ", (object)(UtilityFunctions.CompareDoubleGreaterThan(this.parInsulationThickness, 0.000001) ? Graphics3D.CreateProjection((ICurve)lineString3d4, new Vector(1.0, 0.0, 0.0), this.parClampWidth + 2 * this.parInsulationThickness, true) : Graphics3D.CreateProjection((ICurve)lineString3d4, new Vector(1.0, 0.0, 0.0), 0.001, true)));
+                this.m_Insulation.Outputs.Add("left Box ", (UtilityFunctions.CompareDoubleGreaterThan(this.parInsulationThickness, 0.000001) ? Graphics3D.CreateProjection(lineString3d4, new Vector(1.0, 0.0, 0.0), this.parClampWidth + 2 * this.parInsulationThickness, true) : Graphics3D.CreateProjection(lineString3d4, new Vector(1.0, 0.0, 0.0), 0.001, true)));
                 positions.Clear();
                 if (UtilityFunctions.CompareDoubleGreaterThan(this.parInsulationThickness, 0.000001))
                 {
@@ -251,7 +250,7 @@ namespace Valnovex.SP3D.Content.Piping
                     positions.Add(new Position((-0.001), (0.001), (-0.001)));
                 }
                 LineString3d lineString3d5 = Graphics3D.CreateLineString(positions);
-                this.m_Insulation.Outputs.Add("Right Box ", (object)(UtilityFunctions.CompareDoubleGreaterThan(this.parInsulationThickness, 0.000001) ? Graphics3D.CreateProjection((ICurve)lineString3d5, new Vector(1.0, 0.0, 0.0), this.parClampWidth + 2 * this.parInsulationThickness, true) : Graphics3D.CreateProjection((ICurve)lineString3d5, new Vector(1.0, 0.0, 0.0), 0.001, true)));
+                this.m_Insulation.Outputs.Add("Right Box ", (UtilityFunctions.CompareDoubleGreaterThan(this.parInsulationThickness, 0.000001) ? Graphics3D.CreateProjection(lineString3d5, new Vector(1.0, 0.0, 0.0), this.parClampWidth + 2 * this.parInsulationThickness, true) : Graphics3D.CreateProjection(lineString3d5, new Vector(1.0, 0.0, 0.0), 0.001, true)));
             }
             catch
             {
