@@ -527,8 +527,8 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // Thicknesses up to 1e-06 count as no insulation. In that case tiny placeholder
                 // solids are built, so the insulation aspect still carries every named output.
-                bool _isdblGreater = UtilityFunctions.CompareDoubleGreaterThan(parInsulationThickness, 1e-06);
-                if (_isdblGreater)
+                bool hasInsulation = UtilityFunctions.CompareDoubleGreaterThan(parInsulationThickness, 1e-06);
+                if (hasInsulation)
                 {
                     //NUMBER          1,2,3,4,5
                     //      x,                      dy,                                         dz
@@ -572,8 +572,8 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // The same 1e-06 threshold is rechecked for each block, so all insulation outputs
                 // switch together.
-                _isdblGreater = UtilityFunctions.CompareDoubleGreaterThan(parInsulationThickness, 1e-06);
-                if (_isdblGreater)
+                hasInsulation = UtilityFunctions.CompareDoubleGreaterThan(parInsulationThickness, 1e-06);
+                if (hasInsulation)
                 {
                     //NUMBER 1 2 3 4 5 6
                     //x,         dy,                                                           dz
@@ -613,8 +613,8 @@ namespace Valnovex.SP3D.Content.Piping
 
                 //#### REPORT OUTPUTS
 
-                _isdblGreater = UtilityFunctions.CompareDoubleGreaterThan(parInsulationThickness, 1e-06);
-                if (_isdblGreater)
+                hasInsulation = UtilityFunctions.CompareDoubleGreaterThan(parInsulationThickness, 1e-06);
+                if (hasInsulation)
                 {
                     // BoltLugWidth + 2*thickness is projected from x = -BoltLugWidth/2 -
                     // thickness, so the lug insulation is centred on x = 0.
@@ -632,10 +632,10 @@ namespace Valnovex.SP3D.Content.Piping
                 colPoints.Clear();
                 //#### POINT GENERATION
 
-                _isdblGreater = UtilityFunctions.CompareDoubleGreaterThan(parInsulationThickness, 1e-06);
+                hasInsulation = UtilityFunctions.CompareDoubleGreaterThan(parInsulationThickness, 1e-06);
                 // This block repeats the lug insulation with z negated, for the lugs on the
                 // negative-z side.
-                if (_isdblGreater)
+                if (hasInsulation)
                 {
                     //NUMBER           1         2         3          4          5
                     //x,        dy,                                                         dz
@@ -675,8 +675,8 @@ namespace Valnovex.SP3D.Content.Piping
 
                 //#### REPORT OUTPUTS
 
-                _isdblGreater = UtilityFunctions.CompareDoubleGreaterThan(parInsulationThickness, 1e-06);
-                if (_isdblGreater)
+                hasInsulation = UtilityFunctions.CompareDoubleGreaterThan(parInsulationThickness, 1e-06);
+                if (hasInsulation)
                 {
                     // The width matches the left box, so both lug insulations have the same x
                     // extent.
