@@ -22,13 +22,13 @@ namespace Valnovex.SP3D.Content.Piping
                 // If no offset from the valve centre is given, the top of the box defaults to 0.75
                 // × pipe diameter. For example, a pipe diameter of 0.1 gives 0.075. This value
                 // also goes to the operator below.
-                double num = UtilityFunctions.CompareDoubleEqualTo(this.parOffsetFrmValCen, 0.0) ? (0.75 * this.pipeDiam) : this.parOffsetFrmValCen;
+                double offsetFrmValCen = UtilityFunctions.CompareDoubleEqualTo(this.parOffsetFrmValCen, 0.0) ? (0.75 * this.pipeDiam) : this.parOffsetFrmValCen;
                 // This is the body length between the two flange faces. For example, 0.3 − 0.02 −
                 // 0.02 = 0.26, so the cylinder runs from x = −0.13 to x = 0.13, centred on the
                 // valve origin.
-                double num2 = (this.parFacetoFace - this.flangeThick) - this.flangeThick2;
-                Position startPoint = new Position(-num2 / 2.0, 0.0, 0.0);
-                Position endPoint = new Position(num2 / 2.0, 0.0, 0.0);
+                double bodyLength = (this.parFacetoFace - this.flangeThick) - this.flangeThick2;
+                Position startPoint = new Position(-bodyLength / 2.0, 0.0, 0.0);
+                Position endPoint = new Position(bodyLength / 2.0, 0.0, 0.0);
                 this.m_Physical.Outputs.Add("LeftCone", Graphics3D.CreateCylinder(startPoint, endPoint, this.pipeDiam, true));
                 Collection<ICurve> geometries = new Collection<ICurve>();
                 // The profile lies in the plane x = −0.4 × Width. Projecting it 0.8 × Width along
@@ -36,16 +36,16 @@ namespace Valnovex.SP3D.Content.Piping
                 startPoint.Set(-0.4 * this.parWidth, 0.6 * this.pipeDiam, 0.5 * this.pipeDiam);
                 endPoint.Set(-0.4 * this.parWidth, -0.4 * this.pipeDiam, 0.5 * this.pipeDiam);
                 geometries.Add(Graphics3D.CreateLine(startPoint, endPoint));
-                Position position4 = new Position(-0.4 * this.parWidth, -0.4 * this.pipeDiam, 0.0);
+                Position arcCenter = new Position(-0.4 * this.parWidth, -0.4 * this.pipeDiam, 0.0);
                 Vector majorAxis = new Vector(0.0, 0.0, 0.5 * this.pipeDiam);
-                Vector vector2 = new Vector(1.0, 0.0, 0.0);
+                Vector arcNormal = new Vector(1.0, 0.0, 0.0);
                 // The semi-minor length is 0.2 × pipe diameter and the major axis is 0.5 × pipe
                 // diameter, so the ratio is always 0.4. A zero pipe diameter would make this a
                 // division by zero.
                 double radiusRatio = (0.2 * this.pipeDiam) / majorAxis.Z;
                 // This half ellipse, swept from 0 to π, joins the two Z = ±0.5 × pipe diameter
                 // line ends. It gives the lower rounded edge of the closed profile.
-                geometries.Add(Graphics3D.CreateEllipticalArc(position4, vector2, majorAxis, radiusRatio, 0.0, Math.PI));
+                geometries.Add(Graphics3D.CreateEllipticalArc(arcCenter, arcNormal, majorAxis, radiusRatio, 0.0, Math.PI));
                 startPoint.Set(-0.4 * this.parWidth, -0.4 * this.pipeDiam, -0.5 * this.pipeDiam);
                 endPoint.Set(-0.4 * this.parWidth, 0.6 * this.pipeDiam, -0.5 * this.pipeDiam);
                 geometries.Add(Graphics3D.CreateLine(startPoint, endPoint));
@@ -54,13 +54,13 @@ namespace Valnovex.SP3D.Content.Piping
                 geometries.Add(Graphics3D.CreateLine(startPoint, endPoint));
                 // The four curves are added end to end, so the complex string closes. Reordering
                 // them would break the chain the projection needs.
-                ComplexString3d string3d4 = Graphics3D.CreateComplexString(geometries);
-                this.m_Physical.Outputs.Add("Projection", Graphics3D.CreateProjection(string3d4, new Vector(1.0, 0.0, 0.0), 0.8 * this.parWidth, true));
+                ComplexString3d profile = Graphics3D.CreateComplexString(geometries);
+                this.m_Physical.Outputs.Add("Projection", Graphics3D.CreateProjection(profile, new Vector(1.0, 0.0, 0.0), 0.8 * this.parWidth, true));
                 startPoint.Set(0.0, -0.6 * this.pipeDiam, 0.0);
                 endPoint.Set(0.0, -this.parValCenLineToBot, 0.0);
                 this.m_Physical.Outputs.Add("ValveBody", Graphics3D.CreateCylinder(startPoint, endPoint, 0.4 * this.parWidth, true));
                 startPoint.Set(-this.parWidth / 2.0, 0.6 * this.pipeDiam, -0.5 * this.pipeDiam);
-                endPoint.Set(this.parWidth / 2.0, num, 0.5 * this.pipeDiam);
+                endPoint.Set(this.parWidth / 2.0, offsetFrmValCen, 0.5 * this.pipeDiam);
                 this.m_Physical.Outputs.Add("RightCone", Graphics3D.CreateBox(startPoint, endPoint));
                 this.m_Physical.Outputs.Add("PNoz1", PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 1, new Position(-this.parFacetoFace / 2.0, 0.0, 0.0), new Vector(-1.0, 0.0, 0.0), true, true));
                 this.m_Physical.Outputs.Add("PNoz2", PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 2, new Position(this.parFacetoFace / 2.0, 0.0, 0.0), new Vector(1.0, 0.0, 0.0), true, true));
@@ -75,17 +75,17 @@ namespace Valnovex.SP3D.Content.Piping
                     // interface. Other operators are added unchanged.
                     if (occ.SupportsInterface("IJUAOffsetFrmValCen"))
                     {
-                        occ.SetPropertyValue(new double?(num), "IJUAOffsetFrmValCen", "OffsetFrmValCen");
+                        occ.SetPropertyValue(offsetFrmValCen, "IJUAOffsetFrmValCen", "OffsetFrmValCen");
                     }
                     this.m_Physical.Outputs.Add("ValveOperator", occ);
                 }
                 catch
                 {
                 }
-                startPoint.Set(-num2 / 2.0, 0.0, 0.0);
-                endPoint.Set(num2 / 2.0, 0.0, 0.0);
-                double radius = this.pipeDiam + (2.0 * this.parInsulationThickness);
-                this.m_Insulation.Outputs.Add("BallInsulation", Graphics3D.CreateCylinder(startPoint, endPoint, radius, true));
+                startPoint.Set(-bodyLength / 2.0, 0.0, 0.0);
+                endPoint.Set(bodyLength / 2.0, 0.0, 0.0);
+                double diameter = this.pipeDiam + (2.0 * this.parInsulationThickness);
+                this.m_Insulation.Outputs.Add("BallInsulation", Graphics3D.CreateCylinder(startPoint, endPoint, diameter, true));
                 // The insulated box half-length is 0.4 × Width + insulation, clamped to
                 // FacetoFace/2. For example, Width 0.5, insulation 0.05 and FacetoFace 0.3 give
                 // min(0.25, 0.15) = 0.15.
@@ -95,14 +95,14 @@ namespace Valnovex.SP3D.Content.Piping
                 this.m_Insulation.Outputs.Add("InsTopBox1", Graphics3D.CreateBox(startPoint, endPoint));
                 startPoint.Set(0.0, -0.6 * this.pipeDiam, 0.0);
                 endPoint.Set(0.0, (-this.parValCenLineToBot - this.parInsulationThickness), 0.0);
-                radius = (0.4 * this.parWidth) + (2.0 * this.parInsulationThickness);
-                this.m_Insulation.Outputs.Add("InsBottomCylinder", Graphics3D.CreateCylinder(startPoint, endPoint, radius, true));
+                diameter = (0.4 * this.parWidth) + (2.0 * this.parInsulationThickness);
+                this.m_Insulation.Outputs.Add("InsBottomCylinder", Graphics3D.CreateCylinder(startPoint, endPoint, diameter, true));
                 // This takes the half-length as 0.5 × Width + insulation, clamped to half the
                 // face-to-face, then adds insulation once more. For example, Width 0.2, insulation
                 // 0.025 and FacetoFace 0.3 give min(0.125, 0.15) + 0.025 = 0.15.
-                double num5 = Math.Min((0.5 * this.parWidth) + this.parInsulationThickness, this.parFacetoFace / 2.0) + this.parInsulationThickness;
-                startPoint.Set(-num5, (0.6 * this.pipeDiam) - this.parInsulationThickness, (-0.5 * this.pipeDiam) - this.parInsulationThickness);
-                endPoint.Set(num5, num + this.parInsulationThickness, (0.5 * this.pipeDiam) + this.parInsulationThickness);
+                double topBoxHalfLength = Math.Min((0.5 * this.parWidth) + this.parInsulationThickness, this.parFacetoFace / 2.0) + this.parInsulationThickness;
+                startPoint.Set(-topBoxHalfLength, (0.6 * this.pipeDiam) - this.parInsulationThickness, (-0.5 * this.pipeDiam) - this.parInsulationThickness);
+                endPoint.Set(topBoxHalfLength, offsetFrmValCen + this.parInsulationThickness, (0.5 * this.pipeDiam) + this.parInsulationThickness);
                 this.m_Insulation.Outputs.Add("InsTopBox", Graphics3D.CreateBox(startPoint, endPoint));
                 // Port insulation is made only for a port with a nonzero flange thickness.
                 // Plain-end ports get none.
@@ -114,16 +114,16 @@ namespace Valnovex.SP3D.Content.Piping
                     endPoint.Set((-this.parFacetoFace / 2.0) + this.flangeThick + this.parInsulationThickness, 0.0, 0.0);
                     // The larger of flange and pipe diameter is used, so the envelope always
                     // covers both.
-                    radius = Math.Max(this.flangeDiam, this.pipeDiam) + (2.0 * this.parInsulationThickness);
-                    this.m_Insulation.Outputs.Add("InsPort1", Graphics3D.CreateCylinder(startPoint, endPoint, radius, true));
+                    diameter = Math.Max(this.flangeDiam, this.pipeDiam) + (2.0 * this.parInsulationThickness);
+                    this.m_Insulation.Outputs.Add("InsPort1", Graphics3D.CreateCylinder(startPoint, endPoint, diameter, true));
                 }
                 if (!UtilityFunctions.CompareDoubleEqualTo(this.flangeThick2, 0.0))
                 {
                     startPoint.Set(this.parFacetoFace / 2.0, 0.0, 0.0);
                     // This mirrors port 1, running inward from the +X face.
                     endPoint.Set(((this.parFacetoFace / 2.0) - this.flangeThick2) - this.parInsulationThickness, 0.0, 0.0);
-                    radius = Math.Max(this.flangeDiam2, this.pipeDiam2) + (2.0 * this.parInsulationThickness);
-                    this.m_Insulation.Outputs.Add("InsPort2", Graphics3D.CreateCylinder(startPoint, endPoint, radius, true));
+                    diameter = Math.Max(this.flangeDiam2, this.pipeDiam2) + (2.0 * this.parInsulationThickness);
+                    this.m_Insulation.Outputs.Add("InsPort2", Graphics3D.CreateCylinder(startPoint, endPoint, diameter, true));
                 }
             }
             catch (Exception exception)
@@ -144,10 +144,10 @@ namespace Valnovex.SP3D.Content.Piping
                 UtilityFunctions.CheckParameterForZeroValues(this, parameters);
                 UtilityFunctions.GetPipingPortData(1, pipeComponent, ref this.pipeDiam, ref this.flangeThick, ref this.flangeDiam, ref this.sptOffset, ref this.depth, true);
                 UtilityFunctions.GetPipingPortData(2, pipeComponent, ref this.pipeDiam2, ref this.flangeThick2, ref this.flangeDiam2, ref this.sptOffset2, ref this.depth2, true);
-                double num = UtilityFunctions.CompareDoubleEqualTo(this.parOffsetFrmValCen, 0.0) ? (0.75 * this.pipeDiam) : this.parOffsetFrmValCen;
+                double offsetFrmValCen = UtilityFunctions.CompareDoubleEqualTo(this.parOffsetFrmValCen, 0.0) ? (0.75 * this.pipeDiam) : this.parOffsetFrmValCen;
                 // If no bottom distance is given, the bottom cylinder reaches down 0.85 × pipe
                 // diameter.
-                double num2 = UtilityFunctions.CompareDoubleEqualTo(this.parValCenLineToBot, 0.0) ? (0.85 * this.pipeDiam) : this.parValCenLineToBot;
+                double valCenLineToBot = UtilityFunctions.CompareDoubleEqualTo(this.parValCenLineToBot, 0.0) ? (0.85 * this.pipeDiam) : this.parValCenLineToBot;
                 Position startPoint = new Position(-this.parFacetoFace / 2.0, 0.0, 0.0);
                 // Each end cylinder covers the outer tenth of the face-to-face. For example,
                 // FacetoFace 0.3 gives a span from 0.15 to 0.12 on each side.
@@ -158,40 +158,40 @@ namespace Valnovex.SP3D.Content.Piping
                 this.m_Physical.Outputs.Add("ValveBody", Graphics3D.CreateCylinder(startPoint, endPoint, this.pipeDiam, true));
                 // Math.Pow(−1, n) gives −1 for n = 1 and +1 for n = 2. So pass 1 builds the left
                 // taper at −0.4 × FacetoFace and pass 2 the right one.
-                for (int num3 = 1; num3 <= 2; num3++)
+                for (int side = 1; side <= 2; side++)
                 {
-                    Circle3d circle3d = Graphics3D.CreateCircle(new Position(Math.Pow(-1.0, num3) * 0.4 * this.parFacetoFace, 0.0, 0.0), new Vector(1.0, 0.0, 0.0), 0.5 * this.pipeDiam);
-                    Circle3d circle3d2 = Graphics3D.CreateCircle(new Position(0.0, 0.15 * this.pipeDiam, 0.0), new Vector(1.0, 0.0, 0.0), 0.35 * this.pipeDiam);
+                    Circle3d endCircle = Graphics3D.CreateCircle(new Position(Math.Pow(-1.0, side) * 0.4 * this.parFacetoFace, 0.0, 0.0), new Vector(1.0, 0.0, 0.0), 0.5 * this.pipeDiam);
+                    Circle3d raisedCircle = Graphics3D.CreateCircle(new Position(0.0, 0.15 * this.pipeDiam, 0.0), new Vector(1.0, 0.0, 0.0), 0.35 * this.pipeDiam);
                     // The index suffix keeps the two output names distinct. A repeated name would
                     // clash in the outputs collection.
-                    this.m_Physical.Outputs.Add("RuledSurface_" + num3.ToString(), Graphics3D.CreateRuledSurface(circle3d, circle3d2, true));
+                    this.m_Physical.Outputs.Add("RuledSurface_" + side.ToString(), Graphics3D.CreateRuledSurface(endCircle, raisedCircle, true));
                 }
                 Collection<ICurve> geometries = new Collection<ICurve>();
                 startPoint.Set(-0.4 * this.parWidth, 0.5 * this.pipeDiam, 0.5 * this.pipeDiam);
                 endPoint.Set(-0.4 * this.parWidth, -0.3 * this.pipeDiam, 0.5 * this.pipeDiam);
                 geometries.Add(Graphics3D.CreateLine(startPoint, endPoint));
-                Position position5 = new Position(-0.4 * this.parWidth, -0.3 * this.pipeDiam, 0.0);
+                Position arcCenter = new Position(-0.4 * this.parWidth, -0.3 * this.pipeDiam, 0.0);
                 Vector directionVector = new Vector(1.0, 0.0, 0.0);
                 // The arc runs in the x = −0.4 × Width plane, centred at y = −0.3 × pipe diameter,
                 // from z = +0.5 to z = −0.5 × pipe diameter. It closes the profile between the two
                 // line segments.
                 startPoint.Set(-0.4 * this.parWidth, -0.3 * this.pipeDiam, 0.5 * this.pipeDiam);
                 endPoint.Set(-0.4 * this.parWidth, -0.3 * this.pipeDiam, -0.5 * this.pipeDiam);
-                geometries.Add(Graphics3D.CreateArc(position5, directionVector, startPoint, endPoint));
+                geometries.Add(Graphics3D.CreateArc(arcCenter, directionVector, startPoint, endPoint));
                 startPoint.Set(-0.4 * this.parWidth, -0.3 * this.pipeDiam, -0.5 * this.pipeDiam);
                 endPoint.Set(-0.4 * this.parWidth, 0.5 * this.pipeDiam, -0.5 * this.pipeDiam);
                 geometries.Add(Graphics3D.CreateLine(startPoint, endPoint));
                 startPoint.Set(-0.4 * this.parWidth, 0.5 * this.pipeDiam, -0.5 * this.pipeDiam);
                 endPoint.Set(-0.4 * this.parWidth, 0.5 * this.pipeDiam, 0.5 * this.pipeDiam);
                 geometries.Add(Graphics3D.CreateLine(startPoint, endPoint));
-                ComplexString3d string3d5 = Graphics3D.CreateComplexString(geometries);
-                this.m_Physical.Outputs.Add("Projection", Graphics3D.CreateProjection(string3d5, new Vector(1.0, 0.0, 0.0), 0.8 * this.parWidth, true));
+                ComplexString3d profile = Graphics3D.CreateComplexString(geometries);
+                this.m_Physical.Outputs.Add("Projection", Graphics3D.CreateProjection(profile, new Vector(1.0, 0.0, 0.0), 0.8 * this.parWidth, true));
                 startPoint.Set(0.0, -0.6 * this.pipeDiam, 0.0);
-                endPoint.Set(0.0, -num2, 0.0);
+                endPoint.Set(0.0, -valCenLineToBot, 0.0);
                 this.m_Physical.Outputs.Add("BottomCylinder", Graphics3D.CreateCylinder(startPoint, endPoint, 0.4 * this.parWidth, true));
                 // This box is wider in Z than in the other variant, at ±0.65 × pipe diameter.
                 startPoint.Set(-this.parWidth / 2.0, 0.5 * this.pipeDiam, -0.65 * this.pipeDiam);
-                endPoint.Set(this.parWidth / 2.0, num, 0.65 * this.pipeDiam);
+                endPoint.Set(this.parWidth / 2.0, offsetFrmValCen, 0.65 * this.pipeDiam);
                 this.m_Physical.Outputs.Add("RightCone", Graphics3D.CreateBox(startPoint, endPoint));
                 this.m_Physical.Outputs.Add("PNoz1", PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 1, new Position(-this.parFacetoFace / 2.0, 0.0, 0.0), new Vector(-1.0, 0.0, 0.0), true, true));
                 this.m_Physical.Outputs.Add("PNoz2", PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 2, new Position(this.parFacetoFace / 2.0, 0.0, 0.0), new Vector(1.0, 0.0, 0.0), true, true));
@@ -200,7 +200,7 @@ namespace Valnovex.SP3D.Content.Piping
                     ComponentOcc occ = UtilityFunctions.CreateOperator(this, connection, pipeComponent, new Position(0.0, 0.0, 0.0), new Vector(Math.Cos(this.parHandwheelAngle), 0.0, Math.Sin(this.parHandwheelAngle)), new Vector(0.0, 1.0, 0.0));
                     if (occ.SupportsInterface("IJUAOffsetFrmValCen"))
                     {
-                        occ.SetPropertyValue(new double?(num), "IJUAOffsetFrmValCen", "OffsetFrmValCen");
+                        occ.SetPropertyValue(offsetFrmValCen, "IJUAOffsetFrmValCen", "OffsetFrmValCen");
                     }
                     this.m_Physical.Outputs.Add("ValveOperator", occ);
                 }
@@ -209,18 +209,18 @@ namespace Valnovex.SP3D.Content.Piping
                 }
                 startPoint.Set(-this.parFacetoFace / 2.0, 0.0, 0.0);
                 endPoint.Set(-0.4 * this.parFacetoFace, 0.0, 0.0);
-                double radius = this.pipeDiam + (2.0 * this.parInsulationThickness);
-                this.m_Insulation.Outputs.Add("BallInsulation", Graphics3D.CreateCylinder(startPoint, endPoint, radius, true));
+                double diameter = this.pipeDiam + (2.0 * this.parInsulationThickness);
+                this.m_Insulation.Outputs.Add("BallInsulation", Graphics3D.CreateCylinder(startPoint, endPoint, diameter, true));
                 startPoint.Set(this.parFacetoFace / 2.0, 0.0, 0.0);
                 endPoint.Set(0.4 * this.parFacetoFace, 0.0, 0.0);
-                this.m_Insulation.Outputs.Add("InsCylinder1", Graphics3D.CreateCylinder(startPoint, endPoint, radius, true));
-                for (int num6 = 1; num6 <= 2; num6++)
+                this.m_Insulation.Outputs.Add("InsCylinder1", Graphics3D.CreateCylinder(startPoint, endPoint, diameter, true));
+                for (int side = 1; side <= 2; side++)
                 {
                     // Each circle grows by one insulation thickness, so the insulated taper keeps
                     // the same offset from the bare surface all along.
-                    Circle3d region = Graphics3D.CreateCircle(new Position(Math.Pow(-1.0, num6) * 0.4 * this.parFacetoFace, 0.0, 0.0), new Vector(1.0, 0.0, 0.0), (0.5 * this.pipeDiam) + this.parInsulationThickness);
-                    Circle3d geometry = Graphics3D.CreateCircle(new Position(0.0, 0.15 * this.pipeDiam, 0.0), new Vector(1.0, 0.0, 0.0), (0.35 * this.pipeDiam) + this.parInsulationThickness);
-                    this.m_Insulation.Outputs.Add("RuledSurface_" + num6.ToString(), Graphics3D.CreateRuledSurface(region, geometry, true));
+                    Circle3d endCircle = Graphics3D.CreateCircle(new Position(Math.Pow(-1.0, side) * 0.4 * this.parFacetoFace, 0.0, 0.0), new Vector(1.0, 0.0, 0.0), (0.5 * this.pipeDiam) + this.parInsulationThickness);
+                    Circle3d raisedCircle = Graphics3D.CreateCircle(new Position(0.0, 0.15 * this.pipeDiam, 0.0), new Vector(1.0, 0.0, 0.0), (0.35 * this.pipeDiam) + this.parInsulationThickness);
+                    this.m_Insulation.Outputs.Add("RuledSurface_" + side.ToString(), Graphics3D.CreateRuledSurface(endCircle, raisedCircle, true));
                 }
                 double dist = UtilityFunctions.CompareDoubleGreaterThan((0.4 * this.parWidth) + this.parInsulationThickness, this.parFacetoFace / 2.0) ? (this.parFacetoFace / 2.0) : ((0.4 * this.parWidth) + this.parInsulationThickness);
                 // The lower Y limit is fixed at −0.8 × pipe diameter and does not depend on
@@ -231,27 +231,27 @@ namespace Valnovex.SP3D.Content.Piping
                 startPoint.Set(0.0, -0.6 * this.pipeDiam, 0.0);
                 // The insulated bottom cylinder extends one insulation thickness below the bare
                 // one.
-                endPoint.Set(0.0, (-num2 - this.parInsulationThickness), 0.0);
-                radius = (0.4 * this.parWidth) + (2.0 * this.parInsulationThickness);
-                this.m_Insulation.Outputs.Add("InsBottomCylinder", Graphics3D.CreateCylinder(startPoint, endPoint, radius, true));
-                double num9 = Math.Min((0.5 * this.parWidth) + this.parInsulationThickness, this.parFacetoFace / 2.0) + this.parInsulationThickness;
-                startPoint.Set(-num9, (0.5 * this.pipeDiam) - this.parInsulationThickness, (-0.65 * this.pipeDiam) - this.parInsulationThickness);
-                // The top stays at the bare box top, num, with no insulation added above it.
-                endPoint.Set(num9, num, (0.65 * this.pipeDiam) + this.parInsulationThickness);
+                endPoint.Set(0.0, (-valCenLineToBot - this.parInsulationThickness), 0.0);
+                diameter = (0.4 * this.parWidth) + (2.0 * this.parInsulationThickness);
+                this.m_Insulation.Outputs.Add("InsBottomCylinder", Graphics3D.CreateCylinder(startPoint, endPoint, diameter, true));
+                double topBoxHalfLength = Math.Min((0.5 * this.parWidth) + this.parInsulationThickness, this.parFacetoFace / 2.0) + this.parInsulationThickness;
+                startPoint.Set(-topBoxHalfLength, (0.5 * this.pipeDiam) - this.parInsulationThickness, (-0.65 * this.pipeDiam) - this.parInsulationThickness);
+                // The top stays at the bare box top, offsetFrmValCen, with no insulation added above it.
+                endPoint.Set(topBoxHalfLength, offsetFrmValCen, (0.65 * this.pipeDiam) + this.parInsulationThickness);
                 this.m_Insulation.Outputs.Add("InsTopBox", Graphics3D.CreateBox(startPoint, endPoint));
                 if (!UtilityFunctions.CompareDoubleEqualTo(this.flangeThick, 0.0))
                 {
                     startPoint.Set(-this.parFacetoFace / 2.0, 0.0, 0.0);
                     endPoint.Set((-this.parFacetoFace / 2.0) + this.flangeThick + this.parInsulationThickness, 0.0, 0.0);
-                    radius = Math.Max(this.flangeDiam, this.pipeDiam) + (2.0 * this.parInsulationThickness);
-                    this.m_Insulation.Outputs.Add("InsPort1", Graphics3D.CreateCylinder(startPoint, endPoint, radius, true));
+                    diameter = Math.Max(this.flangeDiam, this.pipeDiam) + (2.0 * this.parInsulationThickness);
+                    this.m_Insulation.Outputs.Add("InsPort1", Graphics3D.CreateCylinder(startPoint, endPoint, diameter, true));
                 }
                 if (!UtilityFunctions.CompareDoubleEqualTo(this.flangeThick2, 0.0))
                 {
                     startPoint.Set(this.parFacetoFace / 2.0, 0.0, 0.0);
                     endPoint.Set(((this.parFacetoFace / 2.0) - this.flangeThick2) - this.parInsulationThickness, 0.0, 0.0);
-                    radius = Math.Max(this.flangeDiam2, this.pipeDiam2) + (2.0 * this.parInsulationThickness);
-                    this.m_Insulation.Outputs.Add("InsPort2", Graphics3D.CreateCylinder(startPoint, endPoint, radius, true));
+                    diameter = Math.Max(this.flangeDiam2, this.pipeDiam2) + (2.0 * this.parInsulationThickness);
+                    this.m_Insulation.Outputs.Add("InsPort2", Graphics3D.CreateCylinder(startPoint, endPoint, diameter, true));
                 }
             }
             catch (Exception exception)
