@@ -24,9 +24,7 @@ namespace Valnovex.SP3D.Content.Piping
 
             try
             {
-                BallValve ballValve = this;
-
-                ballValve.CheckParameterForZeroValues("FacetoFace", "A", "B");
+                this.CheckParameterForZeroValues("FacetoFace", "A", "B");
 
                 double[] i_PipeDiameter = new double[2];
                 double[] i_FlangeDiameter = new double[2];
@@ -266,11 +264,11 @@ namespace Valnovex.SP3D.Content.Piping
 
             try
             {
-                double Face1toFace2;
-                double Face2toFace1;
+                double Port1toCenter;
+                double Port2toCenter;
                 double Face1toCenter;
                 double Face2toCenter;
-                double CVertexoffset;
+                double NozzleLength;
                 double Cylength;
                 Position startPoint, endPoint;
                 Projection3d cylinder, vBox,insulationCylinder, insulationBox;
@@ -298,15 +296,15 @@ namespace Valnovex.SP3D.Content.Piping
                     ref flangeDiam2, ref sptOffset2, ref depth2, true);
 
                 // The nozzle length for both ports is taken from the port 1 flange thickness.
-                CVertexoffset = flangeThick;
-                Face1toFace2 = 0;
-                Face2toFace1 = 0;
+                NozzleLength = flangeThick;
+                Port1toCenter = 0;
+                Port2toCenter = 0;
                 Face1toCenter = 0;
                 Face2toCenter = 0;
 
                 #region Compute Dimension Parameters
                 // The Face…toCenter values are measured to the flange back, where the body
-                // geometry starts. The Face1toFace2 and Face2toFace1 values are the full port
+                // geometry starts. The Port1toCenter and Port2toCenter values are the full port
                 // distances from centre, where the nozzles are placed. For example, with
                 // FacetoFace 0.3 and flangeThick 0.02, the body half-length is 0.13 and the port
                 // sits at 0.15.
@@ -314,22 +312,22 @@ namespace Valnovex.SP3D.Content.Piping
                 {
                     Face1toCenter = parFacetoFace / 2 - flangeThick;//Nozzle1-to-Tangent
                     Face2toCenter = parFacetoFace / 2 - flangeThick2;//Nozzle2-to-Tangent
-                    Face1toFace2 = parFacetoFace / 2;
-                    Face2toFace1 = parFacetoFace / 2;
+                    Port1toCenter = parFacetoFace / 2;
+                    Port2toCenter = parFacetoFace / 2;
                 }
                 if (partDataBasis == 2158)
                 {
                     Face1toCenter = parFacetoCenter - flangeThick;//Nozzle1-to-Tangent
                     Face2toCenter = parFacetoCenter - flangeThick2;//Nozzle2-to-Tangent
-                    Face1toFace2 = parFacetoCenter;
-                    Face2toFace1 = parFacetoCenter;
+                    Port1toCenter = parFacetoCenter;
+                    Port2toCenter = parFacetoCenter;
                 }
                 if (partDataBasis == 2144)
                 {
                     Face1toCenter = parFace1toCenter - flangeThick;//Nozzle1-to-Tangent
                     Face2toCenter = parFace2toCenter - flangeThick2;//Nozzle2-to-Tangent
-                    Face1toFace2 = parFace1toCenter;
-                    Face2toFace1 = parFace2toCenter;
+                    Port1toCenter = parFace1toCenter;
+                    Port2toCenter = parFace2toCenter;
                 }
 
                 #endregion
@@ -374,11 +372,11 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // Create the nozzles
                 PipeNozzle oPipingPort = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 1,
-                    new Position(-Face1toFace2, 0, 0), new Vector(-1, 0, 0), CVertexoffset, true, true);
+                    new Position(-Port1toCenter, 0, 0), new Vector(-1, 0, 0), NozzleLength, true, true);
                 m_Physical.Outputs.Add("PNoz1", oPipingPort);
 
                 PipeNozzle oPipingPort2 = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 2,
-                    new Position(Face2toFace1, 0, 0), new Vector(1, 0, 0), CVertexoffset, true, true);
+                    new Position(Port2toCenter, 0, 0), new Vector(1, 0, 0), NozzleLength, true, true);
                 m_Physical.Outputs.Add("PNoz2", oPipingPort2);
 
                 // Construction of the Operators (Handwheel, Lever, Ball & Chain, Cylindrical Hex-Head Handwheel)
@@ -465,16 +463,16 @@ namespace Valnovex.SP3D.Content.Piping
                 double vThickness1 = flangeThick + (UtilityFunctions.CompareDoubleEqualTo(flangeThick, 0) ? 0.0001 : parInsulationThickness);
                 // The port insulation length is capped at the port distance so it cannot reach
                 // past the valve centre.
-                vThickness1 = Math.Min(vThickness1, Face1toFace2);
-                startPoint.Set(-Face1toFace2, 0, 0);
-                endPoint.Set(-(Face1toFace2 - vThickness1), 0, 0);
+                vThickness1 = Math.Min(vThickness1, Port1toCenter);
+                startPoint.Set(-Port1toCenter, 0, 0);
+                endPoint.Set(-(Port1toCenter - vThickness1), 0, 0);
                 insulationCylinder = Graphics3D.CreateCylinder(startPoint, endPoint, vPipe1Diameter, true);
                 m_Insulation.Outputs.Add("InsulatedPort1", insulationCylinder);
 
                 double vThickness2 = flangeThick2 + (UtilityFunctions.CompareDoubleEqualTo(flangeThick2, 0) ? 0.0001 : parInsulationThickness);
-                vThickness2 = Math.Min(vThickness2, Face2toFace1);
-                startPoint.Set(Face2toFace1, 0, 0);
-                endPoint.Set(Face2toFace1 - vThickness2, 0, 0);
+                vThickness2 = Math.Min(vThickness2, Port2toCenter);
+                startPoint.Set(Port2toCenter, 0, 0);
+                endPoint.Set(Port2toCenter - vThickness2, 0, 0);
                 insulationCylinder = Graphics3D.CreateCylinder(startPoint, endPoint, vPipe2Diameter, true);
                 m_Insulation.Outputs.Add("InsulatedPort2", insulationCylinder);
 
