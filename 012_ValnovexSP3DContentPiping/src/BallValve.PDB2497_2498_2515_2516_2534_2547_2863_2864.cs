@@ -73,18 +73,18 @@ namespace Valnovex.SP3D.Content.Piping
 
                 double[] D = new double[2];
                 double[] F = new double[2];
+                double[] FlangeDiam = new double[2];
                 double[] CptOffset = new double[2];
                 double[] depth = new double[2];
-                double[] teeDepth = new double[2];
 
                 //Getting the pipe outer diameter and wallthickness
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref D[0], ref F[0], ref CptOffset[0], ref depth[0], ref teeDepth[0], false);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref D[1], ref F[1], ref CptOffset[1], ref depth[1], ref teeDepth[1], false);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref D[0], ref F[0], ref FlangeDiam[0], ref CptOffset[0], ref depth[0], false);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref D[1], ref F[1], ref FlangeDiam[1], ref CptOffset[1], ref depth[1], false);
 
                 // A zero flange diameter on port 1 falls back to the pipe outside diameter, so the
                 // cone and flange cylinders keep a real size.
-                if (UtilityFunctions.CompareDoubleLessThan(CptOffset[0], 0.000001))
-                    CptOffset[0] = D[0];
+                if (UtilityFunctions.CompareDoubleLessThan(FlangeDiam[0], 0.000001))
+                    FlangeDiam[0] = D[0];
 
                 // A zero flange thickness falls back to 1% of L, so the flange cylinders never
                 // collapse to zero length.
@@ -105,7 +105,7 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // This radius is the mean of the pipe diameter and the flange diameter, halved
                 // once more.
-                Projection3d CylLeft = Graphics3D.CreateCylinder(Pos1, Pos2, (D[0] + CptOffset[0]) / 2, true);
+                Projection3d CylLeft = Graphics3D.CreateCylinder(Pos1, Pos2, (D[0] + FlangeDiam[0]) / 2, true);
                 m_Physical.Outputs.Add("LeftCone", CylLeft);
 
                 Pos1.Set(L2 / 2 , 0, 0);
@@ -115,8 +115,8 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Physical.Outputs.Add("ValveBody", ValveBody);
                 
                 Pos1.Set(-L2 / 2 + L + 0.0001, 0, 0);
-                Pos2.Set(-L2 / 2 + L + F[0] + depth[0], 0, 0);
-                Projection3d CylRight = Graphics3D.CreateCylinder(Pos1, Pos2, CptOffset[0], true);
+                Pos2.Set(-L2 / 2 + L + F[0] + CptOffset[0], 0, 0);
+                Projection3d CylRight = Graphics3D.CreateCylinder(Pos1, Pos2, FlangeDiam[0], true);
                 m_Physical.Outputs.Add("RightCone", CylRight);
 
                 Pos1.Set(-L2 / 2 + L1, 0, 0);
@@ -127,14 +127,14 @@ namespace Valnovex.SP3D.Content.Piping
 
                 Pos1.Set(-L2 / 2 + L1, 0.0, 0.0);
                 // The lower stub runs down -Y for 70% of half the mean port 1 diameter.
-                Pos2.Set(-L2 / 2 + L1, -0.7 * (D[0] + CptOffset[0]) / 2, 0.0);
+                Pos2.Set(-L2 / 2 + L1, -0.7 * (D[0] + FlangeDiam[0]) / 2, 0.0);
                 Projection3d Cyl2 = Graphics3D.CreateCylinder(Pos1, Pos2, 0.8 * parWidth, true);
                 m_Physical.Outputs.Add("Output5", Cyl2);
 
                 Pos1.Set(-L2 / 2 + L - 0.0001, 0.0, 0.0);
-                Pos2.Set(-L2 / 2 + L - F[0] - depth[0], 0, 0);
+                Pos2.Set(-L2 / 2 + L - F[0] - CptOffset[0], 0, 0);
 
-                Projection3d Cyl4 = Graphics3D.CreateCylinder(Pos1, Pos2, CptOffset[0], true);
+                Projection3d Cyl4 = Graphics3D.CreateCylinder(Pos1, Pos2, FlangeDiam[0], true);
                 m_Physical.Outputs.Add("Output6", Cyl4);
 
                 //Construction of Ports
@@ -165,16 +165,16 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // These fallbacks repeat the physical ones and also cover port 2, because the
                 // insulation shapes below divide or offset by these values.
-                if (UtilityFunctions.CompareDoubleLessThan(CptOffset[0], 0.000001))
-                    CptOffset[0] = D[0];
-                if (UtilityFunctions.CompareDoubleLessThan(CptOffset[1], 0.000001))
-                    CptOffset[1] = D[1];
+                if (UtilityFunctions.CompareDoubleLessThan(FlangeDiam[0], 0.000001))
+                    FlangeDiam[0] = D[0];
+                if (UtilityFunctions.CompareDoubleLessThan(FlangeDiam[1], 0.000001))
+                    FlangeDiam[1] = D[1];
                 if (UtilityFunctions.CompareDoubleLessThan(F[0], 0.000001))
                     F[0] = 0.01 * L;
 
                 Pos1.Set(-L2 / 2, 0.0, 0.0);
                 Pos2.Set(-L2 / 2 + L, 0.0, 0.0);
-                Projection3d CylIns = Graphics3D.CreateCylinder(Pos1, Pos2, (D[0] + CptOffset[0]) / 2 + 2 * parInsulationThickness, true);
+                Projection3d CylIns = Graphics3D.CreateCylinder(Pos1, Pos2, (D[0] + FlangeDiam[0]) / 2 + 2 * parInsulationThickness, true);
                 m_Insulation.Outputs.Add("BallInsulation", CylIns);
 
                 Pos1.Set(L2 / 2, 0.0, 0.0);
@@ -183,13 +183,13 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Insulation.Outputs.Add("InsValveBody", CylInsL);
 
                 Pos1.Set(-L2 / 2 + L + .0001, 0.0, 0.0);
-                Pos2.Set(-L2 / 2 + L +  F[0] + depth[0] + parInsulationThickness, 0.0, 0.0);
+                Pos2.Set(-L2 / 2 + L +  F[0] + CptOffset[0] + parInsulationThickness, 0.0, 0.0);
                 // When the insulated flange would run past the end cap length, it is cut off at
                 // the port 2 end face.
-                if (UtilityFunctions.CompareDoubleGreaterThan((F[0] + depth[0] + parInsulationThickness), parEndCapLength))
+                if (UtilityFunctions.CompareDoubleGreaterThan((F[0] + CptOffset[0] + parInsulationThickness), parEndCapLength))
                     Pos2.Set(L2 / 2, 0.0, 0.0);
 
-                Projection3d CylInsR = Graphics3D.CreateCylinder(Pos1, Pos2, CptOffset[0] + 2 * parInsulationThickness, true);
+                Projection3d CylInsR = Graphics3D.CreateCylinder(Pos1, Pos2, FlangeDiam[0] + 2 * parInsulationThickness, true);
                 m_Insulation.Outputs.Add("InsRightCone", CylInsR);
 
                 Pos1.Set(-L2 / 2 + L1, 0.0, 0.0);
@@ -205,7 +205,7 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Insulation.Outputs.Add("InsOutput4", InsCyl1);
 
                 Pos1.Set(-L2 / 2 + L1, 0.0, 0.0);
-                Pos2.Set(-L2 / 2 + L1, -0.7 * (D[0] + CptOffset[0]) / 2 - parInsulationThickness, 0.0);
+                Pos2.Set(-L2 / 2 + L1, -0.7 * (D[0] + FlangeDiam[0]) / 2 - parInsulationThickness, 0.0);
                 dia_1 = 0.8 * parWidth + 2 * parInsulationThickness;
                 // The same cap applies to the lower stub insulation.
                 if (UtilityFunctions.CompareDoubleGreaterThan(dia_1, (2 * L1)))
@@ -215,18 +215,18 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Insulation.Outputs.Add("InsOutput5", InsCyl2);
 
                 Pos1.Set(-L2 / 2 + L - 0.0001, 0, 0);
-                Pos2.Set(-L2 / 2 + L - F[0] - depth[0] - parInsulationThickness, 0, 0);
-                if (UtilityFunctions.CompareDoubleGreaterThan((F[0] + depth[0] + parInsulationThickness), L))
+                Pos2.Set(-L2 / 2 + L - F[0] - CptOffset[0] - parInsulationThickness, 0, 0);
+                if (UtilityFunctions.CompareDoubleGreaterThan((F[0] + CptOffset[0] + parInsulationThickness), L))
                     Pos2.Set(-L2 / 2, 0, 0);
                 
-                Projection3d InsCyl4 = Graphics3D.CreateCylinder(Pos1, Pos2, CptOffset[0] + 2 * parInsulationThickness, true);
+                Projection3d InsCyl4 = Graphics3D.CreateCylinder(Pos1, Pos2, FlangeDiam[0] + 2 * parInsulationThickness, true);
                 m_Insulation.Outputs.Add("InsOutput6", InsCyl4);
 
-                if (UtilityFunctions.CompareDoubleLessThan(CptOffset[0], 0.000001))
-                    CptOffset[0] = D[0];
+                if (UtilityFunctions.CompareDoubleLessThan(FlangeDiam[0], 0.000001))
+                    FlangeDiam[0] = D[0];
 
-                if (UtilityFunctions.CompareDoubleLessThan(CptOffset[1], 0.000001))
-                    CptOffset[1] = D[1];
+                if (UtilityFunctions.CompareDoubleLessThan(FlangeDiam[1], 0.000001))
+                    FlangeDiam[1] = D[1];
 
                 if (!UtilityFunctions.CompareDoubleEqualTo(F[0], .000001))
                 {
@@ -237,7 +237,7 @@ namespace Valnovex.SP3D.Content.Piping
                    if (UtilityFunctions.CompareDoubleGreaterThan((F[0] + parInsulationThickness), L2 / 2))
                         Pos2.Set(0, 0, 0);
 
-                    Projection3d CylInsPort1 = Graphics3D.CreateCylinder(Pos1, Pos2, CptOffset[0] + 2 * parInsulationThickness, true);
+                    Projection3d CylInsPort1 = Graphics3D.CreateCylinder(Pos1, Pos2, FlangeDiam[0] + 2 * parInsulationThickness, true);
                     m_Insulation.Outputs.Add("InsPort1", CylInsPort1);
                 }
 
@@ -248,7 +248,7 @@ namespace Valnovex.SP3D.Content.Piping
                     // The same centre stop applies to the port 2 insulation.
                     if (UtilityFunctions.CompareDoubleGreaterThan((F[1] + parInsulationThickness), L2 / 2))
                         Pos2.Set(0, 0, 0);
-                    Projection3d CylInsPort2 = Graphics3D.CreateCylinder(Pos1, Pos2, CptOffset[1] + 2 * parInsulationThickness, true);
+                    Projection3d CylInsPort2 = Graphics3D.CreateCylinder(Pos1, Pos2, FlangeDiam[1] + 2 * parInsulationThickness, true);
                     m_Insulation.Outputs.Add("InsPort2", CylInsPort2);
                 }
 
@@ -296,9 +296,9 @@ namespace Valnovex.SP3D.Content.Piping
 
                 double[] D = new double[2];
                 double[] F = new double[2];
+                double[] FlangeDiam = new double[2];
                 double[] CptOffset = new double[2];
                 double[] depth = new double[2];
-                double[] teeDepth = new double[2];
 
                 // EPS is the small gap left between the stacked flange cylinders and in front of
                 // the nuts, so their faces never coincide.
@@ -306,8 +306,8 @@ namespace Valnovex.SP3D.Content.Piping
 
                 //Getting the pipe outer diameter and wallthickness
 
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref D[0], ref F[0], ref CptOffset[0], ref depth[0], ref teeDepth[0], true);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref D[1], ref F[1], ref CptOffset[1], ref depth[1], ref teeDepth[1], true);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref D[0], ref F[0], ref FlangeDiam[0], ref CptOffset[0], ref depth[0], true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref D[1], ref F[1], ref FlangeDiam[1], ref CptOffset[1], ref depth[1], true);
 
                 double dx1 = 0;
                 double dx2 = 0;
@@ -337,16 +337,16 @@ namespace Valnovex.SP3D.Content.Piping
 
                     // *** PLANT DESIGN, PIPING PART DATA BASIS 2534 - *FACE TO SEAT (NON EQUAL PORT SIZE DISTRIBUTIVE BALL MILL VALVE)***
                     case 2534:
-                        // For the distributive types, each side adds its own port tee depth to
+                        // For the distributive types, each side adds its own port depth to
                         // half the seat dimension, so unequal ports give unequal sides.
-                        dx1 = parSeattoSeat / 2 + teeDepth[0];
-                        dx2 = parSeattoSeat / 2 + teeDepth[1];
+                        dx1 = parSeattoSeat / 2 + depth[0];
+                        dx2 = parSeattoSeat / 2 + depth[1];
                         break;
 
                     // *** PLANT DESIGN, PIPING PART DATA BASIS 2547 - SEAT CENTER TO SEAT CENTER DIMENSION (NON EQUAL PORT SIZE DISTRIBUTIVE BALL MILL VALVE) ***
                     case 2547:
-                        dx1 = parSeattcenter + teeDepth[0];
-                        dx2 = parSeattcenter + teeDepth[1];
+                        dx1 = parSeattcenter + depth[0];
+                        dx2 = parSeattcenter + depth[1];
                         break;
                 }
 
@@ -382,16 +382,16 @@ namespace Valnovex.SP3D.Content.Piping
                 Pos2.Set(0.4 * dx2, 0, 0);
                 // A zero or negative port 2 flange diameter falls back to twice the pipe diameter.
                 // The nut positions below depend on this value.
-                if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(CptOffset[1], 0.0))
-                    CptOffset[1] = 2.0 * D[1];
+                if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(FlangeDiam[1], 0.0))
+                    FlangeDiam[1] = 2.0 * D[1];
                 
-                Projection3d SupFlan1 = Graphics3D.CreateCylinder(Pos1, Pos2, CptOffset[1], true);
+                Projection3d SupFlan1 = Graphics3D.CreateCylinder(Pos1, Pos2, FlangeDiam[1], true);
                 m_Physical.Outputs.Add("SupFlange1", SupFlan1);
 
                 Pos1.Set(Pos2.X + EPS, 0, 0);
                 Pos2.Set(Pos1.X + 0.12 * dx2, 0, 0);
 
-                Projection3d SupFlan2 = Graphics3D.CreateCylinder(Pos1, Pos2, CptOffset[1], true);
+                Projection3d SupFlan2 = Graphics3D.CreateCylinder(Pos1, Pos2, FlangeDiam[1], true);
                 m_Physical.Outputs.Add("SupFlange2", SupFlan2);
 
                 Pos1.Set(0, 0, 0);
@@ -410,16 +410,16 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Physical.Outputs.Add("Box", Box);
 
                 double d1 = 0.52 * dx2 + EPS;
-                double d2 = 0.06 * CptOffset[1];
+                double d2 = 0.06 * FlangeDiam[1];
                 SymbolGeometryHelper myHelper = new SymbolGeometryHelper();
                 Matrix4X4 oWorldMatrix = new Matrix4X4();
                 Vector oAxisVector = new Vector();
                 // Each nut is a hexagonal prism of size d2 and depth 0.06*dx2. It is moved to x =
                 // d1 and rotated a quarter turn about X. The four nuts sit at +Z, +Y, -Z and -Y,
-                // at a radius of CptOffset[1]/2 - d2.
+                // at a radius of FlangeDiam[1]/2 - d2.
                 Projection3d oProjection = Graphics3D.CreatePolygon(ref myHelper, 6, d2, 0.06 * dx2, true);
                 oWorldMatrix.SetIdentity();
-                oAxisVector.Set(d1, 0, CptOffset[1] / 2 - d2);
+                oAxisVector.Set(d1, 0, FlangeDiam[1] / 2 - d2);
                 oWorldMatrix.Translate(oAxisVector);
                 oAxisVector.Set(1, 0, 0);
                 oWorldMatrix.Rotate(Math.PI / 2, oAxisVector);
@@ -428,7 +428,7 @@ namespace Valnovex.SP3D.Content.Piping
 
                 oProjection = Graphics3D.CreatePolygon(ref myHelper, 6, d2, 0.06 * dx2, true);
                 oWorldMatrix.SetIdentity();
-                oAxisVector.Set(d1, CptOffset[1] / 2 - d2, 0);
+                oAxisVector.Set(d1, FlangeDiam[1] / 2 - d2, 0);
                 oWorldMatrix.Translate(oAxisVector);
                 oAxisVector.Set(1, 0, 0);
                 oWorldMatrix.Rotate(Math.PI / 2, oAxisVector);
@@ -437,7 +437,7 @@ namespace Valnovex.SP3D.Content.Piping
 
                 oProjection = Graphics3D.CreatePolygon(ref myHelper, 6, d2, 0.06 * dx2, true);
                 oWorldMatrix.SetIdentity();
-                oAxisVector.Set(d1, 0, -CptOffset[1] / 2 + d2);
+                oAxisVector.Set(d1, 0, -FlangeDiam[1] / 2 + d2);
                 oWorldMatrix.Translate(oAxisVector);
                 oAxisVector.Set(1, 0, 0);
                 oWorldMatrix.Rotate(Math.PI / 2, oAxisVector);
@@ -446,7 +446,7 @@ namespace Valnovex.SP3D.Content.Piping
 
                 oProjection = Graphics3D.CreatePolygon(ref myHelper, 6, d2, 0.06 * dx2, true);
                 oWorldMatrix.SetIdentity();
-                oAxisVector.Set(d1, -CptOffset[1] / 2 + d2, 0);
+                oAxisVector.Set(d1, -FlangeDiam[1] / 2 + d2, 0);
                 oWorldMatrix.Translate(oAxisVector);
                 oAxisVector.Set(1, 0, 0);
                 oWorldMatrix.Rotate(Math.PI / 2, oAxisVector);
@@ -522,8 +522,8 @@ namespace Valnovex.SP3D.Content.Piping
                 if (UtilityFunctions.CompareDoubleLessThanOrEqualTo((dx2 - d1), parInsulationThickness))
                     Pos2.Set(dx2, 0, 0);
 
-                double dia_1 = CptOffset[1] + 2 * parInsulationThickness;
-                if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(CptOffset[1], 0.0))
+                double dia_1 = FlangeDiam[1] + 2 * parInsulationThickness;
+                if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(FlangeDiam[1], 0.0))
                     dia_1 = 2 * (D[1] + parInsulationThickness);
 
                 Projection3d InsSupFlange = Graphics3D.CreateCylinder(Pos1, Pos2, dia_1, false);
@@ -555,24 +555,24 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // Port insulation is only drawn when that port has a flange diameter. It is
                 // stopped at the centre when the flange plus insulation is longer than that side.
-                if (!UtilityFunctions.CompareDoubleLessThanOrEqualTo(CptOffset[0], 0.0))
+                if (!UtilityFunctions.CompareDoubleLessThanOrEqualTo(FlangeDiam[0], 0.0))
                 {
                     Pos1.Set(-dx1, 0, 0);
                     Pos2.Set(-dx1 + F[0] + parInsulationThickness, 0, 0);
                     if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(dx1, (F[0] + parInsulationThickness)))
                         Pos2.Set(0, 0, 0);
                     
-                    Projection3d InsCyl1 = Graphics3D.CreateCylinder(Pos1, Pos2, CptOffset[0] + 2 * parInsulationThickness, true);
+                    Projection3d InsCyl1 = Graphics3D.CreateCylinder(Pos1, Pos2, FlangeDiam[0] + 2 * parInsulationThickness, true);
                     m_Insulation.Outputs.Add("InsulatedPort1", InsCyl1);
                 }
 
-                if (!UtilityFunctions.CompareDoubleEqualTo(CptOffset[1], 0.0))
+                if (!UtilityFunctions.CompareDoubleEqualTo(FlangeDiam[1], 0.0))
                 {
                     Pos1.Set(dx2, 0, 0);
                     Pos2.Set(dx2 - F[1] - parInsulationThickness, 0, 0);
                     if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(dx2, (F[1] + parInsulationThickness)))
                         Pos2.Set(0, 0, 0);
-                    Projection3d InsCyl2 = Graphics3D.CreateCylinder(Pos1, Pos2, CptOffset[1] + 2 * parInsulationThickness, true);
+                    Projection3d InsCyl2 = Graphics3D.CreateCylinder(Pos1, Pos2, FlangeDiam[1] + 2 * parInsulationThickness, true);
                     m_Insulation.Outputs.Add("InsulatedPort2", InsCyl2);
                 }
                 #endregion
