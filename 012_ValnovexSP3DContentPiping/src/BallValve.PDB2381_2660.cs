@@ -29,12 +29,12 @@ namespace Valnovex.SP3D.Content.Piping
                 double[] inPortPipeDia = new double[2] ;
                 double[] inPortFlangeDia = new double[2];
                 double[] inPortFlangeThk = new double[2];
+                double[] inPortDepth = new double[2];
                 double[] inPortCptOffset = new double[2];
-                double[] inPortFlangeThru = new double[2];
                 // Index 0 of each array holds port 1 (left, -X) data and index 1 holds port 2
                 // (right, +X); the nozzle and insulation steps below read them in that order.
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref inPortPipeDia[0], ref inPortFlangeThk[0], ref inPortFlangeDia[0], ref inPortFlangeThru[0], ref inPortCptOffset[0], true);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref inPortPipeDia[1], ref inPortFlangeThk[1], ref inPortFlangeDia[1], ref inPortFlangeThru[1], ref inPortCptOffset[1], true);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref inPortPipeDia[0], ref inPortFlangeThk[0], ref inPortFlangeDia[0], ref inPortCptOffset[0], ref inPortDepth[0], true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref inPortPipeDia[1], ref inPortFlangeThk[1], ref inPortFlangeDia[1], ref inPortCptOffset[1], ref inPortDepth[1], true);
 
                 //Insert your code here for output 1(LeftCone)
                 Position p1 = new Position();
@@ -97,12 +97,12 @@ namespace Valnovex.SP3D.Content.Piping
 				// at a radius of half of (offset + pipe radius) and narrowing to the pipe radius.
 				p2.Set(-0.5 * parValveFacetoFace, 0, 0);
                 // inlet cone
-                double length = (parOffsetFrmValCen + inPortPipeDia[0] / 2)/2;
+                double inletConeRadius = (parOffsetFrmValCen + inPortPipeDia[0] / 2)/2;
                 // outlet cone
-                double inlength = (parOffsetFrmValCen + inPortPipeDia[1] / 2)/2;
+                double outletConeRadius = (parOffsetFrmValCen + inPortPipeDia[1] / 2)/2;
 
                 // Output Cone1
-                Cone3d cone = Graphics3D.CreateCone(p1, p2, length, inPortPipeDia[0] / 2, true);
+                Cone3d cone = Graphics3D.CreateCone(p1, p2, inletConeRadius, inPortPipeDia[0] / 2, true);
                 m_Physical.Outputs.Add("Cone1", cone);
 				
 				 // Output Cone1 insulation
@@ -110,19 +110,19 @@ namespace Valnovex.SP3D.Content.Piping
                 // The insulated cone extends past the face by parInsulationThickness and both
                 // radii grow by the same thickness.
                 p2.Set(-0.5 * parValveFacetoFace - parInsulationThickness, 0, 0);
-                cone = Graphics3D.CreateCone(p1, p2, length+parInsulationThickness, inPortPipeDia[0] / 2 + parInsulationThickness, true);
+                cone = Graphics3D.CreateCone(p1, p2, inletConeRadius+parInsulationThickness, inPortPipeDia[0] / 2 + parInsulationThickness, true);
                 m_Insulation.Outputs.Add("Cone1", cone);
 
                 p1.Set(0.4 * parValveFacetoFace, 0, 0);
                 p2.Set(0.5 * parValveFacetoFace, 0, 0);
                 // Output Cone2
-                cone = Graphics3D.CreateCone(p1, p2, inlength, inPortPipeDia[1] / 2, true);
+                cone = Graphics3D.CreateCone(p1, p2, outletConeRadius, inPortPipeDia[1] / 2, true);
                 m_Physical.Outputs.Add("Cone2", cone);
 				
 				 // Output Cone2 insulation
                 p1.Set(0.4 * parValveFacetoFace, 0, 0);
                 p2.Set(0.5 * parValveFacetoFace + parInsulationThickness, 0, 0);
-                cone = Graphics3D.CreateCone(p1, p2, inlength+parInsulationThickness, inPortPipeDia[1] / 2 + parInsulationThickness, true);
+                cone = Graphics3D.CreateCone(p1, p2, outletConeRadius+parInsulationThickness, inPortPipeDia[1] / 2 + parInsulationThickness, true);
                 m_Insulation.Outputs.Add("Cone2", cone);
 
                 //Insert your code here for output 4(Nozzle1)               
