@@ -130,8 +130,8 @@ namespace Valnovex.SP3D.Content.Piping
                     // circular segment above the flat.
                     Arc3d arc1 = Graphics3D.CreateArc(pt4, normal, pt1, pt2);
                     complexStringCurv.Add(arc1);
-                    Line3d arc3 = Graphics3D.CreateLine(pt2, pt1);
-                    complexStringCurv.Add(arc3);
+                    Line3d chordLine = Graphics3D.CreateLine(pt2, pt1);
+                    complexStringCurv.Add(chordLine);
 
                     ComplexString3d cs = Graphics3D.CreateComplexString(complexStringCurv);
                     normal.Set(1, 0, 0);
@@ -204,8 +204,8 @@ namespace Valnovex.SP3D.Content.Piping
                     pt3.Set(-0.5 * parValveFacetoFace, 0, 0);
                     Arc3d arc1 = Graphics3D.CreateArc(pt3, normal, pt1, pt2);
                     complexStringCurv.Add(arc1);
-                    Line3d arc3 = Graphics3D.CreateLine(pt2, pt1);
-                    complexStringCurv.Add(arc3);
+                    Line3d chordLine = Graphics3D.CreateLine(pt2, pt1);
+                    complexStringCurv.Add(chordLine);
 
                     ComplexString3d cs = Graphics3D.CreateComplexString(complexStringCurv);
                     normal.Set(1, 0, 0);
@@ -383,7 +383,7 @@ namespace Valnovex.SP3D.Content.Piping
                 ComponentOcc op = UtilityFunctions.CreateOperator(this, connection, pipeComponent, new Position(0,0,0), new Vector(System.Math.Cos(parHandwheelAngle), 0, System.Math.Sin(parHandwheelAngle)), new Vector(0, 1, 0));
                 // Set Off Center if this IF is TRUE
                 if (op.SupportsInterface("IJUAOffsetFrmValCen"))
-					      ((BusinessObject)op).SetPropertyValue(parOffsetFrmValCen, "IJUAOffsetFrmValCen", "OffsetFrmValCen");
+					      op.SetPropertyValue(parOffsetFrmValCen, "IJUAOffsetFrmValCen", "OffsetFrmValCen");
                 m_Physical.Outputs["ValveOperator"] = op;
             }
             catch (System.Exception ex)
@@ -443,30 +443,30 @@ namespace Valnovex.SP3D.Content.Piping
                     ComponentOcc op = UtilityFunctions.CreateOperator(this, connection, pipeComponent, new Position(0, 0, 0), new Vector(System.Math.Cos(parHandwheelAngle), 0, System.Math.Sin(parHandwheelAngle)), new Vector(0, 1, 0));
                     // Set Off Center if this IF is TRUE
                     if (op.SupportsInterface("IJUAOffsetFrmValCen"))
-                        ((BusinessObject)op).SetPropertyValue(parOffsetFrmValCen, "IJUAOffsetFrmValCen", "OffsetFrmValCen");
+                        op.SetPropertyValue(parOffsetFrmValCen, "IJUAOffsetFrmValCen", "OffsetFrmValCen");
                     // Operator sizes are written only when greater than 1e-6. Zero or negative
                     // catalogue values leave the operator's own values in place.
                     if (UtilityFunctions.CompareDoubleGreaterThan(parOperatorHeight, 1e-6))
                     {
                         if (op.SupportsInterface("IJUAValveOperator"))
-                            ((BusinessObject)op).SetPropertyValue(parOperatorHeight, "IJUAValveOperator", "OperatorHeight");
+                            op.SetPropertyValue(parOperatorHeight, "IJUAValveOperator", "OperatorHeight");
                     }
                     // The same rule applies as for the operator height: the value must exceed 1e-6
                     // and the interface must be present.
                     if (UtilityFunctions.CompareDoubleGreaterThan(parHwOffsetFrmValCen, 1e-6))
                     {
                         if (op.SupportsInterface("IJUAHwOffsetFrmValCen"))
-                            ((BusinessObject)op).SetPropertyValue(parHwOffsetFrmValCen, "IJUAHwOffsetFrmValCen", "HwOffsetFrmValCen");
+                            op.SetPropertyValue(parHwOffsetFrmValCen, "IJUAHwOffsetFrmValCen", "HwOffsetFrmValCen");
                     }
                     if (UtilityFunctions.CompareDoubleGreaterThan(parValCenToHWTop, 1e-6))
                     {
                         if (op.SupportsInterface("IJUAValCenToHwTop"))
-                            ((BusinessObject)op).SetPropertyValue(parValCenToHWTop, "IJUAValCenToHwTop", "ValCenToHWTop");
+                            op.SetPropertyValue(parValCenToHWTop, "IJUAValCenToHwTop", "ValCenToHWTop");
                     }
                     if (UtilityFunctions.CompareDoubleGreaterThan(parExStemLenFrmValCen, 1e-6))
                     {
                         if (op.SupportsInterface("IJUAExStemLenFrmValCen"))
-                            ((BusinessObject)op).SetPropertyValue(parExStemLenFrmValCen, "IJUAExStemLenFrmValCen", "ExStemLenFrmValCen");
+                            op.SetPropertyValue(parExStemLenFrmValCen, "IJUAExStemLenFrmValCen", "ExStemLenFrmValCen");
                     }
                     m_Physical.Outputs["ValveOperator"] = op;
                 }
