@@ -26,9 +26,6 @@ namespace Valnovex.SP3D.Content.Piping
                 // A zero offset means none was given, so the stem top falls back to 1.3 times the
                 // pipe diameter. For example, pipeDiam 0.1 gives 0.13 above the valve centre.
                 double offsetFrmValCen = Valnovex.SP3D.CommonSymbolFunctions.UtilityFunctions.CompareDoubleEqualTo(parOffsetFrmValCen, 0) == true ? 1.3 * pipeDiam : parOffsetFrmValCen;
-                // This is the length between the two flange faces. For example, face-to-face 0.3
-                // with flanges of 0.02 each gives 0.26.
-                double lenCylinder = parFacetoFace - flangeThick - flangeThick2;
                 
                 // The body cylinder runs between the inner flange faces, so it does not overlap
                 // the flange thickness at either end.
@@ -182,7 +179,6 @@ namespace Valnovex.SP3D.Content.Piping
                 // A zero flange diameter falls back to 1.4 times the pipe diameter. For example,
                 // pipeDiam 0.1 gives bigDiam 0.14.
                 double bigDiam = Valnovex.SP3D.CommonSymbolFunctions.UtilityFunctions.CompareDoubleEqualTo(flangeDiam, 0) == true ? 1.4 * pipeDiam : flangeDiam;
-                double lenCylinder = parFacetoFace - flangeThick - flangeThick2;
 
                 Position bottomPos = new Position(-parFacetoFace / 2 + flangeThick, 0, 0);
                 Position topPos = new Position(parFacetoFace / 2 - flangeThick2, 0, 0);
@@ -270,11 +266,11 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Insulation.Outputs["BallInsulation"] = insBall;
 
                 //Top Insulation Box
-                double xLenght = Math.Min (0.5 * parWidth + parInsulationThickness, parFacetoFace/2);
+                double xLength = Math.Min (0.5 * parWidth + parInsulationThickness, parFacetoFace/2);
                 // The box bottom sits one insulation thickness below parValCenLineToBot, matching
                 // the body profile bottom.
-                bottomPos.Set(-xLenght, -parValCenLineToBot - parInsulationThickness, -0.5 * parWidth - parInsulationThickness);
-                topPos.Set(xLenght, 0.6 * bigDiam, 0.5 * parWidth + parInsulationThickness);
+                bottomPos.Set(-xLength, -parValCenLineToBot - parInsulationThickness, -0.5 * parWidth - parInsulationThickness);
+                topPos.Set(xLength, 0.6 * bigDiam, 0.5 * parWidth + parInsulationThickness);
                 Projection3d insTopBox = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateBox(bottomPos, topPos);
                 m_Insulation.Outputs["InsTopBox"] = insTopBox;
 
