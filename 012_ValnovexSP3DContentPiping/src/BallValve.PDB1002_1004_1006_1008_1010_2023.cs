@@ -28,7 +28,7 @@ namespace Valnovex.SP3D.Content.Piping
                 double distance1 = 0;
                 double distance2 = 0;
 
-                double axisOffset;
+                double angle;
                 Position PortPosition1 = new Position();
                 Position PortPosition2 = new Position();
  
@@ -75,12 +75,12 @@ if (this.partDataBasis == 2023)
                     // zero or less (for example a butt-weld end), the half span is stretched by
                     // 20% so the body still reaches past the seat. With SeattoSeat 0.2 and no
                     // depth, distance1 is 0.12.
-                    distance1 = parSeattoSeat / (double)2 + depth;
+                    distance1 = parSeattoSeat / 2 + depth;
                     // depth is read here before GetPipingPortData refreshes it further down. The
                     // value used is whatever the field held when this method was entered.
-                    if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(depth, 0)) distance1 = parSeattoSeat / (double)2 * 1.2;
-                    distance2 = parSeattoSeat / (double)2 + depth2;
-                    if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(depth2, 0)) distance2 = parSeattoSeat / (double)2 * 1.2;
+                    if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(depth, 0)) distance1 = parSeattoSeat / 2 * 1.2;
+                    distance2 = parSeattoSeat / 2 + depth2;
+                    if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(depth2, 0)) distance2 = parSeattoSeat / 2 * 1.2;
                 }
                 if (this.partDataBasis == 1010)
                 {
@@ -157,7 +157,6 @@ if (this.partDataBasis == 2023)
                 outputcoll.Add("RightCone");
                 outputcoll.Add("PNoz1");
                 outputcoll.Add("PNoz2");
-                Collection<String> Outputcoll = outputcoll;
                 int count = 0;
                 // maxDiam is the larger of the two ports' pipe and flange diameters.
                 double maxDiam = (UtilityFunctions.CompareDoubleGreaterThan(System.Math.Max(pipeDiam, flangeDiam), System.Math.Max(pipeDiam2, flangeDiam2))) ? System.Math.Max(pipeDiam, flangeDiam) : System.Math.Max(pipeDiam2, flangeDiam2);
@@ -209,17 +208,17 @@ if (this.partDataBasis == 2023)
                 ComplexString3d contourComplexString = Graphics3D.CreateComplexString(conicalOutCollection);
 
                 // Revolve the contour
-                m_Physical.Outputs.Add(Outputcoll[count], Graphics3D.CreateRevolution(contourComplexString, new Vector(1, 0, 0), new Position(0, 0, 0), 2 * System.Math.PI, true));
+                m_Physical.Outputs.Add(outputcoll[count], Graphics3D.CreateRevolution(contourComplexString, new Vector(1, 0, 0), new Position(0, 0, 0), 2 * System.Math.PI, true));
                 // count now points at "ValveBody".
                 count = count + 1;
 
                 #region "Valve Operator & Valve Body cone additions"
-                // The stem radius scales with body length. Example: a distance total of 0.4 gives
+                // The stem diameter scales with body length. Example: a distance total of 0.4 gives
                 // 0.06.
-                double radiusOfShortestPipe = 0.15 * (distance1 + distance2);
-                // The square root turns NaN when radiusOfShortestPipe exceeds BallRadius. No Abs
+                double stemDiameter = 0.15 * (distance1 + distance2);
+                // The square root turns NaN when stemDiameter exceeds BallRadius. No Abs
                 // guard is applied here, unlike theta0 and theta1.
-                axisOffset = System.Math.Atan(radiusOfShortestPipe / (System.Math.Sqrt((System.Math.Pow(BallRadius, 2) - System.Math.Pow(radiusOfShortestPipe, 2)))));
+                angle = System.Math.Atan(stemDiameter / (System.Math.Sqrt((System.Math.Pow(BallRadius, 2) - System.Math.Pow(stemDiameter, 2)))));
 
                 Collection<Position> ValveBodyCone = new Collection<Position>();
                 // The bottom projection is built only for these bases. For 2023 only four outputs
@@ -227,40 +226,40 @@ if (this.partDataBasis == 2023)
                 if (partDataBasis == 1002 || partDataBasis == 1004 || partDataBasis == 1006 || partDataBasis == 1008 || partDataBasis == 1010)
                 {
                     //Operator
-                    ValveBodyCone.Add(new Position(-radiusOfShortestPipe / 2, -BallRadius / 2 * System.Math.Cos(axisOffset), 0));
+                    ValveBodyCone.Add(new Position(-stemDiameter / 2, -BallRadius / 2 * System.Math.Cos(angle), 0));
                     // It reaches down to ConeHeight below the center line, which is either
                     // parValCenLineToBot or 0.65 × maxDiam.
-                    ValveBodyCone.Add(new Position(-radiusOfShortestPipe / 2, -ConeHeight, 0));
+                    ValveBodyCone.Add(new Position(-stemDiameter / 2, -ConeHeight, 0));
                     ValveBodyCone.Add(new Position(0, -ConeHeight, 0));
                     LineString3d ValveBodyConeLine = Graphics3D.CreateLineString(ValveBodyCone);
 
                     // The profile is revolved about the vertical axis to make a round projection.
-                    m_Physical.Outputs.Add(Outputcoll[count], Graphics3D.CreateRevolution(ValveBodyConeLine, new Vector(0, -1, 0), new Position(0, 0, 0), 2 * System.Math.PI, true));
+                    m_Physical.Outputs.Add(outputcoll[count], Graphics3D.CreateRevolution(ValveBodyConeLine, new Vector(0, -1, 0), new Position(0, 0, 0), 2 * System.Math.PI, true));
                     count = count + 1;
                 }
                 else
                     count = count + 1;
 
                 //Valve Body cone
-                radiusOfShortestPipe = 0.4 * BallRadius;
-                // The cover height defaults to 0.8 × maxDiam when parOffsetFrmValCen equals
-                // 0.000001. The test compares against 0.000001, not 0.
+                stemDiameter = 0.4 * BallRadius;
+                // The cover height defaults to 0.8 × maxDiam when parOffsetFrmValCen is 0: the test
+                // is against 0.000001, but CompareDoubleEqualTo's 1e-6 tolerance makes 0 match.
                 double ValveCoverOffset = !(UtilityFunctions.CompareDoubleEqualTo(parOffsetFrmValCen, 0.000001)) ? parOffsetFrmValCen : 1.6 * maxDiam / 2;
                 // The start point lies on the ball surface at the stem radius, so the stem meets
                 // the ball.
-                axisOffset = System.Math.Atan(radiusOfShortestPipe / (System.Math.Sqrt((System.Math.Pow(BallRadius, 2) - System.Math.Pow(radiusOfShortestPipe, 2)))));
+                angle = System.Math.Atan(stemDiameter / (System.Math.Sqrt((System.Math.Pow(BallRadius, 2) - System.Math.Pow(stemDiameter, 2)))));
                 ValveBodyCone.Clear();
                 // The profile steps from the stem radius out to a wider cap at 90% of the cover
                 // height, then closes on the axis at the full cover height.
-                ValveBodyCone.Add(new Position(-0.5 * radiusOfShortestPipe, BallRadius / 2 * System.Math.Cos(axisOffset), 0));
-                ValveBodyCone.Add(new Position(-0.5 * radiusOfShortestPipe, 0.9 * ValveCoverOffset, 0));
-                ValveBodyCone.Add(new Position(-0.7 * radiusOfShortestPipe, 0.9 * ValveCoverOffset, 0));
-                ValveBodyCone.Add(new Position(-0.7 * radiusOfShortestPipe, ValveCoverOffset, 0));
+                ValveBodyCone.Add(new Position(-0.5 * stemDiameter, BallRadius / 2 * System.Math.Cos(angle), 0));
+                ValveBodyCone.Add(new Position(-0.5 * stemDiameter, 0.9 * ValveCoverOffset, 0));
+                ValveBodyCone.Add(new Position(-0.7 * stemDiameter, 0.9 * ValveCoverOffset, 0));
+                ValveBodyCone.Add(new Position(-0.7 * stemDiameter, ValveCoverOffset, 0));
                 ValveBodyCone.Add(new Position(0, ValveCoverOffset, 0));
 
                 LineString3d ValveCapConeLine = Graphics3D.CreateLineString(ValveBodyCone);
                 // This revolution is anchored at BallRadius/2 up the Y axis.
-                m_Physical.Outputs.Add(Outputcoll[count], Graphics3D.CreateRevolution(ValveCapConeLine, new Vector(0, -1, 0), new Position(0, BallRadius / 2, 0), 2 * System.Math.PI, true));
+                m_Physical.Outputs.Add(outputcoll[count], Graphics3D.CreateRevolution(ValveCapConeLine, new Vector(0, -1, 0), new Position(0, BallRadius / 2, 0), 2 * System.Math.PI, true));
 
                 count = count + 1;
                 //Create the Nozzles
@@ -271,11 +270,11 @@ if (this.partDataBasis == 2023)
                     // These ports were created above only for model components, so they are
                     // non-null on this branch.
                     oPortDefault1.Length = PortLength;
-                    this.m_Physical.Outputs.Add(Outputcoll[count], oPortDefault1);
+                    this.m_Physical.Outputs.Add(outputcoll[count], oPortDefault1);
                     count = count + 1;
 
                     oPortDefault2.Length = PortLength;
-                    this.m_Physical.Outputs.Add(Outputcoll[count], oPortDefault2);
+                    this.m_Physical.Outputs.Add(outputcoll[count], oPortDefault2);
                     count = count + 1;
                 }
                 else
@@ -284,12 +283,12 @@ if (this.partDataBasis == 2023)
                     // dynamic ports.
                     PipeNozzle oPort1 = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection,
                                      1, PortPosition1, new Vector(-1, 0, 0), PortLength, true, true);
-                    this.m_Physical.Outputs.Add(Outputcoll[count], oPort1);
+                    this.m_Physical.Outputs.Add(outputcoll[count], oPort1);
                     count = count + 1;
 
                     PipeNozzle oPort2 = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection,
                                          2, PortPosition2, new Vector(1, 0, 0), PortLength, true, true);
-                    this.m_Physical.Outputs.Add(Outputcoll[count], oPort2);
+                    this.m_Physical.Outputs.Add(outputcoll[count], oPort2);
                     count = count + 1;
                 }
 
@@ -350,17 +349,17 @@ if (this.partDataBasis == 2023)
 
                 // Abs keeps the square root real when the insulated radius exceeds the insulated
                 // ball half-size.
-                axisOffset = System.Math.Atan((pipeDiam / 2 + parInsulationThickness) / (System.Math.Sqrt(System.Math.Abs(System.Math.Pow(ConeHeight2 / 2, 2) - System.Math.Pow(pipeDiam / 2 + parInsulationThickness, 2)))));
+                angle = System.Math.Atan((pipeDiam / 2 + parInsulationThickness) / (System.Math.Sqrt(System.Math.Abs(System.Math.Pow(ConeHeight2 / 2, 2) - System.Math.Pow(pipeDiam / 2 + parInsulationThickness, 2)))));
 
-                conicalOutCollection.Add(Graphics3D.CreateLine(new Position(-distance1, pipeDiam / 2 + parInsulationThickness, 0), new Position(-ConeHeight2 / 2 * System.Math.Cos(axisOffset), pipeDiam / 2 + parInsulationThickness, 0)));
+                conicalOutCollection.Add(Graphics3D.CreateLine(new Position(-distance1, pipeDiam / 2 + parInsulationThickness, 0), new Position(-ConeHeight2 / 2 * System.Math.Cos(angle), pipeDiam / 2 + parInsulationThickness, 0)));
 
-                axisOffset = System.Math.Atan((pipeDiam2 / 2 + parInsulationThickness) / (System.Math.Sqrt(System.Math.Abs(System.Math.Pow(ConeHeight2 / 2, 2) - System.Math.Pow(pipeDiam2 / 2 + parInsulationThickness, 2)))));
-                // The arc end points use only the last axisOffset, which is computed from port 2.
+                angle = System.Math.Atan((pipeDiam2 / 2 + parInsulationThickness) / (System.Math.Sqrt(System.Math.Abs(System.Math.Pow(ConeHeight2 / 2, 2) - System.Math.Pow(pipeDiam2 / 2 + parInsulationThickness, 2)))));
+                // The arc end points use only the last angle, which is computed from port 2.
                 // The left end can therefore differ from where the previous line ended when the
                 // pipe diameters differ.
-                conicalOutCollection.Add(Graphics3D.CreateArc(new Position(0, 0, 0), new Vector(0, 0, -1), new Position(-ConeHeight2 / 2 * System.Math.Cos(axisOffset), pipeDiam / 2 + parInsulationThickness, 0), new Position(ConeHeight2 / 2 * System.Math.Cos(axisOffset), pipeDiam2 / 2 + parInsulationThickness, 0)));
+                conicalOutCollection.Add(Graphics3D.CreateArc(new Position(0, 0, 0), new Vector(0, 0, -1), new Position(-ConeHeight2 / 2 * System.Math.Cos(angle), pipeDiam / 2 + parInsulationThickness, 0), new Position(ConeHeight2 / 2 * System.Math.Cos(angle), pipeDiam2 / 2 + parInsulationThickness, 0)));
 
-                conicalOutCollection.Add(Graphics3D.CreateLine(new Position(ConeHeight2 / 2 * System.Math.Cos(axisOffset), pipeDiam2 / 2 + parInsulationThickness, 0), new Position(distance2, pipeDiam2 / 2 + parInsulationThickness, 0)));
+                conicalOutCollection.Add(Graphics3D.CreateLine(new Position(ConeHeight2 / 2 * System.Math.Cos(angle), pipeDiam2 / 2 + parInsulationThickness, 0), new Position(distance2, pipeDiam2 / 2 + parInsulationThickness, 0)));
 
                 conicalOutCollection.Add(Graphics3D.CreateLine(new Position(distance2, pipeDiam2 / 2 + parInsulationThickness, 0), new Position(distance2, 0, 0)));
 
@@ -370,35 +369,35 @@ if (this.partDataBasis == 2023)
                 m_Insulation.Outputs.Add("BallInsulation", Graphics3D.CreateRevolution(contourComplexString, new Vector(1, 0, 0), new Position(0, 0, 0), 2 * System.Math.PI, true));
 
                 #region "Valve Operator cone & Valve Body cone additions"
-                // The stem radius grows by twice the insulation thickness.
-                radiusOfShortestPipe = 0.15 * (distance1 + distance2) + 2 * parInsulationThickness;
-                axisOffset = System.Math.Atan(radiusOfShortestPipe / (System.Math.Sqrt((System.Math.Pow(ConeHeight2, 2) - System.Math.Pow(radiusOfShortestPipe, 2)))));
+                // The stem diameter grows by twice the insulation thickness.
+                stemDiameter = 0.15 * (distance1 + distance2) + 2 * parInsulationThickness;
+                angle = System.Math.Atan(stemDiameter / (System.Math.Sqrt((System.Math.Pow(ConeHeight2, 2) - System.Math.Pow(stemDiameter, 2)))));
                 ValveBodyCone.Clear();
                 // This matches the physical bottom projection, which exists only for the same
                 // bases.
                 if (partDataBasis == 1002 || partDataBasis == 1004 || partDataBasis == 1006 || partDataBasis == 1008 || partDataBasis == 1010)
                 {
                     //Operator
-                    ValveBodyCone.Add(new Position(-radiusOfShortestPipe / 2, -ConeHeight2 / 2 * System.Math.Cos(axisOffset), 0));
+                    ValveBodyCone.Add(new Position(-stemDiameter / 2, -ConeHeight2 / 2 * System.Math.Cos(angle), 0));
                     // The insulated bottom extends the physical ConeHeight by one insulation
                     // thickness.
-                    ValveBodyCone.Add(new Position(-radiusOfShortestPipe / 2, -(ConeHeight + parInsulationThickness), 0));
+                    ValveBodyCone.Add(new Position(-stemDiameter / 2, -(ConeHeight + parInsulationThickness), 0));
                     ValveBodyCone.Add(new Position(0, -(ConeHeight + parInsulationThickness), 0));
 
                     LineString3d InsulatedValveBodyConeLine = Graphics3D.CreateLineString(ValveBodyCone);
                     m_Insulation.Outputs.Add("InsulatedBottomProjection", Graphics3D.CreateRevolution(InsulatedValveBodyConeLine, new Vector(0, -1, 0), new Position(0, 0, 0), 2 * System.Math.PI, true));
                 }
                 //Valve Body Cone
-                radiusOfShortestPipe = 0.3 * (distance1 + distance2) + 2 * parInsulationThickness;
+                stemDiameter = 0.3 * (distance1 + distance2) + 2 * parInsulationThickness;
                 // This uses the same default rule as the physical cover, so the insulated top ends
                 // at the same height.
                 ValveCoverOffset = !(UtilityFunctions.CompareDoubleEqualTo(parOffsetFrmValCen, 0.000001)) ? parOffsetFrmValCen : 1.6 * maxDiam / 2;
-                axisOffset = System.Math.Atan(radiusOfShortestPipe / (System.Math.Sqrt((System.Math.Pow(ConeHeight2, 2) - System.Math.Pow(radiusOfShortestPipe, 2)))));
+                angle = System.Math.Atan(stemDiameter / (System.Math.Sqrt((System.Math.Pow(ConeHeight2, 2) - System.Math.Pow(stemDiameter, 2)))));
                 ValveBodyCone.Clear();
-                ValveBodyCone.Add(new Position(-0.5 * radiusOfShortestPipe, ConeHeight2 / 2 * System.Math.Cos(axisOffset), 0));
-                ValveBodyCone.Add(new Position(-0.5 * radiusOfShortestPipe, 0.9 * ValveCoverOffset, 0));
-                ValveBodyCone.Add(new Position(-0.7 * radiusOfShortestPipe, 0.9 * ValveCoverOffset, 0));
-                ValveBodyCone.Add(new Position(-0.7 * radiusOfShortestPipe, ValveCoverOffset, 0));
+                ValveBodyCone.Add(new Position(-0.5 * stemDiameter, ConeHeight2 / 2 * System.Math.Cos(angle), 0));
+                ValveBodyCone.Add(new Position(-0.5 * stemDiameter, 0.9 * ValveCoverOffset, 0));
+                ValveBodyCone.Add(new Position(-0.7 * stemDiameter, 0.9 * ValveCoverOffset, 0));
+                ValveBodyCone.Add(new Position(-0.7 * stemDiameter, ValveCoverOffset, 0));
                 ValveBodyCone.Add(new Position(0, ValveCoverOffset, 0));
                 LineString3d InsulatedValveCapConeLine = Graphics3D.CreateLineString(ValveBodyCone);
                 // This revolution is anchored at ConeHeight2/2 up the Y axis, matching the
