@@ -12,12 +12,12 @@ namespace Valnovex.SP3D.Content.Piping
         /// <summary>
         /// Method defined for Insulated aspect insulating part with part data basis values 1, 55, 182, 449 and 2080.
         /// </summary>
-         private void RunPDB1_55_449_182_2080Insulatin(ReferenceData.Middle.PipeComponent pipeComponent,SP3DConnection connection)
+         private void RunPDB1_55_449_182_2080Insulation(ReferenceData.Middle.PipeComponent pipeComponent,SP3DConnection connection)
         {
             try
             {
                 
-                double insDiameter = 0;
+                double insRadius = 0;
                 double insUptoFlange = 0;
          
                 //Set the default properties if part data basis is less than or equal to 1
@@ -107,11 +107,11 @@ namespace Valnovex.SP3D.Content.Piping
                     //
                     // Create insulation for Body
                     //
-                    insDiameter = pipeDiameter / 2 + parInsulationThickness;
+                    insRadius = pipeDiameter / 2 + parInsulationThickness;
                     // The body insulation is sized from the flange when the flange is wider than
-                    // the pipe. Note that insDiameter holds a radius here, not a diameter.
+                    // the pipe.
                     if (UtilityFunctions.CompareDoubleGreaterThan(flangeDiameter, pipeDiameter))
-                        insDiameter = flangeDiameter / 2 + parInsulationThickness;
+                        insRadius = flangeDiameter / 2 + parInsulationThickness;
                     // parFacetoCenter now holds the angle-adjusted face 1 distance. The B-spline
                     // profile position below depends on this assignment, so it must come before
                     // that branch.
@@ -120,9 +120,9 @@ namespace Valnovex.SP3D.Content.Piping
                     // revolved about the bend axis cannot cross that axis. A larger radius would
                     // make the revolved circle pass through the axis, so the else branch builds a
                     // clipped profile instead.
-                    if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(insDiameter, elbowRadius))
+                    if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(insRadius, elbowRadius))
                     {
-                        Circle3d insArc = Graphics3D.CreateCircle(new Position(-arcStPointToCenter, 0, 0), new Vector(1, 0, 0), insDiameter);
+                        Circle3d insArc = Graphics3D.CreateCircle(new Position(-arcStPointToCenter, 0, 0), new Vector(1, 0, 0), insRadius);
                         Revolution3d insSolid = Graphics3D.CreateRevolution(insArc, new Vector(0, 0, 1), new Position(-arcStPointToCenter, yPosition, 0), parAngle, true);
 
                         m_InsulationAspect.Outputs.Add("InsulatedBody", insSolid);
@@ -132,27 +132,27 @@ namespace Valnovex.SP3D.Content.Piping
                         double x = -parFacetoCenter + tangentLength1;
                         // This is the height where the insulation circle, centred on the port
                         // axis, meets the plane y = yPosition that holds the revolution axis. For
-                        // example, with insDiameter 0.15 and elbowRadius 0.09, r = sqrt(0.0225 -
+                        // example, with insRadius 0.15 and elbowRadius 0.09, r = sqrt(0.0225 -
                         // 0.0081) = 0.12.
-                        double r = Math.Sqrt(insDiameter * insDiameter - elbowRadius * elbowRadius);
+                        double r = Math.Sqrt(insRadius * insRadius - elbowRadius * elbowRadius);
                         Collection<Position> positions = new Collection<Position>();
                         // The profile starts and ends on the revolution-axis line at (x,
                         // yPosition, 0) and is cut off at ±r there. The revolved B-spline
                         // therefore reaches the axis but never crosses it.
                         positions.Add(new Position(x, yPosition, 0));
                         positions.Add(new Position(x, yPosition, r));
-                        positions.Add(new Position(x, yPosition / 2, insDiameter));
+                        positions.Add(new Position(x, yPosition / 2, insRadius));
 
-                        positions.Add(new Position(x, 0, insDiameter));
-                        positions.Add(new Position(x, -insDiameter / 2, insDiameter));
-                        positions.Add(new Position(x, -insDiameter, insDiameter / 2));
+                        positions.Add(new Position(x, 0, insRadius));
+                        positions.Add(new Position(x, -insRadius / 2, insRadius));
+                        positions.Add(new Position(x, -insRadius, insRadius / 2));
 
-                        positions.Add(new Position(x, -insDiameter, 0));
-                        positions.Add(new Position(x, -insDiameter, -insDiameter / 2));
+                        positions.Add(new Position(x, -insRadius, 0));
+                        positions.Add(new Position(x, -insRadius, -insRadius / 2));
 
-                        positions.Add(new Position(x, -insDiameter / 2, -insDiameter));
-                        positions.Add(new Position(x, 0, -insDiameter));
-                        positions.Add(new Position(x, yPosition / 2, -insDiameter));
+                        positions.Add(new Position(x, -insRadius / 2, -insRadius));
+                        positions.Add(new Position(x, 0, -insRadius));
+                        positions.Add(new Position(x, yPosition / 2, -insRadius));
                         positions.Add(new Position(x, yPosition, -r));
                         positions.Add(new Position(x, yPosition, 0));
                         // The degree-5 B-spline runs through thirteen positions that approximate

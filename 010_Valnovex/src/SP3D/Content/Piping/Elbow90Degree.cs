@@ -582,7 +582,7 @@ namespace Valnovex.SP3D.Content.Piping
                     new Vector(Math.Cos(parAngle), Math.Sin(parAngle), 0.0), tangentLength2, true, true));
 
                 //Create Insulation and Insulation Aspect
-                RunPDB1_55_449_182_2080Insulatin(pipeComponent, connection);
+                RunPDB1_55_449_182_2080Insulation(pipeComponent, connection);
             }
             catch (Exception ex)
             {
