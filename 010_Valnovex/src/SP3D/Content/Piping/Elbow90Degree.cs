@@ -461,11 +461,11 @@ namespace Valnovex.SP3D.Content.Piping
                             }
                             // The tangents are recomputed from the chosen radius, so they replace
                             // the flange thickness values assigned at the top of this case. For
-                            // example, with a face to center of 0.152, a radius of 0.132 and a
-                            // 0.03 flange on port 2, tangent 1 is 0.02 and tangent 2 is 0.02. This
-                            // is because the radius came from 0.152 − 0.03 = 0.122 being the
-                            // smaller value, so both tangents are actually 0.03. The tangent
-                            // always equals face to center minus the chosen radius.
+                            // example, with a face to center of 0.152, a 0.02 flange on port 1 and
+                            // a 0.03 flange on port 2, the candidate radii are 0.132 and 0.122.
+                            // The smaller, 0.122, is kept, so both tangents are 0.152 − 0.122 =
+                            // 0.03. The tangent always equals face to center minus the chosen
+                            // radius.
                             tangentLength1 = (face1ToCenter) - (elbowRadius * (Math.Tan(bendAngle90Deg / 2.0)));
                             tangentLength2 = (face2ToCenter) - (elbowRadius * (Math.Tan(bendAngle90Deg / 2.0)));
                             // From here on the bend uses the actual Angle input rather than 90
