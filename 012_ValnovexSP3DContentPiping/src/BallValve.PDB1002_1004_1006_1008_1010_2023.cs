@@ -160,13 +160,13 @@ if (this.partDataBasis == 2023)
                 int count = 0;
                 // maxDiam is the larger of the two ports' pipe and flange diameters.
                 double maxDiam = (UtilityFunctions.CompareDoubleGreaterThan(System.Math.Max(pipeDiam, flangeDiam), System.Math.Max(pipeDiam2, flangeDiam2))) ? System.Math.Max(pipeDiam, flangeDiam) : System.Math.Max(pipeDiam2, flangeDiam2);
-                //computing  distance from valve center line to valve body bottom & used for BallRadius computing.
+                //computing  distance from valve center line to valve body bottom & used for BallDiameter computing.
                 double ConeHeight = (!(UtilityFunctions.CompareDoubleEqualTo(parValCenLineToBot, 0)))? parValCenLineToBot : 1.3 * maxDiam / 2;
-                // compute the ball radius based on port diameters and ball height
-                double BallRadius = ((UtilityFunctions.CompareDoubleEqualTo(maxDiam, pipeDiam) || UtilityFunctions.CompareDoubleEqualTo(maxDiam, pipeDiam2))? maxDiam + 0.5 * (ConeHeight - maxDiam/2) : maxDiam);
-                // if BallRadius is less than distance between the port centers, increase BallRadius based on distance between the port centers
-                if ((UtilityFunctions.CompareDoubleLessThanOrEqualTo(parFace1toCenter, BallRadius / 2) || UtilityFunctions.CompareDoubleLessThanOrEqualTo(parFace2toCenter, BallRadius / 2)))
-                    BallRadius = 2 * ((UtilityFunctions.CompareDoubleLessThan(distance1, distance2) ? distance1 - flangeThick : distance2 - flangeThick));
+                // compute the ball diameter based on port diameters and ball height
+                double BallDiameter = ((UtilityFunctions.CompareDoubleEqualTo(maxDiam, pipeDiam) || UtilityFunctions.CompareDoubleEqualTo(maxDiam, pipeDiam2))? maxDiam + 0.5 * (ConeHeight - maxDiam/2) : maxDiam);
+                // if BallDiameter is less than distance between the port centers, increase BallDiameter based on distance between the port centers
+                if ((UtilityFunctions.CompareDoubleLessThanOrEqualTo(parFace1toCenter, BallDiameter / 2) || UtilityFunctions.CompareDoubleLessThanOrEqualTo(parFace2toCenter, BallDiameter / 2)))
+                    BallDiameter = 2 * ((UtilityFunctions.CompareDoubleLessThan(distance1, distance2) ? distance1 - flangeThick : distance2 - flangeThick));
 
                 // Initialize the points which define the boundary of the revolution to create the cones   
                 Collection<ICurve> conicalOutCollection = new Collection<ICurve>();
@@ -178,16 +178,16 @@ if (this.partDataBasis == 2023)
                 conicalOutCollection.Add(line);
 
                 //Calculate the arc inbetween the two cone diameters
-                double theta0 = System.Math.Atan((pipeDiam) / System.Math.Sqrt(System.Math.Abs(System.Math.Pow(BallRadius, 2) - System.Math.Pow(pipeDiam, 2))));
+                double theta0 = System.Math.Atan((pipeDiam) / System.Math.Sqrt(System.Math.Abs(System.Math.Pow(BallDiameter, 2) - System.Math.Pow(pipeDiam, 2))));
                 // The horizontal line at the left pipe radius runs inward until it meets the ball
                 // arc.
                 point1.Set(point2.X, point2.Y, point2.Z); //Refresh point 1 with the last point
-                point2.Set(-(BallRadius / 2) * System.Math.Cos(theta0), point1.Y, point1.Z);
+                point2.Set(-(BallDiameter / 2) * System.Math.Cos(theta0), point1.Y, point1.Z);
                 line = Graphics3D.CreateLine(point1, point2);
                 conicalOutCollection.Add(line);
-                double theta1 = System.Math.Atan(pipeDiam2 / System.Math.Sqrt(System.Math.Abs(System.Math.Pow(BallRadius, 2) - System.Math.Pow(pipeDiam2, 2))));
+                double theta1 = System.Math.Atan(pipeDiam2 / System.Math.Sqrt(System.Math.Abs(System.Math.Pow(BallDiameter, 2) - System.Math.Pow(pipeDiam2, 2))));
                 point1.Set(point2.X, point2.Y, point2.Z); //Refresh point 1 with the last point
-                point2.Set((BallRadius / 2) * System.Math.Cos(theta1), pipeDiam2 / 2, point1.Z);
+                point2.Set((BallDiameter / 2) * System.Math.Cos(theta1), pipeDiam2 / 2, point1.Z);
                 // The arc is centered on the origin and runs from the left pipe radius to the
                 // right pipe radius.
                 Arc3d arc = Graphics3D.CreateArc(new Position(0, 0, 0), new Vector(0, 0, -1), point1, point2);
@@ -216,9 +216,9 @@ if (this.partDataBasis == 2023)
                 // The stem diameter scales with body length. Example: a distance total of 0.4 gives
                 // 0.06.
                 double stemDiameter = 0.15 * (distance1 + distance2);
-                // The square root turns NaN when stemDiameter exceeds BallRadius. No Abs
+                // The square root turns NaN when stemDiameter exceeds BallDiameter. No Abs
                 // guard is applied here, unlike theta0 and theta1.
-                angle = System.Math.Atan(stemDiameter / (System.Math.Sqrt((System.Math.Pow(BallRadius, 2) - System.Math.Pow(stemDiameter, 2)))));
+                angle = System.Math.Atan(stemDiameter / (System.Math.Sqrt((System.Math.Pow(BallDiameter, 2) - System.Math.Pow(stemDiameter, 2)))));
 
                 Collection<Position> ValveBodyCone = new Collection<Position>();
                 // The bottom projection is built only for these bases. For 2023 only four outputs
@@ -226,7 +226,7 @@ if (this.partDataBasis == 2023)
                 if (partDataBasis == 1002 || partDataBasis == 1004 || partDataBasis == 1006 || partDataBasis == 1008 || partDataBasis == 1010)
                 {
                     //Operator
-                    ValveBodyCone.Add(new Position(-stemDiameter / 2, -BallRadius / 2 * System.Math.Cos(angle), 0));
+                    ValveBodyCone.Add(new Position(-stemDiameter / 2, -BallDiameter / 2 * System.Math.Cos(angle), 0));
                     // It reaches down to ConeHeight below the center line, which is either
                     // parValCenLineToBot or 0.65 × maxDiam.
                     ValveBodyCone.Add(new Position(-stemDiameter / 2, -ConeHeight, 0));
@@ -241,25 +241,25 @@ if (this.partDataBasis == 2023)
                     count = count + 1;
 
                 //Valve Body cone
-                stemDiameter = 0.4 * BallRadius;
+                stemDiameter = 0.4 * BallDiameter;
                 // The cover height defaults to 0.8 × maxDiam when parOffsetFrmValCen is 0: the test
                 // is against 0.000001, but CompareDoubleEqualTo's 1e-6 tolerance makes 0 match.
                 double ValveCoverOffset = !(UtilityFunctions.CompareDoubleEqualTo(parOffsetFrmValCen, 0.000001)) ? parOffsetFrmValCen : 1.6 * maxDiam / 2;
                 // The start point lies on the ball surface at the stem radius, so the stem meets
                 // the ball.
-                angle = System.Math.Atan(stemDiameter / (System.Math.Sqrt((System.Math.Pow(BallRadius, 2) - System.Math.Pow(stemDiameter, 2)))));
+                angle = System.Math.Atan(stemDiameter / (System.Math.Sqrt((System.Math.Pow(BallDiameter, 2) - System.Math.Pow(stemDiameter, 2)))));
                 ValveBodyCone.Clear();
                 // The profile steps from the stem radius out to a wider cap at 90% of the cover
                 // height, then closes on the axis at the full cover height.
-                ValveBodyCone.Add(new Position(-0.5 * stemDiameter, BallRadius / 2 * System.Math.Cos(angle), 0));
+                ValveBodyCone.Add(new Position(-0.5 * stemDiameter, BallDiameter / 2 * System.Math.Cos(angle), 0));
                 ValveBodyCone.Add(new Position(-0.5 * stemDiameter, 0.9 * ValveCoverOffset, 0));
                 ValveBodyCone.Add(new Position(-0.7 * stemDiameter, 0.9 * ValveCoverOffset, 0));
                 ValveBodyCone.Add(new Position(-0.7 * stemDiameter, ValveCoverOffset, 0));
                 ValveBodyCone.Add(new Position(0, ValveCoverOffset, 0));
 
                 LineString3d ValveCapConeLine = Graphics3D.CreateLineString(ValveBodyCone);
-                // This revolution is anchored at BallRadius/2 up the Y axis.
-                m_Physical.Outputs.Add(outputcoll[count], Graphics3D.CreateRevolution(ValveCapConeLine, new Vector(0, -1, 0), new Position(0, BallRadius / 2, 0), 2 * System.Math.PI, true));
+                // This revolution is anchored at BallDiameter/2 up the Y axis.
+                m_Physical.Outputs.Add(outputcoll[count], Graphics3D.CreateRevolution(ValveCapConeLine, new Vector(0, -1, 0), new Position(0, BallDiameter / 2, 0), 2 * System.Math.PI, true));
 
                 count = count + 1;
                 //Create the Nozzles
@@ -335,11 +335,11 @@ if (this.partDataBasis == 2023)
                 // This equals maxDiam and is recomputed here for the insulation block.
                 double InsulatedMaxDiam = (UtilityFunctions.CompareDoubleGreaterThan(System.Math.Max(pipeDiam, flangeDiam), System.Math.Max(pipeDiam2, flangeDiam2))) ? System.Math.Max(pipeDiam, flangeDiam) : System.Math.Max(pipeDiam2, flangeDiam2);
 
-                //computing  distance from valve center line to valve body bottom & used for BallRadius computing.
-                double ConeHeight2 = ((UtilityFunctions.CompareDoubleEqualTo(maxDiam, pipeDiam) || UtilityFunctions.CompareDoubleEqualTo(maxDiam, pipeDiam2)) ? InsulatedMaxDiam + 0.5 * (ConeHeight - InsulatedMaxDiam / 2) : InsulatedMaxDiam) + 2 * parInsulationThickness;
-                // if BallRadius is less than distance between the port centers, increase BallRadius based on distance between the port centers
-                if (UtilityFunctions.CompareDoubleLessThan(parFace1toCenter, ConeHeight2 / 2) || UtilityFunctions.CompareDoubleLessThan(parFace2toCenter, ConeHeight2 / 2))
-                    ConeHeight2 = 2 * ((UtilityFunctions.CompareDoubleLessThan(distance1, distance2) ? distance1 - flangeThick : distance2 - flangeThick)) + 2 * parInsulationThickness;
+                // The insulated ball diameter: the ball diameter rule again, plus twice the insulation thickness.
+                double InsBallDiameter = ((UtilityFunctions.CompareDoubleEqualTo(maxDiam, pipeDiam) || UtilityFunctions.CompareDoubleEqualTo(maxDiam, pipeDiam2)) ? InsulatedMaxDiam + 0.5 * (ConeHeight - InsulatedMaxDiam / 2) : InsulatedMaxDiam) + 2 * parInsulationThickness;
+                // if InsBallDiameter is less than distance between the port centers, increase InsBallDiameter based on distance between the port centers
+                if (UtilityFunctions.CompareDoubleLessThan(parFace1toCenter, InsBallDiameter / 2) || UtilityFunctions.CompareDoubleLessThan(parFace2toCenter, InsBallDiameter / 2))
+                    InsBallDiameter = 2 * ((UtilityFunctions.CompareDoubleLessThan(distance1, distance2) ? distance1 - flangeThick : distance2 - flangeThick)) + 2 * parInsulationThickness;
 
                 conicalOutCollection.Clear();
 
@@ -349,17 +349,17 @@ if (this.partDataBasis == 2023)
 
                 // Abs keeps the square root real when the insulated radius exceeds the insulated
                 // ball half-size.
-                angle = System.Math.Atan((pipeDiam / 2 + parInsulationThickness) / (System.Math.Sqrt(System.Math.Abs(System.Math.Pow(ConeHeight2 / 2, 2) - System.Math.Pow(pipeDiam / 2 + parInsulationThickness, 2)))));
+                angle = System.Math.Atan((pipeDiam / 2 + parInsulationThickness) / (System.Math.Sqrt(System.Math.Abs(System.Math.Pow(InsBallDiameter / 2, 2) - System.Math.Pow(pipeDiam / 2 + parInsulationThickness, 2)))));
 
-                conicalOutCollection.Add(Graphics3D.CreateLine(new Position(-distance1, pipeDiam / 2 + parInsulationThickness, 0), new Position(-ConeHeight2 / 2 * System.Math.Cos(angle), pipeDiam / 2 + parInsulationThickness, 0)));
+                conicalOutCollection.Add(Graphics3D.CreateLine(new Position(-distance1, pipeDiam / 2 + parInsulationThickness, 0), new Position(-InsBallDiameter / 2 * System.Math.Cos(angle), pipeDiam / 2 + parInsulationThickness, 0)));
 
-                angle = System.Math.Atan((pipeDiam2 / 2 + parInsulationThickness) / (System.Math.Sqrt(System.Math.Abs(System.Math.Pow(ConeHeight2 / 2, 2) - System.Math.Pow(pipeDiam2 / 2 + parInsulationThickness, 2)))));
+                angle = System.Math.Atan((pipeDiam2 / 2 + parInsulationThickness) / (System.Math.Sqrt(System.Math.Abs(System.Math.Pow(InsBallDiameter / 2, 2) - System.Math.Pow(pipeDiam2 / 2 + parInsulationThickness, 2)))));
                 // The arc end points use only the last angle, which is computed from port 2.
                 // The left end can therefore differ from where the previous line ended when the
                 // pipe diameters differ.
-                conicalOutCollection.Add(Graphics3D.CreateArc(new Position(0, 0, 0), new Vector(0, 0, -1), new Position(-ConeHeight2 / 2 * System.Math.Cos(angle), pipeDiam / 2 + parInsulationThickness, 0), new Position(ConeHeight2 / 2 * System.Math.Cos(angle), pipeDiam2 / 2 + parInsulationThickness, 0)));
+                conicalOutCollection.Add(Graphics3D.CreateArc(new Position(0, 0, 0), new Vector(0, 0, -1), new Position(-InsBallDiameter / 2 * System.Math.Cos(angle), pipeDiam / 2 + parInsulationThickness, 0), new Position(InsBallDiameter / 2 * System.Math.Cos(angle), pipeDiam2 / 2 + parInsulationThickness, 0)));
 
-                conicalOutCollection.Add(Graphics3D.CreateLine(new Position(ConeHeight2 / 2 * System.Math.Cos(angle), pipeDiam2 / 2 + parInsulationThickness, 0), new Position(distance2, pipeDiam2 / 2 + parInsulationThickness, 0)));
+                conicalOutCollection.Add(Graphics3D.CreateLine(new Position(InsBallDiameter / 2 * System.Math.Cos(angle), pipeDiam2 / 2 + parInsulationThickness, 0), new Position(distance2, pipeDiam2 / 2 + parInsulationThickness, 0)));
 
                 conicalOutCollection.Add(Graphics3D.CreateLine(new Position(distance2, pipeDiam2 / 2 + parInsulationThickness, 0), new Position(distance2, 0, 0)));
 
@@ -371,14 +371,14 @@ if (this.partDataBasis == 2023)
                 #region "Valve Operator cone & Valve Body cone additions"
                 // The stem diameter grows by twice the insulation thickness.
                 stemDiameter = 0.15 * (distance1 + distance2) + 2 * parInsulationThickness;
-                angle = System.Math.Atan(stemDiameter / (System.Math.Sqrt((System.Math.Pow(ConeHeight2, 2) - System.Math.Pow(stemDiameter, 2)))));
+                angle = System.Math.Atan(stemDiameter / (System.Math.Sqrt((System.Math.Pow(InsBallDiameter, 2) - System.Math.Pow(stemDiameter, 2)))));
                 ValveBodyCone.Clear();
                 // This matches the physical bottom projection, which exists only for the same
                 // bases.
                 if (partDataBasis == 1002 || partDataBasis == 1004 || partDataBasis == 1006 || partDataBasis == 1008 || partDataBasis == 1010)
                 {
                     //Operator
-                    ValveBodyCone.Add(new Position(-stemDiameter / 2, -ConeHeight2 / 2 * System.Math.Cos(angle), 0));
+                    ValveBodyCone.Add(new Position(-stemDiameter / 2, -InsBallDiameter / 2 * System.Math.Cos(angle), 0));
                     // The insulated bottom extends the physical ConeHeight by one insulation
                     // thickness.
                     ValveBodyCone.Add(new Position(-stemDiameter / 2, -(ConeHeight + parInsulationThickness), 0));
@@ -392,17 +392,17 @@ if (this.partDataBasis == 2023)
                 // This uses the same default rule as the physical cover, so the insulated top ends
                 // at the same height.
                 ValveCoverOffset = !(UtilityFunctions.CompareDoubleEqualTo(parOffsetFrmValCen, 0.000001)) ? parOffsetFrmValCen : 1.6 * maxDiam / 2;
-                angle = System.Math.Atan(stemDiameter / (System.Math.Sqrt((System.Math.Pow(ConeHeight2, 2) - System.Math.Pow(stemDiameter, 2)))));
+                angle = System.Math.Atan(stemDiameter / (System.Math.Sqrt((System.Math.Pow(InsBallDiameter, 2) - System.Math.Pow(stemDiameter, 2)))));
                 ValveBodyCone.Clear();
-                ValveBodyCone.Add(new Position(-0.5 * stemDiameter, ConeHeight2 / 2 * System.Math.Cos(angle), 0));
+                ValveBodyCone.Add(new Position(-0.5 * stemDiameter, InsBallDiameter / 2 * System.Math.Cos(angle), 0));
                 ValveBodyCone.Add(new Position(-0.5 * stemDiameter, 0.9 * ValveCoverOffset, 0));
                 ValveBodyCone.Add(new Position(-0.7 * stemDiameter, 0.9 * ValveCoverOffset, 0));
                 ValveBodyCone.Add(new Position(-0.7 * stemDiameter, ValveCoverOffset, 0));
                 ValveBodyCone.Add(new Position(0, ValveCoverOffset, 0));
                 LineString3d InsulatedValveCapConeLine = Graphics3D.CreateLineString(ValveBodyCone);
-                // This revolution is anchored at ConeHeight2/2 up the Y axis, matching the
-                // physical cap placed at BallRadius/2.
-                m_Insulation.Outputs.Add("InsulatedTopProjection", Graphics3D.CreateRevolution(InsulatedValveCapConeLine, new Vector(0, -1, 0), new Position(0, ConeHeight2 / 2, 0), 2 * System.Math.PI, true));
+                // This revolution is anchored at InsBallDiameter/2 up the Y axis, matching the
+                // physical cap placed at BallDiameter/2.
+                m_Insulation.Outputs.Add("InsulatedTopProjection", Graphics3D.CreateRevolution(InsulatedValveCapConeLine, new Vector(0, -1, 0), new Position(0, InsBallDiameter / 2, 0), 2 * System.Math.PI, true));
 
                 #endregion
 
