@@ -17,12 +17,12 @@ namespace Valnovex.SP3D.Content.Piping
         private void RunPDB455_456_2021_2046_2047(PipeComponent pipeComponent, SP3DConnection connection)
         {
             double port1Diameter = 0, port2Diameter = 0;
-            double port1Thickness = 0, port2Thickness = 0;
-            double port1W = 0, port1CA = 0, port2CA = 0, port2Diameter2 = 0, port2W = 0, port1Diameter2 = 0;
+            double port1FaceOffset = 0, port2FaceOffset = 0;
+            double port1FlangeThickness = 0, port1FlangeDiameter = 0, port2FlangeDiameter = 0, port2Depth = 0, port2FlangeThickness = 0, port1Depth = 0;
             try
             {
                 double temp = 0;
-                double temp1 = 0;
+                double axialPosition = 0;
                 // These zero-value checks cover only the parameters each basis needs. Basis 2021
                 // uses FacetoFace but never uses BodyDiameter.
                 if (partDataBasis == 455 || partDataBasis == 456)
@@ -35,7 +35,7 @@ namespace Valnovex.SP3D.Content.Piping
                 Origin = new Position();
                 Point = new Position();
 
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, out port1Diameter, out port1W, out port1CA, out port1Thickness, out port1Diameter2, true);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, out port1Diameter, out port1FlangeThickness, out port1FlangeDiameter, out port1FaceOffset, out port1Depth, true);
                 if (partDataBasis == 455 || partDataBasis == 456)
                 {
                     // Basis 456 has no vertical port offset, so the inlet stays on the pipe axis.
@@ -44,7 +44,7 @@ namespace Valnovex.SP3D.Content.Piping
 
 
                     Collection<Position> curveCenters = new Collection<Position>();
-                    UtilityFunctions.GetPipingPortData(2, pipeComponent, out port2Diameter, out port2W, out port2CA, out port2Thickness, out port2Diameter2, true);
+                    UtilityFunctions.GetPipingPortData(2, pipeComponent, out port2Diameter, out port2FlangeThickness, out port2FlangeDiameter, out port2FaceOffset, out port2Depth, true);
 
                     // Profile points in the XY plane are revolved about the X axis. The first and
                     // last points lie on the axis, so the revolution closes into a solid.
@@ -76,20 +76,20 @@ namespace Valnovex.SP3D.Content.Piping
                 else if (partDataBasis == 2021)
                 {
                     // Default major body diameter: 1.25 times the port diameter when the port is
-                    // larger than the CA value, otherwise CA. Example: port 0.1 and CA 0.08 give
-                    // 0.125. An explicit MajorBodyDiameter above 1e-6 overrides this default.
-                    double majorBodyDiameter = UtilityFunctions.CompareDoubleGreaterThan(port1Diameter,port1CA) ? 1.25*port1Diameter : port1CA;
+                    // larger than the flange diameter, otherwise the flange diameter. Example: port
+                    // 0.1 and flange 0.08 give 0.125. An explicit MajorBodyDiameter above 1e-6 overrides this default.
+                    double majorBodyDiameter = UtilityFunctions.CompareDoubleGreaterThan(port1Diameter,port1FlangeDiameter) ? 1.25*port1Diameter : port1FlangeDiameter;
                     parMajorBodyDiameter = UtilityFunctions.CompareDoubleGreaterThan(parMajorBodyDiameter, 0.000001) ? parMajorBodyDiameter : majorBodyDiameter;
 
                     Collection<Position> curveCenters = new Collection<Position>();
 
-                    curveCenters.Add(new Position(-(parFacetoFace / 2 - port1W), port1Diameter / 2, 0));
-                    curveCenters.Add(new Position(-(parFacetoFace / 2 - port1W) * 0.7, curveCenters[0].Y, 0));
-                    curveCenters.Add(new Position(-(parFacetoFace / 2 - port1W) / 2, curveCenters[1].Y + (parMajorBodyDiameter - port1Diameter) * 0.35, 0));
+                    curveCenters.Add(new Position(-(parFacetoFace / 2 - port1FlangeThickness), port1Diameter / 2, 0));
+                    curveCenters.Add(new Position(-(parFacetoFace / 2 - port1FlangeThickness) * 0.7, curveCenters[0].Y, 0));
+                    curveCenters.Add(new Position(-(parFacetoFace / 2 - port1FlangeThickness) / 2, curveCenters[1].Y + (parMajorBodyDiameter - port1Diameter) * 0.35, 0));
                     curveCenters.Add(new Position(0, parMajorBodyDiameter * 0.5, 0));
-                    curveCenters.Add(new Position((parFacetoFace / 2 - port1W) / 2, curveCenters[1].Y + (parMajorBodyDiameter - port1Diameter) * 0.35, 0));
-                    curveCenters.Add(new Position((parFacetoFace / 2 - port1W) * 0.7, curveCenters[0].Y, 0));
-                    curveCenters.Add(new Position(parFacetoFace / 2 - port1W, port1Diameter / 2, 0));
+                    curveCenters.Add(new Position((parFacetoFace / 2 - port1FlangeThickness) / 2, curveCenters[1].Y + (parMajorBodyDiameter - port1Diameter) * 0.35, 0));
+                    curveCenters.Add(new Position((parFacetoFace / 2 - port1FlangeThickness) * 0.7, curveCenters[0].Y, 0));
+                    curveCenters.Add(new Position(parFacetoFace / 2 - port1FlangeThickness, port1Diameter / 2, 0));
 
                     m_Physical.Outputs["Body"] = Graphics3D.CreateRevolution(Graphics3D.CreateBSplineCurve(6, curveCenters), new Vector(1, 0, 0), new Position(0, 0, 0), 2 * Math.PI, false);
 
@@ -100,10 +100,10 @@ namespace Valnovex.SP3D.Content.Piping
                     {
                         // For 2046, a zero OffsetFrmValCen defaults the operator height (temp) to
                         // 1.2 times the port diameter. A zero OffsetfromPort1 defaults the axial
-                        // position (temp1) to mid face-to-face. Both values position the handwheel
+                        // position (axialPosition) to mid face-to-face. Both values position the handwheel
                         // and size the mount boxes.
                         temp = UtilityFunctions.CompareDoubleEqualTo(parOffsetFrmValCen, 0) ? 1.2 * port1Diameter : parOffsetFrmValCen;
-                        temp1 = UtilityFunctions.CompareDoubleEqualTo(parOffsetfromPort1, 0) ? 0.5 * parFacetoFace : parOffsetfromPort1;
+                        axialPosition = UtilityFunctions.CompareDoubleEqualTo(parOffsetfromPort1, 0) ? 0.5 * parFacetoFace : parOffsetfromPort1;
                     }
                     else if (partDataBasis == 2047)
                     {
@@ -112,7 +112,7 @@ namespace Valnovex.SP3D.Content.Piping
                         // and Length2 = 0.5 give 0.1 + 0.75 * 0.4 = 0.4. The default axial
                         // position is 0.3 of face-to-face.
                         temp = UtilityFunctions.CompareDoubleEqualTo(parOffsetFrmValCen, 0) ? port1Diameter / 2 + 0.75 * (parLength2 - port1Diameter / 2) : parOffsetFrmValCen;
-                        temp1 = UtilityFunctions.CompareDoubleEqualTo(parOffsetfromPort1, 0) ? 0.3 * parFacetoFace : parOffsetfromPort1;
+                        axialPosition = UtilityFunctions.CompareDoubleEqualTo(parOffsetfromPort1, 0) ? 0.3 * parFacetoFace : parOffsetfromPort1;
                     }
                     Origin.Set(-parFacetoFace / 2, 0, 0);
                     Point.Set(parFacetoFace / 2, 0, 0);
@@ -131,7 +131,7 @@ namespace Valnovex.SP3D.Content.Piping
                     else if (partDataBasis == 2047)
                     {
                         boxThickness = 0.5 * (parLength2 - port1Diameter / 2);
-                        Origin.Set(-0.6 * parFacetoFace + temp1, port1Diameter / 2 - boxThickness / 2, 0.4 * port1Diameter);
+                        Origin.Set(-0.6 * parFacetoFace + axialPosition, port1Diameter / 2 - boxThickness / 2, 0.4 * port1Diameter);
                         Point.Set(Origin.X + 0.6 * parFacetoFace, Origin.Y + boxThickness, -0.4 * port1Diameter);
                     }
 
@@ -149,7 +149,7 @@ namespace Valnovex.SP3D.Content.Piping
                     if (partDataBasis == 2047)
                     {
                         baseWidth = parLength2 - port1Diameter / 2 - boxThickness / 2;
-                        Origin.Set(-0.5 * parFacetoFace + temp1, port1Diameter / 2 + boxThickness / 2, 0.3 * port1Diameter);
+                        Origin.Set(-0.5 * parFacetoFace + axialPosition, port1Diameter / 2 + boxThickness / 2, 0.3 * port1Diameter);
                         Point.Set(Origin.X + 0.4 * parFacetoFace, Origin.Y + baseWidth, -0.3 * port1Diameter);
                     }
                     m_Physical.Outputs["MountBox"] = Graphics3D.CreateBox(Origin, Point);
@@ -168,9 +168,9 @@ namespace Valnovex.SP3D.Content.Piping
                 if (partDataBasis == 455 || partDataBasis == 456)
                     handWheel = UtilityFunctions.CreateOperator(this, connection, pipeComponent, new Position(0, 0, 0), new Vector(Math.Cos(parHandwheelAngle), 0, Math.Sin(parHandwheelAngle)), new Vector(0, 1, 0));
                 else if (partDataBasis == 2046)
-                    handWheel = UtilityFunctions.CreateOperator(this, connection, pipeComponent, new Position(-parFacetoFace / 2 + temp1, temp, 0), new Vector(Math.Cos(parHandwheelAngle), 0, Math.Sin(parHandwheelAngle)), new Vector(0, 1, 0));
+                    handWheel = UtilityFunctions.CreateOperator(this, connection, pipeComponent, new Position(-parFacetoFace / 2 + axialPosition, temp, 0), new Vector(Math.Cos(parHandwheelAngle), 0, Math.Sin(parHandwheelAngle)), new Vector(0, 1, 0));
                 else if (partDataBasis == 2047)
-                    handWheel = UtilityFunctions.CreateOperator(this, connection, pipeComponent, new Position(-parFacetoFace / 2 + temp1, temp, 0), new Vector(Math.Sin(parHandwheelAngle), Math.Cos(parHandwheelAngle), 0), new Vector(-Math.Cos(parHandwheelAngle), Math.Sin(parHandwheelAngle), 0));
+                    handWheel = UtilityFunctions.CreateOperator(this, connection, pipeComponent, new Position(-parFacetoFace / 2 + axialPosition, temp, 0), new Vector(Math.Sin(parHandwheelAngle), Math.Cos(parHandwheelAngle), 0), new Vector(-Math.Cos(parHandwheelAngle), Math.Sin(parHandwheelAngle), 0));
 
                 if (handWheel != null)
                 {
@@ -181,15 +181,15 @@ namespace Valnovex.SP3D.Content.Piping
                         if (partDataBasis == 2046)
                             handWheel.SetPropertyValue(temp, "IJUAOffsetFrmValCen", "OffsetFrmValCen");
                         else if (partDataBasis == 2047)
-                            handWheel.SetPropertyValue(parFacetoFace / 2 - temp1, "IJUAOffsetFrmValCen", "OffsetFrmValCen");
+                            handWheel.SetPropertyValue(parFacetoFace / 2 - axialPosition, "IJUAOffsetFrmValCen", "OffsetFrmValCen");
                     }
                     m_Physical.Outputs["ValveOperator"] = handWheel;
                 }
 
-                // The insulation section below recomputes its own sizes and reuses temp, temp1,
+                // The insulation section below recomputes its own sizes and reuses temp, axialPosition,
                 // Origin and Point. Port 2 data is read here (455/456 read it before the body
                 // too), so the port2 variables keep their zero starting values until then.
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, out port2Diameter, out port2W, out port2CA, out port2Thickness, out port2Diameter2, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, out port2Diameter, out port2FlangeThickness, out port2FlangeDiameter, out port2FaceOffset, out port2Depth, true);
 
                 if (partDataBasis == 455 || partDataBasis == 456)
                 {
@@ -202,7 +202,7 @@ namespace Valnovex.SP3D.Content.Piping
                 {
                     // The same default as the physical body, recomputed so the insulation cylinder
                     // wraps the body diameter that was actually drawn.
-                    double majorBodyDiameter = UtilityFunctions.CompareDoubleGreaterThan(port1Diameter, port1CA) ? 1.25 * port1Diameter : port1CA;
+                    double majorBodyDiameter = UtilityFunctions.CompareDoubleGreaterThan(port1Diameter, port1FlangeDiameter) ? 1.25 * port1Diameter : port1FlangeDiameter;
                     parMajorBodyDiameter = UtilityFunctions.CompareDoubleGreaterThan(parMajorBodyDiameter,0.000001) ? parMajorBodyDiameter : majorBodyDiameter;
                     double diameter = parMajorBodyDiameter + 2 * parInsulationThickness;
                     Origin.Set(-parFacetoFace / 2, 0, 0);
@@ -211,13 +211,13 @@ namespace Valnovex.SP3D.Content.Piping
                     m_Insulation.Outputs["InsulatedBody"] = Graphics3D.CreateCylinder(Origin, Point, diameter, true);
 
 
-                    diameter = Math.Max(port1Diameter, port1CA) + 2 * parInsulationThickness;
-                    // Half-length of each insulated end is the end width plus the insulation
-                    // thickness. When the width is zero, only 0.0001 is used, so the end cylinder
+                    diameter = Math.Max(port1Diameter, port1FlangeDiameter) + 2 * parInsulationThickness;
+                    // Half-length of each insulated end is the flange thickness plus the insulation
+                    // thickness. When the thickness is zero, only 0.0001 is used, so the end cylinder
                     // is not zero length. It is capped at half the face-to-face so the two ends
-                    // meet at most at the centre. Example: width 0.05, insulation 0.025 and
+                    // meet at most at the centre. Example: thickness 0.05, insulation 0.025 and
                     // face-to-face 0.3 give 0.075.
-                    temp = port1W + (UtilityFunctions.CompareDoubleEqualTo(port1W, 0) ? 0.0001 : parInsulationThickness);
+                    temp = port1FlangeThickness + (UtilityFunctions.CompareDoubleEqualTo(port1FlangeThickness, 0) ? 0.0001 : parInsulationThickness);
                     if (UtilityFunctions.CompareDoubleGreaterThan(temp, parFacetoFace / 2))
                         temp = parFacetoFace / 2;
 
@@ -236,7 +236,7 @@ namespace Valnovex.SP3D.Content.Piping
                     if (partDataBasis == 2046)
                     {
                         temp = UtilityFunctions.CompareDoubleEqualTo(parOffsetFrmValCen, 0) ? 1.2 * port1Diameter : parOffsetFrmValCen;
-                        temp1 = UtilityFunctions.CompareDoubleEqualTo(parOffsetfromPort1, 0) ? 0.5 * parFacetoFace : parOffsetfromPort1;
+                        axialPosition = UtilityFunctions.CompareDoubleEqualTo(parOffsetfromPort1, 0) ? 0.5 * parFacetoFace : parOffsetfromPort1;
                     }
                     else if (partDataBasis == 2047)
                     {
@@ -245,22 +245,22 @@ namespace Valnovex.SP3D.Content.Piping
                         // and Length2 = 0.5 this gives 0.2 here and 0.4 above. temp does not feed
                         // the 2047 insulation boxes, which use parLength2 directly.
                         temp = UtilityFunctions.CompareDoubleEqualTo(parOffsetFrmValCen, 0) ? (parLength2 - port1Diameter / 2) / 2 : parOffsetFrmValCen;
-                        temp1 = UtilityFunctions.CompareDoubleEqualTo(parOffsetfromPort1, 0) ? 0.3 * parFacetoFace : parOffsetfromPort1;
+                        axialPosition = UtilityFunctions.CompareDoubleEqualTo(parOffsetfromPort1, 0) ? 0.3 * parFacetoFace : parOffsetfromPort1;
                     }
 
-                    // A zero end width is replaced with 0.0001 before it is added to the
+                    // A zero flange thickness is replaced with 0.0001 before it is added to the
                     // insulation thickness. The variable is overwritten here, so it must not be
-                    // reused later as the real port width.
-                    port1W = UtilityFunctions.CompareDoubleEqualTo(port1W, 0) ? 0.0001 : port1W;
-                    double diameter = Math.Max(port1Diameter, port1CA) + 2 * parInsulationThickness;
+                    // reused later as the real flange thickness.
+                    port1FlangeThickness = UtilityFunctions.CompareDoubleEqualTo(port1FlangeThickness, 0) ? 0.0001 : port1FlangeThickness;
+                    double diameter = Math.Max(port1Diameter, port1FlangeDiameter) + 2 * parInsulationThickness;
                     Origin.Set(-parFacetoFace / 2, 0, 0);
-                    Point.Set(-parFacetoFace / 2 + port1W + parInsulationThickness, 0, 0);
+                    Point.Set(-parFacetoFace / 2 + port1FlangeThickness + parInsulationThickness, 0, 0);
                     m_Insulation.Outputs["InsNozzle1"] = Graphics3D.CreateCylinder(Origin, Point, diameter, true);
 
-                    port2W = UtilityFunctions.CompareDoubleEqualTo(port2W, 0) ? 0.0001 : port2W;
-                    diameter = Math.Max(port2Diameter, port2CA) + 2 * parInsulationThickness;
+                    port2FlangeThickness = UtilityFunctions.CompareDoubleEqualTo(port2FlangeThickness, 0) ? 0.0001 : port2FlangeThickness;
+                    diameter = Math.Max(port2Diameter, port2FlangeDiameter) + 2 * parInsulationThickness;
                     Origin.Set(parFacetoFace / 2, 0, 0);
-                    Point.Set(parFacetoFace / 2 - port2W - parInsulationThickness, 0, 0);
+                    Point.Set(parFacetoFace / 2 - port2FlangeThickness - parInsulationThickness, 0, 0);
                     m_Insulation.Outputs["InsNozzle2"] = Graphics3D.CreateCylinder(Origin, Point, diameter, true);
 
                     diameter = Math.Max(port1Diameter, port2Diameter) + 2 * parInsulationThickness;
@@ -281,7 +281,7 @@ namespace Valnovex.SP3D.Content.Piping
                     else if (partDataBasis == 2047)
                     {
                         boxThickness = 0.5 * (parLength2 - port1Diameter / 2);
-                        Origin.Set(-0.6 * parFacetoFace + temp1 - parInsulationThickness, port1Diameter / 2 - boxThickness / 2, 0.4 * port1Diameter + parInsulationThickness);
+                        Origin.Set(-0.6 * parFacetoFace + axialPosition - parInsulationThickness, port1Diameter / 2 - boxThickness / 2, 0.4 * port1Diameter + parInsulationThickness);
                         Point.Set(Origin.X + 0.6 * parFacetoFace + parInsulationThickness, Origin.Y + boxThickness + parInsulationThickness, -0.4 * port1Diameter - parInsulationThickness);
                     }
 
@@ -297,7 +297,7 @@ namespace Valnovex.SP3D.Content.Piping
                     if (partDataBasis == 2047)
                     {
                         baseWidth = parLength2 - port1Diameter / 2 - boxThickness / 2;
-                        Origin.Set(-0.5 * parFacetoFace + temp1 - parInsulationThickness, port1Diameter / 2 + boxThickness / 2, 0.3 * port1Diameter + parInsulationThickness);
+                        Origin.Set(-0.5 * parFacetoFace + axialPosition - parInsulationThickness, port1Diameter / 2 + boxThickness / 2, 0.3 * port1Diameter + parInsulationThickness);
                         Point.Set(Origin.X + 0.4 * parFacetoFace + parInsulationThickness, Origin.Y + baseWidth + parInsulationThickness, -0.3 * port1Diameter - parInsulationThickness);
                     }
 
