@@ -22,8 +22,8 @@ namespace Valnovex.SP3D.Content.Piping
         void RunPDB2268(PipeComponent pipeComponent, SP3DConnection connection)
         {
             double flangeThickness = 0, boreDiameter = 0;
-            double end1Diameter = 0, end2Diameter = 0;
-            double endPreparation = 0;
+            double flangeDiameter = 0, depth = 0;
+            double faceOffset = 0;
 
             try
             {
@@ -31,7 +31,7 @@ namespace Valnovex.SP3D.Content.Piping
                 UtilityFunctions.CheckParameterForZeroValues(this, "FacetoFace", "HeightFrmValCen");
 
                 // Get the Flange data from SP3D
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref boreDiameter, ref flangeThickness, ref end1Diameter, ref endPreparation, ref end2Diameter, true); // Gets PortData
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref boreDiameter, ref flangeThickness, ref flangeDiameter, ref faceOffset, ref depth, true); // Gets PortData
 
                 Collection<ICurve> curveCollection = new Collection<ICurve>();
 
@@ -44,12 +44,12 @@ namespace Valnovex.SP3D.Content.Piping
                 curveCollection.Add(line);
 
                 //Create the Elliptical Arc of the Valve 
-                double minorRadius = (0.70 * parHeightFrmValCen - 0.5 * boreDiameter) / (0.35 * parFacetoFace);
+                double axisRatio = (0.70 * parHeightFrmValCen - 0.5 * boreDiameter) / (0.35 * parFacetoFace);
 
                 // Half an ellipse centred on the bore edge, spanning x = -0.35 to +0.35 of
                 // FacetoFace, so it joins the end of the first line and the start of the second
                 // and the string stays continuous.
-                EllipticalArc3d ellArc = Graphics3D.CreateEllipticalArc(new Position(0, boreDiameter / 2, 0), new Vector(0, 0, -1), new Vector(0.35 * parFacetoFace, 0, 0), minorRadius, Math.PI, Math.PI);
+                EllipticalArc3d ellArc = Graphics3D.CreateEllipticalArc(new Position(0, boreDiameter / 2, 0), new Vector(0, 0, -1), new Vector(0.35 * parFacetoFace, 0, 0), axisRatio, Math.PI, Math.PI);
 
                 curveCollection.Add(ellArc);
 
@@ -108,9 +108,9 @@ namespace Valnovex.SP3D.Content.Piping
                 // The ratio is recomputed against the capped axis, so the arc's apex still sits at
                 // 0.70 * HeightFrmValCen + insulation above the bore edge, whichever semi-axis
                 // wins.
-                minorRadius = (0.70 * parHeightFrmValCen - 0.5 * boreDiameter + parInsulationThickness) / minorAxis;
+                axisRatio = (0.70 * parHeightFrmValCen - 0.5 * boreDiameter + parInsulationThickness) / minorAxis;
 
-                ellArc = Graphics3D.CreateEllipticalArc(new Position(0, boreDiameter / 2, 0), new Vector(0, 0, -1), new Vector(minorAxis, 0, 0), minorRadius, Math.PI, Math.PI);
+                ellArc = Graphics3D.CreateEllipticalArc(new Position(0, boreDiameter / 2, 0), new Vector(0, 0, -1), new Vector(minorAxis, 0, 0), axisRatio, Math.PI, Math.PI);
 
                 curveCollection.Add(ellArc);
 
@@ -128,7 +128,7 @@ namespace Valnovex.SP3D.Content.Piping
                 //Create the Valve body by revolving the complex string on the x axis
                 m_Insulation.Outputs.Add("InsulatedBody", Graphics3D.CreateRevolution
                     (Graphics3D.CreateComplexString(new Position(-0.5 * parFacetoFace + flangeThickness, boreDiameter / 2 + parInsulationThickness, 0),
-                            curveCollection), new Vector(1, 0, 0), new Position(0, 0, 0), 2 * Math.PI, true)); ;
+                            curveCollection), new Vector(1, 0, 0), new Position(0, 0, 0), 2 * Math.PI, true));
 
                 //Create the Top Cylinder
 
@@ -161,12 +161,12 @@ namespace Valnovex.SP3D.Content.Piping
                     // Port 1 data is still in the shared variables here; port 2 data replaces it
                     // below, so this cylinder has to be built before the second GetPipingPortData
                     // call.
-                    m_Insulation.Outputs.Add("Port1Ins", Graphics3D.CreateCylinder(topCenter, bottomCenter, Math.Max(boreDiameter, end1Diameter) + 2 * parInsulationThickness, true));
+                    m_Insulation.Outputs.Add("Port1Ins", Graphics3D.CreateCylinder(topCenter, bottomCenter, Math.Max(boreDiameter, flangeDiameter) + 2 * parInsulationThickness, true));
                 }
 
-                // Overwrites boreDiameter, flangeThickness and the end diameters with port 2
+                // Overwrites boreDiameter, flangeThickness and flangeDiameter with port 2
                 // values; everything after this line uses port 2 data.
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref boreDiameter, ref flangeThickness, ref end1Diameter, ref endPreparation, ref end2Diameter, true); // Gets PortData
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref boreDiameter, ref flangeThickness, ref flangeDiameter, ref faceOffset, ref depth, true); // Gets PortData
 
                 //Create the Insulated Port cylinder for port 2
                 if (UtilityFunctions.CompareDoubleGreaterThan(flangeThickness, 0.000001) == true)
@@ -174,7 +174,7 @@ namespace Valnovex.SP3D.Content.Piping
                     topCenter.Set(0.5 * parFacetoFace, 0, 0);
                     bottomCenter.Set(0.5 * parFacetoFace - flangeThickness - parInsulationThickness, 0, 0);
 
-                    m_Insulation.Outputs.Add("Port2Ins", Graphics3D.CreateCylinder(topCenter, bottomCenter, Math.Max(boreDiameter, end1Diameter) + 2 * parInsulationThickness, true));
+                    m_Insulation.Outputs.Add("Port2Ins", Graphics3D.CreateCylinder(topCenter, bottomCenter, Math.Max(boreDiameter, flangeDiameter) + 2 * parInsulationThickness, true));
                 }
             }
 
@@ -197,8 +197,8 @@ namespace Valnovex.SP3D.Content.Piping
         /// <param name="connection"></param>
         void RunPDB2269(PipeComponent pipeComponent, SP3DConnection connection)
         {
-            double end1FlangeThick = 0, end1BoreDiameter = 0, end1Diameter = 0, end1CapTol = 0;
-            double end2FlangeThick = 0, end2BoreDiameter = 0, end2Diameter = 0, end2CapTol = 0;
+            double end1FlangeThick = 0, end1BoreDiameter = 0, faceOffset = 0, end1FlangeDiameter = 0;
+            double end2FlangeThick = 0, end2BoreDiameter = 0, depth = 0, end2FlangeDiameter = 0;
             double centerToEnd;
             int iCount;
 
@@ -208,11 +208,11 @@ namespace Valnovex.SP3D.Content.Piping
                 UtilityFunctions.CheckParameterForZeroValues(this, "FacetoFace", "Height");
 
                 // Get the Flange data from SP3D
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref end1BoreDiameter, ref end1FlangeThick, ref end1CapTol, ref end1Diameter, ref end2Diameter, true); 
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref end1BoreDiameter, ref end1FlangeThick, ref end1FlangeDiameter, ref faceOffset, ref depth, true); 
 
-                // end1Diameter and end2Diameter are overwritten by this call, so only bore, flange
-                // thickness and the third value are kept per end.
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref end2BoreDiameter, ref end2FlangeThick, ref end2CapTol, ref end1Diameter, ref end2Diameter, true);
+                // faceOffset and depth are overwritten by this call, so only bore, flange
+                // thickness and flange diameter are kept per end.
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref end2BoreDiameter, ref end2FlangeThick, ref end2FlangeDiameter, ref faceOffset, ref depth, true);
 
                 // The body length between the two flange faces. Example: FacetoFace 0.5, flanges
                 // 0.03 and 0.03 give 0.44, and the body cylinder spans ±0.176.
@@ -312,19 +312,19 @@ namespace Valnovex.SP3D.Content.Piping
             iCount++;
 
             //Insulated  Port 1
-            if ((UtilityFunctions.CompareDoubleEqualTo(end1CapTol, 0.0) == false) && (UtilityFunctions.CompareDoubleEqualTo(end1FlangeThick, 0.0) == false))
+            if ((UtilityFunctions.CompareDoubleEqualTo(end1FlangeDiameter, 0.0) == false) && (UtilityFunctions.CompareDoubleEqualTo(end1FlangeThick, 0.0) == false))
             {
                 topCenter.Set(-parFacetoFace / 2, 0, 0);
                 bottomCenter.Set(-parFacetoFace / 2 + end1FlangeThick + parInsulationThickness, 0, 0);
-                m_Insulation.Outputs.Add("CheckValve_" + iCount, Graphics3D.CreateCylinder(topCenter, bottomCenter, end1CapTol + 2 * parInsulationThickness, true));
+                m_Insulation.Outputs.Add("CheckValve_" + iCount, Graphics3D.CreateCylinder(topCenter, bottomCenter, end1FlangeDiameter + 2 * parInsulationThickness, true));
                 iCount++;
             }
             //Insulated  Port 2
-            if ((UtilityFunctions.CompareDoubleEqualTo(end2CapTol, 0.0) == false) && (UtilityFunctions.CompareDoubleEqualTo(end2FlangeThick, 0.0) == false))
+            if ((UtilityFunctions.CompareDoubleEqualTo(end2FlangeDiameter, 0.0) == false) && (UtilityFunctions.CompareDoubleEqualTo(end2FlangeThick, 0.0) == false))
             {
                 topCenter.Set(parFacetoFace / 2, 0, 0);
                 bottomCenter.Set(parFacetoFace / 2 - (end2FlangeThick) - parInsulationThickness, 0, 0);
-                m_Insulation.Outputs.Add("CheckValve_" + iCount, Graphics3D.CreateCylinder(topCenter, bottomCenter, end2CapTol + 2 * parInsulationThickness, true));
+                m_Insulation.Outputs.Add("CheckValve_" + iCount, Graphics3D.CreateCylinder(topCenter, bottomCenter, end2FlangeDiameter + 2 * parInsulationThickness, true));
             }
             }
 
@@ -346,8 +346,8 @@ namespace Valnovex.SP3D.Content.Piping
         /// <param name="connection"></param>
         void RunPDB2270(PipeComponent pipeComponent, SP3DConnection connection)
         {
-            double end1FlangeThick = 0, end1BoreDiameter = 0, end1Diameter = 0, end1CapTol = 0;
-            double end2FlangeThick = 0, end2BoreDiameter = 0, end2Diameter = 0, end2CapTol = 0;
+            double end1FlangeThick = 0, end1BoreDiameter = 0, faceOffset = 0, end1FlangeDiameter = 0;
+            double end2FlangeThick = 0, end2BoreDiameter = 0, depth = 0, end2FlangeDiameter = 0;
             double centerToEnd;
             int iCount;
 
@@ -357,9 +357,9 @@ namespace Valnovex.SP3D.Content.Piping
                 UtilityFunctions.CheckParameterForZeroValues(this, "FacetoFace", "Height");
 
                 // Get the Flange data from SP3D
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref end1BoreDiameter, ref end1FlangeThick, ref end1CapTol, ref end1Diameter, ref end2Diameter, true); // Gets PortData
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref end1BoreDiameter, ref end1FlangeThick, ref end1FlangeDiameter, ref faceOffset, ref depth, true); // Gets PortData
 
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref end2BoreDiameter, ref end2FlangeThick, ref end2CapTol, ref end1Diameter, ref end2Diameter, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref end2BoreDiameter, ref end2FlangeThick, ref end2FlangeDiameter, ref faceOffset, ref depth, true);
 
                 // The body length between the two flange faces, as in the ball type. Example:
                 // FacetoFace 0.6, flanges 0.04 each give 0.52.
@@ -380,7 +380,7 @@ namespace Valnovex.SP3D.Content.Piping
                 iCount = 1;
                 if (UtilityFunctions.CompareDoubleEqualTo(parPlugDiameter, 0.0) == false)
                 {
-                    topCenter.Set(0.25 * centerToEnd, 0.4 * parHeight, 0); ;
+                    topCenter.Set(0.25 * centerToEnd, 0.4 * parHeight, 0);
                     bottomCenter.Set(0.25 * centerToEnd, 0.5 * parHeight, 0);
                     m_Physical.Outputs.Add("CheckValve_" + iCount, Graphics3D.CreateCylinder(topCenter, bottomCenter, parPlugDiameter, true));
                     iCount++;
@@ -423,7 +423,7 @@ namespace Valnovex.SP3D.Content.Piping
             iCount = 1;
             if (UtilityFunctions.CompareDoubleEqualTo(parPlugDiameter, 0.0) == false)
             {
-                topCenter.Set(0.25 * centerToEnd, 0.4 * parHeight, 0); ;
+                topCenter.Set(0.25 * centerToEnd, 0.4 * parHeight, 0);
                 bottomCenter.Set(0.25 * centerToEnd, 0.5 * parHeight + parInsulationThickness, 0);
                 m_Insulation.Outputs.Add("CheckValve_" + iCount, Graphics3D.CreateCylinder(topCenter, bottomCenter, parPlugDiameter + 2 * parInsulationThickness, true));
                 iCount++;
@@ -449,19 +449,19 @@ namespace Valnovex.SP3D.Content.Piping
             iCount++;
 
             //Insulated  Port 1
-            if ((UtilityFunctions.CompareDoubleEqualTo(end1CapTol, 0.0) == false) && (UtilityFunctions.CompareDoubleEqualTo(end1FlangeThick, 0.0) == false))
+            if ((UtilityFunctions.CompareDoubleEqualTo(end1FlangeDiameter, 0.0) == false) && (UtilityFunctions.CompareDoubleEqualTo(end1FlangeThick, 0.0) == false))
             {
                 topCenter.Set(-parFacetoFace / 2, 0, 0);
                 bottomCenter.Set(-parFacetoFace / 2 + end1FlangeThick + parInsulationThickness, 0, 0);
-                m_Insulation.Outputs.Add("CheckValve_" + iCount, Graphics3D.CreateCylinder(topCenter, bottomCenter, end1CapTol + 2 * parInsulationThickness, true));
+                m_Insulation.Outputs.Add("CheckValve_" + iCount, Graphics3D.CreateCylinder(topCenter, bottomCenter, end1FlangeDiameter + 2 * parInsulationThickness, true));
                 iCount++;
             }
             //Insulated  Port 2
-            if ((UtilityFunctions.CompareDoubleEqualTo(end2CapTol, 0.0) == false) && (UtilityFunctions.CompareDoubleEqualTo(end2FlangeThick, 0.0) == false))
+            if ((UtilityFunctions.CompareDoubleEqualTo(end2FlangeDiameter, 0.0) == false) && (UtilityFunctions.CompareDoubleEqualTo(end2FlangeThick, 0.0) == false))
             {
                 topCenter.Set(parFacetoFace / 2, 0, 0);
                 bottomCenter.Set(parFacetoFace / 2 - (end2FlangeThick) - parInsulationThickness, 0, 0);
-                m_Insulation.Outputs.Add("CheckValve_" + iCount, Graphics3D.CreateCylinder(topCenter, bottomCenter, end2CapTol + 2 * parInsulationThickness, true));
+                m_Insulation.Outputs.Add("CheckValve_" + iCount, Graphics3D.CreateCylinder(topCenter, bottomCenter, end2FlangeDiameter + 2 * parInsulationThickness, true));
             }
 
             }
