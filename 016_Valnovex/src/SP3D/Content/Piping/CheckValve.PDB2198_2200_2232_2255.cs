@@ -20,7 +20,7 @@ namespace Valnovex.SP3D.Content.Piping
         void RunPDB2198(PipeComponent pipeComponent, SP3DConnection connection)
         {
             // Inputs/Outputs
-            double D1 = 0, W1 = 0, TK1 = 0, X = 0, CptOffset = 0;
+            double D1 = 0, W1 = 0, TK1 = 0, X = 0, Depth = 0;
 
             try
             {
@@ -28,7 +28,7 @@ namespace Valnovex.SP3D.Content.Piping
                 // down.
                 UtilityFunctions.CheckParameterForZeroValues(this, "FacetoFace", "Diameter");
 
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref D1, ref W1, ref TK1, ref X, ref CptOffset);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref D1, ref W1, ref TK1, ref X, ref Depth);
 
                 // for Bodies 
                 Position Pport1 = new Position(-0.25 * parFacetoFace + W1, 0, 0);
@@ -100,8 +100,7 @@ namespace Valnovex.SP3D.Content.Piping
                 // axis up with the inclined stem. The handwheel angle is then applied as a spin
                 // about that stem axis.
                 opOrientation.Rotate(-(Math.PI / 2.0 - angle), new Vector(0, 0, 1));
-                double opRotation = parHandwheelAngle;
-                opOrientation.Rotate(opRotation, opOrientation.YAxis);
+                opOrientation.Rotate(parHandwheelAngle, opOrientation.YAxis);
                 // The operator's X direction is taken from the first three matrix entries of the
                 // rotated frame.
                 Vector x = new Vector(opOrientation.GetIndexValue(0), opOrientation.GetIndexValue(1), opOrientation.GetIndexValue(2));
@@ -161,14 +160,14 @@ namespace Valnovex.SP3D.Content.Piping
         void RunPDB2200(PipeComponent pipeComponent, SP3DConnection connection)
         {
             // Inputs/Outputs
-            double D1 = 0, W1 = 0, TK1 = 0, X = 0, CptOffset = 0;
+            double D1 = 0, W1 = 0, TK1 = 0, X = 0, Depth = 0;
 
             try
             {
                 // Width must be non-zero because it sets the mid-body radius and the length of the
                 // cross cylinder.
                 UtilityFunctions.CheckParameterForZeroValues(this, "FacetoFace", "Diameter", "Width");
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref D1, ref W1, ref TK1, ref X, ref CptOffset);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref D1, ref W1, ref TK1, ref X, ref Depth);
 
                 // Body
                 Circle3d circle1 = Graphics3D.CreateCircle(new Position(-0.4 * parFacetoFace, 0, 0), new Vector(1, 0, 0), 0.7 * D1);
@@ -269,7 +268,7 @@ namespace Valnovex.SP3D.Content.Piping
                     coneNumberStartOutput++;
                 }
                 // PORT 2
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref D1, ref W1, ref TK1, ref X, ref CptOffset);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref D1, ref W1, ref TK1, ref X, ref Depth);
                 if (!UtilityFunctions.CompareDoubleEqualTo(X, 0) && !UtilityFunctions.CompareDoubleEqualTo(W1, 0))
                 {
                     // StroakingCone:-THIS OUTPUT WILL BE CREATED BASED ON VALUES OF WALL THICKNESS (W1),(TK1), AND OFFSET VALUE (X)
@@ -293,7 +292,7 @@ namespace Valnovex.SP3D.Content.Piping
         void RunPDB2232(PipeComponent pipeComponent, SP3DConnection connection)
         {
             // Inputs/Outputs
-            double D1 = 0, W1 = 0, TK1 = 0, X = 0, CptOffset = 0;
+            double D1 = 0, W1 = 0, TK1 = 0, X = 0, Depth = 0;
 
             try
             {
@@ -303,7 +302,7 @@ namespace Valnovex.SP3D.Content.Piping
                 // A zero Diameter falls back to half the face-to-face. For example, FacetoFace =
                 // 300 gives a vertical cylinder 150 across.
                 double xyDia = UtilityFunctions.CompareDoubleEqualTo(parDiameter, 0) ? (0.5 * parFacetoFace) : parDiameter;
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref D1, ref W1, ref TK1, ref X, ref CptOffset);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref D1, ref W1, ref TK1, ref X, ref Depth);
 
                 // output 1 - Left cone 
                 Position Pport1 = new Position(-0.5 * parFacetoFace + W1, 0, 0);
@@ -356,7 +355,7 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // This reloads the variables with port 2's data, which is needed because the two
                 // ports can differ.
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref D1, ref W1, ref TK1, ref X, ref CptOffset);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref D1, ref W1, ref TK1, ref X, ref Depth);
                 // port2 insulating cyclinder - THIS OUTPUT WILL BE CREATED BASED ON VALUES OF WALL THICKNESS (W1),(TK1),AND OFFSET VALUE (X)
                 if (UtilityFunctions.CompareDoubleGreaterThan(W1, 1E-6))
                 {
@@ -378,7 +377,7 @@ namespace Valnovex.SP3D.Content.Piping
         void RunPDB2255(PipeComponent pipeComponent, SP3DConnection connection)
         {
             // Inputs/Outputs
-            double D1 = 0, W1 = 0, TK1 = 0, X = 0, CptOffset = 0;
+            double D1 = 0, W1 = 0, TK1 = 0, X = 0, Depth = 0;
 
             try
             {
@@ -386,7 +385,7 @@ namespace Valnovex.SP3D.Content.Piping
                 UtilityFunctions.CheckParameterForZeroValues(this, "FacetoFace");
 
                 // Geting port 1 parameters values.  Ignore return value
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref D1, ref W1, ref TK1, ref X, ref CptOffset);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref D1, ref W1, ref TK1, ref X, ref Depth);
 
                 // A zero Height falls back to 1.1·TK1. This puts the web top at 0.6·TK1 above the
                 // axis.
@@ -446,7 +445,7 @@ namespace Valnovex.SP3D.Content.Piping
                 }
 
                 // From here on, D1, W1 and TK1 hold port 2's values.
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref D1, ref W1, ref TK1, ref X, ref CptOffset);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref D1, ref W1, ref TK1, ref X, ref Depth);
 
                 if (UtilityFunctions.CompareDoubleGreaterThan(W1, 1E-6))
                 {
