@@ -18,40 +18,37 @@ namespace Valnovex.SP3D.Content.Piping
         {
             #region PortData
 
-            double port1FlangeDia = 0.0, port1Thickness = 0.0;
-            double port1HydraulicDia = 0.0;
-            double cptOffset = 0, cptWeld = 0, height = 0;
+            double port1PipeDia = 0.0, port1Thickness = 0.0;
+            double port1FlangeDia = 0.0;
+            double cptOffset = 0, depth = 0, height = 0;
 
             #endregion
 
             try
             {
-                string[] paramsArray ={               
-                                              "FacetoFace"                
-                                             };
-                UtilityFunctions.CheckParameterForZeroValues(this, paramsArray);
+                UtilityFunctions.CheckParameterForZeroValues(this, "FacetoFace");
 
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref port1FlangeDia, ref port1Thickness, ref port1HydraulicDia, ref cptOffset, ref cptWeld, true);
-                int terminationClass = (pipeComponent.PortDefinitions[1] as PipePortDef).TerminationSubClass;
-                // Default height is 0.9 of the hydraulic diameter (0.2 gives 0.18). Only with
-                // termination subclass 15 and no usable hydraulic diameter is it 1.05 of the
-                // flange diameter instead. A non-zero parHeight always wins.
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref port1PipeDia, ref port1Thickness, ref port1FlangeDia, ref cptOffset, ref depth, true);
+                int terminationSubClass = (pipeComponent.PortDefinitions[1] as PipePortDef).TerminationSubClass;
+                // Default height is 0.9 of the flange diameter (0.2 gives 0.18). Only with
+                // termination subclass 15 and no usable flange diameter is it 1.05 of the
+                // pipe diameter instead. A non-zero parHeight always wins.
                 height = (UtilityFunctions.CompareDoubleEqualTo(parHeight, 0)) ? 
-                            ((terminationClass == 15) ? ((!(UtilityFunctions.CompareDoubleGreaterThan(port1HydraulicDia, 0.000001))) ? 1.05 * port1FlangeDia : 0.9 * port1HydraulicDia) : 0.9 * port1HydraulicDia) : parHeight;
+                            ((terminationSubClass == 15) ? ((!(UtilityFunctions.CompareDoubleGreaterThan(port1FlangeDia, 0.000001))) ? 1.05 * port1PipeDia : 0.9 * port1FlangeDia) : 0.9 * port1FlangeDia) : parHeight;
 
                 //for BW ends shift
-                if (terminationClass == 15)
+                if (terminationSubClass == 15)
                 {
                     // Height is taken before this substitution, so with subclass 15 it is based on
-                    // the flange diameter. The ports below are then built against 1.1 times the
-                    // flange diameter.
-                    if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(port1HydraulicDia, 0.000001))
-                        port1HydraulicDia = 1.1 * port1FlangeDia;
+                    // the pipe diameter. The ports below are then built against 1.1 times the
+                    // pipe diameter.
+                    if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(port1FlangeDia, 0.000001))
+                        port1FlangeDia = 1.1 * port1PipeDia;
                 }
 
                 // Port thickness defaults to 15% of face-to-face (0.3 gives 0.045), but only when
-                // a hydraulic diameter is present.
-                if (UtilityFunctions.CompareDoubleEqualTo(port1Thickness, 0.0) && UtilityFunctions.CompareDoubleGreaterThan(port1HydraulicDia, 0.000001))
+                // a flange diameter is present.
+                if (UtilityFunctions.CompareDoubleEqualTo(port1Thickness, 0.0) && UtilityFunctions.CompareDoubleGreaterThan(port1FlangeDia, 0.000001))
                     port1Thickness = 0.15 * parFacetoFace;
 
                 // The body cylinder runs between the inner faces of the two ports, so it does not
@@ -60,19 +57,19 @@ namespace Valnovex.SP3D.Content.Piping
                 Position Point2 = new Position(0.5 * parFacetoFace - port1Thickness, 0, 0);
 
                 //create body
-                this.m_Physical.Outputs["Body"] = Graphics3D.CreateCylinder(Origin, Point2, port1FlangeDia, true);
-                this.m_Insulation.Outputs["InsulatedBody"] = Graphics3D.CreateCylinder(Origin, Point2, (port1FlangeDia + 2 * parInsulationThickness), true);
+                this.m_Physical.Outputs["Body"] = Graphics3D.CreateCylinder(Origin, Point2, port1PipeDia, true);
+                this.m_Insulation.Outputs["InsulatedBody"] = Graphics3D.CreateCylinder(Origin, Point2, (port1PipeDia + 2 * parInsulationThickness), true);
 
                 // This is the chord width where the flat at height/2 cuts a circle of the
-                // hydraulic diameter. With D 0.2 and height 0.18 it is 2*sqrt(0.01-0.0081), about
-                // 0.087. It needs height no larger than port1HydraulicDia, or Math.Sqrt returns
+                // flange diameter. With D 0.2 and height 0.18 it is 2*sqrt(0.01-0.0081), about
+                // 0.087. It needs height no larger than port1FlangeDia, or Math.Sqrt returns
                 // NaN.
-                double border = 2 * Math.Sqrt(Math.Pow(0.5 * port1HydraulicDia, 2) - Math.Pow(0.5 * height, 2));
+                double border = 2 * Math.Sqrt(Math.Pow(0.5 * port1FlangeDia, 2) - Math.Pow(0.5 * height, 2));
                 double webWidth = 0.4 * border;
                 // This is the gap from the body surface up to the flat at height/2, measured at
-                // the web edge. With flange 0.15 and web 0.035 it is 0.09-0.073, about 0.017, so
+                // the web edge. With pipe 0.15 and web 0.035 it is 0.09-0.073, about 0.017, so
                 // the web box fills the space between the body and the flat.
-                double webDist = height / 2 - Math.Sqrt(Math.Pow(port1FlangeDia / 2, 2) - Math.Pow(webWidth / 2, 2));
+                double webDist = height / 2 - Math.Sqrt(Math.Pow(port1PipeDia / 2, 2) - Math.Pow(webWidth / 2, 2));
 
                 //create web
                 Origin.Set(-parFacetoFace / 2 + port1Thickness, height / 2 - webDist, -webWidth / 2);
@@ -89,9 +86,9 @@ namespace Valnovex.SP3D.Content.Piping
                 Collection<ICurve> curves = new Collection<ICurve>();
 
                 //create ports only if valve is not a 'Origin Data Sheet
-                if (UtilityFunctions.CompareDoubleGreaterThan(port1HydraulicDia, 0.000001))
+                if (UtilityFunctions.CompareDoubleGreaterThan(port1FlangeDia, 0.000001))
                 {
-                    // Each port profile is a circle of the hydraulic diameter with its top cut
+                    // Each port profile is a circle of the flange diameter with its top cut
                     // flat at height/2 and its bottom closed by an arc through -height/2. Lines
                     // and arcs alternate so the complex string closes on its start point.
                     Line3d l = Graphics3D.CreateLine(new Position(-parFacetoFace / 2, height / 2, -border / 2), new Position(-parFacetoFace / 2, height / 2, border / 2));
@@ -126,43 +123,42 @@ namespace Valnovex.SP3D.Content.Piping
                                                     new Vector(-1, 0, 0), port1Thickness, true);
                     curves.Clear();
 
-                    // This is the same value as border. The insulated profile offsets it, and the
-                    // flat and arc ends, outward by the insulation thickness.
-                    double border1 = 2 * Math.Sqrt(Math.Pow(0.5 * port1HydraulicDia, 2) - Math.Pow(0.5 * height, 2));
-                    l = Graphics3D.CreateLine(new Position(-parFacetoFace / 2, height / 2 + parInsulationThickness, -border1 / 2 - parInsulationThickness),
-                                                new Position(-parFacetoFace / 2, height / 2 + parInsulationThickness, border1 / 2 + parInsulationThickness));
+                    // The insulated profile offsets border, and the flat and arc ends, outward
+                    // by the insulation thickness.
+                    l = Graphics3D.CreateLine(new Position(-parFacetoFace / 2, height / 2 + parInsulationThickness, -border / 2 - parInsulationThickness),
+                                                new Position(-parFacetoFace / 2, height / 2 + parInsulationThickness, border / 2 + parInsulationThickness));
                     curves.Add(l);
-                    a = Graphics3D.CreateArc(new Position(-parFacetoFace / 2, 0, 0), null, new Position(-parFacetoFace / 2, height / 2 + parInsulationThickness, border1 / 2 + parInsulationThickness),
-                                            new Position(-parFacetoFace / 2, -height / 2 - parInsulationThickness, border1 / 2 + parInsulationThickness));
+                    a = Graphics3D.CreateArc(new Position(-parFacetoFace / 2, 0, 0), null, new Position(-parFacetoFace / 2, height / 2 + parInsulationThickness, border / 2 + parInsulationThickness),
+                                            new Position(-parFacetoFace / 2, -height / 2 - parInsulationThickness, border / 2 + parInsulationThickness));
                     curves.Add(a);
-                    l = Graphics3D.CreateLine(new Position(-parFacetoFace / 2, height / 2 + parInsulationThickness, border1 / 2 + parInsulationThickness),
-                                                new Position(-parFacetoFace / 2, height / 2 + parInsulationThickness, -border1 / 2 - parInsulationThickness));
+                    l = Graphics3D.CreateLine(new Position(-parFacetoFace / 2, height / 2 + parInsulationThickness, border / 2 + parInsulationThickness),
+                                                new Position(-parFacetoFace / 2, height / 2 + parInsulationThickness, -border / 2 - parInsulationThickness));
                     curves.Add(l);
-                    a = Graphics3D.CreateArc(new Position(-parFacetoFace / 2, 0, 0), null, new Position(-parFacetoFace / 2, -height / 2 - parInsulationThickness, -border1 / 2 - parInsulationThickness),
-                                            new Position(-parFacetoFace / 2, height / 2 + parInsulationThickness, -border1 / 2 - parInsulationThickness));
+                    a = Graphics3D.CreateArc(new Position(-parFacetoFace / 2, 0, 0), null, new Position(-parFacetoFace / 2, -height / 2 - parInsulationThickness, -border / 2 - parInsulationThickness),
+                                            new Position(-parFacetoFace / 2, height / 2 + parInsulationThickness, -border / 2 - parInsulationThickness));
                     curves.Add(a);
 
                     // The projection length is capped at face-to-face so insulation does not run
                     // past the far end of the valve.
                     this.m_Insulation.Outputs["Port1Ins"] = Graphics3D.CreateProjection(Graphics3D.CreateComplexString(new Position(-parFacetoFace / 2, height / 2 + parInsulationThickness,
-                                                                 -border1 / 2 - parInsulationThickness), curves), new Vector(1, 0, 0), Math.Min(port1Thickness + parInsulationThickness, parFacetoFace), true);
+                                                                 -border / 2 - parInsulationThickness), curves), new Vector(1, 0, 0), Math.Min(port1Thickness + parInsulationThickness, parFacetoFace), true);
                     curves.Clear();
 
-                    l = Graphics3D.CreateLine(new Position(parFacetoFace / 2, height / 2 + parInsulationThickness, -border1 / 2 - parInsulationThickness),
-                                                new Position(parFacetoFace / 2, height / 2 + parInsulationThickness, border1 / 2 + parInsulationThickness));
+                    l = Graphics3D.CreateLine(new Position(parFacetoFace / 2, height / 2 + parInsulationThickness, -border / 2 - parInsulationThickness),
+                                                new Position(parFacetoFace / 2, height / 2 + parInsulationThickness, border / 2 + parInsulationThickness));
                     curves.Add(l);
-                    a = Graphics3D.CreateArc(new Position(parFacetoFace / 2, 0, 0), null, new Position(parFacetoFace / 2, height / 2 + parInsulationThickness, border1 / 2 + parInsulationThickness),
-                                            new Position(parFacetoFace / 2, -height / 2 - parInsulationThickness, border1 / 2 + parInsulationThickness));
+                    a = Graphics3D.CreateArc(new Position(parFacetoFace / 2, 0, 0), null, new Position(parFacetoFace / 2, height / 2 + parInsulationThickness, border / 2 + parInsulationThickness),
+                                            new Position(parFacetoFace / 2, -height / 2 - parInsulationThickness, border / 2 + parInsulationThickness));
                     curves.Add(a);
-                    l = Graphics3D.CreateLine(new Position(parFacetoFace / 2, height / 2 + parInsulationThickness, border1 / 2 + parInsulationThickness),
-                                                new Position(parFacetoFace / 2, height / 2 + parInsulationThickness, -border1 / 2 - parInsulationThickness));
+                    l = Graphics3D.CreateLine(new Position(parFacetoFace / 2, height / 2 + parInsulationThickness, border / 2 + parInsulationThickness),
+                                                new Position(parFacetoFace / 2, height / 2 + parInsulationThickness, -border / 2 - parInsulationThickness));
                     curves.Add(l);
-                    a = Graphics3D.CreateArc(new Position(parFacetoFace / 2, 0, 0), null, new Position(parFacetoFace / 2, -height / 2 - parInsulationThickness, -border1 / 2 - parInsulationThickness),
-                                            new Position(parFacetoFace / 2, height / 2 + parInsulationThickness, -border1 / 2 - parInsulationThickness));
+                    a = Graphics3D.CreateArc(new Position(parFacetoFace / 2, 0, 0), null, new Position(parFacetoFace / 2, -height / 2 - parInsulationThickness, -border / 2 - parInsulationThickness),
+                                            new Position(parFacetoFace / 2, height / 2 + parInsulationThickness, -border / 2 - parInsulationThickness));
                     curves.Add(a);
 
                     this.m_Insulation.Outputs["Port2Ins"] = Graphics3D.CreateProjection(Graphics3D.CreateComplexString(new Position(parFacetoFace / 2, height / 2 + parInsulationThickness,
-                                                                 -border1 / 2 - parInsulationThickness), curves), new Vector(-1, 0, 0), Math.Min(port1Thickness + parInsulationThickness, parFacetoFace), true);
+                                                                 -border / 2 - parInsulationThickness), curves), new Vector(-1, 0, 0), Math.Min(port1Thickness + parInsulationThickness, parFacetoFace), true);
                 }
                 //Port Aspect                        
                 this.m_Physical.Outputs["PNoz1"] = PortHelper.CreatePipeNozzle(pipeComponent, connection, true, 1, new Position(-0.5 * parFacetoFace, 0, 0), new Vector(-1, 0, 0));
@@ -185,30 +181,27 @@ namespace Valnovex.SP3D.Content.Piping
         {
             #region PortData
 
-            double port1FlangeDia = 0.0, port1Thickness = 0.0;
-            double port1HydraulicDia = 0.0, port2HydraulicDia = 0.0;
-            double cptOffset = 0, cptWeld = 0;
+            double port1PipeDia = 0.0, port1Thickness = 0.0;
+            double port1FlangeDia = 0.0, port2FlangeDia = 0.0;
+            double cptOffset = 0, depth = 0;
             double height = 0.0;
-            double port2FlangeDia = 0.0, port2Thickness = 0.0;
+            double port2PipeDia = 0.0, port2Thickness = 0.0;
 
             #endregion
 
             try
             {
                 /*get attributes of parts*/
-                string[] paramsArray ={               
-                                              "FacetoFace"                
-                                             };
-                UtilityFunctions.CheckParameterForZeroValues(this, paramsArray);
+                UtilityFunctions.CheckParameterForZeroValues(this, "FacetoFace");
 
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref port1FlangeDia, ref port1Thickness, ref port1HydraulicDia, ref cptOffset, ref cptWeld, true);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref port1PipeDia, ref port1Thickness, ref port1FlangeDia, ref cptOffset, ref depth, true);
 
                 //Origin Data sheet
-                if (UtilityFunctions.CompareDoubleEqualTo(port1HydraulicDia, 0.0))
-                    port1HydraulicDia = 2 * port1FlangeDia;
+                if (UtilityFunctions.CompareDoubleEqualTo(port1FlangeDia, 0.0))
+                    port1FlangeDia = 2 * port1PipeDia;
 
-                // Default height equals the hydraulic diameter when parHeight is zero.
-                height = (UtilityFunctions.CompareDoubleEqualTo(parHeight, 0.0)) ? port1HydraulicDia : parHeight;
+                // Default height equals the flange diameter when parHeight is zero.
+                height = (UtilityFunctions.CompareDoubleEqualTo(parHeight, 0.0)) ? port1FlangeDia : parHeight;
 
                 Position Origin = new Position(-0.5 * parFacetoFace, 0, 0);
                 Position Point2 = new Position(0.5 * parFacetoFace, 0, 0);
@@ -216,30 +209,30 @@ namespace Valnovex.SP3D.Content.Piping
                 #region "CreatePhysical Aspect"
 
                 //create cylindrical body and insulated body of the valve
-                this.m_Physical.Outputs["Body"] = Graphics3D.CreateCylinder(Origin, Point2, 0.8 * port1HydraulicDia, true);
-                // The body diameter is 0.8 of the hydraulic diameter, so the lugs start at radius
+                this.m_Physical.Outputs["Body"] = Graphics3D.CreateCylinder(Origin, Point2, 0.8 * port1FlangeDia, true);
+                // The body diameter is 0.8 of the flange diameter, so the lugs start at radius
                 // 0.4D.
-                this.m_Insulation.Outputs["InsulatedBody"] = Graphics3D.CreateCylinder(Origin, Point2, 0.8 * port1HydraulicDia + 2 * parInsulationThickness, true);
+                this.m_Insulation.Outputs["InsulatedBody"] = Graphics3D.CreateCylinder(Origin, Point2, 0.8 * port1FlangeDia + 2 * parInsulationThickness, true);
 
-                //create lugs (only if port hydraulic diameter is > 0.0)
+                //create lugs (only if port flange diameter is > 0.0)
 
                 Collection<Position> posCollection = new Collection<Position>();
-                double webWidth = 0.1 * port1HydraulicDia;
+                double webWidth = 0.1 * port1FlangeDia;
                 // The lug base sits where the lug side meets the body radius 0.4D. With D 0.2 and
                 // width 0.02 it is sqrt(0.0064-0.0001), about 0.079.
-                double webHeight = Math.Sqrt(Math.Pow(0.4 * port1HydraulicDia, 2) - Math.Pow(0.5 * webWidth, 2));
+                double webHeight = Math.Sqrt(Math.Pow(0.4 * port1FlangeDia, 2) - Math.Pow(0.5 * webWidth, 2));
                 posCollection.Add(new Position(-parFacetoFace / 2, webHeight, -0.5 * webWidth));
                 // The lug reaches out to 0.45D. Its outer end is rounded by the arc between these
                 // two points.
-                posCollection.Add(new Position(-parFacetoFace / 2, 0.45 * port1HydraulicDia, -0.5 * webWidth));
+                posCollection.Add(new Position(-parFacetoFace / 2, 0.45 * port1FlangeDia, -0.5 * webWidth));
                 posCollection.Add(new Position(-parFacetoFace / 2, webHeight, 0.5 * webWidth));
-                posCollection.Add(new Position(-parFacetoFace / 2, 0.45 * port1HydraulicDia, 0.5 * webWidth));
+                posCollection.Add(new Position(-parFacetoFace / 2, 0.45 * port1FlangeDia, 0.5 * webWidth));
 
 
                 Collection<ICurve> curves = new Collection<ICurve>();
                 Line3d l = Graphics3D.CreateLine(posCollection[0], posCollection[1]);
                 curves.Add(l);
-                Arc3d a = Graphics3D.CreateArc(new Position(-parFacetoFace / 2, 0.45 * port1HydraulicDia, 0.0), new Vector(1, 0, 0),
+                Arc3d a = Graphics3D.CreateArc(new Position(-parFacetoFace / 2, 0.45 * port1FlangeDia, 0.0), new Vector(1, 0, 0),
                                         posCollection[1], posCollection[3]);
                 curves.Add(a);
                 l = Graphics3D.CreateLine(posCollection[3], posCollection[2]);
@@ -275,16 +268,16 @@ namespace Valnovex.SP3D.Content.Piping
                 // This is the box half-width, taken as the half-chord of 15 degrees on radius
                 // 0.5D. With D 0.2 it is about 0.026, and the box base at radius 0.4D is about
                 // 0.076.
-                double yMax = 0.5 * port1HydraulicDia * Math.Sin(15 * Math.PI / 180);
-                webHeight = Math.Sqrt(Math.Pow(0.4 * port1HydraulicDia, 2) - Math.Pow(yMax, 2));
+                double yMax = 0.5 * port1FlangeDia * Math.Sin(15 * Math.PI / 180);
+                webHeight = Math.Sqrt(Math.Pow(0.4 * port1FlangeDia, 2) - Math.Pow(yMax, 2));
                 Origin.Set(-parFacetoFace / 2, webHeight, -yMax);
-                Point2.Set(parFacetoFace / 2, 0.5 * port1HydraulicDia, yMax);
+                Point2.Set(parFacetoFace / 2, 0.5 * port1FlangeDia, yMax);
                 int WebNum = 1;
                 this.m_Physical.Outputs["LugBody_" + WebNum.ToString()] = Graphics3D.CreateBox(Origin, Point2);
 
                 // This is the mirror of the top box, below the body.
                 Origin.Set(-parFacetoFace / 2, -webHeight, -yMax);
-                Point2.Set(parFacetoFace / 2, -0.5 * port1HydraulicDia, yMax);
+                Point2.Set(parFacetoFace / 2, -0.5 * port1FlangeDia, yMax);
                 WebNum = WebNum + 1;
                 this.m_Physical.Outputs["LugBody_" + WebNum.ToString()] = Graphics3D.CreateBox(Origin, Point2);
 
@@ -298,26 +291,26 @@ namespace Valnovex.SP3D.Content.Piping
                 // Names restart at 1 in the insulation aspect. If port 1 is skipped, the port 2
                 // cylinder takes CheckValve_1.
                 WebNum = 1;
-                // An end insulation cylinder is made only when that port has both a hydraulic
-                // diameter and a thickness. The hydraulic diameter can no longer be zero here,
+                // An end insulation cylinder is made only when that port has both a flange
+                // diameter and a thickness. The flange diameter can no longer be zero here,
                 // because of the substitution above.
-                if ((!UtilityFunctions.CompareDoubleEqualTo(port1HydraulicDia, 0.0)) && (!UtilityFunctions.CompareDoubleEqualTo(port1Thickness, 0.0)))
+                if ((!UtilityFunctions.CompareDoubleEqualTo(port1FlangeDia, 0.0)) && (!UtilityFunctions.CompareDoubleEqualTo(port1Thickness, 0.0)))
                 {
                     Origin.Set(-parFacetoFace / 2, 0, 0);
                     // The cylinder runs inward from the end face by the port thickness plus the
                     // insulation thickness.
                     Point2.Set(-parFacetoFace / 2 + port1Thickness + parInsulationThickness, 0, 0);
-                    this.m_Insulation.Outputs["CheckValve_" + WebNum.ToString()] = Graphics3D.CreateCylinder(Origin, Point2, port1HydraulicDia + 2 * parInsulationThickness, true);
+                    this.m_Insulation.Outputs["CheckValve_" + WebNum.ToString()] = Graphics3D.CreateCylinder(Origin, Point2, port1FlangeDia + 2 * parInsulationThickness, true);
                     WebNum = WebNum + 1;
                 }
                 // Port 2 data is read only here. Its own thickness and diameter size the
                 // right-hand cylinder.
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref port2FlangeDia, ref port2Thickness, ref port2HydraulicDia, ref cptOffset, ref cptWeld, true);
-                if ((!UtilityFunctions.CompareDoubleEqualTo(port2HydraulicDia, 0.0)) && (!UtilityFunctions.CompareDoubleEqualTo(port2Thickness, 0.0)))
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref port2PipeDia, ref port2Thickness, ref port2FlangeDia, ref cptOffset, ref depth, true);
+                if ((!UtilityFunctions.CompareDoubleEqualTo(port2FlangeDia, 0.0)) && (!UtilityFunctions.CompareDoubleEqualTo(port2Thickness, 0.0)))
                 {
                     Origin.Set(parFacetoFace / 2, 0, 0);
                     Point2.Set(parFacetoFace / 2 - port2Thickness - parInsulationThickness, 0, 0);
-                    this.m_Insulation.Outputs["CheckValve_" + WebNum.ToString()] = Graphics3D.CreateCylinder(Origin, Point2, port2HydraulicDia + 2 * parInsulationThickness, true);
+                    this.m_Insulation.Outputs["CheckValve_" + WebNum.ToString()] = Graphics3D.CreateCylinder(Origin, Point2, port2FlangeDia + 2 * parInsulationThickness, true);
                 }
                 #endregion "Insulation Aspect"
             }
@@ -336,22 +329,19 @@ namespace Valnovex.SP3D.Content.Piping
         {
             #region PortData
 
-            double port1FlangeDia = 0.0, port1Thickness = 0.0;
-            double port1HydraulicDia = 0.0, port2HydraulicDia = 0.0;
-            double cptOffset = 0, cptWeld = 0;
-            double port2Thickness = 0.0, port2FlangeDia = 0.0;
+            double port1PipeDia = 0.0, port1Thickness = 0.0;
+            double port1FlangeDia = 0.0, port2FlangeDia = 0.0;
+            double cptOffset = 0, depth = 0;
+            double port2Thickness = 0.0, port2PipeDia = 0.0;
 
             #endregion
 
             try
             {
                 /*get attributes of parts*/
-                string[] paramsArray ={               
-                                              "FacetoFace"                
-                                             };
-                UtilityFunctions.CheckParameterForZeroValues(this, paramsArray);
+                UtilityFunctions.CheckParameterForZeroValues(this, "FacetoFace");
 
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref port1FlangeDia, ref port1Thickness, ref port1HydraulicDia, ref cptOffset, ref cptWeld, true);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref port1PipeDia, ref port1Thickness, ref port1FlangeDia, ref cptOffset, ref depth, true);
                 // Zero port thickness falls back to 15% of face-to-face. This value also sets the
                 // length of both end cylinders.
                 port1Thickness = (UtilityFunctions.CompareDoubleEqualTo(port1Thickness, 0.0)) ? 0.15 * parFacetoFace : port1Thickness;
@@ -359,16 +349,16 @@ namespace Valnovex.SP3D.Content.Piping
                 Position Origin = new Position(-0.5 * parFacetoFace + port1Thickness, 0, 0);
                 Position Point2 = new Position(0.5 * parFacetoFace - port1Thickness, 0, 0);
 
-                this.m_Physical.Outputs["Body"] = Graphics3D.CreateCylinder(Origin, Point2, port1FlangeDia, true);
-                this.m_Insulation.Outputs["InsulatedBody"] = Graphics3D.CreateCylinder(Origin, Point2, port1FlangeDia + 2 * parInsulationThickness, true);
+                this.m_Physical.Outputs["Body"] = Graphics3D.CreateCylinder(Origin, Point2, port1PipeDia, true);
+                this.m_Insulation.Outputs["InsulatedBody"] = Graphics3D.CreateCylinder(Origin, Point2, port1PipeDia + 2 * parInsulationThickness, true);
 
 
                 //create face to face cylinders
                 Origin.Set(-0.5 * parFacetoFace, 0, 0);
                 Point2.Set(-0.5 * parFacetoFace + port1Thickness, 0, 0);
-                // End cylinders use the larger of the flange and hydraulic diameters, so either
+                // End cylinders use the larger of the pipe and flange diameters, so either
                 // field may be zero.
-                this.m_Physical.Outputs["Port1"] = Graphics3D.CreateCylinder(Origin, Point2, System.Math.Max(port1FlangeDia, port1HydraulicDia), true);
+                this.m_Physical.Outputs["Port1"] = Graphics3D.CreateCylinder(Origin, Point2, System.Math.Max(port1PipeDia, port1FlangeDia), true);
 
                 // When face-to-face does not exceed thickness plus insulation, the end insulation
                 // runs the whole length instead of past the far face.
@@ -376,21 +366,21 @@ namespace Valnovex.SP3D.Content.Piping
                     Point2.Set(-0.5 * parFacetoFace + port1Thickness + parInsulationThickness, 0, 0);
                 else
                     Point2.Set(0.5 * parFacetoFace, 0, 0);
-                this.m_Insulation.Outputs["Port1Ins"] = Graphics3D.CreateCylinder(Origin, Point2, System.Math.Max(port1HydraulicDia, port1FlangeDia) + 2 * parInsulationThickness, true);
+                this.m_Insulation.Outputs["Port1Ins"] = Graphics3D.CreateCylinder(Origin, Point2, System.Math.Max(port1FlangeDia, port1PipeDia) + 2 * parInsulationThickness, true);
 
                 Origin.Set(0.5 * parFacetoFace, 0, 0);
                 // The right end cylinder length uses port 1 thickness, while its diameter uses
                 // port 2 data read on the next line.
                 Point2.Set(0.5 * parFacetoFace - port1Thickness, 0, 0);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref port2FlangeDia, ref port2Thickness, ref port2HydraulicDia, ref cptOffset, ref cptWeld, true);
-                this.m_Physical.Outputs["Port2"] = Graphics3D.CreateCylinder(Origin, Point2, System.Math.Max(port2HydraulicDia, port2FlangeDia), true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref port2PipeDia, ref port2Thickness, ref port2FlangeDia, ref cptOffset, ref depth, true);
+                this.m_Physical.Outputs["Port2"] = Graphics3D.CreateCylinder(Origin, Point2, System.Math.Max(port2FlangeDia, port2PipeDia), true);
 
                 // This is the same length rule as for port 1, mirrored from the right face.
                 if (UtilityFunctions.CompareDoubleGreaterThan(parFacetoFace, (port1Thickness + parInsulationThickness)))
                     Point2.Set(0.5 * parFacetoFace - port1Thickness - parInsulationThickness, 0, 0);
                 else
                     Point2.Set(-0.5 * parFacetoFace, 0, 0);
-                this.m_Insulation.Outputs["Port2Ins"] = Graphics3D.CreateCylinder(Origin, Point2, System.Math.Max(port2HydraulicDia, port2FlangeDia) + 2 * parInsulationThickness, true);
+                this.m_Insulation.Outputs["Port2Ins"] = Graphics3D.CreateCylinder(Origin, Point2, System.Math.Max(port2FlangeDia, port2PipeDia) + 2 * parInsulationThickness, true);
 
                 //Port Aspect                        
                 this.m_Physical.Outputs["PNoz1"] = PortHelper.CreatePipeNozzle(pipeComponent, connection, true, 1, new Position(-0.5 * parFacetoFace, 0, 0), new Vector(-1, 0, 0));
