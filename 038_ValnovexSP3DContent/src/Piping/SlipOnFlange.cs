@@ -106,10 +106,10 @@ namespace Valnovex.SP3D.Content.Piping
         void Run(ReferenceData.Middle.PipeComponent pipeComponent, SP3DConnection connection)
         {
             bool Preconnected;
-            double dCPTemp, PortDepth = 0, dBore = 0, StartOverLe, StartOverRe;
-            double OutsideDia = 0, defDist, CompanyPracticeGap;
-            double dLRF, dCPTempLen = 0;
-            double dInsulatedBodyLength = 0, dCapScrewLength = 0;
+            double dCPTemp, SocketOffset = 0, dPipeDia = 0, StartOverLe, StartOverRe;
+            double FlangeDia = 0, defDist, CompanyPracticeGap;
+            double dLRF, dPort2FlangeThick = 0;
+            double dFlangeThick = 0, dDepth = 0;
 
             Preconnected = true;
 
@@ -122,20 +122,19 @@ namespace Valnovex.SP3D.Content.Piping
 
             PipeNozzle pNozzle;
 
-            pNozzle = default(PipeNozzle);
             // Port 1 sits at the origin facing -X, so port 2 is placed along +X at the setback
             // distance chosen below.
             pNozzle = PortHelper.CreatePipeNozzle(pipeComponent, connection, true, 1, new Position(0, 0, 0), new Vector(-1, 0, 0), true, true);
             m_Physical.Outputs["PNoz1"] = pNozzle;
 
-            // Reads port 2 data first so PortDepth is available as the fallback setback when no
+            // Reads port 2 data first so SocketOffset is available as the fallback setback when no
             // catalogued gap applies.
-            UtilityFunctions.GetPipingPortData(2, pipeComponent, ref dBore, ref dInsulatedBodyLength, ref OutsideDia, ref PortDepth, ref dCapScrewLength, Preconnected);
+            UtilityFunctions.GetPipingPortData(2, pipeComponent, ref dPipeDia, ref dFlangeThick, ref FlangeDia, ref SocketOffset, ref dDepth, Preconnected);
 
             defDist = 0;
             CompanyPracticeGap = 0;
             // The catalogued setback is looked up from port 1's NPD and end standard; either
-            // missing-data exception leaves port 2 at port 2's depth.
+            // missing-data exception leaves port 2 at port 2's socket offset.
             try
             {
                 //Get Component index for which the catalog port is needed
@@ -150,63 +149,62 @@ namespace Valnovex.SP3D.Content.Piping
             }
             catch (ReferenceData.Exceptions.SlipOnFlangeSetBackDistanceDataNotDefinedException)
             {
-                defDist = PortDepth;
+                defDist = SocketOffset;
             }
             catch (ReferenceData.Exceptions.SlipOnFlangeSetBackDistanceDataNotFoundException)
             {
-                defDist = PortDepth;
+                defDist = SocketOffset;
             }
             // A catalogued gap of zero is treated like a missing entry, so port 2 never collapses
-            // onto port 1 when a depth exists.
+            // onto port 1 when a socket offset exists.
             if ((CompanyPracticeGap == 0))
             {
-                defDist = PortDepth;
+                defDist = SocketOffset;
             }
-            pNozzle = default(PipeNozzle);
             pNozzle = PortHelper.CreatePipeNozzle(pipeComponent, connection, true, 2, new Position(defDist, 0, 0), new Vector(1, 0, 0), false, true);
             m_Physical.Outputs["PNoz2"] = pNozzle;
 
-            // Switches to port 1 data; dLRF keeps port 1's depth for the length of the second
+            // Switches to port 1 data; dLRF keeps port 1's socket offset for the length of the second
             // cylinder.
-            UtilityFunctions.GetPipingPortData(1, pipeComponent, ref dBore, ref dInsulatedBodyLength, ref OutsideDia, ref PortDepth, ref dCapScrewLength, Preconnected);
+            UtilityFunctions.GetPipingPortData(1, pipeComponent, ref dPipeDia, ref dFlangeThick, ref FlangeDia, ref SocketOffset, ref dDepth, Preconnected);
 
-            dLRF = PortDepth;
+            dLRF = SocketOffset;
 
 
-            // Diameter fallback used when port 2 has no outside diameter; for bore 0.1 and OD 0.2
+            // Diameter fallback used when port 2 has no flange diameter; for pipe 0.1 and flange 0.2
             // this gives 0.1 + 0.3 * 0.1 = 0.13.
-            dCPTemp = dBore + (0.3 * (OutsideDia - dBore));
+            dCPTemp = dPipeDia + (0.3 * (FlangeDia - dPipeDia));
 
 
             // A zero length would give a degenerate cylinder, so a minimal 0.0001 length is used
             // instead.
-            if ((dInsulatedBodyLength == 0))
+            if ((dFlangeThick == 0))
             {
-                dInsulatedBodyLength = 0.0001;
+                dFlangeThick = 0.0001;
             }
-            if ((OutsideDia == 0))
+            if ((FlangeDia == 0))
             {
-                OutsideDia = dBore;
+                FlangeDia = dPipeDia;
             }
 
             Position BottomPoint, TopPoint;
             Projection3d catCyl_Port1;
             BottomPoint = new Position(0, 0, 0);
-            TopPoint = new Position(dInsulatedBodyLength, 0, 0);
-            catCyl_Port1 = Graphics3D.CreateCylinder(BottomPoint, TopPoint, OutsideDia, true);
+            TopPoint = new Position(dFlangeThick, 0, 0);
+            catCyl_Port1 = Graphics3D.CreateCylinder(BottomPoint, TopPoint, FlangeDia, true);
             m_Physical.Outputs["CylinderPort1"] = catCyl_Port1;
 
             // Reloads port 2 values; every output after this depends on the order of these port
             // reads.
-            UtilityFunctions.GetPipingPortData(2, pipeComponent, ref dBore, ref dInsulatedBodyLength, ref OutsideDia, ref PortDepth, ref dCapScrewLength, Preconnected);
+            UtilityFunctions.GetPipingPortData(2, pipeComponent, ref dPipeDia, ref dFlangeThick, ref FlangeDia, ref SocketOffset, ref dDepth, Preconnected);
 
-            // Length falls back from port 2's body length to its cap screw length and then to
+            // Length falls back from port 2's flange thickness to its depth and then to
             // 0.0001 when either is below that threshold.
-            StartOverLe = dInsulatedBodyLength;
-            if (dInsulatedBodyLength < 0.0001)
+            StartOverLe = dFlangeThick;
+            if (dFlangeThick < 0.0001)
             {
-                StartOverLe = dCapScrewLength;
-                if (dCapScrewLength < 0.0001)
+                StartOverLe = dDepth;
+                if (dDepth < 0.0001)
                 {
                     StartOverLe = 0.0001;
                 }
@@ -214,13 +212,13 @@ namespace Valnovex.SP3D.Content.Piping
             BottomPoint.Set(0, 0, 0);
             TopPoint.Set(StartOverLe + dLRF, 0, 0);
 
-            if ((OutsideDia == 0))
+            if ((FlangeDia == 0))
             {
                 StartOverRe = dCPTemp;
             }
             else
             {
-                StartOverRe = OutsideDia;
+                StartOverRe = FlangeDia;
             }
             if ((TopPoint.X == 0))
             {
@@ -230,41 +228,41 @@ namespace Valnovex.SP3D.Content.Piping
             // value are zero.
             if ((StartOverRe == 0))
             {
-                StartOverRe = dBore;
+                StartOverRe = dPipeDia;
             }
 
             Projection3d catCyl_Port2 = null;
             catCyl_Port2 = Graphics3D.CreateCylinder(BottomPoint, TopPoint, StartOverRe, true);
             m_Physical.Outputs["CylinderPort2"] = catCyl_Port2;
             //Create Insulation object
-            UtilityFunctions.GetPipingPortData(1, pipeComponent, ref dBore, ref dInsulatedBodyLength, ref OutsideDia, ref PortDepth, ref dCapScrewLength, true);
+            UtilityFunctions.GetPipingPortData(1, pipeComponent, ref dPipeDia, ref dFlangeThick, ref FlangeDia, ref SocketOffset, ref dDepth, true);
             double InsulatedBodyDiameter;
             // Insulation adds the thickness on both sides; OD 0.2 with thickness 0.025 gives 0.25.
-            InsulatedBodyDiameter = OutsideDia + (parInsulationThickness * 2);
-            if ((OutsideDia == 0))
+            InsulatedBodyDiameter = FlangeDia + (parInsulationThickness * 2);
+            if ((FlangeDia == 0))
             {
-                InsulatedBodyDiameter = dBore + (parInsulationThickness * 2);
+                InsulatedBodyDiameter = dPipeDia + (parInsulationThickness * 2);
             }
 
             //Create Insulation body length
-            UtilityFunctions.GetPipingPortData(2, pipeComponent, ref dBore, ref dCPTempLen, ref OutsideDia, ref PortDepth, ref dCapScrewLength, true);
+            UtilityFunctions.GetPipingPortData(2, pipeComponent, ref dPipeDia, ref dPort2FlangeThick, ref FlangeDia, ref SocketOffset, ref dDepth, true);
             double dInsulatedBodyLength_Updated;
 
             // Insulation spans the longer of port 2's length and port 1's length plus one
             // insulation thickness.
-            if (UtilityFunctions.CompareDoubleGreaterThanOrEqualTo(dCPTempLen, dInsulatedBodyLength + parInsulationThickness))
+            if (UtilityFunctions.CompareDoubleGreaterThanOrEqualTo(dPort2FlangeThick, dFlangeThick + parInsulationThickness))
             {
-                dInsulatedBodyLength_Updated = dCPTempLen;
+                dInsulatedBodyLength_Updated = dPort2FlangeThick;
             }
             else
             {
-                dInsulatedBodyLength_Updated = dInsulatedBodyLength + parInsulationThickness;
+                dInsulatedBodyLength_Updated = dFlangeThick + parInsulationThickness;
             }
 
             Position oPoint1 = new Position(dInsulatedBodyLength_Updated, 0, 0);
             // Axis runs from the origin to the end point; its length is taken before normalizing
             // so the projection keeps the full extent.
-            Vector oInsulationAxis = new Vector(oPoint1.X - (0), oPoint1.Y - (0), oPoint1.Z - (0));
+            Vector oInsulationAxis = new Vector(oPoint1.X, oPoint1.Y, oPoint1.Z);
             double insulationLength = oInsulationAxis.Length;
             oInsulationAxis.Length = 1;
             Valnovex.SP3D.Common.Middle.Circle3d CenterSK = Graphics3D.CreateCircle(new Position(0, 0, 0), oInsulationAxis, (InsulatedBodyDiameter / 2));
