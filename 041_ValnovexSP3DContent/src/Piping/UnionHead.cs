@@ -140,11 +140,11 @@ namespace Valnovex.SP3D.Content.Piping
 				// multiple of it.
 				UtilityFunctions.CheckParameterForZeroValues(this, "FacetoFace");
 
-                double x1 = 0, y1 = 0, x2 = 0, NPD2 = 0, D1 = 0, D2 = 0, H1 = 0, H2 = 0, T1 = 0, T2 = 0, DP = 0;
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref H1, ref H2, ref T1, ref D1, ref D2, true);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref x1, ref y1, ref T2, ref x2, ref NPD2, true);
-                // The nut diameter is taken as twice H1.
-                DP = H1 * 2; // Assumed Nut diameter 
+                double pipeDia2 = 0, flangeThick2 = 0, cptOffset2 = 0, depth2 = 0, cptOffset1 = 0, depth1 = 0, pipeDia1 = 0, flangeThick1 = 0, flangeDia1 = 0, flangeDia2 = 0, DP = 0;
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDia1, ref flangeThick1, ref flangeDia1, ref cptOffset1, ref depth1, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDia2, ref flangeThick2, ref flangeDia2, ref cptOffset2, ref depth2, true);
+                // The nut diameter is taken as twice pipeDia1.
+                DP = pipeDia1 * 2; // Assumed Nut diameter 
                 Position NutOrigin1 = new Position(parFacetoFace / 2, 0, 0);
                 // The nut spans from half to one face-to-face along +X. With FacetoFace
                 // 0.08 it runs from 0.04 to 0.08.
@@ -158,9 +158,9 @@ namespace Valnovex.SP3D.Content.Piping
                 PipeNozzle nozzle2 = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 2, new Position(parFacetoFace, 0, 0), new Vector(1, 0, 0));
                 m_Physical.Outputs.Add("PNoz2", nozzle2);
 
-                // The insulation diameter is the largest of H1, x1, T1 and T2, plus the insulation
+                // The insulation diameter is the largest pipe or flange diameter of the two ports, plus the insulation
                 // on both sides. It covers X from 0 to FacetoFace.
-                double insDP = System.Math.Max(System.Math.Max(H1, x1), System.Math.Max(T1, T2)) + parInsulationThickness * 2;
+                double insDP = System.Math.Max(System.Math.Max(pipeDia1, pipeDia2), System.Math.Max(flangeDia1, flangeDia2)) + parInsulationThickness * 2;
                 NutOrigin1.Set(0, 0, 0);
                 NutOrigin2.Set(parFacetoFace, 0, 0);
                 Projection3d insCyl = Graphics3D.CreateCylinder(NutOrigin1, NutOrigin2, insDP);
@@ -179,9 +179,9 @@ namespace Valnovex.SP3D.Content.Piping
 				// derive from it.
 				UtilityFunctions.CheckParameterForZeroValues(this, "Length1");
 
-                double x1 = 0, NPD = 0, y1 = 0, x2 = 0, NPD2 = 0, D1 = 0, D2 = 0, H1 = 0, H2 = 0, T1 = 0;
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref H1, ref H2, ref T1, ref x1, ref D1, true);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref NPD, ref NPD2, ref x2, ref D2, ref y1, true);
+                double cptOffset1 = 0, pipeDia2 = 0, depth2 = 0, flangeDia2 = 0, flangeThick2 = 0, depth1 = 0, cptOffset2 = 0, pipeDia1 = 0, flangeThick1 = 0, flangeDia1 = 0;
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDia1, ref flangeThick1, ref flangeDia1, ref cptOffset1, ref depth1, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDia2, ref flangeThick2, ref flangeDia2, ref cptOffset2, ref depth2, true);
                 double parHeadThick = 0;
                 // Only half of Length1 is drawn from the origin toward -X. With Length1 0.06, the
                 // head runs from 0 to -0.03.
@@ -196,15 +196,15 @@ namespace Valnovex.SP3D.Content.Piping
                 // Create a cylinder for the head
                 Position faceStart = new Position(0, 0, 0);
                 Position faceEnd = new Position(-parLength1, 0, 0);
-                // The head is drawn 20% wider than H1 from port 1. The head insulation at 229
-                // reuses this same 1.2 * H1.
-                Projection3d bodyCyl = Graphics3D.CreateCylinder(faceStart, faceEnd, 1.2 * H1);
+                // The head is drawn 20% wider than pipeDia1 from port 1. The head insulation at 229
+                // reuses this same 1.2 * pipeDia1.
+                Projection3d bodyCyl = Graphics3D.CreateCylinder(faceStart, faceEnd, 1.2 * pipeDia1);
                 m_Physical.Outputs.Add("Head", bodyCyl);
                 double parHexDiam = 0;
                 if (!UtilityFunctions.CompareDoubleEqualTo(parNutWidth, 0))
                     parHexDiam = 2 * (parNutWidth / 2) / System.Math.Tan(Math.PI / 3);
                 else
-                    parHexDiam = 1.2 * H1; // Assuming Nut Dia as 120% Of Nozzle Dia 
+                    parHexDiam = 1.2 * pipeDia1; // Assuming Nut Dia as 120% Of Nozzle Dia 
                 ///Get the profile geometry for creating the polygoon
                 Collection<Position> boundaryPositions = new Collection<Position>();
                 // Hexagon in the X = 0 plane, centred on the axis. The two corners on Y sit at
@@ -255,7 +255,7 @@ namespace Valnovex.SP3D.Content.Piping
                 // Create a cylinder for the insulation
                 faceStart.Set(0, 0, 0);
                 faceEnd.Set(-parLength1, 0, 0);
-                Projection3d insuBody = Graphics3D.CreateCylinder(faceStart, faceEnd, (1.2 * H1) + (2 * parInsulationThickness));
+                Projection3d insuBody = Graphics3D.CreateCylinder(faceStart, faceEnd, (1.2 * pipeDia1) + (2 * parInsulationThickness));
                 m_Insulation.Outputs.Add("InsulatedBody", insuBody);
 
                 //Create projection to represent the insulation over the Nut
@@ -278,9 +278,9 @@ namespace Valnovex.SP3D.Content.Piping
                 // The Max keeps the cylinder at least 0.0001 long, so a zero parLength3 still
                 // yields a valid solid at the port end.
                 faceEnd.Set(-(parLength1 + parLength3 - System.Math.Max(parLength3, 0.0001)), 0, 0);
-                // With no extra port length the shield uses H1. Otherwise it uses the larger of H1
-                // and T1, plus insulation on both sides.
-                Projection3d insuCyl2 = Graphics3D.CreateCylinder(faceStart, faceEnd, ((UtilityFunctions.CompareDoubleEqualTo(parLength3, 0.000001)) ? H1 : System.Math.Max(H1, T1)) + 2 * parInsulationThickness);
+                // With no extra port length the shield uses pipeDia1. Otherwise it uses the larger of pipeDia1
+                // and flangeDia1, plus insulation on both sides.
+                Projection3d insuCyl2 = Graphics3D.CreateCylinder(faceStart, faceEnd, ((UtilityFunctions.CompareDoubleEqualTo(parLength3, 0.000001)) ? pipeDia1 : System.Math.Max(pipeDia1, flangeDia1)) + 2 * parInsulationThickness);
                 m_Insulation.Outputs.Add("InuslationPort2", insuCyl2);
 
             }
