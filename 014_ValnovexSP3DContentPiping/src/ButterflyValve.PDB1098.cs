@@ -42,16 +42,15 @@ namespace Valnovex.SP3D.Content.Piping
                 #endregion
 
                 #region Calculations
-                double dLengthH = parFacetoFace / 2;
-                double dLengthZ = parFacetoFace / 2;
-                double dOffsetFrmValCen = parOffsetFrmValCen;
+                double dCenToPort1 = parFacetoFace / 2;
+                double dCenToPort2 = parFacetoFace / 2;
                 // Box 1 is 90% of face-to-face, so it stays inside the port faces.
-                double dLengthZn = 0.9 * parFacetoFace;
+                double dBox1Length = 0.9 * parFacetoFace;
                 double dLengthZr = parFacetoFace;
                 // The lower curve body reaches 90% of the bottom distance, so it stays inside box
                 // 2, which goes to the full distance.
                 double dValCenLineToBotn = 0.9 * parValCenLineToBot;
-		        double dVALBODYRAD1 = pipeDiameter1;
+		        double dValBodyDia = pipeDiameter1;
 	            double dVALBODYRAD2 = parWidth / 2;
                 #endregion
 
@@ -59,57 +58,57 @@ namespace Valnovex.SP3D.Content.Piping
                 
                 // The body spans from -FacetoFace/2 to +FacetoFace/2 on x; the ports are later
                 // placed at these same two ends.
-                Position position1 = new Position(-dLengthH, 0, 0);
-                Position position2 = new Position(dLengthZ, 0, 0);
+                Position position1 = new Position(-dCenToPort1, 0, 0);
+                Position position2 = new Position(dCenToPort2, 0, 0);
                 // Give default symbol geometry
                 // Butterfly Valve
                 // Valve body
-                m_Physical.Outputs["ValveBody"] = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateCylinder(position1, position2, dVALBODYRAD1);
+                m_Physical.Outputs["ValveBody"] = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateCylinder(position1, position2, dValBodyDia);
 
                 // Insulation of butterfly valve
                 double maxPipeDia = Math.Max(Math.Max(flangeDiameter1, pipeDiameter1), Math.Max(flangeDiameter2, pipeDiameter2)) + (2 * parInsulationThickness);
                 m_Insulation.Outputs["InsulCylinder"] = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateCylinder(position1, position2, maxPipeDia);
                 // Curve body 1
-                double dInclinei = 0.4 * dVALBODYRAD1;
+                double dInclinei = 0.4 * dValBodyDia;
                 // Since dInclinei is 0.4r, the root is 0.5 * sqrt(0.84) * r, about 0.458r, so it
                 // is always real. For r = 0.2 this gives about 0.0917, the bottom of box 1.
-                double dRemVal = 0.5 * Math.Sqrt(Math.Pow(dVALBODYRAD1, 2) - Math.Pow(dInclinei, 2));
+                double dRemVal = 0.5 * Math.Sqrt(Math.Pow(dValBodyDia, 2) - Math.Pow(dInclinei, 2));
                 // A fifth of the gap between the operator offset and half the body radius is kept
                 // for the mounting pad. Box 1 stops just below that band. For an offset of 0.3 and
-                // r = 0.2, dInclinez = 0.04.
-                double dInclinez = 0.2 * (parOffsetFrmValCen - 0.5 * dVALBODYRAD1);
-                position1.Set(-dLengthZn / 2, dRemVal, -dInclinei / 2);
-                position2.Set(dLengthZn / 2, parOffsetFrmValCen - dInclinez, dInclinei / 2);
+                // r = 0.2, dPadHeight = 0.04.
+                double dPadHeight = 0.2 * (parOffsetFrmValCen - 0.5 * dValBodyDia);
+                position1.Set(-dBox1Length / 2, dRemVal, -dInclinei / 2);
+                position2.Set(dBox1Length / 2, parOffsetFrmValCen - dPadHeight, dInclinei / 2);
                 m_Physical.Outputs["Box 1"] = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateBox(position1, position2);
 
                 // Insulation of curve body 1
-                double bodyBox1Length = Math.Min(dLengthZn + (2 * parInsulationThickness), parFacetoFace);
+                double bodyBox1Length = Math.Min(dBox1Length + (2 * parInsulationThickness), parFacetoFace);
                 // The insulated length was clamped to face-to-face above, so the insulation never
                 // reaches past the port faces.
                 position1.Set(-bodyBox1Length / 2, dRemVal, -dInclinei / 2 - parInsulationThickness);
-                position2.Set(bodyBox1Length / 2, parOffsetFrmValCen - dInclinez, dInclinei / 2 + parInsulationThickness);
+                position2.Set(bodyBox1Length / 2, parOffsetFrmValCen - dPadHeight, dInclinei / 2 + parInsulationThickness);
                 m_Insulation.Outputs["InsBox 1"] = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateBox(position1, position2);
 
                 // Curve body 2
-                double dInclineiv = 0.3 * dVALBODYRAD1;
-                double dRemVal2 = 0.5 * Math.Sqrt(Math.Pow(dVALBODYRAD1, 2) - Math.Pow(dInclineiv, 2));
-                // For a positive face-to-face this is always half of it, so dInclinei2 = 0.7 *
+                double dInclineiv = 0.3 * dValBodyDia;
+                double dRemVal2 = 0.5 * Math.Sqrt(Math.Pow(dValBodyDia, 2) - Math.Pow(dInclineiv, 2));
+                // For a positive face-to-face this is always half of it, so dBox2Length = 0.7 *
                 // FacetoFace; 0.1 gives 0.07.
-                double val3 = Math.Min(dLengthH, parFacetoFace);
-                double dInclinei2 = 1.4 * val3;
-                position1.Set(-dInclinei2 / 2, -dRemVal2, -dInclineiv / 2);
-                position2.Set(dInclinei2 / 2, -parValCenLineToBot, dInclineiv / 2);
+                double val3 = Math.Min(dCenToPort1, parFacetoFace);
+                double dBox2Length = 1.4 * val3;
+                position1.Set(-dBox2Length / 2, -dRemVal2, -dInclineiv / 2);
+                position2.Set(dBox2Length / 2, -parValCenLineToBot, dInclineiv / 2);
                 m_Physical.Outputs["Box 2"] = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateBox(position1, position2);
 
                 // Insulation of curve body 2 
-                double bodyBox2Length = Math.Min(dInclinei2 + (2 * parInsulationThickness), parFacetoFace);
+                double bodyBox2Length = Math.Min(dBox2Length + (2 * parInsulationThickness), parFacetoFace);
                 position1.Set(-bodyBox2Length / 2, -dRemVal2, -dInclineiv / 2 - parInsulationThickness);
                 position2.Set(bodyBox2Length / 2, -parValCenLineToBot - parInsulationThickness, dInclineiv / 2 + parInsulationThickness);
                 m_Insulation.Outputs["InsBox 2"] = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateBox(position1, position2);
 
                 // With no pad width given, the pad defaults to 110% of the larger of the box-1
                 // length and its depth. A positive plate diameter overrides both values.
-                double dMountingPad = UtilityFunctions.CompareDoubleEqualTo(parMountingPadWidth, 0) ? (1.1 * Math.Max(dLengthZn, dInclinei)) : parMountingPadWidth;
+                double dMountingPad = UtilityFunctions.CompareDoubleEqualTo(parMountingPadWidth, 0) ? (1.1 * Math.Max(dBox1Length, dInclinei)) : parMountingPadWidth;
                 if (!UtilityFunctions.CompareDoubleLessThanOrEqualTo(parPlateDiameter, 0))
                 {
 
@@ -117,7 +116,7 @@ namespace Valnovex.SP3D.Content.Piping
                 }
 		
                 // Mounting Pad
-                position1.Set(0, parOffsetFrmValCen - dInclinez, 0);
+                position1.Set(0, parOffsetFrmValCen - dPadHeight, 0);
                 // The pad occupies the band from the top of box 1 up to the operator offset, so
                 // the two solids meet without a gap.
                 position2.Set(0, parOffsetFrmValCen, 0);
@@ -127,14 +126,14 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Insulation.Outputs["InsMounting Pad"] = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateCylinder(position1, position2, dMountingPad + 2 * parInsulationThickness);
 
                 // Cut Back Logic
-                double dInclinecz = 0.4 * dVALBODYRAD1;
+                double dInclinecz = 0.4 * dValBodyDia;
                 // val3 is reused here as the outer y edge of the upper cut-back, 1.2 * dRemVal
                 // (about 0.55r). It no longer holds the half face-to-face value it was given
                 // earlier.
                 val3 = 1.2 * dRemVal;
                 // This equals sqrt(0.25 - 0.16) * r = 0.3 * r, so the root never goes negative for
                 // any body radius. For r = 0.2, val1 = 0.06.
-                double val1 = Math.Sqrt(Math.Pow(dVALBODYRAD1 / 2, 2) - Math.Pow(dInclinecz, 2));
+                double val1 = Math.Sqrt(Math.Pow(dValBodyDia / 2, 2) - Math.Pow(dInclinecz, 2));
                 // The chamfer is 20% of the smaller of two clearances, 0.2r and 0.25r. For r = 0.2
                 // that gives 0.2 * 0.04 = 0.008.
                 double val0 = 0.2 * Math.Min(dInclinecz - 0.5 * dInclinei, val3 - val1);
@@ -151,12 +150,12 @@ namespace Valnovex.SP3D.Content.Piping
                 positionList.Add(new Position(dLengthZr / 2, val1, dInclinecz));
                 complexString = GetOutline(positionList,
                     new Position(dLengthZr / 2, (val3 - val0), dInclinecz - val0));
-                m_Physical.Outputs["Curve Body 1"] = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateProjection((ICurve)complexString,
+                m_Physical.Outputs["Curve Body 1"] = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateProjection(complexString,
                     new Vector(-1, 0, 0), dLengthZr);
 
                 // A second, separate projection is built because the first is already stored as an
                 // output and is not transformed; only this copy gets mirrored.
-                projection3d = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateProjection((ICurve)complexString,
+                projection3d = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateProjection(complexString,
                     new Vector(-1, 0, 0), dLengthZr);
 
                 Matrix4X4 aMatrix = new Matrix4X4();
@@ -182,10 +181,10 @@ namespace Valnovex.SP3D.Content.Piping
                 positionList.Add(new Position(r_CurveBody1_Length / 2, val1, dInclinecz + parInsulationThickness));
                 complexString = GetOutline(positionList,
                     new Position(r_CurveBody1_Length / 2, (val3 - val0), dInclinecz - val0));
-                m_Insulation.Outputs["InsCurve Body 1"] = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateProjection((ICurve)complexString,
+                m_Insulation.Outputs["InsCurve Body 1"] = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateProjection(complexString,
                     new Vector(-1, 0, 0), r_CurveBody1_Length);
 
-                projection3d = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateProjection((ICurve)complexString,
+                projection3d = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateProjection(complexString,
                     new Vector(-1, 0, 0), r_CurveBody1_Length);
 
                 // The matrix is reused, so it is reset to identity first; without that, mirror
@@ -198,8 +197,8 @@ namespace Valnovex.SP3D.Content.Piping
 	
 		        // Curve Body 3
 		
-                double dInclinecz1 = 0.4 * dVALBODYRAD1;
-                double val1_1 = Math.Sqrt(Math.Pow(dVALBODYRAD1 / 2, 2) - Math.Pow(dInclinecz1, 2));
+                double dInclinecz1 = 0.4 * dValBodyDia;
+                double val1_1 = Math.Sqrt(Math.Pow(dValBodyDia / 2, 2) - Math.Pow(dInclinecz1, 2));
                 // val1_1 is again 0.3r, and val0 is recomputed for the lower side. The chamfer is
                 // positive only while 0.9 * ValCenLineToBot exceeds 0.3r.
                 val0 = 0.2 * Math.Min(dInclinecz1 - 0.5 * dInclineiv, dValCenLineToBotn - val1_1);
@@ -212,10 +211,10 @@ namespace Valnovex.SP3D.Content.Piping
                 positionList.Add(new Position(dLengthZr / 2, -dValCenLineToBotn, dInclineiv / 2));
                 complexString = GetOutline(positionList,
                     new Position(dLengthZr / 2, -dValCenLineToBotn + val0, dInclinecz1 - val0));
-                m_Physical.Outputs["Curve Body 3"] = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateProjection((ICurve)complexString,
+                m_Physical.Outputs["Curve Body 3"] = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateProjection(complexString,
                     new Vector(-1, 0, 0), dLengthZr);
 
-                projection3d = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateProjection((ICurve)complexString,
+                projection3d = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateProjection(complexString,
                     new Vector(-1, 0, 0), dLengthZr);
 
                 aMatrix.SetIdentity();
@@ -236,10 +235,10 @@ namespace Valnovex.SP3D.Content.Piping
                 positionList.Add(new Position(r_CurveBody1_Length / 2, -dValCenLineToBotn - parInsulationThickness, dInclineiv / 2));
                 complexString = GetOutline(positionList,
                     new Position(r_CurveBody1_Length / 2, -dValCenLineToBotn + val0, dInclinecz1 - val0));
-                m_Insulation.Outputs["InsCurve Body 3"] = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateProjection((ICurve)complexString,
+                m_Insulation.Outputs["InsCurve Body 3"] = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateProjection(complexString,
                     new Vector(-1, 0, 0), r_CurveBody1_Length);
 
-                projection3d = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateProjection((ICurve)complexString,
+                projection3d = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateProjection(complexString,
                     new Vector(-1, 0, 0), r_CurveBody1_Length);
 
                 aMatrix.SetIdentity();
@@ -250,8 +249,8 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // Curve Body 5
 		
-		        double dInclinecy2 = 0.3 * dVALBODYRAD1;
-                double dBallMinorRad = 0.5 * Math.Sqrt(Math.Pow(dVALBODYRAD1, 2) - Math.Pow(dInclinecy2, 2));
+		        double dInclinecy2 = 0.3 * dValBodyDia;
+                double dBallMinorRad = 0.5 * Math.Sqrt(Math.Pow(dValBodyDia, 2) - Math.Pow(dInclinecy2, 2));
                 // val3 is reused once more, now as the chamfer of the side curve. It is 20% of the
                 // smaller of the side clearance and half the side thickness.
                 val3 = 0.2 * Math.Min(dVALBODYRAD2 - dBallMinorRad, dInclinecy2 / 2);
@@ -264,10 +263,10 @@ namespace Valnovex.SP3D.Content.Piping
                 positionList.Add(new Position(dLengthZr / 2, dInclinecy2 / 2, -(dVALBODYRAD2 - val3)));
                 positionList.Add(new Position(dLengthZr / 2, dInclinecy2 / 2, -dBallMinorRad));
                 complexString = GetOutline(positionList);
-                m_Physical.Outputs["Curve Body 5"] = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateProjection((ICurve)complexString,
+                m_Physical.Outputs["Curve Body 5"] = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateProjection(complexString,
                     new Vector(-1, 0, 0), dLengthZr);
 
-                projection3d = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateProjection((ICurve)complexString,
+                projection3d = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateProjection(complexString,
                     new Vector(-1, 0, 0), dLengthZr);
 
                 aMatrix.SetIdentity();
@@ -290,10 +289,10 @@ namespace Valnovex.SP3D.Content.Piping
                 positionList.Add(new Position(r_CurveBody1_Length / 2, dInclinecy2 / 2 + parInsulationThickness, -(dVALBODYRAD2 - val3)));
                 positionList.Add(new Position(r_CurveBody1_Length / 2, dInclinecy2 / 2 + parInsulationThickness, -dBallMinorRad));
                 complexString = GetOutline(positionList);
-                m_Insulation.Outputs["InsCurve Body 5"] = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateProjection((ICurve)complexString,
+                m_Insulation.Outputs["InsCurve Body 5"] = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateProjection(complexString,
                     new Vector(-1, 0, 0), r_CurveBody1_Length);
 
-                projection3d = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateProjection((ICurve)complexString,
+                projection3d = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateProjection(complexString,
                     new Vector(-1, 0, 0), dLengthZr);
 
                 aMatrix.SetIdentity();
@@ -303,11 +302,11 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // Place Port 1
                 m_Physical.Outputs["PNoz1"] = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 1,
-                  new Position(-dLengthH, 0, 0), new Vector(-1, 0, 0));
+                  new Position(-dCenToPort1, 0, 0), new Vector(-1, 0, 0));
 
                 // Place Port 2
                 m_Physical.Outputs["PNoz2"] = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 2,
-                  new Position(dLengthZ, 0, 0), new Vector(1, 0, 0));
+                  new Position(dCenToPort2, 0, 0), new Vector(1, 0, 0));
 
             
                 // Place Operator
@@ -320,7 +319,7 @@ namespace Valnovex.SP3D.Content.Piping
                     // Each dimension is passed only when the operator exposes the matching
                     // interface, so operators lacking it are left as they are.
                     if (valOprtr.SupportsInterface("IJUAOffsetFrmValCen"))
-                        valOprtr.SetPropertyValue(dOffsetFrmValCen, "IJUAOffsetFrmValCen", "OffsetFrmValCen");
+                        valOprtr.SetPropertyValue(parOffsetFrmValCen, "IJUAOffsetFrmValCen", "OffsetFrmValCen");
                     if (valOprtr.SupportsInterface("IJUAValCenLineToBot"))
                         valOprtr.SetPropertyValue(parValCenLineToBot, "IJUAValCenLineToBot", "ValCenLineToBot");
                     if (valOprtr.SupportsInterface("IJUAPlateDiameter"))
