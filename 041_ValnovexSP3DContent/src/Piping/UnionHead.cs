@@ -296,20 +296,20 @@ namespace Valnovex.SP3D.Content.Piping
 				UtilityFunctions.CheckParameterForZeroValues(this, "FacetoFace");
 
                 //Compute occurance variables 
-                double x1 = 0, y1 = 0, x2 = 0, NPD2 = 0, D1 = 0, D2 = 0, H1 = 0, H2 = 0, T1 = 0, T2 = 0;
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref H1, ref H2, ref T1, ref D1, ref D2, true);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref x1, ref y1, ref T2, ref x2, ref NPD2, true);
+                double pipeDia2 = 0, flangeThick2 = 0, cptOffset2 = 0, depth2 = 0, cptOffset1 = 0, depth1 = 0, pipeDia1 = 0, flangeThick1 = 0, flangeDia1 = 0, flangeDia2 = 0;
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDia1, ref flangeThick1, ref flangeDia1, ref cptOffset1, ref depth1, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDia2, ref flangeThick2, ref flangeDia2, ref cptOffset2, ref depth2, true);
                 // From here on parFacetoFace is half the input. The body, the port 1 position and
                 // the insulation all use this halved value.
                 parFacetoFace = parFacetoFace / 2;
                 // Lug length is 30% of the halved face-to-face. With FacetoFace 0.1 it is 0.015.
                 double lugLength = 0.3 * parFacetoFace;
-                double lugDia = H1 * 1.5;
+                double lugDia = pipeDia1 * 1.5;
 
                 //Create the body cylinder.
                 Position BodyOrigin1 = new Position(0, 0, 0);
                 Position BodyOrigin2 = new Position(-parFacetoFace, 0, 0);
-                Projection3d bodyCyl = Graphics3D.CreateCylinder(BodyOrigin1, BodyOrigin2, 1.2 * H1);
+                Projection3d bodyCyl = Graphics3D.CreateCylinder(BodyOrigin1, BodyOrigin2, 1.2 * pipeDia1);
                 m_Physical.Outputs.Add("PNoz1", bodyCyl);
 
                 //Create three lugs around the body cylinder.
@@ -319,13 +319,13 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Physical.Outputs.Add("LugCyl1", bodyCyl2);
                 //Create profile to make lug and as it will be ortho polygon, same profile can be used to generate body profilr using rotation by 120 and adding in  extrusion by 120 deg
                 Collection<Position> boundaryPositions = new Collection<Position>();
-                // Square profile at height H1 above the axis, spanning ±lugLength in Z. Pushed
-                // down by 2*H1/3, it gives one lug block.
-                boundaryPositions.Add(new Position(0, H1, lugLength));
-                boundaryPositions.Add(new Position(-lugLength, H1, lugLength));
-                boundaryPositions.Add(new Position(-lugLength, H1, -lugLength));
-                boundaryPositions.Add(new Position(0, H1, -lugLength));
-                boundaryPositions.Add(new Position(0, H1, lugLength));
+                // Square profile at height pipeDia1 above the axis, spanning ±lugLength in Z.
+                // Pushed down by 2*pipeDia1/3, it gives one lug block.
+                boundaryPositions.Add(new Position(0, pipeDia1, lugLength));
+                boundaryPositions.Add(new Position(-lugLength, pipeDia1, lugLength));
+                boundaryPositions.Add(new Position(-lugLength, pipeDia1, -lugLength));
+                boundaryPositions.Add(new Position(0, pipeDia1, -lugLength));
+                boundaryPositions.Add(new Position(0, pipeDia1, lugLength));
                 LineString3d controlCurve2 = Graphics3D.CreateLineString(boundaryPositions);
                 Matrix4X4 transformation = new Matrix4X4();
                 double LugrotationAngle = 0;
@@ -334,7 +334,7 @@ namespace Valnovex.SP3D.Content.Piping
                 // unique, hence the _1 and _2 suffixes.
                 for (int i = 1; i <= 3; i++)
                 {
-                    Projection3d bodyCyl3 = Graphics3D.CreateProjection(controlCurve2, new Vector(0, -1, 0), 2 * H1 / 3);
+                    Projection3d bodyCyl3 = Graphics3D.CreateProjection(controlCurve2, new Vector(0, -1, 0), 2 * pipeDia1 / 3);
                     transformation.SetIdentity();
                     transformation.Rotate(LugrotationAngle, new Vector(1, 0, 0));
                     bodyCyl3.Transform(transformation);
@@ -353,9 +353,9 @@ namespace Valnovex.SP3D.Content.Piping
 
                 //Compute Insulation Occurrence variables
                 lugLength = parFacetoFace * 0.3;
-                // The insulation diameter is the largest of the port diameters H1 and x1 and the
-                // values T1 and T2, plus the insulation on both sides.
-                double insDP = System.Math.Max(System.Math.Max(H1, x1), System.Math.Max(T1, T2)) + parInsulationThickness * 2;
+                // The insulation diameter is the largest pipe or flange diameter of the two ports,
+                // plus the insulation on both sides.
+                double insDP = System.Math.Max(System.Math.Max(pipeDia1, pipeDia2), System.Math.Max(flangeDia1, flangeDia2)) + parInsulationThickness * 2;
                 BodyOrigin1.Set(0, 0, 0);
                 BodyOrigin2.Set(-parFacetoFace, 0, 0);
                 Projection3d insCyl = Graphics3D.CreateCylinder(BodyOrigin1, BodyOrigin2, insDP);
@@ -363,9 +363,9 @@ namespace Valnovex.SP3D.Content.Piping
                 BodyOrigin1.Set(0, 0, 0);
                 // The lug insulation runs one insulation thickness past the lugs along -X.
                 BodyOrigin2.Set(-(lugLength + parInsulationThickness), 0, 0);
-                // A diameter of 2*H1 plus insulation on both sides reaches out over the top of the
-                // lug profiles, which stand at H1.
-                insDP = 2 * H1 + 2 * parInsulationThickness;
+                // A diameter of 2*pipeDia1 plus insulation on both sides reaches out over the top
+                // of the lug profiles, which stand at pipeDia1.
+                insDP = 2 * pipeDia1 + 2 * parInsulationThickness;
 
                 //Projection due to Lugs
                 Projection3d insuCyl2 = Graphics3D.CreateCylinder(BodyOrigin1, BodyOrigin2, insDP);
@@ -384,9 +384,9 @@ namespace Valnovex.SP3D.Content.Piping
 				// depth.
 				UtilityFunctions.CheckParameterForZeroValues(this, "Length1");
 
-                double x1 = 0, NPD = 0, y1 = 0, x2 = 0, NPD2 = 0, D1 = 0, D2 = 0, H1 = 0, H2 = 0, T1 = 0;
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref H1, ref H2, ref T1, ref x1, ref D1, true);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref NPD, ref NPD2, ref x2, ref D2, ref y1, true);
+                double cptOffset1 = 0, pipeDia2 = 0, depth2 = 0, flangeDia2 = 0, flangeThick2 = 0, depth1 = 0, cptOffset2 = 0, pipeDia1 = 0, flangeThick1 = 0, flangeDia1 = 0;
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDia1, ref flangeThick1, ref flangeDia1, ref cptOffset1, ref depth1, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDia2, ref flangeThick2, ref flangeDia2, ref cptOffset2, ref depth2, true);
                 double parHeadThick = 0;
                 parLength1 /= 2;
 
@@ -398,7 +398,7 @@ namespace Valnovex.SP3D.Content.Piping
                 // Create a cylinder for the head
                 Position faceStart = new Position(0, 0, 0);
                 Position faceEnd = new Position(-parLength1, 0, 0);
-                double HeadDIA = 1.2 * H1;
+                double HeadDIA = 1.2 * pipeDia1;
                 Projection3d bodyCyl = Graphics3D.CreateCylinder(faceStart, faceEnd, HeadDIA);
                 m_Physical.Outputs.Add("Head", bodyCyl);
 
@@ -415,7 +415,7 @@ namespace Valnovex.SP3D.Content.Piping
                 if (!UtilityFunctions.CompareDoubleEqualTo(parNutWidth, 0))
                     parHexDiam = parNutWidth * System.Math.Tan(angleEachWedge / 2);
                 else
-                    parHexDiam = 1.2 * H1; // Assuming Nut Dia as 120% Of Nozzle Dia 
+                    parHexDiam = 1.2 * pipeDia1; // Assuming Nut Dia as 120% Of Nozzle Dia 
 
                 //Create the nut with starting point at centre.
                 SymbolGeometryHelper activeEntity = new SymbolGeometryHelper();
@@ -456,7 +456,7 @@ namespace Valnovex.SP3D.Content.Piping
                 // Create a cylinder for the insulation
                 faceStart.Set(0, 0, 0);
                 faceEnd.Set(-parLength1, 0, 0);
-                Projection3d insuBody = Graphics3D.CreateCylinder(faceStart, faceEnd, (1.2 * H1) + (2 * parInsulationThickness));
+                Projection3d insuBody = Graphics3D.CreateCylinder(faceStart, faceEnd, (1.2 * pipeDia1) + (2 * parInsulationThickness));
                 m_Insulation.Outputs.Add("InsulatedBody", insuBody);
 
                 //Insulation due to Nuts
@@ -472,7 +472,7 @@ namespace Valnovex.SP3D.Content.Piping
                 // The Max keeps a minimum length of 0.0001 when parLength3 is 0, so the cylinder
                 // is never degenerate.
                 faceEnd.Set(-(parLength1 + parLength3 - System.Math.Max(parLength3, 0.0001)), 0, 0);
-                Projection3d insuCyl2 = Graphics3D.CreateCylinder(faceStart, faceEnd, ((UtilityFunctions.CompareDoubleEqualTo(parLength3, 0.000001)) ? H1 : System.Math.Max(H1, T1)) + 2 * parInsulationThickness);
+                Projection3d insuCyl2 = Graphics3D.CreateCylinder(faceStart, faceEnd, ((UtilityFunctions.CompareDoubleEqualTo(parLength3, 0.000001)) ? pipeDia1 : System.Math.Max(pipeDia1, flangeDia1)) + 2 * parInsulationThickness);
                 m_Insulation.Outputs.Add("InuslationPort2", insuCyl2);
             }
             catch (System.Exception e)
@@ -487,9 +487,9 @@ namespace Valnovex.SP3D.Content.Piping
 				// Length1 must be non-zero for the same reason: its half sets the head length.
 				UtilityFunctions.CheckParameterForZeroValues(this, "Length1");
 
-                double x1 = 0, NPD = 0, y1 = 0, x2 = 0, NPD2 = 0, D1 = 0, D2 = 0, H1 = 0, H2 = 0, T1 = 0;
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref H1, ref H2, ref T1, ref x1, ref D1, true);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref NPD, ref NPD2, ref x2, ref D2, ref y1, true);
+                double cptOffset1 = 0, pipeDia2 = 0, depth2 = 0, flangeDia2 = 0, flangeThick2 = 0, depth1 = 0, cptOffset2 = 0, pipeDia1 = 0, flangeThick1 = 0, flangeDia1 = 0;
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDia1, ref flangeThick1, ref flangeDia1, ref cptOffset1, ref depth1, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDia2, ref flangeThick2, ref flangeDia2, ref cptOffset2, ref depth2, true);
                 double parHeadThick = 0;
                 parLength1 /= 2;
 
@@ -501,7 +501,7 @@ namespace Valnovex.SP3D.Content.Piping
                 // Create a cylinder for the head
                 Position faceStart = new Position(0, 0, 0);
                 Position faceEnd = new Position(-parLength1, 0, 0);
-                Projection3d bodyCyl = Graphics3D.CreateCylinder(faceStart, faceEnd, 1.2 * H1);
+                Projection3d bodyCyl = Graphics3D.CreateCylinder(faceStart, faceEnd, 1.2 * pipeDia1);
                 m_Physical.Outputs.Add("Head", bodyCyl);
 
                 long Sides = 8; // Can be anything - it is Octagon for nut
@@ -513,11 +513,11 @@ namespace Valnovex.SP3D.Content.Piping
 
                 double parHexDiam = 0;
                 // With NutWidth 0.1, parHexDiam = 0.1 * 0.4142 ≈ 0.0414. A zero width falls back
-                // to 1.2 * H1.
+                // to 1.2 * pipeDia1.
                 if (!UtilityFunctions.CompareDoubleEqualTo(parNutWidth, 0))
                     parHexDiam = parNutWidth * System.Math.Tan(angleEachWedge / 2);
                 else
-                    parHexDiam = 1.2 * H1; // Assuming Nut Dia as 120% Of Nozzle Dia 
+                    parHexDiam = 1.2 * pipeDia1; // Assuming Nut Dia as 120% Of Nozzle Dia 
 
                 //Create the nut with starting point at centre.
                 SymbolGeometryHelper activeEntity = new SymbolGeometryHelper();
@@ -556,7 +556,7 @@ namespace Valnovex.SP3D.Content.Piping
                 // Create a cylinder for the insulation
                 faceStart.Set(0, 0, 0);
                 faceEnd.Set(-parLength1, 0, 0);
-                Projection3d insuBody = Graphics3D.CreateCylinder(faceStart, faceEnd, (1.2 * H1) + (2 * parInsulationThickness));
+                Projection3d insuBody = Graphics3D.CreateCylinder(faceStart, faceEnd, (1.2 * pipeDia1) + (2 * parInsulationThickness));
                 m_Insulation.Outputs.Add("InsulatedBody", insuBody);
 
                 //Insulation due to Nuts
@@ -572,7 +572,7 @@ namespace Valnovex.SP3D.Content.Piping
                 // The 0.0001 minimum keeps the shield cylinder a valid solid when there is no
                 // extra port length.
                 faceEnd.Set(-(parLength1 + parLength3 - System.Math.Max(parLength3, 0.0001)), 0, 0);
-                Projection3d insuCyl2 = Graphics3D.CreateCylinder(faceStart, faceEnd, ((UtilityFunctions.CompareDoubleEqualTo(parLength3, 0.000001)) ? H1 : System.Math.Max(H1, T1)) + 2 * parInsulationThickness);
+                Projection3d insuCyl2 = Graphics3D.CreateCylinder(faceStart, faceEnd, ((UtilityFunctions.CompareDoubleEqualTo(parLength3, 0.000001)) ? pipeDia1 : System.Math.Max(pipeDia1, flangeDia1)) + 2 * parInsulationThickness);
                 m_Insulation.Outputs.Add("InuslationPort2", insuCyl2);
             }
             catch (System.Exception e)
