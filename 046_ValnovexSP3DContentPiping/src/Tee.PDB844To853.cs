@@ -25,25 +25,25 @@ namespace Valnovex.SP3D.Content.Piping
 			try
 			{
 				UtilityFunctions.GetPipingPortData(1, pipeComponent, ref this.pipeDiam, ref this.flangeThick, ref this.flangeDiam, ref this.cptOffset, ref this.depth, flgDimIncludesFaceProj: true);
-				double depth2 = 0, depth3 = 0;
+				double cptOffset2 = 0, depth2 = 0;
                 // Port 2 reuses the shared diameter and flange fields, while its offset and depth
-                // go into the locals depth2 and depth3.
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref this.pipeDiam, ref this.flangeThick, ref this.flangeDiam, ref depth2, ref depth3, flgDimIncludesFaceProj: true);
+                // go into the locals cptOffset2 and depth2.
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref this.pipeDiam, ref this.flangeThick, ref this.flangeDiam, ref cptOffset2, ref depth2, flgDimIncludesFaceProj: true);
                 // The header nozzle runs seat to seat plus both port depths. For example, seats of
                 // 0.2 and 0.2 with depths 0.01 and 0.01 give 0.42.
-                double nozLength = this.parSeat1toCenter + this.parSeat2toCenter + depth + depth3;
+                double nozLength = this.parSeat1toCenter + this.parSeat2toCenter + depth + depth2;
                 // Port 1 sits on the negative X axis, pulled outward by its offset so that the
                 // nozzle starts at the connection point and not at the seat.
                 var pipeNozzle = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 1, new Position(-parSeat1toCenter - this.cptOffset, 0, 0), new Vector(-1, 0, 0), nozLength, false, true);
                 this.m_Physical.Outputs.Add("PNoz1", pipeNozzle);
-                pipeNozzle = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 2, new Position(parSeat2toCenter + depth2, 0, 0), new Vector(1, 0, 0), false, true);
+                pipeNozzle = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 2, new Position(parSeat2toCenter + cptOffset2, 0, 0), new Vector(1, 0, 0), false, true);
                 this.m_Physical.Outputs.Add("PNoz2", pipeNozzle);
-				// Port 3 data overwrites depth2 and this.depth, so both now hold branch values;
+				// Port 3 data overwrites cptOffset2 and this.depth, so both now hold branch values;
 				// port 1's depth is no longer available after this call.
-				UtilityFunctions.GetPipingPortData(3, pipeComponent, ref this.pipeDiam, ref this.flangeThick, ref this.flangeDiam, ref depth2, ref this.depth, flgDimIncludesFaceProj: true);
+				UtilityFunctions.GetPipingPortData(3, pipeComponent, ref this.pipeDiam, ref this.flangeThick, ref this.flangeDiam, ref cptOffset2, ref this.depth, flgDimIncludesFaceProj: true);
                 // The branch lies in the XY plane at parAngle from +X. Its position and direction
                 // both use cos and sin of the angle, so at 90 degrees it points along +Y.
-                pipeNozzle = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 3, new Position((parSeat3toCenter + depth2) * System.Math.Cos(this.parAngle), (parSeat3toCenter + depth2) * System.Math.Sin(this.parAngle), 0), new Vector(System.Math.Cos(this.parAngle), System.Math.Sin(this.parAngle), 0), parSeat3toCenter + this.depth, false, true);
+                pipeNozzle = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 3, new Position((parSeat3toCenter + cptOffset2) * System.Math.Cos(this.parAngle), (parSeat3toCenter + cptOffset2) * System.Math.Sin(this.parAngle), 0), new Vector(System.Math.Cos(this.parAngle), System.Math.Sin(this.parAngle), 0), parSeat3toCenter + this.depth, false, true);
                 this.m_Physical.Outputs.Add("PNoz3", pipeNozzle);
 			}
 			catch (Exception ex)
@@ -67,13 +67,13 @@ namespace Valnovex.SP3D.Content.Piping
 				// derived in the switch below. Any basis outside 845 to 850 leaves every dimension
 				// as it was supplied.
 				int partdatabasis = pipeComponent.PartDataBasis;
-				double pipeDiam2 = 0, flangeThick2 = 0, flangeDiam2 = 0, depth4 = 0, depth2 = 0;
-				double pipeDiam1 = 0, flangeThick1 = 0, flangeDiam1 = 0, depth5 = 0, depth3 = 0;
+				double pipeDiam2 = 0, flangeThick2 = 0, flangeDiam2 = 0, cptOffset2 = 0, depth2 = 0;
+				double pipeDiam3 = 0, flangeThick3 = 0, flangeDiam3 = 0, cptOffset3 = 0, depth3 = 0;
 				UtilityFunctions.GetPipingPortData(1, pipeComponent, ref this.pipeDiam, ref this.flangeThick, ref this.flangeDiam, ref this.cptOffset, ref this.depth, flgDimIncludesFaceProj: true);
 				// Each port writes to its own locals here, so the flange sizes of ports 2 and 3
 				// stay separate from port 1's instance fields.
-				UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiam2, ref flangeThick2, ref flangeDiam2, ref depth4, ref depth2, flgDimIncludesFaceProj: true);
-				UtilityFunctions.GetPipingPortData(3, pipeComponent, ref pipeDiam1, ref flangeThick1, ref flangeDiam1, ref depth5, ref depth3, flgDimIncludesFaceProj: true);
+				UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiam2, ref flangeThick2, ref flangeDiam2, ref cptOffset2, ref depth2, flgDimIncludesFaceProj: true);
+				UtilityFunctions.GetPipingPortData(3, pipeComponent, ref pipeDiam3, ref flangeThick3, ref flangeDiam3, ref cptOffset3, ref depth3, flgDimIncludesFaceProj: true);
 
 				switch (partdatabasis)
 				{
@@ -136,7 +136,7 @@ namespace Valnovex.SP3D.Content.Piping
 				}
 				// The swept circle has the branch pipe's radius and is centred on the header axis
 				// at -stopAngle, facing -X.
-				sectionCircle = Graphics3D.CreateCircle(new Position(-stopAngle, 0, 0), new Vector(-1, 0, 0), pipeDiam1 / 2);
+				sectionCircle = Graphics3D.CreateCircle(new Position(-stopAngle, 0, 0), new Vector(-1, 0, 0), pipeDiam3 / 2);
 				origin = new Position(-startAngle, startAngle, 0);
 				normal = new Vector(0, 0, 1);
 				// The section is revolved about Z through parAngle around a point offset equally
@@ -157,7 +157,7 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // The insulated curve radius is the branch pipe radius plus the insulation
                 // thickness.
-                double neckThickness = pipeDiam1 / 2 + this.parInsulationThickness;
+                double neckThickness = pipeDiam3 / 2 + this.parInsulationThickness;
 				if (UtilityFunctions.CompareDoubleLessThan(this.parBranchRadius, neckThickness))
 				{
 					// When the bend radius is smaller than the insulated radius, the insulation
@@ -223,13 +223,13 @@ namespace Valnovex.SP3D.Content.Piping
 				}
 
 				//add insulation to Port 3
-				if (!UtilityFunctions.CompareDoubleEqualTo(flangeThick1, 0))
+				if (!UtilityFunctions.CompareDoubleEqualTo(flangeThick3, 0))
 				{
-					double diameter = flangeDiam1 + 2 * this.parInsulationThickness;
+					double diameter = flangeDiam3 + 2 * this.parInsulationThickness;
                     pos1.Set(this.parFace3toCenter * System.Math.Cos(this.parAngle), this.parFace3toCenter * System.Math.Sin(this.parAngle), 0);
                     // The port 3 flange insulation runs inward from the branch face by the flange
                     // thickness plus one insulation thickness, along the branch direction.
-                    pos2.Set((this.parFace3toCenter - flangeThick1 - this.parInsulationThickness) * System.Math.Cos(this.parAngle), (this.parFace3toCenter - flangeThick1 - this.parInsulationThickness) * System.Math.Sin(this.parAngle), 0);
+                    pos2.Set((this.parFace3toCenter - flangeThick3 - this.parInsulationThickness) * System.Math.Cos(this.parAngle), (this.parFace3toCenter - flangeThick3 - this.parInsulationThickness) * System.Math.Sin(this.parAngle), 0);
 					Projection3d pr = Graphics3D.CreateCylinder(pos1, pos2, diameter);
                     index++;
                     this.m_Insulation.Outputs.Add("ObjIns_" + (index), pr);
@@ -252,10 +252,10 @@ namespace Valnovex.SP3D.Content.Piping
 			try
 			{
                 UtilityFunctions.GetPipingPortData(1, pipeComponent, ref this.pipeDiam, ref this.flangeThick, ref this.flangeDiam, ref this.cptOffset, ref this.depth, flgDimIncludesFaceProj: true);
-				double pipeDiam1 = 0, flangeThick1 = 0, flangeDiam1 = 0, depth2 = 0, depth3 = 0;
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiam1, ref flangeThick1, ref flangeDiam1, ref depth2, ref depth3, flgDimIncludesFaceProj: true);
-				double pipeDiam2 = 0, flangeThick2 = 0, flangeDiam2 = 0, depth4 = 0, depth5 = 0;
-				UtilityFunctions.GetPipingPortData(3, pipeComponent, ref pipeDiam2, ref flangeThick2, ref flangeDiam2, ref depth4, ref depth5, flgDimIncludesFaceProj: true);
+				double pipeDiam2 = 0, flangeThick2 = 0, flangeDiam2 = 0, cptOffset2 = 0, depth2 = 0;
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiam2, ref flangeThick2, ref flangeDiam2, ref cptOffset2, ref depth2, flgDimIncludesFaceProj: true);
+				double pipeDiam3 = 0, flangeThick3 = 0, flangeDiam3 = 0, cptOffset3 = 0, depth3 = 0;
+				UtilityFunctions.GetPipingPortData(3, pipeComponent, ref pipeDiam3, ref flangeThick3, ref flangeDiam3, ref cptOffset3, ref depth3, flgDimIncludesFaceProj: true);
 
 				#region Create objPipePhysical
 				// The rib runs along X, one pipe diameter wide and parRibThickness thick, and
@@ -279,16 +279,15 @@ namespace Valnovex.SP3D.Content.Piping
                 this.m_Physical.Outputs.Add("Basepart_" + (++surfaceCount), pr);
 				#endregion
 
-                double nozLength = this.parSeat1toCenter + this.parSeat2toCenter + this.depth + depth3;
+                double nozLength = this.parSeat1toCenter + this.parSeat2toCenter + this.depth + depth2;
                 // Port 1 sits on the negative X axis at the full seat distance, pulled outward
                 // by its offset, whatever the branch angle.
                 var pipeNozzle = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 1, new Position(-parSeat1toCenter - this.cptOffset, 0, 0), new Vector(-1, 0, 0), nozLength, false, true);
                 this.m_Physical.Outputs.Add("PNoz1", pipeNozzle);
-                pipeNozzle = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 2, new Position(parSeat2toCenter + depth2, 0, 0), new Vector(1, 0, 0), false, true);
+                pipeNozzle = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 2, new Position(parSeat2toCenter + cptOffset2, 0, 0), new Vector(1, 0, 0), false, true);
                 this.m_Physical.Outputs.Add("PNoz2", pipeNozzle);
-                // The branch offset uses depth4, which is port 3's offset, while the length uses
-                // port 3's depth, depth5.
-                pipeNozzle = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 3, new Position((parSeat3toCenter + depth4) * System.Math.Cos(this.parAngle), (parSeat3toCenter + depth4) * System.Math.Sin(this.parAngle), 0), new Vector(System.Math.Cos(this.parAngle), System.Math.Sin(this.parAngle), 0), parSeat3toCenter + depth5, false, true);
+                // The branch is placed by port 3's offset and its length uses port 3's depth.
+                pipeNozzle = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 3, new Position((parSeat3toCenter + cptOffset3) * System.Math.Cos(this.parAngle), (parSeat3toCenter + cptOffset3) * System.Math.Sin(this.parAngle), 0), new Vector(System.Math.Cos(this.parAngle), System.Math.Sin(this.parAngle), 0), parSeat3toCenter + depth3, false, true);
                 this.m_Physical.Outputs.Add("PNoz3", pipeNozzle);
 
 				#region Create insulation part
@@ -312,8 +311,8 @@ namespace Valnovex.SP3D.Content.Piping
 				// Each face distance is the seat distance plus that port's depth; port 1 uses the
 				// depth taken from the port 1 call.
 				double depthPort1 = this.parSeat1toCenter + this.depth;
-				double depthPort2 = this.parSeat2toCenter + depth3;
-				double depthPort3 = this.parSeat3toCenter + depth5;
+				double depthPort2 = this.parSeat2toCenter + depth2;
+				double depthPort3 = this.parSeat3toCenter + depth3;
 
 				double ydist = depthPort1 + depthPort2;
 				
@@ -344,24 +343,24 @@ namespace Valnovex.SP3D.Content.Piping
                 this.m_Insulation.Outputs.Add("ObjIns_" + (surfaceCount), pr);
 				//Create Insulation for port2
 
-				if (!UtilityFunctions.CompareDoubleEqualTo(flangeThick1, 0))
+				if (!UtilityFunctions.CompareDoubleEqualTo(flangeThick2, 0))
 				{
                     pos2.Set(ydist - depthPort1, 0, 0);
-					pos3.Set(ydist- depthPort1 - flangeThick1, 0, 0);
+					pos3.Set(ydist- depthPort1 - flangeThick2, 0, 0);
 					// Port 2's flange insulation again adds only a single insulation thickness to
 					// the diameter.
-					diameter = flangeDiam1 + this.parInsulationThickness;
+					diameter = flangeDiam2 + this.parInsulationThickness;
 					pr = Graphics3D.CreateCylinder(pos2, pos3, diameter);
                     surfaceCount++;
                     this.m_Insulation.Outputs.Add("ObjIns_" + (surfaceCount), pr);
 				}
 
 				//Create Insulation for port3
-				if (!UtilityFunctions.CompareDoubleEqualTo(flangeThick2, 0))
+				if (!UtilityFunctions.CompareDoubleEqualTo(flangeThick3, 0))
 				{
-					diameter = flangeDiam2 + 2 * this.parInsulationThickness;
+					diameter = flangeDiam3 + 2 * this.parInsulationThickness;
                     pos2.Set(depthPort3 * System.Math.Cos(this.parAngle), depthPort3 * System.Math.Sin(this.parAngle), 0);
-                    pos3.Set((depthPort3 - flangeThick2 - this.parInsulationThickness) * System.Math.Cos(this.parAngle), (depthPort3 - flangeThick2 - this.parInsulationThickness) * System.Math.Sin(this.parAngle), 0);
+                    pos3.Set((depthPort3 - flangeThick3 - this.parInsulationThickness) * System.Math.Cos(this.parAngle), (depthPort3 - flangeThick3 - this.parInsulationThickness) * System.Math.Sin(this.parAngle), 0);
 					pr = Graphics3D.CreateCylinder(pos2, pos3, diameter);
                     surfaceCount++;
                     this.m_Insulation.Outputs.Add("ObjIns_" + (surfaceCount), pr);
@@ -380,13 +379,13 @@ namespace Valnovex.SP3D.Content.Piping
 		/// <param name="connection"> The SP3D connection.</param>
 		private void RunPDB852_853(PipeComponent pipeComponent, SP3DConnection connection)
 		{
-			double pipeDiam2 = 0, flangeThick2 = 0, flangeDiam2 = 0, depth2 = 0, depth3 = 0;
-			double pipeDiam1 = 0, flangeThick1 = 0, flangeDiam1 = 0, depth4 = 0, depth5 = 0;
+			double pipeDiam2 = 0, flangeThick2 = 0, flangeDiam2 = 0, cptOffset2 = 0, depth2 = 0;
+			double pipeDiam3 = 0, flangeThick3 = 0, flangeDiam3 = 0, cptOffset3 = 0, depth3 = 0;
 			try
 			{
                 UtilityFunctions.GetPipingPortData(1, pipeComponent, ref this.pipeDiam, ref this.flangeThick, ref this.flangeDiam, ref this.cptOffset, ref this.depth, flgDimIncludesFaceProj: true);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiam2, ref flangeThick2, ref flangeDiam2, ref depth2, ref depth3, flgDimIncludesFaceProj: true);
-                UtilityFunctions.GetPipingPortData(3, pipeComponent, ref pipeDiam1, ref flangeThick1, ref flangeDiam1, ref depth4, ref depth5, flgDimIncludesFaceProj: true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiam2, ref flangeThick2, ref flangeDiam2, ref cptOffset2, ref depth2, flgDimIncludesFaceProj: true);
+                UtilityFunctions.GetPipingPortData(3, pipeComponent, ref pipeDiam3, ref flangeThick3, ref flangeDiam3, ref cptOffset3, ref depth3, flgDimIncludesFaceProj: true);
 
 				double length;
 
@@ -396,8 +395,8 @@ namespace Valnovex.SP3D.Content.Piping
 				if(partDatabasisValue == 853)
 				{
 					parFace1toCenter = parSeat1toCenter + depth;
-					parFacetoFace = parSeat1toSeat2 + depth + depth3;
-					parFace3toCenter = parSeat3toCenter + depth5;
+					parFacetoFace = parSeat1toSeat2 + depth + depth2;
+					parFace3toCenter = parSeat3toCenter + depth3;
 				}
 
 				if(UtilityFunctions.CompareDoubleEqualTo(parFace3toCenter, 0))
@@ -463,26 +462,26 @@ namespace Valnovex.SP3D.Content.Piping
 				pr = Graphics3D.CreateCylinder(pos, pos1, diameter);
                 this.m_Insulation.Outputs.Add("InsulatedPort2", pr);
 				// The branch insulation uses the branch (port 3) pipe diameter.
-				diameter = pipeDiam1 + this.parInsulationThickness * 2;
+				diameter = pipeDiam3 + this.parInsulationThickness * 2;
                 Projection3d Branch;
-                Position pos2 = new Position((parFace3toCenter- flangeThick1)*System.Math.Cos(this.parAngle),(parFace3toCenter- flangeThick1) * System.Math.Sin(this.parAngle), 0);
+                Position pos2 = new Position((parFace3toCenter- flangeThick3)*System.Math.Cos(this.parAngle),(parFace3toCenter- flangeThick3) * System.Math.Sin(this.parAngle), 0);
                 // The branch insulation runs from the origin to the back of the port 3 flange.
-                // This reads flangeThick1 before its zero substitution below.
+                // This reads flangeThick3 before its zero substitution below.
                 Branch = Graphics3D.CreateCylinder(new Position(0, 0, 0), pos2, diameter);
                 this.m_Insulation.Outputs.Add("InsulatedBranch", Branch);
-				if (UtilityFunctions.CompareDoubleEqualTo(flangeThick1, 0))
+				if (UtilityFunctions.CompareDoubleEqualTo(flangeThick3, 0))
 				{
-					flangeThick1 = 0.0001;
+					flangeThick3 = 0.0001;
 				}
 				pos.Set(parFace3toCenter * Math.Cos(parAngle), parFace3toCenter * Math.Sin(parAngle), 0);
-				pos1.Set((parFace3toCenter - flangeThick1 - this.parInsulationThickness) * Math.Cos(this.parAngle), (parFace3toCenter - flangeThick1 - this.parInsulationThickness) * Math.Sin(this.parAngle), 0);
-				if (UtilityFunctions.CompareDoubleGreaterThan(flangeDiam1, pipeDiam1))
+				pos1.Set((parFace3toCenter - flangeThick3 - this.parInsulationThickness) * Math.Cos(this.parAngle), (parFace3toCenter - flangeThick3 - this.parInsulationThickness) * Math.Sin(this.parAngle), 0);
+				if (UtilityFunctions.CompareDoubleGreaterThan(flangeDiam3, pipeDiam3))
 				{
-					diameter = flangeDiam1 + this.parInsulationThickness * 2;
+					diameter = flangeDiam3 + this.parInsulationThickness * 2;
 				}
 				else
 				{
-					diameter = pipeDiam1 + this.parInsulationThickness * 2;
+					diameter = pipeDiam3 + this.parInsulationThickness * 2;
 				}
 				Projection3d pr3 = Graphics3D.CreateCylinder(pos, pos1, diameter);
                 this.m_Insulation.Outputs.Add("InsulatedPort3", pr3);
