@@ -127,9 +127,9 @@ namespace Valnovex.SP3D.Content.Piping
         /// </summary>
         private void RunPDB1(PipeComponent pipeComponent, SP3DConnection connection)
         {
-            double flangeDiameter1 = 0, dummyWallThickness1 = 0, cptOffset1 = 0, insulationLength1 = 0, insulationDiameter1 = 0;
-            double flangeDiameter2 = 0, dummyWallThickness2 = 0, cptOffset2 = 0, insulationLength2 = 0, insulationDiameter2 = 0;
-            double flangeDiameter3 = 0, dummyWallThickness3 = 0, cptOffset3 = 0, insulationLength3 = 0, insulationDiameter3 = 0;
+            double pipeDiameter1 = 0, flangeThickness1 = 0, cptOffset1 = 0, flangeDiameter1 = 0, depth1 = 0;
+            double pipeDiameter2 = 0, flangeThickness2 = 0, cptOffset2 = 0, flangeDiameter2 = 0, depth2 = 0;
+            double pipeDiameter3 = 0, flangeThickness3 = 0, cptOffset3 = 0, flangeDiameter3 = 0, depth3 = 0;
             try
             {
                 //
@@ -142,17 +142,17 @@ namespace Valnovex.SP3D.Content.Piping
             
                 //Retrieve the part data for ports
                 UtilityFunctions.GetPipingPortData(1, pipeComponent,
-                                               ref flangeDiameter1, ref dummyWallThickness1, ref insulationLength1,
-                                               ref cptOffset1, ref insulationDiameter1, true);
+                                               ref pipeDiameter1, ref flangeThickness1, ref flangeDiameter1,
+                                               ref cptOffset1, ref depth1, true);
                 UtilityFunctions.GetPipingPortData(2, pipeComponent,
-                                               ref flangeDiameter2, ref dummyWallThickness2, ref insulationLength2,
-                                               ref cptOffset2, ref insulationDiameter2, true);
+                                               ref pipeDiameter2, ref flangeThickness2, ref flangeDiameter2,
+                                               ref cptOffset2, ref depth2, true);
                 UtilityFunctions.GetPipingPortData(3, pipeComponent,
-                                               ref flangeDiameter3, ref dummyWallThickness3, ref insulationLength3,
-                                               ref cptOffset3, ref insulationDiameter3, true);
+                                               ref pipeDiameter3, ref flangeThickness3, ref flangeDiameter3,
+                                               ref cptOffset3, ref depth3, true);
                 //Part Geometry
-                Cone3d cone1 = Graphics3D.CreateCone(new Position(0, 0, 0), new Position(this.parFace2toCenter - dummyWallThickness2, 0, 0),
-                    flangeDiameter1 / 2, flangeDiameter2 / 2, false);
+                Cone3d cone1 = Graphics3D.CreateCone(new Position(0, 0, 0), new Position(this.parFace2toCenter - flangeThickness2, 0, 0),
+                    pipeDiameter1 / 2, pipeDiameter2 / 2, false);
                 m_Physical.Outputs.Add("TruncCone", cone1);
                 // Nozzle 1 is drawn with a length equal to its face distance, so it also forms the
                 // body from port 1 back to the center.
@@ -165,60 +165,60 @@ namespace Valnovex.SP3D.Content.Piping
                     pipeComponent, connection, 3, new Position(0, this.parFace3toCenter, 0),
                     new Vector(0, 1, 0), this.parFace3toCenter, true, true));
  
-                //for a zero wall thickness use a small value instead
-                if (dummyWallThickness1 == 0)
+                //for a zero flange thickness use a small value instead
+                if (flangeThickness1 == 0)
                 {
-                    dummyWallThickness1 = 0.0001;
+                    flangeThickness1 = 0.0001;
                 }
 
                 //insulation outputs
-                Position insCylinderStartPoint = new Position(-(this.parFace1toCenter - dummyWallThickness1), 0, 0);
+                Position insCylinderStartPoint = new Position(-(this.parFace1toCenter - flangeThickness1), 0, 0);
                 Position insCylinderEndPoint = new Position(0, 0, 0);
-                // Insulation diameter is the flange diameter plus the thickness on both sides,
+                // Insulation diameter is the pipe diameter plus the thickness on both sides,
                 // e.g. 0.1 + 2 * 0.025 = 0.15.
-                double insDiameter = flangeDiameter1 + this.parInsulationThickness * 2;
+                double insDiameter = pipeDiameter1 + this.parInsulationThickness * 2;
                 Projection3d insulatedBody1 = Graphics3D.CreateCylinder(insCylinderStartPoint, insCylinderEndPoint, insDiameter, true);
                 m_Insulation.Outputs.Add("InsulatedBody1", insulatedBody1);
                 // The same Position objects are reset and reused for every insulation shape, so
                 // each Set must come before the matching Create call.
                 insCylinderStartPoint.Set(-this.parFace1toCenter, 0, 0);
-                insCylinderEndPoint.Set(-(this.parFace1toCenter - dummyWallThickness1 - this.parInsulationThickness), 0, 0);
-                // The port insulation ring covers whichever is larger, the flange diameter or the
-                // port's insulation length.
-                double insPortThickness = System.Math.Max(flangeDiameter1, insulationLength1) + this.parInsulationThickness * 2;
+                insCylinderEndPoint.Set(-(this.parFace1toCenter - flangeThickness1 - this.parInsulationThickness), 0, 0);
+                // The port insulation ring covers whichever is larger, the pipe diameter or the
+                // port's flange diameter.
+                double insPortThickness = System.Math.Max(pipeDiameter1, flangeDiameter1) + this.parInsulationThickness * 2;
                 Projection3d insulatedPort1 = Graphics3D.CreateCylinder(insCylinderStartPoint, insCylinderEndPoint, insPortThickness, true);
                 m_Insulation.Outputs.Add("InsulatedPort1", insulatedPort1);
-                if (dummyWallThickness2 == 0)
+                if (flangeThickness2 == 0)
                 {
-                    dummyWallThickness2 = 0.0001;
+                    flangeThickness2 = 0.0001;
                 }
-                insCylinderEndPoint.Set(this.parFace2toCenter - dummyWallThickness2, 0, 0);
+                insCylinderEndPoint.Set(this.parFace2toCenter - flangeThickness2, 0, 0);
                 insCylinderStartPoint.Set(0, 0, 0);
 
-                double insCylinderDiameter = flangeDiameter2 + this.parInsulationThickness * 2;
+                double insCylinderDiameter = pipeDiameter2 + this.parInsulationThickness * 2;
                 // The body 2 insulation tapers from the port 1 insulation diameter, still held in
                 // insDiameter, to the port 2 insulation diameter.
                 Cone3d insulatedBody2 = Graphics3D.CreateCone(insCylinderStartPoint, insCylinderEndPoint, insDiameter / 2, insCylinderDiameter / 2, true);
                 m_Insulation.Outputs.Add("InsulatedBody2", insulatedBody2);
                 insCylinderStartPoint.Set(this.parFace2toCenter, 0, 0);
-                insCylinderEndPoint.Set(this.parFace2toCenter - dummyWallThickness2 - this.parInsulationThickness, 0, 0);
-                insPortThickness = System.Math.Max(flangeDiameter2, insulationLength2) + this.parInsulationThickness * 2;
+                insCylinderEndPoint.Set(this.parFace2toCenter - flangeThickness2 - this.parInsulationThickness, 0, 0);
+                insPortThickness = System.Math.Max(pipeDiameter2, flangeDiameter2) + this.parInsulationThickness * 2;
                 Projection3d insulatedOlet1 = Graphics3D.CreateCylinder(insCylinderStartPoint, insCylinderEndPoint, insPortThickness, true);
                 m_Insulation.Outputs.Add("InsulatedPort2", insulatedOlet1);
-                if (dummyWallThickness3 == 0)
+                if (flangeThickness3 == 0)
                 {
-                    dummyWallThickness3 = 0.0001;
+                    flangeThickness3 = 0.0001;
                 }
-                insCylinderStartPoint.Set(0, this.parFace3toCenter - dummyWallThickness3, 0);
+                insCylinderStartPoint.Set(0, this.parFace3toCenter - flangeThickness3, 0);
                 insCylinderEndPoint.Set(0, 0, 0);
                 // insDiameter is reused for the branch, so body 2 must be created before this line
                 // overwrites it.
-                insDiameter = flangeDiameter3 + this.parInsulationThickness * 2;
+                insDiameter = pipeDiameter3 + this.parInsulationThickness * 2;
                 Projection3d insulatedBranch = Graphics3D.CreateCylinder(insCylinderStartPoint, insCylinderEndPoint, insDiameter, true);
                 m_Insulation.Outputs.Add("InsulatedBranch", insulatedBranch);
                 insCylinderStartPoint.Set(0, this.parFace3toCenter, 0);
-                insCylinderEndPoint.Set(0, this.parFace3toCenter - dummyWallThickness3 - this.parInsulationThickness, 0);
-                insPortThickness = System.Math.Max(flangeDiameter3, insulationLength3) + this.parInsulationThickness * 2;
+                insCylinderEndPoint.Set(0, this.parFace3toCenter - flangeThickness3 - this.parInsulationThickness, 0);
+                insPortThickness = System.Math.Max(pipeDiameter3, flangeDiameter3) + this.parInsulationThickness * 2;
                 Projection3d insulatedOlet2 = Graphics3D.CreateCylinder(insCylinderStartPoint, insCylinderEndPoint, insPortThickness, true);
                 m_Insulation.Outputs.Add("InsulatedPort3", insulatedOlet2);
             }
@@ -234,9 +234,9 @@ namespace Valnovex.SP3D.Content.Piping
         /// </summary>
         private void RunPDB2133_2134(PipeComponent pipeComponent, SP3DConnection connection)
         {
-            double flangeDiameter1 = 0, dummyWallThickness1 = 0, cptOffset1 = 0, insulationLength1 = 0, insulationDiameter1 = 0;
-            double flangeDiameter2 = 0, dummyWallThickness2 = 0, cptOffset2 = 0, insulationLength2 = 0, insulationDiameter2 = 0;
-            double flangeDiameter3 = 0, dummyWallThickness3 = 0, cptOffset3 = 0, insulationLength3 = 0, insulationDiameter3 = 0;
+            double pipeDiameter1 = 0, flangeThickness1 = 0, cptOffset1 = 0, flangeDiameter1 = 0, depth1 = 0;
+            double pipeDiameter2 = 0, flangeThickness2 = 0, cptOffset2 = 0, flangeDiameter2 = 0, depth2 = 0;
+            double pipeDiameter3 = 0, flangeThickness3 = 0, cptOffset3 = 0, flangeDiameter3 = 0, depth3 = 0;
             try
             {
                 //get the values for the parameters
@@ -249,33 +249,33 @@ namespace Valnovex.SP3D.Content.Piping
                 UtilityFunctions.CheckParameterForZeroValues(this, inputName);
 
                 UtilityFunctions.GetPipingPortData(1, pipeComponent,
-                                               ref flangeDiameter1, ref dummyWallThickness1, ref insulationLength1,
-                                               ref cptOffset1, ref insulationDiameter1, true);
+                                               ref pipeDiameter1, ref flangeThickness1, ref flangeDiameter1,
+                                               ref cptOffset1, ref depth1, true);
                 UtilityFunctions.GetPipingPortData(2, pipeComponent,
-                                               ref flangeDiameter2, ref dummyWallThickness2, ref insulationLength2,
-                                               ref cptOffset2, ref insulationDiameter2, true);
+                                               ref pipeDiameter2, ref flangeThickness2, ref flangeDiameter2,
+                                               ref cptOffset2, ref depth2, true);
                 UtilityFunctions.GetPipingPortData(3, pipeComponent,
-                                               ref flangeDiameter3, ref dummyWallThickness3, ref insulationLength3,
-                                               ref cptOffset3, ref insulationDiameter3, true);			
+                                               ref pipeDiameter3, ref flangeThickness3, ref flangeDiameter3,
+                                               ref cptOffset3, ref depth3, true);			
 
                 //position of port 1
-                seatcenter = this.parSeattoCenter1 + insulationDiameter1;
+                seatcenter = this.parSeattoCenter1 + depth1;
 
                 partDataBasis = pipeComponent.PartDataBasis;
 
-                // The body cylinder starts at the seat position shifted back by the same port
-                // value and by the port 1 offset.
-                Position p1 = new Position(-seatcenter + insulationDiameter1 - cptOffset1, 0, 0);
+                // The body cylinder starts at the seat position shifted back by the same port 1
+                // depth and by the port 1 offset.
+                Position p1 = new Position(-seatcenter + depth1 - cptOffset1, 0, 0);
                 Position p2 = new Position(this.parEndtoCenter2, 0, 0);
-                m_Physical.Outputs.Add("TruncCone", Graphics3D.CreateCylinder(p1, p2, flangeDiameter1, true));
+                m_Physical.Outputs.Add("TruncCone", Graphics3D.CreateCylinder(p1, p2, pipeDiameter1, true));
                 // 2134 only: two arcs of the branch diameter are swept around the run, each at a
-                // radius of half the run flange plus half the branch flange.
+                // radius of half the run pipe plus half the branch pipe.
                 if (partDataBasis == 2134)
                 {
                     Circle3d c1 = Graphics3D.CreateCircle(
-                    new Position(0, flangeDiameter1 / 2 + flangeDiameter3 / 2, 0), new Vector(0, 0, 1), flangeDiameter3 / 2);
-                    Arc3d a1 = Graphics3D.CreateArc(new Position(0, 0, 0), null, new Position(0, flangeDiameter1 / 2 + flangeDiameter3 / 2, 0),
-                                       new Position(0, 0, -(flangeDiameter1 / 2 + flangeDiameter3 / 2)));
+                    new Position(0, pipeDiameter1 / 2 + pipeDiameter3 / 2, 0), new Vector(0, 0, 1), pipeDiameter3 / 2);
+                    Arc3d a1 = Graphics3D.CreateArc(new Position(0, 0, 0), null, new Position(0, pipeDiameter1 / 2 + pipeDiameter3 / 2, 0),
+                                       new Position(0, 0, -(pipeDiameter1 / 2 + pipeDiameter3 / 2)));
                     System.Collections.ObjectModel.ReadOnlyCollection<BusinessObject> vortex = Graphics3D.CreateBySingleSweepWCaps(a1, c1, SkinningCornerOptions.RoundSmooth, SkinningBreakOptions.SplitAtBreaks, SkinningCrossSectionStart.Unrounded, true);
 
                     // A sweep can return several bodies; the first keeps the base name and the
@@ -285,9 +285,9 @@ namespace Valnovex.SP3D.Content.Piping
                         m_Physical.Outputs.Add(i1 == 0 ? "Vortex" : "Vortex_" + i1.ToString(), vortex[i1]);
                     }
                     c1 = Graphics3D.CreateCircle(
-                    new Position(0, 0, -flangeDiameter1 / 2 - flangeDiameter3 / 2), new Vector(0, 1, 0), flangeDiameter3 / 2);
-                    a1 = Graphics3D.CreateArc(new Position(0, 0, -flangeDiameter1 / 2 - flangeDiameter3 / 2), new Position(0, -flangeDiameter1 / 2, -flangeDiameter3 / 2),
-                                       new Position(0, 0, flangeDiameter1 / 2 - flangeDiameter3 / 2));
+                    new Position(0, 0, -pipeDiameter1 / 2 - pipeDiameter3 / 2), new Vector(0, 1, 0), pipeDiameter3 / 2);
+                    a1 = Graphics3D.CreateArc(new Position(0, 0, -pipeDiameter1 / 2 - pipeDiameter3 / 2), new Position(0, -pipeDiameter1 / 2, -pipeDiameter3 / 2),
+                                       new Position(0, 0, pipeDiameter1 / 2 - pipeDiameter3 / 2));
                     vortex = Graphics3D.CreateBySingleSweepWCaps(a1, c1, SkinningCornerOptions.RoundSmooth, SkinningBreakOptions.SplitAtBreaks, SkinningCrossSectionStart.Unrounded, true);
 
                     for (int i1 = 0; i1 < vortex.Count; i1++)
@@ -305,7 +305,7 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // The body insulation radius is capped at the branch length, e.g. min(0.05 +
                 // 0.025, 0.04) = 0.04 gives a diameter of 0.08.
-                scLength = System.Math.Min(flangeDiameter1 / 2 + this.parInsulationThickness, this.parEndtoCenter3);
+                scLength = System.Math.Min(pipeDiameter1 / 2 + this.parInsulationThickness, this.parEndtoCenter3);
 
                 insDiameter = 2 * scLength;
 
@@ -314,39 +314,39 @@ namespace Valnovex.SP3D.Content.Piping
                 insCylinderStartPoint.Set(-seatcenter, 0, 0);
             
 
-                // When the insulation length exceeds the flange diameter, the ring covers the wall
-                // and the insulation thickness; otherwise it is a thin disc of the flange
+                // When the flange diameter exceeds the pipe diameter, the ring covers the flange
+                // thickness and the insulation thickness; otherwise it is a thin disc of the pipe
                 // diameter.
-                if (UtilityFunctions.CompareDoubleGreaterThan(insulationLength1, flangeDiameter1))
+                if (UtilityFunctions.CompareDoubleGreaterThan(flangeDiameter1, pipeDiameter1))
                 {
-                    insCylinderEndPoint.Set(-seatcenter + dummyWallThickness1 + this.parInsulationThickness, 0, 0);
-                    insPortThickness = insulationLength1 + (2 * this.parInsulationThickness);
+                    insCylinderEndPoint.Set(-seatcenter + flangeThickness1 + this.parInsulationThickness, 0, 0);
+                    insPortThickness = flangeDiameter1 + (2 * this.parInsulationThickness);
                 }
                 else
                 {
                     insCylinderEndPoint.Set(-seatcenter + NEGLIGIBLE_THICKNESS, 0, 0);
-                    insPortThickness = flangeDiameter1 + (2 * this.parInsulationThickness);
+                    insPortThickness = pipeDiameter1 + (2 * this.parInsulationThickness);
                 }
                 m_Insulation.Outputs.Add("InsulatedPort1", Graphics3D.CreateCylinder(insCylinderStartPoint, insCylinderEndPoint, insPortThickness, true));
 
                 insCylinderStartPoint.Set(this.parEndtoCenter2, 0, 0);
                 insCylinderEndPoint.Set(0, 0, 0);
 
-                scLength = System.Math.Min((flangeDiameter2 / 2 + this.parInsulationThickness), this.parEndtoCenter3);
+                scLength = System.Math.Min((pipeDiameter2 / 2 + this.parInsulationThickness), this.parEndtoCenter3);
                 insDiameter = 2 * scLength;
                 m_Insulation.Outputs.Add("InsulatedBody2", Graphics3D.CreateCylinder(insCylinderStartPoint, insCylinderEndPoint, insDiameter, true));
 
                 insCylinderStartPoint.Set(this.parEndtoCenter2, 0, 0);
 
-                if (UtilityFunctions.CompareDoubleGreaterThan(insulationLength2, flangeDiameter2))
+                if (UtilityFunctions.CompareDoubleGreaterThan(flangeDiameter2, pipeDiameter2))
                 {
-                    insCylinderEndPoint.Set(this.parEndtoCenter2 - dummyWallThickness2 - this.parInsulationThickness, 0, 0);
-                    insPortThickness = insulationLength2 + (2 * this.parInsulationThickness);
+                    insCylinderEndPoint.Set(this.parEndtoCenter2 - flangeThickness2 - this.parInsulationThickness, 0, 0);
+                    insPortThickness = flangeDiameter2 + (2 * this.parInsulationThickness);
                 }
                 else
                 {
                     insCylinderEndPoint.Set(this.parEndtoCenter2 - NEGLIGIBLE_THICKNESS, 0, 0);
-                    insPortThickness = flangeDiameter2 + (2 * this.parInsulationThickness);
+                    insPortThickness = pipeDiameter2 + (2 * this.parInsulationThickness);
                 }
                 m_Insulation.Outputs.Add("InsulatedPort2", Graphics3D.CreateCylinder(insCylinderStartPoint, insCylinderEndPoint, insPortThickness, true));
 
@@ -356,21 +356,21 @@ namespace Valnovex.SP3D.Content.Piping
                 // The branch insulation diameter is capped at twice the shorter run arm, so it
                 // never reaches past either run end.
                 double maxDistance = System.Math.Min(seatcenter, this.parEndtoCenter2);
-                insDiameter = System.Math.Min(flangeDiameter3 + (2 * this.parInsulationThickness), 2 * maxDistance);
+                insDiameter = System.Math.Min(pipeDiameter3 + (2 * this.parInsulationThickness), 2 * maxDistance);
 
                 m_Insulation.Outputs.Add("InsulatedBranch", Graphics3D.CreateCylinder(insCylinderStartPoint, insCylinderEndPoint, insDiameter, true));
 
                 insCylinderStartPoint.Set(0, this.parEndtoCenter3, 0);
 
-                if (UtilityFunctions.CompareDoubleGreaterThan(insulationLength3, flangeDiameter3))
+                if (UtilityFunctions.CompareDoubleGreaterThan(flangeDiameter3, pipeDiameter3))
                 {
-                    insCylinderEndPoint.Set(0, this.parEndtoCenter3 - dummyWallThickness3 - this.parInsulationThickness, 0);
-                    insPortThickness = insulationLength3 + (2 * this.parInsulationThickness);
+                    insCylinderEndPoint.Set(0, this.parEndtoCenter3 - flangeThickness3 - this.parInsulationThickness, 0);
+                    insPortThickness = flangeDiameter3 + (2 * this.parInsulationThickness);
                 }
                 else
                 {
                     insCylinderEndPoint.Set(0, this.parEndtoCenter3 - NEGLIGIBLE_THICKNESS, 0);
-                    insPortThickness = flangeDiameter3 + (2 * this.parInsulationThickness);
+                    insPortThickness = pipeDiameter3 + (2 * this.parInsulationThickness);
                 }
                 m_Insulation.Outputs.Add("InsulatedPort3", Graphics3D.CreateCylinder(insCylinderStartPoint, insCylinderEndPoint, insPortThickness, true));
                 // The vortex insulation spans the branch radius plus the insulation on each side
@@ -379,11 +379,11 @@ namespace Valnovex.SP3D.Content.Piping
                 if (partDataBasis == 2134)
                 {
                     double insulatedVortexLength;
-                    scLength = System.Math.Min(flangeDiameter3 / 2 + this.parInsulationThickness, seatcenter);
+                    scLength = System.Math.Min(pipeDiameter3 / 2 + this.parInsulationThickness, seatcenter);
                     insCylinderStartPoint.Set(-scLength, 0, 0);
-                    scLength = System.Math.Min(flangeDiameter3 / 2 + this.parInsulationThickness, this.parEndtoCenter2);
+                    scLength = System.Math.Min(pipeDiameter3 / 2 + this.parInsulationThickness, this.parEndtoCenter2);
                     insCylinderEndPoint.Set(scLength, 0, 0);
-                    insulatedVortexLength = 2 * System.Math.Min(flangeDiameter1 / 2 + flangeDiameter3 + this.parInsulationThickness, this.parEndtoCenter3);
+                    insulatedVortexLength = 2 * System.Math.Min(pipeDiameter1 / 2 + pipeDiameter3 + this.parInsulationThickness, this.parEndtoCenter3);
                     m_Insulation.Outputs.Add("InsulatedVortex", Graphics3D.CreateCylinder(insCylinderStartPoint, insCylinderEndPoint, insulatedVortexLength, true));
                 }
             }
@@ -399,20 +399,20 @@ namespace Valnovex.SP3D.Content.Piping
         /// </summary>
         private void RunPDB2160_2181_2182_2183(PipeComponent pipeComponent, SP3DConnection connection)
         {
-            double flangeDiameter1 = 0, dummyWallThickness1 = 0, cptOffset1 = 0, insulationLength1 = 0, insulationDiameter1 = 0;
-            double flangeDiameter2 = 0, dummyWallThickness2 = 0, cptOffset2 = 0, insulationLength2 = 0, insulationDiameter2 = 0;
-            double flangeDiameter3 = 0, dummyWallThickness3 = 0, cptOffset3 = 0, insulationLength3 = 0, insulationDiameter3 = 0;
+            double pipeDiameter1 = 0, flangeThickness1 = 0, cptOffset1 = 0, flangeDiameter1 = 0, depth1 = 0;
+            double pipeDiameter2 = 0, flangeThickness2 = 0, cptOffset2 = 0, flangeDiameter2 = 0, depth2 = 0;
+            double pipeDiameter3 = 0, flangeThickness3 = 0, cptOffset3 = 0, flangeDiameter3 = 0, depth3 = 0;
             try
             {
                 UtilityFunctions.GetPipingPortData(1, pipeComponent,
-                                               ref flangeDiameter1, ref dummyWallThickness1, ref insulationLength1,
-                                               ref cptOffset1, ref insulationDiameter1, true);
+                                               ref pipeDiameter1, ref flangeThickness1, ref flangeDiameter1,
+                                               ref cptOffset1, ref depth1, true);
                 UtilityFunctions.GetPipingPortData(2, pipeComponent,
-                                               ref flangeDiameter2, ref dummyWallThickness2, ref insulationLength2,
-                                               ref cptOffset2, ref insulationDiameter2, true);
+                                               ref pipeDiameter2, ref flangeThickness2, ref flangeDiameter2,
+                                               ref cptOffset2, ref depth2, true);
                 UtilityFunctions.GetPipingPortData(3, pipeComponent,
-                                               ref flangeDiameter3, ref dummyWallThickness3, ref insulationLength3,
-                                               ref cptOffset3, ref insulationDiameter3, true);
+                                               ref pipeDiameter3, ref flangeThickness3, ref flangeDiameter3,
+                                               ref cptOffset3, ref depth3, true);
                 double zVariable = 0.0;
                 double yVariable = 0.0;
                 double xVariable = 0.0;
@@ -443,11 +443,11 @@ namespace Valnovex.SP3D.Content.Piping
                 {
                     string[] inputName = new string[1] { "SeattoCenter" };
                     UtilityFunctions.CheckParameterForZeroValues(this, inputName);
-                    // 2182 extends the shared seat distance by each port's own value, so the three
+                    // 2182 extends the shared seat distance by each port's own depth, so the three
                     // arms can differ.
-                    zVariable = this.parSeattoCenter + insulationDiameter1;
-                    yVariable = this.parSeattoCenter + insulationDiameter2;
-                    xVariable = (this.parSeattoCenter) + insulationDiameter3;
+                    zVariable = this.parSeattoCenter + depth1;
+                    yVariable = this.parSeattoCenter + depth2;
+                    xVariable = (this.parSeattoCenter) + depth3;
                 }
                 else if (partDataBasis == 2183)
                 {
@@ -458,9 +458,9 @@ namespace Valnovex.SP3D.Content.Piping
                 // The body cone starts at 30% of the port 3 distance; nozzle 1's length is
                 // extended by that same amount so the two meet without a gap.
                 startPoint.Set(0.3 * xVariable, 0, 0);
-                endPoint.Set(xVariable - dummyWallThickness3, 0, 0);
-                m_Physical.Outputs.Add("TruncCone", Graphics3D.CreateCone(startPoint, endPoint, (flangeDiameter1/ 2),
-                                    (flangeDiameter3 / 2), true));
+                endPoint.Set(xVariable - flangeThickness3, 0, 0);
+                m_Physical.Outputs.Add("TruncCone", Graphics3D.CreateCone(startPoint, endPoint, (pipeDiameter1/ 2),
+                                    (pipeDiameter3 / 2), true));
                 Valnovex.SP3D.Equipment.Middle.PipeNozzle noz = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 1, new Position(-zVariable, 0, 0),
                                         new Vector(-1, 0, 0), zVariable + 0.3 * xVariable, true, true);
                 m_Physical.Outputs.Add("PNoz1", (BusinessObject)noz);
@@ -471,62 +471,62 @@ namespace Valnovex.SP3D.Content.Piping
                                         new Vector(1, 0, 0), true, true);
                 m_Physical.Outputs.Add("PNoz3", (BusinessObject)noz);
 			
-                if (dummyWallThickness1 == 0)
+                if (flangeThickness1 == 0)
                 {
-                    dummyWallThickness1 = 0.0001;
+                    flangeThickness1 = 0.0001;
                 }
-			    startPoint.Set(-(zVariable - dummyWallThickness1), 0, 0);
+			    startPoint.Set(-(zVariable - flangeThickness1), 0, 0);
                 endPoint.Set(0.3 * xVariable, 0, 0);
 
 			    double insDiameter;
                 //This is the insulation Body for port 1
-			    insDiameter = flangeDiameter1 + this.parInsulationThickness * 2;
+			    insDiameter = pipeDiameter1 + this.parInsulationThickness * 2;
 			    m_Insulation.Outputs.Add("InsulatedBody1", Graphics3D.CreateCylinder(startPoint, endPoint, insDiameter, true));
 			
 			    startPoint.Set(-zVariable, 0, 0);
-                endPoint.Set(-(zVariable - dummyWallThickness1 - this.parInsulationThickness), 0, 0);
+                endPoint.Set(-(zVariable - flangeThickness1 - this.parInsulationThickness), 0, 0);
 				
                 //This is the insulation cylinder for port 1
-			    double insPortThickness = System.Math.Max(flangeDiameter1, insulationLength1) + this.parInsulationThickness * 2;
+			    double insPortThickness = System.Math.Max(pipeDiameter1, flangeDiameter1) + this.parInsulationThickness * 2;
 			    m_Insulation.Outputs.Add("InsulatedPort1", Graphics3D.CreateCylinder(startPoint, endPoint, insPortThickness, true));
 			
-                if (dummyWallThickness2 == 0)
+                if (flangeThickness2 == 0)
                 {
-                    dummyWallThickness2 = 0.0001;
+                    flangeThickness2 = 0.0001;
                 }
-			    startPoint.Set(0, yVariable - dummyWallThickness2, 0);
+			    startPoint.Set(0, yVariable - flangeThickness2, 0);
 			    endPoint.Set(0, 0, 0);
             
                 //This is the insulation Body for port 2
-			    insDiameter = flangeDiameter2 + this.parInsulationThickness * 2;			
+			    insDiameter = pipeDiameter2 + this.parInsulationThickness * 2;			
 			    m_Insulation.Outputs.Add("InsulatedBody2", Graphics3D.CreateCylinder(startPoint, endPoint, insDiameter, true));
 			
 			    startPoint.Set(0, yVariable, 0);	 	
-			    endPoint.Set(0, yVariable - dummyWallThickness2 - this.parInsulationThickness, 0);		
+			    endPoint.Set(0, yVariable - flangeThickness2 - this.parInsulationThickness, 0);		
 
                 //This is the insulation cylinder for port 2	
-			    insPortThickness = System.Math.Max(flangeDiameter2, insulationLength2) + this.parInsulationThickness * 2;			
+			    insPortThickness = System.Math.Max(pipeDiameter2, flangeDiameter2) + this.parInsulationThickness * 2;			
 			    m_Insulation.Outputs.Add("InsulatedPort2", Graphics3D.CreateCylinder(startPoint, endPoint, insPortThickness, true));
 
-			    if (dummyWallThickness3 == 0)
+			    if (flangeThickness3 == 0)
                 {
-                    dummyWallThickness3 = 0.0001;
+                    flangeThickness3 = 0.0001;
                 }
             
 			    startPoint.Set(0.3 * xVariable, 0, 0);
-                endPoint.Set(xVariable - dummyWallThickness3, 0, 0);
+                endPoint.Set(xVariable - flangeThickness3, 0, 0);
 	    
                 //This is the insulation Body for port 3
-			    double insBranchDiameter = flangeDiameter3 + this.parInsulationThickness * 2;		
+			    double insBranchDiameter = pipeDiameter3 + this.parInsulationThickness * 2;		
 			    // The branch insulation tapers, as the body cone does, from the port 1 insulation
 			    // diameter to the port 3 insulation diameter.
-			    m_Insulation.Outputs.Add("InsulatedBranch", Graphics3D.CreateCone(startPoint, endPoint, (flangeDiameter1 + this.parInsulationThickness * 2) / 2, insBranchDiameter / 2, true));
+			    m_Insulation.Outputs.Add("InsulatedBranch", Graphics3D.CreateCone(startPoint, endPoint, (pipeDiameter1 + this.parInsulationThickness * 2) / 2, insBranchDiameter / 2, true));
 			
 			    startPoint.Set(xVariable, 0, 0);			
-			    endPoint.Set(xVariable - dummyWallThickness3 - this.parInsulationThickness, 0, 0);
+			    endPoint.Set(xVariable - flangeThickness3 - this.parInsulationThickness, 0, 0);
 		
                 //This is the insulation cylinder for port 3
-			    insPortThickness = System.Math.Max(flangeDiameter3, insulationLength3) + this.parInsulationThickness * 2;		
+			    insPortThickness = System.Math.Max(pipeDiameter3, flangeDiameter3) + this.parInsulationThickness * 2;		
 			    Projection3d insOlet2 = Graphics3D.CreateCylinder(startPoint, endPoint, insPortThickness, true);
 			    m_Insulation.Outputs.Add("InsulatedPort3", insOlet2);
             }
