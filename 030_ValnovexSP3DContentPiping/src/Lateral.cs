@@ -171,13 +171,13 @@ namespace Valnovex.SP3D.Content.Piping
         /// </summary>
         void RunPDB1_13_608_609_610_2095_2096(PipeComponent pipeComponent, SP3DConnection connection)
         {
-            double port1Diameter = 0.0, port1Temperature = 0.0, port1Pressure = 0.0, port1Rating = 0, port1Thickness = 0.0;
-            double port2Diameter = 0.0, port2Temperature = 0.0, port2Pressure = 0.0, port2Rating = 0, port2Thickness = 0.0;
-            double port3Diameter = 0.0, port3Temperature = 0.0, port3Pressure = 0.0, port3Rating = 0, port3Thickness = 0.0;
+            double port1Diameter = 0.0, port1FlangeThickness = 0.0, port1FlangeDiameter = 0.0, port1CptOffset = 0, port1Depth = 0.0;
+            double port2Diameter = 0.0, port2FlangeThickness = 0.0, port2FlangeDiameter = 0.0, port2CptOffset = 0, port2Depth = 0.0;
+            double port3Diameter = 0.0, port3FlangeThickness = 0.0, port3FlangeDiameter = 0.0, port3CptOffset = 0, port3Depth = 0.0;
             
-            UtilityFunctions.GetPipingPortData(1, pipeComponent, ref port1Diameter, ref port1Temperature, ref port1Pressure, ref port1Rating, ref port1Thickness, true);
-            UtilityFunctions.GetPipingPortData(2, pipeComponent, ref port2Diameter, ref port2Temperature, ref port2Pressure, ref port2Rating, ref port2Thickness, true);
-            UtilityFunctions.GetPipingPortData(3, pipeComponent, ref port3Diameter, ref port3Temperature, ref port3Pressure, ref port3Rating, ref port3Thickness, true);
+            UtilityFunctions.GetPipingPortData(1, pipeComponent, ref port1Diameter, ref port1FlangeThickness, ref port1FlangeDiameter, ref port1CptOffset, ref port1Depth, true);
+            UtilityFunctions.GetPipingPortData(2, pipeComponent, ref port2Diameter, ref port2FlangeThickness, ref port2FlangeDiameter, ref port2CptOffset, ref port2Depth, true);
+            UtilityFunctions.GetPipingPortData(3, pipeComponent, ref port3Diameter, ref port3FlangeThickness, ref port3FlangeDiameter, ref port3CptOffset, ref port3Depth, true);
             double nozzleOffset1 = 0, nozzleOffset2 = 0, nozzleOffset3 = 0;
            
             int PDB = pipeComponent.PartDataBasis;
@@ -218,11 +218,11 @@ namespace Valnovex.SP3D.Content.Piping
                 case 610:
                     this.CheckParameterForZeroValues("SeattoSeat");
                     // For PDB 610, seat dimensions are turned into face offsets by adding each
-                    // port's thickness value. Port 2's seat distance is SeattoSeat less
+                    // port's depth. Port 2's seat distance is SeattoSeat less
                     // Seat1toCenter.
-                    nozzleOffset1 = parSeat1toCenter + port1Thickness;
-                    nozzleOffset2 = (parSeattoSeat - parSeat1toCenter) + port2Thickness;
-                    nozzleOffset3 = parSeat3toCenter + port3Thickness;
+                    nozzleOffset1 = parSeat1toCenter + port1Depth;
+                    nozzleOffset2 = (parSeattoSeat - parSeat1toCenter) + port2Depth;
+                    nozzleOffset3 = parSeat3toCenter + port3Depth;
                   break;
                 case 2095:
                     // With no body diameter given, 1.2 times the port 1 diameter is used. For
@@ -251,7 +251,7 @@ namespace Valnovex.SP3D.Content.Piping
             if ( PDB == 2095 || PDB == 2096)
                 offset = nozzleOffset1*0.05;
             else
-                offset = nozzleOffset1 + nozzleOffset2 - port2Temperature;
+                offset = nozzleOffset1 + nozzleOffset2 - port2FlangeThickness;
             // Create Physical Nozzle
             PipeNozzle physicalNoz = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 1, new Position(-nozzleOffset1, 0, 0), new Vector(-1, 0, 0), offset, true, true);
             m_Physical.Outputs.Add("PNoz1", physicalNoz);
@@ -284,8 +284,8 @@ namespace Valnovex.SP3D.Content.Piping
 
             // Body of the lateral (grip pipe)
             double parGripPipeOD = port1Diameter + parInsulationThickness * 2;
-            origin.Set(-(nozzleOffset1 - port1Temperature), 0, 0);
-            endPoint.Set(nozzleOffset2 - port2Temperature, 0, 0);
+            origin.Set(-(nozzleOffset1 - port1FlangeThickness), 0, 0);
+            endPoint.Set(nozzleOffset2 - port2FlangeThickness, 0, 0);
             Projection3d instGripPipe = Graphics3D.CreateCylinder(origin, endPoint, parGripPipeOD, true);
             m_Insulation.Outputs.Add("InsulatedBody", instGripPipe);
 
@@ -293,41 +293,41 @@ namespace Valnovex.SP3D.Content.Piping
             double instLength = nozzleOffset1 + nozzleOffset2;
             // A zero or negative value is raised to 0.1 mm so the port insulation cylinder keeps a
             // length.
-            port1Temperature = Math.Max(port1Temperature, 0.0001);
+            port1FlangeThickness = Math.Max(port1FlangeThickness, 0.0001);
             origin.Set(-nozzleOffset1, 0, 0);
             // Port insulation length is capped at the total run, so it never reaches past the
             // opposite port.
-            endPoint.Set(-(nozzleOffset1 - Math.Min(port1Temperature + parInsulationThickness, instLength)), 0, 0);
+            endPoint.Set(-(nozzleOffset1 - Math.Min(port1FlangeThickness + parInsulationThickness, instLength)), 0, 0);
             parGripPipeOD = port1Diameter + parInsulationThickness * 2;
-            parGripPipeOD = Math.Max(port1Pressure, port1Diameter) + parInsulationThickness * 2;
+            parGripPipeOD = Math.Max(port1FlangeDiameter, port1Diameter) + parInsulationThickness * 2;
             Projection3d instPort1 = Graphics3D.CreateCylinder(origin, endPoint, parGripPipeOD, true);
             m_Insulation.Outputs.Add("InsulatedPort1", instPort1);
 
             // Insulated Port 2
-            port2Temperature = Math.Max(port2Temperature, 0.0001);
+            port2FlangeThickness = Math.Max(port2FlangeThickness, 0.0001);
             origin.Set(nozzleOffset2, 0, 0);
-            endPoint.Set(nozzleOffset2 - Math.Min(port2Temperature + parInsulationThickness, instLength), 0, 0);
-            parGripPipeOD = Math.Max(port2Diameter, port2Pressure) + parInsulationThickness * 2;
+            endPoint.Set(nozzleOffset2 - Math.Min(port2FlangeThickness + parInsulationThickness, instLength), 0, 0);
+            parGripPipeOD = Math.Max(port2Diameter, port2FlangeDiameter) + parInsulationThickness * 2;
             Projection3d instPort2 = Graphics3D.CreateCylinder(origin, endPoint, parGripPipeOD, true);
             m_Insulation.Outputs.Add("InsulatedPort2", instPort2);
 
             // Insulated Branch
-            port3Temperature = Math.Max(port3Temperature, 0.0001);
+            port3FlangeThickness = Math.Max(port3FlangeThickness, 0.0001);
             parGripPipeOD = port3Diameter + parInsulationThickness * 2;
-            Position endpoint = new Position((nozzleOffset3 - port3Temperature) * Math.Cos(parAngle), (nozzleOffset3 - port3Temperature) * Math.Sin(parAngle), 0);
+            Position endpoint = new Position((nozzleOffset3 - port3FlangeThickness) * Math.Cos(parAngle), (nozzleOffset3 - port3FlangeThickness) * Math.Sin(parAngle), 0);
             Projection3d instBranch = Graphics3D.CreateCylinder(new Position(0, 0, 0), endpoint, parGripPipeOD, true);
             m_Insulation.Outputs.Add("InsulatedBranch", instBranch);
 
             // Insulated Port 3
             origin.Set(nozzleOffset3 * Math.Cos(parAngle), nozzleOffset3 * Math.Sin(parAngle), 0);
-            endPoint.Set((nozzleOffset3 - port3Temperature - (parInsulationThickness)) * Math.Cos(parAngle), (nozzleOffset3 - port3Temperature - (parInsulationThickness)) * Math.Sin(parAngle), 0);
+            endPoint.Set((nozzleOffset3 - port3FlangeThickness - (parInsulationThickness)) * Math.Cos(parAngle), (nozzleOffset3 - port3FlangeThickness - (parInsulationThickness)) * Math.Sin(parAngle), 0);
             // When port insulation would be longer than the branch, it is cut back to end at the
             // origin.
-            if (UtilityFunctions.CompareDoubleGreaterThan(port3Temperature + parInsulationThickness, nozzleOffset3))
+            if (UtilityFunctions.CompareDoubleGreaterThan(port3FlangeThickness + parInsulationThickness, nozzleOffset3))
             {
                 endPoint.Set(0, 0, 0);
             }
-            parGripPipeOD = Math.Max(port3Pressure, port3Diameter) + parInsulationThickness * 2;
+            parGripPipeOD = Math.Max(port3FlangeDiameter, port3Diameter) + parInsulationThickness * 2;
             Projection3d instBranchPort = Graphics3D.CreateCylinder(origin, endPoint, parGripPipeOD, true);
             m_Insulation.Outputs.Add("InsulatedPort3", instBranchPort);
         }
@@ -337,9 +337,9 @@ namespace Valnovex.SP3D.Content.Piping
         /// </summary>
         void RunPDB2088(PipeComponent pipeComponent, SP3DConnection connection)
         {
-            double port1Diameter = 0.0, port1Spec = 0.0, port1Thickness = 0.0, port1SecurityHazard = 0.0, port1Status = 0.0;
-            double port2Diameter = 0.0, port2Spec = 0.0, port2Thickness = 0.0, port2SecurityHazard = 0.0, port2Status = 0.0;
-            double port3Diameter = 0.0, port3Spec = 0.0, port3Thickness = 0.0, port3SecurityHazard = 0.0, port3Status = 0.0;
+            double port1Diameter = 0.0, port1FlangeThickness = 0.0, port1FlangeDiameter = 0.0, port1CptOffset = 0.0, port1Depth = 0.0;
+            double port2Diameter = 0.0, port2FlangeThickness = 0.0, port2FlangeDiameter = 0.0, port2CptOffset = 0.0, port2Depth = 0.0;
+            double port3Diameter = 0.0, port3FlangeThickness = 0.0, port3FlangeDiameter = 0.0, port3CptOffset = 0.0, port3Depth = 0.0;
 
             try
             {
@@ -347,38 +347,38 @@ namespace Valnovex.SP3D.Content.Piping
                 // is created.
                 this.CheckParameterForZeroValues("Seat1toCenter");
 
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref port1Diameter, ref port1Spec, ref port1Thickness, ref port1SecurityHazard, ref port1Status, true);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref port2Diameter, ref port2Spec, ref port2Thickness, ref port2SecurityHazard, ref port2Status, true);
-                UtilityFunctions.GetPipingPortData(3, pipeComponent, ref port3Diameter, ref port3Spec, ref port3Thickness, ref port3SecurityHazard, ref port3Status, true);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref port1Diameter, ref port1FlangeThickness, ref port1FlangeDiameter, ref port1CptOffset, ref port1Depth, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref port2Diameter, ref port2FlangeThickness, ref port2FlangeDiameter, ref port2CptOffset, ref port2Depth, true);
+                UtilityFunctions.GetPipingPortData(3, pipeComponent, ref port3Diameter, ref port3FlangeThickness, ref port3FlangeDiameter, ref port3CptOffset, ref port3Depth, true);
 
                 // Draw the two cylinders of the body of the lateral
-                Position pos1 = new Position(-(parSeat1toCenter + port1Status), 0, 0);
-                Position pos2 = new Position(parSeat3toCenter + port2Status, 0, 0);
+                Position pos1 = new Position(-(parSeat1toCenter + port1Depth), 0, 0);
+                Position pos2 = new Position(parSeat3toCenter + port2Depth, 0, 0);
                 // Create Cylinder1
                 m_Physical.Outputs.Add("Cylinder1", Graphics3D.CreateCylinder(pos1, pos2, port1Diameter, true));
                 //Create Cylinder2              
                 pos1.Set(0, 0, 0);
                 // The branch mirrors the Angle about Y: it goes to negative X and positive Y, so
                 // it leans back toward port 1.
-                pos2.Set(-(parSeat1toCenter + port1Status) * Math.Cos(parAngle), (parSeat1toCenter + port1Status) * Math.Sin(parAngle), 0);
+                pos2.Set(-(parSeat1toCenter + port1Depth) * Math.Cos(parAngle), (parSeat1toCenter + port1Depth) * Math.Sin(parAngle), 0);
                 m_Physical.Outputs.Add("Cylinder2", Graphics3D.CreateCylinder(pos1, pos2, port1Diameter, true));
 
                 // Create the physical nozzles
-                m_Physical.Outputs.Add("PNoz1", PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 1, new Position(-parSeat1toCenter - port1SecurityHazard, 0, 0),
+                m_Physical.Outputs.Add("PNoz1", PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 1, new Position(-parSeat1toCenter - port1CptOffset, 0, 0),
                                 new Vector(-1, 0, 0), false, true));
-                m_Physical.Outputs.Add("PNoz2", PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 2, new Position(parSeat3toCenter + port2SecurityHazard, 0, 0),
+                m_Physical.Outputs.Add("PNoz2", PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 2, new Position(parSeat3toCenter + port2CptOffset, 0, 0),
                                 new Vector(1, 0, 0), false, true));
-                m_Physical.Outputs.Add("PNoz3", PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 3, new Position((-parSeat1toCenter - port3SecurityHazard) * Math.Cos(parAngle),
-                                (parSeat1toCenter + port3SecurityHazard) * Math.Sin(parAngle), 0), new Vector(-Math.Cos(parAngle), Math.Sin(parAngle), 0), false, true));
+                m_Physical.Outputs.Add("PNoz3", PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 3, new Position((-parSeat1toCenter - port3CptOffset) * Math.Cos(parAngle),
+                                (parSeat1toCenter + port3CptOffset) * Math.Sin(parAngle), 0), new Vector(-Math.Cos(parAngle), Math.Sin(parAngle), 0), false, true));
 
                 // Insulation
                 // Size the Insulation
-                double dHead = parSeat1toCenter + port1Status;
-                double dRight = parSeat3toCenter + port2Status;
+                double dHead = parSeat1toCenter + port1Depth;
+                double dRight = parSeat3toCenter + port2Depth;
                 // A zero port value gives a token 0.1 mm insulation length instead of only the
                 // thickness. The Min on the next line keeps it within the distance to the centre.
-                double dLeng = UtilityFunctions.CompareDoubleEqualTo(port1Spec, 0.0) ? 0.0001 : port1Spec + parInsulationThickness;
-                double dDiam = Math.Max(port1Diameter, port1Thickness) + 2 * parInsulationThickness;     // Insulation OD
+                double dLeng = UtilityFunctions.CompareDoubleEqualTo(port1FlangeThickness, 0.0) ? 0.0001 : port1FlangeThickness + parInsulationThickness;
+                double dDiam = Math.Max(port1Diameter, port1FlangeDiameter) + 2 * parInsulationThickness;     // Insulation OD
 
                 // Check insulation thickness to fit into the length.
                 dLeng = Math.Min(dHead, dLeng);
@@ -387,23 +387,23 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Insulation.Outputs.Add("InsulatedBody", Graphics3D.CreateCylinder(new Position(-dHead, 0, 0), new Position(-(dHead - dLeng), 0, 0), dDiam, true));
                 // Insulated Port_1
 
-                dLeng = UtilityFunctions.CompareDoubleEqualTo(port2Spec, 0.0) ? 0.0001 : port2Spec + parInsulationThickness;
+                dLeng = UtilityFunctions.CompareDoubleEqualTo(port2FlangeThickness, 0.0) ? 0.0001 : port2FlangeThickness + parInsulationThickness;
                 dLeng = Math.Min(dRight, dLeng);
                
-                dDiam = Math.Max(port2Diameter, port2Thickness) + 2 * parInsulationThickness;
+                dDiam = Math.Max(port2Diameter, port2FlangeDiameter) + 2 * parInsulationThickness;
                 m_Insulation.Outputs.Add("InsulatedPort1", Graphics3D.CreateCylinder(new Position(dRight, 0, 0), new Position(dRight - dLeng, 0, 0), dDiam, true));
                 // Insulated Port_2
-                dHead = parSeat1toCenter + port3Status;
-                dLeng = UtilityFunctions.CompareDoubleEqualTo(port3Spec, 0.0) ? 0.0001 : port3Spec + parInsulationThickness;
+                dHead = parSeat1toCenter + port3Depth;
+                dLeng = UtilityFunctions.CompareDoubleEqualTo(port3FlangeThickness, 0.0) ? 0.0001 : port3FlangeThickness + parInsulationThickness;
                 dLeng = Math.Min(dHead, dLeng);
-                dDiam = Math.Max(port3Diameter, port3Thickness) + 2 * parInsulationThickness;
+                dDiam = Math.Max(port3Diameter, port3FlangeDiameter) + 2 * parInsulationThickness;
                 pos1.Set(-dHead * Math.Cos(parAngle), dHead * Math.Sin(parAngle), 0);
                 pos2.Set(-(dHead - dLeng) * Math.Cos(parAngle), (dHead - dLeng) * Math.Sin(parAngle), 0);
                 m_Insulation.Outputs.Add("InsulatedPort2", Graphics3D.CreateCylinder(pos1, pos2, dDiam, true));
                 // Insulated Port_3
                 dDiam = port1Diameter + 2 * parInsulationThickness;
-                pos1.Set(-(parSeat1toCenter + port1Status - port1Spec), 0, 0);
-                pos2.Set(dRight - port1Spec, 0, 0);
+                pos1.Set(-(parSeat1toCenter + port1Depth - port1FlangeThickness), 0, 0);
+                pos2.Set(dRight - port1FlangeThickness, 0, 0);
                 m_Insulation.Outputs.Add("InsulatedPort3", Graphics3D.CreateCylinder(pos1, pos2, dDiam, true));
 
                 // Insulated branch
@@ -424,27 +424,27 @@ namespace Valnovex.SP3D.Content.Piping
         /// </summary>
         void RunPDB2126_to_2130(PipeComponent pipeComponent, SP3DConnection connection)
         {
-            double port1Diameter = 0.0, port1Temperature = 0.0, port1Pressure = 0.0, port1Rating = 0, port1Thickness = 0.0;
-            double port2Diameter = 0.0, port2Temperature = 0.0, port2Pressure = 0.0, port2Rating = 0, port2Thickness = 0.0;
-            double port3Diameter = 0.0, port3Temperature = 0.0, port3Pressure = 0.0, port3Rating = 0, port3Thickness = 0.0;
+            double port1Diameter = 0.0, port1FlangeThickness = 0.0, port1FlangeDiameter = 0.0, port1CptOffset = 0, port1Depth = 0.0;
+            double port2Diameter = 0.0, port2FlangeThickness = 0.0, port2FlangeDiameter = 0.0, port2CptOffset = 0, port2Depth = 0.0;
+            double port3Diameter = 0.0, port3FlangeThickness = 0.0, port3FlangeDiameter = 0.0, port3CptOffset = 0, port3Depth = 0.0;
             try
             {
 
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref port1Diameter, ref port1Temperature, ref port1Pressure, ref port1Rating, ref port1Thickness, true);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref port2Diameter, ref port2Temperature, ref port2Pressure, ref port2Rating, ref port2Thickness, true);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref port1Diameter, ref port1FlangeThickness, ref port1FlangeDiameter, ref port1CptOffset, ref port1Depth, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref port2Diameter, ref port2FlangeThickness, ref port2FlangeDiameter, ref port2CptOffset, ref port2Depth, true);
                 switch (pipeComponent.PartDataBasis)
                 {
                     case 2126:
                         this.CheckParameterForZeroValues("FacetoFace");
-                        UtilityFunctions.GetPipingPortData(3, pipeComponent, ref port3Diameter, ref port3Temperature, ref port3Pressure, ref port3Rating, ref port3Thickness, true);
+                        UtilityFunctions.GetPipingPortData(3, pipeComponent, ref port3Diameter, ref port3FlangeThickness, ref port3FlangeDiameter, ref port3CptOffset, ref port3Depth, true);
                       break;
                     case 2127:
                         this.CheckParameterForZeroValues("FacetoFace");
-                        UtilityFunctions.GetPipingPortData(3, pipeComponent, ref port3Diameter, ref port3Temperature, ref port3Pressure, ref port3Rating, ref port3Thickness, true);
+                        UtilityFunctions.GetPipingPortData(3, pipeComponent, ref port3Diameter, ref port3FlangeThickness, ref port3FlangeDiameter, ref port3CptOffset, ref port3Depth, true);
                         break;
                     case 2128:
                         this.CheckParameterForZeroValues("FacetoFace");
-                        UtilityFunctions.GetPipingPortData(3, pipeComponent, ref port3Diameter, ref port3Temperature, ref port3Pressure, ref port3Rating, ref port3Thickness, true);
+                        UtilityFunctions.GetPipingPortData(3, pipeComponent, ref port3Diameter, ref port3FlangeThickness, ref port3FlangeDiameter, ref port3CptOffset, ref port3Depth, true);
                         break;
                 }
                 // Psi is fixed at 20 degrees, so tan is about 0.3640, cos about 0.9397 and sin
@@ -780,24 +780,24 @@ namespace Valnovex.SP3D.Content.Piping
                 double TempOffset = 0;
                 // A zero value is replaced by 0.1 mm so the port insulation cylinder never has
                 // zero length.
-                if (UtilityFunctions.CompareDoubleEqualTo(port1Temperature, 0.000001))
+                if (UtilityFunctions.CompareDoubleEqualTo(port1FlangeThickness, 0.000001))
                 {
-                    port1Temperature = 0.0001;
+                    port1FlangeThickness = 0.0001;
                 }
                 EndPoint.Set(origin.X, origin.Y, origin.Z);
-                if (UtilityFunctions.CompareDoubleEqualTo(port1Temperature, 0.000001))
+                if (UtilityFunctions.CompareDoubleEqualTo(port1FlangeThickness, 0.000001))
                 {
-                    Point2.Set(origin.X + port1Temperature, origin.Y, origin.Z);
+                    Point2.Set(origin.X + port1FlangeThickness, origin.Y, origin.Z);
                 }
                 else
                 {
-                    Point2.Set(origin.X + port1Temperature + parInsulationThickness, origin.Y, origin.Z);
+                    Point2.Set(origin.X + port1FlangeThickness + parInsulationThickness, origin.Y, origin.Z);
                 }
 
                 TempOffset = port1Diameter + parInsulationThickness * 2;
-                if (UtilityFunctions.CompareDoubleGreaterThan(port1Pressure, port1Diameter))
+                if (UtilityFunctions.CompareDoubleGreaterThan(port1FlangeDiameter, port1Diameter))
                 {
-                    TempOffset = port1Pressure + parInsulationThickness * 2;
+                    TempOffset = port1FlangeDiameter + parInsulationThickness * 2;
                 }
                 iTempProxy += 1;
                 m_Insulation.Outputs.Add(body[iTempProxy], Graphics3D.CreateCylinder(EndPoint, Point2, TempOffset, true));
@@ -806,18 +806,18 @@ namespace Valnovex.SP3D.Content.Piping
                 {
                     // Insulated port 2
                     EndPoint.Set(origin.X + parFacetoFace, origin.Y, origin.Z);
-                    if (UtilityFunctions.CompareDoubleEqualTo(port2Temperature, 0))
+                    if (UtilityFunctions.CompareDoubleEqualTo(port2FlangeThickness, 0))
                     {
                         Point2.Set(origin.X + parFacetoFace - 0.0001, origin.Y, origin.Z);
                     }
                     else
                     {
-                        Point2.Set(origin.X + parFacetoFace - (port2Temperature + parInsulationThickness), origin.Y, origin.Z);
+                        Point2.Set(origin.X + parFacetoFace - (port2FlangeThickness + parInsulationThickness), origin.Y, origin.Z);
                     }
                     TempOffset = port2Diameter + parInsulationThickness * 2;
-                    if (UtilityFunctions.CompareDoubleGreaterThan(port2Pressure, port2Diameter))
+                    if (UtilityFunctions.CompareDoubleGreaterThan(port2FlangeDiameter, port2Diameter))
                     {
-                        TempOffset = port2Pressure + parInsulationThickness * 2;
+                        TempOffset = port2FlangeDiameter + parInsulationThickness * 2;
                     }
                     iTempProxy += 1;
                     m_Insulation.Outputs.Add(body[iTempProxy], Graphics3D.CreateCylinder(EndPoint, Point2, TempOffset, true));
@@ -857,15 +857,15 @@ namespace Valnovex.SP3D.Content.Piping
                     case 2127:
                     case 2128:
                         EndPoint.Set((origin.X + (R1RFmin * sinPsi) - Ts * cosPsi), (origin.Y - B), origin.Z);
-                        if (UtilityFunctions.CompareDoubleEqualTo(port3Temperature, 0))
+                        if (UtilityFunctions.CompareDoubleEqualTo(port3FlangeThickness, 0))
                             Point2.Set(origin.X + (R1RFmin * sinPsi) - Ts * cosPsi + 0.0001 * cosPsi, origin.Y - B + 0.0001 * sinPsi, origin.Z);
                         else
-                            Point2.Set(origin.X + (R1RFmin * sinPsi) - Ts * cosPsi + (port3Temperature + parInsulationThickness) * cosPsi, origin.Y - B + (port3Temperature + parInsulationThickness) * sinPsi, origin.Z);
+                            Point2.Set(origin.X + (R1RFmin * sinPsi) - Ts * cosPsi + (port3FlangeThickness + parInsulationThickness) * cosPsi, origin.Y - B + (port3FlangeThickness + parInsulationThickness) * sinPsi, origin.Z);
 
                         TempOffset = port3Diameter + parInsulationThickness * 2;
-                        if (UtilityFunctions.CompareDoubleGreaterThan(port3Pressure, port3Diameter))
+                        if (UtilityFunctions.CompareDoubleGreaterThan(port3FlangeDiameter, port3Diameter))
                         {
-                            TempOffset = port3Pressure + parInsulationThickness * 2;
+                            TempOffset = port3FlangeDiameter + parInsulationThickness * 2;
                         }
                         m_Insulation.Outputs.Add("InsulatedPort3", Graphics3D.CreateCylinder(EndPoint, Point2, TempOffset, true));
 
@@ -875,15 +875,15 @@ namespace Valnovex.SP3D.Content.Piping
                     case 2130:
 
                         EndPoint.Set((origin.X + (R1RFmin * sinPsi) - Ts * cosPsi), (origin.Y - B), origin.Z);
-                        if (UtilityFunctions.CompareDoubleEqualTo(port2Temperature, 0))
+                        if (UtilityFunctions.CompareDoubleEqualTo(port2FlangeThickness, 0))
                             Point2.Set(origin.X + (R1RFmin * sinPsi) - Ts * cosPsi + 0.0001 * cosPsi, origin.Y - B + 0.0001 * sinPsi, origin.Z);
                         else
-                            Point2.Set(origin.X + (R1RFmin * sinPsi) - Ts * cosPsi + port2Temperature * cosPsi, origin.Y - B + port2Temperature * sinPsi, origin.Z);
+                            Point2.Set(origin.X + (R1RFmin * sinPsi) - Ts * cosPsi + port2FlangeThickness * cosPsi, origin.Y - B + port2FlangeThickness * sinPsi, origin.Z);
 
                         TempOffset = port2Diameter + parInsulationThickness * 2;
-                        if (UtilityFunctions.CompareDoubleGreaterThan(port2Pressure, port2Diameter))
+                        if (UtilityFunctions.CompareDoubleGreaterThan(port2FlangeDiameter, port2Diameter))
                         {
-                            TempOffset = port2Pressure + parInsulationThickness * 2;
+                            TempOffset = port2FlangeDiameter + parInsulationThickness * 2;
                         }
                         iTempProxy = iTempProxy + 1;
                         m_Insulation.Outputs.Add(body[iTempProxy], Graphics3D.CreateCylinder(EndPoint, Point2, TempOffset, true));
@@ -903,21 +903,21 @@ namespace Valnovex.SP3D.Content.Piping
         /// </summary>
         void RunPDB2114(PipeComponent pipeComponent, SP3DConnection connection)
         {
-            double port1Diameter = 0.0, port1Spec = 0.0, port1SecurityHazard= 0.0, port1Status = 0, port1Thickness = 0.0;
-            double port2Diameter = 0.0, port2Spec = 0.0, port2SecurityHazard = 0.0, port2Status = 0, port2Thickness = 0.0;
+            double port1Diameter = 0.0, port1FlangeThickness = 0.0, port1CptOffset= 0.0, port1Depth = 0, port1FlangeDiameter = 0.0;
+            double port2Diameter = 0.0, port2FlangeThickness = 0.0, port2CptOffset = 0.0, port2Depth = 0, port2FlangeDiameter = 0.0;
 
             try
             {
                 this.CheckParameterForZeroValues("Face3toCenter");
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref port1Diameter, ref port1Spec, ref port1Thickness, ref port1SecurityHazard, ref port1Status, true);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref port2Diameter, ref port2Spec, ref port2Thickness, ref port2SecurityHazard, ref port2Status, true);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref port1Diameter, ref port1FlangeThickness, ref port1FlangeDiameter, ref port1CptOffset, ref port1Depth, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref port2Diameter, ref port2FlangeThickness, ref port2FlangeDiameter, ref port2CptOffset, ref port2Depth, true);
 
                 double dBodyOD = UtilityFunctions.CompareDoubleLessThanOrEqualTo(parBodyOutsideDia, 0.000001) ? 1.2 * port1Diameter : parBodyOutsideDia;
                 double dAngle = UtilityFunctions.CompareDoubleLessThan(parAngle, 0.000001) ? (Math.PI / 4) : parAngle;
                 double dEndThick = 0.00635;
                 // The port 1 value also sets the branch end thickness, so the branch body stops
                 // that far short of its face.
-                double dEndThickNek = UtilityFunctions.CompareDoubleLessThanOrEqualTo(port1Spec, 0.000001) ? dEndThick : port1Spec;
+                double dEndThickNek = UtilityFunctions.CompareDoubleLessThanOrEqualTo(port1FlangeThickness, 0.000001) ? dEndThick : port1FlangeThickness;
 
                 Position origin = new Position(0, 0, 0);
                 Position Point2 = new Position((parFace3toCenter - dEndThickNek) * Math.Cos(dAngle), (parFace3toCenter - dEndThickNek) * Math.Sin(dAngle), 0);
@@ -937,10 +937,10 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Physical.Outputs.Add("PNoz3", PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 2, new Position(parFace3toCenter * Math.Cos(dAngle), parFace3toCenter * Math.Sin(dAngle), 0), new Vector(Math.Cos(dAngle), (Math.Sin(dAngle)), 0), dEndThickNek, true, true));
 
                 // Insulations
-                double dEndLen = (UtilityFunctions.CompareDoubleLessThanOrEqualTo(port1Spec, 0.000001) ? 0.0 : 2 * parInsulationThickness) + dEndThickNek;// Insulation length
+                double dEndLen = (UtilityFunctions.CompareDoubleLessThanOrEqualTo(port1FlangeThickness, 0.000001) ? 0.0 : 2 * parInsulationThickness) + dEndThickNek;// Insulation length
                 origin.Set(-parFace1toCenter, 0, 0);
                 Point2.Set(-parFace1toCenter + dEndLen, 0, 0);
-                double dDiam = (UtilityFunctions.CompareDoubleGreaterThan(port1Thickness, port1Diameter) ? port1Thickness : dBodyOD) + 2 * parInsulationThickness;
+                double dDiam = (UtilityFunctions.CompareDoubleGreaterThan(port1FlangeDiameter, port1Diameter) ? port1FlangeDiameter : dBodyOD) + 2 * parInsulationThickness;
                 m_Insulation.Outputs.Add("InsulatedPort1", Graphics3D.CreateCylinder(origin, Point2, dDiam, true));
                 // Create insulated port2
                 origin.Set(0, 0, 0);
@@ -952,10 +952,10 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Insulation.Outputs.Add("InsulatedBranch", Graphics3D.CreateCylinder(origin, Point2, dBodyOD + 2 * parInsulationThickness, true));
                 // Create insulated port3
 
-                dEndLen = (UtilityFunctions.CompareDoubleLessThanOrEqualTo(port1Spec, 0.000001) ? 0.0 : 2 * parInsulationThickness) + dEndThickNek;
+                dEndLen = (UtilityFunctions.CompareDoubleLessThanOrEqualTo(port1FlangeThickness, 0.000001) ? 0.0 : 2 * parInsulationThickness) + dEndThickNek;
                 origin.Set((parFace3toCenter - dEndLen) * Math.Cos(dAngle), (parFace3toCenter - dEndLen) * Math.Sin(dAngle), 0);
                 Point2.Set(parFace3toCenter * Math.Cos(dAngle), parFace3toCenter * Math.Sin(dAngle), 0);
-                dDiam = (UtilityFunctions.CompareDoubleGreaterThan(port1Thickness, port1Diameter) ? port1Thickness : dBodyOD) + 2 * parInsulationThickness;
+                dDiam = (UtilityFunctions.CompareDoubleGreaterThan(port1FlangeDiameter, port1Diameter) ? port1FlangeDiameter : dBodyOD) + 2 * parInsulationThickness;
                 m_Insulation.Outputs.Add("InsulatedPort3", Graphics3D.CreateCylinder(origin, Point2, dDiam, true));
             }
             catch (Exception ex)
@@ -970,9 +970,9 @@ namespace Valnovex.SP3D.Content.Piping
         /// </summary>
         void RunPDB3580(PipeComponent pipeComponent, SP3DConnection connection)
         {
-            double port1Diameter = 0.0, port1Temperature = 0.0, port1Pressure = 0.0, port1Rating = 0.0, port1Thickness = 0.0;
-            double port2Diameter = 0.0, port2Temperature = 0.0, port2Pressure = 0.0, port2Rating = 0.0, port2Thickness = 0.0;
-            double port3Diameter = 0.0, port3Temperature = 0.0, port3Pressure = 0.0, port3Rating = 0.0, port3Thickness = 0.0;
+            double port1Diameter = 0.0, port1FlangeThickness = 0.0, port1FlangeDiameter = 0.0, port1CptOffset = 0.0, port1Depth = 0.0;
+            double port2Diameter = 0.0, port2FlangeThickness = 0.0, port2FlangeDiameter = 0.0, port2CptOffset = 0.0, port2Depth = 0.0;
+            double port3Diameter = 0.0, port3FlangeThickness = 0.0, port3FlangeDiameter = 0.0, port3CptOffset = 0.0, port3Depth = 0.0;
 
             try
             {
@@ -981,18 +981,18 @@ namespace Valnovex.SP3D.Content.Piping
                 Position origin = new Position(0, 0, 0);
                 Position endPoint = new Position(origin.X, origin.Y, origin.Z);
                 Position point = new Position(origin.X - parFace2toCenter, origin.Y, origin.Z);
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref port1Diameter, ref port1Temperature, ref port1Pressure, ref port1Rating, ref port1Thickness, true);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref port1Diameter, ref port1FlangeThickness, ref port1FlangeDiameter, ref port1CptOffset, ref port1Depth, true);
                 Position position = new Position(origin.X - parFace1toCenter, origin.Y, origin.Z);
                 Vector orientation = new Vector(-1, 0, 0);
                 PipeNozzle physicalNoz = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 1, position, orientation, parFace1toCenter, true, true);
                 double outsideDiameter = port1Diameter;
                 m_Physical.Outputs.Add("PNoz1", physicalNoz);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref port2Diameter, ref port2Temperature, ref port2Pressure, ref port2Rating, ref port2Thickness, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref port2Diameter, ref port2FlangeThickness, ref port2FlangeDiameter, ref port2CptOffset, ref port2Depth, true);
                 position.Set(origin.X + parFace2toCenter, origin.Y, origin.Z);
                 orientation.Set(1, 0, 0);
                 physicalNoz = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 2, position, orientation, true, true);
                 m_Physical.Outputs.Add("PNoz2", physicalNoz);
-                UtilityFunctions.GetPipingPortData(3, pipeComponent, ref port3Diameter, ref port3Temperature, ref port3Pressure, ref port3Rating, ref port3Thickness, true);
+                UtilityFunctions.GetPipingPortData(3, pipeComponent, ref port3Diameter, ref port3FlangeThickness, ref port3FlangeDiameter, ref port3CptOffset, ref port3Depth, true);
                 // Port 3 sits along the Angle input at its face, Face3toCenter, as ports 1 and 2 do.
                 position.Set(origin.X + parFace3toCenter * Math.Cos(parAngle), origin.Y + parFace3toCenter * Math.Sin(parAngle), origin.Z);
                 orientation.Set(Math.Cos(parAngle), Math.Sin(parAngle), 0);
@@ -1000,20 +1000,20 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Physical.Outputs.Add("PNoz3", physicalNoz);
                 // Port data is read again before each use. The values are not carried over from
                 // the earlier reads.
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref port2Diameter, ref port2Temperature, ref port2Pressure, ref port2Rating, ref port2Thickness, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref port2Diameter, ref port2FlangeThickness, ref port2FlangeDiameter, ref port2CptOffset, ref port2Depth, true);
                 endPoint.Set(origin.X, origin.Y, origin.Z);
-                point.Set(origin.X + (parFace2toCenter - port2Temperature), origin.Y, origin.Z);
+                point.Set(origin.X + (parFace2toCenter - port2FlangeThickness), origin.Y, origin.Z);
                 double lineWidth = port2Diameter;
                 Cone3d cone = Graphics3D.CreateCone(endPoint, point, outsideDiameter / 2.0, lineWidth / 2.0, true);
                 m_Physical.Outputs.Add("TruncCone", cone);
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref port1Diameter, ref port1Temperature, ref port1Pressure, ref port1Rating, ref port1Thickness, true);
-                Position position1 = new Position(origin.X - (parFace1toCenter - port1Temperature), origin.Y, origin.Z);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref port1Diameter, ref port1FlangeThickness, ref port1FlangeDiameter, ref port1CptOffset, ref port1Depth, true);
+                Position position1 = new Position(origin.X - (parFace1toCenter - port1FlangeThickness), origin.Y, origin.Z);
                 // An exact zero is replaced by 0.1 mm so the insulated body and port cylinders
                 // stay longer than zero.
-                if (port1Temperature == 0.0)
+                if (port1FlangeThickness == 0.0)
                 {
-                    port1Temperature = 0.0001;
-                    position1.Set(origin.X - (parFace1toCenter - port1Temperature), origin.Y, origin.Z);
+                    port1FlangeThickness = 0.0001;
+                    position1.Set(origin.X - (parFace1toCenter - port1FlangeThickness), origin.Y, origin.Z);
                 }
                 Position position2 = new Position(origin.X, origin.Y, origin.Z);
                 double diameter = port1Diameter + parInsulationThickness * 2;
@@ -1021,20 +1021,20 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Insulation.Outputs.Add("InsulatedBody", insulatedBody);
 
                 position1.Set(origin.X - parFace1toCenter, origin.Y, origin.Z);
-                position2.Set(origin.X - (parFace1toCenter - port1Temperature - parInsulationThickness), origin.Y, origin.Z);
+                position2.Set(origin.X - (parFace1toCenter - port1FlangeThickness - parInsulationThickness), origin.Y, origin.Z);
                 double insulatedPort1Diameter = port1Diameter + parInsulationThickness * 2;
-                if (port1Pressure > port1Diameter)
+                if (port1FlangeDiameter > port1Diameter)
                 {
-                    insulatedPort1Diameter = port1Pressure + parInsulationThickness * 2;
+                    insulatedPort1Diameter = port1FlangeDiameter + parInsulationThickness * 2;
                 }
                 Projection3d insulatedPort1 = Graphics3D.CreateCylinder(position1, position2, insulatedPort1Diameter, true);
                 m_Insulation.Outputs.Add("InsulatedPort1", insulatedPort1);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref port2Diameter, ref port2Temperature, ref port2Pressure, ref port2Rating, ref port2Thickness, true);
-                if (port2Temperature == 0.0)
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref port2Diameter, ref port2FlangeThickness, ref port2FlangeDiameter, ref port2CptOffset, ref port2Depth, true);
+                if (port2FlangeThickness == 0.0)
                 {
-                    port2Temperature = 0.0001;
+                    port2FlangeThickness = 0.0001;
                 }
-                position2.Set(origin.X + (parFace2toCenter - port2Temperature), origin.Y, origin.Z);
+                position2.Set(origin.X + (parFace2toCenter - port2FlangeThickness), origin.Y, origin.Z);
                 position1.Set(origin.X, origin.Y, origin.Z);
                 double body2Diameter = port2Diameter + parInsulationThickness * 2;
                 // The insulation cone starts from the insulated port 1 diameter and narrows to the
@@ -1042,31 +1042,31 @@ namespace Valnovex.SP3D.Content.Piping
                 Cone3d cone2 = Graphics3D.CreateCone(position1, position2, diameter / 2.0, body2Diameter / 2.0, false);
                 m_Insulation.Outputs.Add("InsulatedBody2", cone2);
                 position1.Set(origin.X + parFace2toCenter, origin.Y, origin.Z);
-                position2.Set(origin.X + (parFace2toCenter - port2Temperature - parInsulationThickness), origin.Y, origin.Z);
+                position2.Set(origin.X + (parFace2toCenter - port2FlangeThickness - parInsulationThickness), origin.Y, origin.Z);
                 double insulatedPort2Diameter = port2Diameter + parInsulationThickness * 2;
-                if (port2Pressure > port2Diameter)
+                if (port2FlangeDiameter > port2Diameter)
                 {
-                    insulatedPort2Diameter = port2Pressure + parInsulationThickness * 2;
+                    insulatedPort2Diameter = port2FlangeDiameter + parInsulationThickness * 2;
                 }
                 Projection3d insulatedPort = Graphics3D.CreateCylinder(position1, position2, insulatedPort2Diameter, true);
                 m_Insulation.Outputs.Add("InsulatedPort2", insulatedPort);
-                UtilityFunctions.GetPipingPortData(3, pipeComponent, ref port3Diameter, ref port3Temperature, ref port3Pressure, ref port3Rating, ref port3Thickness, true);
-                if (port3Temperature == 0.0)
+                UtilityFunctions.GetPipingPortData(3, pipeComponent, ref port3Diameter, ref port3FlangeThickness, ref port3FlangeDiameter, ref port3CptOffset, ref port3Depth, true);
+                if (port3FlangeThickness == 0.0)
                 {
-                    port3Temperature = 0.0001;
+                    port3FlangeThickness = 0.0001;
                 }
-                position1.Set(origin.X + (parFace3toCenter - port3Temperature) * Math.Cos(parAngle), origin.Y + (parFace3toCenter - port3Temperature) * Math.Sin(parAngle), origin.Z);
+                position1.Set(origin.X + (parFace3toCenter - port3FlangeThickness) * Math.Cos(parAngle), origin.Y + (parFace3toCenter - port3FlangeThickness) * Math.Sin(parAngle), origin.Z);
                 position2.Set(origin.X, origin.Y, origin.Z);
                 double branchDiameter = port3Diameter + parInsulationThickness * 2;
                 Projection3d insulatedBranch = Graphics3D.CreateCylinder(position1, position2, branchDiameter, true);
                 m_Insulation.Outputs.Add("InsulatedBranch", insulatedBranch);
 
                 position1.Set(origin.X + parFace3toCenter * Math.Cos(parAngle), origin.Y + parFace3toCenter * Math.Sin(parAngle), origin.Z);
-                position2.Set(origin.X + (parFace3toCenter - port3Temperature - parInsulationThickness) * Math.Cos(parAngle), origin.Y + ((parFace3toCenter - port3Temperature) - parInsulationThickness) * Math.Sin(parAngle), origin.Z);
+                position2.Set(origin.X + (parFace3toCenter - port3FlangeThickness - parInsulationThickness) * Math.Cos(parAngle), origin.Y + ((parFace3toCenter - port3FlangeThickness) - parInsulationThickness) * Math.Sin(parAngle), origin.Z);
                 double insulatedPort3Diameter = port3Diameter + parInsulationThickness * 2;
-                if (port3Pressure > port3Diameter)
+                if (port3FlangeDiameter > port3Diameter)
                 {
-                    insulatedPort3Diameter = port3Pressure + parInsulationThickness * 2;
+                    insulatedPort3Diameter = port3FlangeDiameter + parInsulationThickness * 2;
                 }
                 Projection3d insulatedPort3 = Graphics3D.CreateCylinder(position1, position2, insulatedPort3Diameter, true);
                 m_Insulation.Outputs.Add("InsulatedPort3", insulatedPort3);
