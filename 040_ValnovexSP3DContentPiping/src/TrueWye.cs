@@ -386,9 +386,9 @@ namespace Valnovex.SP3D.Content.Piping
         /// </summary>
         private void RunPDB1and150and155(SP3DConnection connection, PipeComponent pipeComponent)
         {
-            double P1cptpoftobottom = 0, P1weighby2 = 0, P1od = 0, P1EndD = 0, P1weight = 0;
-            double P2cptpoftobottom = 0, P2weighby2 = 0, P2od = 0, P2EndD = 0, P2weight = 0;
-            double P3cptpoftobottom = 0, P3weighby2 = 0, P3od = 0, P3EndD = 0, P3weight = 0;
+            double P1CptOffset = 0, P1FlangeThick = 0, P1od = 0, P1EndD = 0, P1Depth = 0;
+            double P2CptOffset = 0, P2FlangeThick = 0, P2od = 0, P2EndD = 0, P2Depth = 0;
+            double P3CptOffset = 0, P3FlangeThick = 0, P3od = 0, P3EndD = 0, P3Depth = 0;
 
             try
             {
@@ -409,7 +409,7 @@ namespace Valnovex.SP3D.Content.Piping
                 }
 
                 //Nozzle 1
-                CmnFuncs.UtilityFunctions.GetPipingPortData(1, pipeComponent, ref P1od, ref P1weighby2, ref P1EndD, ref P1cptpoftobottom, ref P1weight, true);
+                CmnFuncs.UtilityFunctions.GetPipingPortData(1, pipeComponent, ref P1od, ref P1FlangeThick, ref P1EndD, ref P1CptOffset, ref P1Depth, true);
 
                 Position PortOrigin1 = new Position(-parFace1toCenter, 0, 0);
                 Vector PortDir1 = new Vector(-1, 0, 0);
@@ -417,7 +417,7 @@ namespace Valnovex.SP3D.Content.Piping
                 m_SimplePhysical.Outputs.Add("PNoz1", PNoz);
 
                 //Nozzle 2
-                CmnFuncs.UtilityFunctions.GetPipingPortData(2, pipeComponent, ref P2od, ref P2weighby2, ref P2EndD, ref P2cptpoftobottom, ref P2weight, true);
+                CmnFuncs.UtilityFunctions.GetPipingPortData(2, pipeComponent, ref P2od, ref P2FlangeThick, ref P2EndD, ref P2CptOffset, ref P2Depth, true);
                 
                 // Branch 2 lies below the X axis at half the included angle. With Angle = PI/2 and
                 // Face2toCenter = 0.09842, the half angle is 45° and the port sits at about
@@ -429,7 +429,7 @@ namespace Valnovex.SP3D.Content.Piping
                 m_SimplePhysical.Outputs.Add("PNoz2", PNoz);
                 
                 //Nozzle 3
-                CmnFuncs.UtilityFunctions.GetPipingPortData(3, pipeComponent, ref P3od, ref P3weighby2, ref P3EndD, ref P3cptpoftobottom, ref P3weight, true);
+                CmnFuncs.UtilityFunctions.GetPipingPortData(3, pipeComponent, ref P3od, ref P3FlangeThick, ref P3EndD, ref P3CptOffset, ref P3Depth, true);
                 
                 // Branch 3 mirrors branch 2 above the X axis, so the two branches are symmetric
                 // about the run and together span the full Angle.
@@ -450,15 +450,15 @@ namespace Valnovex.SP3D.Content.Piping
                 insBodyEnd = new Position();
                 
                 // Compute Insulation thickness at Branch 1
-                CmnFuncs.UtilityFunctions.GetPipingPortData(1, pipeComponent, ref P1od, ref P1weighby2, ref P1EndD, ref P1cptpoftobottom, ref P1weight, true);
-                // A zero hub depth is replaced by 0.0001. This keeps the port insulation cylinder,
-                // which runs from the face back by hub depth plus insulation thickness, from
+                CmnFuncs.UtilityFunctions.GetPipingPortData(1, pipeComponent, ref P1od, ref P1FlangeThick, ref P1EndD, ref P1CptOffset, ref P1Depth, true);
+                // A zero hub thickness is replaced by 0.0001. This keeps the port insulation cylinder,
+                // which runs from the face back by hub thickness plus insulation thickness, from
                 // having zero length when the insulation thickness is also zero.
-                P1weighby2 = CmnFuncs.UtilityFunctions.CompareDoubleEqualTo(P1weighby2, 0) ? 0.0001 : P1weighby2;
+                P1FlangeThick = CmnFuncs.UtilityFunctions.CompareDoubleEqualTo(P1FlangeThick, 0) ? 0.0001 : P1FlangeThick;
                 // The body insulation runs from the center out to where the port insulation
-                // starts. For example, Face1toCenter 0.1047, hub depth 0.0001 and thickness 0.025
+                // starts. For example, Face1toCenter 0.1047, hub thickness 0.0001 and insulation 0.025
                 // give an end at x = -0.0796.
-                insBodyOrigin.Set(-(parFace1toCenter - P1weighby2 - parInsulationThickness), 0, 0);
+                insBodyOrigin.Set(-(parFace1toCenter - P1FlangeThick - parInsulationThickness), 0, 0);
                 insBodyEnd.Set(0, 0, 0);
                 // The insulation diameter is the pipe OD plus the thickness on both sides. A
                 // 0.1143 OD with 0.025 thickness gives 0.1643.
@@ -468,7 +468,7 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // Draw Insulation for nozzle aligned with the center, if any
                 insBodyOrigin.Set(-parFace1toCenter, 0, 0);
-                insBodyEnd.Set(-(parFace1toCenter - P1weighby2 - parInsulationThickness), 0, 0);
+                insBodyEnd.Set(-(parFace1toCenter - P1FlangeThick - parInsulationThickness), 0, 0);
                 insOD = P1od + (parInsulationThickness * 2);
                 // If port 1 end diameter is bigger than pipe diameter, increase insulation diameter
                 if (CmnFuncs.UtilityFunctions.CompareDoubleGreaterThan(P1EndD, P1od))
@@ -479,22 +479,22 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Insulation.Outputs.Add("InsulatedPort1", insBodyPort1);
                 // Compute Insulation thickness at Branch 2
 
-                CmnFuncs.UtilityFunctions.GetPipingPortData(2, pipeComponent, ref P2od, ref P2weighby2, ref P2EndD, ref P2cptpoftobottom, ref P2weight, true);
+                CmnFuncs.UtilityFunctions.GetPipingPortData(2, pipeComponent, ref P2od, ref P2FlangeThick, ref P2EndD, ref P2CptOffset, ref P2Depth, true);
                 // The same 0.0001 floor as on port 1 keeps the branch 2 port piece at a nonzero
                 // length.
-                P2weighby2 = CmnFuncs.UtilityFunctions.CompareDoubleEqualTo(P2weighby2, 0) ? 0.0001 : P2weighby2;
+                P2FlangeThick = CmnFuncs.UtilityFunctions.CompareDoubleEqualTo(P2FlangeThick, 0) ? 0.0001 : P2FlangeThick;
                 insOD = P2od + (parInsulationThickness * 2);
                 
                 // The branch insulation end is the shortened face distance projected onto the
                 // branch direction (cos, -sin of half the angle). It must match the start of the
                 // port 2 piece below.
-                insBodyEnd.Set((parFace2toCenter - P2weighby2 - parInsulationThickness)*Math.Cos(parAngle/2), -(parFace2toCenter - P2weighby2 - parInsulationThickness)*Math.Sin(parAngle/2), 0);
+                insBodyEnd.Set((parFace2toCenter - P2FlangeThick - parInsulationThickness)*Math.Cos(parAngle/2), -(parFace2toCenter - P2FlangeThick - parInsulationThickness)*Math.Sin(parAngle/2), 0);
                 Projection3d insBodyBranch2 = CmnFuncs.Graphics3D.CreateCylinder(new Position(0, 0, 0), insBodyEnd, insOD, true);
                 m_Insulation.Outputs.Add("InsulatedBranchPort2", insBodyBranch2);
 
                 // Draw Insulation for nozzle aligned with the branch, if any
                 insBodyOrigin.Set(parFace2toCenter*Math.Cos(parAngle/2), -parFace2toCenter*Math.Sin(parAngle/2), 0);
-                insBodyEnd.Set((parFace2toCenter - P2weighby2 - parInsulationThickness)*Math.Cos(parAngle/2), -(parFace2toCenter - P2weighby2 - parInsulationThickness)*Math.Sin(parAngle/2), 0);
+                insBodyEnd.Set((parFace2toCenter - P2FlangeThick - parInsulationThickness)*Math.Cos(parAngle/2), -(parFace2toCenter - P2FlangeThick - parInsulationThickness)*Math.Sin(parAngle/2), 0);
                 insOD = P2od + (parInsulationThickness * 2);
                 // If port 2 end diameter is bigger than pipe diameter, increase insulation diameter
                 if (CmnFuncs.UtilityFunctions.CompareDoubleGreaterThan(P2EndD, P2od))
@@ -506,21 +506,21 @@ namespace Valnovex.SP3D.Content.Piping
                 
                 // Compute Insulation thickness at Branch 3
 
-                CmnFuncs.UtilityFunctions.GetPipingPortData(3, pipeComponent, ref P3od, ref P3weighby2, ref P3EndD, ref P3cptpoftobottom, ref P3weight, true);
+                CmnFuncs.UtilityFunctions.GetPipingPortData(3, pipeComponent, ref P3od, ref P3FlangeThick, ref P3EndD, ref P3CptOffset, ref P3Depth, true);
                 // The same 0.0001 floor as on port 1 keeps the branch 3 port piece at a nonzero
                 // length.
-                P3weighby2 = CmnFuncs.UtilityFunctions.CompareDoubleEqualTo(P3weighby2, 0) ? 0.0001 : P3weighby2;
+                P3FlangeThick = CmnFuncs.UtilityFunctions.CompareDoubleEqualTo(P3FlangeThick, 0) ? 0.0001 : P3FlangeThick;
                 insOD = P3od + (parInsulationThickness * 2);
 
                 // This uses the basis-dependent Face3toCenter, not parFace3toCenter, so that for
                 // basis 1 and 150 branch 3 copies branch 2's length.
-                insBodyEnd.Set((Face3toCenter - P3weighby2 - parInsulationThickness) * Math.Cos(parAngle/2), (Face3toCenter - P3weighby2 - parInsulationThickness) * Math.Sin(parAngle/2), 0);
+                insBodyEnd.Set((Face3toCenter - P3FlangeThick - parInsulationThickness) * Math.Cos(parAngle/2), (Face3toCenter - P3FlangeThick - parInsulationThickness) * Math.Sin(parAngle/2), 0);
                 Projection3d insBodyBranch3 = CmnFuncs.Graphics3D.CreateCylinder(new Position(0, 0, 0), insBodyEnd, insOD, true);
                 m_Insulation.Outputs.Add("InsulatedBranchPort3", insBodyBranch3);
 
                 // Draw Insulation for nozzle aligned with the branch, if any
                 insBodyOrigin.Set(Face3toCenter*Math.Cos(parAngle/2), Face3toCenter*Math.Sin(parAngle/2), 0);
-                insBodyEnd.Set((Face3toCenter - P3weighby2 - parInsulationThickness) * Math.Cos(parAngle/2), (Face3toCenter - P3weighby2 - parInsulationThickness) * Math.Sin(parAngle/2), 0);
+                insBodyEnd.Set((Face3toCenter - P3FlangeThick - parInsulationThickness) * Math.Cos(parAngle/2), (Face3toCenter - P3FlangeThick - parInsulationThickness) * Math.Sin(parAngle/2), 0);
                 insOD = P3od + (parInsulationThickness * 2);
                 // If port 3 end diameter is bigger than pipe diameter, increase insulation diameter
                 if (CmnFuncs.UtilityFunctions.CompareDoubleGreaterThan(P3EndD, P3od))
@@ -538,13 +538,13 @@ namespace Valnovex.SP3D.Content.Piping
 
         /// <summary>
         /// This builds the wye for basis 2177 with independent branch angles. Branch solids are
-        /// drawn explicitly, followed by insulation split at hub depth plus thickness.
+        /// drawn explicitly, followed by insulation split at hub plus insulation thickness.
         /// </summary>
         private void RunPDB2177(SP3DConnection connection, PipeComponent pipeComponent)
         {
-            double P1cptpoftobottom = 0, P1weighby2 = 0, P1od = 0, P1EndD = 0, P1weight = 0;
-            double P2cptpoftobottom = 0, P2weighby2 = 0, P2od = 0, P2EndD = 0, P2weight = 0;
-            double P3cptpoftobottom = 0, P3weighby2 = 0, P3od = 0, P3EndD = 0, P3weight = 0;
+            double P1CptOffset = 0, P1FlangeThick = 0, P1od = 0, P1EndD = 0, P1Depth = 0;
+            double P2CptOffset = 0, P2FlangeThick = 0, P2od = 0, P2EndD = 0, P2Depth = 0;
+            double P3CptOffset = 0, P3FlangeThick = 0, P3od = 0, P3EndD = 0, P3Depth = 0;
 
             try
             {
@@ -557,9 +557,9 @@ namespace Valnovex.SP3D.Content.Piping
                 }
 
                 // Port data
-                CmnFuncs.UtilityFunctions.GetPipingPortData(1, pipeComponent, ref P1od, ref P1weighby2, ref P1EndD, ref P1cptpoftobottom, ref P1weight, true);
-                CmnFuncs.UtilityFunctions.GetPipingPortData(2, pipeComponent, ref P2od, ref P2weighby2, ref P2EndD, ref P2cptpoftobottom, ref P2weight, true);
-                CmnFuncs.UtilityFunctions.GetPipingPortData(3, pipeComponent, ref P3od, ref P3weighby2, ref P3EndD, ref P3cptpoftobottom, ref P3weight, true);
+                CmnFuncs.UtilityFunctions.GetPipingPortData(1, pipeComponent, ref P1od, ref P1FlangeThick, ref P1EndD, ref P1CptOffset, ref P1Depth, true);
+                CmnFuncs.UtilityFunctions.GetPipingPortData(2, pipeComponent, ref P2od, ref P2FlangeThick, ref P2EndD, ref P2CptOffset, ref P2Depth, true);
+                CmnFuncs.UtilityFunctions.GetPipingPortData(3, pipeComponent, ref P3od, ref P3FlangeThick, ref P3EndD, ref P3CptOffset, ref P3Depth, true);
                                     
                 //Construct Output
                 Position insBodyOrigin, insBodyEnd;
@@ -568,8 +568,8 @@ namespace Valnovex.SP3D.Content.Piping
 
                 insBodyOrigin = new Position(0, 0, 0);
                 // In this basis the run body is drawn explicitly. It stops short of face 1 by the
-                // hub depth, and the nozzle is placed at the full face distance.
-                insBodyEnd = new Position(-(parFace1toCenter - P1weighby2), 0, 0);
+                // hub thickness, and the nozzle is placed at the full face distance.
+                insBodyEnd = new Position(-(parFace1toCenter - P1FlangeThick), 0, 0);
                 Projection3d Branch1 = CmnFuncs.Graphics3D.CreateCylinder(insBodyOrigin, insBodyEnd, P1od, true);
                 m_SimplePhysical.Outputs.Add("Branch1", Branch1);
                 Position PortOrigin1 = new Position(-parFace1toCenter, 0, 0);
@@ -580,7 +580,7 @@ namespace Valnovex.SP3D.Content.Piping
                 insBodyOrigin.Set(0, 0, 0);
                 // Here each branch uses its own angle measured from the +X axis rather than half
                 // the included angle. Branch 2 goes below the axis at Angle1.
-                insBodyEnd.Set((parFace2toCenter - P2weighby2) * Math.Cos(parAngle1), -(parFace2toCenter - P2weighby2) * Math.Sin(parAngle1), 0);
+                insBodyEnd.Set((parFace2toCenter - P2FlangeThick) * Math.Cos(parAngle1), -(parFace2toCenter - P2FlangeThick) * Math.Sin(parAngle1), 0);
                 Projection3d Branch2 = CmnFuncs.Graphics3D.CreateCylinder(insBodyOrigin, insBodyEnd, P2od, true);
                 m_SimplePhysical.Outputs.Add("Branch2", Branch2);
                 PortOrigin1.Set(parFace2toCenter * Math.Cos(parAngle1), -parFace2toCenter * Math.Sin(parAngle1), 0);
@@ -592,7 +592,7 @@ namespace Valnovex.SP3D.Content.Piping
                 insBodyOrigin.Set(0, 0, 0);
                 // Branch 3 goes above the axis at Angle2, which equals Angle1 when Angle2 was left
                 // at zero.
-                insBodyEnd.Set((parFace3toCenter - P3weighby2) * Math.Cos(parAngle2), (parFace3toCenter - P3weighby2) * Math.Sin(parAngle2), 0);
+                insBodyEnd.Set((parFace3toCenter - P3FlangeThick) * Math.Cos(parAngle2), (parFace3toCenter - P3FlangeThick) * Math.Sin(parAngle2), 0);
                 Projection3d Branch3 = CmnFuncs.Graphics3D.CreateCylinder(insBodyOrigin, insBodyEnd, P3od, true);
                 m_SimplePhysical.Outputs.Add("Branch3", Branch3);
                 PortOrigin1.Set(parFace3toCenter * Math.Cos(parAngle2), parFace3toCenter * Math.Sin(parAngle2), 0);
@@ -612,15 +612,15 @@ namespace Valnovex.SP3D.Content.Piping
                 }
 
                 // Port data
-                CmnFuncs.UtilityFunctions.GetPipingPortData(1, pipeComponent, ref P1od, ref P1weighby2, ref P1EndD, ref P1cptpoftobottom, ref P1weight, true);
-                CmnFuncs.UtilityFunctions.GetPipingPortData(2, pipeComponent, ref P2od, ref P2weighby2, ref P2EndD, ref P2cptpoftobottom, ref P2weight, true);
-                CmnFuncs.UtilityFunctions.GetPipingPortData(3, pipeComponent, ref P3od, ref P3weighby2, ref P3EndD, ref P3cptpoftobottom, ref P3weight, true);
+                CmnFuncs.UtilityFunctions.GetPipingPortData(1, pipeComponent, ref P1od, ref P1FlangeThick, ref P1EndD, ref P1CptOffset, ref P1Depth, true);
+                CmnFuncs.UtilityFunctions.GetPipingPortData(2, pipeComponent, ref P2od, ref P2FlangeThick, ref P2EndD, ref P2CptOffset, ref P2Depth, true);
+                CmnFuncs.UtilityFunctions.GetPipingPortData(3, pipeComponent, ref P3od, ref P3FlangeThick, ref P3EndD, ref P3CptOffset, ref P3Depth, true);
                 
                 // Draw Insulated Body
-                P1weighby2 = CmnFuncs.UtilityFunctions.CompareDoubleEqualTo(P1weighby2, 0) ? 0.0001 : P1weighby2;
+                P1FlangeThick = CmnFuncs.UtilityFunctions.CompareDoubleEqualTo(P1FlangeThick, 0) ? 0.0001 : P1FlangeThick;
                 double insOD = P1od + (parInsulationThickness * 2);
                 insBodyOrigin.Set(0, 0, 0);
-                insBodyEnd.Set(-(parFace1toCenter - P1weighby2 - parInsulationThickness), 0, 0);
+                insBodyEnd.Set(-(parFace1toCenter - P1FlangeThick - parInsulationThickness), 0, 0);
                 Projection3d insBody = CmnFuncs.Graphics3D.CreateCylinder(insBodyOrigin, insBodyEnd, insOD, true);
                 m_Insulation.Outputs.Add("InsulatedBody", insBody);
 
@@ -630,15 +630,15 @@ namespace Valnovex.SP3D.Content.Piping
                     insOD = P1EndD + (parInsulationThickness * 2);
                 }
                 insBodyOrigin.Set(-parFace1toCenter, 0, 0);
-                insBodyEnd.Set(-(parFace1toCenter - P1weighby2 - parInsulationThickness), 0, 0);
+                insBodyEnd.Set(-(parFace1toCenter - P1FlangeThick - parInsulationThickness), 0, 0);
                 Projection3d insBodyPort1 = CmnFuncs.Graphics3D.CreateCylinder(insBodyOrigin, insBodyEnd, insOD, true);
                 m_Insulation.Outputs.Add("InsulatedPort1", insBodyPort1);
 
                 // Draw Insulated Body2
-                P2weighby2 = CmnFuncs.UtilityFunctions.CompareDoubleEqualTo(P2weighby2, 0) ? 0.0001 : P2weighby2;
+                P2FlangeThick = CmnFuncs.UtilityFunctions.CompareDoubleEqualTo(P2FlangeThick, 0) ? 0.0001 : P2FlangeThick;
                 insOD = P2od + (parInsulationThickness * 2);
                 insBodyOrigin.Set(0, 0, 0);
-                insBodyEnd.Set((parFace2toCenter - P2weighby2 - parInsulationThickness) * Math.Cos(parAngle1), -(parFace2toCenter - P2weighby2 - parInsulationThickness) * Math.Sin(parAngle1), 0);
+                insBodyEnd.Set((parFace2toCenter - P2FlangeThick - parInsulationThickness) * Math.Cos(parAngle1), -(parFace2toCenter - P2FlangeThick - parInsulationThickness) * Math.Sin(parAngle1), 0);
                 Projection3d insBody2 = CmnFuncs.Graphics3D.CreateCylinder(insBodyOrigin, insBodyEnd, insOD, true);
                 m_Insulation.Outputs.Add("InsulatedBranchPort2", insBody2);
 
@@ -648,15 +648,15 @@ namespace Valnovex.SP3D.Content.Piping
                     insOD = P2EndD + (parInsulationThickness * 2);
                 }
                 insBodyOrigin.Set(parFace2toCenter * Math.Cos(parAngle1), -parFace2toCenter * Math.Sin(parAngle1), 0);
-                insBodyEnd.Set((parFace2toCenter - P2weighby2 - parInsulationThickness) * Math.Cos(parAngle1), -(parFace2toCenter - P2weighby2 - parInsulationThickness) * Math.Sin(parAngle1), 0);
+                insBodyEnd.Set((parFace2toCenter - P2FlangeThick - parInsulationThickness) * Math.Cos(parAngle1), -(parFace2toCenter - P2FlangeThick - parInsulationThickness) * Math.Sin(parAngle1), 0);
                 Projection3d insBodyPort2 = CmnFuncs.Graphics3D.CreateCylinder(insBodyOrigin, insBodyEnd, insOD, true);
                 m_Insulation.Outputs.Add("InsulatedPort2", insBodyPort2);
 
                 // Draw Insulated Body3
-                P3weighby2 = CmnFuncs.UtilityFunctions.CompareDoubleEqualTo(P3weighby2, 0) ? 0.0001 : P3weighby2;
+                P3FlangeThick = CmnFuncs.UtilityFunctions.CompareDoubleEqualTo(P3FlangeThick, 0) ? 0.0001 : P3FlangeThick;
                 insOD = P3od + (parInsulationThickness * 2);
                 insBodyOrigin.Set(0, 0, 0);
-                insBodyEnd.Set((parFace3toCenter - parInsulationThickness - P3weighby2) * Math.Cos(parAngle2), (parFace3toCenter - parInsulationThickness - P3weighby2) * Math.Sin(parAngle2), 0);
+                insBodyEnd.Set((parFace3toCenter - parInsulationThickness - P3FlangeThick) * Math.Cos(parAngle2), (parFace3toCenter - parInsulationThickness - P3FlangeThick) * Math.Sin(parAngle2), 0);
                 Projection3d insBody3 = CmnFuncs.Graphics3D.CreateCylinder(insBodyOrigin, insBodyEnd, insOD, true);
                 m_Insulation.Outputs.Add("InsulatedBranchPort3", insBody3);
 
@@ -666,7 +666,7 @@ namespace Valnovex.SP3D.Content.Piping
                     insOD = P3EndD + (parInsulationThickness * 2);
                 }
                 insBodyOrigin.Set(parFace3toCenter * Math.Cos(parAngle2), parFace3toCenter * Math.Sin(parAngle2), 0);
-                insBodyEnd.Set((parFace3toCenter - parInsulationThickness - P3weighby2) * Math.Cos(parAngle2), (parFace3toCenter - parInsulationThickness - P3weighby2) * Math.Sin(parAngle2), 0);
+                insBodyEnd.Set((parFace3toCenter - parInsulationThickness - P3FlangeThick) * Math.Cos(parAngle2), (parFace3toCenter - parInsulationThickness - P3FlangeThick) * Math.Sin(parAngle2), 0);
                 Projection3d insBodyPort3 = CmnFuncs.Graphics3D.CreateCylinder(insBodyOrigin, insBodyEnd, insOD, true);
                 m_Insulation.Outputs.Add("InsulatedPort3", insBodyPort3);
             }
@@ -690,10 +690,10 @@ namespace Valnovex.SP3D.Content.Piping
 
                 double[] numNozzleOD = new double[3];
                 // Slot 0, 1 and 2 of each array holds the data for port 1, 2 and 3.
-                double[] numNozzleWeightByTwo = new double[3];
-                double[] numNozzleCptptofBottom = new double[3];
+                double[] numNozzleCptOffset = new double[3];
+                double[] numNozzleFlangeThick = new double[3];
                 double[] numNozzleEndDim = new double[3];
-                double[] numNozzleWeight = new double[3];
+                double[] numNozzleDepth = new double[3];
 
                 PipeNozzle nozzle1 = null, nozzle2 = null, nozzle3 = null;
 
@@ -711,15 +711,15 @@ namespace Valnovex.SP3D.Content.Piping
                                                   5, portOrigin, portDirection, parFace1toCenter, true, true);
 
                     //Set the Port Data
-                    CmnFuncs.UtilityFunctions.GetPipingPortData(pipeComponent, nozzle1, ref numNozzleOD[0], ref numNozzleCptptofBottom[0],
-                                                    ref numNozzleEndDim[0], ref numNozzleWeightByTwo[0], ref numNozzleWeight[0], true);
+                    CmnFuncs.UtilityFunctions.GetPipingPortData(pipeComponent, nozzle1, ref numNozzleOD[0], ref numNozzleFlangeThick[0],
+                                                    ref numNozzleEndDim[0], ref numNozzleCptOffset[0], ref numNozzleDepth[0], true);
                 }
                 else
                 {
                     nozzle1 = CmnFuncs.PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 1, portOrigin, portDirection, parFace1toCenter, true, true);
                     // Set the Port Data
-                    CmnFuncs.UtilityFunctions.GetPipingPortData(1, pipeComponent, ref numNozzleOD[0], ref numNozzleCptptofBottom[0],
-                                                    ref numNozzleEndDim[0], ref numNozzleWeightByTwo[0], ref numNozzleWeight[0], true);
+                    CmnFuncs.UtilityFunctions.GetPipingPortData(1, pipeComponent, ref numNozzleOD[0], ref numNozzleFlangeThick[0],
+                                                    ref numNozzleEndDim[0], ref numNozzleCptOffset[0], ref numNozzleDepth[0], true);
                 }
                 m_SimplePhysical.Outputs.Add("PNoz1", nozzle1);
 
@@ -734,16 +734,16 @@ namespace Valnovex.SP3D.Content.Piping
                                                  5, portOrigin, portDirection, parFace2toCenter, true, true);
 
                     //Set the Port Data
-                    CmnFuncs.UtilityFunctions.GetPipingPortData(pipeComponent, nozzle2, ref numNozzleOD[1], ref numNozzleCptptofBottom[1],
-                                                    ref numNozzleEndDim[1], ref numNozzleWeightByTwo[1], ref numNozzleWeight[1], true);
+                    CmnFuncs.UtilityFunctions.GetPipingPortData(pipeComponent, nozzle2, ref numNozzleOD[1], ref numNozzleFlangeThick[1],
+                                                    ref numNozzleEndDim[1], ref numNozzleCptOffset[1], ref numNozzleDepth[1], true);
 
                 }
                 else
                 {
                     nozzle2 = CmnFuncs.PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 2, portOrigin, portDirection, parFace2toCenter, true, true);
                     // Set the Port Data
-                    CmnFuncs.UtilityFunctions.GetPipingPortData(2, pipeComponent, ref numNozzleOD[1], ref numNozzleCptptofBottom[1],
-                                                    ref numNozzleEndDim[1], ref numNozzleWeightByTwo[1], ref numNozzleWeight[1], true);
+                    CmnFuncs.UtilityFunctions.GetPipingPortData(2, pipeComponent, ref numNozzleOD[1], ref numNozzleFlangeThick[1],
+                                                    ref numNozzleEndDim[1], ref numNozzleCptOffset[1], ref numNozzleDepth[1], true);
                 }
                 m_SimplePhysical.Outputs.Add("PNoz2", nozzle2);
 
@@ -760,15 +760,15 @@ namespace Valnovex.SP3D.Content.Piping
                                                  5, portOrigin, portDirection, parFace3toCenter, true, true);
 
                     //Set the Port Data
-                    CmnFuncs.UtilityFunctions.GetPipingPortData(pipeComponent, nozzle3, ref numNozzleOD[2], ref numNozzleCptptofBottom[2],
-                                                    ref numNozzleEndDim[2], ref numNozzleWeightByTwo[2], ref numNozzleWeight[2], true);
+                    CmnFuncs.UtilityFunctions.GetPipingPortData(pipeComponent, nozzle3, ref numNozzleOD[2], ref numNozzleFlangeThick[2],
+                                                    ref numNozzleEndDim[2], ref numNozzleCptOffset[2], ref numNozzleDepth[2], true);
                 }
                 else
                 {
                     nozzle3 = CmnFuncs.PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 3, portOrigin, portDirection, parFace3toCenter, true, true);
                     // Set the Port Data
-                    CmnFuncs.UtilityFunctions.GetPipingPortData(3, pipeComponent, ref numNozzleOD[2], ref numNozzleCptptofBottom[2],
-                                                    ref numNozzleEndDim[2], ref numNozzleWeightByTwo[2], ref numNozzleWeight[2], true);
+                    CmnFuncs.UtilityFunctions.GetPipingPortData(3, pipeComponent, ref numNozzleOD[2], ref numNozzleFlangeThick[2],
+                                                    ref numNozzleEndDim[2], ref numNozzleCptOffset[2], ref numNozzleDepth[2], true);
                 }
                 m_SimplePhysical.Outputs.Add("PNoz3", nozzle3);
 
@@ -787,13 +787,13 @@ namespace Valnovex.SP3D.Content.Piping
                 {
                     insOD = numNozzleEndDim[0] + (parInsulationThickness * 2);
                     insBodyOrigin.Set(-parFace1toCenter, 0, 0);
-                    // The end piece reaches from the face inward by the end depth plus the
-                    // insulation thickness. For example, Face1toCenter 0.1047, depth 0.02 and
+                    // The end piece reaches from the face inward by the end thickness plus the
+                    // insulation thickness. For example, Face1toCenter 0.1047, end thickness 0.02 and
                     // thickness 0.025 end at x = -0.0597.
-                    insBodyEnd.Set(-parFace1toCenter + numNozzleCptptofBottom[0] + parInsulationThickness, 0, 0);
-                    // If that depth plus the thickness is longer than the face distance, the piece
+                    insBodyEnd.Set(-parFace1toCenter + numNozzleFlangeThick[0] + parInsulationThickness, 0, 0);
+                    // If that end plus insulation thickness is longer than the face distance, the piece
                     // is clamped at the center so it does not pass through to the other side.
-                    if (CmnFuncs.UtilityFunctions.CompareDoubleGreaterThan(numNozzleCptptofBottom[0] + parInsulationThickness, parFace1toCenter))
+                    if (CmnFuncs.UtilityFunctions.CompareDoubleGreaterThan(numNozzleFlangeThick[0] + parInsulationThickness, parFace1toCenter))
                     {
                         insBodyEnd.Set(0, 0, 0);
                     }
@@ -813,13 +813,13 @@ namespace Valnovex.SP3D.Content.Piping
                     insOD = numNozzleEndDim[1] + (parInsulationThickness * 2);
 
                     insBodyOrigin.Set(parFace2toCenter * Math.Cos(parAngle / 2), parFace2toCenter * Math.Sin(parAngle / 2), 0);
-                    // This is the face distance less the end depth and thickness, projected along
+                    // This is the face distance less the end and insulation thickness, projected along
                     // the branch 2 direction.
-                    insBodyEnd.Set((parFace2toCenter - numNozzleCptptofBottom[1] - parInsulationThickness) * Math.Cos(parAngle / 2), (parFace2toCenter - numNozzleCptptofBottom[1] - parInsulationThickness) * Math.Sin(parAngle / 2), 0);
+                    insBodyEnd.Set((parFace2toCenter - numNozzleFlangeThick[1] - parInsulationThickness) * Math.Cos(parAngle / 2), (parFace2toCenter - numNozzleFlangeThick[1] - parInsulationThickness) * Math.Sin(parAngle / 2), 0);
 
-                    // The piece is clamped at the center when depth plus thickness exceeds
+                    // The piece is clamped at the center when end plus insulation thickness exceeds
                     // Face2toCenter.
-                    if (CmnFuncs.UtilityFunctions.CompareDoubleGreaterThan(numNozzleCptptofBottom[1] + parInsulationThickness, parFace2toCenter))
+                    if (CmnFuncs.UtilityFunctions.CompareDoubleGreaterThan(numNozzleFlangeThick[1] + parInsulationThickness, parFace2toCenter))
                     {
                         insBodyEnd.Set(0, 0, 0);
                     }
@@ -838,13 +838,13 @@ namespace Valnovex.SP3D.Content.Piping
                     insOD = numNozzleEndDim[2] + (parInsulationThickness * 2);
 
                     insBodyOrigin.Set(parFace3toCenter * Math.Cos(parAngle / 2), -parFace3toCenter * Math.Sin(parAngle / 2), 0);
-                    // This is the face distance less the end depth and thickness, projected along
+                    // This is the face distance less the end and insulation thickness, projected along
                     // the branch 3 direction below the axis.
-                    insBodyEnd.Set((parFace3toCenter - numNozzleCptptofBottom[2] - parInsulationThickness) * Math.Cos(parAngle / 2), -(parFace3toCenter - numNozzleCptptofBottom[2] - parInsulationThickness) * Math.Sin(parAngle / 2), 0);
+                    insBodyEnd.Set((parFace3toCenter - numNozzleFlangeThick[2] - parInsulationThickness) * Math.Cos(parAngle / 2), -(parFace3toCenter - numNozzleFlangeThick[2] - parInsulationThickness) * Math.Sin(parAngle / 2), 0);
 
-                    // The piece is clamped at the center when depth plus thickness exceeds
+                    // The piece is clamped at the center when end plus insulation thickness exceeds
                     // Face3toCenter.
-                    if (CmnFuncs.UtilityFunctions.CompareDoubleGreaterThan(numNozzleCptptofBottom[2] + parInsulationThickness, parFace3toCenter))
+                    if (CmnFuncs.UtilityFunctions.CompareDoubleGreaterThan(numNozzleFlangeThick[2] + parInsulationThickness, parFace3toCenter))
                     {
                         insBodyEnd.Set(0, 0, 0);
                     }
