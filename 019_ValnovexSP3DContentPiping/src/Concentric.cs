@@ -231,13 +231,13 @@ namespace Valnovex.SP3D.Content.Piping
             try
             {
                 UtilityFunctions.CheckParameterForZeroValues(this, "FacetoFace");
-                double dEpd1 = 0.0, dEpd2 = 0.0, dActualThickness1 = 0.0, dActualThickness2 = 0.0, dFlangeDiameter1 = 0.0, dFlangeDiameter2 = 0.0, dCptOffset1 = 0.0, dCptOffset2 = 0.0, dDepth1 = 0.0, dDepth2 = 0.0;
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref dEpd1, ref dActualThickness1, ref dFlangeDiameter1, ref dCptOffset1, ref dDepth1, true);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref dEpd2, ref dActualThickness2, ref dFlangeDiameter2, ref dCptOffset2, ref dDepth2, true);
+                double dPipeDiameter1 = 0.0, dPipeDiameter2 = 0.0, dFlangeThickness1 = 0.0, dFlangeThickness2 = 0.0, dFlangeDiameter1 = 0.0, dFlangeDiameter2 = 0.0, dCptOffset1 = 0.0, dCptOffset2 = 0.0, dDepth1 = 0.0, dDepth2 = 0.0;
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref dPipeDiameter1, ref dFlangeThickness1, ref dFlangeDiameter1, ref dCptOffset1, ref dDepth1, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref dPipeDiameter2, ref dFlangeThickness2, ref dFlangeDiameter2, ref dCptOffset2, ref dDepth2, true);
 
                 // Get port1 and port2 diameters
-                Double Diameter1 = dEpd1;
-                Double Diameter2 = dEpd2;
+                Double Diameter1 = dPipeDiameter1;
+                Double Diameter2 = dPipeDiameter2;
 
                 // CutoffDistance is 60% of parameter FacetoFace
                 double CutoffDistance = 0.6 * parFacetoFace;
@@ -293,20 +293,20 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // Port insulation is only added for ports with a hub thickness. It extends the
                 // insulation thickness beyond the face and past the hub.
-                if (UtilityFunctions.CompareDoubleGreaterThan(dActualThickness1, 0.0))
+                if (UtilityFunctions.CompareDoubleGreaterThan(dFlangeThickness1, 0.0))
                 {
                     StartPoint.Set(-parFacetoFace / 2 - parInsulationThickness, 0, 0);
-                    EndPoint.Set(-parFacetoFace / 2 + dActualThickness1 + parInsulationThickness, 0, 0);
+                    EndPoint.Set(-parFacetoFace / 2 + dFlangeThickness1 + parInsulationThickness, 0, 0);
 
                     // Get Insulation Projection at port1
                     Projection3d oProjectionIns1 = Graphics3D.CreateCylinder(StartPoint, EndPoint, dFlangeDiameter1 + (2 * parInsulationThickness), true);
                     this.m_Insulation.Outputs.Add("InsPort1", oProjectionIns1);
                 }
 
-                if (UtilityFunctions.CompareDoubleGreaterThan(dActualThickness2, 0.0))
+                if (UtilityFunctions.CompareDoubleGreaterThan(dFlangeThickness2, 0.0))
                 {
                     StartPoint.Set(parFacetoFace / 2 + parInsulationThickness, 0, 0);
-                    EndPoint.Set(parFacetoFace / 2 - dActualThickness2 - parInsulationThickness, 0, 0);
+                    EndPoint.Set(parFacetoFace / 2 - dFlangeThickness2 - parInsulationThickness, 0, 0);
 
                     // Get Insulation Projection at port2
                     Projection3d oProjectionIns2 = Graphics3D.CreateCylinder(StartPoint, EndPoint, dFlangeDiameter2 + (2 * parInsulationThickness), true);
@@ -333,20 +333,20 @@ namespace Valnovex.SP3D.Content.Piping
                 // General checks for parameters
                 //-------------------------------------------------------------------------------------
                 UtilityFunctions.CheckParameterForZeroValues(this, "FacetoFace");
-                double dEpd1 = 0.0, dEpd2 = 0.0, dActualThickness1 = 0.0, dActualThickness2 = 0.0, dFlangeDiameter1 = 0.0, dFlangeDiameter2 = 0.0, dCptOffset1 = 0.0, dCptOffset2 = 0.0, dDepth1 = 0.0, dDepth2 = 0.0;
+                double dPipeDiameter1 = 0.0, dPipeDiameter2 = 0.0, dFlangeThickness1 = 0.0, dFlangeThickness2 = 0.0, dFlangeDiameter1 = 0.0, dFlangeDiameter2 = 0.0, dCptOffset1 = 0.0, dCptOffset2 = 0.0, dDepth1 = 0.0, dDepth2 = 0.0;
 
                 //--------------------------------------------------------------------------------
                 // Get Port Data
                 //--------------------------------------------------------------------------------
 
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref dEpd1, ref dActualThickness1, ref dFlangeDiameter1, ref dCptOffset1, ref dDepth1, true);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref dEpd2, ref dActualThickness2, ref dFlangeDiameter2, ref dCptOffset2, ref dDepth2, true);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref dPipeDiameter1, ref dFlangeThickness1, ref dFlangeDiameter1, ref dCptOffset1, ref dDepth1, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref dPipeDiameter2, ref dFlangeThickness2, ref dFlangeDiameter2, ref dCptOffset2, ref dDepth2, true);
 
                 //------------------------------------------------------------
                 //Creation of Reducer Body, nozzle1 and nozzle 2
                 //------------------------------------------------------------
 
-                Cone3d Cone = Graphics3D.CreateCone(new Position(-parFacetoFace / 2 + dActualThickness1, 0, 0), new Position(parFacetoFace / 2 - dActualThickness2, 0, 0), dEpd1 / 2, dEpd2 / 2, true);
+                Cone3d Cone = Graphics3D.CreateCone(new Position(-parFacetoFace / 2 + dFlangeThickness1, 0, 0), new Position(parFacetoFace / 2 - dFlangeThickness2, 0, 0), dPipeDiameter1 / 2, dPipeDiameter2 / 2, true);
                 this.m_Physical.Outputs.Add("Reducer", Cone);
 
                 //Creation of Reducer Body Insulation
@@ -357,7 +357,7 @@ namespace Valnovex.SP3D.Content.Piping
                 // cylinder of the larger flange diameter plus the insulation thickness is used.
                 if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(dDepth1, 0))
                 {
-                    insulation = Graphics3D.CreateCone(new Position(-parFacetoFace / 2 + dActualThickness1, 0, 0), new Position(parFacetoFace / 2 - dActualThickness2, 0, 0), dEpd1 / 2 + parInsulationThickness, dEpd2 / 2 + parInsulationThickness, true);
+                    insulation = Graphics3D.CreateCone(new Position(-parFacetoFace / 2 + dFlangeThickness1, 0, 0), new Position(parFacetoFace / 2 - dFlangeThickness2, 0, 0), dPipeDiameter1 / 2 + parInsulationThickness, dPipeDiameter2 / 2 + parInsulationThickness, true);
                 }
                 else
                 {
@@ -392,9 +392,9 @@ namespace Valnovex.SP3D.Content.Piping
             try
             {
                 UtilityFunctions.CheckParameterForZeroValues(this, "Face1toCenter", "Face2toCenter");
-                double dEpd1 = 0.0, dEpd2 = 0.0, dActualThickness1 = 0.0, dActualThickness2 = 0.0, dFlangeDiameter1 = 0.0, dFlangeDiameter2 = 0.0, dCptOffset1 = 0.0, dCptOffset2 = 0.0, dDepth1 = 0.0, dDepth2 = 0.0;
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref dEpd1, ref dActualThickness1, ref dFlangeDiameter1, ref dCptOffset1, ref dDepth1, true);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref dEpd2, ref dActualThickness2, ref dFlangeDiameter2, ref dCptOffset2, ref dDepth2, true);
+                double dPipeDiameter1 = 0.0, dPipeDiameter2 = 0.0, dFlangeThickness1 = 0.0, dFlangeThickness2 = 0.0, dFlangeDiameter1 = 0.0, dFlangeDiameter2 = 0.0, dCptOffset1 = 0.0, dCptOffset2 = 0.0, dDepth1 = 0.0, dDepth2 = 0.0;
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref dPipeDiameter1, ref dFlangeThickness1, ref dFlangeDiameter1, ref dCptOffset1, ref dDepth1, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref dPipeDiameter2, ref dFlangeThickness2, ref dFlangeDiameter2, ref dCptOffset2, ref dDepth2, true);
 
                 PipePortDef oPipePort = GetPipePortDefintion(pipeComponent, 1);
                 Double dOutsideDiameter1 = oPipePort.PipingInsideDiameter;
@@ -405,14 +405,14 @@ namespace Valnovex.SP3D.Content.Piping
                 Collection<Position> oPos = new Collection<Position>();
 
                 //Create outgoing Body:
-                oPos.Add(new Position(-parFace1toCenter + dActualThickness1, dEpd1 / 2.0, 0));
-                oPos.Add(new Position(0, dEpd1 / 2.0, 0));
-                oPos.Add(new Position(0, dEpd2 / 2.0, 0));
-                oPos.Add(new Position(parFace2toCenter - dActualThickness2, dEpd2 / 2.0, 0));
-                oPos.Add(new Position(parFace2toCenter - dActualThickness2, 0, 0));
-                oPos.Add(new Position(-parFace1toCenter + dActualThickness1, 0, 0));
+                oPos.Add(new Position(-parFace1toCenter + dFlangeThickness1, dPipeDiameter1 / 2.0, 0));
+                oPos.Add(new Position(0, dPipeDiameter1 / 2.0, 0));
+                oPos.Add(new Position(0, dPipeDiameter2 / 2.0, 0));
+                oPos.Add(new Position(parFace2toCenter - dFlangeThickness2, dPipeDiameter2 / 2.0, 0));
+                oPos.Add(new Position(parFace2toCenter - dFlangeThickness2, 0, 0));
+                oPos.Add(new Position(-parFace1toCenter + dFlangeThickness1, 0, 0));
                 //Add Point One to close the loop
-                oPos.Add(new Position(-parFace1toCenter + dActualThickness1, dEpd1 / 2.0, 0));
+                oPos.Add(new Position(-parFace1toCenter + dFlangeThickness1, dPipeDiameter1 / 2.0, 0));
 
                 //Create reducer body through revolving
                 LineString3d oLineString1 = Graphics3D.CreateLineString(oPos);
@@ -435,7 +435,7 @@ namespace Valnovex.SP3D.Content.Piping
                 // Ports with a socket depth are insulated around the flange diameter; ports
                 // without one are insulated around the pipe diameter.
                 if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(dDepth1, 0))
-                    oPos[0].Y = ((dEpd1 / 2.0) + parInsulationThickness);
+                    oPos[0].Y = ((dPipeDiameter1 / 2.0) + parInsulationThickness);
                 else
                     oPos[0].Y = ((dFlangeDiameter1 / 2.0) + parInsulationThickness);
 
@@ -445,7 +445,7 @@ namespace Valnovex.SP3D.Content.Piping
 
                 oPos[2].X = 0;
                 if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(dDepth2, 0))
-                    oPos[2].Y = ((dEpd2 / 2.0) + parInsulationThickness);
+                    oPos[2].Y = ((dPipeDiameter2 / 2.0) + parInsulationThickness);
                 else
                     oPos[2].Y = ((dFlangeDiameter2 / 2.0) + parInsulationThickness);
 
@@ -480,13 +480,13 @@ namespace Valnovex.SP3D.Content.Piping
                 // General checks for parameters
                 //-------------------------------------------------------------------------------------
                 UtilityFunctions.CheckParameterForZeroValues(this, "LayingLength");
-                double dEpd1 = 0.0, dEpd2 = 0.0, dActualThickness1 = 0.0, dActualThickness2 = 0.0, dFlangeDiameter1 = 0.0, dFlangeDiameter2 = 0.0, dCptOffset1 = 0.0, dCptOffset2 = 0.0, dDepth1 = 0.0, dDepth2 = 0.0;
+                double dPipeDiameter1 = 0.0, dPipeDiameter2 = 0.0, dFlangeThickness1 = 0.0, dFlangeThickness2 = 0.0, dFlangeDiameter1 = 0.0, dFlangeDiameter2 = 0.0, dCptOffset1 = 0.0, dCptOffset2 = 0.0, dDepth1 = 0.0, dDepth2 = 0.0;
               
                 //--------------------------------------------------------------------------------
                 // Get Port Data
                 //--------------------------------------------------------------------------------
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref dEpd1, ref dActualThickness1, ref dFlangeDiameter1, ref dCptOffset1, ref dDepth1, true);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref dEpd2, ref dActualThickness2, ref dFlangeDiameter2, ref dCptOffset2, ref dDepth2, true);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref dPipeDiameter1, ref dFlangeThickness1, ref dFlangeDiameter1, ref dCptOffset1, ref dDepth1, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref dPipeDiameter2, ref dFlangeThickness2, ref dFlangeDiameter2, ref dCptOffset2, ref dDepth2, true);
 
                 PipePortDef oPipePort = GetPipePortDefintion(pipeComponent, 1);
                 Double outsideDiameter1 = oPipePort.PipingInsideDiameter;
@@ -497,14 +497,14 @@ namespace Valnovex.SP3D.Content.Piping
                 Collection<Position> points = new Collection<Position>();
 
                 //Create outgoing Body:
-                points.Add(new Position(-0.9 * parLayingLength, dEpd1 / 2.0, 0));
-                points.Add(new Position(-0.1 * parLayingLength, dEpd1 / 2.0, 0));
-                points.Add(new Position(0.1 * parLayingLength, dEpd2 / 2.0, 0));
-                points.Add(new Position(parEndLength + 0.1 * parLayingLength, dEpd2 / 2.0, 0));
+                points.Add(new Position(-0.9 * parLayingLength, dPipeDiameter1 / 2.0, 0));
+                points.Add(new Position(-0.1 * parLayingLength, dPipeDiameter1 / 2.0, 0));
+                points.Add(new Position(0.1 * parLayingLength, dPipeDiameter2 / 2.0, 0));
+                points.Add(new Position(parEndLength + 0.1 * parLayingLength, dPipeDiameter2 / 2.0, 0));
                 points.Add(new Position(parEndLength + 0.1 * parLayingLength, 0, 0));
                 points.Add(new Position(-0.9 * parLayingLength, 0, 0));
                 // Add Point One to close the loop
-                points.Add(new Position(-0.9 * parLayingLength, dEpd1 / 2.0, 0));
+                points.Add(new Position(-0.9 * parLayingLength, dPipeDiameter1 / 2.0, 0));
 
                 //Create reducer body through revolving
                 LineString3d lineString1 = Graphics3D.CreateLineString(points);
@@ -522,7 +522,7 @@ namespace Valnovex.SP3D.Content.Piping
                 //Insulation of the reducer:
                 points[0].X = -0.9 * parLayingLength;
                 if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(dDepth1, 0))
-                    points[0].Y = ((dEpd1 / 2.0) + parInsulationThickness);
+                    points[0].Y = ((dPipeDiameter1 / 2.0) + parInsulationThickness);
                 else
                     points[0].Y = ((dFlangeDiameter1 / 2.0) + parInsulationThickness);
                 points[0].Z = 0;
@@ -531,7 +531,7 @@ namespace Valnovex.SP3D.Content.Piping
 
                 points[2].X = 0.1 * parLayingLength;
                 if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(dDepth2, 0))
-                    points[2].Y = ((dEpd2 / 2.0) + parInsulationThickness);
+                    points[2].Y = ((dPipeDiameter2 / 2.0) + parInsulationThickness);
                 else
                     points[2].Y = ((dFlangeDiameter2 / 2.0) + parInsulationThickness);
                 points[2].Z = 0;
@@ -562,9 +562,9 @@ namespace Valnovex.SP3D.Content.Piping
             try
             {
                 UtilityFunctions.CheckParameterForZeroValues(this, "FacetoFace");
-                double dEpd1 = 0.0, dEpd2 = 0.0, dActualThickness1 = 0.0, dActualThickness2 = 0.0, dFlangeDiameter1 = 0.0, dFlangeDiameter2 = 0.0, dCptOffset1 = 0.0, dCptOffset2 = 0.0, dDepth1 = 0.0, dDepth2 = 0.0;
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref dEpd1, ref dActualThickness1, ref dFlangeDiameter1, ref dCptOffset1, ref dDepth1, true);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref dEpd2, ref dActualThickness2, ref dFlangeDiameter2, ref dCptOffset2, ref dDepth2, true);
+                double dPipeDiameter1 = 0.0, dPipeDiameter2 = 0.0, dFlangeThickness1 = 0.0, dFlangeThickness2 = 0.0, dFlangeDiameter1 = 0.0, dFlangeDiameter2 = 0.0, dCptOffset1 = 0.0, dCptOffset2 = 0.0, dDepth1 = 0.0, dDepth2 = 0.0;
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref dPipeDiameter1, ref dFlangeThickness1, ref dFlangeDiameter1, ref dCptOffset1, ref dDepth1, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref dPipeDiameter2, ref dFlangeThickness2, ref dFlangeDiameter2, ref dCptOffset2, ref dDepth2, true);
 
                 PipePortDef oPipePort = GetPipePortDefintion(pipeComponent, 1);
                 Double dOutsideDiameter1 = oPipePort.PipingInsideDiameter;
@@ -592,12 +592,12 @@ namespace Valnovex.SP3D.Content.Piping
 
                 //Create outgoing Body:
                 oPos.Add(new Position(-parFacetoFace / 2.0, 0, 0));
-                oPos.Add(new Position(-parFacetoFace / 2.0, dEpd1 / 2.0, 0));
+                oPos.Add(new Position(-parFacetoFace / 2.0, dPipeDiameter1 / 2.0, 0));
 
-                oPos.Add(new Position(-parFacetoFace / 2.0 + endLength1, dEpd1 / 2.0, 0));
-                oPos.Add(new Position(parFacetoFace / 2.0 - endLength2, dEpd2 / 2.0, 0));
+                oPos.Add(new Position(-parFacetoFace / 2.0 + endLength1, dPipeDiameter1 / 2.0, 0));
+                oPos.Add(new Position(parFacetoFace / 2.0 - endLength2, dPipeDiameter2 / 2.0, 0));
 
-                oPos.Add(new Position(parFacetoFace / 2.0, dEpd2 / 2.0, 0));
+                oPos.Add(new Position(parFacetoFace / 2.0, dPipeDiameter2 / 2.0, 0));
                 oPos.Add(new Position(parFacetoFace / 2.0, 0, 0));
                 oPos.Add(new Position(-parFacetoFace / 2.0, 0, 0));
 
@@ -619,12 +619,12 @@ namespace Valnovex.SP3D.Content.Piping
                 oPos.Add(new Position(-parFacetoFace / 2.0, 0, 0));
                 // The insulation profile is the body profile offset radially by the insulation
                 // thickness, with the same x positions.
-                oPos.Add(new Position(-parFacetoFace / 2.0, dEpd1 / 2.0 + parInsulationThickness, 0));
+                oPos.Add(new Position(-parFacetoFace / 2.0, dPipeDiameter1 / 2.0 + parInsulationThickness, 0));
 
-                oPos.Add(new Position(-parFacetoFace / 2.0 + endLength1, dEpd1 / 2 + parInsulationThickness, 0));
-                oPos.Add(new Position(parFacetoFace / 2.0 - endLength2, dEpd2 / 2 + parInsulationThickness, 0));
+                oPos.Add(new Position(-parFacetoFace / 2.0 + endLength1, dPipeDiameter1 / 2 + parInsulationThickness, 0));
+                oPos.Add(new Position(parFacetoFace / 2.0 - endLength2, dPipeDiameter2 / 2 + parInsulationThickness, 0));
 
-                oPos.Add(new Position(parFacetoFace / 2.0, dEpd2 / 2 + parInsulationThickness, 0));
+                oPos.Add(new Position(parFacetoFace / 2.0, dPipeDiameter2 / 2 + parInsulationThickness, 0));
                 oPos.Add(new Position(parFacetoFace / 2.0, 0, 0));
                 oPos.Add(new Position(-parFacetoFace / 2.0, 0, 0));
 
@@ -648,9 +648,9 @@ namespace Valnovex.SP3D.Content.Piping
         {
             try
             {
-                double dEpd1 = 0.0, dEpd2 = 0.0, dActualThickness1 = 0.0, dActualThickness2 = 0.0, dFlangeDiameter1 = 0.0, dFlangeDiameter2 = 0.0, dCptOffset1 = 0.0, dCptOffset2 = 0.0, dDepth1 = 0.0, dDepth2 = 0.0;
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref dEpd1, ref dActualThickness1, ref dFlangeDiameter1, ref dCptOffset1, ref dDepth1, true);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref dEpd2, ref dActualThickness2, ref dFlangeDiameter2, ref dCptOffset2, ref dDepth2, true);
+                double dPipeDiameter1 = 0.0, dPipeDiameter2 = 0.0, dFlangeThickness1 = 0.0, dFlangeThickness2 = 0.0, dFlangeDiameter1 = 0.0, dFlangeDiameter2 = 0.0, dCptOffset1 = 0.0, dCptOffset2 = 0.0, dDepth1 = 0.0, dDepth2 = 0.0;
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref dPipeDiameter1, ref dFlangeThickness1, ref dFlangeDiameter1, ref dCptOffset1, ref dDepth1, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref dPipeDiameter2, ref dFlangeThickness2, ref dFlangeDiameter2, ref dCptOffset2, ref dDepth2, true);
 
                 PipePortDef oPipePort = GetPipePortDefintion(pipeComponent, 1);
                 Double dOutsideDiameter1 = oPipePort.PipingInsideDiameter;
@@ -671,7 +671,7 @@ namespace Valnovex.SP3D.Content.Piping
                         UtilityFunctions.CheckParameterForZeroValues(this, "FacetoFace");
                         dFaceFace = parFacetoFace;
                         if (
-                            UtilityFunctions.CompareDoubleLessThanOrEqualTo(dFaceFace, (parTangentLength + dActualThickness2)))
+                            UtilityFunctions.CompareDoubleLessThanOrEqualTo(dFaceFace, (parTangentLength + dFlangeThickness2)))
                         {
                             ToDoListMessage = new ToDoListMessage(ToDoMessageTypes.ToDoMessageError,
                                 "facetoFace must be non-nehgative ");
@@ -683,8 +683,8 @@ namespace Valnovex.SP3D.Content.Piping
                         // 0.05 leave 0.25. That gives dPort2EndLength 0.1 and TangentLength1 0.05
                         // + 0.15 = 0.2. The cone then runs from -0.05 to 0.05, and 0.2 + 0.1 + 0.2
                         // adds back up to 0.5.
-                        dPort2EndLength = (dFaceFace - parTangentLength - dActualThickness2) * 0.4;
-                        TangentLength1 = dActualThickness2 + (dFaceFace - parTangentLength - dActualThickness2) * 0.6;
+                        dPort2EndLength = (dFaceFace - parTangentLength - dFlangeThickness2) * 0.4;
+                        TangentLength1 = dFlangeThickness2 + (dFaceFace - parTangentLength - dFlangeThickness2) * 0.6;
 
                         // The cone starts TangentLength in from the port 1 face at -dFaceFace/2
                         // and is dPort2EndLength long.
@@ -697,15 +697,15 @@ namespace Valnovex.SP3D.Content.Piping
                         // socket depths. For example, 0.4 + 0.05 + 0.05 = 0.5.
                         dFaceFace = parSeattoSeat + dDepth1 + dDepth2;
                         if (
-                            UtilityFunctions.CompareDoubleLessThanOrEqualTo(dFaceFace, (parTangentLength + dActualThickness2)))
+                            UtilityFunctions.CompareDoubleLessThanOrEqualTo(dFaceFace, (parTangentLength + dFlangeThickness2)))
                         {
                             ToDoListMessage = new ToDoListMessage(ToDoMessageTypes.ToDoMessageError,
                                 "facetoFace must be non-nehgative");
                         }
 
                         dConeHeight = parTangentLength;
-                        dPort2EndLength = (dFaceFace - parTangentLength - dActualThickness2) * 0.4;
-                        TangentLength1 = dActualThickness2 + (dFaceFace - parTangentLength - dActualThickness2) * 0.6;
+                        dPort2EndLength = (dFaceFace - parTangentLength - dFlangeThickness2) * 0.4;
+                        TangentLength1 = dFlangeThickness2 + (dFaceFace - parTangentLength - dFlangeThickness2) * 0.6;
 
                         dCenter1 = new Position(-0.5 * dFaceFace + parTangentLength, 0, 0);
                         dCenter2 = new Position(dCenter1.X + dPort2EndLength, 0, 0);
@@ -718,7 +718,7 @@ namespace Valnovex.SP3D.Content.Piping
                         // dPort2EndLength 0.075. dCenter1.X is then 0.25 - 0.097 = 0.153,
                         // dCenter2.X is 0.228, and dConeHeight is 0.403. That height is the
                         // distance from the port 1 face at -0.25 to dCenter1.
-                        TangentLength1 = dActualThickness2 * 1.1;
+                        TangentLength1 = dFlangeThickness2 * 1.1;
                         dFaceFace = parSeattoSeat + dDepth1 + dDepth2;
                         dPort2EndLength = dRatioCone * dFaceFace;
                         dCenter1.Set((dFaceFace / 2.0) - TangentLength1 - dPort2EndLength, 0, 0);
@@ -729,7 +729,7 @@ namespace Valnovex.SP3D.Content.Piping
                         UtilityFunctions.CheckParameterForZeroValues(this, "FacetoFace");
                         dFaceFace = parFacetoFace;
                         dConeHeight = parTangentLength;
-                        TangentLength1 = dActualThickness2;
+                        TangentLength1 = dFlangeThickness2;
                         // dPort2EndLength takes whatever length the tangent and the port 2 hub
                         // leave. It follows that dCenter1.X works out to -dFaceFace/2 +
                         // TangentLength, and dCenter2.X to dFaceFace/2 - thickness2.
@@ -741,7 +741,7 @@ namespace Valnovex.SP3D.Content.Piping
                         UtilityFunctions.CheckParameterForZeroValues(this, "SeattoSeat");
                         dFaceFace = parSeattoSeat + dDepth1 + dDepth2;
                         dConeHeight = parTangentLength;
-                        TangentLength1 = dActualThickness2;
+                        TangentLength1 = dFlangeThickness2;
                         dPort2EndLength = dFaceFace - dConeHeight - TangentLength1;
                         dCenter1.Set((dFaceFace / 2.0) - TangentLength1 - dPort2EndLength, 0, 0);
                         dCenter2.Set(dCenter1.X + dPort2EndLength, 0, 0);
@@ -750,7 +750,7 @@ namespace Valnovex.SP3D.Content.Piping
                         UtilityFunctions.CheckParameterForZeroValues(this, "SeattoSeat");
                         dFaceFace = parSeattoSeat + dDepth1 + dDepth2;
                         dPort2EndLength = dFaceFace * 0.3; //Assume 30% of facetoface
-                        TangentLength1 = dActualThickness2;
+                        TangentLength1 = dFlangeThickness2;
                         dConeHeight = dFaceFace - TangentLength1 - dPort2EndLength;
                         dCenter1.Set((dFaceFace / 2.0) - TangentLength1 - dPort2EndLength, 0, 0);
                         dCenter2.Set(dCenter1.X + dPort2EndLength, 0, 0);
@@ -784,36 +784,36 @@ namespace Valnovex.SP3D.Content.Piping
                         // + 0.2 + 0.2. With exactly one, the hub keeps its own thickness and the
                         // rest is halved. With both, each hub keeps its thickness and the cone
                         // spans the gap between them.
-                        if ((UtilityFunctions.CompareDoubleEqualTo(dActualThickness1, 0.0)) &&
-                            (UtilityFunctions.CompareDoubleEqualTo(dActualThickness2, 0.0)))
+                        if ((UtilityFunctions.CompareDoubleEqualTo(dFlangeThickness1, 0.0)) &&
+                            (UtilityFunctions.CompareDoubleEqualTo(dFlangeThickness2, 0.0)))
                         {
                             dPort2EndLength = dFaceFace / 3.0;
                             dConeHeight = dPort2EndLength;
                             TangentLength1 = dFaceFace - dConeHeight - dPort2EndLength;
                         }
-                        else if ((UtilityFunctions.CompareDoubleEqualTo(dActualThickness1, 0.0)) ||
-                                 (UtilityFunctions.CompareDoubleEqualTo(dActualThickness2, 0.0)))
+                        else if ((UtilityFunctions.CompareDoubleEqualTo(dFlangeThickness1, 0.0)) ||
+                                 (UtilityFunctions.CompareDoubleEqualTo(dFlangeThickness2, 0.0)))
                         {
-                            dPort2EndLength = (dFaceFace - dActualThickness1 - dActualThickness2) / 2.0;
+                            dPort2EndLength = (dFaceFace - dFlangeThickness1 - dFlangeThickness2) / 2.0;
                             // Of the two checks below, at most one can pass, because this branch
                             // is reached only when exactly one thickness is zero.
-                            if (UtilityFunctions.CompareDoubleGreaterThan(dActualThickness1, 0.000001))
+                            if (UtilityFunctions.CompareDoubleGreaterThan(dFlangeThickness1, 0.000001))
                             {
-                                dConeHeight = dActualThickness1;
+                                dConeHeight = dFlangeThickness1;
                                 TangentLength1 = dPort2EndLength;
                             }
 
-                            if (UtilityFunctions.CompareDoubleGreaterThan(dActualThickness2, 0.000001))
+                            if (UtilityFunctions.CompareDoubleGreaterThan(dFlangeThickness2, 0.000001))
                             {
-                                TangentLength1 = dActualThickness2;
+                                TangentLength1 = dFlangeThickness2;
                                 dConeHeight = dPort2EndLength;
                             }
                         }
                         else
                         {
-                            dConeHeight = dActualThickness1;
-                            TangentLength1 = dActualThickness2;
-                            dPort2EndLength = dFaceFace - dActualThickness1 - dActualThickness2;
+                            dConeHeight = dFlangeThickness1;
+                            TangentLength1 = dFlangeThickness2;
+                            dPort2EndLength = dFaceFace - dFlangeThickness1 - dFlangeThickness2;
                         }
 
                         dCenter1.Set((dFaceFace / 2.0) - TangentLength1 - dPort2EndLength, 0, 0);
@@ -834,7 +834,7 @@ namespace Valnovex.SP3D.Content.Piping
                     case 636:
                         UtilityFunctions.CheckParameterForZeroValues(this, "FacetoFace");
                         dFaceFace = parFacetoFace;
-                        TangentLength1 = dActualThickness2;
+                        TangentLength1 = dFlangeThickness2;
                         dRatioCone = 0.2;
                         dPort2EndLength = dRatioCone * dFaceFace;
                         dCenter1.Set((dFaceFace / 2.0) - TangentLength1 - dPort2EndLength, 0, 0);
@@ -848,13 +848,13 @@ namespace Valnovex.SP3D.Content.Piping
 
                 //Body of the reducer:
                 Cone3d oCone = Graphics3D.CreateCone(dCenter1, dCenter2,
-                    dEpd1 / 2.0, dEpd2 / 2.0, true);
+                    dPipeDiameter1 / 2.0, dPipeDiameter2 / 2.0, true);
                 this.m_Physical.Outputs.Add("Reducer", oCone);
 
                 //Create Physical Nozzles
-                if (UtilityFunctions.CompareDoubleLessThan(dConeHeight, dActualThickness1))
+                if (UtilityFunctions.CompareDoubleLessThan(dConeHeight, dFlangeThickness1))
                 {
-                    dConeHeight = dActualThickness1;
+                    dConeHeight = dFlangeThickness1;
                 }
 
                 PipeNozzle oInputNozzle = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 1,
@@ -862,9 +862,9 @@ namespace Valnovex.SP3D.Content.Piping
                 this.m_Physical.Outputs.Add("PNoz1", oInputNozzle);
 
 
-                if (UtilityFunctions.CompareDoubleLessThan(TangentLength1, dActualThickness2))
+                if (UtilityFunctions.CompareDoubleLessThan(TangentLength1, dFlangeThickness2))
                 {
-                    TangentLength1 = dActualThickness2;
+                    TangentLength1 = dFlangeThickness2;
                 }
 
                 PipeNozzle oOutputNozzle = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 2,
@@ -877,15 +877,15 @@ namespace Valnovex.SP3D.Content.Piping
                 Position oEnd = new Position();
                 // The port 1 side of the insulation uses the larger of flange and pipe diameter,
                 // so it covers the flange when there is one and the pipe when there is not.
-                double maxPortDiameter = Math.Max(dFlangeDiameter1, dEpd1) + 2 * parInsulationThickness;
+                double maxPortDiameter = Math.Max(dFlangeDiameter1, dPipeDiameter1) + 2 * parInsulationThickness;
 
                 oStart.Set(-dFaceFace / 2.0, 0, 0);
                 // With no hub thickness, a 0.0001 long sliver is used. This keeps the port 1
                 // cylinder from having zero length.
-                if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(dActualThickness1, 0.0001))
+                if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(dFlangeThickness1, 0.0001))
                     oEnd.Set(oStart.X + 0.0001, oStart.Y, oStart.Z);
                 else
-                    oEnd.Set(oStart.X + dActualThickness1 + parInsulationThickness, oStart.Y, oStart.Z);
+                    oEnd.Set(oStart.X + dFlangeThickness1 + parInsulationThickness, oStart.Y, oStart.Z);
 
                 Projection3d oProjectionIns1 = Graphics3D.CreateCylinder(oStart, oEnd, maxPortDiameter,
                     true);
@@ -903,13 +903,13 @@ namespace Valnovex.SP3D.Content.Piping
 
                 //3. Cone from: dCenter1.X to dCenter2.X;
                 double OutDiameter;
-                if (UtilityFunctions.CompareDoubleGreaterThan(dFlangeDiameter2, dEpd2))
+                if (UtilityFunctions.CompareDoubleGreaterThan(dFlangeDiameter2, dPipeDiameter2))
                 {
                     OutDiameter = dFlangeDiameter2 + 2 * parInsulationThickness;
                 }
                 else
                 {
-                    OutDiameter = dEpd2 + 2 * parInsulationThickness;
+                    OutDiameter = dPipeDiameter2 + 2 * parInsulationThickness;
                 }
 
                 // The insulation cone goes from the port 1 insulation radius down to the port 2
@@ -921,7 +921,7 @@ namespace Valnovex.SP3D.Content.Piping
 
                 //4. Cylinder at port2
                 oStart.Set(dFaceFace / 2.0, 0, 0);
-                if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(dActualThickness2, 0.0001))
+                if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(dFlangeThickness2, 0.0001))
                 {
                     oEnd.Set(oStart.X + 0.0001, oStart.Y, oStart.Z);
                 }
@@ -930,7 +930,7 @@ namespace Valnovex.SP3D.Content.Piping
                     // The port 2 cylinder runs back toward the origin, covering the hub thickness
                     // plus the insulation thickness. For example, an end at 0.25 with thickness
                     // 0.02 and insulation 0.025 gives 0.205.
-                    oEnd.Set(oStart.X - dActualThickness2 - parInsulationThickness, oStart.Y, oStart.Z);
+                    oEnd.Set(oStart.X - dFlangeThickness2 - parInsulationThickness, oStart.Y, oStart.Z);
                 }
 
                 Projection3d oProjectionIns3 = Graphics3D.CreateCylinder(oStart, oEnd, OutDiameter,
@@ -967,14 +967,14 @@ namespace Valnovex.SP3D.Content.Piping
                 // General checks for parameters
                 //-------------------------------------------------------------------------------------
                 UtilityFunctions.CheckParameterForZeroValues(this, "SeattoSeat");
-                double dEpd1 = 0.0, dEpd2 = 0.0, dActualThickness1 = 0.0, dActualThickness2 = 0.0, dFlangeDiameter1 = 0.0, dFlangeDiameter2 = 0.0, dCptOffset1 = 0.0, dCptOffset2 = 0.0, dDepth1 = 0.0, dDepth2 = 0.0;
+                double dPipeDiameter1 = 0.0, dPipeDiameter2 = 0.0, dFlangeThickness1 = 0.0, dFlangeThickness2 = 0.0, dFlangeDiameter1 = 0.0, dFlangeDiameter2 = 0.0, dCptOffset1 = 0.0, dCptOffset2 = 0.0, dDepth1 = 0.0, dDepth2 = 0.0;
 
                 //--------------------------------------------------------------------------------
                 // Get Port Data
                 //--------------------------------------------------------------------------------
 
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref dEpd1, ref dActualThickness1, ref dFlangeDiameter1, ref dCptOffset1, ref dDepth1, true);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref dEpd2, ref dActualThickness2, ref dFlangeDiameter2, ref dCptOffset2, ref dDepth2, true);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref dPipeDiameter1, ref dFlangeThickness1, ref dFlangeDiameter1, ref dCptOffset1, ref dDepth1, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref dPipeDiameter2, ref dFlangeThickness2, ref dFlangeDiameter2, ref dCptOffset2, ref dDepth2, true);
 
                 PipePortDef oPipePort = GetPipePortDefintion(pipeComponent, 1);
                 Double outsideDiameter1 = oPipePort.PipingInsideDiameter;
@@ -991,13 +991,13 @@ namespace Valnovex.SP3D.Content.Piping
                 // The profile points run in order: port 1 radius, then the end of tangent 1, then
                 // the start of tangent 2, then the port 2 radius, then down to the axis, and then
                 // back to the first point to close the loop before it is revolved.
-                arrPoints.Add(new Position(-v4, dEpd1 / 2.0, 0));
-                arrPoints.Add(new Position(-v4 + parTangentLength1, dEpd1 / 2.0, 0));
-                arrPoints.Add(new Position(+v3 - parTangentLength2, dEpd2 / 2.0, 0));
-                arrPoints.Add(new Position(+v3, dEpd2 / 2.0, 0));
+                arrPoints.Add(new Position(-v4, dPipeDiameter1 / 2.0, 0));
+                arrPoints.Add(new Position(-v4 + parTangentLength1, dPipeDiameter1 / 2.0, 0));
+                arrPoints.Add(new Position(+v3 - parTangentLength2, dPipeDiameter2 / 2.0, 0));
+                arrPoints.Add(new Position(+v3, dPipeDiameter2 / 2.0, 0));
                 arrPoints.Add(new Position(+v3, 0, 0));
                 arrPoints.Add(new Position(-v4, 0, 0));
-                arrPoints.Add(new Position(-v4, dEpd1 / 2.0, 0));
+                arrPoints.Add(new Position(-v4, dPipeDiameter1 / 2.0, 0));
                 LineString3d oLineString1 = Graphics3D.CreateLineString(arrPoints);
 
                 Revolution3d oRevArea1 = Graphics3D.CreateRevolution(oLineString1, new Vector(1, 0, 0), new Position(0, -0.0001, 0), 2 * Math.PI, true);
@@ -1012,13 +1012,13 @@ namespace Valnovex.SP3D.Content.Piping
 
                 //Creation of insulation of reducer:
                 arrPoints.Clear();
-                arrPoints.Add(new Position(-v4, dEpd1 / 2.0 + parInsulationThickness, 0));
-                arrPoints.Add(new Position(-v4 + parTangentLength1, dEpd1 / 2.0 + parInsulationThickness, 0));
-                arrPoints.Add(new Position(+v3 - parTangentLength2, dEpd2 / 2.0 + parInsulationThickness, 0));
-                arrPoints.Add(new Position(v3, dEpd2 / 2.0 + parInsulationThickness, 0));
+                arrPoints.Add(new Position(-v4, dPipeDiameter1 / 2.0 + parInsulationThickness, 0));
+                arrPoints.Add(new Position(-v4 + parTangentLength1, dPipeDiameter1 / 2.0 + parInsulationThickness, 0));
+                arrPoints.Add(new Position(+v3 - parTangentLength2, dPipeDiameter2 / 2.0 + parInsulationThickness, 0));
+                arrPoints.Add(new Position(v3, dPipeDiameter2 / 2.0 + parInsulationThickness, 0));
                 arrPoints.Add(new Position(+v3, 0, 0));
                 arrPoints.Add(new Position(-v4, 0, 0));
-                arrPoints.Add(new Position(-v4, dEpd1 / 2.0 + parInsulationThickness, 0));
+                arrPoints.Add(new Position(-v4, dPipeDiameter1 / 2.0 + parInsulationThickness, 0));
 
                 oLineString1 = Graphics3D.CreateLineString(arrPoints);
                 oRevArea1 = Graphics3D.CreateRevolution(oLineString1, new Vector(1, 0, 0), new Position(0, -0.0001, 0), 2 * Math.PI, true);
@@ -1035,34 +1035,34 @@ namespace Valnovex.SP3D.Content.Piping
                 Position oStart = new Position();
                 Position oEnd = new Position();
                 //Creation of cylinder at port 1 of the reducer:
-                if (UtilityFunctions.CompareDoubleGreaterThan(dFlangeDiameter1, dEpd1))
+                if (UtilityFunctions.CompareDoubleGreaterThan(dFlangeDiameter1, dPipeDiameter1))
                 {
                     oStart.Set(-v4 - dTemp, 0, 0);
-                    oEnd.Set(-v4 - dDepth1 + dActualThickness1 + parInsulationThickness, 0, 0);
+                    oEnd.Set(-v4 - dDepth1 + dFlangeThickness1 + parInsulationThickness, 0, 0);
                     oProjectionIns1 = Graphics3D.CreateCylinder(oStart, oEnd, dFlangeDiameter1 + (2 * parInsulationThickness), true);
                 }
                 else
                 {
                     oStart.Set(-v4 - dTemp, 0, 0);
                     oEnd.Set(-v4 - dDepth1 + 0.0001, 0, 0);
-                    oProjectionIns1 = Graphics3D.CreateCylinder(oStart, oEnd, dEpd1 + (2 * parInsulationThickness), true);
+                    oProjectionIns1 = Graphics3D.CreateCylinder(oStart, oEnd, dPipeDiameter1 + (2 * parInsulationThickness), true);
                 }
 
                 this.m_Insulation.Outputs.Add("Flange", oProjectionIns1);
                 Projection3d oProjectionIns2 = null;
                 dTemp = UtilityFunctions.CompareDoubleEqualTo(dDepth2, 0.0) ? 0.0 : parInsulationThickness + dDepth2;
                 //Creation of cylinder at port 2 of the reducer:
-                if (UtilityFunctions.CompareDoubleGreaterThan(dFlangeDiameter2, dEpd2))
+                if (UtilityFunctions.CompareDoubleGreaterThan(dFlangeDiameter2, dPipeDiameter2))
                 {
                     oStart.Set(v3 + dTemp, 0, 0);
-                    oEnd.Set(v3 + dDepth2 - dActualThickness2 - parInsulationThickness, 0, 0);
+                    oEnd.Set(v3 + dDepth2 - dFlangeThickness2 - parInsulationThickness, 0, 0);
                     oProjectionIns2 = Graphics3D.CreateCylinder(oStart, oEnd, (dFlangeDiameter2 + (2 * parInsulationThickness)), true);
                 }
                 else
                 {
                     oStart.Set(v3 + dTemp, 0, 0);
                     oEnd.Set(v3 + dDepth2 - 0.0001, 0, 0);
-                    oProjectionIns2 = Graphics3D.CreateCylinder(oStart, oEnd, (dEpd2 + (2 * parInsulationThickness)), true);
+                    oProjectionIns2 = Graphics3D.CreateCylinder(oStart, oEnd, (dPipeDiameter2 + (2 * parInsulationThickness)), true);
                 }
 
                 this.m_Insulation.Outputs.Add("Flange2", oProjectionIns2);
@@ -1084,37 +1084,37 @@ namespace Valnovex.SP3D.Content.Piping
             {
 
                 UtilityFunctions.CheckParameterForZeroValues(this, "FacetoFace");
-                double dEpd1 = 0.0, dEpd2 = 0.0, dActualThickness1 = 0.0, dActualThickness2 = 0.0, dFlangeDiameter1 = 0.0, dFlangeDiameter2 = 0.0, dCptOffset1 = 0.0, dCptOffset2 = 0.0, dDepth1 = 0.0, dDepth2 = 0.0;
+                double dPipeDiameter1 = 0.0, dPipeDiameter2 = 0.0, dFlangeThickness1 = 0.0, dFlangeThickness2 = 0.0, dFlangeDiameter1 = 0.0, dFlangeDiameter2 = 0.0, dCptOffset1 = 0.0, dCptOffset2 = 0.0, dDepth1 = 0.0, dDepth2 = 0.0;
 
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref dEpd1, ref dActualThickness1, ref dFlangeDiameter1, ref dCptOffset1, ref dDepth1, true);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref dEpd2, ref dActualThickness2, ref dFlangeDiameter2, ref dCptOffset2, ref dDepth2, true);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref dPipeDiameter1, ref dFlangeThickness1, ref dFlangeDiameter1, ref dCptOffset1, ref dDepth1, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref dPipeDiameter2, ref dFlangeThickness2, ref dFlangeDiameter2, ref dCptOffset2, ref dDepth2, true);
 
-                double d273 = 0.74 * dEpd1;
-                double d168_3 = 0.73 * dEpd2;
+                double d273 = 0.74 * dPipeDiameter1;
+                double d168_3 = 0.73 * dPipeDiameter2;
                 double faceFace = parFacetoFace;
 
                 // Rotation angle in radians
                 const double angle = 0.9162978572970231;
 
                 // dX1 is the axial run of a slope at the fixed angle. That slope drops radially
-                // from dEpd1/2 to d273/2. For example, dEpd1 0.3 gives d273 0.222, a radial drop
+                // from dPipeDiameter1/2 to d273/2. For example, dPipeDiameter1 0.3 gives d273 0.222, a radial drop
                 // of 0.039, and dX1 = 0.039 / tan(angle).
-                double dX1 = (dEpd1 - d273) / (2.0 * (Math.Tan(angle)));
-                double dX2 = (dEpd2 - d168_3) / (2.0 * (Math.Tan(angle)));
+                double dX1 = (dPipeDiameter1 - d273) / (2.0 * (Math.Tan(angle)));
+                double dX2 = (dPipeDiameter2 - d168_3) / (2.0 * (Math.Tan(angle)));
 
                 Collection<Position> oPos = new Collection<Position>();
                 // The physical profile starts on the axis and rises to d273/2 at the port 1 face.
-                // It steps out to dEpd1/2 after dX1, holds that radius until 1.5·dX1, tapers to
-                // dEpd2/2, and mirrors the same shape down to d168_3/2 at port 2.
+                // It steps out to dPipeDiameter1/2 after dX1, holds that radius until 1.5·dX1, tapers to
+                // dPipeDiameter2/2, and mirrors the same shape down to d168_3/2 at port 2.
                 oPos.Add(new Position(-faceFace / 2, 0, 0));
                 oPos.Add(new Position(-faceFace / 2, d273 / 2, 0));
                 //Body of reducer to larger nominal diameter's side:
-                oPos.Add(new Position(-faceFace / 2 + dX1, dEpd1 / 2, 0));
-                oPos.Add(new Position(-faceFace / 2 + (dX1 * 1.5), dEpd1 / 2, 0));
+                oPos.Add(new Position(-faceFace / 2 + dX1, dPipeDiameter1 / 2, 0));
+                oPos.Add(new Position(-faceFace / 2 + (dX1 * 1.5), dPipeDiameter1 / 2, 0));
 
                 //Body of reducer to smaller nominal diameter's side:
-                oPos.Add(new Position(faceFace / 2 - (dX2 * 1.5), dEpd2 / 2, 0));
-                oPos.Add(new Position(faceFace / 2 - dX2, dEpd2 / 2, 0));
+                oPos.Add(new Position(faceFace / 2 - (dX2 * 1.5), dPipeDiameter2 / 2, 0));
+                oPos.Add(new Position(faceFace / 2 - dX2, dPipeDiameter2 / 2, 0));
 
                 oPos.Add(new Position(faceFace / 2, d168_3 / 2, 0));
                 oPos.Add(new Position(faceFace / 2, 0, 0));
@@ -1134,16 +1134,16 @@ namespace Valnovex.SP3D.Content.Piping
                 //Insulation of the reducer:
                 oPos.Clear();
                 oPos.Add(new Position(-faceFace / 2, 0, 0));
-                // Unlike the physical profile, the insulation profile starts straight at dEpd1/2
+                // Unlike the physical profile, the insulation profile starts straight at dPipeDiameter1/2
                 // plus the insulation thickness, so it wraps the reduced ends as well.
-                oPos.Add(new Position(-faceFace / 2, dEpd1 / 2 + parInsulationThickness, 0));
+                oPos.Add(new Position(-faceFace / 2, dPipeDiameter1 / 2 + parInsulationThickness, 0));
                 //Reducer to port1 with larger nominal diameter:
-                oPos.Add(new Position(-faceFace / 2 + dX1, dEpd1 / 2 + parInsulationThickness, 0));
-                oPos.Add(new Position(-faceFace / 2 + (dX1 * 1.5), dEpd1 / 2 + parInsulationThickness, 0));
+                oPos.Add(new Position(-faceFace / 2 + dX1, dPipeDiameter1 / 2 + parInsulationThickness, 0));
+                oPos.Add(new Position(-faceFace / 2 + (dX1 * 1.5), dPipeDiameter1 / 2 + parInsulationThickness, 0));
                 //Reducer to port2 with smaller nominal diameter:
-                oPos.Add(new Position(faceFace / 2 - (dX2 * 1.5), dEpd2 / 2 + parInsulationThickness, 0));
-                oPos.Add(new Position(faceFace / 2 - dX2, dEpd2 / 2 + parInsulationThickness, 0));
-                oPos.Add(new Position(faceFace / 2, dEpd2 / 2 + parInsulationThickness, 0));
+                oPos.Add(new Position(faceFace / 2 - (dX2 * 1.5), dPipeDiameter2 / 2 + parInsulationThickness, 0));
+                oPos.Add(new Position(faceFace / 2 - dX2, dPipeDiameter2 / 2 + parInsulationThickness, 0));
+                oPos.Add(new Position(faceFace / 2, dPipeDiameter2 / 2 + parInsulationThickness, 0));
                 oPos.Add(new Position(faceFace / 2, 0, 0));
                 oPos.Add(new Position(-faceFace / 2, 0, 0));
 
@@ -1173,13 +1173,13 @@ namespace Valnovex.SP3D.Content.Piping
                 // General checks for parameters
                 //-------------------------------------------------------------------------------------
                 UtilityFunctions.CheckParameterForZeroValues(this, "FacetoFace");
-                double dEpd1 = 0.0, dEpd2 = 0.0, dActualThickness1 = 0.0, dActualThickness2 = 0.0, dFlangeDiameter1 = 0.0, dFlangeDiameter2 = 0.0, dCptOffset1 = 0.0, dCptOffset2 = 0.0, dDepth1 = 0.0, dDepth2 = 0.0;
+                double dPipeDiameter1 = 0.0, dPipeDiameter2 = 0.0, dFlangeThickness1 = 0.0, dFlangeThickness2 = 0.0, dFlangeDiameter1 = 0.0, dFlangeDiameter2 = 0.0, dCptOffset1 = 0.0, dCptOffset2 = 0.0, dDepth1 = 0.0, dDepth2 = 0.0;
 
                 //--------------------------------------------------------------------------------
                 // Get Port Data
                 //--------------------------------------------------------------------------------
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref dEpd1, ref dActualThickness1, ref dFlangeDiameter1, ref dCptOffset1, ref dDepth1, true);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref dEpd2, ref dActualThickness2, ref dFlangeDiameter2, ref dCptOffset2, ref dDepth2, true);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref dPipeDiameter1, ref dFlangeThickness1, ref dFlangeDiameter1, ref dCptOffset1, ref dDepth1, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref dPipeDiameter2, ref dFlangeThickness2, ref dFlangeDiameter2, ref dCptOffset2, ref dDepth2, true);
 
                 // The profile x positions, for FacetoFace 1, are: a line from 0.5 to 0.25, an arc
                 // to 0.1, an arc to -0.25, and a line to -0.5. The two arcs climb 30% and then the
@@ -1187,31 +1187,31 @@ namespace Valnovex.SP3D.Content.Piping
                 // face, from the port 2 end to the port 1 end.
                 Double d273 = 0.25 * parFacetoFace;
                 Double angle_Large = (0.5 * parFacetoFace);
-                Double dZ = dEpd1 / 2.0 - (dEpd2 / 2.0);
+                Double dZ = dPipeDiameter1 / 2.0 - (dPipeDiameter2 / 2.0);
 
                 Collection<ICurve> arrCurves = new Collection<ICurve>();
 
                 Position oStart = new Position();
                 Position oEnd = new Position();
 
-                oStart.Set((parFacetoFace / 2.0), dEpd2 / 2.0, 0);
-                oEnd.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace), dEpd2 / 2.0, 0);
+                oStart.Set((parFacetoFace / 2.0), dPipeDiameter2 / 2.0, 0);
+                oEnd.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace), dPipeDiameter2 / 2.0, 0);
                 Line3d oLine1 = Graphics3D.CreateLine(oStart, oEnd);
 
-                oStart.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace), dEpd2 / 2.0, 0);
-                oEnd.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - 0.3 * angle_Large), dEpd2 / 2.0 + 0.3 * dZ, 0);
+                oStart.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace), dPipeDiameter2 / 2.0, 0);
+                oEnd.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - 0.3 * angle_Large), dPipeDiameter2 / 2.0 + 0.3 * dZ, 0);
                 Arc3d oArc1 = Graphics3D.CreateArc(oStart,
                     new Position((parFacetoFace / 2.0 - 0.325 * parFacetoFace),
-                        dEpd2 / 2.0 + 0.075 * dZ, 0), oEnd);
+                        dPipeDiameter2 / 2.0 + 0.075 * dZ, 0), oEnd);
 
-                oStart.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - 0.3 * angle_Large), dEpd2 / 2.0 + 0.3 * dZ, 0);
-                oEnd.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - angle_Large), (dEpd1 / 2.0), 0);
+                oStart.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - 0.3 * angle_Large), dPipeDiameter2 / 2.0 + 0.3 * dZ, 0);
+                oEnd.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - angle_Large), (dPipeDiameter1 / 2.0), 0);
                 Arc3d oArc2 = Graphics3D.CreateArc(oStart,
                     new Position((parFacetoFace / 2.0 - 0.575 * parFacetoFace),
-                        dEpd2 / 2.0 + 0.8 * dZ, 0), oEnd);
+                        dPipeDiameter2 / 2.0 + 0.8 * dZ, 0), oEnd);
 
-                oStart.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - angle_Large), (dEpd1 / 2.0), 0);
-                oEnd.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - angle_Large - d273), (dEpd1 / 2.0), 0);
+                oStart.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - angle_Large), (dPipeDiameter1 / 2.0), 0);
+                oEnd.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - angle_Large - d273), (dPipeDiameter1 / 2.0), 0);
                 Line3d oLine2 = Graphics3D.CreateLine(oStart, oEnd);
 
                 arrCurves.Add(oLine1);
@@ -1223,24 +1223,24 @@ namespace Valnovex.SP3D.Content.Piping
                 Collection<ICurve> arrCurves2 = new Collection<ICurve>();
                 // This is the same profile mirrored below the axis, so that the skin has a rail on
                 // each side.
-                oStart.Set((parFacetoFace / 2.0), -dEpd2 / 2.0, 0);
-                oEnd.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace), -dEpd2 / 2.0, 0);
+                oStart.Set((parFacetoFace / 2.0), -dPipeDiameter2 / 2.0, 0);
+                oEnd.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace), -dPipeDiameter2 / 2.0, 0);
                 Line3d oLine3 = Graphics3D.CreateLine(oStart, oEnd);
 
-                oStart.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace), -dEpd2 / 2.0, 0);
-                oEnd.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - 0.3 * angle_Large), -(dEpd2 / 2.0 + 0.3 * dZ), 0);
+                oStart.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace), -dPipeDiameter2 / 2.0, 0);
+                oEnd.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - 0.3 * angle_Large), -(dPipeDiameter2 / 2.0 + 0.3 * dZ), 0);
                 Arc3d oArc3 = Graphics3D.CreateArc(oStart,
                     new Position((parFacetoFace / 2.0 - 0.325 * parFacetoFace),
-                        -(dEpd2 / 2.0 + 0.075 * dZ), 0), oEnd);
+                        -(dPipeDiameter2 / 2.0 + 0.075 * dZ), 0), oEnd);
 
-                oStart.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - 0.3 * angle_Large), -(dEpd2 / 2.0 + 0.3 * dZ), 0);
-                oEnd.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - angle_Large), -dEpd1 / 2.0, 0);
+                oStart.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - 0.3 * angle_Large), -(dPipeDiameter2 / 2.0 + 0.3 * dZ), 0);
+                oEnd.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - angle_Large), -dPipeDiameter1 / 2.0, 0);
                 Arc3d oArc4 = Graphics3D.CreateArc(oStart,
                     new Position((parFacetoFace / 2.0 - 0.575 * parFacetoFace),
-                        -(dEpd2 / 2.0 + 0.8 * dZ), 0), oEnd);
+                        -(dPipeDiameter2 / 2.0 + 0.8 * dZ), 0), oEnd);
 
-                oStart.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - angle_Large), -dEpd1 / 2.0, 0);
-                oEnd.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - angle_Large - d273), -dEpd1 / 2.0, 0);
+                oStart.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - angle_Large), -dPipeDiameter1 / 2.0, 0);
+                oEnd.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - angle_Large - d273), -dPipeDiameter1 / 2.0, 0);
                 Line3d oLine4 = Graphics3D.CreateLine(oStart, oEnd);
 
                 arrCurves2.Add(oLine3);
@@ -1250,8 +1250,8 @@ namespace Valnovex.SP3D.Content.Piping
                 ComplexString3d oCString3 = Graphics3D.CreateComplexString(arrCurves2);
 
 
-                Circle3d oArc1Cir = Graphics3D.CreateCircle(new Position(-parFacetoFace / 2.0, 0, 0), new Vector(1, 0, 0), dEpd1 / 2.0);
-                Circle3d oArc2Cir = Graphics3D.CreateCircle(new Position(parFacetoFace / 2.0, 0, 0), new Vector(1, 0, 0), dEpd2 / 2.0);
+                Circle3d oArc1Cir = Graphics3D.CreateCircle(new Position(-parFacetoFace / 2.0, 0, 0), new Vector(1, 0, 0), dPipeDiameter1 / 2.0);
+                Circle3d oArc2Cir = Graphics3D.CreateCircle(new Position(parFacetoFace / 2.0, 0, 0), new Vector(1, 0, 0), dPipeDiameter2 / 2.0);
                 Collection<BusinessObject> oCircles = new Collection<BusinessObject>();
                 Collection<BusinessObject> oCurves = new Collection<BusinessObject>();
                 // The circles are added port 2 first and then port 1. This matches the curves,
@@ -1288,29 +1288,29 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // Insulation of the reducer body
                 arrCurves.Clear();
-                oStart.Set((parFacetoFace / 2.0), (dEpd2 / 2.0 + parInsulationThickness), 0);
-                oEnd.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace), (dEpd2 / 2.0 + parInsulationThickness), 0);
+                oStart.Set((parFacetoFace / 2.0), (dPipeDiameter2 / 2.0 + parInsulationThickness), 0);
+                oEnd.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace), (dPipeDiameter2 / 2.0 + parInsulationThickness), 0);
                 oLine1 = Graphics3D.CreateLine(oStart, oEnd);
 
-                oStart.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace), (dEpd2 / 2.0 + parInsulationThickness), 0);
+                oStart.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace), (dPipeDiameter2 / 2.0 + parInsulationThickness), 0);
                 oEnd.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - 0.3 * angle_Large),
-                    (dEpd2 / 2.0 + 0.3 * dZ + parInsulationThickness), 0);
+                    (dPipeDiameter2 / 2.0 + 0.3 * dZ + parInsulationThickness), 0);
                 oArc1 = Graphics3D.CreateArc(oStart,
                     new Position((parFacetoFace / 2.0 - 0.325 * parFacetoFace),
-                        (dEpd2 / 2.0 + 0.075 * dZ + parInsulationThickness), 0), oEnd);
+                        (dPipeDiameter2 / 2.0 + 0.075 * dZ + parInsulationThickness), 0), oEnd);
 
 
                 oStart.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - 0.3 * angle_Large),
-                    (dEpd2 / 2.0 + 0.3 * dZ + parInsulationThickness), 0);
-                oEnd.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - angle_Large), (dEpd1 / 2.0 + parInsulationThickness), 0);
+                    (dPipeDiameter2 / 2.0 + 0.3 * dZ + parInsulationThickness), 0);
+                oEnd.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - angle_Large), (dPipeDiameter1 / 2.0 + parInsulationThickness), 0);
                 oArc2 = Graphics3D.CreateArc(oStart,
                     new Position((parFacetoFace / 2.0 - 0.575 * parFacetoFace),
-                        (dEpd2 / 2.0 + 0.8 * dZ + parInsulationThickness), 0),
+                        (dPipeDiameter2 / 2.0 + 0.8 * dZ + parInsulationThickness), 0),
                     oEnd);
 
 
-                oStart.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - angle_Large), (dEpd1 / 2.0 + parInsulationThickness), 0);
-                oEnd.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - angle_Large - d273), (dEpd1 / 2.0 + parInsulationThickness), 0);
+                oStart.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - angle_Large), (dPipeDiameter1 / 2.0 + parInsulationThickness), 0);
+                oEnd.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - angle_Large - d273), (dPipeDiameter1 / 2.0 + parInsulationThickness), 0);
                 oLine2 = Graphics3D.CreateLine(oStart, oEnd);
 
                 arrCurves.Add(oLine1);
@@ -1322,30 +1322,30 @@ namespace Valnovex.SP3D.Content.Piping
 
 
                 arrCurves2.Clear();
-                oStart.Set((parFacetoFace / 2.0), -(dEpd2 / 2.0 + parInsulationThickness), 0);
-                oEnd.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace), -(dEpd2 / 2.0 + parInsulationThickness), 0);
+                oStart.Set((parFacetoFace / 2.0), -(dPipeDiameter2 / 2.0 + parInsulationThickness), 0);
+                oEnd.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace), -(dPipeDiameter2 / 2.0 + parInsulationThickness), 0);
                 oLine3 = Graphics3D.CreateLine(oStart, oEnd);
 
                 oStart.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace),
-                    -(dEpd2 / 2.0 + parInsulationThickness), 0);
+                    -(dPipeDiameter2 / 2.0 + parInsulationThickness), 0);
                 oEnd.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - 0.3 * angle_Large),
-                    -(dEpd2 / 2.0 + 0.3 * dZ + parInsulationThickness), 0);
+                    -(dPipeDiameter2 / 2.0 + 0.3 * dZ + parInsulationThickness), 0);
                 oArc3 = Graphics3D.CreateArc(oStart,
                     new Position((parFacetoFace / 2.0 - 0.325 * parFacetoFace),
-                        -(dEpd2 / 2.0 + 0.075 * dZ + parInsulationThickness), 0), oEnd);
+                        -(dPipeDiameter2 / 2.0 + 0.075 * dZ + parInsulationThickness), 0), oEnd);
 
                 oStart.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - 0.3 * angle_Large),
-                    -(dEpd2 / 2.0 + 0.3 * dZ + parInsulationThickness), 0);
+                    -(dPipeDiameter2 / 2.0 + 0.3 * dZ + parInsulationThickness), 0);
                 oEnd.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - angle_Large),
-                    -(dEpd1 / 2.0 + parInsulationThickness), 0);
+                    -(dPipeDiameter1 / 2.0 + parInsulationThickness), 0);
                 oArc4 = Graphics3D.CreateArc(oStart,
                     new Position((parFacetoFace / 2.0 - 0.575 * parFacetoFace),
-                        -(dEpd2 / 2.0 + 0.8 * dZ + parInsulationThickness), 0), oEnd);
+                        -(dPipeDiameter2 / 2.0 + 0.8 * dZ + parInsulationThickness), 0), oEnd);
 
                 oStart.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - angle_Large),
-                    -(dEpd1 / 2.0 + parInsulationThickness), 0);
+                    -(dPipeDiameter1 / 2.0 + parInsulationThickness), 0);
                 oEnd.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - angle_Large - d273),
-                    -(dEpd1 / 2.0 + parInsulationThickness), 0);
+                    -(dPipeDiameter1 / 2.0 + parInsulationThickness), 0);
                 oLine4 = Graphics3D.CreateLine(oStart, oEnd);
 
                 arrCurves2.Add(oLine3);
@@ -1354,8 +1354,8 @@ namespace Valnovex.SP3D.Content.Piping
                 arrCurves2.Add(oLine4);
                 oCString3 = Graphics3D.CreateComplexString(arrCurves2);
 
-                oArc1Cir = Graphics3D.CreateCircle(new Position(-parFacetoFace / 2.0, 0, 0), new Vector(1, 0, 0), dEpd1 / 2.0 + parInsulationThickness);
-                oArc2Cir = Graphics3D.CreateCircle(new Position(parFacetoFace / 2.0, 0, 0), new Vector(1, 0, 0), dEpd2 / 2.0 + parInsulationThickness);
+                oArc1Cir = Graphics3D.CreateCircle(new Position(-parFacetoFace / 2.0, 0, 0), new Vector(1, 0, 0), dPipeDiameter1 / 2.0 + parInsulationThickness);
+                oArc2Cir = Graphics3D.CreateCircle(new Position(parFacetoFace / 2.0, 0, 0), new Vector(1, 0, 0), dPipeDiameter2 / 2.0 + parInsulationThickness);
 
                 oCircles.Clear(); oCurves.Clear();
                 oCircles.Add(oArc2Cir); oCircles.Add(oArc1Cir);
@@ -1376,19 +1376,19 @@ namespace Valnovex.SP3D.Content.Piping
                 }
 
                 // Get an insulation for port1 cylinder
-                if (UtilityFunctions.CompareDoubleGreaterThan(dActualThickness1, 0.0))
+                if (UtilityFunctions.CompareDoubleGreaterThan(dFlangeThickness1, 0.0))
                 {
                     oStart.Set(-parFacetoFace / 2.0 - parInsulationThickness, 0, 0);
-                    oEnd.Set(-parFacetoFace / 2.0 + dActualThickness1 + parInsulationThickness, 0, 0);
+                    oEnd.Set(-parFacetoFace / 2.0 + dFlangeThickness1 + parInsulationThickness, 0, 0);
                     Projection3d oProjectionIns1 = Graphics3D.CreateCylinder(oStart, oEnd,
                         dFlangeDiameter1 + (2 * parInsulationThickness), true);
                     this.m_Insulation.Outputs.Add("InsPort1", oProjectionIns1);
                 }
 
-                if (UtilityFunctions.CompareDoubleGreaterThan(dActualThickness2, 0.0))
+                if (UtilityFunctions.CompareDoubleGreaterThan(dFlangeThickness2, 0.0))
                 {
                     oStart.Set(parFacetoFace / 2 + parInsulationThickness, 0, 0);
-                    oEnd.Set(parFacetoFace / 2 - dActualThickness2 - parInsulationThickness, 0, 0);
+                    oEnd.Set(parFacetoFace / 2 - dFlangeThickness2 - parInsulationThickness, 0, 0);
                     Projection3d oProjectionIns2 = Graphics3D.CreateCylinder(oStart, oEnd,
                         dFlangeDiameter2 + (2 * parInsulationThickness), true);
                     this.m_Insulation.Outputs.Add("InsPort2", oProjectionIns2);
@@ -1413,33 +1413,33 @@ namespace Valnovex.SP3D.Content.Piping
                 // General checks for parameters
                 //-------------------------------------------------------------------------------------
                 UtilityFunctions.CheckParameterForZeroValues(this, "FacetoFace");
-                double dEpd1 = 0.0, dEpd2 = 0.0, dActualThickness1 = 0.0, dActualThickness2 = 0.0, dFlangeDiameter1 = 0.0, dFlangeDiameter2 = 0.0, dCptOffset1 = 0.0, dCptOffset2 = 0.0, dDepth1 = 0.0, dDepth2 = 0.0;
+                double dPipeDiameter1 = 0.0, dPipeDiameter2 = 0.0, dFlangeThickness1 = 0.0, dFlangeThickness2 = 0.0, dFlangeDiameter1 = 0.0, dFlangeDiameter2 = 0.0, dCptOffset1 = 0.0, dCptOffset2 = 0.0, dDepth1 = 0.0, dDepth2 = 0.0;
 
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref dEpd1, ref dActualThickness1, ref dFlangeDiameter1, ref dCptOffset1, ref dDepth1, true);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref dEpd2, ref dActualThickness2, ref dFlangeDiameter2, ref dCptOffset2, ref dDepth2, true);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref dPipeDiameter1, ref dFlangeThickness1, ref dFlangeDiameter1, ref dCptOffset1, ref dDepth1, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref dPipeDiameter2, ref dFlangeThickness2, ref dFlangeDiameter2, ref dCptOffset2, ref dDepth2, true);
 
                 // The physical cylinder covers only the hub thickness. Its insulation also covers
                 // the socket depth, and the cone starts at the end of the insulated length.
                 Position oStart = new Position(-parFacetoFace / 2.0, 0, 0);
-                Position oEnd = new Position(oStart.X + dActualThickness1, 0, 0);
-                Projection3d oCylinder1 = Graphics3D.CreateCylinder(oStart, oEnd, dEpd1, true);
+                Position oEnd = new Position(oStart.X + dFlangeThickness1, 0, 0);
+                Projection3d oCylinder1 = Graphics3D.CreateCylinder(oStart, oEnd, dPipeDiameter1, true);
                 this.m_Physical.Outputs.Add("Cylinder", oCylinder1);
-                oEnd.Set(oStart.X + (dActualThickness1 + dDepth1), 0, 0);
-                Projection3d oCylinder2 = Graphics3D.CreateCylinder(oStart, oEnd, dEpd1 + (2 * parInsulationThickness), true);
+                oEnd.Set(oStart.X + (dFlangeThickness1 + dDepth1), 0, 0);
+                Projection3d oCylinder2 = Graphics3D.CreateCylinder(oStart, oEnd, dPipeDiameter1 + (2 * parInsulationThickness), true);
                 this.m_Insulation.Outputs.Add("InsCylinder", oCylinder2);
                 oStart.Set(oEnd.X, 0, 0);
                 // The cone takes 10% of face to face. The port 2 cylinder fills the rest up to
                 // FacetoFace/2.
                 oEnd.Set(oStart.X + 0.1 * parFacetoFace, 0, 0);
-                Cone3d oCone1 = Graphics3D.CreateCone(oStart, oEnd, dEpd1 / 2.0, dEpd2 / 2, true);
+                Cone3d oCone1 = Graphics3D.CreateCone(oStart, oEnd, dPipeDiameter1 / 2.0, dPipeDiameter2 / 2, true);
                 this.m_Physical.Outputs.Add("Cone", oCone1);
-                Cone3d oCone2 = Graphics3D.CreateCone(oStart, oEnd, (dEpd1 / 2.0) + parInsulationThickness, (dEpd2 / 2) + parInsulationThickness, true);
+                Cone3d oCone2 = Graphics3D.CreateCone(oStart, oEnd, (dPipeDiameter1 / 2.0) + parInsulationThickness, (dPipeDiameter2 / 2) + parInsulationThickness, true);
                 this.m_Insulation.Outputs.Add("InsCone", oCone2);
                 oStart.Set(oEnd.X, 0, 0);
                 oEnd.Set(parFacetoFace / 2.0, 0, 0);
-                Projection3d oReCylinder1 = Graphics3D.CreateCylinder(oStart, oEnd, dEpd2, true);
+                Projection3d oReCylinder1 = Graphics3D.CreateCylinder(oStart, oEnd, dPipeDiameter2, true);
                 this.m_Physical.Outputs.Add("Reducer", oReCylinder1);
-                Projection3d oReCylinder2 = Graphics3D.CreateCylinder(oStart, oEnd, dEpd2 + (2 * parInsulationThickness), true);
+                Projection3d oReCylinder2 = Graphics3D.CreateCylinder(oStart, oEnd, dPipeDiameter2 + (2 * parInsulationThickness), true);
                 this.m_Insulation.Outputs.Add("InsulatedBody", oReCylinder2);
 
                 PipeNozzle oPipeNozzle1 = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 1, new Position(-parFacetoFace / 2.0, 0.0, 0.0), new Vector(-1, 0, 0), true, true);
@@ -1452,23 +1452,23 @@ namespace Valnovex.SP3D.Content.Piping
                 // insulation below still wraps the pipe.
                 if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(dFlangeDiameter1, 0.0))
                 {
-                    dFlangeDiameter1 = dEpd1;
+                    dFlangeDiameter1 = dPipeDiameter1;
                 }
 
                 if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(dFlangeDiameter2, 0.0))
                 {
-                    dFlangeDiameter2 = dEpd2;
+                    dFlangeDiameter2 = dPipeDiameter2;
                 }
 
-                if (UtilityFunctions.CompareDoubleGreaterThan(dActualThickness1, 0.0))
+                if (UtilityFunctions.CompareDoubleGreaterThan(dFlangeThickness1, 0.0))
                 {
                     // Insulation cylinder starts from the face of port 1
                     oStart.Set(-parFacetoFace / 2.0, 0, 0);
-                    oEnd.Set(-parFacetoFace / 2.0 + dActualThickness1 + parInsulationThickness, 0, 0);
+                    oEnd.Set(-parFacetoFace / 2.0 + dFlangeThickness1 + parInsulationThickness, 0, 0);
                     // Limit the length of the cylinder when the insulation thickness is large
                     if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(0.1 * parFacetoFace, parInsulationThickness))
                     {
-                        oEnd.Set(-parFacetoFace / 2.0 + dActualThickness1 + (0.1 * parFacetoFace), 0, 0);
+                        oEnd.Set(-parFacetoFace / 2.0 + dFlangeThickness1 + (0.1 * parFacetoFace), 0, 0);
                     }
 
                     Projection3d oInsEp1 = Graphics3D.CreateCylinder(oStart, oEnd,
@@ -1476,10 +1476,10 @@ namespace Valnovex.SP3D.Content.Piping
                     this.m_Insulation.Outputs.Add("InsPort1", oInsEp1);
                 }
 
-                if (UtilityFunctions.CompareDoubleGreaterThan(dActualThickness2, 0.0))
+                if (UtilityFunctions.CompareDoubleGreaterThan(dFlangeThickness2, 0.0))
                 {
                     oStart.Set(parFacetoFace / 2.0, 0, 0);
-                    oEnd.Set(parFacetoFace / 2.0 - dActualThickness2 - parInsulationThickness, 0, 0);
+                    oEnd.Set(parFacetoFace / 2.0 - dFlangeThickness2 - parInsulationThickness, 0, 0);
 
                     // Limit the length of the cylinder when the insulation thickness is large
                     if (UtilityFunctions.CompareDoubleLessThanOrEqualTo((parFacetoFace / 2.0), parInsulationThickness))
@@ -1508,10 +1508,10 @@ namespace Valnovex.SP3D.Content.Piping
             try
             {
                 UtilityFunctions.CheckParameterForZeroValues(this, "SeattoSeat");
-                double dEpd1 = 0.0, dEpd2 = 0.0, dActualThickness1 = 0.0, dActualThickness2 = 0.0, dFlangeDiameter1 = 0.0, dFlangeDiameter2 = 0.0, dCptOffset1 = 0.0, dCptOffset2 = 0.0, dDepth1 = 0.0, dDepth2 = 0.0;
+                double dPipeDiameter1 = 0.0, dPipeDiameter2 = 0.0, dFlangeThickness1 = 0.0, dFlangeThickness2 = 0.0, dFlangeDiameter1 = 0.0, dFlangeDiameter2 = 0.0, dCptOffset1 = 0.0, dCptOffset2 = 0.0, dDepth1 = 0.0, dDepth2 = 0.0;
 
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref dEpd1, ref dActualThickness1, ref dFlangeDiameter1, ref dCptOffset1, ref dDepth1, true);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref dEpd2, ref dActualThickness2, ref dFlangeDiameter2, ref dCptOffset2, ref dDepth2, true);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref dPipeDiameter1, ref dFlangeThickness1, ref dFlangeDiameter1, ref dCptOffset1, ref dDepth1, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref dPipeDiameter2, ref dFlangeThickness2, ref dFlangeDiameter2, ref dCptOffset2, ref dDepth2, true);
 
                 // Separate geometry for body
                 Position oStart = new Position(-parSeattoSeat / 2.0, 0, 0);
@@ -1519,21 +1519,21 @@ namespace Valnovex.SP3D.Content.Piping
                 // 60% port 2 cylinder. For example, 0.5 gives cuts at -0.25, -0.15, -0.05 and
                 // 0.25.
                 Position oEnd = new Position(-parSeattoSeat / 2.0 + (0.2 * parSeattoSeat), 0, 0);
-                Projection3d oReCylinder1 = Graphics3D.CreateCylinder(oStart, oEnd, dEpd1, true);
+                Projection3d oReCylinder1 = Graphics3D.CreateCylinder(oStart, oEnd, dPipeDiameter1, true);
                 this.m_Physical.Outputs.Add("Reducer", oReCylinder1);
-                Projection3d oReCylinder2 = Graphics3D.CreateCylinder(oStart, oEnd, dEpd1 + (2 * parInsulationThickness), true);
+                Projection3d oReCylinder2 = Graphics3D.CreateCylinder(oStart, oEnd, dPipeDiameter1 + (2 * parInsulationThickness), true);
                 this.m_Insulation.Outputs.Add("InsulatedBody", oReCylinder2);
                 oStart.Set(oEnd.X, 0, 0);
                 oEnd.Set(oStart.X + 0.2 * parSeattoSeat, 0, 0);
-                Cone3d oCone1 = Graphics3D.CreateCone(oStart, oEnd, dEpd1 / 2.0, dEpd2 / 2.0, true);
+                Cone3d oCone1 = Graphics3D.CreateCone(oStart, oEnd, dPipeDiameter1 / 2.0, dPipeDiameter2 / 2.0, true);
                 this.m_Physical.Outputs.Add("Cone", oCone1);
-                Cone3d oCone2 = Graphics3D.CreateCone(oStart, oEnd, (dEpd1 / 2.0) + parInsulationThickness, (dEpd2 / 2.0) + parInsulationThickness, true);
+                Cone3d oCone2 = Graphics3D.CreateCone(oStart, oEnd, (dPipeDiameter1 / 2.0) + parInsulationThickness, (dPipeDiameter2 / 2.0) + parInsulationThickness, true);
                 this.m_Insulation.Outputs.Add("InsCone", oCone2);
                 oStart.Set(oEnd.X, oEnd.Y, 0);
                 oEnd.Set(parSeattoSeat / 2.0, oStart.Y, 0);
-                Projection3d oCylinder1 = Graphics3D.CreateCylinder(oStart, oEnd, dEpd2, true);
+                Projection3d oCylinder1 = Graphics3D.CreateCylinder(oStart, oEnd, dPipeDiameter2, true);
                 this.m_Physical.Outputs.Add("Cylinder", oCylinder1);
-                Projection3d oCylinder2 = Graphics3D.CreateCylinder(oStart, oEnd, dEpd2 + (2 * parInsulationThickness), true);
+                Projection3d oCylinder2 = Graphics3D.CreateCylinder(oStart, oEnd, dPipeDiameter2 + (2 * parInsulationThickness), true);
                 this.m_Insulation.Outputs.Add("InsCylinder", oCylinder2);
 
                 // The nozzles sit beyond the seat ends by each port's offset, so neither is a face
@@ -1546,34 +1546,34 @@ namespace Valnovex.SP3D.Content.Piping
 
                 if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(dFlangeDiameter1, 0.0))
                 {
-                    dFlangeDiameter1 = dEpd1;
+                    dFlangeDiameter1 = dPipeDiameter1;
                 }
 
                 if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(dFlangeDiameter2, 0.0))
                 {
-                    dFlangeDiameter2 = dEpd2;
+                    dFlangeDiameter2 = dPipeDiameter2;
                 }
 
-                if (UtilityFunctions.CompareDoubleGreaterThan(dActualThickness1, 0.0))
+                if (UtilityFunctions.CompareDoubleGreaterThan(dFlangeThickness1, 0.0))
                 {
                     // Insulation cylinder starts from the face of port 1
                     oStart.Set(-parSeattoSeat / 2.0 - dDepth1, 0, 0);
-                    oEnd.Set(-parSeattoSeat / 2.0 - dDepth1 + dActualThickness1 + parInsulationThickness, 0, 0);
+                    oEnd.Set(-parSeattoSeat / 2.0 - dDepth1 + dFlangeThickness1 + parInsulationThickness, 0, 0);
 
                     // Limit the length of the cylinder when the insulation thickness is large
                     if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(0.2 * parSeattoSeat, parInsulationThickness))
                     {
-                        oEnd.Set(-parSeattoSeat / 2.0 - dDepth1 + dActualThickness1 + (0.2 * parSeattoSeat), 0, 0);
+                        oEnd.Set(-parSeattoSeat / 2.0 - dDepth1 + dFlangeThickness1 + (0.2 * parSeattoSeat), 0, 0);
                     }
 
                     Projection3d oInsEp1 = Graphics3D.CreateCylinder(oStart, oEnd, dFlangeDiameter1 + (2 * parInsulationThickness), true);
                     this.m_Insulation.Outputs.Add("InsPort1", oInsEp1);
                 }
 
-                if (UtilityFunctions.CompareDoubleGreaterThan(dActualThickness2, 0.0))
+                if (UtilityFunctions.CompareDoubleGreaterThan(dFlangeThickness2, 0.0))
                 {
                     oStart.Set(parSeattoSeat / 2.0 + dDepth2, 0, 0);
-                    oEnd.Set(parSeattoSeat / 2.0 + dDepth2 - dActualThickness2 - parInsulationThickness, 0, 0);
+                    oEnd.Set(parSeattoSeat / 2.0 + dDepth2 - dFlangeThickness2 - parInsulationThickness, 0, 0);
 
                     // Limit the length of the cylinder when the insulation thickness is large
                     if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(0.5 * parSeattoSeat, parInsulationThickness))
