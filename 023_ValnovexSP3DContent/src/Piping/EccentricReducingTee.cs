@@ -105,9 +105,9 @@ namespace Valnovex.SP3D.Content.Piping
 
         private void RunPDB1_25(PipeComponent pipeComponent, SP3DConnection connection)
         {
-            double overallLengthPort1 = 0, overallLengthPort2 = 0, overallLengthPort3 = 0;
-            double diameterPort1 = 0, diameterPort2 = 0, diameterPort3 = 0;
-            double skeyZPort1 = 0, skeyZPort2 = 0, skeyZPort3 = 0;
+            double pipeDiamPort1 = 0, pipeDiamPort2 = 0, pipeDiamPort3 = 0;
+            double flangeThickPort1 = 0, flangeThickPort2 = 0, flangeThickPort3 = 0;
+            double flangeDiamPort1 = 0, flangeDiamPort2 = 0, flangeDiamPort3 = 0;
             double offsetPort1 = 0, offsetPort2 = 0, offsetPort3 = 0;
             double depthPort1 = 0, depthPort2 = 0, depthPort3 = 0;
 
@@ -117,9 +117,9 @@ namespace Valnovex.SP3D.Content.Piping
                 double slngFace2toCenter = 0;
 
                 //Return appropriate values from Get Part
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref overallLengthPort1, ref diameterPort1, ref skeyZPort1, ref offsetPort1, ref depthPort1, true);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref overallLengthPort2, ref diameterPort2, ref skeyZPort2, ref offsetPort2, ref depthPort2, true);
-                UtilityFunctions.GetPipingPortData(3, pipeComponent, ref overallLengthPort3, ref diameterPort3, ref skeyZPort3, ref offsetPort3, ref depthPort3, true);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiamPort1, ref flangeThickPort1, ref flangeDiamPort1, ref offsetPort1, ref depthPort1, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiamPort2, ref flangeThickPort2, ref flangeDiamPort2, ref offsetPort2, ref depthPort2, true);
+                UtilityFunctions.GetPipingPortData(3, pipeComponent, ref pipeDiamPort3, ref flangeThickPort3, ref flangeDiamPort3, ref offsetPort3, ref depthPort3, true);
 
                 // Basis 1 takes the face-to-center dimensions directly. The check runs only on the
                 // two parameters this basis reads.
@@ -145,7 +145,7 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // Create Physical Aspect
                 nozzle = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 1, new Position(-slngFace1toCenter, 0, 0),
-                                                              new Vector(-1, 0, 0), (slngFace1toCenter * 2) - diameterPort2,
+                                                              new Vector(-1, 0, 0), (slngFace1toCenter * 2) - flangeThickPort2,
                                                               true, true);
                 this.m_Physical.Outputs.Add("PNoz1", nozzle);
 
@@ -156,52 +156,52 @@ namespace Valnovex.SP3D.Content.Piping
                 // The branch offset in Z, (port1 - port3) / 2, makes the branch eccentric. With
                 // 0.2 and 0.1 the offset is 0.05. Nozzle 3 and both branch insulation cylinders
                 // must use the same offset to stay aligned.
-                nozzle = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 3, new Position(0, slngFace2toCenter, (overallLengthPort1 - overallLengthPort3) / 2),
+                nozzle = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 3, new Position(0, slngFace2toCenter, (pipeDiamPort1 - pipeDiamPort3) / 2),
                                                               new Vector(0, 1, 0), slngFace2toCenter, true, true);
                 this.m_Physical.Outputs.Add("PNoz3", nozzle);
 
                 // Create Insulation Aspect
                 // By Port
-                diameterPort1 = diameterPort1 == 0 ? 0.0001 : diameterPort1;
+                flangeThickPort1 = flangeThickPort1 == 0 ? 0.0001 : flangeThickPort1;
                 // The body cylinder stops short of each run end by the port 1 value, leaving room
                 // for the port cylinders.
-                Position p1 = new Position(-(slngFace1toCenter - diameterPort1), 0, 0);
-                Position p2 = new Position(slngFace1toCenter - diameterPort1, 0, 0);
+                Position p1 = new Position(-(slngFace1toCenter - flangeThickPort1), 0, 0);
+                Position p2 = new Position(slngFace1toCenter - flangeThickPort1, 0, 0);
                 // Insulation diameters are the port values plus the thickness on both sides.
                 // Thickness 0.05 adds 0.1.
-                double diameter = overallLengthPort1 + (this.parInsulationThickness * 2);
+                double diameter = pipeDiamPort1 + (this.parInsulationThickness * 2);
                 var insPort1 = Graphics3D.CreateCylinder(p1, p2, diameter, true);
                 this.m_Insulation.Outputs.Add("InsulatedBody", insPort1);
 
                 p1.Set(-slngFace1toCenter, 0, 0);
                 // Each port cylinder starts at the face and extends inward by the port value plus
                 // the insulation thickness, so it overlaps the body cylinder.
-                p2.Set(-(slngFace1toCenter - diameterPort1 - this.parInsulationThickness), 0, 0);
+                p2.Set(-(slngFace1toCenter - flangeThickPort1 - this.parInsulationThickness), 0, 0);
                 // Port cylinders use the larger of the two port dimensions, so flanged ends are
                 // fully covered.
-                diameter = Math.Max(skeyZPort1, overallLengthPort1) + (this.parInsulationThickness * 2);
+                diameter = Math.Max(flangeDiamPort1, pipeDiamPort1) + (this.parInsulationThickness * 2);
                 var insPort2 = Graphics3D.CreateCylinder(p1, p2, diameter, true);
                 this.m_Insulation.Outputs.Add("InsulatedPort1", insPort2);
 
-                diameterPort2 = diameterPort2 == 0 ? 0.0001 : diameterPort2;
+                flangeThickPort2 = flangeThickPort2 == 0 ? 0.0001 : flangeThickPort2;
                 p1.Set(slngFace1toCenter, 0, 0);
-                p2.Set(slngFace1toCenter - diameterPort2 - this.parInsulationThickness, 0, 0);
-                diameter = Math.Max(overallLengthPort2, skeyZPort2) + (this.parInsulationThickness * 2);
+                p2.Set(slngFace1toCenter - flangeThickPort2 - this.parInsulationThickness, 0, 0);
+                diameter = Math.Max(pipeDiamPort2, flangeDiamPort2) + (this.parInsulationThickness * 2);
                 var insPort3 = Graphics3D.CreateCylinder(p1, p2, diameter, true);
                 this.m_Insulation.Outputs.Add("InsulatedPort2", insPort3);
 
-                diameterPort3 = diameterPort3 == 0 ? 0.0001 : diameterPort3;
+                flangeThickPort3 = flangeThickPort3 == 0 ? 0.0001 : flangeThickPort3;
                 // The branch cylinder runs from the run axis out to the branch face at the same
                 // eccentric Z offset.
-                p1.Set(0, 0, (overallLengthPort1 - overallLengthPort3) / 2);
-                p2.Set(0, slngFace2toCenter, (overallLengthPort1 - overallLengthPort3) / 2);
-                diameter = overallLengthPort3 + (this.parInsulationThickness * 2);
+                p1.Set(0, 0, (pipeDiamPort1 - pipeDiamPort3) / 2);
+                p2.Set(0, slngFace2toCenter, (pipeDiamPort1 - pipeDiamPort3) / 2);
+                diameter = pipeDiamPort3 + (this.parInsulationThickness * 2);
                 var insPort4 = Graphics3D.CreateCylinder(p1, p2, diameter, true);
                 this.m_Insulation.Outputs.Add("InsulatedBranch", insPort4);
 
-                p1.Set(0, slngFace2toCenter, (overallLengthPort1 - overallLengthPort3) / 2);
-                p2.Set(0, slngFace2toCenter - diameterPort3 - this.parInsulationThickness, (overallLengthPort1 - overallLengthPort3) / 2);
-                diameter = Math.Max(overallLengthPort3, skeyZPort3) + (this.parInsulationThickness * 2);
+                p1.Set(0, slngFace2toCenter, (pipeDiamPort1 - pipeDiamPort3) / 2);
+                p2.Set(0, slngFace2toCenter - flangeThickPort3 - this.parInsulationThickness, (pipeDiamPort1 - pipeDiamPort3) / 2);
+                diameter = Math.Max(pipeDiamPort3, flangeDiamPort3) + (this.parInsulationThickness * 2);
                 var insPort5 = Graphics3D.CreateCylinder(p1, p2, diameter, true);
                 this.m_Insulation.Outputs.Add("InsulatedPort3", insPort5);
 
