@@ -148,12 +148,12 @@ namespace Valnovex.SP3D.Content.Piping
             //Initialize variables
             double dPipeDiameter = 0;
             double dFlangeDiameter = 0;
-            double dLength = 0;
-            double dEndPrep = 0;
-            double dOffset = 0;
+            double dCptOffset = 0;
+            double dFlangeThickness = 0;
+            double dDepth = 0;
 
             UtilityFunctions.CheckParameterForZeroValues(this, "FacetoFace", "DiscWidth", "DiscDiameter");
-            UtilityFunctions.GetPipingPortData(1, pipeComponent, ref dPipeDiameter, ref dEndPrep, ref dFlangeDiameter, ref dLength, ref dOffset, true);
+            UtilityFunctions.GetPipingPortData(1, pipeComponent, ref dPipeDiameter, ref dFlangeThickness, ref dFlangeDiameter, ref dCptOffset, ref dDepth, true);
 
             // Body and ports span FacetoFace along X, centred on the origin.
             Position pos1 = new Position(-parFacetoFace / 2, 0, 0);
@@ -218,9 +218,9 @@ namespace Valnovex.SP3D.Content.Piping
         {
             double dPipeDiameter = 0;
             double dFlangeDiameter = 0;
-            double dLength = 0;
-            double dEndPrep = 0;
-            double dOffset = 0;
+            double dCptOffset = 0;
+            double dFlangeThickness = 0;
+            double dDepth = 0;
 
             int dIterator;
             Vector circularDisplacement;
@@ -232,10 +232,10 @@ namespace Valnovex.SP3D.Content.Piping
 
             UtilityFunctions.CheckParameterForZeroValues(this, "CouplingWidth", "CouplingOutsideDiameter","BoltLength","NumberOfBolts");
 
-            UtilityFunctions.GetPipingPortData(1, pipeComponent, ref dPipeDiameter, ref dEndPrep, ref dFlangeDiameter, ref dLength, ref dOffset, true);
+            UtilityFunctions.GetPipingPortData(1, pipeComponent, ref dPipeDiameter, ref dFlangeThickness, ref dFlangeDiameter, ref dCptOffset, ref dDepth, true);
             // The same variables are overwritten, so only port 2 data is kept. That data is not
             // used in the code shown.
-            UtilityFunctions.GetPipingPortData(2, pipeComponent, ref dPipeDiameter, ref dEndPrep, ref dFlangeDiameter, ref dLength, ref dOffset, true);
+            UtilityFunctions.GetPipingPortData(2, pipeComponent, ref dPipeDiameter, ref dFlangeThickness, ref dFlangeDiameter, ref dCptOffset, ref dDepth, true);
 
             start = new Position(-parCouplingWidth / 2, 0, 0);
             end = new Position(0, 0, 0);
@@ -527,20 +527,20 @@ namespace Valnovex.SP3D.Content.Piping
             //initialize variables
             double dPipeDiameter1 = 0;
             double dFlangeDiameter1 = 0;
-            double dLength1 = 0;
-            double dEndPrep1 = 0;
-            double dOffset1 = 0;
+            double dCptOffset1 = 0;
+            double dFlangeThickness1 = 0;
+            double dDepth1 = 0;
 
             double dPipeDiameter2 = 0;
             double dFlangeDiameter2 = 0;
-            double dLength2 = 0;
-            double dEndPrep2 = 0;
-            double dOffset2 = 0;
+            double dCptOffset2 = 0;
+            double dFlangeThickness2 = 0;
+            double dDepth2 = 0;
             
             UtilityFunctions.CheckParameterForZeroValues(this, "FacetoFace");
 
-            UtilityFunctions.GetPipingPortData(1, pipeComponent, ref dPipeDiameter1, ref dEndPrep1, ref dFlangeDiameter1, ref dLength1, ref dOffset1, true);
-            UtilityFunctions.GetPipingPortData(2, pipeComponent, ref dPipeDiameter2, ref dEndPrep2, ref dFlangeDiameter2, ref dLength2, ref dOffset2, true);
+            UtilityFunctions.GetPipingPortData(1, pipeComponent, ref dPipeDiameter1, ref dFlangeThickness1, ref dFlangeDiameter1, ref dCptOffset1, ref dDepth1, true);
+            UtilityFunctions.GetPipingPortData(2, pipeComponent, ref dPipeDiameter2, ref dFlangeThickness2, ref dFlangeDiameter2, ref dCptOffset2, ref dDepth2, true);
 
 
             Position origin = new Position();
@@ -574,15 +574,15 @@ namespace Valnovex.SP3D.Content.Piping
             //Initialize variables
             double pipeDiameter1 = 0;
             double flangeDiameter1 = 0;
-            double length1 = 0;
-            double endPrep1 = 0;
-            double offset1 = 0;
+            double cptOffset1 = 0;
+            double flangeThickness1 = 0;
+            double depth1 = 0;
 
             double pipeDiameter2 = 0;
             double flangeDiameter2 = 0;
-            double length2 = 0;
-            double endPrep2 = 0;
-            double offset2 = 0;
+            double cptOffset2 = 0;
+            double flangeThickness2 = 0;
+            double depth2 = 0;
             double upperDiameter;
             double lowerDiameter;
             Position origin;
@@ -592,8 +592,8 @@ namespace Valnovex.SP3D.Content.Piping
 
             UtilityFunctions.CheckParameterForZeroValues(this, "FacetoFace");
 
-            UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiameter1, ref endPrep1, ref flangeDiameter1, ref length1, ref offset1, true);
-            UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiameter2, ref endPrep2, ref flangeDiameter2, ref length2, ref offset2, true);
+            UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiameter1, ref flangeThickness1, ref flangeDiameter1, ref cptOffset1, ref depth1, true);
+            UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiameter2, ref flangeThickness2, ref flangeDiameter2, ref cptOffset2, ref depth2, true);
 
             upperDiameter = Math.Max(pipeDiameter1, flangeDiameter1);
             lowerDiameter = Math.Max(pipeDiameter2, flangeDiameter2);
@@ -629,9 +629,9 @@ namespace Valnovex.SP3D.Content.Piping
             //Initialize variables
             double dPipeDiameter = 0;
             double dFlangeDiameter = 0;
-            double dLength = 0;
-            double dEndPrep = 0;
-            double dOffset = 0;
+            double dCptOffset = 0;
+            double dFlangeThickness = 0;
+            double dDepth = 0;
 
             Projection3d circle1;
             Projection3d circle2;
@@ -640,7 +640,7 @@ namespace Valnovex.SP3D.Content.Piping
             Collection<ICurve> complicatedCurve;
 
             UtilityFunctions.CheckParameterForZeroValues(this, "CouplingLength","BoltLength","BoltDiameter","CouplingOutsideDiameter","CouplingWidth");
-            UtilityFunctions.GetPipingPortData(1, pipeComponent, ref dPipeDiameter, ref dEndPrep, ref dFlangeDiameter, ref dLength, ref dOffset, true);
+            UtilityFunctions.GetPipingPortData(1, pipeComponent, ref dPipeDiameter, ref dFlangeThickness, ref dFlangeDiameter, ref dCptOffset, ref dDepth, true);
 
             double boltEarBase = 0.8 * parCouplingOutsideDiameter;
 			// Coupling body profile, drawn in the XY plane.
