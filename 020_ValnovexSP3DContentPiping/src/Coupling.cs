@@ -104,30 +104,30 @@ namespace Valnovex.SP3D.Content.Piping
 		{
 			try
 			{
-				double a = 0, end1DiameterAtFace = 0, end2DiameterAtFace = 0, insulationDiameter = 0, flowDia = 0;
-				UtilityFunctions.GetPipingPortData(1, pipeComponent, ref a, ref end1DiameterAtFace, ref insulationDiameter, ref end2DiameterAtFace, ref flowDia, true);
+				double pipeDiam = 0, flangeThick = 0, cptOffset = 0, flangeDiam = 0, depth = 0;
+				UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth, true);
 
-				// The middle arc spans FacetoFace minus twice flowDia. For example, 0.1 - 2*0.01
+				// The middle arc spans FacetoFace minus twice depth. For example, 0.1 - 2*0.01
 				// gives 0.08.
-				double effectiveFacetoFace = parFacetoFace - (2.0 * flowDia);
+				double effectiveFacetoFace = parFacetoFace - (2.0 * depth);
 
 				Collection<Position> cutProfilePoints = new Collection<Position>();
-				// tempVar is half the radial gap between insulationDiameter and a. Adding it to
-				// a/2 puts the profile at the average of the two radii.
-				double tempVar = System.Math.Abs(insulationDiameter - a) / 2;
-				cutProfilePoints.Add(new Position((-1.00) * parFacetoFace / 2, (a / 2) + tempVar, 0));
+				// tempVar is half the radial gap between flangeDiam and pipeDiam. Adding it
+				// to pipeDiam/2 puts the profile at the average of the two radii.
+				double tempVar = System.Math.Abs(flangeDiam - pipeDiam) / 2;
+				cutProfilePoints.Add(new Position((-1.00) * parFacetoFace / 2, (pipeDiam / 2) + tempVar, 0));
 				// Each end bead is an arc rising 5% of FacetoFace and spanning 10% of it.
 				double tempVar2 = 0.05 * parFacetoFace;
-				cutProfilePoints.Add(new Position((-1.00) * parFacetoFace / 2 + tempVar2, (a / 2) + tempVar + tempVar2, 0));
-				cutProfilePoints.Add(new Position((-1.00) * parFacetoFace / 2 + 2 * tempVar2, (a / 2) + tempVar, 0));
-				cutProfilePoints.Add(new Position((-1.00) * effectiveFacetoFace / 2, (a / 2) + tempVar, 0));
+				cutProfilePoints.Add(new Position((-1.00) * parFacetoFace / 2 + tempVar2, (pipeDiam / 2) + tempVar + tempVar2, 0));
+				cutProfilePoints.Add(new Position((-1.00) * parFacetoFace / 2 + 2 * tempVar2, (pipeDiam / 2) + tempVar, 0));
+				cutProfilePoints.Add(new Position((-1.00) * effectiveFacetoFace / 2, (pipeDiam / 2) + tempVar, 0));
 				// The middle arc dips toward the axis by 0.3 times effectiveFacetoFace. This gives
 				// the waisted shape of this variant.
-				cutProfilePoints.Add(new Position(0, (a / 2) + tempVar - (effectiveFacetoFace * 0.3), 0));
-				cutProfilePoints.Add(new Position(effectiveFacetoFace / 2, (a / 2) + tempVar, 0));
-				cutProfilePoints.Add(new Position(parFacetoFace / 2 - (2 * tempVar2), (a / 2) + tempVar, 0));
-				cutProfilePoints.Add(new Position(parFacetoFace / 2 - tempVar2, (a / 2) + tempVar + tempVar2, 0));
-				cutProfilePoints.Add(new Position(parFacetoFace / 2, (a / 2) + tempVar, 0));
+				cutProfilePoints.Add(new Position(0, (pipeDiam / 2) + tempVar - (effectiveFacetoFace * 0.3), 0));
+				cutProfilePoints.Add(new Position(effectiveFacetoFace / 2, (pipeDiam / 2) + tempVar, 0));
+				cutProfilePoints.Add(new Position(parFacetoFace / 2 - (2 * tempVar2), (pipeDiam / 2) + tempVar, 0));
+				cutProfilePoints.Add(new Position(parFacetoFace / 2 - tempVar2, (pipeDiam / 2) + tempVar + tempVar2, 0));
+				cutProfilePoints.Add(new Position(parFacetoFace / 2, (pipeDiam / 2) + tempVar, 0));
 
 				//Build the graph.
 				Arc3d curve1 = Graphics3D.CreateArc(cutProfilePoints[0], cutProfilePoints[1], cutProfilePoints[2]);
@@ -162,41 +162,41 @@ namespace Valnovex.SP3D.Content.Piping
 				Position insulationPortPosition2 = new Position((parFacetoFace / 2) + parInsulationThickness, 0, 0);
 				// tempVar is recomputed here for the insulation diameter. tempVar2 still holds
 				// 0.05*FacetoFace from the profile, so the insulation clears the end beads.
-				tempVar = 0.025 * a;
-				tempVar2 = System.Math.Max(insulationDiameter, a) + (2 * parInsulationThickness) + (2 * (tempVar + tempVar2));
+				tempVar = 0.025 * pipeDiam;
+				tempVar2 = System.Math.Max(flangeDiam, pipeDiam) + (2 * parInsulationThickness) + (2 * (tempVar + tempVar2));
 				Projection3d insulation = Graphics3D.CreateCylinder(insulationPortPosition1, insulationPortPosition2, tempVar2, true);
 				m_Insulation.Outputs.Add("InsulatedBody", insulation);
 
 				//Insulation for the PNoz1 face.
-				if (!UtilityFunctions.CompareDoubleLessThanOrEqualTo(end1DiameterAtFace, 0))
+				if (!UtilityFunctions.CompareDoubleLessThanOrEqualTo(flangeThick, 0))
 				{
 					insulationPortPosition1.Set((-1.00) * parFacetoFace / 2, 0, 0);
-					insulationPortPosition2.Set((-1 * parFacetoFace / 2) + (end1DiameterAtFace + parInsulationThickness), 0, 0);
+					insulationPortPosition2.Set((-1 * parFacetoFace / 2) + (flangeThick + parInsulationThickness), 0, 0);
 
 					// If the port insulation would reach past the center, it is stopped at the
 					// origin.
-					if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(parFacetoFace / 2, end1DiameterAtFace + parInsulationThickness))
+					if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(parFacetoFace / 2, flangeThick + parInsulationThickness))
 					{
 						insulationPortPosition2.Set(0, 0, 0);
 					}
 
-					Projection3d insulationPort1 = Graphics3D.CreateCylinder(insulationPortPosition1, insulationPortPosition2, insulationDiameter + (2 * parInsulationThickness), true);
+					Projection3d insulationPort1 = Graphics3D.CreateCylinder(insulationPortPosition1, insulationPortPosition2, flangeDiam + (2 * parInsulationThickness), true);
 					m_Insulation.Outputs.Add("InsPNoz1", insulationPort1);
 				}
 
 				//Insulation for the PNoz2 face.
-				UtilityFunctions.GetPipingPortData(2, pipeComponent, ref a, ref end1DiameterAtFace, ref insulationDiameter, ref end2DiameterAtFace, ref flowDia, true);
+				UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth, true);
 				// This uses an equality test, while port 1 uses less-than-or-equal, so a negative
-				// end1DiameterAtFace still produces port 2 insulation.
-				if (UtilityFunctions.CompareDoubleEqualTo(end1DiameterAtFace, 0) == false)
+				// flangeThick still produces port 2 insulation.
+				if (UtilityFunctions.CompareDoubleEqualTo(flangeThick, 0) == false)
 				{
 					insulationPortPosition1.Set(parFacetoFace / 2, 0, 0);
-					insulationPortPosition2.Set((parFacetoFace / 2) - (end1DiameterAtFace + parInsulationThickness), 0, 0);
-					if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(parFacetoFace / 2, end1DiameterAtFace + parInsulationThickness))
+					insulationPortPosition2.Set((parFacetoFace / 2) - (flangeThick + parInsulationThickness), 0, 0);
+					if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(parFacetoFace / 2, flangeThick + parInsulationThickness))
 					{
 						insulationPortPosition2.Set(0, 0, 0);
 					}
-					Projection3d insulationPort2 = Graphics3D.CreateCylinder(insulationPortPosition1, insulationPortPosition2, insulationDiameter + (2 * parInsulationThickness), true);
+					Projection3d insulationPort2 = Graphics3D.CreateCylinder(insulationPortPosition1, insulationPortPosition2, flangeDiam + (2 * parInsulationThickness), true);
 					m_Insulation.Outputs.Add("InsPNoz2", insulationPort2);
 				}
 			}
@@ -243,42 +243,43 @@ namespace Valnovex.SP3D.Content.Piping
 
 				Position point1 = new Position();
 				Position point2 = new Position();
-				double a = 0, end1DiameterAtFace = 0, end2DiameterAtFace = 0, insulationDiameter = 0, flowDia = 0;
-				// port1Dia uses the port's insulation diameter when it is positive and falls back
-				// to a when it is zero or negative.
-				UtilityFunctions.GetPipingPortData(1, pipeComponent, ref a, ref end1DiameterAtFace, ref insulationDiameter, ref end2DiameterAtFace, ref flowDia, true);
-				double port1Dia = insulationDiameter;
-				if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(insulationDiameter, 0))
+				double pipeDiam = 0, flangeThick = 0, cptOffset = 0, flangeDiam = 0, depth = 0;
+				// port1Dia uses the port's flange diameter when it is positive and falls back
+				// to pipeDiam when it is zero or negative.
+				UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth, true);
+				double port1Dia = flangeDiam;
+				if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(flangeDiam, 0))
 				{
-					port1Dia = a;
+					port1Dia = pipeDiam;
 				}
 
-				// This second call overwrites a, end1DiameterAtFace, insulationDiameter and
-				// flowDia with port 2 data. Later code that needs port 1 values must read them
+				// This second call overwrites pipeDiam, flangeThick, flangeDiam and
+				// depth with port 2 data. Later code that needs port 1 values must read them
 				// again.
-				UtilityFunctions.GetPipingPortData(2, pipeComponent, ref a, ref end1DiameterAtFace, ref insulationDiameter, ref end2DiameterAtFace, ref flowDia, true);
-				double port2Dia = insulationDiameter;
-				if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(insulationDiameter, 0))
+				UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth, true);
+				double port2Dia = flangeDiam;
+				if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(flangeDiam, 0))
 				{
-					port2Dia = a;
+					port2Dia = pipeDiam;
 				}
 				double largerDia = System.Math.Max(port1Dia, port2Dia);
 
 				if (partDataBasis == 420)
 				{
-					// Port 1 data is read again because the call at 233 left port 2 values in a.
-					UtilityFunctions.GetPipingPortData(1, pipeComponent, ref a, ref end1DiameterAtFace, ref insulationDiameter, ref end2DiameterAtFace, ref flowDia, true);
+					// Port 1 data is read again because the call at 233 left port 2 values in
+					// pipeDiam.
+					UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth, true);
 					Collection<Position> cutProfilePoints = new Collection<Position>();
 					cutProfilePoints.Add(new Position((-1.00) * parFacetoFace / 2, 0, 0));
-					cutProfilePoints.Add(new Position((-1.00) * parFacetoFace / 2, a / 2, 0));
-					// The profile steps up from a/2 to 0.6a over the middle 60% of FacetoFace and
-					// is revolved about X. The end sections keep radius a/2 over the outer 20% on
-					// each side.
-					cutProfilePoints.Add(new Position((-0.30) * parFacetoFace, a / 2, 0));
-					cutProfilePoints.Add(new Position((-0.30) * parFacetoFace, 0.6 * a, 0));
-					cutProfilePoints.Add(new Position((0.3) * parFacetoFace, 0.6 * a, 0));
-					cutProfilePoints.Add(new Position((0.3) * parFacetoFace, a / 2, 0));
-					cutProfilePoints.Add(new Position(parFacetoFace / 2, a / 2, 0));
+					cutProfilePoints.Add(new Position((-1.00) * parFacetoFace / 2, pipeDiam / 2, 0));
+					// The profile steps up from pipeDiam/2 to 0.6 pipeDiam over the middle 60% of
+					// FacetoFace and is revolved about X. The end sections keep radius pipeDiam/2
+					// over the outer 20% on each side.
+					cutProfilePoints.Add(new Position((-0.30) * parFacetoFace, pipeDiam / 2, 0));
+					cutProfilePoints.Add(new Position((-0.30) * parFacetoFace, 0.6 * pipeDiam, 0));
+					cutProfilePoints.Add(new Position((0.3) * parFacetoFace, 0.6 * pipeDiam, 0));
+					cutProfilePoints.Add(new Position((0.3) * parFacetoFace, pipeDiam / 2, 0));
+					cutProfilePoints.Add(new Position(parFacetoFace / 2, pipeDiam / 2, 0));
 					cutProfilePoints.Add(new Position(parFacetoFace / 2, 0, 0));
 
 					LineString3d profileLineString = Graphics3D.CreateLineString(cutProfilePoints);
@@ -295,11 +296,11 @@ namespace Valnovex.SP3D.Content.Piping
 				}
 				else if (partDataBasis == 2107)
 				{
-					// The body runs flowDia past each port position, so with SeattoSeat 0.1 and
-					// flowDia 0.01 it spans x = -0.06 to 0.06 while the ports sit at ±0.05.
-					point1.Set((-1.00) * facetoCenter - flowDia, 0, 0);
-					point2.Set(face1ToCenter + flowDia, 0, 0);
-					Projection3d cylinder = Graphics3D.CreateCylinder(point1, point2, a, true);
+					// The body runs depth past each port position, so with SeattoSeat 0.1 and
+					// depth 0.01 it spans x = -0.06 to 0.06 while the ports sit at ±0.05.
+					point1.Set((-1.00) * facetoCenter - depth, 0, 0);
+					point2.Set(face1ToCenter + depth, 0, 0);
+					Projection3d cylinder = Graphics3D.CreateCylinder(point1, point2, pipeDiam, true);
 					m_Physical.Outputs.Add("Body", cylinder);
 				}
 
@@ -348,17 +349,17 @@ namespace Valnovex.SP3D.Content.Piping
 				}
 				if (partDataBasis == 420)
 				{
-					UtilityFunctions.GetPipingPortData(1, pipeComponent, ref a, ref end1DiameterAtFace, ref insulationDiameter, ref end2DiameterAtFace, ref flowDia, true);
+					UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth, true);
 					point1.Set((-1.00) * parFacetoCenter, 0, 0);
 					point2.Set(parFace1toCenter, 0, 0);
 					double largeDiaWithIns = System.Math.Max(port1Dia, port2Dia) + (2 * parInsulationThickness);
 
-					// For basis 420 the insulation diameter is raised to at least 1.2a, the same
-					// as the body's widest radius of 0.6a. This keeps the insulation from being
-					// thinner than the body.
-					if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(largeDiaWithIns, 1.2 * a))
+					// For basis 420 the insulation diameter is raised to at least 1.2 pipeDiam, the
+					// same as the body's widest radius of 0.6 pipeDiam. This keeps the insulation
+					// from being thinner than the body.
+					if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(largeDiaWithIns, 1.2 * pipeDiam))
 					{
-						largeDiaWithIns = 1.2 * a;
+						largeDiaWithIns = 1.2 * pipeDiam;
 					}
 					Projection3d insCyl = Graphics3D.CreateCylinder(point1, point2, largeDiaWithIns, true);
 					m_Insulation.Outputs.Add("InsulatedBody", insCyl);
@@ -367,15 +368,15 @@ namespace Valnovex.SP3D.Content.Piping
 				{
 					double lengthToOutDia, outDiaAtLend;
 
-					UtilityFunctions.GetPipingPortData(1, pipeComponent, ref a, ref end1DiameterAtFace, ref insulationDiameter, ref end2DiameterAtFace, ref flowDia, true);
+					UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth, true);
 					// lengthToOutDia is the distance from the center to the port 1 end of the
-					// body, using port 1's flowDia.
-					lengthToOutDia = facetoCenter + flowDia;
+					// body, using port 1's depth.
+					lengthToOutDia = facetoCenter + depth;
 
-					UtilityFunctions.GetPipingPortData(2, pipeComponent, ref a, ref end1DiameterAtFace, ref insulationDiameter, ref end2DiameterAtFace, ref flowDia, true);
-					// This uses facetoCenter, not face1ToCenter, with port 2's flowDia. The two
+					UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth, true);
+					// This uses facetoCenter, not face1ToCenter, with port 2's depth. The two
 					// are equal for this basis because both are SeattoSeat / 2.
-					outDiaAtLend = facetoCenter + flowDia;
+					outDiaAtLend = facetoCenter + depth;
 
 					double insDia, tempIThickPort1, tempIThickPort2;
 					GetInsDiaAndThick(1, pipeComponent, out insDia, out tempIThickPort1, parInsulationThickness);
@@ -396,16 +397,16 @@ namespace Valnovex.SP3D.Content.Piping
 					insCylinder = Graphics3D.CreateCylinder(point1, point2, insDia, true);
 					m_Insulation.Outputs.Add("InsPort2", insCylinder);
 
-					double insulationDep = a + 2 * parInsulationThickness;
-					// The body insulation diameter is limited to 2a. For example, with a 0.05 and
-					// a thickness 0.04, 0.13 becomes 0.10.
-					insulationDep = (UtilityFunctions.CompareDoubleGreaterThan(insulationDep, 2 * a)) ? 2 * a : insulationDep;
+					double insulationDep = pipeDiam + 2 * parInsulationThickness;
+					// The body insulation diameter is limited to 2 pipeDiam. For example, with
+					// pipeDiam 0.05 and a thickness 0.04, 0.13 becomes 0.10.
+					insulationDep = (UtilityFunctions.CompareDoubleGreaterThan(insulationDep, 2 * pipeDiam)) ? 2 * pipeDiam : insulationDep;
 
-					// end1DiameterAtFace now holds port 2 data from the call at 334 and is used
+					// flangeThick now holds port 2 data from the call at 334 and is used
 					// for both ends. The body insulation is shortened by that amount at each end,
 					// which leaves room for the port insulation pieces.
-					point1.Set((-1) * facetoCenter - flowDia + end1DiameterAtFace, 0, 0);
-					point2.Set(face1ToCenter + flowDia - end1DiameterAtFace, 0, 0);
+					point1.Set((-1) * facetoCenter - depth + flangeThick, 0, 0);
+					point2.Set(face1ToCenter + depth - flangeThick, 0, 0);
 					insCylinder = Graphics3D.CreateCylinder(point1, point2, insulationDep, true);
 					m_Insulation.Outputs.Add("InsulatedBody", insCylinder);
 				}
@@ -423,29 +424,29 @@ namespace Valnovex.SP3D.Content.Piping
 				// CouplingLength is checked for zero before the body is sized from it.
 				UtilityFunctions.CheckAllParametersForZeroValues(this, "CouplingLength");
 
-				double a = 0, end1DiameterAtFace = 0, end2DiameterAtFace = 0, insulationDiameter = 0, flowDia = 0;
+				double pipeDiam = 0, flangeThick = 0, cptOffset = 0, flangeDiam = 0, depth = 0;
 				double tempVar2;
-				UtilityFunctions.GetPipingPortData(1, pipeComponent, ref a, ref end1DiameterAtFace, ref insulationDiameter, ref end2DiameterAtFace, ref flowDia, true);
+				UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth, true);
 
 				Position port1Position = new Position((-1.00) * parCouplingLength / 2, 0, 0);
 				Position port2Position = new Position(parCouplingLength / 2, 0, 0);
 
 				//The body_1 is a cylinder ending with nozzle 1, base port.
-				Projection3d cylinder = Graphics3D.CreateCylinder(port1Position, port2Position, 1.1 * a, true);
+				Projection3d cylinder = Graphics3D.CreateCylinder(port1Position, port2Position, 1.1 * pipeDiam, true);
 				m_Physical.Outputs.Add("Body", cylinder);
 
 				//Create insulated body.
-				cylinder = Graphics3D.CreateCylinder(port1Position, port2Position, (1.1 * a) + (2 * parInsulationThickness), true);
+				cylinder = Graphics3D.CreateCylinder(port1Position, port2Position, (1.1 * pipeDiam) + (2 * parInsulationThickness), true);
 				m_Insulation.Outputs.Add("InsulatedBody", cylinder);
 
-				//Both the logic for parameter A is same, checking for insulationDiameter and determining the coupling ring diameter.
-				if (UtilityFunctions.CompareDoubleEqualTo(insulationDiameter, 0))
+				//Both the logic for parameter A is same, checking for flangeDiam and determining the coupling ring diameter.
+				if (UtilityFunctions.CompareDoubleEqualTo(flangeDiam, 0))
 				{
-					tempVar2 = 1.3 * a;
+					tempVar2 = 1.3 * pipeDiam;
 				}
 				else
 				{
-					tempVar2 = (insulationDiameter + a) / 2;
+					tempVar2 = (flangeDiam + pipeDiam) / 2;
 				}
 
 				// Each ring is 5% of CouplingLength wide, centered at ±A/2. For example, A 0.2 and
@@ -469,18 +470,18 @@ namespace Valnovex.SP3D.Content.Piping
 
 				// The ring insulation below is sized from port 2 data, while the physical rings
 				// used port 1 data.
-				UtilityFunctions.GetPipingPortData(2, pipeComponent, ref a, ref end1DiameterAtFace, ref insulationDiameter, ref end2DiameterAtFace, ref flowDia, true);
+				UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth, true);
 
 				port = Valnovex.SP3D.CommonSymbolFunctions.PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 2, new Position(parCouplingLength / 2, 0, 0), new Vector(1, 0, 0), true, true);
 				m_Physical.Outputs.Add("PNoz2", port);
 
-				if (UtilityFunctions.CompareDoubleEqualTo(insulationDiameter, 0))
+				if (UtilityFunctions.CompareDoubleEqualTo(flangeDiam, 0))
 				{
-					tempVar2 = 1.3 * a + 2 * parInsulationThickness;
+					tempVar2 = 1.3 * pipeDiam + 2 * parInsulationThickness;
 				}
 				else
 				{
-					tempVar2 = (insulationDiameter + a) / 2 + 2 * parInsulationThickness;
+					tempVar2 = (flangeDiam + pipeDiam) / 2 + 2 * parInsulationThickness;
 				}
 
 				// Each ring's insulation extends by one insulation thickness on each side, both
@@ -525,29 +526,29 @@ namespace Valnovex.SP3D.Content.Piping
 		{
 			try
 			{
-				double a = 0, end1DiameterAtFace = 0, end2DiameterAtFace = 0, insulationDiameter = 0, flowDia = 0;
+				double pipeDiam = 0, flangeThick = 0, cptOffset = 0, flangeDiam = 0, depth = 0;
 				double tempVar2 = 0;
-				UtilityFunctions.GetPipingPortData(1, pipeComponent, ref a, ref end1DiameterAtFace, ref insulationDiameter, ref end2DiameterAtFace, ref flowDia, true);
+				UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth, true);
 
 				Position port1Position = new Position((-1.00) * parCouplingLength / 2, 0, 0);
 				Position port2Position = new Position(parCouplingLength / 2, 0, 0);
 
 				//The body_1 is a cylinder ending with nozzle 1, base port.
-				Projection3d cylinder = Graphics3D.CreateCylinder(port1Position, port2Position, 1.1 * a, true);
+				Projection3d cylinder = Graphics3D.CreateCylinder(port1Position, port2Position, 1.1 * pipeDiam, true);
 				m_Physical.Outputs.Add("Body", cylinder);
 
 				//Create insulated body.
-				cylinder = Graphics3D.CreateCylinder(port1Position, port2Position, (1.1 * a) + (2 * parInsulationThickness), true);
+				cylinder = Graphics3D.CreateCylinder(port1Position, port2Position, (1.1 * pipeDiam) + (2 * parInsulationThickness), true);
 				m_Insulation.Outputs.Add("InsulatedBody", cylinder);
 
-				//Both the logic for parameter A is same, checking for insulationDiameter and determining the coupling ring diameter.
-				if (UtilityFunctions.CompareDoubleEqualTo(insulationDiameter, 0))
+				//Both the logic for parameter A is same, checking for flangeDiam and determining the coupling ring diameter.
+				if (UtilityFunctions.CompareDoubleEqualTo(flangeDiam, 0))
 				{
-					tempVar2 = 1.3 * a;
+					tempVar2 = 1.3 * pipeDiam;
 				}
 				else
 				{
-					tempVar2 = (insulationDiameter + a) / 2;
+					tempVar2 = (flangeDiam + pipeDiam) / 2;
 				}
 
 				// Basis 3131 places the rings at fixed fractions of CouplingLength and does not
@@ -568,18 +569,18 @@ namespace Valnovex.SP3D.Content.Piping
 				PipeNozzle port = Valnovex.SP3D.CommonSymbolFunctions.PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 1, new Position((-1.00) * parCouplingLength / 2, 0, 0), new Vector((-1.00), 0, 0), true, true);
 				m_Physical.Outputs.Add("PNoz1", port);
 
-				UtilityFunctions.GetPipingPortData(2, pipeComponent, ref a, ref end1DiameterAtFace, ref insulationDiameter, ref end2DiameterAtFace, ref flowDia, true);
+				UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth, true);
 
 				port = Valnovex.SP3D.CommonSymbolFunctions.PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 2, new Position(parCouplingLength / 2, 0, 0), new Vector(1, 0, 0), true, true);
 				m_Physical.Outputs.Add("PNoz2", port);
 
-				if (UtilityFunctions.CompareDoubleEqualTo(insulationDiameter, 0))
+				if (UtilityFunctions.CompareDoubleEqualTo(flangeDiam, 0))
 				{
-					tempVar2 = 1.3 * a + 2 * parInsulationThickness;
+					tempVar2 = 1.3 * pipeDiam + 2 * parInsulationThickness;
 				}
 				else
 				{
-					tempVar2 = (insulationDiameter + a) / 2 + 2 * parInsulationThickness;
+					tempVar2 = (flangeDiam + pipeDiam) / 2 + 2 * parInsulationThickness;
 				}
 
 				// The insulation widens each ring by one thickness toward both ends. For ring 2
@@ -621,26 +622,26 @@ namespace Valnovex.SP3D.Content.Piping
 		}
 
 		/// <summary>
-		/// Returns the port's insulation diameter, which is the larger of a and insulationDiameter
+		/// Returns the port's insulation diameter, which is the larger of pipeDiam and flangeDiam
 		/// plus two thicknesses, and the length of the insulation piece at the port face.
 		/// </summary>
 		private void GetInsDiaAndThick(int portIndex, PipeComponent pipeComponent, out double insDia, out double insPortThick, double insulationThick)
 		{
 			try
 			{
-				double a = 0, end1DiameterAtFace = 0, insulationDiameter = 0, end2DiameterAtFace = 0, flowDia = 0;
+				double pipeDiam = 0, flangeThick = 0, flangeDiam = 0, cptOffset = 0, depth = 0;
 				
-				UtilityFunctions.GetPipingPortData(portIndex, pipeComponent, ref a, ref end1DiameterAtFace, ref insulationDiameter, ref end2DiameterAtFace, ref flowDia, true);
-				insDia = System.Math.Max(a, insulationDiameter) + (2 * insulationThick);
-				// When the face length is zero, a length of 0.0001 is used instead, so the port
-				// insulation cylinder always has some length.
-				if (UtilityFunctions.CompareDoubleEqualTo(end1DiameterAtFace, 0))
+				UtilityFunctions.GetPipingPortData(portIndex, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth, true);
+				insDia = System.Math.Max(pipeDiam, flangeDiam) + (2 * insulationThick);
+				// When the flange thickness is zero, a length of 0.0001 is used instead, so the
+				// port insulation cylinder always has some length.
+				if (UtilityFunctions.CompareDoubleEqualTo(flangeThick, 0))
 				{
 					insPortThick = 0.0001;
 				}
 				else
 				{
-					insPortThick = end1DiameterAtFace + insulationThick;
+					insPortThick = flangeThick + insulationThick;
 				}
 			}
 			catch (Exception ex)
