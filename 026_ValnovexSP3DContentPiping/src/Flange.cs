@@ -186,17 +186,17 @@ namespace Valnovex.SP3D.Content.Piping
                     willCalculateOffsets = true;
                 }
 
-                double port1Rotation = 0, h1 = 0, h2 = 0, h3 = 0, h4 = 0, h5 = 0, h6 = 0, h7 = 0, h8 = 0, hubDia = 0, hubRadius = 0;
+                double pipeDiam1 = 0, flangeThick1 = 0, flangeDiam1 = 0, cptOffset1 = 0, depth1 = 0, pipeDiam2 = 0, flangeThick2 = 0, cptOffset2 = 0, depth2 = 0, hubDia = 0, hubRadius = 0;
                 //Need to get flange port data with offset in the case of latest reference data where port2 outside diameter is not accurate. 
                 //Check CR-207732
                 Part part = (Part)pipingPart;
-                // The ref slots are positional. Here the second and third slots are named h1 and
-                // h2, while the other PDB methods name the same slots h2 and h1, so equal names do
-                // not mean equal data across methods.
-                UtilityFunctions.GetPipingPortData(1, part, ref port1Rotation, ref h1, ref h2, ref h3, ref h4, willCalculateOffsets);
+                // The ref slots are positional: pipe diameter, flange thickness, flange diameter,
+                // connect-point offset and depth. Every PDB method names them the same way, by
+                // what they hold and by port.
+                UtilityFunctions.GetPipingPortData(1, part, ref pipeDiam1, ref flangeThick1, ref flangeDiam1, ref cptOffset1, ref depth1, willCalculateOffsets);
                 // The third slot of port 2 is named hubDia here. Its value drives the hub radius
                 // and decides whether InsPort2 is drawn.
-                UtilityFunctions.GetPipingPortData(2, part, ref h5, ref h6, ref hubDia, ref h7, ref h8, willCalculateOffsets);
+                UtilityFunctions.GetPipingPortData(2, part, ref pipeDiam2, ref flangeThick2, ref hubDia, ref cptOffset2, ref depth2, willCalculateOffsets);
 
                 if (partDataBasis == 15 || partDataBasis == 20)
                 {
@@ -209,9 +209,9 @@ namespace Valnovex.SP3D.Content.Piping
                         if (UtilityFunctions.CompareDoubleEqualTo(hubDia, 0))
                         {
                             // A zero hub diameter falls back to 1.2 times the port 2 value.
-                            // Example: h5 = 0.1 gives 0.12 and a radius of 0.06.
-                            parHubDiameter = 1.2 * h5;
-                            hubRadius = 0.6 * h5;
+                            // Example: pipeDiam2 = 0.1 gives 0.12 and a radius of 0.06.
+                            parHubDiameter = 1.2 * pipeDiam2;
+                            hubRadius = 0.6 * pipeDiam2;
                         }
                         else
                         {
@@ -221,32 +221,32 @@ namespace Valnovex.SP3D.Content.Piping
                     }
                     else
                     {
-                        parHubDiameter = h5;
-                        hubRadius = h5 / 2;
+                        parHubDiameter = pipeDiam2;
+                        hubRadius = pipeDiam2 / 2;
                     }
                 }
                 else
                 {
                     // Outside 15/20 the hub diameter comes from the input. It is defaulted when
-                    // zero and then clamped so it is never wider than h2.
+                    // zero and then clamped so it is never wider than flangeDiam1.
                     if (UtilityFunctions.CompareDoubleEqualTo(parHubDiameter, 0))
                     {
-                        parHubDiameter = 1.2 * h5;
+                        parHubDiameter = 1.2 * pipeDiam2;
                     }
-                    if (UtilityFunctions.CompareDoubleGreaterThan(parHubDiameter, h2))
+                    if (UtilityFunctions.CompareDoubleGreaterThan(parHubDiameter, flangeDiam1))
                     {
-                        // Example: h2 = 0.11, h5 = 0.1 and an input of 0.12 gives (0.11 + 0.1) / 2
-                        // = 0.105.
-                        parHubDiameter = (h2 + h5) / 2;
+                        // Example: flangeDiam1 = 0.11, pipeDiam2 = 0.1 and an input of 0.12 gives
+                        // (0.11 + 0.1) / 2 = 0.105.
+                        parHubDiameter = (flangeDiam1 + pipeDiam2) / 2;
                     }
                     // The small-end radius uses the port 2 data, not the clamped input, taking the
-                    // larger of hubDia and h5.
-                    hubRadius = System.Math.Max(hubDia / 2, h5 / 2);
+                    // larger of hubDia and pipeDiam2.
+                    hubRadius = System.Math.Max(hubDia / 2, pipeDiam2 / 2);
                 }
 
-                // The cone runs from the end of port 1 (h1) to the port 2 face. It has the hub
-                // radius at the h1 end and hubRadius at the far end.
-                Cone3d cone = Graphics3D.CreateCone(new Position(h1, 0, 0), new Position(parFacetoFace, 0, 0), parHubDiameter / 2, hubRadius, true);
+                // The cone runs from the end of port 1 (flangeThick1) to the port 2 face. It has
+                // the hub radius at the flangeThick1 end and hubRadius at the far end.
+                Cone3d cone = Graphics3D.CreateCone(new Position(flangeThick1, 0, 0), new Position(parFacetoFace, 0, 0), parHubDiameter / 2, hubRadius, true);
                 m_Physical.Outputs["ConicalHub"] = cone;
 
                 //
@@ -264,7 +264,7 @@ namespace Valnovex.SP3D.Content.Piping
                 //
                 // Insulation Cone
                 //
-                Cone3d insulatedCone = Graphics3D.CreateCone(new Position(h1, 0, 0), new Position(parFacetoFace, 0, 0), parHubDiameter / 2 + parInsulationThickness, hubRadius + parInsulationThickness, true);
+                Cone3d insulatedCone = Graphics3D.CreateCone(new Position(flangeThick1, 0, 0), new Position(parFacetoFace, 0, 0), parHubDiameter / 2 + parInsulationThickness, hubRadius + parInsulationThickness, true);
                 m_Insulation.Outputs["ConicalHubIns"] = insulatedCone;
 
                 //
@@ -282,9 +282,9 @@ namespace Valnovex.SP3D.Content.Piping
                     double width = drillingTemplatePatternData.Width;
                     double offset = drillingTemplatePatternData.Offset;
 
-                    // The body starts behind port 1 by h3, so it begins at X = -h3 instead of at
-                    // the face.
-                    double insulatedXPos = -h3;
+                    // The body starts behind port 1 by cptOffset1, so it begins at X = -cptOffset1
+                    // instead of at the face.
+                    double insulatedXPos = -cptOffset1;
 
                     SymbolGeometryHelper helper = new SymbolGeometryHelper();
                     Vector normal = new Vector(1, 0, 0);
@@ -294,10 +294,11 @@ namespace Valnovex.SP3D.Content.Piping
                     // lengths run along the pipe axis.
                     helper.SetOrientation(normal, direction);
 
-                    double insulatedDia = h2 + (2 * parInsulationThickness);
-                    // Example: h1 = 0.02, insulation 0.025, h3 = 0.003 gives 0.048. The next step
-                    // caps it at the face-to-face length so it cannot run past port 2.
-                    double insulatedLength = h1 + parInsulationThickness + h3;
+                    double insulatedDia = flangeDiam1 + (2 * parInsulationThickness);
+                    // Example: flangeThick1 = 0.02, insulation 0.025, cptOffset1 = 0.003 gives
+                    // 0.048. The next step caps it at the face-to-face length so it cannot run past
+                    // port 2.
+                    double insulatedLength = flangeThick1 + parInsulationThickness + cptOffset1;
                     if (UtilityFunctions.CompareDoubleGreaterThan(insulatedLength, parFacetoFace))
                     {
                         insulatedLength = parFacetoFace;
@@ -318,20 +319,21 @@ namespace Valnovex.SP3D.Content.Piping
                     }
                     else if (drillingTemplatePattern == DrillingTemplatePatternType.TypeVI)
                     {
-                        // Y is the midpoint of -h2/2 and length/2 + offset, and the box height is
-                        // their distance plus insulation on both sides. Example: h2 = 0.3, length
-                        // = 0.2, offset = 0.05 gives a span of -0.15 to 0.15 and a midpoint of 0.
-                        helper.ActivePosition = new Position(insulatedXPos, (-h2 / 2 + (length / 2 + offset)) / 2, 0);
-                        BusinessObject boInsulatedBody = helper.CreateBox(null, insulatedLength, h2 / 2 + (length / 2 + offset) + (2 * parInsulationThickness), insulatedDia);
+                        // Y is the midpoint of -flangeDiam1/2 and length/2 + offset, and the box
+                        // height is their distance plus insulation on both sides. Example:
+                        // flangeDiam1 = 0.3, length = 0.2, offset = 0.05 gives a span of -0.15 to
+                        // 0.15 and a midpoint of 0.
+                        helper.ActivePosition = new Position(insulatedXPos, (-flangeDiam1 / 2 + (length / 2 + offset)) / 2, 0);
+                        BusinessObject boInsulatedBody = helper.CreateBox(null, insulatedLength, flangeDiam1 / 2 + (length / 2 + offset) + (2 * parInsulationThickness), insulatedDia);
                         m_Insulation.Outputs["InsulatedBody"] = boInsulatedBody;
                     }
                     else if (drillingTemplatePattern == DrillingTemplatePatternType.TypeVII)//Oval
                     {
                         helper.ActivePosition = new Position(insulatedXPos, 0, 0);
                         // The depth grows with the width/length ratio of the template, so length
-                        // must be non-zero. Example: h2 = 0.3, width = 0.1, length = 0.2 gives
-                        // 0.225 plus twice the insulation.
-                        BusinessObject boInsulatedBody = helper.CreateBox(null, insulatedLength, insulatedDia, 1.5 * h2 * (width / length) + 2 * parInsulationThickness);
+                        // must be non-zero. Example: flangeDiam1 = 0.3, width = 0.1, length = 0.2
+                        // gives 0.225 plus twice the insulation.
+                        BusinessObject boInsulatedBody = helper.CreateBox(null, insulatedLength, insulatedDia, 1.5 * flangeDiam1 * (width / length) + 2 * parInsulationThickness);
                         m_Insulation.Outputs["InsulatedBody"] = boInsulatedBody;
                     }
                     else if (drillingTemplatePattern == DrillingTemplatePatternType.TypeVIII)//Oval
@@ -345,21 +347,21 @@ namespace Valnovex.SP3D.Content.Piping
                     }
                     else if (drillingTemplatePattern == DrillingTemplatePatternType.TypeIX)//Square
                     {
-                        // r is half the width plus the margin between h2 and length. With h2 =
-                        // 0.3, length = 0.2 and width = 0.1, r = 0.05 + 0.05 = 0.1. The scale at
-                        // the end divides by r, so r must not be zero.
-                        double r = 0.5 * width + 0.5 * (h2 - length);
+                        // r is half the width plus the margin between flangeDiam1 and length. With
+                        // flangeDiam1 = 0.3, length = 0.2 and width = 0.1, r = 0.05 + 0.05 = 0.1.
+                        // The scale at the end divides by r, so r must not be zero.
+                        double r = 0.5 * width + 0.5 * (flangeDiam1 - length);
                         double t1 = 0.5 * length;
-                        double t2 = 1.5 * h2 * (width / length);
-                        double t = 0.5 * (h2 - length);
-                        // The square root needs t squared to be at least (0.4*h2 - 0.5*length)
-                        // squared, or the result is NaN. Example: h2 = 0.3, length = 0.2, width =
-                        // 0.1 gives t = 0.05 and a term of 0.02, so sqrt(0.0021) ≈ 0.0458 and
-                        // returnvar ≈ 0.0042.
-                        double returnvar = 0.5 * width - System.Math.Sqrt(System.Math.Pow(t, 2) - System.Math.Pow((0.4 * h2 - 0.5 * length), 2));
+                        double t2 = 1.5 * flangeDiam1 * (width / length);
+                        double t = 0.5 * (flangeDiam1 - length);
+                        // The square root needs t squared to be at least (0.4*flangeDiam1 -
+                        // 0.5*length) squared, or the result is NaN. Example: flangeDiam1 = 0.3,
+                        // length = 0.2, width = 0.1 gives t = 0.05 and a term of 0.02, so
+                        // sqrt(0.0021) ≈ 0.0458 and returnvar ≈ 0.0042.
+                        double returnvar = 0.5 * width - System.Math.Sqrt(System.Math.Pow(t, 2) - System.Math.Pow((0.4 * flangeDiam1 - 0.5 * length), 2));
 
-                        Position pos1 = new Position(0, 0.4 * h2, returnvar);
-                        Position pos2 = new Position(0, 0.4 * h2, -1 * returnvar);
+                        Position pos1 = new Position(0, 0.4 * flangeDiam1, returnvar);
+                        Position pos2 = new Position(0, 0.4 * flangeDiam1, -1 * returnvar);
 
                         Collection<ICurve> completeCurve = new Collection<ICurve>();
 
@@ -372,7 +374,7 @@ namespace Valnovex.SP3D.Content.Piping
                         Position origin1 = new Position(0, 0.5 * length, -0.5 * width);
                         // pos1 and pos2 are reused and reset before each curve. Each Set call must
                         // keep the end of one piece equal to the start of the next.
-                        pos1.Set(0, 0.4 * h2, -1 * returnvar);
+                        pos1.Set(0, 0.4 * flangeDiam1, -1 * returnvar);
                         pos2.Set(0, 0.5 * length, -1 * r);
 
                         Arc3d arc1 = new Arc3d(origin1, null, pos1, pos2);
@@ -386,26 +388,26 @@ namespace Valnovex.SP3D.Content.Piping
                         Vector minorAxis = new Vector(0, t1, 0);
 
                         // The ellipse ratio is ry / rx, with rx = length / 2 and ry = t2 / 2 - r.
-                        // Example: length = 0.2, h2 = 0.3, width = 0.1 gives t2 = 0.225, ry =
-                        // 0.0125 and a ratio of 0.125.
+                        // Example: length = 0.2, flangeDiam1 = 0.3, width = 0.1 gives t2 = 0.225,
+                        // ry = 0.0125 and a ratio of 0.125.
                         EllipticalArc3d arc = new EllipticalArc3d(origin, rMajor, minorAxis, ry / rx, 0, System.Math.PI);
                         completeCurve.Add(arc);
 
                         origin1.Set(0, -0.5 * length, -0.5 * width);
                         pos1.Set(0, -0.5 * length, -1 * r);
-                        pos2.Set(0, -0.4 * h2, -1 * returnvar);
+                        pos2.Set(0, -0.4 * flangeDiam1, -1 * returnvar);
 
                         arc1 = new Arc3d(origin1, null, pos1, pos2);
                         completeCurve.Add(arc1);
 
-                        pos1.Set(0, -0.4 * h2, -1 * returnvar);
-                        pos2.Set(0, -0.4 * h2, returnvar);
+                        pos1.Set(0, -0.4 * flangeDiam1, -1 * returnvar);
+                        pos2.Set(0, -0.4 * flangeDiam1, returnvar);
 
                         lineL = new Line3d(pos1, pos2);
                         completeCurve.Add(lineL);
 
                         origin1.Set(0, -0.5 * length, 0.5 * width);
-                        pos1.Set(0, -0.4 * h2, returnvar);
+                        pos1.Set(0, -0.4 * flangeDiam1, returnvar);
                         pos2.Set(0, -0.5 * length, 1 * r);
 
                         arc1 = new Arc3d(origin1, null, pos1, pos2);
@@ -421,7 +423,7 @@ namespace Valnovex.SP3D.Content.Piping
 
                         origin1.Set(0, 0.5 * length, 0.5 * width);
                         pos1.Set(0, 0.5 * length, r);
-                        pos2.Set(0, 0.4 * h2, returnvar);
+                        pos2.Set(0, 0.4 * flangeDiam1, returnvar);
 
                         arc1 = new Arc3d(origin1, null, pos1, pos2);
                         completeCurve.Add(arc1);
@@ -463,21 +465,21 @@ namespace Valnovex.SP3D.Content.Piping
                     {
                         // The six points are the outline's vertices in the YZ plane at X = 0,
                         // joined in order and closed back to pos1 by the last line.
-                        double minow = 0.4 * h2;
+                        double minow = 0.4 * flangeDiam1;
                         Position pos1 = new Position(0, 0, -0.5 * minow);
-                        Position pos2 = new Position(0, 0.5 * length, -0.5 * (h2 - length));
-                        Position pos3 = new Position(0, 0.5 * length, 0.5 * (h2 - length));
+                        Position pos2 = new Position(0, 0.5 * length, -0.5 * (flangeDiam1 - length));
+                        Position pos3 = new Position(0, 0.5 * length, 0.5 * (flangeDiam1 - length));
                         Position pos4 = new Position(0, 0, 0.5 * minow);
-                        Position pos5 = new Position(0, -0.5 * length, 0.5 * (h2 - length));
-                        Position pos6 = new Position(0, -0.5 * length, -0.5 * (h2 - length));
+                        Position pos5 = new Position(0, -0.5 * length, 0.5 * (flangeDiam1 - length));
+                        Position pos6 = new Position(0, -0.5 * length, -0.5 * (flangeDiam1 - length));
 
                         Line3d lineL = new Line3d(pos1, pos2);
                         Collection<ICurve> completeCurve = new Collection<ICurve>();
                         completeCurve.Add(lineL);
 
-                        // The arc centre sits at length/2 + (h2 - length)/2, which equals h2/2 on
-                        // Y. Example: h2 = 0.3 gives 0.15.
-                        Position origin1 = new Position(0, (length / 2) + (0.5 * (h2 - length)), 0);
+                        // The arc centre sits at length/2 + (flangeDiam1 - length)/2, which equals
+                        // flangeDiam1/2 on Y. Example: flangeDiam1 = 0.3 gives 0.15.
+                        Position origin1 = new Position(0, (length / 2) + (0.5 * (flangeDiam1 - length)), 0);
                         Arc3d arc1 = new Arc3d(pos2, origin1, pos3);
                         completeCurve.Add(arc1);
 
@@ -487,7 +489,7 @@ namespace Valnovex.SP3D.Content.Piping
                         lineL = new Line3d(pos4, pos5);
                         completeCurve.Add(lineL);
 
-                        origin1.Set(0, -((length / 2) + (0.5 * (h2 - length))), 0);
+                        origin1.Set(0, -((length / 2) + (0.5 * (flangeDiam1 - length))), 0);
                         arc1 = new Arc3d(pos5, origin1, pos6);
                         completeCurve.Add(arc1);//Completing the shape
 
@@ -495,13 +497,14 @@ namespace Valnovex.SP3D.Content.Piping
                         completeCurve.Add(lineL);
 
                         ComplexString3d curve = Graphics3D.CreateComplexString(completeCurve);
-                        double CRLength = 0.4 * h2;
+                        double CRLength = 0.4 * flangeDiam1;
                         
                         Matrix4X4 matrix = new Matrix4X4();
                         matrix.SetIdentity();
-                        // The profile is scaled about its centre by (half of 0.4*h2 + insulation)
-                        // / (half of 0.4*h2). For h2 = 0.3 that is (0.06 + 0.025) / 0.06 ≈ 1.42.
-                        // Translating afterwards keeps the X shift unscaled.
+                        // The profile is scaled about its centre by (half of 0.4*flangeDiam1 +
+                        // insulation) / (half of 0.4*flangeDiam1). For flangeDiam1 = 0.3 that is
+                        // (0.06 + 0.025) / 0.06 ≈ 1.42. Translating afterwards keeps the X shift
+                        // unscaled.
                         matrix.Scale((0.5 * CRLength + parInsulationThickness) / (0.5 * CRLength));
                         curve.Transform(matrix);
 
@@ -516,32 +519,32 @@ namespace Valnovex.SP3D.Content.Piping
                 }
                 else
                 {
-                    // The insulation diameter uses the larger of the first two port 1 values, so
-                    // the wider one always governs.
-                    double insulatedDia = System.Math.Max(port1Rotation, h2) + (2 * parInsulationThickness);
+                    // The insulation diameter uses the larger of the port 1 pipe and flange
+                    // diameters, so the wider one always governs.
+                    double insulatedDia = System.Math.Max(pipeDiam1, flangeDiam1) + (2 * parInsulationThickness);
                     // A length equal to 1.0e-6 is raised to 0.0001 so the insulation cylinder is
                     // never built with near-zero length.
-                    if (UtilityFunctions.CompareDoubleEqualTo(h1, 1.0e-006))
+                    if (UtilityFunctions.CompareDoubleEqualTo(flangeThick1, 1.0e-006))
                     {
-                        h1 = 0.0001;
+                        flangeThick1 = 0.0001;
                     }
                     Position insStart = new Position(0, 0, 0);
-                    Position insEnd = new Position(h1 + parInsulationThickness, 0, 0);
+                    Position insEnd = new Position(flangeThick1 + parInsulationThickness, 0, 0);
                     m_Insulation.Outputs["InsulatedBody"] = Graphics3D.CreateCylinder(insStart, insEnd, insulatedDia, true);
                 }
 
                 // Insulation of Port 2 End (FlangeFace)
                 if (UtilityFunctions.CompareDoubleGreaterThan(hubDia, 1.0e-006))
                 {
-                    if (UtilityFunctions.CompareDoubleEqualTo(h6, 1.0e-006))
+                    if (UtilityFunctions.CompareDoubleEqualTo(flangeThick2, 1.0e-006))
                     {
-                        h6 = 0.0001;
+                        flangeThick2 = 0.0001;
                     }
                     Position point1Ins = new Position(parFacetoFace, 0, 0);
                     // This is the X where the port 2 insulation ends. It is clamped at 0 so it
-                    // never crosses behind port 1. Example: FacetoFace = 0.05, h6 = 0.02,
+                    // never crosses behind port 1. Example: FacetoFace = 0.05, flangeThick2 = 0.02,
                     // insulation 0.025 gives 0.005.
-                    double ins2Length = parFacetoFace - h6 - parInsulationThickness;
+                    double ins2Length = parFacetoFace - flangeThick2 - parInsulationThickness;
                     if (UtilityFunctions.CompareDoubleLessThan(ins2Length, 0))
                     {
                         ins2Length = 0;
@@ -562,11 +565,11 @@ namespace Valnovex.SP3D.Content.Piping
         {
             try
             {
-                double port1Rotation = 0, h1 = 0, h2 = 0, h3 = 0, h4 = 0, h5 = 0, h6 = 0, h7 = 0, h8 = 0, h9 = 0;
-                // Port 1's second slot (h2) is used as the body length, and nozzle 2 sits at X =
-                // h2.
-                UtilityFunctions.GetPipingPortData(1, (Part)pipingPart, ref port1Rotation, ref h2, ref h1, ref h3, ref h4, true);
-                UtilityFunctions.GetPipingPortData(2, (Part)pipingPart, ref h5, ref h7, ref h6, ref h8, ref h9, true);
+                double pipeDiam1 = 0, flangeDiam1 = 0, flangeThick1 = 0, cptOffset1 = 0, depth1 = 0, pipeDiam2 = 0, flangeDiam2 = 0, flangeThick2 = 0, cptOffset2 = 0, depth2 = 0;
+                // Port 1's second slot (flangeThick1) is used as the body length, and nozzle 2 sits
+                // at X = flangeThick1.
+                UtilityFunctions.GetPipingPortData(1, (Part)pipingPart, ref pipeDiam1, ref flangeThick1, ref flangeDiam1, ref cptOffset1, ref depth1, true);
+                UtilityFunctions.GetPipingPortData(2, (Part)pipingPart, ref pipeDiam2, ref flangeThick2, ref flangeDiam2, ref cptOffset2, ref depth2, true);
 
                 //
                 // Place Nozzle 1
@@ -577,7 +580,7 @@ namespace Valnovex.SP3D.Content.Piping
                 //
                 // Place Nozzle 2
                 //
-                PipeNozzle nozzle2 = PortHelper.CreatePipeNozzle((Part)pipingPart, connection, false, 2, new Position(h2, 0, 0), new Vector(1, 0, 0), true, true);
+                PipeNozzle nozzle2 = PortHelper.CreatePipeNozzle((Part)pipingPart, connection, false, 2, new Position(flangeThick1, 0, 0), new Vector(1, 0, 0), true, true);
                 m_Physical.Outputs["PNoz2"] = nozzle2;
 
                 //
@@ -596,10 +599,10 @@ namespace Valnovex.SP3D.Content.Piping
                 Position pos2 = new Position();
 
 
-                // The template boxes below use the port 1 diameter h1 plus insulation on both
-                // sides.
-                double insulatedDia = h1 + (2 * parInsulationThickness);
-                double insulatedLength = h2 + parInsulationThickness + h3;
+                // The template boxes below use the port 1 flange diameter flangeDiam1 plus
+                // insulation on both sides.
+                double insulatedDia = flangeDiam1 + (2 * parInsulationThickness);
+                double insulatedLength = flangeThick1 + parInsulationThickness + cptOffset1;
 
                 if (UtilityFunctions.CompareDoubleGreaterThan(insulatedLength, parFacetoFace))
                 {
@@ -611,7 +614,7 @@ namespace Valnovex.SP3D.Content.Piping
                 if (drillingTemplatePattern == DrillingTemplatePatternType.TypeV)
                 {
                     Position origin = new Position(0, -insulatedDia / 2, -insulatedDia / 2);
-                    pos1.Set(h2, insulatedDia / 2, insulatedDia / 2);
+                    pos1.Set(flangeThick1, insulatedDia / 2, insulatedDia / 2);
                     Projection3d rectOutline = Graphics3D.CreateBox(origin, pos1);
                     m_Insulation.Outputs["InsulatedBody"] = rectOutline;
                 }
@@ -625,11 +628,11 @@ namespace Valnovex.SP3D.Content.Piping
                         parFlangeWidth = 1.5 * length;
                     }
                     double w = parFlangeWidth + 2 * parInsulationThickness;
-                    // Example: length = 0.2, h1 = 0.3, offset = 0.05 gives 0.1 + 0.05 = 0.15. The
-                    // box then spans Y from -0.15 to 0.15 before insulation.
-                    double dummyOffset = (length / 2) + (h1 - (offset + length));
+                    // Example: length = 0.2, flangeDiam1 = 0.3, offset = 0.05 gives 0.1 + 0.05 =
+                    // 0.15. The box then spans Y from -0.15 to 0.15 before insulation.
+                    double dummyOffset = (length / 2) + (flangeDiam1 - (offset + length));
                     Position point1Ins = new Position(0, -dummyOffset - parInsulationThickness, -1 * (w / 2));
-                    Position point2Ins = new Position(h2, (length / 2) + offset + parInsulationThickness, (w / 2));
+                    Position point2Ins = new Position(flangeThick1, (length / 2) + offset + parInsulationThickness, (w / 2));
                     Projection3d rect = Graphics3D.CreateBox(point1Ins, point2Ins);
                     m_Insulation.Outputs["InsulatedBody"] = rect;
                 }
@@ -643,7 +646,7 @@ namespace Valnovex.SP3D.Content.Piping
                     }
                     double w = parFlangeWidth + 2 * parInsulationThickness;
                     Position point1Ins = new Position(0, -insulatedDia / 2, -1 * (w / 2));
-                    Position point2Ins = new Position(h2, insulatedDia / 2, (w / 2));
+                    Position point2Ins = new Position(flangeThick1, insulatedDia / 2, (w / 2));
                     Projection3d rect = Graphics3D.CreateBox(point1Ins, point2Ins);
                     m_Insulation.Outputs["InsulatedBody"] = rect;
                 }
@@ -655,29 +658,29 @@ namespace Valnovex.SP3D.Content.Piping
                         parFlangeWidth = 1.7 * width;
                     }
                     double w = parFlangeWidth + 2 * parInsulationThickness;
-                    double dummyOffset = (length / 2) + (h1 - (offset + length));
+                    double dummyOffset = (length / 2) + (flangeDiam1 - (offset + length));
                     Position point1Ins = new Position(0, -dummyOffset - parInsulationThickness, -1 * (w / 2));
-                    Position point2Ins = new Position(h2, (length / 2) + offset + parInsulationThickness, (w / 2));
+                    Position point2Ins = new Position(flangeThick1, (length / 2) + offset + parInsulationThickness, (w / 2));
                     Projection3d rect = Graphics3D.CreateBox(point1Ins, point2Ins);
                     m_Insulation.Outputs["InsulatedBody"] = rect;
                 }
 
                 // Insulation of Port 2 End (FlangeFace)
-                if (UtilityFunctions.CompareDoubleGreaterThan(h6, 1.0e-006))
+                if (UtilityFunctions.CompareDoubleGreaterThan(flangeDiam2, 1.0e-006))
                 {
-                    if (UtilityFunctions.CompareDoubleEqualTo(h7, 0))
+                    if (UtilityFunctions.CompareDoubleEqualTo(flangeThick2, 0))
                     {
-                        h7 = 0.0001;
+                        flangeThick2 = 0.0001;
                     }
-                    pos1.Set(h7, 0, 0);
+                    pos1.Set(flangeThick2, 0, 0);
                     // ins2Length is clamped at 0 so the cylinder end never goes negative.
-                    double ins2Length = h7 - 0.0001 - parInsulationThickness;
+                    double ins2Length = flangeThick2 - 0.0001 - parInsulationThickness;
                     if (UtilityFunctions.CompareDoubleLessThan(ins2Length, 0))
                     {
                         ins2Length = 0;
                     }
                     pos2.Set(ins2Length, 0, 0);
-                    Projection3d ins2Cyl = Graphics3D.CreateCylinder(pos1, pos2, h6 + (2 * parInsulationThickness), true);
+                    Projection3d ins2Cyl = Graphics3D.CreateCylinder(pos1, pos2, flangeDiam2 + (2 * parInsulationThickness), true);
                     m_Insulation.Outputs["InsPort2"] = ins2Cyl;
                 }
             }
@@ -693,9 +696,9 @@ namespace Valnovex.SP3D.Content.Piping
         {
             try
             {
-                double port1Rotation = 0, h1 = 0, h2 = 0, h3 = 0, h4 = 0, h5 = 0, h6 = 0, h7 = 0, h8 = 0, h9 = 0;
-                UtilityFunctions.GetPipingPortData(1, (Part)pipingPart, ref port1Rotation, ref h2, ref h1, ref h3, ref h4, true);
-                UtilityFunctions.GetPipingPortData(2, (Part)pipingPart, ref h5, ref h7, ref h6, ref h8, ref h9, true);
+                double pipeDiam1 = 0, flangeDiam1 = 0, flangeThick1 = 0, cptOffset1 = 0, depth1 = 0, pipeDiam2 = 0, flangeDiam2 = 0, flangeThick2 = 0, cptOffset2 = 0, depth2 = 0;
+                UtilityFunctions.GetPipingPortData(1, (Part)pipingPart, ref pipeDiam1, ref flangeThick1, ref flangeDiam1, ref cptOffset1, ref depth1, true);
+                UtilityFunctions.GetPipingPortData(2, (Part)pipingPart, ref pipeDiam2, ref flangeThick2, ref flangeDiam2, ref cptOffset2, ref depth2, true);
 
                 PipePortDef pipePort1 = (PipePortDef)pipingPart.PortDefinitions[0];
 
@@ -709,7 +712,7 @@ namespace Valnovex.SP3D.Content.Piping
                 //
                 // Place Nozzle 1
                 //
-                PipeNozzle nozzle1 = PortHelper.CreatePipeNozzle((Part)pipingPart, connection, false, 1, new Position(-h2 / 2, 0, 0), new Vector(-1, 0, 0), true, true);
+                PipeNozzle nozzle1 = PortHelper.CreatePipeNozzle((Part)pipingPart, connection, false, 1, new Position(-flangeThick1 / 2, 0, 0), new Vector(-1, 0, 0), true, true);
                 m_Physical.Outputs["PNoz1"] = nozzle1;
 
                 //
@@ -721,8 +724,8 @@ namespace Valnovex.SP3D.Content.Piping
                 //
                 // Insulation of the body
                 //     
-                double insulatedDia = h1 + (2 * parInsulationThickness);
-                double insulatedLength = h2 + parInsulationThickness + h3;
+                double insulatedDia = flangeDiam1 + (2 * parInsulationThickness);
+                double insulatedLength = flangeThick1 + parInsulationThickness + cptOffset1;
                 BusinessObject boInsulatedBody;
 
                 SymbolGeometryHelper helper = new SymbolGeometryHelper();
@@ -737,8 +740,8 @@ namespace Valnovex.SP3D.Content.Piping
                 {
                     // X is set back by half the insulated length so the box centres on the origin.
                     // Y uses the same midpoint rule as pattern VI above.
-                    helper.ActivePosition = new Position(-insulatedLength / 2, (-h1 / 2 + (length / 2 + offset)) / 2, 0);
-                    boInsulatedBody = helper.CreateBox(null, insulatedLength, h1 / 2 + (length / 2 + offset) + (2 * parInsulationThickness), insulatedDia);
+                    helper.ActivePosition = new Position(-insulatedLength / 2, (-flangeDiam1 / 2 + (length / 2 + offset)) / 2, 0);
+                    boInsulatedBody = helper.CreateBox(null, insulatedLength, flangeDiam1 / 2 + (length / 2 + offset) + (2 * parInsulationThickness), insulatedDia);
                     m_Insulation.Outputs["InsulatedBody"] = boInsulatedBody;
                 }
                 else if (drillingTemplatePattern == DrillingTemplatePatternType.TypeVIII)
@@ -760,42 +763,42 @@ namespace Valnovex.SP3D.Content.Piping
         {
             try
             {
-                double port1Rotation = 0, h1 = 0, h2 = 0, h3 = 0, h4 = 0, h5 = 0, h6 = 0, h7 = 0, h8 = 0, h9 = 0;
-                UtilityFunctions.GetPipingPortData(1, (Part)pipingPart, ref port1Rotation, ref h2, ref h1, ref h3, ref h4, true);
-                UtilityFunctions.GetPipingPortData(2, (Part)pipingPart, ref h5, ref h7, ref h6, ref h8, ref h9, true);
+                double pipeDiam1 = 0, flangeDiam1 = 0, flangeThick1 = 0, cptOffset1 = 0, depth1 = 0, pipeDiam2 = 0, flangeDiam2 = 0, flangeThick2 = 0, cptOffset2 = 0, depth2 = 0;
+                UtilityFunctions.GetPipingPortData(1, (Part)pipingPart, ref pipeDiam1, ref flangeThick1, ref flangeDiam1, ref cptOffset1, ref depth1, true);
+                UtilityFunctions.GetPipingPortData(2, (Part)pipingPart, ref pipeDiam2, ref flangeThick2, ref flangeDiam2, ref cptOffset2, ref depth2, true);
 
                 //Calculating flange body length
-                double length1 = h2 + parLength1 + parHubLength;
+                double length1 = flangeThick1 + parLength1 + parHubLength;
                 double hubDia = 0;
                 
                 hubDia = parHubDiameter;
 
-                // A zero input defaults to 1.2 times h5.
+                // A zero input defaults to 1.2 times pipeDiam2.
                 if (UtilityFunctions.CompareDoubleEqualTo(parHubDiameter, 0))
                 {
                     //If Hub Diameter is zero, hub diameter calculated based on logic below:
-                    hubDia = 1.2 * h5;
+                    hubDia = 1.2 * pipeDiam2;
                 }
 
-                // This test reads the input, not hubDia, so the 1.2*h5 default is never clamped by
-                // it.
-                if (UtilityFunctions.CompareDoubleGreaterThan(parHubDiameter, h1))
+                // This test reads the input, not hubDia, so the 1.2*pipeDiam2 default is never
+                // clamped by it.
+                if (UtilityFunctions.CompareDoubleGreaterThan(parHubDiameter, flangeDiam1))
                 {
                     //If Hub Diameter is greater than the face diameter, hubDia calculated based on average of cylinder diameter and face diameter:
-                    hubDia = (h1 + h5) / 2;
+                    hubDia = (flangeDiam1 + pipeDiam2) / 2;
                 }
 
                 //Flange Body
                 Position originFlangeCyl = new Position(length1, 0, 0);
                 Position endFlangeCyl = new Position(length1 - parLength1, 0, 0);
-                Projection3d flangeCyl = Graphics3D.CreateCylinder(originFlangeCyl, endFlangeCyl, h5, true);
+                Projection3d flangeCyl = Graphics3D.CreateCylinder(originFlangeCyl, endFlangeCyl, pipeDiam2, true);
                 m_Physical.Outputs["CylindricalTail"] = flangeCyl;
 
                 // The Set calls reuse the same positions. Each output is created before the next
                 // Set moves them.
                 originFlangeCyl.Set(length1 - parLength1, 0, 0);
                 endFlangeCyl.Set((originFlangeCyl.X - parHubLength), 0, 0);
-                Cone3d flangeCone = Graphics3D.CreateCone(originFlangeCyl, endFlangeCyl, h5 / 2, hubDia / 2, true);
+                Cone3d flangeCone = Graphics3D.CreateCone(originFlangeCyl, endFlangeCyl, pipeDiam2 / 2, hubDia / 2, true);
                 m_Physical.Outputs["FlangeBody"] = flangeCone;
 
                 //
@@ -811,12 +814,12 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Physical.Outputs["PNoz2"] = nozzle2;
 
                 //Insulation generation:
-                if (!UtilityFunctions.CompareDoubleEqualTo(h7, 0))
+                if (!UtilityFunctions.CompareDoubleEqualTo(flangeThick2, 0))
                 {
                     // Insulation on Port2
                     originFlangeCyl.Set(length1, 0, 0);
-                    endFlangeCyl.Set(length1 - h7, 0, 0);
-                    Projection3d insulatedPortCyl = Graphics3D.CreateCylinder(originFlangeCyl, endFlangeCyl, h6 + (2 * parInsulationThickness), true);
+                    endFlangeCyl.Set(length1 - flangeThick2, 0, 0);
+                    Projection3d insulatedPortCyl = Graphics3D.CreateCylinder(originFlangeCyl, endFlangeCyl, flangeDiam2 + (2 * parInsulationThickness), true);
                     m_Insulation.Outputs["InsPort2"] = insulatedPortCyl;
                 }
 
@@ -824,28 +827,28 @@ namespace Valnovex.SP3D.Content.Piping
                 originFlangeCyl.Set(length1, 0, 0);
                 endFlangeCyl.Set(length1 - parLength1, 0, 0);
 
-                Projection3d insulatedCyl = Graphics3D.CreateCylinder(originFlangeCyl, endFlangeCyl, h5 + (2 * parInsulationThickness), true);
+                Projection3d insulatedCyl = Graphics3D.CreateCylinder(originFlangeCyl, endFlangeCyl, pipeDiam2 + (2 * parInsulationThickness), true);
                 m_Insulation.Outputs["InsCylindricalTail"] = insulatedCyl;
 
                 originFlangeCyl.Set(length1 - parLength1, 0, 0);
                 endFlangeCyl.Set((originFlangeCyl.X - parHubLength), 0, 0);
-                Cone3d insulatedCone = Graphics3D.CreateCone(originFlangeCyl, endFlangeCyl, (h5 / 2) + parInsulationThickness, (hubDia / 2) + parInsulationThickness, true);
+                Cone3d insulatedCone = Graphics3D.CreateCone(originFlangeCyl, endFlangeCyl, (pipeDiam2 / 2) + parInsulationThickness, (hubDia / 2) + parInsulationThickness, true);
                 m_Insulation.Outputs["InsulatedBody"] = insulatedCone;
 
                 // Insulation of Flange Face                
-                if (!UtilityFunctions.CompareDoubleEqualTo(h2, 0))
+                if (!UtilityFunctions.CompareDoubleEqualTo(flangeThick1, 0))
                 {
                     originFlangeCyl.Set(0, 0, 0);
                     // The face insulation is capped at the body length.
-                    if (UtilityFunctions.CompareDoubleGreaterThan((h2 + parInsulationThickness), length1))
+                    if (UtilityFunctions.CompareDoubleGreaterThan((flangeThick1 + parInsulationThickness), length1))
                     {
                         endFlangeCyl.Set(length1, 0, 0);
                     }
                     else
                     {
-                        endFlangeCyl.Set(h2 + parInsulationThickness, 0, 0);
+                        endFlangeCyl.Set(flangeThick1 + parInsulationThickness, 0, 0);
                     }
-                    Projection3d insulatedCylFace = Graphics3D.CreateCylinder(originFlangeCyl, endFlangeCyl, h1 + (2 * parInsulationThickness), true);
+                    Projection3d insulatedCylFace = Graphics3D.CreateCylinder(originFlangeCyl, endFlangeCyl, flangeDiam1 + (2 * parInsulationThickness), true);
                     m_Insulation.Outputs["InsFlangeFace"] = insulatedCylFace;
                 }
             }
@@ -860,32 +863,33 @@ namespace Valnovex.SP3D.Content.Piping
         {
             try
             {
-                double port1Rotation = 0, h1 = 0, h2 = 0, h3 = 0, h4 = 0, h5 = 0, h6 = 0, h7 = 0, h8 = 0, h9 = 0;
-                UtilityFunctions.GetPipingPortData(1, (Part)pipingPart, ref port1Rotation, ref h2, ref h1, ref h3, ref h4, true);
-                UtilityFunctions.GetPipingPortData(2, (Part)pipingPart, ref h5, ref h7, ref h6, ref h8, ref h9, true);
+                double pipeDiam1 = 0, flangeDiam1 = 0, flangeThick1 = 0, cptOffset1 = 0, depth1 = 0, pipeDiam2 = 0, flangeDiam2 = 0, flangeThick2 = 0, cptOffset2 = 0, depth2 = 0;
+                UtilityFunctions.GetPipingPortData(1, (Part)pipingPart, ref pipeDiam1, ref flangeThick1, ref flangeDiam1, ref cptOffset1, ref depth1, true);
+                UtilityFunctions.GetPipingPortData(2, (Part)pipingPart, ref pipeDiam2, ref flangeThick2, ref flangeDiam2, ref cptOffset2, ref depth2, true);
 
                 //Calculating flange body length based on the port offset
 
-                double lengthAdjusted = h2 - h4;
+                double lengthAdjusted = flangeThick1 - depth1;
 
                 //Create Nozzles:
 
-                PipeNozzle nozzle1 = PortHelper.CreatePipeNozzleWithLength((Part)pipingPart, connection, 1, new Position(-1 * h2 / 2, 0, 0), new Vector(-1, 0, 0), lengthAdjusted, true, true);
+                PipeNozzle nozzle1 = PortHelper.CreatePipeNozzleWithLength((Part)pipingPart, connection, 1, new Position(-1 * flangeThick1 / 2, 0, 0), new Vector(-1, 0, 0), lengthAdjusted, true, true);
                 m_Physical.Outputs["FlangeBody"] = nozzle1;
 
-                PipeNozzle nozzle2 = PortHelper.CreatePipeNozzle((Part)pipingPart, connection, false, 2, new Position(h2 / 2, 0, 0), new Vector(1, 0, 0), true, true);
+                PipeNozzle nozzle2 = PortHelper.CreatePipeNozzle((Part)pipingPart, connection, false, 2, new Position(flangeThick1 / 2, 0, 0), new Vector(1, 0, 0), true, true);
                 m_Physical.Outputs["PNoz1"] = nozzle2;
 
-                // Port 3 points along +Y from the top of the h1 diameter.
-                PipeNozzle nozzle3Actual = PortHelper.CreatePipeNozzle((Part)pipingPart, connection, false, 3, new Position(0, h1 / 2, 0), new Vector(0, 1, 0), true, true);
+                // Port 3 points along +Y from the top of the flangeDiam1 diameter.
+                PipeNozzle nozzle3Actual = PortHelper.CreatePipeNozzle((Part)pipingPart, connection, false, 3, new Position(0, flangeDiam1 / 2, 0), new Vector(0, 1, 0), true, true);
                 m_Physical.Outputs["PNoz2"] = nozzle3Actual;
 
                 //Insulated Body inputs:
-                Position insulatedCylinderInput1 = new Position(-h2 / 2, 0, 0);
-                Position insulatedCylinderInput2 = new Position(h2 / 2, 0, 0);
+                Position insulatedCylinderInput1 = new Position(-flangeThick1 / 2, 0, 0);
+                Position insulatedCylinderInput2 = new Position(flangeThick1 / 2, 0, 0);
 
-                // One insulated cylinder covers the full h2 length, centred on the origin.
-                Projection3d insulatedBody = Graphics3D.CreateCylinder(insulatedCylinderInput1, insulatedCylinderInput2, h1 + (2 * parInsulationThickness), true);
+                // One insulated cylinder covers the full flangeThick1 length, centred on the
+                // origin.
+                Projection3d insulatedBody = Graphics3D.CreateCylinder(insulatedCylinderInput1, insulatedCylinderInput2, flangeDiam1 + (2 * parInsulationThickness), true);
                 m_Insulation.Outputs["InsulatedBody"] = insulatedBody;
             }
             catch (Exception e)
@@ -899,12 +903,12 @@ namespace Valnovex.SP3D.Content.Piping
         {
             try
             {
-                double port1Rotation = 0, h1 = 0, h2 = 0, h3 = 0, h4 = 0, h5 = 0, h6 = 0, h7 = 0, h8 = 0, h9 = 0;
-                UtilityFunctions.GetPipingPortData(1, (Part)pipingPart, ref port1Rotation, ref h2, ref h1, ref h3, ref h4, true);
-                UtilityFunctions.GetPipingPortData(2, (Part)pipingPart, ref h5, ref h7, ref h6, ref h8, ref h9, true);
+                double pipeDiam1 = 0, flangeDiam1 = 0, flangeThick1 = 0, cptOffset1 = 0, depth1 = 0, pipeDiam2 = 0, flangeDiam2 = 0, flangeThick2 = 0, cptOffset2 = 0, depth2 = 0;
+                UtilityFunctions.GetPipingPortData(1, (Part)pipingPart, ref pipeDiam1, ref flangeThick1, ref flangeDiam1, ref cptOffset1, ref depth1, true);
+                UtilityFunctions.GetPipingPortData(2, (Part)pipingPart, ref pipeDiam2, ref flangeThick2, ref flangeDiam2, ref cptOffset2, ref depth2, true);
 
-                // A zero h1 falls back to twice port1Rotation.
-                double hubDia = (UtilityFunctions.CompareDoubleEqualTo(h1, 0)) ? 2 * port1Rotation : h1;
+                // A zero flangeDiam1 falls back to twice pipeDiam1.
+                double hubDia = (UtilityFunctions.CompareDoubleEqualTo(flangeDiam1, 0)) ? 2 * pipeDiam1 : flangeDiam1;
 
 
                 //Create Flange Body input:
@@ -958,11 +962,11 @@ namespace Valnovex.SP3D.Content.Piping
                 x += 1;
 
                 //InsPort2:
-                if (!(UtilityFunctions.CompareDoubleEqualTo(h2, 0)) && (!UtilityFunctions.CompareDoubleEqualTo(h1, 0)))
+                if (!(UtilityFunctions.CompareDoubleEqualTo(flangeThick1, 0)) && (!UtilityFunctions.CompareDoubleEqualTo(flangeDiam1, 0)))
                 {
                     Position originPoint = new Position(-parLength / 2, 0, 0);
-                    Position endPoint = new Position(-parLength / 2 + parInsulationThickness + h2, 0, 0);
-                    Projection3d svcCylObj2 = Graphics3D.CreateCylinder(originPoint, endPoint, h1 + 2 * parInsulationThickness, true);
+                    Position endPoint = new Position(-parLength / 2 + parInsulationThickness + flangeThick1, 0, 0);
+                    Projection3d svcCylObj2 = Graphics3D.CreateCylinder(originPoint, endPoint, flangeDiam1 + 2 * parInsulationThickness, true);
                     m_Insulation.Outputs["InsFlangeBody_" + x.ToString()] = svcCylObj2;
                 }
             }
@@ -977,17 +981,17 @@ namespace Valnovex.SP3D.Content.Piping
         {
             try
             {
-                double port1Rotation = 0, h1 = 0, h2 = 0, h3 = 0, h4 = 0, h5 = 0, h6 = 0, h7 = 0, h8 = 0, h9 = 0;
-                UtilityFunctions.GetPipingPortData(1, (Part)pipingPart, ref port1Rotation, ref h2, ref h1, ref h3, ref h4, true);
-                UtilityFunctions.GetPipingPortData(2, (Part)pipingPart, ref h5, ref h7, ref h6, ref h8, ref h9, true);
+                double pipeDiam1 = 0, flangeDiam1 = 0, flangeThick1 = 0, cptOffset1 = 0, depth1 = 0, pipeDiam2 = 0, flangeDiam2 = 0, flangeThick2 = 0, cptOffset2 = 0, depth2 = 0;
+                UtilityFunctions.GetPipingPortData(1, (Part)pipingPart, ref pipeDiam1, ref flangeThick1, ref flangeDiam1, ref cptOffset1, ref depth1, true);
+                UtilityFunctions.GetPipingPortData(2, (Part)pipingPart, ref pipeDiam2, ref flangeThick2, ref flangeDiam2, ref cptOffset2, ref depth2, true);
 
                 //Determine corrugated hub diameter
-                double hubDia = (UtilityFunctions.CompareDoubleEqualTo(h1, 0)) ? 2 * port1Rotation : h1;
+                double hubDia = (UtilityFunctions.CompareDoubleEqualTo(flangeDiam1, 0)) ? 2 * pipeDiam1 : flangeDiam1;
 
                 Position flangeCyl0Input1 = new Position(-parLength / 2, 0, 0);
                 Position flangeCyl0Input2 = new Position(parLength / 2, 0, 0);
 
-                Projection3d flangeBody = Graphics3D.CreateCylinder(flangeCyl0Input1, flangeCyl0Input2, h5, true);
+                Projection3d flangeBody = Graphics3D.CreateCylinder(flangeCyl0Input1, flangeCyl0Input2, pipeDiam2, true);
                 int count = 1;
                 m_Physical.Outputs["FlangeBody_" + count.ToString()] = flangeBody;
 
@@ -999,10 +1003,10 @@ namespace Valnovex.SP3D.Content.Piping
                 PipeNozzle nozzle2 = PortHelper.CreatePipeNozzle((Part)pipingPart, connection, false, 2, new Position(parLength / 2, 0, 0), new Vector(1, 0, 0), true, true);
                 m_Physical.Outputs["PNoz2"] = nozzle2;
 
-                // The hub insulation starts at the port 1 end and runs h2 plus the insulation
-                // thickness.
+                // The hub insulation starts at the port 1 end and runs flangeThick1 plus the
+                // insulation thickness.
                 flangeCyl0Input1.Set(-parLength / 2, 0, 0);
-                flangeCyl0Input2.Set(-parLength / 2 + h2 + parInsulationThickness, 0, 0);
+                flangeCyl0Input2.Set(-parLength / 2 + flangeThick1 + parInsulationThickness, 0, 0);
 
                 Projection3d insulatedBody = Graphics3D.CreateCylinder(flangeCyl0Input1, flangeCyl0Input2, hubDia + (2 * parInsulationThickness), true);
                 m_Insulation.Outputs["InsulatedBody"] = insulatedBody;
@@ -1010,7 +1014,7 @@ namespace Valnovex.SP3D.Content.Piping
                 flangeCyl0Input1.Set(-parLength / 2, 0, 0);
                 flangeCyl0Input2.Set(parLength / 2, 0, 0);
 
-                Projection3d insulatedFlangeBody = Graphics3D.CreateCylinder(flangeCyl0Input1, flangeCyl0Input2, h5 + (2 * parInsulationThickness), true);
+                Projection3d insulatedFlangeBody = Graphics3D.CreateCylinder(flangeCyl0Input1, flangeCyl0Input2, pipeDiam2 + (2 * parInsulationThickness), true);
                 m_Insulation.Outputs["InsFlangeBody_" + count.ToString()] = insulatedFlangeBody;
             }
             catch (Exception e)
@@ -1024,12 +1028,12 @@ namespace Valnovex.SP3D.Content.Piping
         {
             try
             {
-                double port1Rotation = 0, h1 = 0, h2 = 0, h3 = 0, h4 = 0, h5 = 0, h6 = 0, h7 = 0, h8 = 0, h9 = 0;
-                UtilityFunctions.GetPipingPortData(1, (Part)pipingPart, ref port1Rotation, ref h2, ref h1, ref h3, ref h4, true);
-                UtilityFunctions.GetPipingPortData(2, (Part)pipingPart, ref h5, ref h7, ref h6, ref h8, ref h9, true);
+                double pipeDiam1 = 0, flangeDiam1 = 0, flangeThick1 = 0, cptOffset1 = 0, depth1 = 0, pipeDiam2 = 0, flangeDiam2 = 0, flangeThick2 = 0, cptOffset2 = 0, depth2 = 0;
+                UtilityFunctions.GetPipingPortData(1, (Part)pipingPart, ref pipeDiam1, ref flangeThick1, ref flangeDiam1, ref cptOffset1, ref depth1, true);
+                UtilityFunctions.GetPipingPortData(2, (Part)pipingPart, ref pipeDiam2, ref flangeThick2, ref flangeDiam2, ref cptOffset2, ref depth2, true);
 
                 //Determine corrugated hub diameter
-                double hubDia = (UtilityFunctions.CompareDoubleEqualTo(h1, 0)) ? 2 * port1Rotation : h1;
+                double hubDia = (UtilityFunctions.CompareDoubleEqualTo(flangeDiam1, 0)) ? 2 * pipeDiam1 : flangeDiam1;
 
                 double d1 = ((PipePortDef)pipingPart.PortDefinitions[0]).PipingInsideDiameter;
                 double d2 = ((PipePortDef)pipingPart.PortDefinitions[1]).PipingInsideDiameter;
@@ -1040,7 +1044,7 @@ namespace Valnovex.SP3D.Content.Piping
                 Position flangeCyl0Input1 = new Position(-parLength / 2, -transOffset, 0);
                 Position flangeCyl0Input2 = new Position(parLength / 2, -transOffset, 0);
 
-                Projection3d flangeBody = Graphics3D.CreateCylinder(flangeCyl0Input1, flangeCyl0Input2, h5, true);
+                Projection3d flangeBody = Graphics3D.CreateCylinder(flangeCyl0Input1, flangeCyl0Input2, pipeDiam2, true);
                 int count = 1;
                 m_Physical.Outputs["FlangeBody1_" + count.ToString()] = flangeBody;
 
@@ -1055,7 +1059,7 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // The hub insulation stays on the axis and follows port 1, not the shifted body.
                 flangeCyl0Input1.Set(-parLength / 2, 0, 0);
-                flangeCyl0Input2.Set(-parLength / 2 + h2 + parInsulationThickness, 0, 0);
+                flangeCyl0Input2.Set(-parLength / 2 + flangeThick1 + parInsulationThickness, 0, 0);
 
                 Projection3d insulatedBody = Graphics3D.CreateCylinder(flangeCyl0Input1, flangeCyl0Input2, hubDia + (2 * parInsulationThickness), true);
                 m_Insulation.Outputs["InsulatedBody"] = insulatedBody;
@@ -1063,7 +1067,7 @@ namespace Valnovex.SP3D.Content.Piping
                 flangeCyl0Input1.Set(-parLength / 2, -transOffset, 0);
                 flangeCyl0Input2.Set(parLength / 2, -transOffset, 0);
 
-                Projection3d insulatedFlangeBody = Graphics3D.CreateCylinder(flangeCyl0Input1, flangeCyl0Input2, h5 + (2 * parInsulationThickness), true);
+                Projection3d insulatedFlangeBody = Graphics3D.CreateCylinder(flangeCyl0Input1, flangeCyl0Input2, pipeDiam2 + (2 * parInsulationThickness), true);
                 m_Insulation.Outputs["InsFlangeBody_" + count.ToString()] = insulatedFlangeBody;
             }
             catch (Exception e)
@@ -1077,19 +1081,19 @@ namespace Valnovex.SP3D.Content.Piping
         {
             try
             {
-                double port1Rotation = 0, h1 = 0, h2 = 0, h3 = 0, h4 = 0, h5 = 0, h6 = 0, h7 = 0, h8 = 0, h9 = 0;
-                UtilityFunctions.GetPipingPortData(1, (Part)pipingPart, ref port1Rotation, ref h2, ref h1, ref h3, ref h4, true);
-                UtilityFunctions.GetPipingPortData(2, (Part)pipingPart, ref h5, ref h7, ref h6, ref h8, ref h9, true);
+                double pipeDiam1 = 0, flangeDiam1 = 0, flangeThick1 = 0, cptOffset1 = 0, depth1 = 0, pipeDiam2 = 0, flangeDiam2 = 0, flangeThick2 = 0, cptOffset2 = 0, depth2 = 0;
+                UtilityFunctions.GetPipingPortData(1, (Part)pipingPart, ref pipeDiam1, ref flangeThick1, ref flangeDiam1, ref cptOffset1, ref depth1, true);
+                UtilityFunctions.GetPipingPortData(2, (Part)pipingPart, ref pipeDiam2, ref flangeThick2, ref flangeDiam2, ref cptOffset2, ref depth2, true);
 
                 int joint_type = pipingPart.PartDataBasis;
-                // The physical hub uses h6 for the tip and h5/2 as the far radius.
-                double hubTip = h6;
-                double hubDia = h5 / 2;
+                // The physical hub uses flangeDiam2 for the tip and pipeDiam2/2 as the far radius.
+                double hubTip = flangeDiam2;
+                double hubDia = pipeDiam2 / 2;
 
-                Position pos1 = new Position(h2, 0, 0);
+                Position pos1 = new Position(flangeThick1, 0, 0);
                 Position pos2 = new Position(parLengthThroughHub, 0, 0);
 
-                // 3122 draws a cone and 3123 a plain cylinder of diameter h6.
+                // 3122 draws a cone and 3123 a plain cylinder of diameter flangeDiam2.
                 if (joint_type == 3122)
                 {
                     Cone3d hub = Graphics3D.CreateCone(pos1, pos2, hubTip / 2, hubDia, true);
@@ -1119,17 +1123,17 @@ namespace Valnovex.SP3D.Content.Piping
                 //
                 // Insulation of the body
                 //
-                double insDia = h1 + (2 * parInsulationThickness);
-                double insulatedBlend = h2 + parInsulationThickness;
+                double insDia = flangeDiam1 + (2 * parInsulationThickness);
+                double insulatedBlend = flangeThick1 + parInsulationThickness;
                 // Port 1 insulation is capped at the hub length.
                 if (UtilityFunctions.CompareDoubleGreaterThan(insulatedBlend, parLengthThroughHub))
                 {
                     insulatedBlend = parLengthThroughHub;
                 }
-                // Reset for insulation: the far radius becomes h6/2, not the h5/2 used by the
-                // physical cone.
-                hubTip = h6;
-                hubDia = h6 / 2;
+                // Reset for insulation: the far radius becomes flangeDiam2/2, not the pipeDiam2/2
+                // used by the physical cone.
+                hubTip = flangeDiam2;
+                hubDia = flangeDiam2 / 2;
 
                 // Only 3122 and 3123 reach this method, so one of the two branches always assigns
                 // it.
@@ -1153,18 +1157,18 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Insulation.Outputs["InsulatedBody"] = insulatedBody;
 
                 //Insulation of Port 2 End(FlangeFace)
-                if (UtilityFunctions.CompareDoubleGreaterThan(h6, 1.0e-006))
+                if (UtilityFunctions.CompareDoubleGreaterThan(flangeDiam2, 1.0e-006))
                 {
-                    if (UtilityFunctions.CompareDoubleEqualTo(h7, 0))
+                    if (UtilityFunctions.CompareDoubleEqualTo(flangeThick2, 0))
                     {
-                        h7 = 0.0001;
+                        flangeThick2 = 0.0001;
                     }
 
                     pos1.Set(parLengthThroughHub, 0, 0);
 
-                    // Example: LengthThroughHub = 0.1, h7 = 0.02, insulation 0.025 gives 0.055. A
-                    // negative result clamps to 0.
-                    double ins2Length = parLengthThroughHub - h7 - parInsulationThickness;
+                    // Example: LengthThroughHub = 0.1, flangeThick2 = 0.02, insulation 0.025 gives
+                    // 0.055. A negative result clamps to 0.
+                    double ins2Length = parLengthThroughHub - flangeThick2 - parInsulationThickness;
 
                     if (UtilityFunctions.CompareDoubleLessThan(ins2Length, 0))
                     {
@@ -1172,7 +1176,7 @@ namespace Valnovex.SP3D.Content.Piping
                     }
 
                     pos2.Set(ins2Length, 0, 0);
-                    Projection3d ins2Cyl = Graphics3D.CreateCylinder(pos1, pos2, h6 + (2 * parInsulationThickness), true);
+                    Projection3d ins2Cyl = Graphics3D.CreateCylinder(pos1, pos2, flangeDiam2 + (2 * parInsulationThickness), true);
                     m_Insulation.Outputs["InsPort2"] = ins2Cyl;
                 }
             }
@@ -1187,26 +1191,26 @@ namespace Valnovex.SP3D.Content.Piping
         {
             try
             {
-                double port1Rotation = 0, h1 = 0, h2 = 0, h3 = 0, h4 = 0, h5 = 0, h6 = 0, h7 = 0, h8 = 0, h9 = 0;
-                UtilityFunctions.GetPipingPortData(1, (Part)pipingPart, ref port1Rotation, ref h2, ref h1, ref h3, ref h4, true);
-                UtilityFunctions.GetPipingPortData(2, (Part)pipingPart, ref h5, ref h7, ref h6, ref h8, ref h9, true);
+                double pipeDiam1 = 0, flangeDiam1 = 0, flangeThick1 = 0, cptOffset1 = 0, depth1 = 0, pipeDiam2 = 0, flangeDiam2 = 0, flangeThick2 = 0, cptOffset2 = 0, depth2 = 0;
+                UtilityFunctions.GetPipingPortData(1, (Part)pipingPart, ref pipeDiam1, ref flangeThick1, ref flangeDiam1, ref cptOffset1, ref depth1, true);
+                UtilityFunctions.GetPipingPortData(2, (Part)pipingPart, ref pipeDiam2, ref flangeThick2, ref flangeDiam2, ref cptOffset2, ref depth2, true);
 
                 // The cone takes 80% of the length past port 1 and a cylinder fills the rest.
-                // Example: LengthThroughHub = 0.1, h2 = 0.02 gives a cone from 0.02 to 0.084 and a
-                // cylinder from 0.084 to 0.1.
-                double blendLength = 0.8 * (parLengthThroughHub - h2);
+                // Example: LengthThroughHub = 0.1, flangeThick1 = 0.02 gives a cone from 0.02 to
+                // 0.084 and a cylinder from 0.084 to 0.1.
+                double blendLength = 0.8 * (parLengthThroughHub - flangeThick1);
                 // The tip diameter comes from the HubDiameter input, not from port data.
                 double hubTip = parHubDiameter;
-                double hubDia = h5 / 2;
+                double hubDia = pipeDiam2 / 2;
 
-                Position pos1 = new Position(h2, 0, 0);
-                Position pos2 = new Position(h2 + blendLength, 0, 0);
+                Position pos1 = new Position(flangeThick1, 0, 0);
+                Position pos2 = new Position(flangeThick1 + blendLength, 0, 0);
                 Cone3d hub = Graphics3D.CreateCone(pos1, pos2, hubTip / 2, hubDia, true);
                 m_Physical.Outputs["FlangeBody"] = hub;
 
-                pos1.Set(h2 + blendLength, 0, 0);
+                pos1.Set(flangeThick1 + blendLength, 0, 0);
                 pos2.Set(parLengthThroughHub, 0, 0);
-                Projection3d cyl = Graphics3D.CreateCylinder(pos1, pos2, h5, true);
+                Projection3d cyl = Graphics3D.CreateCylinder(pos1, pos2, pipeDiam2, true);
                 m_Physical.Outputs["FlangeBody2"] = cyl;
 
                 //
@@ -1224,38 +1228,38 @@ namespace Valnovex.SP3D.Content.Piping
                 //
                 // Insulation of the body
                 //
-                pos1.Set(h2, 0, 0);
-                pos2.Set(h2 + blendLength, 0, 0);
+                pos1.Set(flangeThick1, 0, 0);
+                pos2.Set(flangeThick1 + blendLength, 0, 0);
                 Cone3d insHub = Graphics3D.CreateCone(pos1, pos2, hubTip / 2 + parInsulationThickness, hubDia + parInsulationThickness, true);
                 m_Insulation.Outputs["InsulatedBody"] = insHub;
 
-                pos1.Set(h2 + blendLength, 0, 0);
+                pos1.Set(flangeThick1 + blendLength, 0, 0);
                 pos2.Set(parLengthThroughHub, 0, 0);
-                Projection3d insCyl = Graphics3D.CreateCylinder(pos1, pos2, h5 + 2 * parInsulationThickness, true);
+                Projection3d insCyl = Graphics3D.CreateCylinder(pos1, pos2, pipeDiam2 + 2 * parInsulationThickness, true);
                 m_Insulation.Outputs["InsFlangeBody2"] = insCyl;
 
                 pos1.Set(0, 0, 0);
-                pos2.Set(h2, 0, 0);
-                Projection3d insCylinder1 = Graphics3D.CreateCylinder(pos1, pos2, h1 + 2 * parInsulationThickness, true);
+                pos2.Set(flangeThick1, 0, 0);
+                Projection3d insCylinder1 = Graphics3D.CreateCylinder(pos1, pos2, flangeDiam1 + 2 * parInsulationThickness, true);
                 m_Insulation.Outputs["InsPort1"] = insCylinder1;
 
                 //insulation on port2
-                if (UtilityFunctions.CompareDoubleGreaterThan(h6, 0.000001) && UtilityFunctions.CompareDoubleGreaterThan(h7, 0.000001))
+                if (UtilityFunctions.CompareDoubleGreaterThan(flangeDiam2, 0.000001) && UtilityFunctions.CompareDoubleGreaterThan(flangeThick2, 0.000001))
                 {
                     double y;
-                    if (UtilityFunctions.CompareDoubleGreaterThan((h7 + parInsulationThickness), parLengthThroughHub))
+                    if (UtilityFunctions.CompareDoubleGreaterThan((flangeThick2 + parInsulationThickness), parLengthThroughHub))
                     {
                         y = parLengthThroughHub;
                     }
                     else
                     {
-                        y = h7 + parInsulationThickness;
+                        y = flangeThick2 + parInsulationThickness;
                     }
 
                     pos1.Set(parLengthThroughHub - y, 0, 0);
                     pos2.Set(parLengthThroughHub, 0, 0);
 
-                    Projection3d ins2Cylinder = Graphics3D.CreateCylinder(pos1, pos2, h6 + 2 * parInsulationThickness, true);
+                    Projection3d ins2Cylinder = Graphics3D.CreateCylinder(pos1, pos2, flangeDiam2 + 2 * parInsulationThickness, true);
                     m_Insulation.Outputs["InsPort2"] = ins2Cylinder;
                 }
             }
@@ -1270,31 +1274,31 @@ namespace Valnovex.SP3D.Content.Piping
         {
             try
             {
-                double port1Rotation = 0, h1 = 0, h2 = 0, h3 = 0, h4 = 0, h5 = 0, h6 = 0, h7 = 0, h8 = 0, h9 = 0;
-                UtilityFunctions.GetPipingPortData(1, (Part)pipingPart, ref port1Rotation, ref h2, ref h1, ref h3, ref h4, true);
-                UtilityFunctions.GetPipingPortData(2, (Part)pipingPart, ref h5, ref h7, ref h6, ref h8, ref h9, true);
+                double pipeDiam1 = 0, flangeDiam1 = 0, flangeThick1 = 0, cptOffset1 = 0, depth1 = 0, pipeDiam2 = 0, flangeDiam2 = 0, flangeThick2 = 0, cptOffset2 = 0, depth2 = 0;
+                UtilityFunctions.GetPipingPortData(1, (Part)pipingPart, ref pipeDiam1, ref flangeThick1, ref flangeDiam1, ref cptOffset1, ref depth1, true);
+                UtilityFunctions.GetPipingPortData(2, (Part)pipingPart, ref pipeDiam2, ref flangeThick2, ref flangeDiam2, ref cptOffset2, ref depth2, true);
 
-                // Split of the hub length past h2: 25% cylinder, then a cone up to 50%, then a
-                // cylinder. Example: h2 = 0.02, LengthThroughHub = 0.1 gives breaks at 0.04 and
-                // 0.06.
-                Position pos1 = new Position(h2, 0, 0);
-                Position pos2 = new Position(h2 + 0.25 * (parLengthThroughHub - h2), 0, 0);
-                // port1Rotation is used as the diameter of the first cylinder and as the cone's
+                // Split of the hub length past flangeThick1: 25% cylinder, then a cone up to 50%,
+                // then a cylinder. Example: flangeThick1 = 0.02, LengthThroughHub = 0.1 gives
+                // breaks at 0.04 and 0.06.
+                Position pos1 = new Position(flangeThick1, 0, 0);
+                Position pos2 = new Position(flangeThick1 + 0.25 * (parLengthThroughHub - flangeThick1), 0, 0);
+                // pipeDiam1 is used as the diameter of the first cylinder and as the cone's
                 // start diameter.
-                Projection3d hub = Graphics3D.CreateCylinder(pos1, pos2, port1Rotation, true);
+                Projection3d hub = Graphics3D.CreateCylinder(pos1, pos2, pipeDiam1, true);
                 m_Physical.Outputs["FlangeBody2"] = hub;
 
-                double blendLength2 = 0.5 * (parLengthThroughHub - h2);
-                double hubOd2 = port1Rotation;
-                pos1.Set(h2 + 0.25 * (parLengthThroughHub - h2), 0, 0);
-                pos2.Set(h2 + blendLength2, 0, 0);
+                double blendLength2 = 0.5 * (parLengthThroughHub - flangeThick1);
+                double hubOd2 = pipeDiam1;
+                pos1.Set(flangeThick1 + 0.25 * (parLengthThroughHub - flangeThick1), 0, 0);
+                pos2.Set(flangeThick1 + blendLength2, 0, 0);
 
-                Cone3d cone1 = Graphics3D.CreateCone(pos1, pos2, hubOd2 / 2, h5 / 2, true);
+                Cone3d cone1 = Graphics3D.CreateCone(pos1, pos2, hubOd2 / 2, pipeDiam2 / 2, true);
                 m_Physical.Outputs["FlangeBody3"] = cone1;
 
-                pos1.Set(h2 + blendLength2, 0, 0);
+                pos1.Set(flangeThick1 + blendLength2, 0, 0);
                 pos2.Set(parLengthThroughHub, 0, 0);
-                Projection3d cyl1 = Graphics3D.CreateCylinder(pos1, pos2, h5, true);
+                Projection3d cyl1 = Graphics3D.CreateCylinder(pos1, pos2, pipeDiam2, true);
                 m_Physical.Outputs["FlangeBody4"] = cyl1;
 
                 //
@@ -1312,52 +1316,52 @@ namespace Valnovex.SP3D.Content.Piping
                 //
                 // Insulation of the body
                 //
-                pos1.Set(h2, 0, 0);
-                pos2.Set(h2 + 0.25 * (parLengthThroughHub - h2), 0, 0);
-                Projection3d insHub = Graphics3D.CreateCylinder(pos1, pos2, port1Rotation + 2 * parInsulationThickness, true);
+                pos1.Set(flangeThick1, 0, 0);
+                pos2.Set(flangeThick1 + 0.25 * (parLengthThroughHub - flangeThick1), 0, 0);
+                Projection3d insHub = Graphics3D.CreateCylinder(pos1, pos2, pipeDiam1 + 2 * parInsulationThickness, true);
                 m_Insulation.Outputs["InsulatedBody"] = insHub;
 
-                pos1.Set(h2 + 0.25 * (parLengthThroughHub - h2), 0, 0);
-                pos2.Set(h2 + blendLength2, 0, 0);
-                Cone3d insCone2 = Graphics3D.CreateCone(pos1, pos2, hubOd2 / 2 + parInsulationThickness, h5 / 2 + parInsulationThickness, true);
+                pos1.Set(flangeThick1 + 0.25 * (parLengthThroughHub - flangeThick1), 0, 0);
+                pos2.Set(flangeThick1 + blendLength2, 0, 0);
+                Cone3d insCone2 = Graphics3D.CreateCone(pos1, pos2, hubOd2 / 2 + parInsulationThickness, pipeDiam2 / 2 + parInsulationThickness, true);
                 m_Insulation.Outputs["InsFlangeBody2"] = insCone2;
 
-                pos1.Set(h2 + blendLength2, 0, 0);
+                pos1.Set(flangeThick1 + blendLength2, 0, 0);
                 pos2.Set(parLengthThroughHub, 0, 0);
-                Projection3d insCylinder1 = Graphics3D.CreateCylinder(pos1, pos2, h5 + 2 * parInsulationThickness, true);
+                Projection3d insCylinder1 = Graphics3D.CreateCylinder(pos1, pos2, pipeDiam2 + 2 * parInsulationThickness, true);
                 m_Insulation.Outputs["InsFlangeBody3"] = insCylinder1;
 
                 //Insulation on port1
                 double insBlendDiameter1;
-                if (UtilityFunctions.CompareDoubleGreaterThan((h2 + parInsulationThickness), parLengthThroughHub))
+                if (UtilityFunctions.CompareDoubleGreaterThan((flangeThick1 + parInsulationThickness), parLengthThroughHub))
                 {
                     insBlendDiameter1 = parLengthThroughHub;
                 }
                 else
                 {
-                    insBlendDiameter1 = h2 + parInsulationThickness;
+                    insBlendDiameter1 = flangeThick1 + parInsulationThickness;
                 }
 
                 pos1.Set(0, 0, 0);
                 pos2.Set(insBlendDiameter1, 0, 0);
-                Projection3d insCylinder2 = Graphics3D.CreateCylinder(pos1, pos2, h1 + 2 * parInsulationThickness, true);
+                Projection3d insCylinder2 = Graphics3D.CreateCylinder(pos1, pos2, flangeDiam1 + 2 * parInsulationThickness, true);
                 m_Insulation.Outputs["InsPort1"] = insCylinder2;
 
                 //insulation on port2
-                if (UtilityFunctions.CompareDoubleGreaterThan(h6, 0.000001) && UtilityFunctions.CompareDoubleGreaterThan(h7, 0.000001))
+                if (UtilityFunctions.CompareDoubleGreaterThan(flangeDiam2, 0.000001) && UtilityFunctions.CompareDoubleGreaterThan(flangeThick2, 0.000001))
                 {
-                    if (UtilityFunctions.CompareDoubleGreaterThan((h7 + parInsulationThickness), parLengthThroughHub))
+                    if (UtilityFunctions.CompareDoubleGreaterThan((flangeThick2 + parInsulationThickness), parLengthThroughHub))
                     {
                         insBlendDiameter1 = parLengthThroughHub;
                     }
                     else
                     {
-                        insBlendDiameter1 = h7 + parInsulationThickness;
+                        insBlendDiameter1 = flangeThick2 + parInsulationThickness;
                     }
 
                     pos1.Set(parLengthThroughHub - insBlendDiameter1, 0, 0);
                     pos2.Set(parLengthThroughHub, 0, 0);
-                    Projection3d insCylinder3 = Graphics3D.CreateCylinder(pos1, pos2, h6 + 2 * parInsulationThickness, true);
+                    Projection3d insCylinder3 = Graphics3D.CreateCylinder(pos1, pos2, flangeDiam2 + 2 * parInsulationThickness, true);
                     m_Insulation.Outputs["InsPort2"] = insCylinder3;
                 }
             }
@@ -1372,28 +1376,28 @@ namespace Valnovex.SP3D.Content.Piping
         {
             try
             {
-                double port1Rotation = 0, h1 = 0, h2 = 0, h3 = 0, h4 = 0, h5 = 0, h6 = 0, h7 = 0, h8 = 0, h9 = 0;
-                UtilityFunctions.GetPipingPortData(1, (Part)pipingPart, ref port1Rotation, ref h2, ref h1, ref h3, ref h4, true);
-                UtilityFunctions.GetPipingPortData(2, (Part)pipingPart, ref h5, ref h7, ref h6, ref h8, ref h9, true);
+                double pipeDiam1 = 0, flangeDiam1 = 0, flangeThick1 = 0, cptOffset1 = 0, depth1 = 0, pipeDiam2 = 0, flangeDiam2 = 0, flangeThick2 = 0, cptOffset2 = 0, depth2 = 0;
+                UtilityFunctions.GetPipingPortData(1, (Part)pipingPart, ref pipeDiam1, ref flangeThick1, ref flangeDiam1, ref cptOffset1, ref depth1, true);
+                UtilityFunctions.GetPipingPortData(2, (Part)pipingPart, ref pipeDiam2, ref flangeThick2, ref flangeDiam2, ref cptOffset2, ref depth2, true);
 
-                // Split: 10% cylinder, 80% cone, then a cylinder from 90%. Example: h2 = 0.02,
-                // LengthThroughHub = 0.1 gives breaks at 0.028 and 0.092.
-                Position pos1 = new Position(h2, 0, 0);
-                Position pos2 = new Position(h2 + 0.1 * (parLengthThroughHub - h2), 0, 0);
-                Projection3d hub = Graphics3D.CreateCylinder(pos1, pos2, port1Rotation, true);
+                // Split: 10% cylinder, 80% cone, then a cylinder from 90%. Example: flangeThick1 =
+                // 0.02, LengthThroughHub = 0.1 gives breaks at 0.028 and 0.092.
+                Position pos1 = new Position(flangeThick1, 0, 0);
+                Position pos2 = new Position(flangeThick1 + 0.1 * (parLengthThroughHub - flangeThick1), 0, 0);
+                Projection3d hub = Graphics3D.CreateCylinder(pos1, pos2, pipeDiam1, true);
                 m_Physical.Outputs["FlangeBody2"] = hub;
 
-                double blendLength2 = 0.8 * (parLengthThroughHub - h2);
-                pos1.Set(h2 + 0.1 * (parLengthThroughHub - h2), 0, 0);
+                double blendLength2 = 0.8 * (parLengthThroughHub - flangeThick1);
+                pos1.Set(flangeThick1 + 0.1 * (parLengthThroughHub - flangeThick1), 0, 0);
                 pos2.Set(pos1.X + blendLength2, 0, 0);
-                Cone3d cone = Graphics3D.CreateCone(pos1, pos2, port1Rotation / 2, h5 / 2, true);
+                Cone3d cone = Graphics3D.CreateCone(pos1, pos2, pipeDiam1 / 2, pipeDiam2 / 2, true);
                 m_Physical.Outputs["FlangeBody3"] = cone;
 
                 // 0.9 equals the 10% start plus the 80% blend, so the last cylinder meets the cone
                 // end.
-                pos1.Set(h2 + 0.9 * (parLengthThroughHub - h2), 0, 0);
+                pos1.Set(flangeThick1 + 0.9 * (parLengthThroughHub - flangeThick1), 0, 0);
                 pos2.Set(parLengthThroughHub, 0, 0);
-                hub = Graphics3D.CreateCylinder(pos1, pos2, h5, true);
+                hub = Graphics3D.CreateCylinder(pos1, pos2, pipeDiam2, true);
                 m_Physical.Outputs["FlangeBody4"] = hub;
 
                 //
@@ -1411,55 +1415,55 @@ namespace Valnovex.SP3D.Content.Piping
                 //
                 // Insulation of the body
                 //
-                pos1.Set(h2, 0, 0);
-                pos2.Set(h2 + 0.1 * (parLengthThroughHub - h2), 0, 0);
-                Projection3d insHub = Graphics3D.CreateCylinder(pos1, pos2, port1Rotation + 2 * parInsulationThickness, true);
+                pos1.Set(flangeThick1, 0, 0);
+                pos2.Set(flangeThick1 + 0.1 * (parLengthThroughHub - flangeThick1), 0, 0);
+                Projection3d insHub = Graphics3D.CreateCylinder(pos1, pos2, pipeDiam1 + 2 * parInsulationThickness, true);
                 m_Insulation.Outputs["InsulatedBody"] = insHub;
 
                 // Each insulation piece starts at the previous piece's end, copied from pos2
                 // before pos2 moves.
                 pos1.Set(pos2.X, pos2.Y, pos2.Z);
                 pos2.Set(pos1.X + blendLength2, pos1.Y, pos1.Z);
-                Cone3d insCone2 = Graphics3D.CreateCone(pos1, pos2, port1Rotation / 2 + parInsulationThickness, h5 / 2 + parInsulationThickness, true);
+                Cone3d insCone2 = Graphics3D.CreateCone(pos1, pos2, pipeDiam1 / 2 + parInsulationThickness, pipeDiam2 / 2 + parInsulationThickness, true);
                 m_Insulation.Outputs["InsFlangeBody2"] = insCone2;
 
                 pos1.Set(pos2.X, pos2.Y, pos2.Z);
                 pos2.Set(parLengthThroughHub, 0, 0);
-                insHub = Graphics3D.CreateCylinder(pos1, pos2, h5 + 2 * parInsulationThickness, true);
+                insHub = Graphics3D.CreateCylinder(pos1, pos2, pipeDiam2 + 2 * parInsulationThickness, true);
                 m_Insulation.Outputs["InsFlangeBody3"] = insHub;
 
                 double insBlendDiameter1;
-                if (UtilityFunctions.CompareDoubleGreaterThan((h2 + parInsulationThickness), parLengthThroughHub))
+                if (UtilityFunctions.CompareDoubleGreaterThan((flangeThick1 + parInsulationThickness), parLengthThroughHub))
                 {
                     insBlendDiameter1 = parLengthThroughHub;
                 }
                 else
                 {
-                    insBlendDiameter1 = h2 + parInsulationThickness;
+                    insBlendDiameter1 = flangeThick1 + parInsulationThickness;
                 }
 
                 //Insulation on port1
                 pos1.Set(0, 0, 0);
                 pos2.Set(insBlendDiameter1, 0, 0);
-                Projection3d insCylinder1 = Graphics3D.CreateCylinder(pos1, pos2, h1 + 2 * parInsulationThickness, true);
+                Projection3d insCylinder1 = Graphics3D.CreateCylinder(pos1, pos2, flangeDiam1 + 2 * parInsulationThickness, true);
                 m_Insulation.Outputs["InsPort1"] = insCylinder1;
 
 
                 //Insulation on port2
-                if (UtilityFunctions.CompareDoubleGreaterThan(h6, 0.000001) && UtilityFunctions.CompareDoubleGreaterThan(h7, 0.000001))
+                if (UtilityFunctions.CompareDoubleGreaterThan(flangeDiam2, 0.000001) && UtilityFunctions.CompareDoubleGreaterThan(flangeThick2, 0.000001))
                 {
-                    if (UtilityFunctions.CompareDoubleGreaterThan((h7 + parInsulationThickness), parLengthThroughHub))
+                    if (UtilityFunctions.CompareDoubleGreaterThan((flangeThick2 + parInsulationThickness), parLengthThroughHub))
                     {
                         insBlendDiameter1 = parLengthThroughHub;
                     }
                     else
                     {
-                        insBlendDiameter1 = h7 + parInsulationThickness;
+                        insBlendDiameter1 = flangeThick2 + parInsulationThickness;
                     }
 
                     pos1.Set(parLengthThroughHub - insBlendDiameter1, 0, 0);
                     pos2.Set(parLengthThroughHub, 0, 0);
-                    Projection3d insCylinder2 = Graphics3D.CreateCylinder(pos1, pos2, h6 + 2 * parInsulationThickness, true);
+                    Projection3d insCylinder2 = Graphics3D.CreateCylinder(pos1, pos2, flangeDiam2 + 2 * parInsulationThickness, true);
                     m_Insulation.Outputs["InsPort2"] = insCylinder2;
                 }
             }
@@ -1474,25 +1478,25 @@ namespace Valnovex.SP3D.Content.Piping
         {
             try
             {
-                double port1Rotation = 0, h1 = 0, h2 = 0, h3 = 0, h4 = 0, h5 = 0, h6 = 0, h7 = 0, h8 = 0, h9 = 0;
+                double pipeDiam1 = 0, flangeDiam1 = 0, flangeThick1 = 0, cptOffset1 = 0, depth1 = 0, pipeDiam2 = 0, flangeDiam2 = 0, flangeThick2 = 0, cptOffset2 = 0, depth2 = 0;
 
                 // FacetoFace is checked for zero before any geometry, since it sets the body
                 // length and the nozzle 2 position.
                 UtilityFunctions.CheckParameterForZeroValues(this, "FacetoFace");
 
-                UtilityFunctions.GetPipingPortData(1, (Part)pipingPart, ref port1Rotation, ref h2, ref h1, ref h3, ref h4, true);
-                UtilityFunctions.GetPipingPortData(2, (Part)pipingPart, ref h5, ref h7, ref h6, ref h8, ref h9, true);
+                UtilityFunctions.GetPipingPortData(1, (Part)pipingPart, ref pipeDiam1, ref flangeThick1, ref flangeDiam1, ref cptOffset1, ref depth1, true);
+                UtilityFunctions.GetPipingPortData(2, (Part)pipingPart, ref pipeDiam2, ref flangeThick2, ref flangeDiam2, ref cptOffset2, ref depth2, true);
 
                 //Create the Flat Flange With No Taper Hub                
                Position pos1 = new Position(0, 0, 0);
                Position pos2 = new Position(parFacetoFace, 0, 0);
-               // One cylinder with diameter port1Rotation covers the whole face-to-face length.
+               // One cylinder with diameter pipeDiam1 covers the whole face-to-face length.
                // The same positions are reused for its insulation.
-               Projection3d flScrew = Graphics3D.CreateCylinder(pos1, pos2, port1Rotation, true);
+               Projection3d flScrew = Graphics3D.CreateCylinder(pos1, pos2, pipeDiam1, true);
                m_Physical.Outputs["FlangeBody"] = flScrew;
 
                //Insulation of the body          
-               flScrew = Graphics3D.CreateCylinder(pos1, pos2, port1Rotation + (2 * parInsulationThickness), true);
+               flScrew = Graphics3D.CreateCylinder(pos1, pos2, pipeDiam1 + (2 * parInsulationThickness), true);
                m_Insulation.Outputs["InsulatedBody"] = flScrew;
 
                //
@@ -1509,30 +1513,30 @@ namespace Valnovex.SP3D.Content.Piping
 
                // Insulation on Port1
 
-               if (UtilityFunctions.CompareDoubleGreaterThan(h2, 0.000001) && UtilityFunctions.CompareDoubleGreaterThan(h1, 0.000001))
+               if (UtilityFunctions.CompareDoubleGreaterThan(flangeThick1, 0.000001) && UtilityFunctions.CompareDoubleGreaterThan(flangeDiam1, 0.000001))
                {
-                   double insTubeDia = h2 + parInsulationThickness;
+                   double insTubeDia = flangeThick1 + parInsulationThickness;
                    insTubeDia = System.Math.Min(insTubeDia, parFacetoFace);
 
                    pos1.Set(0, 0, 0);
                    pos2.Set(insTubeDia, 0, 0);
 
-                   Projection3d insTube1 = Graphics3D.CreateCylinder(pos1, pos2, h1 + 2 * parInsulationThickness, true);
+                   Projection3d insTube1 = Graphics3D.CreateCylinder(pos1, pos2, flangeDiam1 + 2 * parInsulationThickness, true);
                    m_Insulation.Outputs["InsPort1"] = insTube1;
                }
 
                //insulation of port 2
-               if (UtilityFunctions.CompareDoubleGreaterThan(h7, 0.000001) && UtilityFunctions.CompareDoubleGreaterThan(h6, 0.000001))
+               if (UtilityFunctions.CompareDoubleGreaterThan(flangeThick2, 0.000001) && UtilityFunctions.CompareDoubleGreaterThan(flangeDiam2, 0.000001))
                {
-                   // Mirrors port 1 from the port 2 face. Example: FacetoFace = 0.05, h7 = 0.03,
-                   // insulation 0.025 caps at 0.05, so the tube reaches X = 0.
-                   double insTubeDia = h7 + parInsulationThickness;
+                   // Mirrors port 1 from the port 2 face. Example: FacetoFace = 0.05, flangeThick2
+                   // = 0.03, insulation 0.025 caps at 0.05, so the tube reaches X = 0.
+                   double insTubeDia = flangeThick2 + parInsulationThickness;
                    insTubeDia = System.Math.Min(insTubeDia, parFacetoFace);
 
                    pos1.Set(parFacetoFace, 0, 0);
                    pos2.Set(parFacetoFace - insTubeDia, 0, 0);
 
-                   Projection3d insTube2 = Graphics3D.CreateCylinder(pos1, pos2, h6 + 2 * parInsulationThickness, true);
+                   Projection3d insTube2 = Graphics3D.CreateCylinder(pos1, pos2, flangeDiam2 + 2 * parInsulationThickness, true);
                    m_Insulation.Outputs["InsPort2"] = insTube2;
                }
             }
