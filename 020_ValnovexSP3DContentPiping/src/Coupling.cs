@@ -112,8 +112,8 @@ namespace Valnovex.SP3D.Content.Piping
 				double effectiveFacetoFace = parFacetoFace - (2.0 * depth);
 
 				Collection<Position> cutProfilePoints = new Collection<Position>();
-				// tempVar is half the radial gap between flangeDiam and pipeDiam. Adding it
-				// to pipeDiam/2 puts the profile at the average of the two radii.
+				// tempVar is the radial gap between flangeDiam and pipeDiam. Adding it to
+				// pipeDiam/2 puts the profile at the flange radius when the flange is larger.
 				double tempVar = System.Math.Abs(flangeDiam - pipeDiam) / 2;
 				cutProfilePoints.Add(new Position((-1.00) * parFacetoFace / 2, (pipeDiam / 2) + tempVar, 0));
 				// Each end bead is an arc rising 5% of FacetoFace and spanning 10% of it.
