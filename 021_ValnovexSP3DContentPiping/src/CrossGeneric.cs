@@ -256,29 +256,29 @@ namespace Valnovex.SP3D.Content.Piping
                 // so each must be non-zero.
                 UtilityFunctions.CheckParameterForZeroValues(this, "Face2toCenter", "Face3toCenter", "Face1toCenter", "Face4toCenter");
                 double Port1Diameter = 0;
-			    double Port1Thickness = 0;
+			    double Port1FlangeThickness = 0;
 			    double Port2Diameter = 0;
-			    double Port2Thickness = 0;
+			    double Port2FlangeThickness = 0;
 			    double Port3Diameter = 0;
-			    double Port3Thickness = 0;
+			    double Port3FlangeThickness = 0;
 			    double Port4Diameter = 0;
-			    double Port4Thickness = 0;
-			    double Port1InsulationDiameter = 0;
-			    double Port1InsulationThickness = 0;
-			    double Port2InsulationDiameter = 0;
-			    double Port2InsulationThickness = 0;
-			    double Port3InsulationDiameter = 0;
-			    double Port3InsulationThickness = 0;
-			    double Port4InsulationDiameter = 0;
-			    double Port4InsulationThickness = 0;
-                double Port1InsulationDensity = 0;
-                double Port2InsulationDensity = 0;
-                double Port3InsulationDensity = 0;
-                double Port4InsulationDensity = 0;
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref Port1Diameter, ref Port1Thickness, ref Port1InsulationDiameter, ref Port1InsulationThickness, ref Port1InsulationDensity, true);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref Port2Diameter, ref Port2Thickness, ref Port2InsulationDiameter, ref Port2InsulationThickness, ref Port2InsulationDensity, true);
-                UtilityFunctions.GetPipingPortData(3, pipeComponent, ref Port3Diameter, ref Port3Thickness, ref Port3InsulationDiameter, ref Port3InsulationThickness, ref Port3InsulationDensity, true);
-                UtilityFunctions.GetPipingPortData(4, pipeComponent, ref Port4Diameter, ref Port4Thickness, ref Port4InsulationDiameter, ref Port4InsulationThickness, ref Port4InsulationDensity, true);
+			    double Port4FlangeThickness = 0;
+			    double Port1FlangeDiameter = 0;
+			    double Port1CptOffset = 0;
+			    double Port2FlangeDiameter = 0;
+			    double Port2CptOffset = 0;
+			    double Port3FlangeDiameter = 0;
+			    double Port3CptOffset = 0;
+			    double Port4FlangeDiameter = 0;
+			    double Port4CptOffset = 0;
+                double Port1Depth = 0;
+                double Port2Depth = 0;
+                double Port3Depth = 0;
+                double Port4Depth = 0;
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref Port1Diameter, ref Port1FlangeThickness, ref Port1FlangeDiameter, ref Port1CptOffset, ref Port1Depth, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref Port2Diameter, ref Port2FlangeThickness, ref Port2FlangeDiameter, ref Port2CptOffset, ref Port2Depth, true);
+                UtilityFunctions.GetPipingPortData(3, pipeComponent, ref Port3Diameter, ref Port3FlangeThickness, ref Port3FlangeDiameter, ref Port3CptOffset, ref Port3Depth, true);
+                UtilityFunctions.GetPipingPortData(4, pipeComponent, ref Port4Diameter, ref Port4FlangeThickness, ref Port4FlangeDiameter, ref Port4CptOffset, ref Port4Depth, true);
                 // Port 1 carries its own length, Face1toCenter, so its body runs from the face to
                 // the origin. Port 2 is a plain nozzle, and the taper cone supplies its body.
                 this.m_SimplePhysical.Outputs.Add("MainNozwithLen", PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 1, new Position(-this.parFace1toCenter, 0d, 0d), new Vector(-1d, 0d, 0d), this.parFace1toCenter, true, true));
@@ -293,7 +293,7 @@ namespace Valnovex.SP3D.Content.Piping
                                     Port1Diameter * 0.5);
                 Circle3d circle1 =
                     Graphics3D.CreateCircle(
-                                    new Position(this.parFace2toCenter - Port2Thickness, 0d, 0d),
+                                    new Position(this.parFace2toCenter - Port2FlangeThickness, 0d, 0d),
                                     new Vector(1d, 0d, 0d),
                                     Port2Diameter * 0.5);
                 Ruled3d ruled1 =
@@ -307,16 +307,16 @@ namespace Valnovex.SP3D.Content.Piping
 			    // A zero thickness would make the flange insulation and the leg insulation meet at
 			    // the face itself. The flange cylinder would then be only as long as the
 			    // insulation thickness. A floor of 0.0001 keeps both segments non-degenerate.
-			    if (UtilityFunctions.CompareDoubleEqualTo(Port1Thickness, 0d))
-				    Port1Thickness = 0.0001;
-			    // Flange insulation uses the larger of the port diameter and the catalogue
-			    // insulation diameter, each plus twice the insulation thickness. Example: port
-			    // 0.1, insulation diameter 0.12, thickness 0.05 gives 0.22.
+			    if (UtilityFunctions.CompareDoubleEqualTo(Port1FlangeThickness, 0d))
+				    Port1FlangeThickness = 0.0001;
+			    // Flange insulation uses the larger of the port diameter and the port flange
+			    // diameter, each plus twice the insulation thickness. Example: port 0.1, flange
+			    // diameter 0.12, insulation thickness 0.05 gives 0.22.
 			    Projection3d projection23 =
                     Graphics3D.CreateCylinder(
                                     new Position(-this.parFace1toCenter, 0d, 0d),
-                                    new Position(-(this.parFace1toCenter - Port1Thickness - this.parInsulationThickness), 0d, 0d),
-                                    (Port1Diameter + this.parInsulationThickness * 2d) > (Port1InsulationDiameter + this.parInsulationThickness * 2d) ? (Port1Diameter + this.parInsulationThickness * 2d) : (Port1InsulationDiameter + this.parInsulationThickness * 2d),
+                                    new Position(-(this.parFace1toCenter - Port1FlangeThickness - this.parInsulationThickness), 0d, 0d),
+                                    (Port1Diameter + this.parInsulationThickness * 2d) > (Port1FlangeDiameter + this.parInsulationThickness * 2d) ? (Port1Diameter + this.parInsulationThickness * 2d) : (Port1FlangeDiameter + this.parInsulationThickness * 2d),
                                     true);
                 this.m_Insulation.Outputs.Add("Port1Insulation", projection23);
                 // Leg insulation starts where the flange ends and runs to the center using the
@@ -324,18 +324,18 @@ namespace Valnovex.SP3D.Content.Piping
                 // thickness.
                 Projection3d projection24 =
                     Graphics3D.CreateCylinder(
-                                    new Position(-(this.parFace1toCenter - Port1Thickness), 0d, 0d),
+                                    new Position(-(this.parFace1toCenter - Port1FlangeThickness), 0d, 0d),
                                     new Position(0d, 0d, 0d),
                                     Port1Diameter + (this.parInsulationThickness * 2d),
                                     true);
                 this.m_Insulation.Outputs.Add("MainBodyInsul", projection24);
-			    if (UtilityFunctions.CompareDoubleEqualTo(Port2Thickness, 0d))
-				    Port2Thickness = 0.0001;
+			    if (UtilityFunctions.CompareDoubleEqualTo(Port2FlangeThickness, 0d))
+				    Port2FlangeThickness = 0.0001;
                 Projection3d projection25 =
                     Graphics3D.CreateCylinder(
                                     new Position(this.parFace2toCenter, 0d, 0d),
-                                    new Position(this.parFace2toCenter - Port2Thickness - this.parInsulationThickness, 0d, 0d),
-                                    (Port2Diameter + (this.parInsulationThickness * 2d)) > (Port2InsulationDiameter + (this.parInsulationThickness * 2d)) ? (Port2Diameter + (this.parInsulationThickness * 2d)) : (Port2InsulationDiameter + (this.parInsulationThickness * 2d)),
+                                    new Position(this.parFace2toCenter - Port2FlangeThickness - this.parInsulationThickness, 0d, 0d),
+                                    (Port2Diameter + (this.parInsulationThickness * 2d)) > (Port2FlangeDiameter + (this.parInsulationThickness * 2d)) ? (Port2Diameter + (this.parInsulationThickness * 2d)) : (Port2FlangeDiameter + (this.parInsulationThickness * 2d)),
                                     true);
                 this.m_Insulation.Outputs.Add("Port2Insulation", projection25);
                 // From here on, Port1Diameter and Port2Diameter include the insulation. Every
@@ -352,7 +352,7 @@ namespace Valnovex.SP3D.Content.Piping
                 // insulated cone follows it exactly.
                 Circle3d circle2 =
                     Graphics3D.CreateCircle(
-                                        new Position(this.parFace2toCenter - Port2Thickness, 0d, 0d),
+                                        new Position(this.parFace2toCenter - Port2FlangeThickness, 0d, 0d),
                                         new Vector(1d, 0d, 0d),
                                         Port2Diameter * 0.5);
                 Ruled3d ruled2 =
@@ -361,37 +361,37 @@ namespace Valnovex.SP3D.Content.Piping
                                         circle2,
                                         true);
                 this.m_Insulation.Outputs.Add("TaperConeInsul", ruled2);
-			    if (UtilityFunctions.CompareDoubleEqualTo(Port3Thickness, 0d))
-				    Port3Thickness = 0.0001;
+			    if (UtilityFunctions.CompareDoubleEqualTo(Port3FlangeThickness, 0d))
+				    Port3FlangeThickness = 0.0001;
                 Projection3d projection26 =
                     Graphics3D.CreateCylinder(
                                     new Position(0d, this.parFace3toCenter, 0d),
-                                    new Position(0d, this.parFace3toCenter - Port3Thickness - this.parInsulationThickness, 0d),
-                                    (Port3Diameter + (this.parInsulationThickness * 2d)) > (Port3InsulationDiameter + (this.parInsulationThickness * 2d)) ? (Port3Diameter + (this.parInsulationThickness * 2d)) : (Port3InsulationDiameter + (this.parInsulationThickness * 2d)),
+                                    new Position(0d, this.parFace3toCenter - Port3FlangeThickness - this.parInsulationThickness, 0d),
+                                    (Port3Diameter + (this.parInsulationThickness * 2d)) > (Port3FlangeDiameter + (this.parInsulationThickness * 2d)) ? (Port3Diameter + (this.parInsulationThickness * 2d)) : (Port3FlangeDiameter + (this.parInsulationThickness * 2d)),
                                     true);
                 this.m_Insulation.Outputs.Add("Port3Insulation", projection26);
                 Projection3d projection27 =
                     Graphics3D.CreateCylinder(
-                                    new Position(0d, (this.parFace3toCenter - Port3Thickness), 0d),
+                                    new Position(0d, (this.parFace3toCenter - Port3FlangeThickness), 0d),
                                     new Position(0d, 0d, 0d),
                                     Port3Diameter + (this.parInsulationThickness * 2d),
                                     true);
                 this.m_Insulation.Outputs.Add("BranchInsulation", projection27);
-                if (UtilityFunctions.CompareDoubleEqualTo(Port4Thickness, 0d))
-                    Port4Thickness = 0.0001;
+                if (UtilityFunctions.CompareDoubleEqualTo(Port4FlangeThickness, 0d))
+                    Port4FlangeThickness = 0.0001;
 
                 // Port 4 points along -Y, so the flange insulation end is found by adding the
                 // thickness to the negative face position rather than subtracting it.
                 Projection3d projection28 =
                     Graphics3D.CreateCylinder(
                                     new Position(0d, -this.parFace4toCenter, 0d),
-                                    new Position(0d, (-this.parFace4toCenter) + Port4Thickness + this.parInsulationThickness, 0d),
-                                    (Port4Diameter + (this.parInsulationThickness * 2d)) > (((this.parInsulationThickness * 2d) + Port4InsulationDiameter)) ? (Port4Diameter + (this.parInsulationThickness * 2d)) : (((this.parInsulationThickness * 2d) + Port4InsulationDiameter)),
+                                    new Position(0d, (-this.parFace4toCenter) + Port4FlangeThickness + this.parInsulationThickness, 0d),
+                                    (Port4Diameter + (this.parInsulationThickness * 2d)) > (((this.parInsulationThickness * 2d) + Port4FlangeDiameter)) ? (Port4Diameter + (this.parInsulationThickness * 2d)) : (((this.parInsulationThickness * 2d) + Port4FlangeDiameter)),
                                     true);
                 this.m_Insulation.Outputs.Add("Port4Insulation", projection28);
                 Projection3d projection29 =
                     Graphics3D.CreateCylinder(
-                                    new Position(0d, -(this.parFace4toCenter - Port4Thickness), 0d),
+                                    new Position(0d, -(this.parFace4toCenter - Port4FlangeThickness), 0d),
                                     new Position(0d, 0d, 0d),
                                     Port4Diameter + (this.parInsulationThickness * 2d),
                                     true); 
@@ -414,34 +414,34 @@ namespace Valnovex.SP3D.Content.Piping
             try
             {
                 double Port1Diameter = 0;
-                double Port1Thickness = 0;
-                double Port1InsulationDiameter = 0;
-                double Port1InsulationThickness = 0;
-                double Port1InsulationDensity = 0;
+                double Port1FlangeThickness = 0;
+                double Port1FlangeDiameter = 0;
+                double Port1CptOffset = 0;
+                double Port1Depth = 0;
                 double Port2Diameter = 0;
-                double Port2Thickness = 0;
-                double Port2InsulationDiameter = 0;
-                double Port2InsulationThickness = 0;
-                double Port2InsulationDensity = 0;
+                double Port2FlangeThickness = 0;
+                double Port2FlangeDiameter = 0;
+                double Port2CptOffset = 0;
+                double Port2Depth = 0;
                 double Port3Diameter = 0;
-                double Port3Thickness = 0;
-                double Port3InsulationDiameter = 0;
-                double Port3InsulationThickness = 0;
-                double Port3InsulationDensity = 0;
+                double Port3FlangeThickness = 0;
+                double Port3FlangeDiameter = 0;
+                double Port3CptOffset = 0;
+                double Port3Depth = 0;
                 double Port4Diameter = 0;
-                double Port4Thickness = 0;
-                double Port4InsulationDiameter = 0;
-                double Port4InsulationThickness = 0;
-                double Port4InsulationDensity = 0;
+                double Port4FlangeThickness = 0;
+                double Port4FlangeDiameter = 0;
+                double Port4CptOffset = 0;
+                double Port4Depth = 0;
                 double SideOpeningDiameter = 0;
-                double SideOpeningThickness = 0;
-                double SideOpeningInsulationDiameter = 0;
-                double SideOpeningInsulationThickness = 0;
-                double SideOpeningInsulationDensity = 0;
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref Port1Diameter, ref Port1Thickness, ref Port1InsulationDiameter, ref Port1InsulationThickness, ref Port1InsulationDensity, true);
-			    UtilityFunctions.GetPipingPortData(2, pipeComponent, ref Port2Diameter, ref Port2Thickness, ref Port2InsulationDiameter, ref Port2InsulationThickness, ref Port2InsulationDensity, true);
-			    UtilityFunctions.GetPipingPortData(3, pipeComponent, ref Port3Diameter, ref Port3Thickness, ref Port3InsulationDiameter, ref Port3InsulationThickness, ref Port3InsulationDensity, true);
-			    UtilityFunctions.GetPipingPortData(4, pipeComponent, ref Port4Diameter, ref Port4Thickness, ref Port4InsulationDiameter, ref Port4InsulationThickness, ref Port4InsulationDensity, true);
+                double SideOpeningFlangeThickness = 0;
+                double SideOpeningFlangeDiameter = 0;
+                double SideOpeningCptOffset = 0;
+                double SideOpeningDepth = 0;
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref Port1Diameter, ref Port1FlangeThickness, ref Port1FlangeDiameter, ref Port1CptOffset, ref Port1Depth, true);
+			    UtilityFunctions.GetPipingPortData(2, pipeComponent, ref Port2Diameter, ref Port2FlangeThickness, ref Port2FlangeDiameter, ref Port2CptOffset, ref Port2Depth, true);
+			    UtilityFunctions.GetPipingPortData(3, pipeComponent, ref Port3Diameter, ref Port3FlangeThickness, ref Port3FlangeDiameter, ref Port3CptOffset, ref Port3Depth, true);
+			    UtilityFunctions.GetPipingPortData(4, pipeComponent, ref Port4Diameter, ref Port4FlangeThickness, ref Port4FlangeDiameter, ref Port4CptOffset, ref Port4Depth, true);
 
 			    // L is center to port 1, H is center to each branch face, and W is port-to-port
 			    // length of the run. B is the bend radius. C and D are the straight run and branch
@@ -470,16 +470,16 @@ namespace Valnovex.SP3D.Content.Piping
 						break;
 					case 590:
                         UtilityFunctions.CheckParameterForZeroValues(this, "Seat1toCenter", "Seat3toCenter");
-						// Seat dimensions have Port1InsulationDensity and Port3InsulationDensity
-						// added to reach L and H, as the catalogue port data provides them.
-						L = this.parSeat1toCenter + Port1InsulationDensity;
-                        H = this.parSeat3toCenter + Port3InsulationDensity;
+						// Seat dimensions have Port1Depth and Port3Depth added to reach L and H, as
+						// the catalogue port data provides them.
+						L = this.parSeat1toCenter + Port1Depth;
+                        H = this.parSeat3toCenter + Port3Depth;
                         // Seat2toCenter at 1e-06 under the helper's comparison is treated as
                         // unset, and the run is then made symmetric with W = 2L.
                         if (UtilityFunctions.CompareDoubleEqualTo(this.parSeat2toCenter, 1e-06))
                             W = 2 * L;
                         else
-                            W = L + this.parSeat2toCenter + Port2InsulationDensity;
+                            W = L + this.parSeat2toCenter + Port2Depth;
                         B = System.Math.Min(L, H) * 0.8;
                         Angle = System.Math.PI / 2;
                         C = L - B * System.Math.Tan(Angle / 2);
@@ -497,9 +497,9 @@ namespace Valnovex.SP3D.Content.Piping
 						break;
 					case 592:
                         UtilityFunctions.CheckParameterForZeroValues(this, "SeattoSeat", "Seat1toCenter", "Seat3toCenter");
-                        L = this.parSeat1toCenter + Port1InsulationDensity;
-                        H = this.parSeat3toCenter + Port3InsulationDensity;
-                        W = this.parSeattoSeat + Port1InsulationDensity + Port2InsulationDensity;
+                        L = this.parSeat1toCenter + Port1Depth;
+                        H = this.parSeat3toCenter + Port3Depth;
+                        W = this.parSeattoSeat + Port1Depth + Port2Depth;
                         // This first assignment is overwritten by the next line. B always ends as
                         // 0.8 times min(L, H).
                         B = 0;
@@ -510,11 +510,11 @@ namespace Valnovex.SP3D.Content.Piping
 						break;
 					case 593:
                         UtilityFunctions.CheckParameterForZeroValues(this, "SeattoSeat", "Seat1toCenter");
-                        L = this.parSeat1toCenter + Port1InsulationDensity;
+                        L = this.parSeat1toCenter + Port1Depth;
                         // Only the run is dimensioned by seats here. The branch length comes
                         // straight from Face3toCenter, and the zero check does not cover it.
                         H = this.parFace3toCenter;
-                        W = this.parSeattoSeat + Port1InsulationDensity + Port2InsulationDensity;
+                        W = this.parSeattoSeat + Port1Depth + Port2Depth;
                         B = System.Math.Min(L, H) * 0.8;
                         Angle = System.Math.PI / 2;
                         C = L - B * System.Math.Tan(Angle / 2);
@@ -522,9 +522,9 @@ namespace Valnovex.SP3D.Content.Piping
 						break;
 					case 594:
                         UtilityFunctions.CheckParameterForZeroValues(this, "SeattoSeat", "Seat1toCenter");
-                        L = this.parSeat1toCenter + Port1InsulationDensity;
-                        H = this.parSeat3toCenter + Port3InsulationDensity;
-                        W = this.parSeattoSeat + Port1InsulationDensity + Port2InsulationDensity;
+                        L = this.parSeat1toCenter + Port1Depth;
+                        H = this.parSeat3toCenter + Port3Depth;
+                        W = this.parSeattoSeat + Port1Depth + Port2Depth;
                         Angle = System.Math.PI / 2;
                         B = System.Math.Min(L, H) * 0.8;
                         C = L - B * System.Math.Tan(Angle / 2);
@@ -574,9 +574,9 @@ namespace Valnovex.SP3D.Content.Piping
 						break;
 					case 599:
                         UtilityFunctions.CheckParameterForZeroValues(this, "SeattoSeat", "Seat1toCenter");
-                        L = this.parSeat1toCenter + Port1InsulationDensity;
-                        H = this.parSeat3toCenter + Port3InsulationDensity;
-                        W = this.parSeattoSeat + Port1InsulationDensity + Port2InsulationDensity;
+                        L = this.parSeat1toCenter + Port1Depth;
+                        H = this.parSeat3toCenter + Port3Depth;
+                        W = this.parSeattoSeat + Port1Depth + Port2Depth;
                         Angle = System.Math.PI / 2;
                         B = System.Math.Min(L, H) * 0.8;
                         C = L - B * System.Math.Tan(Angle / 2);
@@ -584,9 +584,9 @@ namespace Valnovex.SP3D.Content.Piping
 						break;
 					case 600:
                         UtilityFunctions.CheckParameterForZeroValues(this, "SeattoSeat", "Seat1toCenter");
-                        L = this.parSeat1toCenter + Port1InsulationDensity;
-                        H = this.parSeat3toCenter + Port3InsulationDensity;
-                        W = this.parSeattoSeat + Port1InsulationDensity + Port2InsulationDensity;
+                        L = this.parSeat1toCenter + Port1Depth;
+                        H = this.parSeat3toCenter + Port3Depth;
+                        W = this.parSeattoSeat + Port1Depth + Port2Depth;
                         Angle = System.Math.PI / 2;
                         // When the seat is unset but a tangent and a radius are given, the branch
                         // is rebuilt from them. Example: TangentLength3 0.05 and BranchRadius 0.1
@@ -705,9 +705,9 @@ namespace Valnovex.SP3D.Content.Piping
 						break;
 					case 605:
                         UtilityFunctions.CheckParameterForZeroValues(this, "SeattoSeat", "Seat1toCenter");
-                        L = this.parSeat1toCenter + Port1InsulationDensity;
+                        L = this.parSeat1toCenter + Port1Depth;
                         H = this.parFace3toCenter;
-                        W = this.parSeattoSeat + Port1InsulationDensity + Port2InsulationDensity;
+                        W = this.parSeattoSeat + Port1Depth + Port2Depth;
                         Angle = System.Math.PI / 2;
                         // This base has no tangent-length variant. The catalogue radius is used
                         // whenever it is positive and shorter than Face3toCenter.
@@ -725,7 +725,7 @@ namespace Valnovex.SP3D.Content.Piping
 						break;
 				}
 				// Main Cross Nozzle1
-                this.m_SimplePhysical.Outputs.Add("MainNozwithLen", PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 1, new Position(-L * System.Math.Sin(this.parAngle), L * System.Math.Cos(this.parAngle), 0d), new Vector(-System.Math.Sin(this.parAngle), System.Math.Cos(this.parAngle), 0d), W - Port2Thickness, true, true));
+                this.m_SimplePhysical.Outputs.Add("MainNozwithLen", PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 1, new Position(-L * System.Math.Sin(this.parAngle), L * System.Math.Cos(this.parAngle), 0d), new Vector(-System.Math.Sin(this.parAngle), System.Math.Cos(this.parAngle), 0d), W - Port2FlangeThickness, true, true));
 				//Main Cross Nozzle2
                 this.m_SimplePhysical.Outputs.Add("Nozzle", PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 2, new Position((W - L) * System.Math.Sin(this.parAngle), -(W - L) * System.Math.Cos(this.parAngle), 0d), new Vector(System.Math.Sin(this.parAngle), -System.Math.Cos(this.parAngle), 0d), true, true));
 				// Main Taper Cone
@@ -756,7 +756,7 @@ namespace Valnovex.SP3D.Content.Piping
                     // Seat1toOpening takes precedence over PorttoPortOffset. When both are at
                     // 1e-06, the opening sits at offset 0, which is the port 1 end (x = -L).
                     if (!UtilityFunctions.CompareDoubleEqualTo(this.parSeat1toOpening, 1e-06))
-                        openingOffset = this.parSeat1toOpening + Port1InsulationDensity;
+                        openingOffset = this.parSeat1toOpening + Port1Depth;
                     else if (!UtilityFunctions.CompareDoubleEqualTo(this.parPorttoPortOffset, 1e-06))
                         openingOffset = this.parPorttoPortOffset;
                     double openingX = openingOffset - L;
@@ -775,7 +775,7 @@ namespace Valnovex.SP3D.Content.Piping
                     // port 5.
                     for (int index = 0; index <= 1; index++)
                     {
-                        UtilityFunctions.GetPipingPortData(5 + index, pipeComponent, ref SideOpeningDiameter, ref SideOpeningThickness, ref SideOpeningInsulationDiameter, ref SideOpeningInsulationThickness, ref SideOpeningInsulationDensity, true);
+                        UtilityFunctions.GetPipingPortData(5 + index, pipeComponent, ref SideOpeningDiameter, ref SideOpeningFlangeThickness, ref SideOpeningFlangeDiameter, ref SideOpeningCptOffset, ref SideOpeningDepth, true);
                         if (this.partDataBasis == 594 || this.partDataBasis == 595)
                         {
                             openingPosition.Set(openingX, 0d, System.Math.Pow(-1d, index) * openingLength);
@@ -794,11 +794,11 @@ namespace Valnovex.SP3D.Content.Piping
                     }
                 }
 				//Port 1
-                double insDia = System.Math.Max(Port1Diameter, Port1InsulationDiameter) + 2 * this.parInsulationThickness;
+                double insDia = System.Math.Max(Port1Diameter, Port1FlangeDiameter) + 2 * this.parInsulationThickness;
                 double insOffset;
-                if (UtilityFunctions.CompareDoubleEqualTo(Port1Thickness, 1e-06))
+                if (UtilityFunctions.CompareDoubleEqualTo(Port1FlangeThickness, 1e-06))
                 {
-                    Port1Thickness = 0.0001;
+                    Port1FlangeThickness = 0.0001;
                     insDia = Port1Diameter + 2 * this.parInsulationThickness;
                     insOffset = 0;
                 }
@@ -806,7 +806,7 @@ namespace Valnovex.SP3D.Content.Piping
                     insOffset = this.parInsulationThickness;
                 // The flange insulation is capped at W so it cannot extend past the far end of the
                 // run.
-                double insLength = System.Math.Min(W, Port1Thickness + insOffset);
+                double insLength = System.Math.Min(W, Port1FlangeThickness + insOffset);
                 Circle3d insCircle = Graphics3D.CreateCircle(new Position(-L * System.Math.Sin(this.parAngle), L * System.Math.Cos(this.parAngle), 0d), new Vector(-System.Math.Sin(this.parAngle), System.Math.Cos(this.parAngle), 0d), insDia / 2);
                 this.m_Insulation.Outputs.Add("Port1Insulation", Graphics3D.CreateProjection(insCircle, new Vector(System.Math.Sin(this.parAngle), -System.Math.Cos(this.parAngle), 0d), insLength, true));
 				//Main Run
@@ -815,17 +815,17 @@ namespace Valnovex.SP3D.Content.Piping
                 // The run insulation covers the full length W with the port 1 diameter.
                 this.m_Insulation.Outputs.Add("MainBodyInsul", Graphics3D.CreateProjection(insCircle, new Vector(System.Math.Sin(this.parAngle), -System.Math.Cos(this.parAngle), 0d), W, true));
 				//Port 2
-                insDia = System.Math.Max(Port2Diameter, Port2InsulationDiameter) + 2 * this.parInsulationThickness;
-                if (UtilityFunctions.CompareDoubleEqualTo(Port2Thickness, 1e-06))
+                insDia = System.Math.Max(Port2Diameter, Port2FlangeDiameter) + 2 * this.parInsulationThickness;
+                if (UtilityFunctions.CompareDoubleEqualTo(Port2FlangeThickness, 1e-06))
                 {
-                    Port2Thickness = 0.0001;
+                    Port2FlangeThickness = 0.0001;
                     insDia = Port2Diameter + 2 * this.parInsulationThickness;
                     insOffset = 0;
                 }
                 else
                     insOffset = this.parInsulationThickness;
-                if (UtilityFunctions.CompareDoubleGreaterThan(W, Port2Thickness + insOffset))
-                    insLength = Port2Thickness + insOffset;
+                if (UtilityFunctions.CompareDoubleGreaterThan(W, Port2FlangeThickness + insOffset))
+                    insLength = Port2FlangeThickness + insOffset;
                 else
                     insLength = W;
                 insCircle = Graphics3D.CreateCircle(new Position((W - L) * System.Math.Sin(this.parAngle), -(W - L) * System.Math.Cos(this.parAngle), 0d), new Vector(System.Math.Sin(this.parAngle), -System.Math.Cos(this.parAngle), 0d), insDia / 2);
@@ -855,10 +855,10 @@ namespace Valnovex.SP3D.Content.Piping
 				ins_r = Port4Diameter / 2 + this.parInsulationThickness;
                 this.m_Insulation.Outputs.Add("TaperConeInsul", Graphics3D.CreateCylinder(new Position(0d, -H, 0d), new Position(0d, -(H - D), 0d), 2 * ins_r, true));
 				//Port 3
-                insDia = System.Math.Max(Port3Diameter, Port3InsulationDiameter) + 2 * this.parInsulationThickness;
-                if (UtilityFunctions.CompareDoubleEqualTo(Port3Thickness, 1e-06))
+                insDia = System.Math.Max(Port3Diameter, Port3FlangeDiameter) + 2 * this.parInsulationThickness;
+                if (UtilityFunctions.CompareDoubleEqualTo(Port3FlangeThickness, 1e-06))
                 {
-                    Port3Thickness = 0.0001;
+                    Port3FlangeThickness = 0.0001;
                     insDia = Port3Diameter + 2 * this.parInsulationThickness;
                     insOffset = 0;
                 }
@@ -868,24 +868,24 @@ namespace Valnovex.SP3D.Content.Piping
                 Position insEnd = new Position();
                 // If the flange insulation would run past the opposite branch face, it ends at -H
                 // instead.
-                if (UtilityFunctions.CompareDoubleGreaterThan(2 * H, System.Math.Abs(H - Port3Thickness - insOffset)))
-                    insEnd.Set(0d, H - Port3Thickness - insOffset, 0d);
+                if (UtilityFunctions.CompareDoubleGreaterThan(2 * H, System.Math.Abs(H - Port3FlangeThickness - insOffset)))
+                    insEnd.Set(0d, H - Port3FlangeThickness - insOffset, 0d);
                 else
                     insEnd.Set(0d, -H, 0d);
                 this.m_Insulation.Outputs.Add("Port3Insulation", Graphics3D.CreateCylinder(insStart, insEnd, insDia, true));
 				//Port 4
-                insDia = System.Math.Max(Port4Diameter, Port4InsulationDiameter) + 2 * this.parInsulationThickness;
-                if (UtilityFunctions.CompareDoubleEqualTo(Port4Thickness, 1e-06))
+                insDia = System.Math.Max(Port4Diameter, Port4FlangeDiameter) + 2 * this.parInsulationThickness;
+                if (UtilityFunctions.CompareDoubleEqualTo(Port4FlangeThickness, 1e-06))
                 {
-                    Port4Thickness = 0.0001;
+                    Port4FlangeThickness = 0.0001;
                     insDia = Port4Diameter + 2 * this.parInsulationThickness;
                     insOffset = 0;
                 }
                 else
                     insOffset = this.parInsulationThickness;
                 insStart.Set(0d, -H, 0d);
-                if (UtilityFunctions.CompareDoubleGreaterThan(2 * H, System.Math.Abs(H - Port4Thickness - insOffset)))
-                    insEnd.Set(0d, -(H - Port4Thickness - insOffset), 0d);
+                if (UtilityFunctions.CompareDoubleGreaterThan(2 * H, System.Math.Abs(H - Port4FlangeThickness - insOffset)))
+                    insEnd.Set(0d, -(H - Port4FlangeThickness - insOffset), 0d);
                 else
                     insEnd.Set(0d, H, 0d);
                 this.m_Insulation.Outputs.Add("InsPort4", Graphics3D.CreateCylinder(insStart, insEnd, insDia, true));
@@ -896,7 +896,7 @@ namespace Valnovex.SP3D.Content.Piping
                     // physical openings. Each value must stay identical to its counterpart above.
                     double openingOffset = 0;
                     if (!UtilityFunctions.CompareDoubleEqualTo(this.parSeat1toOpening, 1e-06))
-                        openingOffset = this.parSeat1toOpening + Port1InsulationDensity;
+                        openingOffset = this.parSeat1toOpening + Port1Depth;
                     else if (!UtilityFunctions.CompareDoubleEqualTo(this.parPorttoPortOffset, 1e-06))
                         openingOffset = this.parPorttoPortOffset;
                     double openingX = openingOffset - L;
@@ -908,16 +908,16 @@ namespace Valnovex.SP3D.Content.Piping
                         openingLength = this.parFace5toCenter;
                     for (int index = 0; index <= 1; index++)
                     {
-                        UtilityFunctions.GetPipingPortData(5 + index, pipeComponent, ref SideOpeningDiameter, ref SideOpeningThickness, ref SideOpeningInsulationDiameter, ref SideOpeningInsulationThickness, ref SideOpeningInsulationDensity, true);
+                        UtilityFunctions.GetPipingPortData(5 + index, pipeComponent, ref SideOpeningDiameter, ref SideOpeningFlangeThickness, ref SideOpeningFlangeDiameter, ref SideOpeningCptOffset, ref SideOpeningDepth, true);
                         Position openingCenter = new Position();
                         double openingInsDia;
-                        // The larger of the opening diameter and its catalogue insulation diameter
+                        // The larger of the opening diameter and its flange diameter
                         // sets the insulation size. Each insulation cylinder runs from the opening
                         // face back to the run axis.
-                        if (UtilityFunctions.CompareDoubleGreaterThanOrEqualTo(SideOpeningDiameter, SideOpeningInsulationDiameter))
+                        if (UtilityFunctions.CompareDoubleGreaterThanOrEqualTo(SideOpeningDiameter, SideOpeningFlangeDiameter))
                             openingInsDia = SideOpeningDiameter + 2 * this.parInsulationThickness;
                         else
-                            openingInsDia = SideOpeningInsulationDiameter + 2 * this.parInsulationThickness;
+                            openingInsDia = SideOpeningFlangeDiameter + 2 * this.parInsulationThickness;
                         if (this.partDataBasis == 594 || this.partDataBasis == 595)
                         {
                             insStart.Set(openingX, 0d, System.Math.Pow(-1d, index) * openingLength);
@@ -952,29 +952,29 @@ namespace Valnovex.SP3D.Content.Piping
             try
             {
                 double Port1Diameter = 0;
-                double Port1Thickness = 0;
-                double Port1InsulationDiameter = 0;
-                double Port1InsulationThickness = 0;
-                double Port1InsulationDensity = 0;
+                double Port1FlangeThickness = 0;
+                double Port1FlangeDiameter = 0;
+                double Port1CptOffset = 0;
+                double Port1Depth = 0;
                 double Port2Diameter = 0;
-                double Port2Thickness = 0;
-                double Port2InsulationDiameter = 0;
-                double Port2InsulationThickness = 0;
-                double Port2InsulationDensity = 0;
+                double Port2FlangeThickness = 0;
+                double Port2FlangeDiameter = 0;
+                double Port2CptOffset = 0;
+                double Port2Depth = 0;
                 double Port3Diameter = 0;
-                double Port3Thickness = 0;
-                double Port3InsulationDiameter = 0;
-                double Port3InsulationThickness = 0;
-                double Port3InsulationDensity = 0;
+                double Port3FlangeThickness = 0;
+                double Port3FlangeDiameter = 0;
+                double Port3CptOffset = 0;
+                double Port3Depth = 0;
                 double Port4Diameter = 0;
-                double Port4Thickness = 0;
-                double Port4InsulationDiameter = 0;
-                double Port4InsulationThickness = 0;
-                double Port4InsulationDensity = 0;
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref Port1Diameter, ref Port1Thickness, ref Port1InsulationDiameter, ref Port1InsulationThickness, ref Port1InsulationDensity, true);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref Port2Diameter, ref Port2Thickness, ref Port2InsulationDiameter, ref Port2InsulationThickness, ref Port2InsulationDensity, true);
-                UtilityFunctions.GetPipingPortData(3, pipeComponent, ref Port3Diameter, ref Port3Thickness, ref Port3InsulationDiameter, ref Port3InsulationThickness, ref Port3InsulationDensity, true);
-                UtilityFunctions.GetPipingPortData(4, pipeComponent, ref Port4Diameter, ref Port4Thickness, ref Port4InsulationDiameter, ref Port4InsulationThickness, ref Port4InsulationDensity, true);
+                double Port4FlangeThickness = 0;
+                double Port4FlangeDiameter = 0;
+                double Port4CptOffset = 0;
+                double Port4Depth = 0;
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref Port1Diameter, ref Port1FlangeThickness, ref Port1FlangeDiameter, ref Port1CptOffset, ref Port1Depth, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref Port2Diameter, ref Port2FlangeThickness, ref Port2FlangeDiameter, ref Port2CptOffset, ref Port2Depth, true);
+                UtilityFunctions.GetPipingPortData(3, pipeComponent, ref Port3Diameter, ref Port3FlangeThickness, ref Port3FlangeDiameter, ref Port3CptOffset, ref Port3Depth, true);
+                UtilityFunctions.GetPipingPortData(4, pipeComponent, ref Port4Diameter, ref Port4FlangeThickness, ref Port4FlangeDiameter, ref Port4CptOffset, ref Port4Depth, true);
 
                 double angle = System.Math.PI / 2;
                 // Fixed stub length of 0.0254. Each face keeps a cylinder of the port diameter
@@ -1287,30 +1287,30 @@ namespace Valnovex.SP3D.Content.Piping
             try
             {
                 double Port1Diameter = 0;
-                double Port1Thickness = 0;
-                double Port1InsulationDiameter = 0;
-                double Port1InsulationThickness = 0;
-                double Port1InsulationDensity = 0;
+                double Port1FlangeThickness = 0;
+                double Port1FlangeDiameter = 0;
+                double Port1CptOffset = 0;
+                double Port1Depth = 0;
                 double Port2Diameter = 0;
-                double Port2Thickness = 0;
-                double Port2InsulationDiameter = 0;
-                double Port2InsulationThickness = 0;
-                double Port2InsulationDensity = 0;
+                double Port2FlangeThickness = 0;
+                double Port2FlangeDiameter = 0;
+                double Port2CptOffset = 0;
+                double Port2Depth = 0;
                 double Port3Diameter = 0;
-                double Port3Thickness = 0;
-                double Port3InsulationDiameter = 0;
-                double Port3InsulationThickness = 0;
-                double Port3InsulationDensity = 0;
+                double Port3FlangeThickness = 0;
+                double Port3FlangeDiameter = 0;
+                double Port3CptOffset = 0;
+                double Port3Depth = 0;
                 double Port4Diameter = 0;
-                double Port4Thickness = 0;
-                double Port4InsulationDiameter = 0;
-                double Port4InsulationThickness = 0;
-                double Port4InsulationDensity = 0;
+                double Port4FlangeThickness = 0;
+                double Port4FlangeDiameter = 0;
+                double Port4CptOffset = 0;
+                double Port4Depth = 0;
 
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref Port1Diameter, ref Port1Thickness, ref Port1InsulationDiameter, ref Port1InsulationThickness, ref Port1InsulationDensity, true);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref Port2Diameter, ref Port2Thickness, ref Port2InsulationDiameter, ref Port2InsulationThickness, ref Port2InsulationDensity, true);
-                UtilityFunctions.GetPipingPortData(3, pipeComponent, ref Port3Diameter, ref Port3Thickness, ref Port3InsulationDiameter, ref Port3InsulationThickness, ref Port3InsulationDensity, true);
-                UtilityFunctions.GetPipingPortData(4, pipeComponent, ref Port4Diameter, ref Port4Thickness, ref Port4InsulationDiameter, ref Port4InsulationThickness, ref Port4InsulationDensity, true);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref Port1Diameter, ref Port1FlangeThickness, ref Port1FlangeDiameter, ref Port1CptOffset, ref Port1Depth, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref Port2Diameter, ref Port2FlangeThickness, ref Port2FlangeDiameter, ref Port2CptOffset, ref Port2Depth, true);
+                UtilityFunctions.GetPipingPortData(3, pipeComponent, ref Port3Diameter, ref Port3FlangeThickness, ref Port3FlangeDiameter, ref Port3CptOffset, ref Port3Depth, true);
+                UtilityFunctions.GetPipingPortData(4, pipeComponent, ref Port4Diameter, ref Port4FlangeThickness, ref Port4FlangeDiameter, ref Port4CptOffset, ref Port4Depth, true);
 
                 double Insulation_Dia = 0;
                 double Body_Dia = 0;
@@ -1482,30 +1482,30 @@ namespace Valnovex.SP3D.Content.Piping
             try
             {
                 double Port1Diameter = 0;
-                double Port1Thickness = 0;
-                double Port1InsulationDiameter = 0;
-                double Port1InsulationThickness = 0;
-                double Port1InsulationDensity = 0;
+                double Port1FlangeThickness = 0;
+                double Port1FlangeDiameter = 0;
+                double Port1CptOffset = 0;
+                double Port1Depth = 0;
                 double Port2Diameter = 0;
-                double Port2Thickness = 0;
-                double Port2InsulationDiameter = 0;
-                double Port2InsulationThickness = 0;
-                double Port2InsulationDensity = 0;
+                double Port2FlangeThickness = 0;
+                double Port2FlangeDiameter = 0;
+                double Port2CptOffset = 0;
+                double Port2Depth = 0;
                 double Port3Diameter = 0;
-                double Port3Thickness = 0;
-                double Port3InsulationDiameter = 0;
-                double Port3InsulationThickness = 0;
-                double Port3InsulationDensity = 0;
+                double Port3FlangeThickness = 0;
+                double Port3FlangeDiameter = 0;
+                double Port3CptOffset = 0;
+                double Port3Depth = 0;
                 double Port4Diameter = 0;
-                double Port4Thickness = 0;
-                double Port4InsulationDiameter = 0;
-                double Port4InsulationThickness = 0;
-                double Port4InsulationDensity = 0;
+                double Port4FlangeThickness = 0;
+                double Port4FlangeDiameter = 0;
+                double Port4CptOffset = 0;
+                double Port4Depth = 0;
                 UtilityFunctions.CheckParameterForZeroValues(this, "FacetoCenter");
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref Port1Diameter, ref Port1Thickness, ref Port1InsulationDiameter, ref Port1InsulationThickness, ref Port1InsulationDensity, true);
-			    UtilityFunctions.GetPipingPortData(2, pipeComponent, ref Port2Diameter, ref Port2Thickness, ref Port2InsulationDiameter, ref Port2InsulationThickness, ref Port2InsulationDensity, true);
-			    UtilityFunctions.GetPipingPortData(3, pipeComponent, ref Port3Diameter, ref Port3Thickness, ref Port3InsulationDiameter, ref Port3InsulationThickness, ref Port3InsulationDensity, true);
-			    UtilityFunctions.GetPipingPortData(4, pipeComponent, ref Port4Diameter, ref Port4Thickness, ref Port4InsulationDiameter, ref Port4InsulationThickness, ref Port4InsulationDensity, true);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref Port1Diameter, ref Port1FlangeThickness, ref Port1FlangeDiameter, ref Port1CptOffset, ref Port1Depth, true);
+			    UtilityFunctions.GetPipingPortData(2, pipeComponent, ref Port2Diameter, ref Port2FlangeThickness, ref Port2FlangeDiameter, ref Port2CptOffset, ref Port2Depth, true);
+			    UtilityFunctions.GetPipingPortData(3, pipeComponent, ref Port3Diameter, ref Port3FlangeThickness, ref Port3FlangeDiameter, ref Port3CptOffset, ref Port3Depth, true);
+			    UtilityFunctions.GetPipingPortData(4, pipeComponent, ref Port4Diameter, ref Port4FlangeThickness, ref Port4FlangeDiameter, ref Port4CptOffset, ref Port4Depth, true);
 			    // R is the cone length, 5% of FacetoCenter. Example: 0.2 gives R = 0.01, so each
 			    // cone spans x from -0.2 to -0.19.
 			    double R = 0.05 * this.parFacetoCenter;
@@ -1579,14 +1579,14 @@ namespace Valnovex.SP3D.Content.Piping
 
 				// A non-positive thickness is raised to 0.0001 so the flange insulation has a
 				// length beyond the insulation thickness.
-				if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(Port1Thickness , 0))
-					Port1Thickness = 0.0001;
+				if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(Port1FlangeThickness , 0))
+					Port1FlangeThickness = 0.0001;
                 p1.Set(-this.parFacetoCenter, 0, 0);
-                p2.Set(-this.parFacetoCenter + Port1Thickness + parInsulationThickness, 0, 0);
-                Projection3d box2 = Graphics3D.CreateCylinder(p1, p2, System.Math.Max(Port1InsulationDiameter, Port1Diameter) + 2 * this.parInsulationThickness, true);
+                p2.Set(-this.parFacetoCenter + Port1FlangeThickness + parInsulationThickness, 0, 0);
+                Projection3d box2 = Graphics3D.CreateCylinder(p1, p2, System.Math.Max(Port1FlangeDiameter, Port1Diameter) + 2 * this.parInsulationThickness, true);
                 this.m_Insulation.Outputs.Add("Port1Insulation", box2);
 
-                p1.Set(-this.parFacetoCenter + Port1Thickness + parInsulationThickness, 0, 0);
+                p1.Set(-this.parFacetoCenter + Port1FlangeThickness + parInsulationThickness, 0, 0);
                 // The leg insulation runs to a quarter of the center distance, inside the box
                 // insulation below.
                 p2.Set(-this.parFacetoCenter / 4, 0, 0);
@@ -1598,14 +1598,14 @@ namespace Valnovex.SP3D.Content.Piping
                 Projection3d box3 = Graphics3D.CreateCylinder(p1, p2, ins_dia, true);
                 this.m_Insulation.Outputs.Add("MainBodyInsul", box3);
 
-				if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(Port2Thickness , 0))
-					Port2Thickness = 0.0001;
+				if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(Port2FlangeThickness , 0))
+					Port2FlangeThickness = 0.0001;
                 p1.Set(this.parFacetoCenter, 0, 0);
-                p2.Set(this.parFacetoCenter - Port2Thickness - parInsulationThickness, 0, 0);
-                Projection3d box4 = Graphics3D.CreateCylinder(p1, p2, System.Math.Max(Port2InsulationDiameter, Port2Diameter) + 2 * this.parInsulationThickness, true);
+                p2.Set(this.parFacetoCenter - Port2FlangeThickness - parInsulationThickness, 0, 0);
+                Projection3d box4 = Graphics3D.CreateCylinder(p1, p2, System.Math.Max(Port2FlangeDiameter, Port2Diameter) + 2 * this.parInsulationThickness, true);
                 this.m_Insulation.Outputs.Add("Port2Insulation", box4);
 
-                p1.Set(this.parFacetoCenter - Port2Thickness - parInsulationThickness, 0, 0);
+                p1.Set(this.parFacetoCenter - Port2FlangeThickness - parInsulationThickness, 0, 0);
                 p2.Set(this.parFacetoCenter / 4, 0, 0);
                 ins_dia = 1.1 * Port2Diameter + 2 * parInsulationThickness;
                 if (UtilityFunctions.CompareDoubleLessThan(parFacetoCenter ,  ins_dia/ 2))
@@ -1613,14 +1613,14 @@ namespace Valnovex.SP3D.Content.Piping
                 Projection3d box5 = Graphics3D.CreateCylinder(p1, p2, ins_dia, true);
                 this.m_Insulation.Outputs.Add("TaperConeInsul", box5);
 
-                if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(Port3Thickness , 0))
-                    Port3Thickness = 0.0001;
+                if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(Port3FlangeThickness , 0))
+                    Port3FlangeThickness = 0.0001;
                 p1.Set(0, this.parFacetoCenter, 0);
-                p2.Set(0, this.parFacetoCenter - Port3Thickness - parInsulationThickness, 0);
-                Projection3d box6 = Graphics3D.CreateCylinder(p1, p2, System.Math.Max(Port3InsulationDiameter, Port3Diameter) + 2 * this.parInsulationThickness, true);
+                p2.Set(0, this.parFacetoCenter - Port3FlangeThickness - parInsulationThickness, 0);
+                Projection3d box6 = Graphics3D.CreateCylinder(p1, p2, System.Math.Max(Port3FlangeDiameter, Port3Diameter) + 2 * this.parInsulationThickness, true);
                 this.m_Insulation.Outputs.Add("Port3Insulation", box6);
 
-                p1.Set(0, this.parFacetoCenter - Port3Thickness - parInsulationThickness, 0);
+                p1.Set(0, this.parFacetoCenter - Port3FlangeThickness - parInsulationThickness, 0);
                 p2.Set(0, this.parFacetoCenter / 4, 0);
                 ins_dia = 1.1 * Port3Diameter + 2 * parInsulationThickness;
                 if (UtilityFunctions.CompareDoubleLessThan(parFacetoCenter , ins_dia / 2))
@@ -1628,14 +1628,14 @@ namespace Valnovex.SP3D.Content.Piping
                 Projection3d box7 = Graphics3D.CreateCylinder(p1, p2, ins_dia, true);
                 this.m_Insulation.Outputs.Add("BranchInsulation", box7);
 
-                if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(Port4Thickness , 0))
-                    Port4Thickness = 0.0001;
+                if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(Port4FlangeThickness , 0))
+                    Port4FlangeThickness = 0.0001;
                 p1.Set(0, -this.parFacetoCenter, 0);
-                p2.Set(0, -this.parFacetoCenter + Port4Thickness + parInsulationThickness, 0);
-                Projection3d box8 = Graphics3D.CreateCylinder(p1, p2, System.Math.Max(Port4InsulationDiameter, Port4Diameter) + 2 * this.parInsulationThickness, true);
+                p2.Set(0, -this.parFacetoCenter + Port4FlangeThickness + parInsulationThickness, 0);
+                Projection3d box8 = Graphics3D.CreateCylinder(p1, p2, System.Math.Max(Port4FlangeDiameter, Port4Diameter) + 2 * this.parInsulationThickness, true);
                 this.m_Insulation.Outputs.Add("Port4Insulation", box8);
 
-                p1.Set(0, -this.parFacetoCenter + Port4Thickness + parInsulationThickness, 0);
+                p1.Set(0, -this.parFacetoCenter + Port4FlangeThickness + parInsulationThickness, 0);
                 p2.Set(0, -this.parFacetoCenter / 4, 0);
                 ins_dia = 1.1 * Port4Diameter + 2 * parInsulationThickness;
                 if (UtilityFunctions.CompareDoubleLessThan(parFacetoCenter , ins_dia / 2))
@@ -1667,31 +1667,31 @@ namespace Valnovex.SP3D.Content.Piping
             try
             {
                 double Port1Diameter = 0;
-                double Port1Thickness = 0;
-                double Port1InsulationDiameter = 0;
-                double Port1InsulationThickness = 0;
-                double Port1InsulationDensity = 0;
+                double Port1FlangeThickness = 0;
+                double Port1FlangeDiameter = 0;
+                double Port1CptOffset = 0;
+                double Port1Depth = 0;
                 double Port2Diameter = 0;
-                double Port2Thickness = 0;
-                double Port2InsulationDiameter = 0;
-                double Port2InsulationThickness = 0;
-                double Port2InsulationDensity = 0;
+                double Port2FlangeThickness = 0;
+                double Port2FlangeDiameter = 0;
+                double Port2CptOffset = 0;
+                double Port2Depth = 0;
                 double Port3Diameter = 0;
-                double Port3Thickness = 0;
-                double Port3InsulationDiameter = 0;
-                double Port3InsulationThickness = 0;
-                double Port3InsulationDensity = 0;
+                double Port3FlangeThickness = 0;
+                double Port3FlangeDiameter = 0;
+                double Port3CptOffset = 0;
+                double Port3Depth = 0;
                 double Port4Diameter = 0;
-                double Port4Thickness = 0;
-                double Port4InsulationDiameter = 0;
-                double Port4InsulationThickness = 0;
-                double Port4InsulationDensity = 0;
+                double Port4FlangeThickness = 0;
+                double Port4FlangeDiameter = 0;
+                double Port4CptOffset = 0;
+                double Port4Depth = 0;
 
                 UtilityFunctions.CheckParameterForZeroValues(this, "Face1toCenter", "Face3toCenter");
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref Port1Diameter, ref Port1Thickness, ref Port1InsulationDiameter, ref Port1InsulationThickness, ref Port1InsulationDensity, true);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref Port2Diameter, ref Port2Thickness, ref Port2InsulationDiameter, ref Port2InsulationThickness, ref Port2InsulationDensity, true);
-                UtilityFunctions.GetPipingPortData(3, pipeComponent, ref Port3Diameter, ref Port3Thickness, ref Port3InsulationDiameter, ref Port3InsulationThickness, ref Port3InsulationDensity, true);
-                UtilityFunctions.GetPipingPortData(4, pipeComponent, ref Port4Diameter, ref Port4Thickness, ref Port4InsulationDiameter, ref Port4InsulationThickness, ref Port4InsulationDensity, true);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref Port1Diameter, ref Port1FlangeThickness, ref Port1FlangeDiameter, ref Port1CptOffset, ref Port1Depth, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref Port2Diameter, ref Port2FlangeThickness, ref Port2FlangeDiameter, ref Port2CptOffset, ref Port2Depth, true);
+                UtilityFunctions.GetPipingPortData(3, pipeComponent, ref Port3Diameter, ref Port3FlangeThickness, ref Port3FlangeDiameter, ref Port3CptOffset, ref Port3Depth, true);
+                UtilityFunctions.GetPipingPortData(4, pipeComponent, ref Port4Diameter, ref Port4FlangeThickness, ref Port4FlangeDiameter, ref Port4CptOffset, ref Port4Depth, true);
 
                 Position p = new Position(-this.parFace1toCenter, 0, 0);
                 Vector normal = new Vector(-1, 0, 0);
@@ -1739,24 +1739,24 @@ namespace Valnovex.SP3D.Content.Piping
         private void RunPDB3581(PipeComponent pipeComponent, SP3DConnection connection)
         {
             double Port1Diameter = 0;
-            double Port1Thickness = 0;
-            double Port1InsulationDiameter = 0;
-            double Port1InsulationThickness = 0;
-            double Port1InsulationDensity = 0;
+            double Port1FlangeThickness = 0;
+            double Port1FlangeDiameter = 0;
+            double Port1CptOffset = 0;
+            double Port1Depth = 0;
             double Port2Diameter = 0;
-            double Port2Thickness = 0;
-            double Port2InsulationDiameter = 0;
-            double Port2InsulationThickness = 0;
-            double Port2InsulationDensity = 0;
+            double Port2FlangeThickness = 0;
+            double Port2FlangeDiameter = 0;
+            double Port2CptOffset = 0;
+            double Port2Depth = 0;
             try
             {
-            UtilityFunctions.GetPipingPortData(1, pipeComponent, ref Port1Diameter, ref Port1Thickness, ref Port1InsulationDiameter, ref Port1InsulationThickness, ref Port1InsulationDensity, true);
+            UtilityFunctions.GetPipingPortData(1, pipeComponent, ref Port1Diameter, ref Port1FlangeThickness, ref Port1FlangeDiameter, ref Port1CptOffset, ref Port1Depth, true);
             Position P1 = new Position(-this.parFace1toCenter, 0, 0);
             Vector normal = new Vector(-1, 0, 0);
             PipeNozzle port1 = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 1, P1, normal, this.parFace1toCenter, true, true);
             this.m_SimplePhysical.Outputs.Add("MainNozwithLen", port1);
 
-            UtilityFunctions.GetPipingPortData(2, pipeComponent, ref Port2Diameter, ref Port2Thickness, ref Port2InsulationDiameter, ref Port2InsulationThickness, ref Port2InsulationDensity, true);
+            UtilityFunctions.GetPipingPortData(2, pipeComponent, ref Port2Diameter, ref Port2FlangeThickness, ref Port2FlangeDiameter, ref Port2CptOffset, ref Port2Depth, true);
             P1.Set(this.parFace2toCenter, 0, 0);
             normal.Set(1, 0, 0);
             PipeNozzle port2 = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 2, P1, normal, true, true);
@@ -1768,7 +1768,7 @@ namespace Valnovex.SP3D.Content.Piping
                                     Port1Diameter * 0.5);
             Circle3d circle1 =
                 Graphics3D.CreateCircle(
-                                new Position(this.parFace2toCenter - Port2Thickness, 0d, 0d),
+                                new Position(this.parFace2toCenter - Port2FlangeThickness, 0d, 0d),
                                 new Vector(1d, 0d, 0d),
                                 Port2Diameter * 0.5);
             Ruled3d ruled1 =
@@ -1780,56 +1780,56 @@ namespace Valnovex.SP3D.Content.Piping
 
             // From here, Port1Diameter and the other Port1 variables hold port 3 data, then port 4
             // data. Port 1 must be read again before its insulation.
-            UtilityFunctions.GetPipingPortData(3, pipeComponent, ref Port1Diameter, ref Port1Thickness, ref Port1InsulationDiameter, ref Port1InsulationThickness, ref Port1InsulationDensity, true);
+            UtilityFunctions.GetPipingPortData(3, pipeComponent, ref Port1Diameter, ref Port1FlangeThickness, ref Port1FlangeDiameter, ref Port1CptOffset, ref Port1Depth, true);
             P1.Set(0, this.parFace3toCenter, 0);
             normal.Set(0, 1, 0);
             // A branch body length is never shorter than the port's own thickness.
-            double t = Math.Max(this.parFace3toCenter ,  Port1Thickness);
+            double t = Math.Max(this.parFace3toCenter ,  Port1FlangeThickness);
             PipeNozzle port3 = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 3, P1, normal, t, true, true);
             this.m_SimplePhysical.Outputs.Add("BranchNozLen", port3);
 
-            UtilityFunctions.GetPipingPortData(4, pipeComponent, ref Port1Diameter, ref Port1Thickness, ref Port1InsulationDiameter, ref Port1InsulationThickness, ref Port1InsulationDensity, true);
+            UtilityFunctions.GetPipingPortData(4, pipeComponent, ref Port1Diameter, ref Port1FlangeThickness, ref Port1FlangeDiameter, ref Port1CptOffset, ref Port1Depth, true);
             P1.Set(0, -this.parFace4toCenter, 0);
             normal.Set(0, -1, 0);
             t = this.parFace4toCenter;
-            t = Math.Max(t ,  Port1Thickness);
+            t = Math.Max(t ,  Port1FlangeThickness);
             PipeNozzle port4 = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 4, P1, normal, t, true, true);
             this.m_SimplePhysical.Outputs.Add("BranchNozLen1", port4);
 
             // Insulation
-            UtilityFunctions.GetPipingPortData(1, pipeComponent, ref Port1Diameter, ref Port1Thickness, ref Port1InsulationDiameter, ref Port1InsulationThickness, ref Port1InsulationDensity, true);
+            UtilityFunctions.GetPipingPortData(1, pipeComponent, ref Port1Diameter, ref Port1FlangeThickness, ref Port1FlangeDiameter, ref Port1CptOffset, ref Port1Depth, true);
             Position P1_Ins = new Position(-this.parFace1toCenter, 0, 0);
-            Position P2_Ins = new Position(-(this.parFace1toCenter - Port1Thickness - this.parInsulationThickness), 0, 0);
+            Position P2_Ins = new Position(-(this.parFace1toCenter - Port1FlangeThickness - this.parInsulationThickness), 0, 0);
             // A non-positive thickness gives a flange insulation of 0.0001 and drops the
             // insulation thickness from its length.
-            if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(Port1Thickness ,  0))
+            if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(Port1FlangeThickness ,  0))
             {
                 P2_Ins.Set(-(this.parFace1toCenter - 0.0001), 0, 0);
             }
             double Ins_port1Dia = Port1Diameter + this.parInsulationThickness * 2;
-            if (UtilityFunctions.CompareDoubleGreaterThan(Port1InsulationDiameter , Port1Diameter))
-                Ins_port1Dia = Port1InsulationDiameter + this.parInsulationThickness * 2;
+            if (UtilityFunctions.CompareDoubleGreaterThan(Port1FlangeDiameter , Port1Diameter))
+                Ins_port1Dia = Port1FlangeDiameter + this.parInsulationThickness * 2;
             Projection3d Port1Insulation = Graphics3D.CreateCylinder(P1_Ins, P2_Ins, Ins_port1Dia, true);
             this.m_Insulation.Outputs.Add("Port1Insulation", Port1Insulation);
 
             // Main Body Insulation
-            P1_Ins.Set(-(this.parFace1toCenter - Port1Thickness), 0, 0);
+            P1_Ins.Set(-(this.parFace1toCenter - Port1FlangeThickness), 0, 0);
             P2_Ins.Set(0, 0, 0);
             double Ins_Header_Dia = Port1Diameter + this.parInsulationThickness * 2;
             Projection3d ProjectionHeader = Graphics3D.CreateCylinder(P1_Ins, P2_Ins, Ins_Header_Dia, true);
             this.m_Insulation.Outputs.Add("MainBodyInsul", ProjectionHeader);
 
             // port2 Ins
-            UtilityFunctions.GetPipingPortData(2, pipeComponent, ref Port2Diameter, ref Port2Thickness, ref Port2InsulationDiameter, ref Port2InsulationThickness, ref Port2InsulationDensity, true);
+            UtilityFunctions.GetPipingPortData(2, pipeComponent, ref Port2Diameter, ref Port2FlangeThickness, ref Port2FlangeDiameter, ref Port2CptOffset, ref Port2Depth, true);
             P1_Ins.Set(this.parFace2toCenter, 0, 0);
-            P2_Ins.Set(this.parFace2toCenter - Port2Thickness - this.parInsulationThickness, 0, 0);
-            if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(Port2Thickness ,  0))
+            P2_Ins.Set(this.parFace2toCenter - Port2FlangeThickness - this.parInsulationThickness, 0, 0);
+            if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(Port2FlangeThickness ,  0))
             {
                 P2_Ins.Set(this.parFace2toCenter - 0.0001, 0, 0);
             }
             double Ins_port2Dia = Port2Diameter + this.parInsulationThickness * 2;
-            if (UtilityFunctions.CompareDoubleGreaterThan(Port2InsulationDiameter ,  Port2Diameter))
-                Ins_port2Dia = Port2InsulationDiameter + this.parInsulationThickness * 2;
+            if (UtilityFunctions.CompareDoubleGreaterThan(Port2FlangeDiameter ,  Port2Diameter))
+                Ins_port2Dia = Port2FlangeDiameter + this.parInsulationThickness * 2;
             Projection3d Port2Insulation = Graphics3D.CreateCylinder(P1_Ins, P2_Ins, Ins_port2Dia, true);
             this.m_Insulation.Outputs.Add("Port2Insulation", Port2Insulation);
 
@@ -1843,7 +1843,7 @@ namespace Valnovex.SP3D.Content.Piping
                                     Port1Diameter * 0.5);
             Circle3d circle3 =
                 Graphics3D.CreateCircle(
-                                new Position(this.parFace2toCenter - Port2Thickness, 0d, 0d),
+                                new Position(this.parFace2toCenter - Port2FlangeThickness, 0d, 0d),
                                 new Vector(1d, 0d, 0d),
                                 Port2Diameter * 0.5);
             Ruled3d ruled2 =
@@ -1854,21 +1854,21 @@ namespace Valnovex.SP3D.Content.Piping
             this.m_Insulation.Outputs.Add("TaperConeInsul", ruled2);
 
             // Branch port3
-            UtilityFunctions.GetPipingPortData(3, pipeComponent, ref Port1Diameter, ref Port1Thickness, ref Port1InsulationDiameter, ref Port1InsulationThickness, ref Port1InsulationDensity, true);
+            UtilityFunctions.GetPipingPortData(3, pipeComponent, ref Port1Diameter, ref Port1FlangeThickness, ref Port1FlangeDiameter, ref Port1CptOffset, ref Port1Depth, true);
             P1_Ins.Set(0, this.parFace3toCenter, 0);
-            P2_Ins.Set(0, this.parFace3toCenter - Port1Thickness - this.parInsulationThickness, 0);
-            if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(Port1Thickness ,  0))
+            P2_Ins.Set(0, this.parFace3toCenter - Port1FlangeThickness - this.parInsulationThickness, 0);
+            if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(Port1FlangeThickness ,  0))
             {
                 P2_Ins.Set(0, this.parFace3toCenter - 0.0001, 0);
             }
             double Ins_port3Dia = Port1Diameter + this.parInsulationThickness * 2;
-            if (UtilityFunctions.CompareDoubleGreaterThan(Port1InsulationDiameter ,  Port1Diameter))
-                Ins_port3Dia = Port1InsulationDiameter + this.parInsulationThickness * 2;
+            if (UtilityFunctions.CompareDoubleGreaterThan(Port1FlangeDiameter ,  Port1Diameter))
+                Ins_port3Dia = Port1FlangeDiameter + this.parInsulationThickness * 2;
             Projection3d Port3Insulation = Graphics3D.CreateCylinder(P1_Ins, P2_Ins, Ins_port3Dia, true);
             this.m_Insulation.Outputs.Add("Port3Insulation", Port3Insulation);
 
             // Branch Cross Body Replaced from Standard Insulation Attribute
-            P1_Ins.Set(0, this.parFace3toCenter - Port1Thickness, 0);
+            P1_Ins.Set(0, this.parFace3toCenter - Port1FlangeThickness, 0);
             P2_Ins.Set(0, 0, 0);
             double Ins_Header1_Dia = Port1Diameter + this.parInsulationThickness * 2;
             Projection3d ProjectionHeader1 = Graphics3D.CreateCylinder(P1_Ins, P2_Ins, Ins_Header1_Dia, true);
@@ -1876,20 +1876,20 @@ namespace Valnovex.SP3D.Content.Piping
 
             // Branch Port4 Insulation
 
-            UtilityFunctions.GetPipingPortData(4, pipeComponent, ref Port1Diameter, ref Port1Thickness, ref Port1InsulationDiameter, ref Port1InsulationThickness, ref Port1InsulationDensity, true);
+            UtilityFunctions.GetPipingPortData(4, pipeComponent, ref Port1Diameter, ref Port1FlangeThickness, ref Port1FlangeDiameter, ref Port1CptOffset, ref Port1Depth, true);
             double port1To = this.parFace4toCenter;
             P1_Ins.Set(0, -port1To, 0);
-            P2_Ins.Set(0, -(port1To - Port1Thickness - this.parInsulationThickness), 0);
-            if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(Port1Thickness ,  0))
+            P2_Ins.Set(0, -(port1To - Port1FlangeThickness - this.parInsulationThickness), 0);
+            if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(Port1FlangeThickness ,  0))
             {
                 P2_Ins.Set(0, -(port1To - 0.0001), 0);
             }
             double Ins_port4Dia = Port1Diameter + this.parInsulationThickness * 2;
-            if (UtilityFunctions.CompareDoubleGreaterThan(Port1InsulationDiameter ,  Port1Diameter))
-                Ins_port4Dia = Port1InsulationDiameter + this.parInsulationThickness * 2;
+            if (UtilityFunctions.CompareDoubleGreaterThan(Port1FlangeDiameter ,  Port1Diameter))
+                Ins_port4Dia = Port1FlangeDiameter + this.parInsulationThickness * 2;
             Projection3d Port4Insulation = Graphics3D.CreateCylinder(P1_Ins, P2_Ins, Ins_port4Dia, true);
             this.m_Insulation.Outputs.Add("Port4Insulation", Port4Insulation);
-            P1_Ins.Set(0, -(port1To - Port1Thickness), 0);
+            P1_Ins.Set(0, -(port1To - Port1FlangeThickness), 0);
             P2_Ins.Set(0, 0, 0);
             double Ins_Header4_Dia = Port1Diameter + this.parInsulationThickness * 2;
             Projection3d Header4 = Graphics3D.CreateCylinder(P1_Ins, P2_Ins, Ins_Header4_Dia, true);
@@ -1903,36 +1903,36 @@ namespace Valnovex.SP3D.Content.Piping
 
         /// <summary>
         /// Returns the flange insulation diameter and length for one port. The diameter is the
-        /// larger of the port and catalogue insulation diameters plus twice InsulationThick. The
-        /// length is the port thickness plus InsulationThick, or 0.0001 when the thickness is zero.
-        /// Example: diameter 0.1, insulation diameter 0.12, thickness 0.02 and 0.05 give 0.22 and
-        /// 0.07.
+        /// larger of the pipe and flange diameters plus twice InsulationThick. The length is the
+        /// flange thickness plus InsulationThick, or 0.0001 when the thickness is zero. Example:
+        /// diameter 0.1, flange diameter 0.12, flange thickness 0.02 and InsulationThick 0.05 give
+        /// 0.22 and 0.07.
         /// </summary>
         private void GetInsDiaAndThick(int portIndex, PipeComponent pipeComponent, SP3DConnection connection, ref double insDia, ref double insPortThick, double InsulationThick)
         {
             double pipeDia = 0;
-            double pipeThickness = 0;
-            double pipeInsDia = 0;
-            double pipeInsThickness = 0;
-            double pipeInsDensity = 0;
+            double flangeThickness = 0;
+            double flangeDia = 0;
+            double cptOffset = 0;
+            double depth = 0;
             try
             {
                 UtilityFunctions.GetPipingPortData(portIndex,
                                                     pipeComponent,
                                                     ref pipeDia,
-                                                    ref pipeThickness,
-                                                    ref pipeInsDia,
-                                                    ref pipeInsThickness,
-                                                    ref pipeInsDensity, true);
+                                                    ref flangeThickness,
+                                                    ref flangeDia,
+                                                    ref cptOffset,
+                                                    ref depth, true);
 
-                insDia = System.Math.Max(pipeDia, pipeInsDia) + 2 * InsulationThick;
-                if (UtilityFunctions.CompareDoubleEqualTo(pipeThickness, 0))
+                insDia = System.Math.Max(pipeDia, flangeDia) + 2 * InsulationThick;
+                if (UtilityFunctions.CompareDoubleEqualTo(flangeThickness, 0))
                 {
                     insPortThick = 0.0001;
                 }
                 else
                 {
-                    insPortThick = pipeThickness + InsulationThick;
+                    insPortThick = flangeThickness + InsulationThick;
                 }
             }
 
