@@ -170,10 +170,10 @@ namespace Valnovex.SP3D.Content.Piping
                 UtilityFunctions.CheckParameterForZeroValues(this, "Length1", "Length2");
 
                 // Initialized variavble
-                double surfaceArea = 0, linearLength = 0, minWeight = 0, maxWeight = 0, portLength = 0;
+                double pipeDiam = 0, flangeThick = 0, flangeDiam = 0, cptOffset = 0, depth = 0;
                 int endNumbers;
 
-                UtilityFunctions.GetPipingPortData(Port.Port1, pipeComponent, ref surfaceArea, ref linearLength, ref minWeight, ref maxWeight, ref portLength);
+                UtilityFunctions.GetPipingPortData(Port.Port1, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth);
 
                 // The number of sides of the polygonal end comes from the part data basis: 1028
                 // gives 6, 1029 gives 8, and 1030 gives 10.
@@ -191,12 +191,12 @@ namespace Valnovex.SP3D.Content.Piping
                 double eccFlgRadius = 0, eccInsFlgRadius = 0;
                 Position pos1 = new Position(0, 0, 0);
                 Position pos2 = new Position(parLength1, 0, 0);
-                // A zero Width makes the size fall back to a multiple of surfaceArea, so the
+                // A zero Width makes the size fall back to a multiple of pipeDiam, so the
                 // polygon never has zero size.
                 if(UtilityFunctions.CompareDoubleEqualTo(parWidth, 0))
                 {
-                    eccFlgRadius = 0.8 * surfaceArea;
-                    eccInsFlgRadius = 1.2 * surfaceArea + parInsulationThickness;
+                    eccFlgRadius = 0.8 * pipeDiam;
+                    eccInsFlgRadius = 1.2 * pipeDiam + parInsulationThickness;
                 }
                 else
                 {
@@ -208,11 +208,11 @@ namespace Valnovex.SP3D.Content.Piping
 
                 #region Output calculation
                 // Output for Body
-                m_Physical.Outputs.Add("Body", Graphics3D.CreateCylinder(pos1, pos2, surfaceArea));
+                m_Physical.Outputs.Add("Body", Graphics3D.CreateCylinder(pos1, pos2, pipeDiam));
 
                 // Insulation for Body
                 pos2.Set(parLength1 + parInsulationThickness, 0, 0);
-                m_Insulation.Outputs.Add("InsulatedBody", Graphics3D.CreateCylinder(pos1, pos2, (surfaceArea + 2 * parInsulationThickness)));
+                m_Insulation.Outputs.Add("InsulatedBody", Graphics3D.CreateCylinder(pos1, pos2, (pipeDiam + 2 * parInsulationThickness)));
 
                 // Output of Body2
                 SymbolGeometryHelper geometryHelper = new SymbolGeometryHelper();
@@ -244,13 +244,13 @@ namespace Valnovex.SP3D.Content.Piping
                 UtilityFunctions.CheckParameterForZeroValues(this, "FacetoEnd");
 
                 Position pos1 = new Position(0, 0, 0);
-                double surfaceArea = 0, linearLength = 0, minWeight = 0, maxWeight = 0, portLength = 0;
-                UtilityFunctions.GetPipingPortData(Port.Port1, pipeComponent, ref surfaceArea, ref linearLength, ref minWeight, ref maxWeight, ref portLength);
+                double pipeDiam = 0, flangeThick = 0, flangeDiam = 0, cptOffset = 0, depth = 0;
+                UtilityFunctions.GetPipingPortData(Port.Port1, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth);
                 Position pos2 = new Position(parFacetoEnd, 0, 0);
 
                 #region Output calculation
                 // Output for Body
-                Projection3d body = Graphics3D.CreateCylinder(pos1, pos2, surfaceArea);
+                Projection3d body = Graphics3D.CreateCylinder(pos1, pos2, pipeDiam);
                 m_Physical.Outputs.Add("Body", body);
 
                 // Output for Nozzle 1.
@@ -259,7 +259,7 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // Output of Insulated Body
                 pos2.Set(parFacetoEnd + parInsulationThickness, 0, 0);
-                double insRadius = surfaceArea + 2 * parInsulationThickness;
+                double insRadius = pipeDiam + 2 * parInsulationThickness;
                 Projection3d insulatedBody = Graphics3D.CreateCylinder(pos1, pos2, insRadius);
                 m_Insulation.Outputs.Add("InsulatedBody", insulatedBody);
                 #endregion
@@ -278,19 +278,19 @@ namespace Valnovex.SP3D.Content.Piping
                 UtilityFunctions.CheckParameterForZeroValues(this, "Length1", "Length2", "Width");
 
                 Position pos1 = new Position(0, 0, 0);
-                double surfaceArea = 0, linearLength = 0, minWeight = 0, maxWeight = 0, portLength = 0;
-                UtilityFunctions.GetPipingPortData(Port.Port1, pipeComponent, ref surfaceArea, ref linearLength, ref minWeight, ref maxWeight, ref portLength);
+                double pipeDiam = 0, flangeThick = 0, flangeDiam = 0, cptOffset = 0, depth = 0;
+                UtilityFunctions.GetPipingPortData(Port.Port1, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth);
                 Position pos2 = new Position(parLength1, 0, 0);
 
                 #region Output calculations
                 // Output for Body
-                Projection3d outerCylinder = Graphics3D.CreateCylinder(pos1, pos2, surfaceArea);
+                Projection3d outerCylinder = Graphics3D.CreateCylinder(pos1, pos2, pipeDiam);
                 m_Physical.Outputs.Add("Body", outerCylinder);
 
-                // A zero Width is replaced by 0.6 times surfaceArea. Because the field itself is
+                // A zero Width is replaced by 0.6 times pipeDiam. Because the field itself is
                 // changed, the insulation box below uses the same value.
                 if (parWidth == 0)
-                    parWidth = 0.6 * surfaceArea;
+                    parWidth = 0.6 * pipeDiam;
 
                 // The square box is centred on the pipe axis, running from Length1 to Length1 plus
                 // Length2.
@@ -307,7 +307,7 @@ namespace Valnovex.SP3D.Content.Piping
                 // Output of Insulated Body
                 pos1.Set(0, 0, 0);
                 pos2.Set(parLength1 + parInsulationThickness, 0, 0);
-                double insRadius = surfaceArea + 2 * parInsulationThickness;
+                double insRadius = pipeDiam + 2 * parInsulationThickness;
                 Projection3d insulatedBody = Graphics3D.CreateCylinder(pos1, pos2, insRadius);
                 m_Insulation.Outputs.Add("InsulatedBody", insulatedBody);
 
@@ -330,21 +330,21 @@ namespace Valnovex.SP3D.Content.Piping
                 // Check if FacetoEnd is zero.
                 UtilityFunctions.CheckParameterForZeroValues(this, "FacetoEnd");
 
-                double surfaceArea = 0, linearLength = 0, minWeight = 0, maxWeight = 0, portLength = 0;
+                double pipeDiam = 0, flangeThick = 0, flangeDiam = 0, cptOffset = 0, depth = 0;
 
-                UtilityFunctions.GetPipingPortData(Port.Port1, pipeComponent, ref surfaceArea, ref linearLength, ref minWeight, ref maxWeight, ref portLength);
+                UtilityFunctions.GetPipingPortData(Port.Port1, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth);
 
                 //Output for Body
                 Position pos1 = new Position(0, 0, 0);
                 // The round body takes the first 80% of FacetoEnd. The square end fills the
                 // remaining 20%. For example, FacetoEnd 0.1 puts the split at 0.08.
                 Position pos2 = new Position(0.8 * parFacetoEnd, 0, 0);
-                Projection3d body = Graphics3D.CreateCylinder(pos1, pos2, surfaceArea);
+                Projection3d body = Graphics3D.CreateCylinder(pos1, pos2, pipeDiam);
                 m_Physical.Outputs.Add("Body", body);
 
                 //Output for for Insulation
                 pos2.Set(0.8 * parFacetoEnd + parInsulationThickness, 0, 0);
-                double insRadius = surfaceArea + 2 * parInsulationThickness;
+                double insRadius = pipeDiam + 2 * parInsulationThickness;
                 Projection3d insulatedBody = Graphics3D.CreateCylinder(pos1, pos2, insRadius);
                 m_Insulation.Outputs.Add("InsulatedBody", insulatedBody);
 
@@ -352,7 +352,7 @@ namespace Valnovex.SP3D.Content.Piping
                 // portion uses it.
                 if (UtilityFunctions.CompareDoubleEqualTo(parWidth, 0))
                 {
-                    parWidth = 0.6 * surfaceArea;
+                    parWidth = 0.6 * pipeDiam;
                 }
                 pos1.Set(0.8 * parFacetoEnd, ((-parWidth) / 2), ((-parWidth) / 2));
                 pos2.Set(parFacetoEnd, (parWidth / 2), (parWidth / 2));
@@ -381,25 +381,25 @@ namespace Valnovex.SP3D.Content.Piping
                 // Check if FacetoEnd is zero.
                 UtilityFunctions.CheckParameterForZeroValues(this, "FacetoEnd");
 
-                double surfaceArea = 0, linearLength = 0, minWeight = 0, maxWeight = 0, portLength = 0;
+                double pipeDiam = 0, flangeThick = 0, flangeDiam = 0, cptOffset = 0, depth = 0;
 
-                UtilityFunctions.GetPipingPortData(Port.Port1, pipeComponent, ref surfaceArea, ref linearLength, ref minWeight, ref maxWeight, ref portLength);
+                UtilityFunctions.GetPipingPortData(Port.Port1, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth);
 
                 //Output for Body
                 Position pos1 = new Position(0, 0, 0);
                 Position pos2 = new Position(0.8 * parFacetoEnd, 0, 0);
-                Projection3d body = Graphics3D.CreateCylinder(pos1, pos2, surfaceArea);
+                Projection3d body = Graphics3D.CreateCylinder(pos1, pos2, pipeDiam);
                 m_Physical.Outputs.Add("Body", body);
 
                 //Output for Insulation
                 pos2.Set(0.8 * parFacetoEnd + parInsulationThickness, 0, 0);
-                double insRadius = surfaceArea + 2 * parInsulationThickness;
+                double insRadius = pipeDiam + 2 * parInsulationThickness;
                 Projection3d insulatedBody = Graphics3D.CreateCylinder(pos1, pos2, insRadius);
                 m_Insulation.Outputs.Add("InsulatedBody", insulatedBody);
 
                 if (UtilityFunctions.CompareDoubleEqualTo(parWidth, 0))
                 {
-                    parWidth = 0.6 * surfaceArea;
+                    parWidth = 0.6 * pipeDiam;
                 } 
                 // For this variant the end portion is a cylinder of diameter Width rather than a
                 // box, over the same last 20% of FacetoEnd.
@@ -430,24 +430,24 @@ namespace Valnovex.SP3D.Content.Piping
                 // Check if FacetoEnd is zero.
                 UtilityFunctions.CheckParameterForZeroValues(this, "FacetoEnd");
 
-                double surfaceArea = 0, linearLength = 0, minWeight = 0, maxWeight = 0, portLength = 0;
+                double pipeDiam = 0, flangeThick = 0, flangeDiam = 0, cptOffset = 0, depth = 0;
 
-                UtilityFunctions.GetPipingPortData(Port.Port1, pipeComponent, ref surfaceArea, ref linearLength, ref minWeight, ref maxWeight, ref portLength);
+                UtilityFunctions.GetPipingPortData(Port.Port1, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth);
                 //Output for Body
                 Position pos1 = new Position(0, 0, 0);
                 Position pos2 = new Position(0.8 * parFacetoEnd, 0, 0);
-                Projection3d body = Graphics3D.CreateCylinder(pos1, pos2, surfaceArea);
+                Projection3d body = Graphics3D.CreateCylinder(pos1, pos2, pipeDiam);
                 m_Physical.Outputs.Add("Body", body);
 
                 //Output for Insulation
                 pos2.Set(parFacetoEnd + parInsulationThickness, 0, 0);
-                double insRadius = surfaceArea + 2 * parInsulationThickness;
+                double insRadius = pipeDiam + 2 * parInsulationThickness;
                 Projection3d insulatedBody = Graphics3D.CreateCylinder(pos1, pos2, insRadius);
                 m_Insulation.Outputs.Add("InsulatedBody", insulatedBody);
          
                 if (UtilityFunctions.CompareDoubleEqualTo(parWidth, 0))
                 {
-                    parWidth = 0.6 * surfaceArea;
+                    parWidth = 0.6 * pipeDiam;
                 }
                 Collection<ICurve> curves = new Collection<ICurve>();
                 // The plane sits at FacetoEnd. A circle of diameter Width forms its outer boundary
@@ -500,24 +500,24 @@ namespace Valnovex.SP3D.Content.Piping
                 UtilityFunctions.CheckParameterForZeroValues(this, "Length");
 
                 #region Declaration of local variables
-                double surfaceArea, linearLength, minWeight, maxWeight, portLength;
+                double pipeDiam, flangeThick, flangeDiam, cptOffset, depth;
                 Position pos1, pos2;
                 #endregion
 
-                surfaceArea = linearLength = minWeight = maxWeight = portLength = 0.0;
+                pipeDiam = flangeThick = flangeDiam = cptOffset = depth = 0.0;
 
-                UtilityFunctions.GetPipingPortData(Port.Port1, pipeComponent, ref surfaceArea, ref linearLength, ref minWeight, ref maxWeight, ref portLength);
+                UtilityFunctions.GetPipingPortData(Port.Port1, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth);
 
                 #region Output calculation
                 // Output for Cylinder
                 pos1 = new Position(0, 0, 0);
                 pos2 = new Position(parLength, 0, 0);
-                Projection3d outerCylinder = Graphics3D.CreateCylinder(pos1, pos2, surfaceArea);
+                Projection3d outerCylinder = Graphics3D.CreateCylinder(pos1, pos2, pipeDiam);
                 m_Physical.Outputs.Add("Body", outerCylinder);
 
                 // Output of Insulated Body
                 pos2.Set(parLength + parInsulationThickness, 0, 0);
-                double insSurfaceArea = surfaceArea + 2 * parInsulationThickness;
+                double insSurfaceArea = pipeDiam + 2 * parInsulationThickness;
                 Projection3d insulatedBody = Graphics3D.CreateCylinder(pos1, pos2, insSurfaceArea);
                 m_Insulation.Outputs.Add("InsulatedBody", insulatedBody);
 
@@ -545,13 +545,13 @@ namespace Valnovex.SP3D.Content.Piping
         {
             try
             {
-                double surfaceArea, linearLength, minWeight, maxWeight, portLength;
-                surfaceArea = linearLength = minWeight = maxWeight = portLength = 0.0;
-                UtilityFunctions.GetPipingPortData(Port.Port1, pipeComponent, ref surfaceArea, ref linearLength, ref minWeight, ref maxWeight, ref portLength);
+                double pipeDiam, flangeThick, flangeDiam, cptOffset, depth;
+                pipeDiam = flangeThick = flangeDiam = cptOffset = depth = 0.0;
+                UtilityFunctions.GetPipingPortData(Port.Port1, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth);
 
-                // A zero BodyOutsideDia falls back to 1.2 times surfaceArea, so the dome always
+                // A zero BodyOutsideDia falls back to 1.2 times pipeDiam, so the dome always
                 // has a non-zero diameter.
-                double outerDia = UtilityFunctions.CompareDoubleEqualTo(parBodyOutsideDia, 0) ? 1.2 * surfaceArea : parBodyOutsideDia;
+                double outerDia = UtilityFunctions.CompareDoubleEqualTo(parBodyOutsideDia, 0) ? 1.2 * pipeDiam : parBodyOutsideDia;
                 // The body starts 5% of Length along the axis. That same gap is passed as the
                 // nozzle length below, so the nozzle fills the gap up to the body. For example,
                 // Length 0.4 gives a 0.02 gap.
@@ -596,9 +596,9 @@ namespace Valnovex.SP3D.Content.Piping
                 UtilityFunctions.CheckParameterForZeroValues(this, "Length1", "Length2");
 
                 #region Declaration of local variables
-                double surfaceArea, linearLength, minWeight, maxWeight, portLength;
+                double pipeDiam, flangeThick, flangeDiam, cptOffset, depth;
                 Position pos1, pos2;
-                surfaceArea = linearLength = minWeight = maxWeight = portLength = 0.0;
+                pipeDiam = flangeThick = flangeDiam = cptOffset = depth = 0.0;
                 #endregion
 
                 pos1 = new Position(0, 0, 0);
@@ -606,16 +606,16 @@ namespace Valnovex.SP3D.Content.Piping
                 // two end exactly at Length1. For example, Length1 0.3 and Length2 0.1 give a
                 // thick segment from 0 to 0.2 and a thinner one from 0.2 to 0.3.
                 pos2 = new Position(parLength1 - parLength2, 0, 0);
-                UtilityFunctions.GetPipingPortData(Port.Port1, pipeComponent, ref surfaceArea, ref linearLength, ref minWeight, ref maxWeight, ref portLength);
+                UtilityFunctions.GetPipingPortData(Port.Port1, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth);
 
                 #region Output calculation
                 // Output for Body
-                Projection3d bodyCylinder1 = Graphics3D.CreateCylinder(pos1, pos2, 1.2 * surfaceArea);
+                Projection3d bodyCylinder1 = Graphics3D.CreateCylinder(pos1, pos2, 1.2 * pipeDiam);
                 m_Physical.Outputs.Add("Body", bodyCylinder1);
 
                 pos1.Set(parLength1 - parLength2, 0, 0);
                 pos2.Set(parLength1, 0, 0);
-                Projection3d bodyCylinder2 = Graphics3D.CreateCylinder(pos1, pos2, surfaceArea);
+                Projection3d bodyCylinder2 = Graphics3D.CreateCylinder(pos1, pos2, pipeDiam);
                 m_Physical.Outputs.Add("Body2", bodyCylinder2);
 
                 // Output for Nozzle 1.
@@ -623,21 +623,21 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Physical.Outputs.Add("PNoz1", nozzle1);
 
                 //Insulation
-                double flangeInsLength = UtilityFunctions.CompareDoubleGreaterThan(minWeight, surfaceArea) ? linearLength + parInsulationThickness : 1E-06;
+                double flangeInsLength = UtilityFunctions.CompareDoubleGreaterThan(flangeDiam, pipeDiam) ? flangeThick + parInsulationThickness : 1E-06;
 
                 //Insulation
                 pos1.Set(0, 0, 0);
                 pos2.Set(flangeInsLength, 0, 0);
-                // The insulation diameter uses the larger of minWeight and surfaceArea, so it
+                // The insulation diameter uses the larger of flangeDiam and pipeDiam, so it
                 // always wraps whichever of the two values is bigger.
-                double flangeInsOD = Math.Max(minWeight, surfaceArea) + 2 * parInsulationThickness;
+                double flangeInsOD = Math.Max(flangeDiam, pipeDiam) + 2 * parInsulationThickness;
                 Projection3d flangeInsulation = Graphics3D.CreateCylinder(pos1, pos2, flangeInsOD);
                 m_Insulation.Outputs.Add("Flange", flangeInsulation);
 
                 // Output for body insulation
                 pos1.Set(0, 0, 0);
                 pos2.Set(parLength1 - parLength2 + parInsulationThickness, 0, 0);
-                double insOD = 1.2 * surfaceArea + 2 * parInsulationThickness;
+                double insOD = 1.2 * pipeDiam + 2 * parInsulationThickness;
                 Projection3d bodyInsulation1 = Graphics3D.CreateCylinder(pos1, pos2, insOD);
                 m_Insulation.Outputs.Add("InsulatedBody", bodyInsulation1);
 
@@ -645,7 +645,7 @@ namespace Valnovex.SP3D.Content.Piping
                 // insulation offset, so the two insulation cylinders meet without overlapping.
                 pos1.Set(parLength1 - parLength2 + parInsulationThickness, 0, 0);
                 pos2.Set(parLength1 + parInsulationThickness, 0, 0);
-                insOD = surfaceArea + 2 * parInsulationThickness;
+                insOD = pipeDiam + 2 * parInsulationThickness;
                 Projection3d bodyInsulation2 = Graphics3D.CreateCylinder(pos1, pos2, insOD);
                 m_Insulation.Outputs.Add("InsulatedBody2", bodyInsulation2);
                 #endregion
