@@ -83,17 +83,17 @@ namespace Valnovex.SP3D.Content.Piping
 
         private void RunPDB1(PipeComponent pipeComponent, SP3DConnection connection)
         {
-            // These receive the part data for both ports; Pressure and H are overwritten by port 2
-            // and not used afterwards.
-            double CP1 = default(double), CPoff1 = default(double), Dia1 = default(double), Dia2 = default(double), Pressure = default(double), H = default(double), CP2 = default(double), CPoff2 = default(double);
+            // These receive the part data for both ports; CptOffset and Depth are overwritten by
+            // port 2 and not used afterwards.
+            double PipeDia1 = default(double), FlangeThick1 = default(double), FlangeDia1 = default(double), FlangeDia2 = default(double), CptOffset = default(double), Depth = default(double), PipeDia2 = default(double), FlangeThick2 = default(double);
             try
             {
                 //Get the physical connection part data for both ports:
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref CP1, ref CPoff1, ref Dia1, ref Pressure, ref H, true);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref CP2, ref CPoff2, ref Dia2, ref Pressure, ref H, true);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref PipeDia1, ref FlangeThick1, ref FlangeDia1, ref CptOffset, ref Depth, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref PipeDia2, ref FlangeThick2, ref FlangeDia2, ref CptOffset, ref Depth, true);
 
                 //Set length of physical port:
-                double LongestPort = Math.Max(parFacetoFace - CPoff2, CPoff1);
+                double LongestPort = Math.Max(parFacetoFace - FlangeThick2, FlangeThick1);
 
                 //Create physical ports:
                 m_Physical.Outputs.Add("PNoz1", PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 1, new Position(-parFacetoFace / 2.0, 0.0, 0.0), new Vector(-1, 0, 0), LongestPort, true, true));
@@ -106,35 +106,35 @@ namespace Valnovex.SP3D.Content.Piping
                 double dummyDia;
 
                 ////Protect zero valued vertices:
-                if (CPoff1 == 0)
-                    CPoff1 = 0.0001;
+                if (FlangeThick1 == 0)
+                    FlangeThick1 = 0.0001;
 
-                if (CPoff2 == 0)
-                    CPoff2 = 0.0001;
+                if (FlangeThick2 == 0)
+                    FlangeThick2 = 0.0001;
 
                 ////Insulated body cylinder:
-                dummystart.Set(-parFacetoFace / 2.0 + CPoff1, 0.0, 0.0);
-                // The body spans from CPoff1 inside end 1 to CPoff2 inside end 2; with FacetoFace
-                // 0.4, CPoff1 0.05 and CPoff2 0.05 it runs from -0.15 to 0.15.
-                dummystop.Set(parFacetoFace / 2.0 - CPoff2, 0.0, 0.0);
-                // The body diameter takes the largest of both connection diameters and offsets,
+                dummystart.Set(-parFacetoFace / 2.0 + FlangeThick1, 0.0, 0.0);
+                // The body spans from FlangeThick1 inside end 1 to FlangeThick2 inside end 2; with
+                // FacetoFace 0.4, FlangeThick1 0.05 and FlangeThick2 0.05 it runs from -0.15 to 0.15.
+                dummystop.Set(parFacetoFace / 2.0 - FlangeThick2, 0.0, 0.0);
+                // The body diameter takes the largest of both pipe diameters and flange thicknesses,
                 // plus insulation on both sides; e.g. max 0.1 with thickness 0.025 gives 0.15.
-                dummyDia = (new[] { CP1, CPoff1, CP2, CPoff2 }).Max() + (parInsulationThickness * 2);
+                dummyDia = (new[] { PipeDia1, FlangeThick1, PipeDia2, FlangeThick2 }).Max() + (parInsulationThickness * 2);
                 m_Insulation.Outputs.Add("InsulatedBody", Graphics3D.CreateCylinder(dummystart, dummystop, dummyDia, true));
 
                 //Insulated Port 1:
                 dummystart.Set(-parFacetoFace / 2.0, 0.0, 0.0);
-                // Port 1 insulation runs inward from face 1 across its offset plus one insulation
-                // thickness.
-                dummystop.Set(dummystart.X + CPoff1 + parInsulationThickness, 0.0, 0.0);
-                dummyDia = Math.Max(Dia1, CP1) + (parInsulationThickness * 2);
+                // Port 1 insulation runs inward from face 1 across its flange thickness plus one
+                // insulation thickness.
+                dummystop.Set(dummystart.X + FlangeThick1 + parInsulationThickness, 0.0, 0.0);
+                dummyDia = Math.Max(FlangeDia1, PipeDia1) + (parInsulationThickness * 2);
                 m_Insulation.Outputs.Add("InsulatedPort1", Graphics3D.CreateCylinder(dummystart, dummystop, dummyDia, true));
 
                 //Insulated Port 2:
                 dummystart.Set(parFacetoFace / 2.0, 0.0, 0.0);
                 // Port 2 runs the other way, from face 2 toward the centre.
-                dummystop.Set(dummystart.X - CPoff2 - parInsulationThickness, 0.0, 0.0);
-                dummyDia = Math.Max(Dia2, CP2) + (parInsulationThickness * 2);
+                dummystop.Set(dummystart.X - FlangeThick2 - parInsulationThickness, 0.0, 0.0);
+                dummyDia = Math.Max(FlangeDia2, PipeDia2) + (parInsulationThickness * 2);
                 m_Insulation.Outputs.Add("InsulatedPort2", Graphics3D.CreateCylinder(dummystart, dummystop, dummyDia, true));
             }
             catch (Exception ex)
