@@ -99,7 +99,7 @@ namespace Valnovex.SP3D.Content.Piping
 
         private void runPDB1_2818(PipeComponent pipeComponent, SP3DConnection connection)
         {
-            double dAngle = 0, dEndEffect = 0, dNoz2End = 0, dNoz1End = 0, dDepth = 0;
+            double dPipeDiam = 0, dCptOffset = 0, dFlangeDiam = 0, dFlangeThick = 0, dDepth = 0;
 
             try
             {
@@ -108,9 +108,9 @@ namespace Valnovex.SP3D.Content.Piping
                 Position port2Pos = new Position(parFacetoFace, 0, 0);
 
                 //Get Nozzle information
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref dAngle, ref dNoz1End, ref dNoz2End, ref dEndEffect, ref dDepth, true);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref dPipeDiam, ref dFlangeThick, ref dFlangeDiam, ref dCptOffset, ref dDepth, true);
 
-                Projection3d geomBody = Graphics3D.CreateCylinder(new Position(0, 0, 0), port2Pos, dAngle, false);
+                Projection3d geomBody = Graphics3D.CreateCylinder(new Position(0, 0, 0), port2Pos, dPipeDiam, false);
                 m_Physical.Outputs.Add("Body", geomBody);
 
                 Valnovex.SP3D.Equipment.Middle.PipeNozzle pipeNozzle;
@@ -123,7 +123,7 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Physical.Outputs.Add("PNoz2", pipeNozzle);
 
                 //Insulation geometry
-                double dInsulationAngle = dAngle + (2 * parInsulationThickness);
+                double dInsulationAngle = dPipeDiam + (2 * parInsulationThickness);
                 Projection3d oInsGeom = Graphics3D.CreateCylinder(new Position(0, 0, 0), port2Pos, dInsulationAngle, false);
                 m_Insulation.Outputs.Add("InsulatedBody", oInsGeom);
 
@@ -136,8 +136,8 @@ namespace Valnovex.SP3D.Content.Piping
 
         private void runPDB2819_2820(PipeComponent pipeComponent, SP3DConnection connection)
         {
-            double dAngle1 = 0, dEndEffect1 = 0, dNoz1End = 0, dNoz1Dia = 0, dDepth1 = 0;
-            double dAngle2 = 0, dEndEffect2 = 0, dNoz2End = 0, dNoz2Dia = 0, dDepth2 = 0;
+            double dPipeDiam1 = 0, dCptOffset1 = 0, dFlangeThick1 = 0, dFlangeDiam1 = 0, dDepth1 = 0;
+            double dPipeDiam2 = 0, dCptOffset2 = 0, dFlangeThick2 = 0, dFlangeDiam2 = 0, dDepth2 = 0;
 
             try
             {
@@ -148,17 +148,17 @@ namespace Valnovex.SP3D.Content.Piping
                 UtilityFunctions.CheckParameterForZeroValues(this, arrParamNames);
 
                 //Get Nozzle information
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref dAngle1, ref dNoz1End, ref dNoz1Dia, ref dEndEffect1, ref dDepth1, true);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref dAngle2, ref dNoz2End, ref dNoz2Dia, ref dEndEffect2, ref dDepth2, true);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref dPipeDiam1, ref dFlangeThick1, ref dFlangeDiam1, ref dCptOffset1, ref dDepth1, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref dPipeDiam2, ref dFlangeThick2, ref dFlangeDiam2, ref dCptOffset2, ref dDepth2, true);
 
                 //Graphics
                 Projection3d oBody = Graphics3D.CreateCylinder(new Position(-parFacetoFace + (parA / 2) + parB, 0, 0),
-                                                              new Position(parA / 2 + parB, 0, 0), dAngle1, true);
+                                                              new Position(parA / 2 + parB, 0, 0), dPipeDiam1, true);
                 m_Physical.Outputs.Add("Body", oBody);
 
                 // The insulated body shares the body's endpoints. Its diameter is the port 1
                 // diameter plus twice the insulation thickness.
-                double dInsulationAngle = dAngle1 + (2 * parInsulationThickness);
+                double dInsulationAngle = dPipeDiam1 + (2 * parInsulationThickness);
                 Projection3d oInsGeom = Graphics3D.CreateCylinder(new Position(-parFacetoFace + (parA / 2) + parB, 0, 0),
                                                                  new Position(parA / 2 + parB, 0, 0), dInsulationAngle, true);
                 m_Insulation.Outputs.Add("InsulatedBody", oInsGeom);
@@ -228,21 +228,21 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Physical.Outputs.Add("PNoz2", pipeNozzle);
 
                 //Check for Neck end preps with no connecting pipes or equipment nozzles
-                if (!(UtilityFunctions.CompareDoubleEqualTo(dNoz1End, 0) || UtilityFunctions.CompareDoubleEqualTo(dNoz1Dia, 0)))
+                if (!(UtilityFunctions.CompareDoubleEqualTo(dFlangeThick1, 0) || UtilityFunctions.CompareDoubleEqualTo(dFlangeDiam1, 0)))
                 {
                     Position InsStartNeck = new Position(-parFacetoFace + (parA / 2) + parB, 0, 0);
-                    // The neck runs inward from port 1 along +X for the end length plus the
+                    // The neck runs inward from port 1 along +X for the flange thickness plus the
                     // insulation thickness.
-                    Position InsEndNeck = new Position(InsStartNeck.X + dNoz1End + parInsulationThickness, 0, 0);
-                    Projection3d InsOutput = Graphics3D.CreateCylinder(InsStartNeck, InsEndNeck, dNoz1Dia + (2 * parInsulationThickness), true);
+                    Position InsEndNeck = new Position(InsStartNeck.X + dFlangeThick1 + parInsulationThickness, 0, 0);
+                    Projection3d InsOutput = Graphics3D.CreateCylinder(InsStartNeck, InsEndNeck, dFlangeDiam1 + (2 * parInsulationThickness), true);
                     m_Insulation.Outputs.Add("InsNozzle1", InsOutput);
                 }
-                if (!(UtilityFunctions.CompareDoubleEqualTo(dNoz2End, 0) || UtilityFunctions.CompareDoubleEqualTo(dNoz2Dia, 0)))
+                if (!(UtilityFunctions.CompareDoubleEqualTo(dFlangeThick2, 0) || UtilityFunctions.CompareDoubleEqualTo(dFlangeDiam2, 0)))
                 {
                     Position InsStartNeck = new Position((parA / 2) + parB, 0, 0);
                     // Port 2's neck runs inward along -X, mirroring port 1.
-                    Position InsEndNeck = new Position(InsStartNeck.X - dNoz2End - parInsulationThickness, 0, 0);
-                    Projection3d InsOutput = Graphics3D.CreateCylinder(InsStartNeck, InsEndNeck, dNoz2Dia + (2 * parInsulationThickness), true);
+                    Position InsEndNeck = new Position(InsStartNeck.X - dFlangeThick2 - parInsulationThickness, 0, 0);
+                    Projection3d InsOutput = Graphics3D.CreateCylinder(InsStartNeck, InsEndNeck, dFlangeDiam2 + (2 * parInsulationThickness), true);
                     m_Insulation.Outputs.Add("InsNozzle2", InsOutput);
                 }
 
