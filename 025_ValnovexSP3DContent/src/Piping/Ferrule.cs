@@ -128,41 +128,43 @@ namespace Valnovex.SP3D.Content.Piping
                 PipeNozzle nozzle2 = PortHelper.CreatePipeNozzle((Part)pipeComponent, connection, false, 2, new Position(parFacetoFace, 0, 0), new Vector(1, 0, 0), true, true);
                 m_Physical.Outputs.Add("PNoz2", nozzle2);
 
-                double D1 = 0.0, D2 = 0.0, CA1 = 0.0, CA2 = 0.0, CA3 = 0.0;
-                double DD1 = 0.0, DD2 = 0.0, CA4 = 0.0, CA5 = 0.0, CA6 = 0.0;
+                double pipeDiam1 = 0.0, flangeThick1 = 0.0, cptOffset1 = 0.0, flangeDiam1 = 0.0, depth1 = 0.0;
+                double pipeDiam2 = 0.0, flangeThick2 = 0.0, flangeDiam2 = 0.0, cptOffset2 = 0.0, depth2 = 0.0;
 
                 //*************************************************************************
                 // Business rules for first graphics.
                 //*************************************************************************
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref D1, ref D2, ref CA2, ref CA1, ref CA3, true);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiam1, ref flangeThick1, ref flangeDiam1, ref cptOffset1, ref depth1, true);
                 // Port 2's outputs go into separate variables so that they do not overwrite port
-                // 1's values. Only DD1 is used later, as the diameter of the far section.
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref DD1, ref DD2, ref CA4, ref CA5, ref CA6, true);
+                // 1's values. Only pipeDiam2 is used later, as the diameter of the far section.
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiam2, ref flangeThick2, ref flangeDiam2, ref cptOffset2, ref depth2, true);
 
-                // With the default thickness of 0 and D2 = 0.01, the first section of the body
-                // runs 0.01 plus the insulation thickness along X.
+                // With the default thickness of 0 and flangeThick1 = 0.01, the first section of
+                // the body runs 0.01 plus the insulation thickness along X.
                 if (UtilityFunctions.CompareDoubleEqualTo(parFerruleThickness, 0.0))
                 {
-                    parFerruleThickness = D2;
+                    parFerruleThickness = flangeThick1;
                 }
 
-                // This rule applies only to basis 2083. CA1 is not read afterwards in this method.
+                // This rule applies only to basis 2083. cptOffset1 is not read afterwards in this
+                // method.
                 if (pipeComponent.PartDataBasis == 2083 && UtilityFunctions.CompareDoubleEqualTo(parFerruleOffset, 0.0))
-                    CA1 = parFerruleOffset;
+                    cptOffset1 = parFerruleOffset;
 
                 #region Insulation
 
                 // This is a closed profile in the XY plane, from the origin along the X axis and
-                // back. Y is a radius grown by the insulation thickness. It runs from port 1's CA2
-                // radius to a step, then at port 2's DD1 radius to face-to-face. For example, with
-                // CA2 = 0.05, DD1 = 0.04, insulation 0.025, thickness 0.01 and face-to-face
-                // 0.0762, the profile steps at x = 0.035 from radius 0.05 to 0.045.
+                // back. Y is a radius grown by the insulation thickness. It runs from port 1's
+                // flangeDiam1 radius to a step, then at port 2's pipeDiam2 radius to face-to-face.
+                // For example, with flangeDiam1 = 0.05, pipeDiam2 = 0.04, insulation 0.025,
+                // thickness 0.01 and face-to-face 0.0762, the profile steps at x = 0.035 from
+                // radius 0.05 to 0.045.
                 Collection<Position> revolvePositions = new Collection<Position>();
                 revolvePositions.Add(new Position(0, 0, 0));
-                revolvePositions.Add(new Position(0, (CA2 / 2.0) + parInsulationThickness, 0));
-                revolvePositions.Add(new Position(parFerruleThickness + parInsulationThickness, (CA2 / 2.0) + parInsulationThickness, 0));
-                revolvePositions.Add(new Position(parFerruleThickness + parInsulationThickness, (DD1 / 2.0) + parInsulationThickness, 0));
-                revolvePositions.Add(new Position(parFacetoFace, (DD1 / 2.0) + parInsulationThickness, 0));
+                revolvePositions.Add(new Position(0, (flangeDiam1 / 2.0) + parInsulationThickness, 0));
+                revolvePositions.Add(new Position(parFerruleThickness + parInsulationThickness, (flangeDiam1 / 2.0) + parInsulationThickness, 0));
+                revolvePositions.Add(new Position(parFerruleThickness + parInsulationThickness, (pipeDiam2 / 2.0) + parInsulationThickness, 0));
+                revolvePositions.Add(new Position(parFacetoFace, (pipeDiam2 / 2.0) + parInsulationThickness, 0));
                 revolvePositions.Add(new Position(parFacetoFace, 0, 0));
                 // Repeating the first point closes the profile.
                 revolvePositions.Add(new Position(0, 0, 0));
