@@ -344,11 +344,11 @@ namespace Valnovex.SP3D.Content.Piping
             try
             {
                 // Initialize variables
-                double[] npd = new double[3];
-                double[] schdThickness = new double[3];
-                double[] insulationThickness = new double[3];
-                double[] pressureRating = new double[3];
-                double[] endPreparation = new double[3];
+                double[] pipeDiam = new double[3];
+                double[] flangeDiam = new double[3];
+                double[] flangeThick = new double[3];
+                double[] cptOffset = new double[3];
+                double[] depth = new double[3];
                 double coverDiameter = 0.0;
                 double portDiameter = 0.0;
                 // At this point coverDiameter is still 0, so the threshold is only 0.5 * A. With A
@@ -368,42 +368,42 @@ namespace Valnovex.SP3D.Content.Piping
                     port3 = PortHelper.CreateDynamicPipePort(connection, 3, parNpd3, parNpdUnitType3, (int)parEndPreparation3, (int)parScheduleThickness3, (int)parEndStandard3, (int)parPressureRating3, (int)parFlowDirection3, parId3,
                                                                  5, false, new Position(0, -parC, 0), new Vector(0, -1, 0));
                     // Get piping port data
-                    UtilityFunctions.GetPipingPortData(pipeComponent, port1, ref npd[0], ref insulationThickness[0], ref schdThickness[0], ref pressureRating[0], ref endPreparation[0]);
-                    UtilityFunctions.GetPipingPortData(pipeComponent, port2, ref npd[1], ref insulationThickness[1], ref schdThickness[1], ref pressureRating[1], ref endPreparation[1]);
-                    UtilityFunctions.GetPipingPortData(pipeComponent, port3, ref npd[2], ref insulationThickness[2], ref schdThickness[2], ref pressureRating[2], ref endPreparation[2]);
+                    UtilityFunctions.GetPipingPortData(pipeComponent, port1, ref pipeDiam[0], ref flangeThick[0], ref flangeDiam[0], ref cptOffset[0], ref depth[0]);
+                    UtilityFunctions.GetPipingPortData(pipeComponent, port2, ref pipeDiam[1], ref flangeThick[1], ref flangeDiam[1], ref cptOffset[1], ref depth[1]);
+                    UtilityFunctions.GetPipingPortData(pipeComponent, port3, ref pipeDiam[2], ref flangeThick[2], ref flangeDiam[2], ref cptOffset[2], ref depth[2]);
                 }
                 else
                 {
-                    UtilityFunctions.GetPipingPortData(1, pipeComponent, ref npd[0], ref insulationThickness[0], ref schdThickness[0], ref pressureRating[0], ref endPreparation[0]);
-                    UtilityFunctions.GetPipingPortData(2, pipeComponent, ref npd[1], ref insulationThickness[1], ref schdThickness[1], ref pressureRating[1], ref endPreparation[1]);
-                    UtilityFunctions.GetPipingPortData(3, pipeComponent, ref npd[2], ref insulationThickness[2], ref schdThickness[2], ref pressureRating[2], ref endPreparation[2]);
+                    UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiam[0], ref flangeThick[0], ref flangeDiam[0], ref cptOffset[0], ref depth[0]);
+                    UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiam[1], ref flangeThick[1], ref flangeDiam[1], ref cptOffset[1], ref depth[1]);
+                    UtilityFunctions.GetPipingPortData(3, pipeComponent, ref pipeDiam[2], ref flangeThick[2], ref flangeDiam[2], ref cptOffset[2], ref depth[2]);
                 }
 
                 Position pos1 = new Position();
                 Position pos2 = new Position();
-                // A zero insulation thickness from the port data becomes 0.0001, so a value of
+                // A zero flange thickness from the port data becomes 0.0001, so a value of
                 // exactly zero is never passed on.
-                if (insulationThickness[0] == 0)
+                if (flangeThick[0] == 0)
                 {
-                    insulationThickness[0] = 0.0001;
+                    flangeThick[0] = 0.0001;
                 }
-                if (insulationThickness[1] == 0)
+                if (flangeThick[1] == 0)
                 {
-                    insulationThickness[1] = 0.0001;
+                    flangeThick[1] = 0.0001;
                 }
-                if (insulationThickness[1] == 0)
+                if (flangeThick[1] == 0)
                 {
-                    insulationThickness[1] = 0.0001;
+                    flangeThick[1] = 0.0001;
                 }
-                // A missing schedule thickness falls back to the nominal diameter of port 1 for
+                // A missing flange diameter falls back to the pipe diameter of port 1 for
                 // both ports 1 and 2.
-                if (schdThickness[0] == 0)
+                if (flangeDiam[0] == 0)
                 {
-                    schdThickness[0] = npd[0];
+                    flangeDiam[0] = pipeDiam[0];
                 }
-                if (schdThickness[1] == 0)
+                if (flangeDiam[1] == 0)
                 {
-                    schdThickness[1] = npd[0];
+                    flangeDiam[1] = pipeDiam[0];
                 }
                 // D set to zero means "derive from A". The cover is then 0.75 * A. Example: A =
                 // 0.609 gives 0.45675.
@@ -467,11 +467,11 @@ namespace Valnovex.SP3D.Content.Piping
                 var revolution = Graphics3D.CreateRevolution(ellipseArc, new Vector(0, 1, 0), new Position(0, -0.7 * parC, 0), 2 * Math.PI, true);
                 m_Physical.Outputs["Cover"] = revolution;
 
-                // The drain stub runs from -0.9 C to the port face at -C, sized by the nominal
+                // The drain stub runs from -0.9 C to the port face at -C, sized by the pipe
                 // diameter of port 3.
                 pos1.Set(0, -0.9 * parC, 0);
                 pos2.Set(0, -parC, 0);
-                var cylinder1 = Graphics3D.CreateCylinder(pos1, pos2, npd[2], true);
+                var cylinder1 = Graphics3D.CreateCylinder(pos1, pos2, pipeDiam[2], true);
                 m_Physical.Outputs["Cylinder1"] = cylinder1;
 
                 // Create and output handles for types 1, 2 and 3
@@ -730,7 +730,7 @@ namespace Valnovex.SP3D.Content.Piping
                 pos1.Set(0, 0, 0);
                 pos2.Set(-0.5 * parA, 0, 0);
                 // Create and output insulation for the cover
-                var horIns2 = Graphics3D.CreateCylinder(pos1, pos2, npd[0] + 2.0 * parInsulationThickness, true);
+                var horIns2 = Graphics3D.CreateCylinder(pos1, pos2, pipeDiam[0] + 2.0 * parInsulationThickness, true);
                 // For 2871, this run from the centre to port 1 is written under the horizontal
                 // cylinder output name, because 2871 produces no other horizontal cylinder
                 // insulation.
@@ -753,40 +753,40 @@ namespace Valnovex.SP3D.Content.Piping
                     port3 = PortHelper.CreateDynamicPipePort(connection, 3, parNpd3, parNpdUnitType3, (int)parEndPreparation3, (int)parScheduleThickness3, (int)parEndStandard3, (int)parPressureRating3, (int)parFlowDirection3, parId3,
                                                                  5, false, new Position(0, -parC, 0), new Vector(0, -1, 0));
                     // Get piping port data
-                    UtilityFunctions.GetPipingPortData(pipeComponent, port1, ref npd[0], ref insulationThickness[0], ref schdThickness[0], ref pressureRating[0], ref endPreparation[0]);
-                    UtilityFunctions.GetPipingPortData(pipeComponent, port2, ref npd[1], ref insulationThickness[1], ref schdThickness[1], ref pressureRating[1], ref endPreparation[1]);
-                    UtilityFunctions.GetPipingPortData(pipeComponent, port3, ref npd[2], ref insulationThickness[2], ref schdThickness[2], ref pressureRating[2], ref endPreparation[2]);
+                    UtilityFunctions.GetPipingPortData(pipeComponent, port1, ref pipeDiam[0], ref flangeThick[0], ref flangeDiam[0], ref cptOffset[0], ref depth[0]);
+                    UtilityFunctions.GetPipingPortData(pipeComponent, port2, ref pipeDiam[1], ref flangeThick[1], ref flangeDiam[1], ref cptOffset[1], ref depth[1]);
+                    UtilityFunctions.GetPipingPortData(pipeComponent, port3, ref pipeDiam[2], ref flangeThick[2], ref flangeDiam[2], ref cptOffset[2], ref depth[2]);
                 }
                 else
                 {
-                    UtilityFunctions.GetPipingPortData(1, pipeComponent, ref npd[0], ref insulationThickness[0], ref schdThickness[0], ref pressureRating[0], ref endPreparation[0]);
-                    UtilityFunctions.GetPipingPortData(2, pipeComponent, ref npd[1], ref insulationThickness[1], ref schdThickness[1], ref pressureRating[1], ref endPreparation[1]);
-                    UtilityFunctions.GetPipingPortData(3, pipeComponent, ref npd[2], ref insulationThickness[2], ref schdThickness[2], ref pressureRating[2], ref endPreparation[2]);
+                    UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiam[0], ref flangeThick[0], ref flangeDiam[0], ref cptOffset[0], ref depth[0]);
+                    UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiam[1], ref flangeThick[1], ref flangeDiam[1], ref cptOffset[1], ref depth[1]);
+                    UtilityFunctions.GetPipingPortData(3, pipeComponent, ref pipeDiam[2], ref flangeThick[2], ref flangeDiam[2], ref cptOffset[2], ref depth[2]);
                 }
 
-                // Port insulation is produced only when the port's insulation thickness exceeds
+                // Port insulation is produced only when the port's flange thickness exceeds
                 // 1e-6.
-                if (UtilityFunctions.CompareDoubleGreaterThan(insulationThickness[0], 0.000001))
+                if (UtilityFunctions.CompareDoubleGreaterThan(flangeThick[0], 0.000001))
                 {
                     pos1.Set(-0.5 * parA, 0, 0);
-                    pos2.Set(-0.5 * parA + insulationThickness[0] + parInsulationThickness, 0, 0);
+                    pos2.Set(-0.5 * parA + flangeThick[0] + parInsulationThickness, 0, 0);
                     // Create and output insulation for port1
-                    var insPort1 = Graphics3D.CreateCylinder(pos1, pos2, schdThickness[0] + 2.0 * parInsulationThickness, true);
+                    var insPort1 = Graphics3D.CreateCylinder(pos1, pos2, flangeDiam[0] + 2.0 * parInsulationThickness, true);
                     m_Insulation.Outputs["InsPort1"] = insPort1;
                 }
 
                 pos1.Set(0, 0, 0);
                 pos2.Set(0.5 * parA, 0, 0);
                 // Create and output insulation from the center up to port2
-                var insPort2 = Graphics3D.CreateCylinder(pos1, pos2, npd[1] + 2.0 * parInsulationThickness, true);
+                var insPort2 = Graphics3D.CreateCylinder(pos1, pos2, pipeDiam[1] + 2.0 * parInsulationThickness, true);
                 m_Insulation.Outputs["InsPort3"] = insPort2;
 
-                if (UtilityFunctions.CompareDoubleGreaterThan(insulationThickness[1], 0.000001))
+                if (UtilityFunctions.CompareDoubleGreaterThan(flangeThick[1], 0.000001))
                 {
                     pos1.Set(parA / 2, 0, 0);
-                    pos2.Set(parA / 2 - insulationThickness[1] - parInsulationThickness, 0, 0);
+                    pos2.Set(parA / 2 - flangeThick[1] - parInsulationThickness, 0, 0);
                     // Create and output insulation for port2
-                    var insPort3 = Graphics3D.CreateCylinder(pos1, pos2, schdThickness[1] + 2.0 * parInsulationThickness, true);
+                    var insPort3 = Graphics3D.CreateCylinder(pos1, pos2, flangeDiam[1] + 2.0 * parInsulationThickness, true);
                     m_Insulation.Outputs["InsPort2"] = insPort3;
                 }
             }
@@ -805,7 +805,7 @@ namespace Valnovex.SP3D.Content.Piping
         {
             // These five values are overwritten by every port lookup. The last lookup before a use
             // decides which port they describe.
-            double npd = 0.0, insulationThickness = 0.0, schdThickness = 0.0, pressureRating = 0.0, endPreparation = 0.0;
+            double pipeDiam = 0.0, flangeThick = 0.0, flangeDiam = 0.0, cptOffset = 0.0, depth = 0.0;
             try
             {
                 double coverDiameter;
@@ -933,17 +933,17 @@ namespace Valnovex.SP3D.Content.Piping
                 {
                     port1 = PortHelper.CreateDynamicPipePortWithLength(connection, 1, parNpd1, parNpdUnitType1, (int)parEndPreparation1, (int)parScheduleThickness1, (int)parEndStandard1, (int)parPressureRating1, (int)parFlowDirection1, parId1,
                                                                  parPipingPointBasis1, pipeNozzle1Origin, pipeNozzle1Direction, portLength);
-                    UtilityFunctions.GetPipingPortData(pipeComponent, port1, ref npd, ref insulationThickness, ref schdThickness, ref pressureRating, ref endPreparation);
+                    UtilityFunctions.GetPipingPortData(pipeComponent, port1, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth);
                 }
                 else
                 {
-                    UtilityFunctions.GetPipingPortData(1, pipeComponent, ref npd, ref insulationThickness, ref schdThickness, ref pressureRating, ref endPreparation);
+                    UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth);
                 }
-                // The body is widened to 1.1 times the inlet nominal diameter when it would be
+                // The body is widened to 1.1 times the inlet pipe diameter when it would be
                 // narrower than the pipe.
-                if (UtilityFunctions.CompareDoubleLessThan(coverDiameter, npd))
+                if (UtilityFunctions.CompareDoubleLessThan(coverDiameter, pipeDiam))
                 {
-                    coverDiameter = 1.1 * npd;
+                    coverDiameter = 1.1 * pipeDiam;
                 }
 
                 // Create outputs
@@ -1142,12 +1142,12 @@ namespace Valnovex.SP3D.Content.Piping
                 {
                     port2 = PortHelper.CreateDynamicPipePortWithLength(connection, 2, parNpd2, parNpdUnitType2, (int)parEndPreparation2, (int)parScheduleThickness2, (int)parEndStandard2, (int)parPressureRating2, (int)parFlowDirection2, parId2,
                                                                  parPipingPointBasis2, pipeNozzle2Origin, pipeNozzle2Direction, portLength);
-                    UtilityFunctions.GetPipingPortData(pipeComponent, port2, ref npd, ref insulationThickness, ref schdThickness, ref pressureRating, ref endPreparation);
+                    UtilityFunctions.GetPipingPortData(pipeComponent, port2, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth);
                 }
                 else
                 {
                     port2 = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 2, pipeNozzle2Origin, pipeNozzle2Direction, portLength);
-                    UtilityFunctions.GetPipingPortData(2, pipeComponent, ref npd, ref insulationThickness, ref schdThickness, ref pressureRating, ref endPreparation);
+                    UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth);
                 }
                 m_Physical.Outputs["Port2"] = port2;
 
@@ -1165,18 +1165,18 @@ namespace Valnovex.SP3D.Content.Piping
                         pipeNozzle2Origin.Set(-parCentertoBottom + drainOffset, -parOffset1 - coverDiameter / 2, 0);
                         pipeNozzle2Direction.Set(0, -1, 0);
                     }
-                // From here on, npd and the related values describe port 3, until the port 1 and
-                // port 2 insulation below reads its own port's data again.
+                // From here on, pipeDiam and the related values describe port 3, until the port 1
+                // and port 2 insulation below reads its own port's data again.
                 if (pipeComponent.IsModelComponent)
                 {
                     port3 = PortHelper.CreateDynamicPipePort(connection, 3, parNpd3, parNpdUnitType3, (int)parEndPreparation3, (int)parScheduleThickness3, (int)parEndStandard3, (int)parPressureRating3, (int)parFlowDirection3, parId3,
                                                                  parPipingPointBasis3, false, pipeNozzle2Origin, pipeNozzle2Direction, false);
-                    UtilityFunctions.GetPipingPortData(pipeComponent, port3, ref npd, ref insulationThickness, ref schdThickness, ref pressureRating, ref endPreparation);
+                    UtilityFunctions.GetPipingPortData(pipeComponent, port3, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth);
                 }
                 else
                 {
                     port3 = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 3, pipeNozzle2Origin, pipeNozzle2Direction, false);
-                    UtilityFunctions.GetPipingPortData(3, pipeComponent, ref npd, ref insulationThickness, ref schdThickness, ref pressureRating, ref endPreparation);
+                    UtilityFunctions.GetPipingPortData(3, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth);
                 }
                 m_Physical.Outputs["Port3"] = port3;
                 //------------------------------------------------------------------
@@ -1185,7 +1185,7 @@ namespace Valnovex.SP3D.Content.Piping
                 double insThickLength = 0.0;
 
                 // Resets to 70% of the cover diameter for the insulation, dropping any widening to
-                // 1.1 * npd.
+                // 1.1 * pipeDiam.
                 coverDiameter = 0.7 * parCoverDiameter;
 
                 pos1 = new Position(0, -parCentertoBottom - parInsulationThickness, 0);
@@ -1285,31 +1285,31 @@ namespace Valnovex.SP3D.Content.Piping
                         }
                 if (pipeComponent.IsModelComponent)
                 {
-                    UtilityFunctions.GetPipingPortData(pipeComponent, port1, ref npd, ref insulationThickness, ref schdThickness, ref pressureRating, ref endPreparation);
+                    UtilityFunctions.GetPipingPortData(pipeComponent, port1, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth);
                 }
                 else
                 {
-                    UtilityFunctions.GetPipingPortData(1, pipeComponent, ref npd, ref insulationThickness, ref schdThickness, ref pressureRating, ref endPreparation);
+                    UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth);
                 }
-                var insCover = Graphics3D.CreateCylinder(pos1, pos2, npd + 2.0 * parInsulationThickness, true);
+                var insCover = Graphics3D.CreateCylinder(pos1, pos2, pipeDiam + 2.0 * parInsulationThickness, true);
                 m_Insulation.Outputs["InsCover"] = insCover;
 
-                // The thicker flange insulation is used only when the schedule thickness exceeds
-                // npd. Otherwise a 0.001-long disc of pipe diameter is output under the same name.
-                if (UtilityFunctions.CompareDoubleGreaterThan(schdThickness, npd))
+                // The thicker flange insulation is used only when the flange diameter exceeds
+                // pipeDiam. Otherwise a 0.001-long disc of pipe diameter is output under the same name.
+                if (UtilityFunctions.CompareDoubleGreaterThan(flangeDiam, pipeDiam))
                 {
                     if (partDataBasis == 2063)
                     {
                         pos1.Set(-faceToFace / 2, 0, 0);
-                        pos2.Set(-faceToFace / 2 + insulationThickness + parInsulationThickness, 0, 0);
+                        pos2.Set(-faceToFace / 2 + flangeThick + parInsulationThickness, 0, 0);
                     }
                     else
                         if (partDataBasis == 2064 || partDataBasis == 2065 || partDataBasis == 2066 || partDataBasis == 2067)
                         {
                             pos1.Set(-parFace1toCenter, 0, 0);
-                            pos2.Set(-parFace1toCenter + insulationThickness + parInsulationThickness, 0, 0);
+                            pos2.Set(-parFace1toCenter + flangeThick + parInsulationThickness, 0, 0);
                         }
-                    var insPort1 = Graphics3D.CreateCylinder(pos1, pos2, schdThickness + 2.0 * parInsulationThickness, true);
+                    var insPort1 = Graphics3D.CreateCylinder(pos1, pos2, flangeDiam + 2.0 * parInsulationThickness, true);
                     m_Insulation.Outputs["InsPort1"] = insPort1;
                 }
                 else
@@ -1325,7 +1325,7 @@ namespace Valnovex.SP3D.Content.Piping
                             pos1.Set(-parFace1toCenter, 0, 0);
                             pos2.Set(-parFace1toCenter + 0.001, 0, 0);
                         }
-                    var insPort1 = Graphics3D.CreateCylinder(pos1, pos2, npd + 2.0 * parInsulationThickness, true);
+                    var insPort1 = Graphics3D.CreateCylinder(pos1, pos2, pipeDiam + 2.0 * parInsulationThickness, true);
                     m_Insulation.Outputs["InsPort1"] = insPort1;
                 }
                 //Create and output insulation for PipeNozzle2
@@ -1355,47 +1355,47 @@ namespace Valnovex.SP3D.Content.Piping
                             }
                 if (pipeComponent.IsModelComponent)
                 {
-                    UtilityFunctions.GetPipingPortData(pipeComponent, port2, ref npd, ref insulationThickness, ref schdThickness, ref pressureRating, ref endPreparation);
+                    UtilityFunctions.GetPipingPortData(pipeComponent, port2, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth);
                 }
                 else
                 {
-                    UtilityFunctions.GetPipingPortData(2, pipeComponent, ref npd, ref insulationThickness, ref schdThickness, ref pressureRating, ref endPreparation);
+                    UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth);
                 }
-                var insPort2 = Graphics3D.CreateCylinder(pos1, pos2, npd + 2.0 * parInsulationThickness, true);
+                var insPort2 = Graphics3D.CreateCylinder(pos1, pos2, pipeDiam + 2.0 * parInsulationThickness, true);
                 m_Insulation.Outputs["InsPort2"] = insPort2;
 
-                if (UtilityFunctions.CompareDoubleGreaterThan(schdThickness, npd))
+                if (UtilityFunctions.CompareDoubleGreaterThan(flangeDiam, pipeDiam))
                 {
                     if (partDataBasis == 2063)
                     {
                         pos1.Set(faceToFace / 2, -parCentertoBottom + parNozzle2toBottom, 0);
-                        pos2.Set(faceToFace / 2 - insulationThickness - parInsulationThickness, pos1.Y, 0);
+                        pos2.Set(faceToFace / 2 - flangeThick - parInsulationThickness, pos1.Y, 0);
                     }
                     else
                         if (partDataBasis == 2064)
                         {
                             pos1.Set(0, -(parCentertoBottom - parNozzle2toBottom), -offset);
-                            pos2.Set(0, pos1.Y, pos1.Z + insulationThickness + parInsulationThickness);
+                            pos2.Set(0, pos1.Y, pos1.Z + flangeThick + parInsulationThickness);
                         }
                         else
                             if (partDataBasis == 2065)
                             {
                                 pos1.Set(0, -(parCentertoBottom - parNozzle2toBottom), offset);
-                                pos2.Set(0, pos1.Y, pos1.Z - insulationThickness - parInsulationThickness);
+                                pos2.Set(0, pos1.Y, pos1.Z - flangeThick - parInsulationThickness);
                             }
                             else
                                 if (partDataBasis == 2066)
                                 {
                                     pos1.Set(offset, 0, 0);
-                                    pos2.Set(offset - insulationThickness - parInsulationThickness, 0, 0);
+                                    pos2.Set(offset - flangeThick - parInsulationThickness, 0, 0);
                                 }
                                 else
                                     if (partDataBasis == 2067)
                                     {
                                         pos1.Set(0, -parOffset1 - parFace2toBranch, 0);
-                                        pos2.Set(0, -parOffset1 - parFace2toBranch + insulationThickness + parInsulationThickness, 0);
+                                        pos2.Set(0, -parOffset1 - parFace2toBranch + flangeThick + parInsulationThickness, 0);
                                     }
-                    var insFlange2 = Graphics3D.CreateCylinder(pos1, pos2, schdThickness + 2.0 * parInsulationThickness, true);
+                    var insFlange2 = Graphics3D.CreateCylinder(pos1, pos2, flangeDiam + 2.0 * parInsulationThickness, true);
                     m_Insulation.Outputs["Flange2"] = insFlange2;
                 }
                 else
@@ -1429,7 +1429,7 @@ namespace Valnovex.SP3D.Content.Piping
                                         pos1.Set(0, -parOffset1 - parFace2toBranch, 0);
                                         pos2.Set(0, -parOffset1 - parFace2toBranch + 0.001, 0);
                                     }
-                    var insFlange2 = Graphics3D.CreateCylinder(pos1, pos2, npd + 2.0 * parInsulationThickness, true);
+                    var insFlange2 = Graphics3D.CreateCylinder(pos1, pos2, pipeDiam + 2.0 * parInsulationThickness, true);
                     m_Insulation.Outputs["Flange2"] = insFlange2;
                 }
             }
@@ -1445,7 +1445,7 @@ namespace Valnovex.SP3D.Content.Piping
         /// </summary>
         private void RunPDB1091_1092(PipeComponent pipeComponent, SP3DConnection connection)
         {
-            double npd = 0.0, insulationThickness = 0.0, schdThickness = 0.0, pressureRating = 0.0, endPreparation = 0.0;
+            double pipeDiam = 0.0, flangeThick = 0.0, flangeDiam = 0.0, cptOffset = 0.0, depth = 0.0;
             try
             {
                 double portDiameter;
@@ -1484,11 +1484,11 @@ namespace Valnovex.SP3D.Content.Piping
 
                     port1 = PortHelper.CreateDynamicPipePortWithLength(connection, 1, parNpd1, parNpdUnitType1, (int)parEndPreparation1, (int)parScheduleThickness1, (int)parEndStandard1, (int)parPressureRating1, (int)parFlowDirection1, parId1,
                                                                  5, new Position(-parCentertoBottom, 0, 0), new Vector(-1, 0, 0), parFace1toCenter);
-                    UtilityFunctions.GetPipingPortData(pipeComponent, port1, ref npd, ref insulationThickness, ref schdThickness, ref pressureRating, ref endPreparation);
+                    UtilityFunctions.GetPipingPortData(pipeComponent, port1, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth);
                 }
                 else
                 {
-                    UtilityFunctions.GetPipingPortData(1, pipeComponent, ref npd, ref insulationThickness, ref schdThickness, ref pressureRating, ref endPreparation);
+                    UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth);
                 }
 
                 if (parDiameter == 0)
@@ -1500,48 +1500,48 @@ namespace Valnovex.SP3D.Content.Piping
                 {
                     portDiameter = parDiameter;
                 }
-                // The body is widened to 1.1 * npd when it is narrower than port 1.
-                if (UtilityFunctions.CompareDoubleLessThan(portDiameter, npd))
+                // The body is widened to 1.1 * pipeDiam when it is narrower than port 1.
+                if (UtilityFunctions.CompareDoubleLessThan(portDiameter, pipeDiam))
                 {
-                    portDiameter = 1.1 * npd;
+                    portDiameter = 1.1 * pipeDiam;
                 }
 
                 if (pipeComponent.IsModelComponent)
                 {
                     port3 = PortHelper.CreateDynamicPipePort(connection, 3, parNpd3, parNpdUnitType3, (int)parEndPreparation3, (int)parScheduleThickness3, (int)parEndStandard3, (int)parPressureRating3, (int)parFlowDirection3, parId3,
                                                                  5, false, new Position(-parCentertoBottom + parDrainOffset, portDiameter / 2, 0), new Vector(0, 1, 0));
-                    UtilityFunctions.GetPipingPortData(pipeComponent, port3, ref npd, ref insulationThickness, ref schdThickness, ref pressureRating, ref endPreparation);
+                    UtilityFunctions.GetPipingPortData(pipeComponent, port3, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth);
 
                 }
                 else
                 {
-                    UtilityFunctions.GetPipingPortData(3, pipeComponent, ref npd, ref insulationThickness, ref schdThickness, ref pressureRating, ref endPreparation);
+                    UtilityFunctions.GetPipingPortData(3, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth);
                 }
-                // A schedule thickness of 0.001 or less is taken as npd of port 3.
-                schdThickness = UtilityFunctions.CompareDoubleLessThanOrEqualTo(schdThickness, 0.001) ? npd : schdThickness;
+                // A flange diameter of 0.001 or less is taken as pipeDiam of port 3.
+                flangeDiam = UtilityFunctions.CompareDoubleLessThanOrEqualTo(flangeDiam, 0.001) ? pipeDiam : flangeDiam;
 
                 double drainPortLength;
-                // Port 1 length example: DrainOffset = 0.127 and schd = 0.05 give 0.0508 > 0.04,
+                // Port 1 length example: DrainOffset = 0.127 and flangeDiam = 0.05 give 0.0508 > 0.04,
                 // so the length is 0.6 * 0.127 = 0.0762. Otherwise the length is the offset minus
-                // 0.8 * schd.
-                if (UtilityFunctions.CompareDoubleGreaterThan(0.4 * parDrainOffset, 0.8 * schdThickness))
+                // 0.8 * flangeDiam.
+                if (UtilityFunctions.CompareDoubleGreaterThan(0.4 * parDrainOffset, 0.8 * flangeDiam))
                 {
                     drainPortLength = 0.6 * parDrainOffset;
                 }
                 else
                 {
-                    drainPortLength = parDrainOffset - 0.8 * schdThickness;
+                    drainPortLength = parDrainOffset - 0.8 * flangeDiam;
                 }
                 if (pipeComponent.IsModelComponent)
                 {
                     port2 = PortHelper.CreateDynamicPipePortWithLength(connection, 2, parNpd2, parNpdUnitType2, (int)parEndPreparation2, (int)parScheduleThickness2, (int)parEndStandard2, (int)parPressureRating2, (int)parFlowDirection2, parId2,
                                                                  5, new Position(0, -parFacetoCenter, 0), new Vector(0, -1, 0), parFacetoCenter);
-                    UtilityFunctions.GetPipingPortData(pipeComponent, port2, ref npd, ref insulationThickness, ref schdThickness, ref pressureRating, ref endPreparation);
+                    UtilityFunctions.GetPipingPortData(pipeComponent, port2, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth);
 
                 }
                 else
                 {
-                    UtilityFunctions.GetPipingPortData(2, pipeComponent, ref npd, ref insulationThickness, ref schdThickness, ref pressureRating, ref endPreparation);
+                    UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth);
                 }
 
                 // The body runs from the end of port 1 up to a point between the half pipe
@@ -1549,13 +1549,13 @@ namespace Valnovex.SP3D.Content.Piping
                 // way for 1092.
                 if (partDataBasis == 1091)
                 {
-                    pos1.Set(0.5 * (parStrainerHeight - parCentertoBottom - 0.5 * npd) + 0.5 * npd, 0, 0);
+                    pos1.Set(0.5 * (parStrainerHeight - parCentertoBottom - 0.5 * pipeDiam) + 0.5 * pipeDiam, 0, 0);
                     pos2.Set(-parCentertoBottom + drainPortLength, 0, 0);
 
                 }
                 else if (partDataBasis == 1092)
                 {
-                    pos1.Set(0.3 * (parStrainerHeight - parCentertoBottom - 0.5 * npd) + 0.5 * npd, 0, 0);
+                    pos1.Set(0.3 * (parStrainerHeight - parCentertoBottom - 0.5 * pipeDiam) + 0.5 * pipeDiam, 0, 0);
                     pos2.Set(-parCentertoBottom + drainPortLength, 0, 0);
                 }
                 var cylinder = Graphics3D.CreateCylinder(pos1, pos2, portDiameter, true);
@@ -1570,13 +1570,13 @@ namespace Valnovex.SP3D.Content.Piping
 
                 if (partDataBasis == 1091)
                 {
-                    pos1.Set(0.5 * (parStrainerHeight - parCentertoBottom - 0.5 * npd) + 0.5 * npd, 0, 0);
+                    pos1.Set(0.5 * (parStrainerHeight - parCentertoBottom - 0.5 * pipeDiam) + 0.5 * pipeDiam, 0, 0);
                     pos2.Set(parStrainerHeight - parCentertoBottom, 0, 0);
                 }
                 else if (partDataBasis == 1092)
                 {
-                    pos1.Set(0.3 * (parStrainerHeight - parCentertoBottom - 0.5 * npd) + 0.5 * npd, 0, 0);
-                    pos2.Set(0.7 * (parStrainerHeight - parCentertoBottom - 0.5 * npd) + 0.5 * npd, 0, 0);
+                    pos1.Set(0.3 * (parStrainerHeight - parCentertoBottom - 0.5 * pipeDiam) + 0.5 * pipeDiam, 0, 0);
+                    pos2.Set(0.7 * (parStrainerHeight - parCentertoBottom - 0.5 * pipeDiam) + 0.5 * pipeDiam, 0, 0);
                 }
 
                 // A cover still at zero becomes 1.3 times the body diameter.
@@ -1589,13 +1589,13 @@ namespace Valnovex.SP3D.Content.Piping
 
                 if (partDataBasis == 1091)
                 {
-                    pos1.Set(0.5 * (parStrainerHeight - parCentertoBottom - 0.5 * npd) + 0.5 * npd - parInsulationThickness, 0, 0);
+                    pos1.Set(0.5 * (parStrainerHeight - parCentertoBottom - 0.5 * pipeDiam) + 0.5 * pipeDiam - parInsulationThickness, 0, 0);
                     pos2.Set(parStrainerHeight - parCentertoBottom + parInsulationThickness, 0, 0);
                 }
                 else if (partDataBasis == 1092)
                 {
-                    pos1.Set(0.3 * (parStrainerHeight - parCentertoBottom - 0.5 * npd) + 0.5 * npd - parInsulationThickness, 0, 0);
-                    pos2.Set(0.7 * (parStrainerHeight - parCentertoBottom - 0.5 * npd) + 0.5 * npd + parInsulationThickness, 0, 0);
+                    pos1.Set(0.3 * (parStrainerHeight - parCentertoBottom - 0.5 * pipeDiam) + 0.5 * pipeDiam - parInsulationThickness, 0, 0);
+                    pos2.Set(0.7 * (parStrainerHeight - parCentertoBottom - 0.5 * pipeDiam) + 0.5 * pipeDiam + parInsulationThickness, 0, 0);
                 }
                 insThickLength = parCoverDiameter + 2.0 * parInsulationThickness;
                 insThickLength = (UtilityFunctions.CompareDoubleGreaterThan(insThickLength / 2, parFacetoCenter)) ? 2 * parFacetoCenter : insThickLength;
@@ -1606,11 +1606,11 @@ namespace Valnovex.SP3D.Content.Piping
                 {
                     // The 1092 handle is a torus at 0.775 of the span, with radii 0.15 and 0.075
                     // of that span.
-                    Torus3d torus = Graphics3D.CreateTorus(new Position((parStrainerHeight - parCentertoBottom - 0.5 * npd) * 0.775 + 0.5 * npd, 0, 0),
+                    Torus3d torus = Graphics3D.CreateTorus(new Position((parStrainerHeight - parCentertoBottom - 0.5 * pipeDiam) * 0.775 + 0.5 * pipeDiam, 0, 0),
                        new Vector(0, 0, 1),
                        new Vector(0, 1, 0),
-                       0.15 * (parStrainerHeight - parCentertoBottom - 0.5 * npd),
-                       0.075 * (parStrainerHeight - parCentertoBottom - 0.5 * npd), true);
+                       0.15 * (parStrainerHeight - parCentertoBottom - 0.5 * pipeDiam),
+                       0.075 * (parStrainerHeight - parCentertoBottom - 0.5 * pipeDiam), true);
 
                     m_Physical.Outputs.Add("Handle", torus);
                 }
@@ -1637,21 +1637,21 @@ namespace Valnovex.SP3D.Content.Piping
                 double port2Y = -parFacetoCenter;
                 pos1.Set(0, port2Y, 0);
                 pos2.Set(0, 0, 0);
-                insThickLength = npd + 2.0 * parInsulationThickness;
+                insThickLength = pipeDiam + 2.0 * parInsulationThickness;
                 var insCover = Graphics3D.CreateCylinder(pos1, pos2, insThickLength, true);
                 m_Insulation.Outputs["InsCover"] = insCover;
                 // Each port's insulation below reads that port's data again; port 2's was read last.
                 if (pipeComponent.IsModelComponent)
                 {
-                    UtilityFunctions.GetPipingPortData(pipeComponent, port1, ref npd, ref insulationThickness, ref schdThickness, ref pressureRating, ref endPreparation);
+                    UtilityFunctions.GetPipingPortData(pipeComponent, port1, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth);
                 }
                 else
                 {
-                    UtilityFunctions.GetPipingPortData(1, pipeComponent, ref npd, ref insulationThickness, ref schdThickness, ref pressureRating, ref endPreparation);
+                    UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth);
                 }
                 // A zero flange thickness becomes 0.0001 before it sets the port insulation
                 // length.
-                double flangeLength = insulationThickness;
+                double flangeLength = flangeThick;
                 if (UtilityFunctions.CompareDoubleEqualTo(flangeLength, 0))
                 {
                     flangeLength = 0.0001;
@@ -1660,26 +1660,26 @@ namespace Valnovex.SP3D.Content.Piping
                 double port1X = -parCentertoBottom;
                 pos1.Set(port1X, 0, 0);
                 pos2.Set(port1X + flangeLength + parInsulationThickness, 0, 0);
-                insThickLength = Math.Max(npd, schdThickness) + parInsulationThickness * 2;
+                insThickLength = Math.Max(pipeDiam, flangeDiam) + parInsulationThickness * 2;
                 var insPort1 = Graphics3D.CreateCylinder(pos1, pos2, insThickLength, true);
                 m_Insulation.Outputs["InsPort1"] = insPort1;
 
                 if (pipeComponent.IsModelComponent)
                 {
-                    UtilityFunctions.GetPipingPortData(pipeComponent, port2, ref npd, ref insulationThickness, ref schdThickness, ref pressureRating, ref endPreparation);
+                    UtilityFunctions.GetPipingPortData(pipeComponent, port2, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth);
                 }
                 else
                 {
-                    UtilityFunctions.GetPipingPortData(2, pipeComponent, ref npd, ref insulationThickness, ref schdThickness, ref pressureRating, ref endPreparation);
+                    UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth);
                 }
-                flangeLength = insulationThickness;
+                flangeLength = flangeThick;
                 if (UtilityFunctions.CompareDoubleEqualTo(flangeLength, 0))
                 {
                     flangeLength = 0.0001;
                 }
                 pos1.Set(0, port2Y, 0);
                 pos2.Set(0, port2Y + flangeLength + parInsulationThickness, 0);
-                insThickLength = Math.Max(npd, schdThickness) + parInsulationThickness * 2;
+                insThickLength = Math.Max(pipeDiam, flangeDiam) + parInsulationThickness * 2;
                 var insPort2 = Graphics3D.CreateCylinder(pos1, pos2, insThickLength, true);
                 m_Insulation.Outputs["InsPort2"] = insPort2;
 
@@ -1687,34 +1687,34 @@ namespace Valnovex.SP3D.Content.Piping
                 double drainPortX = -parCentertoBottom + parDrainOffset;
                 if (pipeComponent.IsModelComponent)
                 {
-                    UtilityFunctions.GetPipingPortData(pipeComponent, port3, ref npd, ref insulationThickness, ref schdThickness, ref pressureRating, ref endPreparation);
+                    UtilityFunctions.GetPipingPortData(pipeComponent, port3, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth);
                 }
                 else
                 {
-                    UtilityFunctions.GetPipingPortData(3, pipeComponent, ref npd, ref insulationThickness, ref schdThickness, ref pressureRating, ref endPreparation);
+                    UtilityFunctions.GetPipingPortData(3, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth);
                 }
-                flangeLength = insulationThickness;
+                flangeLength = flangeThick;
                 if (UtilityFunctions.CompareDoubleEqualTo(flangeLength, 0))
                 {
                     flangeLength = 0.0001;
                 }
                 pos1.Set(drainPortX, drainPortY, 0);
                 pos2.Set(drainPortX, drainPortY + flangeLength, 0);
-                insThickLength = Math.Max(npd, schdThickness) + parInsulationThickness * 2;
+                insThickLength = Math.Max(pipeDiam, flangeDiam) + parInsulationThickness * 2;
                 var insDrainPort = Graphics3D.CreateCylinder(pos1, pos2, insThickLength, true);
                 m_Insulation.Outputs["InsDrainPort"] = insDrainPort;
 
                 if (pipeComponent.IsModelComponent)
                 {
-                    UtilityFunctions.GetPipingPortData(pipeComponent, port1, ref npd, ref insulationThickness, ref schdThickness, ref pressureRating, ref endPreparation);
+                    UtilityFunctions.GetPipingPortData(pipeComponent, port1, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth);
                 }
                 else
                 {
-                    UtilityFunctions.GetPipingPortData(1, pipeComponent, ref npd, ref insulationThickness, ref schdThickness, ref pressureRating, ref endPreparation);
+                    UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth);
                 }
                 pos1.Set(-parCentertoBottom, 0, 0);
                 pos2.Set(-parCentertoBottom + drainPortLength, 0, 0);
-                insThickLength = Math.Max(npd, schdThickness) + parInsulationThickness * 2;
+                insThickLength = Math.Max(pipeDiam, flangeDiam) + parInsulationThickness * 2;
                 var insFlange = Graphics3D.CreateCylinder(pos1, pos2, insThickLength, true);
                 m_Insulation.Outputs["InsFlange"] = insFlange;
             }
@@ -1730,10 +1730,10 @@ namespace Valnovex.SP3D.Content.Piping
         /// </summary>
         private void RunPDB1_140_145_147(PipeComponent pipeComponent, SP3DConnection connection)
         {
-            double npd, insulationThickness = 0.0, schdThickness = 0.0, pressureRating = 0.0, endPreparation = 0.0;
+            double pipeDiam, flangeThick = 0.0, flangeDiam = 0.0, cptOffset = 0.0, depth = 0.0;
             try
             {
-                npd = 0.0;
+                pipeDiam = 0.0;
                 double heightRatio = 0.7;
                 double port1Length = 0.0;
                 PipeNozzle port1 = null;
@@ -1746,15 +1746,15 @@ namespace Valnovex.SP3D.Content.Piping
 
                     // Port 1 is created with length 0. Its real length is set before output.
                     port1 = PortHelper.CreateDynamicPipePortWithLength(connection, 1, parNpd1, parNpdUnitType1, (int)parEndPreparation1, (int)parScheduleThickness1, (int)parEndStandard1, (int)parPressureRating1, (int)parFlowDirection1, parId1, 5, new Position(partDataBasis == 147 ? -parFacetoFace + parFacetoCenter : -parFacetoFace / 2, 0, 0), new Vector(-1, 0, 0), port1Length);
-                    UtilityFunctions.GetPipingPortData(pipeComponent, port1, ref npd, ref insulationThickness, ref schdThickness, ref pressureRating, ref endPreparation);
+                    UtilityFunctions.GetPipingPortData(pipeComponent, port1, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth);
                 }
                 else
                 {
-                    UtilityFunctions.GetPipingPortData(1, pipeComponent, ref npd, ref insulationThickness, ref schdThickness, ref pressureRating, ref endPreparation);
+                    UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth);
                 }
 
-                // The body diameter starts at half of FacetoFace and is widened to 1.1 * npd if
-                // that is narrower.
+                // The body diameter starts at half of FacetoFace and is widened to 1.1 * pipeDiam
+                // if that is narrower.
                 double portDiameter = 0.5 * parFacetoFace;
                 Position pos3 = new Position();
                 Position pos4 = new Position();
@@ -1783,9 +1783,9 @@ namespace Valnovex.SP3D.Content.Piping
                     pos5.Set(poseX2, 0, 0);
                 }
 
-                if (UtilityFunctions.CompareDoubleLessThan(portDiameter, npd))
+                if (UtilityFunctions.CompareDoubleLessThan(portDiameter, pipeDiam))
                 {
-                    portDiameter = 1.1 * npd;
+                    portDiameter = 1.1 * pipeDiam;
                 }
 
                 // Bases 1 and 140 measure the height from the centreline. Bases 145 and 147
@@ -1879,17 +1879,17 @@ namespace Valnovex.SP3D.Content.Piping
                     pos4.Set(poseX2, 0, 0);
                     pos3.Set(poseX3, 0, 0);
                 }
-                var insP2 = Graphics3D.CreateCylinder(pos4, pos3, npd + 2.0 * parInsulationThickness, true);
+                var insP2 = Graphics3D.CreateCylinder(pos4, pos3, pipeDiam + 2.0 * parInsulationThickness, true);
                 m_Insulation.Outputs["InsCover"] = insP2;
 
-                double flangeLength = insulationThickness;
+                double flangeLength = flangeThick;
                 if (UtilityFunctions.CompareDoubleEqualTo(flangeLength, 0))
                 {
                     flangeLength = 0.0001;
                 }
                 pos4.Set(poseX2, 0, 0);
                 pos3.Set(poseX2 + flangeLength + parInsulationThickness, 0, 0);
-                double insDiameter = System.Math.Max(npd, schdThickness) + parInsulationThickness * 2;
+                double insDiameter = System.Math.Max(pipeDiam, flangeDiam) + parInsulationThickness * 2;
                 var pP1 = Graphics3D.CreateCylinder(pos4, pos3, insDiameter, true);
                 m_Insulation.Outputs["InsPort1"] = pP1;
 
@@ -1897,21 +1897,21 @@ namespace Valnovex.SP3D.Content.Piping
                 // thickness values instead of port 1's.
                 if (pipeComponent.IsModelComponent)
                 {
-                    UtilityFunctions.GetPipingPortData(pipeComponent, port2, ref npd, ref insulationThickness, ref schdThickness, ref pressureRating, ref endPreparation);
+                    UtilityFunctions.GetPipingPortData(pipeComponent, port2, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth);
                 }
                 else
                 {
-                    UtilityFunctions.GetPipingPortData(2, pipeComponent, ref npd, ref insulationThickness, ref schdThickness, ref pressureRating, ref endPreparation);
+                    UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth);
                 }
 
-                flangeLength = insulationThickness;
+                flangeLength = flangeThick;
                 if (UtilityFunctions.CompareDoubleEqualTo(flangeLength, 0))
                 {
                     flangeLength = 0.0001;
                 }
                 pos4.Set(poseX3, port2Y, 0);
                 pos3.Set(poseX3 - flangeLength - parInsulationThickness, port2Y, 0);
-                insDiameter = System.Math.Max(npd, schdThickness) + parInsulationThickness * 2;
+                insDiameter = System.Math.Max(pipeDiam, flangeDiam) + parInsulationThickness * 2;
                 var pP2 = Graphics3D.CreateCylinder(pos4, pos3, insDiameter, true);
                 m_Insulation.Outputs["InsPort2"] = pP2;
             }
