@@ -339,10 +339,10 @@ namespace Valnovex.SP3D.Content.Piping
             // These ref values are overwritten by each port query in turn, so later steps always
             // use the data of the most recently queried port.
             double in_pipeDiameter = 0;
+            double in_cptOffset = 0;
             double in_FlangeThickness = 0;
-            double in_faceToFace = 0;
             double in_FlangeDiameter = 0;
-            double in_endprep = 0;
+            double in_depth = 0;
             try
             {
                 int pipingPDB = pipeComponent.PartDataBasis;
@@ -357,11 +357,11 @@ namespace Valnovex.SP3D.Content.Piping
                             (int)this.parEndPreparation1, (int)this.parScheduleThickness1, (int)this.parEndStandard1, (int)this.parPressureRating1,
                             (int)this.parFlowDirection1, this.parId1, 5, new Position(-this.parFacetoCenter, 0, 0), new Vector(-1, 0, 0), this.parFace1toCenter, true, true);
 
-                    UtilityFunctions.GetPipingPortData(pipeComponent, pipingPort1, ref in_pipeDiameter, ref in_faceToFace, ref in_FlangeDiameter, ref in_FlangeThickness, ref in_endprep, true);
+                    UtilityFunctions.GetPipingPortData(pipeComponent, pipingPort1, ref in_pipeDiameter, ref in_FlangeThickness, ref in_FlangeDiameter, ref in_cptOffset, ref in_depth, true);
                 }
                 else
                 {
-                    UtilityFunctions.GetPipingPortData(1, pipeComponent, ref in_pipeDiameter, ref in_faceToFace, ref in_FlangeDiameter, ref in_FlangeThickness, ref in_endprep, true);
+                    UtilityFunctions.GetPipingPortData(1, pipeComponent, ref in_pipeDiameter, ref in_FlangeThickness, ref in_FlangeDiameter, ref in_cptOffset, ref in_depth, true);
                 }
 
                 Position contectPosition = new Position();
@@ -370,28 +370,28 @@ namespace Valnovex.SP3D.Content.Piping
 
                 if (pipingPDB == 90)
                 {
-                    // The connect point is moved back from the face by the flange thickness and
-                    // then forward by the end-prep offset.
-                    contectPosition.Set(-(this.parFacetoFace / 2) - in_FlangeThickness + in_endprep, 0, 0);
+                    // The connect point is moved back from the face by the cpt offset and
+                    // then forward by the depth.
+                    contectPosition.Set(-(this.parFacetoFace / 2) - in_cptOffset + in_depth, 0, 0);
                     normalVector.Set(-1, 0, 0);
                     portLength = this.parFacetoFace;
 
-                    // The port length is never shorter than the port's face-to-face value, so
+                    // The port length is never shorter than the port's flange thickness, so
                     // short catalogue values still cover the fitting's own length.
-                    if (UtilityFunctions.CompareDoubleLessThan(portLength, in_faceToFace))
+                    if (UtilityFunctions.CompareDoubleLessThan(portLength, in_FlangeThickness))
                     {
-                        portLength = in_faceToFace;
+                        portLength = in_FlangeThickness;
                     }
                 }
                 else if (pipingPDB <= 1 || pipingPDB == 85)
                 {
-                    contectPosition.Set(-this.parFacetoCenter - in_FlangeThickness + in_endprep, 0, 0);
+                    contectPosition.Set(-this.parFacetoCenter - in_cptOffset + in_depth, 0, 0);
                     normalVector.Set(-1, 0, 0);
                     portLength = this.parFacetoCenter;
 
-                    if (UtilityFunctions.CompareDoubleLessThan(portLength, in_faceToFace))
+                    if (UtilityFunctions.CompareDoubleLessThan(portLength, in_FlangeThickness))
                     {
-                        portLength = in_faceToFace;
+                        portLength = in_FlangeThickness;
                     }
                 }
 
@@ -415,16 +415,16 @@ namespace Valnovex.SP3D.Content.Piping
                             (int)this.parEndPreparation2, (int)this.parScheduleThickness2, (int)this.parEndStandard2, (int)this.parPressureRating2,
                             (int)this.parFlowDirection2, this.parId2, 5, false, new Position(this.parFacetoFace / 2, 0, 0), new Vector(1, 0, 0), true, true);
 
-                    UtilityFunctions.GetPipingPortData(pipeComponent, pipingPort2, ref in_pipeDiameter, ref in_faceToFace, ref in_FlangeDiameter, ref in_FlangeThickness, ref in_endprep, true);
+                    UtilityFunctions.GetPipingPortData(pipeComponent, pipingPort2, ref in_pipeDiameter, ref in_FlangeThickness, ref in_FlangeDiameter, ref in_cptOffset, ref in_depth, true);
                 }
                 else
                 {
-                    UtilityFunctions.GetPipingPortData(2, pipeComponent, ref in_pipeDiameter, ref in_faceToFace, ref in_FlangeDiameter, ref in_FlangeThickness, ref in_endprep, true);
+                    UtilityFunctions.GetPipingPortData(2, pipeComponent, ref in_pipeDiameter, ref in_FlangeThickness, ref in_FlangeDiameter, ref in_cptOffset, ref in_depth, true);
                 }
 
                 if (pipingPDB == 90)
                 {
-                    contectPosition.Set((this.parFacetoFace / 2) + in_FlangeThickness - in_endprep, 0, 0);
+                    contectPosition.Set((this.parFacetoFace / 2) + in_cptOffset - in_depth, 0, 0);
                     normalVector.Set(1, 0, 0);
 
                     if (!pipeComponent.IsModelComponent)
@@ -438,9 +438,9 @@ namespace Valnovex.SP3D.Content.Piping
                     normalVector.Set(1, 0, 0);
                     portLength = this.parFacetoCenter;
 
-                    if (UtilityFunctions.CompareDoubleLessThan(portLength, in_faceToFace))
+                    if (UtilityFunctions.CompareDoubleLessThan(portLength, in_FlangeThickness))
                     {
-                        portLength = in_faceToFace;
+                        portLength = in_FlangeThickness;
                     }
 
                     if (!pipeComponent.IsModelComponent)
@@ -472,11 +472,11 @@ namespace Valnovex.SP3D.Content.Piping
                             (int)this.parEndPreparation3, (int)this.parScheduleThickness3, (int)this.parEndStandard3, (int)this.parPressureRating3,
                             (int)this.parFlowDirection3, this.parId3, 5, false, new Position(0, this.parFacetoCenter, 0), new Vector(0, 1, 0), true, true);
 
-                    UtilityFunctions.GetPipingPortData(pipeComponent, pipingPort3, ref in_pipeDiameter, ref in_faceToFace, ref in_FlangeDiameter, ref in_FlangeThickness, ref in_endprep, true);
+                    UtilityFunctions.GetPipingPortData(pipeComponent, pipingPort3, ref in_pipeDiameter, ref in_FlangeThickness, ref in_FlangeDiameter, ref in_cptOffset, ref in_depth, true);
                 }
                 else
                 {
-                    UtilityFunctions.GetPipingPortData(3, pipeComponent, ref in_pipeDiameter, ref in_faceToFace, ref in_FlangeDiameter, ref in_FlangeThickness, ref in_endprep, true);
+                    UtilityFunctions.GetPipingPortData(3, pipeComponent, ref in_pipeDiameter, ref in_FlangeThickness, ref in_FlangeDiameter, ref in_cptOffset, ref in_depth, true);
                 }
 
                 // Port 3 is the branch at +Y. It is placed at face-to-centre for all three tee
@@ -487,9 +487,9 @@ namespace Valnovex.SP3D.Content.Piping
                     normalVector.Set(0, 1, 0);
                     portLength = this.parFacetoCenter;
 
-                    if (UtilityFunctions.CompareDoubleLessThan(portLength, in_faceToFace))
+                    if (UtilityFunctions.CompareDoubleLessThan(portLength, in_FlangeThickness))
                     {
-                        portLength = in_faceToFace;
+                        portLength = in_FlangeThickness;
                     }
 
                     if (!pipeComponent.IsModelComponent)
@@ -511,24 +511,24 @@ namespace Valnovex.SP3D.Content.Piping
                 // Each insulation below reads its own port's data again; port 3's was read last.
                 if (pipeComponent.IsModelComponent)
                 {
-                    UtilityFunctions.GetPipingPortData(pipeComponent, pipingPort1, ref in_pipeDiameter, ref in_faceToFace, ref in_FlangeDiameter, ref in_FlangeThickness, ref in_endprep, true);
+                    UtilityFunctions.GetPipingPortData(pipeComponent, pipingPort1, ref in_pipeDiameter, ref in_FlangeThickness, ref in_FlangeDiameter, ref in_cptOffset, ref in_depth, true);
                 }
                 else
                 {
-                    UtilityFunctions.GetPipingPortData(1, pipeComponent, ref in_pipeDiameter, ref in_faceToFace, ref in_FlangeDiameter, ref in_FlangeThickness, ref in_endprep, true);
+                    UtilityFunctions.GetPipingPortData(1, pipeComponent, ref in_pipeDiameter, ref in_FlangeThickness, ref in_FlangeDiameter, ref in_cptOffset, ref in_depth, true);
                 }
 
                 if (pipingPDB == 90)
                 {
                     // The run insulation covers the length between the two flange ends, which is
-                    // each face minus the port face-to-face length. It uses port 1's data.
-                    positionStrainer1.Set(-this.parFacetoFace / 2 + in_faceToFace, 0, 0);
-                    positionStrainer2.Set(this.parFacetoFace / 2 - in_faceToFace, 0, 0);
+                    // each face minus the port flange thickness. It uses port 1's data.
+                    positionStrainer1.Set(-this.parFacetoFace / 2 + in_FlangeThickness, 0, 0);
+                    positionStrainer2.Set(this.parFacetoFace / 2 - in_FlangeThickness, 0, 0);
                 }
                 else if (pipingPDB <= 1 || pipingPDB == 85)
                 {
-                    positionStrainer1.Set(-this.parFacetoCenter + in_faceToFace, 0, 0);
-                    positionStrainer2.Set(this.parFacetoCenter - in_faceToFace, 0, 0);
+                    positionStrainer1.Set(-this.parFacetoCenter + in_FlangeThickness, 0, 0);
+                    positionStrainer2.Set(this.parFacetoCenter - in_FlangeThickness, 0, 0);
                 }
 
                 double insDiameter = in_pipeDiameter + (this.parInsulationThickness * 2);
@@ -539,18 +539,18 @@ namespace Valnovex.SP3D.Content.Piping
 
                 if (pipeComponent.IsModelComponent)
                 {
-                    UtilityFunctions.GetPipingPortData(pipeComponent, pipingPort3, ref in_pipeDiameter, ref in_faceToFace, ref in_FlangeDiameter, ref in_FlangeThickness, ref in_endprep, true);
+                    UtilityFunctions.GetPipingPortData(pipeComponent, pipingPort3, ref in_pipeDiameter, ref in_FlangeThickness, ref in_FlangeDiameter, ref in_cptOffset, ref in_depth, true);
                 }
                 else
                 {
-                    UtilityFunctions.GetPipingPortData(3, pipeComponent, ref in_pipeDiameter, ref in_faceToFace, ref in_FlangeDiameter, ref in_FlangeThickness, ref in_endprep, true);
+                    UtilityFunctions.GetPipingPortData(3, pipeComponent, ref in_pipeDiameter, ref in_FlangeThickness, ref in_FlangeDiameter, ref in_cptOffset, ref in_depth, true);
                 }
 
                 if (pipingPDB <= 1 || pipingPDB == 85 || pipingPDB == 90)
                 {
                     // Create the Insulation for Branch
                     positionStrainer1.Set(0, 0, 0);
-                    positionStrainer2.Set(0, this.parFacetoCenter - in_faceToFace, 0);
+                    positionStrainer2.Set(0, this.parFacetoCenter - in_FlangeThickness, 0);
                 }
 
                 insDiameter = in_pipeDiameter + (this.parInsulationThickness * 2);
@@ -560,31 +560,31 @@ namespace Valnovex.SP3D.Content.Piping
 
                 if (pipeComponent.IsModelComponent)
                 {
-                    UtilityFunctions.GetPipingPortData(pipeComponent, pipingPort1, ref in_pipeDiameter, ref in_faceToFace, ref in_FlangeDiameter, ref in_FlangeThickness, ref in_endprep, true);
+                    UtilityFunctions.GetPipingPortData(pipeComponent, pipingPort1, ref in_pipeDiameter, ref in_FlangeThickness, ref in_FlangeDiameter, ref in_cptOffset, ref in_depth, true);
                 }
                 else
                 {
-                    UtilityFunctions.GetPipingPortData(1, pipeComponent, ref in_pipeDiameter, ref in_faceToFace, ref in_FlangeDiameter, ref in_FlangeThickness, ref in_endprep, true);
+                    UtilityFunctions.GetPipingPortData(1, pipeComponent, ref in_pipeDiameter, ref in_FlangeThickness, ref in_FlangeDiameter, ref in_cptOffset, ref in_depth, true);
                 }
 
-                // A zero face-to-face is raised to 0.0001 so that the flange insulation cylinders
+                // A zero flange thickness is raised to 0.0001 so that the flange insulation cylinders
                 // always have a nonzero length.
-                if (UtilityFunctions.CompareDoubleEqualTo(in_faceToFace, 0))
+                if (UtilityFunctions.CompareDoubleEqualTo(in_FlangeThickness, 0))
                 {
-                    in_faceToFace = 0.0001;
+                    in_FlangeThickness = 0.0001;
                 }
 
                 if (pipingPDB == 90)
                 {
                     positionStrainer1.Set(-this.parFacetoFace / 2, 0, 0);
-                    // Each flange insulation runs from the face inward by the face-to-face length
+                    // Each flange insulation runs from the face inward by the flange thickness
                     // plus the insulation thickness.
-                    positionStrainer2.Set(-this.parFacetoFace / 2 + in_faceToFace + this.parInsulationThickness, 0, 0);
+                    positionStrainer2.Set(-this.parFacetoFace / 2 + in_FlangeThickness + this.parInsulationThickness, 0, 0);
                 }
                 else if (pipingPDB <= 1 || pipingPDB == 85)
                 {
                     positionStrainer1.Set(-this.parFacetoCenter, 0, 0);
-                    positionStrainer2.Set(-this.parFacetoCenter + in_faceToFace + this.parInsulationThickness, 0, 0);
+                    positionStrainer2.Set(-this.parFacetoCenter + in_FlangeThickness + this.parInsulationThickness, 0, 0);
                 }
 
                 insDiameter = in_FlangeDiameter + (this.parInsulationThickness * 2);
@@ -604,27 +604,27 @@ namespace Valnovex.SP3D.Content.Piping
                                 
                 if (pipeComponent.IsModelComponent)
                 {
-                    UtilityFunctions.GetPipingPortData(pipeComponent, pipingPort2, ref in_pipeDiameter, ref in_faceToFace, ref in_FlangeDiameter, ref in_FlangeThickness, ref in_endprep, true);
+                    UtilityFunctions.GetPipingPortData(pipeComponent, pipingPort2, ref in_pipeDiameter, ref in_FlangeThickness, ref in_FlangeDiameter, ref in_cptOffset, ref in_depth, true);
                 }
                 else
                 {
-                    UtilityFunctions.GetPipingPortData(2, pipeComponent, ref in_pipeDiameter, ref in_faceToFace, ref in_FlangeDiameter, ref in_FlangeThickness, ref in_endprep, true);
+                    UtilityFunctions.GetPipingPortData(2, pipeComponent, ref in_pipeDiameter, ref in_FlangeThickness, ref in_FlangeDiameter, ref in_cptOffset, ref in_depth, true);
                 }
 
-                if (UtilityFunctions.CompareDoubleEqualTo(in_faceToFace, 0))
+                if (UtilityFunctions.CompareDoubleEqualTo(in_FlangeThickness, 0))
                 {
-                    in_faceToFace = 0.0001;
+                    in_FlangeThickness = 0.0001;
                 }
 
                 if (pipingPDB == 90)
                 {
                     positionStrainer1.Set(this.parFacetoFace / 2, 0, 0);
-                    positionStrainer2.Set((this.parFacetoFace / 2) - in_faceToFace - this.parInsulationThickness, 0, 0);
+                    positionStrainer2.Set((this.parFacetoFace / 2) - in_FlangeThickness - this.parInsulationThickness, 0, 0);
                 }
                 else if (pipingPDB <= 1 || pipingPDB == 85)
                 {
                     positionStrainer1.Set(this.parFacetoCenter, 0, 0);
-                    positionStrainer2.Set(this.parFacetoCenter - in_faceToFace - this.parInsulationThickness, 0, 0);
+                    positionStrainer2.Set(this.parFacetoCenter - in_FlangeThickness - this.parInsulationThickness, 0, 0);
                 }
 
                 insDiameter = in_FlangeDiameter + (this.parInsulationThickness * 2);
@@ -640,22 +640,22 @@ namespace Valnovex.SP3D.Content.Piping
 
                 if (pipeComponent.IsModelComponent)
                 {
-                    UtilityFunctions.GetPipingPortData(pipeComponent, pipingPort3, ref in_pipeDiameter, ref in_faceToFace, ref in_FlangeDiameter, ref in_FlangeThickness, ref in_endprep, true);
+                    UtilityFunctions.GetPipingPortData(pipeComponent, pipingPort3, ref in_pipeDiameter, ref in_FlangeThickness, ref in_FlangeDiameter, ref in_cptOffset, ref in_depth, true);
                 }
                 else
                 {
-                    UtilityFunctions.GetPipingPortData(3, pipeComponent, ref in_pipeDiameter, ref in_faceToFace, ref in_FlangeDiameter, ref in_FlangeThickness, ref in_endprep, true);
+                    UtilityFunctions.GetPipingPortData(3, pipeComponent, ref in_pipeDiameter, ref in_FlangeThickness, ref in_FlangeDiameter, ref in_cptOffset, ref in_depth, true);
                 }
 
-                if (UtilityFunctions.CompareDoubleEqualTo(in_faceToFace, 0))
+                if (UtilityFunctions.CompareDoubleEqualTo(in_FlangeThickness, 0))
                 {
-                    in_faceToFace = 0.0001;
+                    in_FlangeThickness = 0.0001;
                 }
 
                 if (pipingPDB <= 1 || pipingPDB == 85 || pipingPDB == 90)
                 {
                     positionStrainer1.Set(0, this.parFacetoCenter, 0);
-                    positionStrainer2.Set(0, this.parFacetoCenter - in_faceToFace - this.parInsulationThickness, 0);
+                    positionStrainer2.Set(0, this.parFacetoCenter - in_FlangeThickness - this.parInsulationThickness, 0);
                 }
 
                 insDiameter = in_FlangeDiameter + (this.parInsulationThickness * 2);
@@ -681,10 +681,10 @@ namespace Valnovex.SP3D.Content.Piping
             try
             {
                 double[] in_pipeDiameter = new double[2];
-                double[] in_faceToFace = new double[2];
+                double[] in_cptOffset = new double[2];
                 double[] in_FlangeDiameter = new double[2];
                 double[] in_FlangeThickness = new double[2];
-                double[] in_endprep = new double[2];
+                double[] in_depth = new double[2];
                 PipeNozzle pipingPort1 = null;
                 PipeNozzle pipingPort2 = null;
 
@@ -737,11 +737,10 @@ namespace Valnovex.SP3D.Content.Piping
                             (int)this.parPressureRating2, (int)this.parFlowDirection2, this.parId2, 5, false, new Position(this.parFace2toCenter, 0, 0), new Vector(1, 0, 0), true, true);
 
                     // The ref arguments are passed in the order pipe diameter, flange thickness,
-                    // flange diameter, face to face and end prep, which differs from the order
-                    // used in Run1_85_90; the rest of this method reads the arrays under these
-                    // names.
-                    UtilityFunctions.GetPipingPortData(pipeComponent, pipingPort1, ref in_pipeDiameter[0], ref in_FlangeThickness[0], ref in_FlangeDiameter[0], ref in_faceToFace[0], ref in_endprep[0], true);
-                    UtilityFunctions.GetPipingPortData(pipeComponent, pipingPort2, ref in_pipeDiameter[1], ref in_FlangeThickness[1], ref in_FlangeDiameter[1], ref in_faceToFace[1], ref in_endprep[1], true);
+                    // flange diameter, cpt offset and depth, the same order as in Run1_85_90; the
+                    // rest of this method reads the arrays under these names.
+                    UtilityFunctions.GetPipingPortData(pipeComponent, pipingPort1, ref in_pipeDiameter[0], ref in_FlangeThickness[0], ref in_FlangeDiameter[0], ref in_cptOffset[0], ref in_depth[0], true);
+                    UtilityFunctions.GetPipingPortData(pipeComponent, pipingPort2, ref in_pipeDiameter[1], ref in_FlangeThickness[1], ref in_FlangeDiameter[1], ref in_cptOffset[1], ref in_depth[1], true);
 
                     pipeDiameter = this.GetDiameterfromOntheFlyPort1(pipingPort1, in_FlangeDiameter[0], in_pipeDiameter[0]);
                     flangeDiameter = this.GetDiameterfromOntheFlyPort2(pipingPort2, in_FlangeDiameter[1], in_pipeDiameter[1]);
@@ -751,8 +750,8 @@ namespace Valnovex.SP3D.Content.Piping
                 }
                 else
                 {
-                    UtilityFunctions.GetPipingPortData(1, pipeComponent, ref in_pipeDiameter[0], ref in_FlangeThickness[0], ref in_FlangeDiameter[0], ref in_faceToFace[0], ref in_endprep[0], true);
-                    UtilityFunctions.GetPipingPortData(2, pipeComponent, ref in_pipeDiameter[1], ref in_FlangeThickness[1], ref in_FlangeDiameter[1], ref in_faceToFace[1], ref in_endprep[1], true);
+                    UtilityFunctions.GetPipingPortData(1, pipeComponent, ref in_pipeDiameter[0], ref in_FlangeThickness[0], ref in_FlangeDiameter[0], ref in_cptOffset[0], ref in_depth[0], true);
+                    UtilityFunctions.GetPipingPortData(2, pipeComponent, ref in_pipeDiameter[1], ref in_FlangeThickness[1], ref in_FlangeDiameter[1], ref in_cptOffset[1], ref in_depth[1], true);
 
                     pipeDiameter = this.GetDiameter1(1, pipeComponent, in_FlangeDiameter[0], in_pipeDiameter[0]);
                     // Both body diameters are taken from port 1's data (index 1, element 0 of the
