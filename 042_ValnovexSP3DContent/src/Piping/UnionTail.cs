@@ -101,7 +101,7 @@ namespace Valnovex.SP3D.Content.Piping
         /// <remarks>
         /// <para>On this method the symbol generates the output objects, and set his values.</para>
         /// <para>Creates the requested port based on the user input.</para>
-        /// <para>Creates a body for the component based on a nominal diameter of the port.</para>
+        /// <para>Creates a body for the component based on the pipe diameter of the port.</para>
         /// </remarks>
         private void RunPDB1_1036_2007_2008_2009(SP3DConnection connection, PipeComponent pipePart)
         {
@@ -115,16 +115,16 @@ namespace Valnovex.SP3D.Content.Piping
                        length2,
                        halfNutThickness,
                        nutWidth,
-                       nPD_1,
-                       bP_1,
-                       fD_1,
-                       fL_1,
-                       cF_1,
-                       nPD_2,
-                       bP_2,
-                       fD_2,
-                       fL_2,
-                       cF_2;
+                       pipeDiam1,
+                       flangeDiam1,
+                       flangeThick1,
+                       cptOffset1,
+                       depth1,
+                       pipeDiam2,
+                       flangeDiam2,
+                       flangeThick2,
+                       cptOffset2,
+                       depth2;
 
                 // Basis 1 and 2009 are sized from FacetoFace, while 1036, 2007 and 2008 are sized
                 // from Length1, so only the input that drives the geometry is checked for zero.
@@ -140,13 +140,13 @@ namespace Valnovex.SP3D.Content.Piping
                 halfNutThickness = this.m_HalfNutThickness.Value;
                 nutWidth = m_NutWidth.Value;
 
-                nPD_1 = 0; bP_1 = 0; fD_1 = 0; fL_1 = 0; cF_1 = 0;
-                nPD_2 = 0; bP_2 = 0; fD_2 = 0; fL_2 = 0; cF_2 = 0;
-                // The trailing true and the ref order (nPD, fD, bP, fL, cF) must match
-                // GetPipingPortData's signature; every output below reads these values for port 1
-                // or port 2.
-                UtilityFunctions.GetPipingPortData(1, pipePart, ref nPD_1, ref fD_1, ref bP_1, ref fL_1, ref cF_1, true);
-                UtilityFunctions.GetPipingPortData(2, pipePart, ref nPD_2, ref fD_2, ref bP_2, ref fL_2, ref cF_2, true);
+                pipeDiam1 = 0; flangeDiam1 = 0; flangeThick1 = 0; cptOffset1 = 0; depth1 = 0;
+                pipeDiam2 = 0; flangeDiam2 = 0; flangeThick2 = 0; cptOffset2 = 0; depth2 = 0;
+                // The trailing true and the ref order (pipeDiam, flangeThick, flangeDiam, cptOffset,
+                // depth) must match GetPipingPortData's signature; every output below reads these
+                // values for port 1 or port 2.
+                UtilityFunctions.GetPipingPortData(1, pipePart, ref pipeDiam1, ref flangeThick1, ref flangeDiam1, ref cptOffset1, ref depth1, true);
+                UtilityFunctions.GetPipingPortData(2, pipePart, ref pipeDiam2, ref flangeThick2, ref flangeDiam2, ref cptOffset2, ref depth2, true);
 
                 // Basis 1 has no body or nut in the Physical aspect, only two ports faceToFace
                 // apart, facing away from each other along X.
@@ -155,7 +155,7 @@ namespace Valnovex.SP3D.Content.Piping
                     // Port 1 sits at the origin facing -X and its stub length is the whole
                     // faceToFace.
                     this.m_Physical.Outputs["PNoz1"] = PortHelper.CreatePipeNozzleWithLength(pipePart, connection, 1, new Position (), new Vector(-1, 0, 0), faceToFace, true, true);
-                    this.m_Physical.Outputs["PNoz2"] = PortHelper.CreatePipeNozzleWithLength(pipePart, connection, 2, new Position(faceToFace, 0, 0), new Vector(1, 0, 0), fD_2, true, true);                   
+                    this.m_Physical.Outputs["PNoz2"] = PortHelper.CreatePipeNozzleWithLength(pipePart, connection, 2, new Position(faceToFace, 0, 0), new Vector(1, 0, 0), flangeThick2, true, true);                   
                 }
                 else
                 {
@@ -174,8 +174,8 @@ namespace Valnovex.SP3D.Content.Piping
                             cylinderOuterdiameter = length1 / 6;
 
                         // The tail covers half of Length1 and its diameter is 1.2 times the port 1
-                        // nominal diameter, for example 0.06 for a 0.05 nominal diameter.
-                        this.m_Physical.Outputs["Tail"] = Graphics3D.CreateCylinder(new Position(), new Position(length1 / 2.0, 0, 0), 1.2 * nPD_1, true);
+                        // pipe diameter, for example 0.06 for a 0.05 pipe diameter.
+                        this.m_Physical.Outputs["Tail"] = Graphics3D.CreateCylinder(new Position(), new Position(length1 / 2.0, 0, 0), 1.2 * pipeDiam1, true);
                         Collection<Position> arrPoints = new Collection<Position>();
 
                         if (partDataBasis == 1036)
@@ -187,7 +187,7 @@ namespace Valnovex.SP3D.Content.Piping
                             if (!UtilityFunctions.CompareDoubleEqualTo(nutWidth, 0))
                                 sideOfPolygon = 2.0 * (nutWidth / 2.0) / Math.Tan(Math.PI / 3D);
                             else
-                                sideOfPolygon = 1.2 * nPD_1;
+                                sideOfPolygon = 1.2 * pipeDiam1;
 
                             // The six vertices lie in the YZ plane at X = 0 and form a hexagon
                             // centred on the pipe axis. The seventh point repeats the first so the
@@ -223,7 +223,7 @@ namespace Valnovex.SP3D.Content.Piping
                             if (!UtilityFunctions.CompareDoubleEqualTo(nutWidth, 0))
                                 sideOfPolygon = nutWidth * Math.Tan(PolyAngle / 2);
                             else
-                                sideOfPolygon = 1.2 * nPD_1;
+                                sideOfPolygon = 1.2 * pipeDiam1;
 
                             SymbolGeometryHelper OriginPosition = new SymbolGeometryHelper();
                             UtilityFunctions.SetPosOrien(ref OriginPosition, new Position(0, 0, 0), new Vector(1, 0, 0), new Vector(0, 1, 0));
@@ -250,21 +250,21 @@ namespace Valnovex.SP3D.Content.Piping
                         // This value is used both as the lug cylinder length along X and as half
                         // the lug width in Z.
                         double bodyCylinderDia = 0.3 * faceToFace / 2;                  // 30 % of the body diameter
-                        double lugCylinderLength = 1.5 * nPD_1;
+                        double lugCylinderLength = 1.5 * pipeDiam1;
 
-                        this.m_Physical.Outputs["Body1"] = Graphics3D.CreateCylinder(new Position(), new Position(faceToFace / 2.0, 0, 0), 1.2 * nPD_1, true);
+                        this.m_Physical.Outputs["Body1"] = Graphics3D.CreateCylinder(new Position(), new Position(faceToFace / 2.0, 0, 0), 1.2 * pipeDiam1, true);
 
                         //Outer cylinder doesn't have to be circumscribing the lug outer diameter, since it will be covered by the insulation.
                         this.m_Physical.Outputs["LugCyl1"] = Graphics3D.CreateCylinder(new Position(), new Position(bodyCylinderDia, 0, 0), lugCylinderLength, true);
 
                         Collection<Position> arrPoints = new Collection<Position>();
-                        // Each lug outline is a rectangle in the plane Y = nPD_1. It is projected
-                        // toward -Y by two thirds of nPD_1.
-                        arrPoints.Add(new Position(0, nPD_1, -bodyCylinderDia));     // Start POINT
-                        arrPoints.Add(new Position(bodyCylinderDia, nPD_1, -bodyCylinderDia));  // Second POINT
-                        arrPoints.Add(new Position(bodyCylinderDia, nPD_1, bodyCylinderDia));// Third POINT
-                        arrPoints.Add(new Position(0, nPD_1, bodyCylinderDia));// Fourth POINT
-                        arrPoints.Add(new Position(0, nPD_1, -bodyCylinderDia));     // Circling back to Start POINT
+                        // Each lug outline is a rectangle in the plane Y = pipeDiam1. It is projected
+                        // toward -Y by two thirds of pipeDiam1.
+                        arrPoints.Add(new Position(0, pipeDiam1, -bodyCylinderDia));     // Start POINT
+                        arrPoints.Add(new Position(bodyCylinderDia, pipeDiam1, -bodyCylinderDia));  // Second POINT
+                        arrPoints.Add(new Position(bodyCylinderDia, pipeDiam1, bodyCylinderDia));// Third POINT
+                        arrPoints.Add(new Position(0, pipeDiam1, bodyCylinderDia));// Fourth POINT
+                        arrPoints.Add(new Position(0, pipeDiam1, -bodyCylinderDia));     // Circling back to Start POINT
 
                         LineString3d lug = Graphics3D.CreateLineString(arrPoints);
 
@@ -274,7 +274,7 @@ namespace Valnovex.SP3D.Content.Piping
                         // happens after projection, so each lug is built at 0° and then turned.
                         for (int count = 1; count <= 3; count++)
                         {
-                            Projection3d arcProjection = Graphics3D.CreateProjection(lug, new Vector(0, -1, 0), 2.0 * nPD_1 / 3, true);
+                            Projection3d arcProjection = Graphics3D.CreateProjection(lug, new Vector(0, -1, 0), 2.0 * pipeDiam1 / 3, true);
                             transMat.SetIdentity();
                             transMat.Rotate(degree, new Vector(1, 0, 0));
                             arcProjection.Transform(transMat);
@@ -288,8 +288,8 @@ namespace Valnovex.SP3D.Content.Piping
                             else
                                 this.m_Physical.Outputs["LugBody_" + (count - 1).ToString()] = arcProjection;  //count - 1: to start with 1 and not 2.
                         }
-                        this.m_Physical.Outputs["PNoz1"] = PortHelper.CreatePipeNozzleWithLength(pipePart, connection, 1,new Position(faceToFace / 2, 0, 0), new Vector(1, 0, 0),fD_1, true, true);
-                        this.m_Physical.Outputs["PNoz2"] = PortHelper.CreatePipeNozzleWithLength(pipePart, connection, 2, new Position(), new Vector(-1, 0, 0), fD_2, true, true);
+                        this.m_Physical.Outputs["PNoz1"] = PortHelper.CreatePipeNozzleWithLength(pipePart, connection, 1,new Position(faceToFace / 2, 0, 0), new Vector(1, 0, 0),flangeThick1, true, true);
+                        this.m_Physical.Outputs["PNoz2"] = PortHelper.CreatePipeNozzleWithLength(pipePart, connection, 2, new Position(), new Vector(-1, 0, 0), flangeThick2, true, true);
                     }
                 }   
 
@@ -297,10 +297,10 @@ namespace Valnovex.SP3D.Content.Piping
                 Position position2 = new Position();
 
                 // For basis 1 the insulation is one cylinder along faceToFace. Its diameter is the
-                // largest port nominal or bolt-pattern size plus insulation on both sides.
+                // largest port pipe or flange diameter plus insulation on both sides.
                 if (partDataBasis <= 1)
                 {
-                    double cylinderDiameter = this.ReturnMax4(nPD_1,nPD_2,bP_1,bP_2) + insulationThickness * 2;
+                    double cylinderDiameter = this.ReturnMax4(pipeDiam1,pipeDiam2,flangeDiam1,flangeDiam2) + insulationThickness * 2;
                     m_Insulation.Outputs["InsulatedBody"] = Graphics3D.CreateCylinder(new Position(), new Position(faceToFace, 0, 0), cylinderDiameter, true);
                 }
                 else
@@ -327,7 +327,7 @@ namespace Valnovex.SP3D.Content.Piping
 
                         position1.Set(0, 0, 0);
                         position2.Set(length1 / 2, 0, 0);
-                        m_Insulation.Outputs["InsulatedBody"] = Graphics3D.CreateCylinder(position1, position2, 1.2 * nPD_1 + (2 * insulationThickness), true);                       
+                        m_Insulation.Outputs["InsulatedBody"] = Graphics3D.CreateCylinder(position1, position2, 1.2 * pipeDiam1 + (2 * insulationThickness), true);                       
                         
                         // Insulated nut
                         Projection3d projInsulateNut= null;
@@ -339,7 +339,7 @@ namespace Valnovex.SP3D.Content.Piping
                             if (!UtilityFunctions.CompareDoubleEqualTo(nutWidth, 0))
                                 sideOfPolygon = 2.0 * (nutWidth / 2.0) / Math.Tan(Math.PI / 3D);
                             else
-                                sideOfPolygon = 1.2 * nPD_1;
+                                sideOfPolygon = 1.2 * pipeDiam1;
 
                             Collection<Position> arrPoints = new Collection<Position>();
                             arrPoints.Add(new Position(0, sideOfPolygon / 2, sideOfPolygon / 2 * Math.Tan(Math.PI / 3)));     // Start POINT
@@ -380,7 +380,7 @@ namespace Valnovex.SP3D.Content.Piping
                             if (!UtilityFunctions.CompareDoubleEqualTo(nutWidth, 0))
                                 sideOfPolygon = nutWidth * Math.Tan(PolyAngle / 2);
                             else
-                                sideOfPolygon = 1.2 * nPD_1;
+                                sideOfPolygon = 1.2 * pipeDiam1;
 
                             // The circumradius is the half-side divided by cos of the half angle.
                             // The distance used here is the full side divided by that cosine,
@@ -399,12 +399,12 @@ namespace Valnovex.SP3D.Content.Piping
                         double port2IsCorrodedLength = (UtilityFunctions.CompareDoubleGreaterThanOrEqualTo(port2Length, 0.0001)) ? port2Length : 0.0001;
                         position2.Set(position1.X - port2IsCorrodedLength, 0, 0);
 
-                        // This value is then reused as a diameter: nPD_1 when there is no stub,
-                        // else the larger of nPD_1 and bP_1.
+                        // This value is then reused as a diameter: pipeDiam1 when there is no stub,
+                        // else the larger of pipeDiam1 and flangeDiam1.
                         if (UtilityFunctions.CompareDoubleEqualTo(port2Length, 1E-06))
-                            port2IsCorrodedLength = nPD_1;
+                            port2IsCorrodedLength = pipeDiam1;
                         else
-                            port2IsCorrodedLength = Math.Max(nPD_1, bP_1);
+                            port2IsCorrodedLength = Math.Max(pipeDiam1, flangeDiam1);
 
                         // The output key spelling "InuslatedPort2" is the stored name, so changing
                         // it changes the output key.
@@ -412,14 +412,14 @@ namespace Valnovex.SP3D.Content.Piping
                     }
                     else if (partDataBasis == 2009)
                     {
-                        double diameter = this.ReturnMax4(nPD_1,nPD_2,bP_1,bP_2) + insulationThickness * 2;
+                        double diameter = this.ReturnMax4(pipeDiam1,pipeDiam2,flangeDiam1,flangeDiam2) + insulationThickness * 2;
                         position1.Set(0, 0, 0);
                         position2.Set(faceToFace / 2.0, 0, 0);
                         this.m_Insulation.Outputs["InsulatedBody"] = Graphics3D.CreateCylinder(position1, position2, diameter, true);
                         // The second cylinder covers the lug zone, which is 30% of half faceToFace
                         // plus the insulation thickness.
                         position2.Set(faceToFace / 2.0 * 0.3 + insulationThickness, 0, 0);
-                        diameter = 2 * nPD_1 + 2 * insulationThickness;
+                        diameter = 2 * pipeDiam1 + 2 * insulationThickness;
                         this.m_Insulation.Outputs["InsulatedBody2"] = Graphics3D.CreateCylinder(position1, position2, diameter, true);
                         
                     }
