@@ -284,10 +284,10 @@ namespace Valnovex.SP3D.Content.Piping
         }
         private void RunPDB(SP3DConnection connection, PipeComponent pipePart)
         {
-            double GasketThickness1 = 0.0, NozzleLength1 = 0.0, FacetoPort1 = 0.0, FaceDiameter1 = 0.0, FlangeThickness1 = 0.0;
-            double GasketThickness2 = 0.0, NozzleLength2 = 0.0, FacetoPort2 = 0.0, FaceDiameter2 = 0.0, FlangeThickness2 = 0.0;
-            double BranchGasketThickness = 0.0, BranchNozzleLength = 0.0, FacetoBranchPort = 0.0, BranchFaceDiameter = 0.0, BranchFlangeThickness = 0.0;
-            double StrainerCoverLength = 0.0, StrainerLength = 0.0, StrainerDiameter = 0.0, StrainerFlangeThickness = 0.0, StrainerGasketThickness = 0.0;
+            double depth1 = 0.0, pipeDiam1 = 0.0, flangeDiam1 = 0.0, flangeThick1 = 0.0, cptOffset1 = 0.0;
+            double depth3 = 0.0, pipeDiam3 = 0.0, flangeDiam3 = 0.0, flangeThick3 = 0.0, cptOffset3 = 0.0;
+            double depth2 = 0.0, pipeDiam2 = 0.0, flangeDiam2 = 0.0, flangeThick2 = 0.0, cptOffset2 = 0.0;
+            double strainerFlangeDiam = 0.0, strainerPipeDiam = 0.0, strainerFlangeThick = 0.0, strainerCptOffset = 0.0, strainerDepth = 0.0;
             double vOffsetFromFace1 = 0.0, xOffsetFromFace1 = 0.0;
             long portTermination2, portTermination3;
 
@@ -322,25 +322,25 @@ namespace Valnovex.SP3D.Content.Piping
                         false, new Position(0, 0, 0),
                         new Vector(Math.Cos(45 * Math.PI / 180), Math.Cos(135 * Math.PI / 180), 0), true, true);
 
-                    CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(pipePart, oPort1, ref NozzleLength1, ref FaceDiameter1, ref FacetoPort1, ref FlangeThickness1, ref GasketThickness1, false);
-                    // Port 3 is read twice with different final flags; this set feeds the face
-                    // diameter and face-to-port values, while the second set feeds the strainer
+                    CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(pipePart, oPort1, ref pipeDiam1, ref flangeThick1, ref flangeDiam1, ref cptOffset1, ref depth1, false);
+                    // Port 3 is read twice with different final flags; this set feeds the flange
+                    // thickness and flange diameter values, while the second set feeds the strainer
                     // shapes.
-                    CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(pipePart, oPort3, ref NozzleLength2, ref FaceDiameter2, ref FacetoPort2, ref FlangeThickness2, ref GasketThickness2, true);
+                    CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(pipePart, oPort3, ref pipeDiam3, ref flangeThick3, ref flangeDiam3, ref cptOffset3, ref depth3, true);
 
-                    CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(pipePart, oPort2, ref BranchNozzleLength, ref BranchFaceDiameter, ref FacetoBranchPort, ref BranchFlangeThickness, ref BranchGasketThickness, false);
-                    CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(pipePart, oPort3, ref StrainerLength, ref StrainerDiameter, ref StrainerCoverLength, ref StrainerFlangeThickness, ref StrainerGasketThickness, false);
+                    CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(pipePart, oPort2, ref pipeDiam2, ref flangeThick2, ref flangeDiam2, ref cptOffset2, ref depth2, false);
+                    CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(pipePart, oPort3, ref strainerPipeDiam, ref strainerFlangeThick, ref strainerFlangeDiam, ref strainerCptOffset, ref strainerDepth, false);
 
                     portTermination2 = oPort2.TerminationClass;
                     portTermination3 = oPort3.TerminationClass;
                 }
                 else
                 {
-                    CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(1, pipePart, ref NozzleLength1, ref FaceDiameter1, ref FacetoPort1, ref FlangeThickness1, ref GasketThickness1, false);
-                    CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(3, pipePart, ref NozzleLength2, ref FaceDiameter2, ref FacetoPort2, ref FlangeThickness2, ref GasketThickness2, true);
+                    CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(1, pipePart, ref pipeDiam1, ref flangeThick1, ref flangeDiam1, ref cptOffset1, ref depth1, false);
+                    CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(3, pipePart, ref pipeDiam3, ref flangeThick3, ref flangeDiam3, ref cptOffset3, ref depth3, true);
 
-                    CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(2, pipePart, ref BranchNozzleLength, ref BranchFaceDiameter, ref FacetoBranchPort, ref BranchFlangeThickness, ref BranchGasketThickness, false);
-                    CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(3, pipePart, ref StrainerLength, ref StrainerDiameter, ref StrainerCoverLength, ref StrainerFlangeThickness, ref StrainerGasketThickness, false);
+                    CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(2, pipePart, ref pipeDiam2, ref flangeThick2, ref flangeDiam2, ref cptOffset2, ref depth2, false);
+                    CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(3, pipePart, ref strainerPipeDiam, ref strainerFlangeThick, ref strainerFlangeDiam, ref strainerCptOffset, ref strainerDepth, false);
 
                     // PortDefinitions is zero-based here, so index 1 is port 2 and index 2 is port
                     // 3.
@@ -348,16 +348,16 @@ namespace Valnovex.SP3D.Content.Piping
                     portTermination3 = ((PipePortDef)pipePart.PortDefinitions[2]).TerminationClass;
                 }
 
-                // A zero face diameter would make the port-3 insulation cylinder zero length, so
-                // it is bumped to 0.0001. A zero face-to-port falls back to the nozzle length.
-                if (UtilityFunctions.CompareDoubleEqualTo(FaceDiameter2, 0)) FaceDiameter2 = 0.0001;
-                if (UtilityFunctions.CompareDoubleEqualTo(FacetoPort2, 0)) FacetoPort2 = NozzleLength2;
+                // A zero flange thickness would make the port-3 insulation cylinder zero length, so
+                // it is bumped to 0.0001. A zero flange diameter falls back to the pipe diameter.
+                if (UtilityFunctions.CompareDoubleEqualTo(flangeThick3, 0)) flangeThick3 = 0.0001;
+                if (UtilityFunctions.CompareDoubleEqualTo(flangeDiam3, 0)) flangeDiam3 = pipeDiam3;
                 // Bases 1 (or lower) and 95 derive the branch end from Offset, less half the
-                // branch face-to-port projected at 45 degrees. With Offset 0.068 and FacetoPort2
+                // port 3 flange diameter projected at 45 degrees. With Offset 0.068 and flangeDiam3
                 // 0.1, v = 0.068 - 0.05 * 0.7071 = 0.0326, and x equals v because tan 45 is 1.
                 if (pipePart.PartDataBasis <= 1 || pipePart.PartDataBasis == 95)
                 {
-                    vOffsetFromFace1 = parOffset - FacetoPort2 / 2 * Math.Sin(45 * Math.PI / 180);
+                    vOffsetFromFace1 = parOffset - flangeDiam3 / 2 * Math.Sin(45 * Math.PI / 180);
                     xOffsetFromFace1 = vOffsetFromFace1 / Math.Tan(45 * Math.PI / 180);
                 }
                 else
@@ -388,30 +388,30 @@ namespace Valnovex.SP3D.Content.Piping
                 }
 
                 double pipeHeight = 0.0, strainerHeight = 0.0;
-                // Body diameter scales the branch port's face-to-port value by termination class:
+                // Body diameter scales port 2's flange diameter by termination class:
                 // 0.6 for class 5, 0.7 for class 20, 0.8 otherwise (0.1 becomes 0.06, 0.07 or
-                // 0.08). When that value is zero or negative, the nozzle length is used instead.
-                if (!UtilityFunctions.CompareDoubleLessThanOrEqualTo(FacetoBranchPort, 0.0))
+                // 0.08). When that value is zero or negative, the pipe diameter is used instead.
+                if (!UtilityFunctions.CompareDoubleLessThanOrEqualTo(flangeDiam2, 0.0))
                 {
-                    if (portTermination2 == 5) pipeHeight = 0.6 * FacetoBranchPort;
-                    else if (portTermination2 == 20) pipeHeight = 0.7 * FacetoBranchPort;
-                    else pipeHeight = 0.8 * FacetoBranchPort;
+                    if (portTermination2 == 5) pipeHeight = 0.6 * flangeDiam2;
+                    else if (portTermination2 == 20) pipeHeight = 0.7 * flangeDiam2;
+                    else pipeHeight = 0.8 * flangeDiam2;
                 }
                 else
                 {
-                    pipeHeight = BranchNozzleLength;
+                    pipeHeight = pipeDiam2;
                 }
                 // Same termination-class scaling for the strainer leg, based on port 3 data; when
-                // the cover length is not positive, the strainer length is used instead.
-                if (!UtilityFunctions.CompareDoubleLessThanOrEqualTo(StrainerCoverLength, 0.0))
+                // the flange diameter is not positive, the pipe diameter is used instead.
+                if (!UtilityFunctions.CompareDoubleLessThanOrEqualTo(strainerFlangeDiam, 0.0))
                 {
-                    if (portTermination3 == 5) strainerHeight = 0.6 * StrainerCoverLength;
-                    else if (portTermination3 == 20) strainerHeight = 0.7 * StrainerCoverLength;
-                    else strainerHeight = 0.8 * StrainerCoverLength;
+                    if (portTermination3 == 5) strainerHeight = 0.6 * strainerFlangeDiam;
+                    else if (portTermination3 == 20) strainerHeight = 0.7 * strainerFlangeDiam;
+                    else strainerHeight = 0.8 * strainerFlangeDiam;
                 }
                 else
                 {
-                    strainerHeight = StrainerLength;
+                    strainerHeight = strainerPipeDiam;
                 }
 
                 Position oStartPosition = new Position(-parFace1toCenter, 0.0, 0.0);
@@ -435,36 +435,36 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Insulation.Outputs.Add("InsStrainer", Graphics3D.CreateCylinder(oStartPosition, oEndPosition, insulationDiameter, true));
 
                 oStartPosition.Set(0.0, 0.0, 0);
-                // The branch body stops one strainer flange thickness short of the branch end,
+                // The branch body stops strainerCptOffset short of the branch end,
                 // stepping back along the 45 degree direction (-sin45, +cos45).
-                oEndPosition.Set(xOffsetFromFace1 - StrainerFlangeThickness * Math.Sin(45 * Math.PI / 180), -vOffsetFromFace1 + StrainerFlangeThickness * Math.Cos(45 * Math.PI / 180), 0.0);
+                oEndPosition.Set(xOffsetFromFace1 - strainerCptOffset * Math.Sin(45 * Math.PI / 180), -vOffsetFromFace1 + strainerCptOffset * Math.Cos(45 * Math.PI / 180), 0.0);
                 m_Physical.Outputs.Add("BranchBody", Graphics3D.CreateCylinder(oStartPosition, oEndPosition, strainerHeight, true));
 
                 oEndPosition.Set(xOffsetFromFace1, -vOffsetFromFace1, 0);
                 insulationDiameter = strainerHeight + 2 * parInsulationThickness;
                 m_Insulation.Outputs.Add("InsBranch", Graphics3D.CreateCylinder(oStartPosition, oEndPosition, insulationDiameter, true));
 
-                oStartPosition.Set(-parFace1toCenter + FlangeThickness1, 0.0, 0.0);
-                oEndPosition.Set(parFace2toCenter - BranchFlangeThickness, 0, 0);
+                oStartPosition.Set(-parFace1toCenter + cptOffset1, 0.0, 0.0);
+                oEndPosition.Set(parFace2toCenter - cptOffset2, 0, 0);
                 m_Physical.Outputs.Add("StrainerCover", Graphics3D.CreateCylinder(oStartPosition, oEndPosition, pipeHeight, true));
 
                 oStartPosition.Set(xOffsetFromFace1, -vOffsetFromFace1, 0.0);
-                oEndPosition.Set(xOffsetFromFace1 - (FaceDiameter2 + parInsulationThickness) * Math.Sin(45 * Math.PI / 180), -vOffsetFromFace1 + (FaceDiameter2 + parInsulationThickness) * Math.Cos(45 * Math.PI / 180), 0.0);
+                oEndPosition.Set(xOffsetFromFace1 - (flangeThick3 + parInsulationThickness) * Math.Sin(45 * Math.PI / 180), -vOffsetFromFace1 + (flangeThick3 + parInsulationThickness) * Math.Cos(45 * Math.PI / 180), 0.0);
                 // Port 3 data is read again here, which replaces the earlier values, so the
-                // nozzle-length fallback for FacetoPort2 is applied again after it.
+                // pipe-diameter fallback for flangeDiam3 is applied again after it.
                 if (pipePart.IsModelComponent)
                 {
-                    CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(pipePart, oPort3, ref NozzleLength2, ref FaceDiameter2, ref FacetoPort2, ref FlangeThickness2, ref GasketThickness2, true);
+                    CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(pipePart, oPort3, ref pipeDiam3, ref flangeThick3, ref flangeDiam3, ref cptOffset3, ref depth3, true);
                 }
                 else
                 {
-                    CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(3, pipePart, ref NozzleLength2, ref FaceDiameter2, ref FacetoPort2, ref FlangeThickness2, ref GasketThickness2, true);
+                    CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(3, pipePart, ref pipeDiam3, ref flangeThick3, ref flangeDiam3, ref cptOffset3, ref depth3, true);
                 }
-                if (UtilityFunctions.CompareDoubleEqualTo(FacetoPort2, 0)) FacetoPort2 = NozzleLength2;
-                insulationDiameter = FacetoPort2 + 2 * parInsulationThickness;
-                // A non-positive face-to-port would give a degenerate cylinder, so a minimal
+                if (UtilityFunctions.CompareDoubleEqualTo(flangeDiam3, 0)) flangeDiam3 = pipeDiam3;
+                insulationDiameter = flangeDiam3 + 2 * parInsulationThickness;
+                // A non-positive flange diameter would give a degenerate cylinder, so a minimal
                 // diameter of 0.0001 is used instead.
-                if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(FacetoPort2, 0.0))
+                if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(flangeDiam3, 0.0))
                     insulationDiameter = 0.0001;
                 m_Insulation.Outputs.Add("InsStrainerCover", Graphics3D.CreateCylinder(oStartPosition, oEndPosition, insulationDiameter, true));
 
@@ -473,17 +473,17 @@ namespace Valnovex.SP3D.Content.Piping
                 // the same mapping.
                 if (pipePart.IsModelComponent && oPort1 != null && oPort2 != null && oPort3 != null)
                 {
-                    // The port sits outward by flange thickness minus gasket thickness from the
+                    // The port sits outward by cpt offset minus depth from the
                     // face at -Face1toCenter.
-                    oPort1.Location = new Position((-parFace1toCenter - FlangeThickness1 + GasketThickness1), 0.0, 0.0);
+                    oPort1.Location = new Position((-parFace1toCenter - cptOffset1 + depth1), 0.0, 0.0);
                     m_Physical.Outputs.Add("PNoz3", oPort1);
 
-                    oPort2.Location = new Position((parFace2toCenter + BranchFlangeThickness - BranchGasketThickness), 0.0, 0.0);
+                    oPort2.Location = new Position((parFace2toCenter + cptOffset2 - depth2), 0.0, 0.0);
                     m_Physical.Outputs.Add("PNoz1", oPort2);
 
-                    // The branch port is pushed past the branch end by flange minus gasket
-                    // thickness along (sin45, -cos45), matching the port direction.
-                    oPort3.Location = new Position(xOffsetFromFace1 + (StrainerFlangeThickness - StrainerGasketThickness) * Math.Sin(45 * Math.PI / 180), -vOffsetFromFace1 - (StrainerFlangeThickness - StrainerGasketThickness) * Math.Cos(45 * Math.PI / 180), 0.0);
+                    // The branch port is pushed past the branch end by cpt offset minus
+                    // depth along (sin45, -cos45), matching the port direction.
+                    oPort3.Location = new Position(xOffsetFromFace1 + (strainerCptOffset - strainerDepth) * Math.Sin(45 * Math.PI / 180), -vOffsetFromFace1 - (strainerCptOffset - strainerDepth) * Math.Cos(45 * Math.PI / 180), 0.0);
                     m_Physical.Outputs.Add("PNoz2", oPort3);
                 }
                 else
@@ -493,27 +493,27 @@ namespace Valnovex.SP3D.Content.Piping
                     m_Physical.Outputs.Add("PNoz3", CommonSymbolFunctions.PortHelper.CreatePipeNozzle(pipePart, connection, false, 1, new Position(-parFace1toCenter, 0, 0), new Vector(-1, 0, 0), true, true));
                     m_Physical.Outputs.Add("PNoz1", CommonSymbolFunctions.PortHelper.CreatePipeNozzle(pipePart, connection, false, 2, new Position(parFace2toCenter, 0, 0), new Vector(1, 0, 0), true, true));
 
-                    if (UtilityFunctions.CompareDoubleLessThan(parFace3toCenter, StrainerDiameter)) parFace3toCenter = StrainerDiameter;
+                    if (UtilityFunctions.CompareDoubleLessThan(parFace3toCenter, strainerFlangeThick)) parFace3toCenter = strainerFlangeThick;
 
-                    PipeNozzle oBranchOutNozzle = CommonSymbolFunctions.PortHelper.CreatePipeNozzle(pipePart, connection, false, 3, new Position(xOffsetFromFace1 + (StrainerFlangeThickness - StrainerGasketThickness) * Math.Sin(45 * Math.PI / 180), -vOffsetFromFace1 - (StrainerFlangeThickness - StrainerGasketThickness) * Math.Cos(45 * Math.PI / 180), 0), new Vector(Math.Cos(45 * Math.PI / 180), Math.Cos(135 * Math.PI / 180), 0), false, true);
+                    PipeNozzle oBranchOutNozzle = CommonSymbolFunctions.PortHelper.CreatePipeNozzle(pipePart, connection, false, 3, new Position(xOffsetFromFace1 + (strainerCptOffset - strainerDepth) * Math.Sin(45 * Math.PI / 180), -vOffsetFromFace1 - (strainerCptOffset - strainerDepth) * Math.Cos(45 * Math.PI / 180), 0), new Vector(Math.Cos(45 * Math.PI / 180), Math.Cos(135 * Math.PI / 180), 0), false, true);
                     m_Physical.Outputs.Add("PNoz2", oBranchOutNozzle);
                 }
 
-                // The port-1 insulation runs inward from the face by face diameter plus insulation
-                // thickness; a zero face diameter is bumped so the length stays positive.
-                if (UtilityFunctions.CompareDoubleEqualTo(FaceDiameter1, 0)) FaceDiameter1 = 0.0001;
+                // The port-1 insulation runs inward from the face by flange thickness plus insulation
+                // thickness; a zero flange thickness is bumped so the length stays positive.
+                if (UtilityFunctions.CompareDoubleEqualTo(flangeThick1, 0)) flangeThick1 = 0.0001;
                 oStartPosition.Set(-parFace1toCenter, 0, 0);
-                oEndPosition.Set(-parFace1toCenter + FaceDiameter1 + parInsulationThickness, 0, 0);
-                // Port insulation takes the larger of nozzle length and face-to-port, plus
+                oEndPosition.Set(-parFace1toCenter + flangeThick1 + parInsulationThickness, 0, 0);
+                // Port insulation takes the larger of pipe diameter and flange diameter, plus
                 // insulation on both sides.
-                insulationDiameter = Math.Max(NozzleLength1, FacetoPort1) + parInsulationThickness * 2;
+                insulationDiameter = Math.Max(pipeDiam1, flangeDiam1) + parInsulationThickness * 2;
                 m_Insulation.Outputs.Add("InsPort1", Graphics3D.CreateCylinder(oStartPosition, oEndPosition, insulationDiameter, true));
 
-                if (UtilityFunctions.CompareDoubleEqualTo(BranchFaceDiameter, 0)) BranchFaceDiameter = 0.0001;
+                if (UtilityFunctions.CompareDoubleEqualTo(flangeThick2, 0)) flangeThick2 = 0.0001;
                 // The port-2 insulation mirrors port 1, measured inward from +Face2toCenter.
                 oStartPosition.Set(parFace2toCenter, 0, 0);
-                oEndPosition.Set(parFace2toCenter - BranchFaceDiameter - parInsulationThickness, 0, 0);
-                insulationDiameter = Math.Max(BranchNozzleLength, FacetoBranchPort) + parInsulationThickness * 2;
+                oEndPosition.Set(parFace2toCenter - flangeThick2 - parInsulationThickness, 0, 0);
+                insulationDiameter = Math.Max(pipeDiam2, flangeDiam2) + parInsulationThickness * 2;
                 m_Insulation.Outputs.Add("InsPort2", Graphics3D.CreateCylinder(oStartPosition, oEndPosition, insulationDiameter, true));
             }
             catch (Exception e)
@@ -523,9 +523,9 @@ namespace Valnovex.SP3D.Content.Piping
         }
         private void RunPDB106(SP3DConnection connection, PipeComponent pipePart)
         {
-            double GasketThickness1 = 0.0, NozzleLength1 = 0.0, FacetoPort1 = 0.0, FaceDiameter1 = 0.0, FlangeThickness1 = 0.0;
-            double GasketThickness2 = 0.0, NozzleLength2 = 0.0, FacetoPort2 = 0.0, FaceDiameter2 = 0.0, FlangeThickness2 = 0.0;
-            double BranchGasketThickness = 0.0, BranchNozzleLength = 0.0, FacetoBranchPort = 0.0, BranchFaceDiameter = 0.0, BranchFlangeThickness = 0.0;
+            double depth1 = 0.0, pipeDiam1 = 0.0, flangeDiam1 = 0.0, flangeThick1 = 0.0, cptOffset1 = 0.0;
+            double depth2 = 0.0, pipeDiam2 = 0.0, flangeDiam2 = 0.0, flangeThick2 = 0.0, cptOffset2 = 0.0;
+            double depth3 = 0.0, pipeDiam3 = 0.0, flangeDiam3 = 0.0, flangeThick3 = 0.0, cptOffset3 = 0.0;
 
             try
             {
@@ -560,38 +560,38 @@ namespace Valnovex.SP3D.Content.Piping
                         new Vector(Math.Cos(parBranchAngle), -Math.Sin(parBranchAngle), 0), true, true);
 
                     // Get dimensions from catalog DB using Mode of the Catalog Part
-                    CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(pipePart, oPort1, ref NozzleLength1, ref FaceDiameter1, ref FacetoPort1, ref FlangeThickness1, ref GasketThickness1, true);
-                    CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(pipePart, oPort2, ref NozzleLength2, ref FaceDiameter2, ref FacetoPort2, ref FlangeThickness2, ref GasketThickness2, true);
-                    CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(pipePart, oPort3, ref BranchNozzleLength, ref BranchFaceDiameter, ref FacetoBranchPort, ref BranchFlangeThickness, ref BranchGasketThickness, true);
+                    CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(pipePart, oPort1, ref pipeDiam1, ref flangeThick1, ref flangeDiam1, ref cptOffset1, ref depth1, true);
+                    CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(pipePart, oPort2, ref pipeDiam2, ref flangeThick2, ref flangeDiam2, ref cptOffset2, ref depth2, true);
+                    CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(pipePart, oPort3, ref pipeDiam3, ref flangeThick3, ref flangeDiam3, ref cptOffset3, ref depth3, true);
                 }
                 else
                 {
                     // Get dimensions from catalog DB using Mode of the Catalog Part
-                    CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(1, pipePart, ref NozzleLength1, ref FaceDiameter1, ref FacetoPort1, ref FlangeThickness1, ref GasketThickness1, true);
-                    CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(2, pipePart, ref NozzleLength2, ref FaceDiameter2, ref FacetoPort2, ref FlangeThickness2, ref GasketThickness2, true);
-                    CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(3, pipePart, ref BranchNozzleLength, ref BranchFaceDiameter, ref FacetoBranchPort, ref BranchFlangeThickness, ref BranchGasketThickness, true);
+                    CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(1, pipePart, ref pipeDiam1, ref flangeThick1, ref flangeDiam1, ref cptOffset1, ref depth1, true);
+                    CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(2, pipePart, ref pipeDiam2, ref flangeThick2, ref flangeDiam2, ref cptOffset2, ref depth2, true);
+                    CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(3, pipePart, ref pipeDiam3, ref flangeThick3, ref flangeDiam3, ref cptOffset3, ref depth3, true);
                 }
 
-                if (UtilityFunctions.CompareDoubleEqualTo(FaceDiameter1, 0)) FaceDiameter1 = 0.0001;
-                if (UtilityFunctions.CompareDoubleEqualTo(FacetoPort1, 0)) FacetoPort1 = NozzleLength1;
+                if (UtilityFunctions.CompareDoubleEqualTo(flangeThick1, 0)) flangeThick1 = 0.0001;
+                if (UtilityFunctions.CompareDoubleEqualTo(flangeDiam1, 0)) flangeDiam1 = pipeDiam1;
                 Position oStartPosition = new Position(-parFace1toCenter, 0.0, 0.0);
                 Position oEndPosition = new Position(parFace2toCenter, 0.0, 0.0);
                 // The run and branch cylinders are added under the PNoz3 and PNoz1 output names,
                 // and the nozzles go under BranchBody, StrainerCover and PNoz2.
-                m_Physical.Outputs.Add("PNoz3", CommonSymbolFunctions.Graphics3D.CreateCylinder(oStartPosition, oEndPosition, NozzleLength1, true));
+                m_Physical.Outputs.Add("PNoz3", CommonSymbolFunctions.Graphics3D.CreateCylinder(oStartPosition, oEndPosition, pipeDiam1, true));
 
                 oStartPosition.Set(0.0, 0.0, 0);
                 oEndPosition.Set(portVOffset * Math.Cos(parBranchAngle), -portVOffset * Math.Sin(parBranchAngle), 0.0);
-                m_Physical.Outputs.Add("PNoz1", CommonSymbolFunctions.Graphics3D.CreateCylinder(oStartPosition, oEndPosition, BranchNozzleLength, true));
+                m_Physical.Outputs.Add("PNoz1", CommonSymbolFunctions.Graphics3D.CreateCylinder(oStartPosition, oEndPosition, pipeDiam3, true));
 
                 if (!pipePart.IsModelComponent)
                 {
                     // Defining nozzles
                     m_Physical.Outputs.Add("BranchBody", CommonSymbolFunctions.PortHelper.CreatePipeNozzle(pipePart, connection, false, 1, new Position(-parFace1toCenter, 0.0, 0.0), new Vector(-1, 0, 0), true, true));
                     m_Physical.Outputs.Add("StrainerCover", CommonSymbolFunctions.PortHelper.CreatePipeNozzle(pipePart, connection, false, 2, new Position(parFace2toCenter, 0.0, 0.0), new Vector(1, 0, 0), true, true));
-                    // The branch nozzle sits beyond the branch end by flange minus gasket
-                    // thickness along the branch angle.
-                    PipeNozzle oBranchOutNozzle = CommonSymbolFunctions.PortHelper.CreatePipeNozzle(pipePart, connection, false, 3, new Position((portVOffset + BranchFlangeThickness - BranchGasketThickness) * Math.Cos(parBranchAngle), -((portVOffset + BranchFlangeThickness - BranchGasketThickness) * Math.Sin(parBranchAngle)), 0), new Vector(Math.Cos(parBranchAngle), -Math.Sin(parBranchAngle), 0), false, true);
+                    // The branch nozzle sits beyond the branch end by cpt offset minus
+                    // depth along the branch angle.
+                    PipeNozzle oBranchOutNozzle = CommonSymbolFunctions.PortHelper.CreatePipeNozzle(pipePart, connection, false, 3, new Position((portVOffset + cptOffset3 - depth3) * Math.Cos(parBranchAngle), -((portVOffset + cptOffset3 - depth3) * Math.Sin(parBranchAngle)), 0), new Vector(Math.Cos(parBranchAngle), -Math.Sin(parBranchAngle), 0), false, true);
                     m_Physical.Outputs.Add("PNoz2", oBranchOutNozzle);
                 }
                 else
@@ -603,52 +603,52 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // Insulation
                 // ------------
-                if (UtilityFunctions.CompareDoubleEqualTo(FaceDiameter1, 0)) FaceDiameter1 = 0.0001;
-                if (UtilityFunctions.CompareDoubleEqualTo(FacetoPort1, 0)) FacetoPort1 = NozzleLength1;
-                // The run insulation is trimmed by FaceDiameter1 at both ends, leaving room for
+                if (UtilityFunctions.CompareDoubleEqualTo(flangeThick1, 0)) flangeThick1 = 0.0001;
+                if (UtilityFunctions.CompareDoubleEqualTo(flangeDiam1, 0)) flangeDiam1 = pipeDiam1;
+                // The run insulation is trimmed by flangeThick1 at both ends, leaving room for
                 // the end insulation pieces.
-                oStartPosition = new Position(-parFace1toCenter + FaceDiameter1, 0, 0);
-                oEndPosition = new Position(parFace2toCenter - FaceDiameter1, 0, 0);
-                double diameter = NozzleLength1 + parInsulationThickness * 2;
+                oStartPosition = new Position(-parFace1toCenter + flangeThick1, 0, 0);
+                oEndPosition = new Position(parFace2toCenter - flangeThick1, 0, 0);
+                double diameter = pipeDiam1 + parInsulationThickness * 2;
                 m_Insulation.Outputs.Add("InsStrainer", CommonSymbolFunctions.Graphics3D.CreateCylinder(oStartPosition, oEndPosition, diameter, true));
 
                 // Recomputed from the same inputs, so the value is unchanged from the one set at
                 // the start.
                 portVOffset = parPortVOffset / Math.Sin(parBranchAngle);
-                double branchHeight = BranchNozzleLength + parInsulationThickness * 2;
+                double branchHeight = pipeDiam3 + parInsulationThickness * 2;
                 oStartPosition.Set(0.0, 0.0, 0);
-                // The branch insulation stops one branch face diameter short of the branch end,
+                // The branch insulation stops one branch flange thickness short of the branch end,
                 // where the branch port insulation begins.
-                oEndPosition.Set((portVOffset - BranchFaceDiameter) * Math.Cos(parBranchAngle), -(portVOffset - BranchFaceDiameter) * Math.Sin(parBranchAngle), 0.0);
+                oEndPosition.Set((portVOffset - flangeThick3) * Math.Cos(parBranchAngle), -(portVOffset - flangeThick3) * Math.Sin(parBranchAngle), 0.0);
                 m_Insulation.Outputs.Add("InsBranch", CommonSymbolFunctions.Graphics3D.CreateCylinder(oStartPosition, oEndPosition, branchHeight, true));
 
-                if (UtilityFunctions.CompareDoubleEqualTo(FaceDiameter1, 0)) FaceDiameter1 = 0.0001;
+                if (UtilityFunctions.CompareDoubleEqualTo(flangeThick1, 0)) flangeThick1 = 0.0001;
                 oStartPosition.Set(-parFace1toCenter, 0, 0);
-                oEndPosition.Set(-parFace1toCenter + FaceDiameter1 + parInsulationThickness, 0, 0);
-                diameter = Math.Max(FacetoPort1, NozzleLength1) + parInsulationThickness * 2;
+                oEndPosition.Set(-parFace1toCenter + flangeThick1 + parInsulationThickness, 0, 0);
+                diameter = Math.Max(flangeDiam1, pipeDiam1) + parInsulationThickness * 2;
                 m_Insulation.Outputs.Add("InsStrainerCover", CommonSymbolFunctions.Graphics3D.CreateCylinder(oStartPosition, oEndPosition, diameter, true));
 
-                if (UtilityFunctions.CompareDoubleEqualTo(FaceDiameter2, 0)) FaceDiameter2 = 0.0001;
+                if (UtilityFunctions.CompareDoubleEqualTo(flangeThick2, 0)) flangeThick2 = 0.0001;
                 oStartPosition.Set(parFace2toCenter, 0, 0);
-                oEndPosition.Set(parFace2toCenter - FaceDiameter2 - parInsulationThickness, 0, 0);
+                oEndPosition.Set(parFace2toCenter - flangeThick2 - parInsulationThickness, 0, 0);
 
-                diameter = FacetoPort2 + parInsulationThickness * 2;
-                // Uses the larger of nozzle length and face-to-port for port 2, as the Max calls
+                diameter = flangeDiam2 + parInsulationThickness * 2;
+                // Uses the larger of pipe diameter and flange diameter for port 2, as the Max calls
                 // do for the other ports.
-                if (UtilityFunctions.CompareDoubleGreaterThan(NozzleLength2, FacetoPort2))
-                    diameter = NozzleLength2 + parInsulationThickness * 2;
+                if (UtilityFunctions.CompareDoubleGreaterThan(pipeDiam2, flangeDiam2))
+                    diameter = pipeDiam2 + parInsulationThickness * 2;
 
                 m_Insulation.Outputs.Add("InsPort1", CommonSymbolFunctions.Graphics3D.CreateCylinder(oStartPosition, oEndPosition, diameter, true));
 
                 // Graphics For Branch Port.
                 // ------------------------
-                if (UtilityFunctions.CompareDoubleEqualTo(BranchFaceDiameter, 0)) BranchFaceDiameter = 0.0001;
-                if (UtilityFunctions.CompareDoubleEqualTo(FacetoBranchPort, 0)) FacetoBranchPort = BranchNozzleLength;
-                // The branch port insulation covers the last face-diameter length of the branch,
+                if (UtilityFunctions.CompareDoubleEqualTo(flangeThick3, 0)) flangeThick3 = 0.0001;
+                if (UtilityFunctions.CompareDoubleEqualTo(flangeDiam3, 0)) flangeDiam3 = pipeDiam3;
+                // The branch port insulation covers the last flange-thickness length of the branch,
                 // up to its end.
-                oStartPosition.Set((portVOffset - BranchFaceDiameter) * Math.Cos(parBranchAngle), -(portVOffset - BranchFaceDiameter) * Math.Sin(parBranchAngle), 0);
+                oStartPosition.Set((portVOffset - flangeThick3) * Math.Cos(parBranchAngle), -(portVOffset - flangeThick3) * Math.Sin(parBranchAngle), 0);
                 oEndPosition.Set(portVOffset * Math.Cos(parBranchAngle), -portVOffset * Math.Sin(parBranchAngle), 0);
-                diameter = FacetoBranchPort + parInsulationThickness * 2;
+                diameter = flangeDiam3 + parInsulationThickness * 2;
                 m_Insulation.Outputs.Add("InsPort2", CommonSymbolFunctions.Graphics3D.CreateCylinder(oStartPosition, oEndPosition, diameter, true));
             }
             catch (Exception e)
@@ -658,9 +658,9 @@ namespace Valnovex.SP3D.Content.Piping
         }
         private void RunPDB3598(SP3DConnection connection, PipeComponent pipePart)
         {
-            double GasketThickness1 = 0.0, NozzleLength1 = 0.0, FacetoPort1 = 0.0, FaceDiameter1 = 0.0, FlangeThickness1 = 0.0;
-            double GasketThickness2 = 0.0, NozzleLength2 = 0.0, FacetoPort2 = 0.0, FaceDiameter2 = 0.0, FlangeThickness2 = 0.0;
-            double BranchGasketThickness = 0.0, BranchNozzleLength = 0.0, FacetoBranchPort = 0.0, BranchFaceDiameter = 0.0, BranchFlangeThickness = 0.0;
+            double depth1 = 0.0, pipeDiam1 = 0.0, flangeDiam1 = 0.0, flangeThick1 = 0.0, cptOffset1 = 0.0;
+            double depth2 = 0.0, pipeDiam2 = 0.0, flangeDiam2 = 0.0, flangeThick2 = 0.0, cptOffset2 = 0.0;
+            double depth3 = 0.0, pipeDiam3 = 0.0, flangeDiam3 = 0.0, flangeThick3 = 0.0, cptOffset3 = 0.0;
 
             try
             {
@@ -712,36 +712,36 @@ namespace Valnovex.SP3D.Content.Piping
                         (int)parFlowDirection3, parId3, 5,
                         false, new Position(parFace3toCenter * Math.Cos(parBranchAngle), -(parFace3toCenter * Math.Sin(parBranchAngle)), 0), new Vector(Math.Cos(parBranchAngle), -Math.Sin(parBranchAngle), 0), true, true);
 
-                    CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(pipePart, oPort1, ref NozzleLength1, ref FaceDiameter1, ref FacetoPort1, ref FlangeThickness1, ref GasketThickness1, true);
-                    CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(pipePart, oPort2, ref NozzleLength2, ref FaceDiameter2, ref FacetoPort2, ref FlangeThickness2, ref GasketThickness2, true);
-                    CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(pipePart, oPort3, ref BranchNozzleLength, ref BranchFaceDiameter, ref FacetoBranchPort, ref BranchFlangeThickness, ref BranchGasketThickness, true);
+                    CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(pipePart, oPort1, ref pipeDiam1, ref flangeThick1, ref flangeDiam1, ref cptOffset1, ref depth1, true);
+                    CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(pipePart, oPort2, ref pipeDiam2, ref flangeThick2, ref flangeDiam2, ref cptOffset2, ref depth2, true);
+                    CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(pipePart, oPort3, ref pipeDiam3, ref flangeThick3, ref flangeDiam3, ref cptOffset3, ref depth3, true);
                 }
                 else
                 {
-                    CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(1, pipePart, ref NozzleLength1, ref FaceDiameter1, ref FacetoPort1, ref FlangeThickness1, ref GasketThickness1, true);
-                    CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(2, pipePart, ref NozzleLength2, ref FaceDiameter2, ref FacetoPort2, ref FlangeThickness2, ref GasketThickness2, true);
-                    CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(3, pipePart, ref BranchNozzleLength, ref BranchFaceDiameter, ref FacetoBranchPort, ref BranchFlangeThickness, ref BranchGasketThickness, true);
+                    CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(1, pipePart, ref pipeDiam1, ref flangeThick1, ref flangeDiam1, ref cptOffset1, ref depth1, true);
+                    CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(2, pipePart, ref pipeDiam2, ref flangeThick2, ref flangeDiam2, ref cptOffset2, ref depth2, true);
+                    CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(3, pipePart, ref pipeDiam3, ref flangeThick3, ref flangeDiam3, ref cptOffset3, ref depth3, true);
                 }
 
                 // ==========================================
                 // Modeling physical aspect of Strainer
                 // ==========================================
 
-                if (UtilityFunctions.CompareDoubleEqualTo(FaceDiameter1, 0)) FaceDiameter1 = 0.0001;
-                if (UtilityFunctions.CompareDoubleEqualTo(FacetoPort1, 0)) FacetoPort1 = NozzleLength1;
+                if (UtilityFunctions.CompareDoubleEqualTo(flangeThick1, 0)) flangeThick1 = 0.0001;
+                if (UtilityFunctions.CompareDoubleEqualTo(flangeDiam1, 0)) flangeDiam1 = pipeDiam1;
 
                 // StrainerCover.
                 // ----------
                 Position oStartPosition = new Position(-parFace1toCenter, 0.0, 0.0);
                 Position oEndPosition = new Position(parFace2toCenter, 0.0, 0.0);
 
-                m_Physical.Outputs.Add("StrainerCover", Graphics3D.CreateCylinder(oStartPosition, oEndPosition, NozzleLength1, true));
+                m_Physical.Outputs.Add("StrainerCover", Graphics3D.CreateCylinder(oStartPosition, oEndPosition, pipeDiam1, true));
                 // Branch Body On Strainer.
                 // ---------------
                 oStartPosition.Set(0.0, 0.0, 0);
                 oEndPosition.Set(parFace3toCenter * Math.Cos(parBranchAngle), -parFace3toCenter * Math.Sin(parBranchAngle), 0.0);
 
-                m_Physical.Outputs.Add("BranchBody", Graphics3D.CreateCylinder(oStartPosition, oEndPosition, BranchNozzleLength, true));
+                m_Physical.Outputs.Add("BranchBody", Graphics3D.CreateCylinder(oStartPosition, oEndPosition, pipeDiam3, true));
 
                 if (!pipePart.IsModelComponent)
                 {
@@ -750,7 +750,7 @@ namespace Valnovex.SP3D.Content.Piping
                     m_Physical.Outputs.Add("PNoz2", CommonSymbolFunctions.PortHelper.CreatePipeNozzle(pipePart, connection, false, 2, new Position(parFace2toCenter, 0, 0), new Vector(1, 0, 0), true, true));
 
                     // Create branch nozzle and add to the collection
-                    PipeNozzle oBranchOutNozzle = CommonSymbolFunctions.PortHelper.CreatePipeNozzle(pipePart, connection, false, 3, new Position((parFace3toCenter + BranchFlangeThickness - BranchGasketThickness) * Math.Cos(parBranchAngle), -((parFace3toCenter + BranchFlangeThickness - BranchGasketThickness) * Math.Sin(parBranchAngle)), 0), new Vector(Math.Cos(parBranchAngle), -Math.Sin(parBranchAngle), 0), false, true);
+                    PipeNozzle oBranchOutNozzle = CommonSymbolFunctions.PortHelper.CreatePipeNozzle(pipePart, connection, false, 3, new Position((parFace3toCenter + cptOffset3 - depth3) * Math.Cos(parBranchAngle), -((parFace3toCenter + cptOffset3 - depth3) * Math.Sin(parBranchAngle)), 0), new Vector(Math.Cos(parBranchAngle), -Math.Sin(parBranchAngle), 0), false, true);
                     m_Physical.Outputs.Add("PNoz3", oBranchOutNozzle);
                 }
                 else
@@ -764,56 +764,56 @@ namespace Valnovex.SP3D.Content.Piping
                 // ===================================
                 // Create insulation for strainer.
                 // ===================================
-                if (UtilityFunctions.CompareDoubleEqualTo(FaceDiameter1, 0)) FaceDiameter1 = 0.0001;
-                if (UtilityFunctions.CompareDoubleEqualTo(FacetoPort1, 0)) FacetoPort1 = NozzleLength1;
-                // Trimmed by FaceDiameter1 at both ends, like basis 106.
-                oStartPosition = new Position(-parFace1toCenter + FaceDiameter1, 0, 0);
-                oEndPosition = new Position(parFace2toCenter - FaceDiameter1, 0, 0);
-                double diameter = NozzleLength1 + parInsulationThickness * 2;
+                if (UtilityFunctions.CompareDoubleEqualTo(flangeThick1, 0)) flangeThick1 = 0.0001;
+                if (UtilityFunctions.CompareDoubleEqualTo(flangeDiam1, 0)) flangeDiam1 = pipeDiam1;
+                // Trimmed by flangeThick1 at both ends, like basis 106.
+                oStartPosition = new Position(-parFace1toCenter + flangeThick1, 0, 0);
+                oEndPosition = new Position(parFace2toCenter - flangeThick1, 0, 0);
+                double diameter = pipeDiam1 + parInsulationThickness * 2;
                 m_Insulation.Outputs.Add("InsStrainer", Graphics3D.CreateCylinder(oStartPosition, oEndPosition, diameter, true));
 
                 // ===================================================
                 // Create insulation cylinder for branch from strainer.
                 // ===================================================
-                diameter = BranchNozzleLength + parInsulationThickness * 2;
+                diameter = pipeDiam3 + parInsulationThickness * 2;
                 oStartPosition.Set(0.0, 0.0, 0);
-                // The branch insulation ends one branch face diameter before Face3toCenter.
-                oEndPosition.Set((parFace3toCenter - BranchFaceDiameter) * Math.Cos(parBranchAngle), -(parFace3toCenter - BranchFaceDiameter) * Math.Sin(parBranchAngle), 0.0);
+                // The branch insulation ends one branch flange thickness before Face3toCenter.
+                oEndPosition.Set((parFace3toCenter - flangeThick3) * Math.Cos(parBranchAngle), -(parFace3toCenter - flangeThick3) * Math.Sin(parBranchAngle), 0.0);
                 m_Insulation.Outputs.Add("InsBranch", Graphics3D.CreateCylinder(oStartPosition, oEndPosition, diameter, true));
 
                 // ===================================
                 // Create insulation for end of strainer cover.
                 // ===================================
-                if (UtilityFunctions.CompareDoubleEqualTo(FaceDiameter1, 0)) FaceDiameter1 = 0.0001;
+                if (UtilityFunctions.CompareDoubleEqualTo(flangeThick1, 0)) flangeThick1 = 0.0001;
                 oStartPosition.Set(-parFace1toCenter, 0, 0);
-                oEndPosition.Set(-parFace1toCenter + FaceDiameter1 + parInsulationThickness, 0, 0);
-                diameter = Math.Max(FacetoPort1, NozzleLength1) + parInsulationThickness * 2;
+                oEndPosition.Set(-parFace1toCenter + flangeThick1 + parInsulationThickness, 0, 0);
+                diameter = Math.Max(flangeDiam1, pipeDiam1) + parInsulationThickness * 2;
                 m_Insulation.Outputs.Add("InsPort1", Graphics3D.CreateCylinder(oStartPosition, oEndPosition, diameter, true));
 
                 // ===================
                 // Create insulation for most extreme ending part of strainer.
                 // ===================
-                if (UtilityFunctions.CompareDoubleEqualTo(FaceDiameter2, 0)) FaceDiameter2 = 0.0001;
+                if (UtilityFunctions.CompareDoubleEqualTo(flangeThick2, 0)) flangeThick2 = 0.0001;
                 oStartPosition.Set(parFace2toCenter, 0, 0);
-                // The port-2 insulation runs inward from +Face2toCenter by face diameter plus
+                // The port-2 insulation runs inward from +Face2toCenter by flange thickness plus
                 // insulation thickness.
-                oEndPosition.Set(parFace2toCenter - FaceDiameter2 - parInsulationThickness, 0, 0);
-                diameter = FacetoPort2 + parInsulationThickness * 2;
-                // The larger of nozzle length and face-to-port sets the diameter.
-                if (UtilityFunctions.CompareDoubleGreaterThan(NozzleLength2, FacetoPort2))
-                    diameter = NozzleLength2 + parInsulationThickness * 2;
+                oEndPosition.Set(parFace2toCenter - flangeThick2 - parInsulationThickness, 0, 0);
+                diameter = flangeDiam2 + parInsulationThickness * 2;
+                // The larger of pipe diameter and flange diameter sets the diameter.
+                if (UtilityFunctions.CompareDoubleGreaterThan(pipeDiam2, flangeDiam2))
+                    diameter = pipeDiam2 + parInsulationThickness * 2;
                 m_Insulation.Outputs.Add("InsPort2", Graphics3D.CreateCylinder(oStartPosition, oEndPosition, diameter, true));
 
                 // ===================================
                 // Create insulation for branch nozzle.
                 // ===================================
-                if (UtilityFunctions.CompareDoubleEqualTo(BranchFaceDiameter, 0)) BranchFaceDiameter = 0.0001;
-                if (UtilityFunctions.CompareDoubleEqualTo(FacetoBranchPort, 0)) FacetoBranchPort = BranchNozzleLength;
-                // Starts face diameter plus insulation thickness back from the branch end and ends
+                if (UtilityFunctions.CompareDoubleEqualTo(flangeThick3, 0)) flangeThick3 = 0.0001;
+                if (UtilityFunctions.CompareDoubleEqualTo(flangeDiam3, 0)) flangeDiam3 = pipeDiam3;
+                // Starts flange thickness plus insulation thickness back from the branch end and ends
                 // at Face3toCenter. It is added under the InsStrainerCover output name.
-                oStartPosition.Set((parFace3toCenter - BranchFaceDiameter - parInsulationThickness) * Math.Cos(parBranchAngle), -(parFace3toCenter - BranchFaceDiameter - parInsulationThickness) * Math.Sin(parBranchAngle), 0);
+                oStartPosition.Set((parFace3toCenter - flangeThick3 - parInsulationThickness) * Math.Cos(parBranchAngle), -(parFace3toCenter - flangeThick3 - parInsulationThickness) * Math.Sin(parBranchAngle), 0);
                 oEndPosition.Set(parFace3toCenter * Math.Cos(parBranchAngle), -parFace3toCenter * Math.Sin(parBranchAngle), 0);
-                diameter = FacetoBranchPort + parInsulationThickness * 2;
+                diameter = flangeDiam3 + parInsulationThickness * 2;
                 m_Insulation.Outputs.Add("InsStrainerCover", Graphics3D.CreateCylinder(oStartPosition, oEndPosition, diameter, true));
             }
             catch (Exception e)
