@@ -20,11 +20,11 @@ namespace Valnovex.SP3D.Content.Piping
         private void RunPDB1043_1044_1045(PipeComponent pipeComponent, SP3DConnection connection)
         {
             double parHeight1, parHeight2, parFace2toCenter;
-            double op1Dia = 0, op2Dia = 0;
-            double op1FlangeThic = 0, op2FlangeThic = 0;
-            double op1FlangeDiam = 0, op2FlangeDiam = 0;
-            double op1CptOffset = 0, op2CptOffset = 0;
-            double op1Depth = 0, op2Depth = 0;
+            double port2Dia = 0, port3Dia = 0;
+            double port2FlangeThic = 0, port3FlangeThic = 0;
+            double port2FlangeDiam = 0, port3FlangeDiam = 0;
+            double port2CptOffset = 0, port3CptOffset = 0;
+            double port2Depth = 0, op2Depth = 0;
             try
             {
                 // For any basis other than 1043, 1044 or 1045, val1, val2 and val3 all stay 0, and
@@ -63,15 +63,15 @@ namespace Valnovex.SP3D.Content.Piping
 
                 #region "Get the port data"
 
-                op1FlangeDiam = 0;
-                op2FlangeDiam = 0;
+                port2FlangeDiam = 0;
+                port3FlangeDiam = 0;
 
                 // Port 1 data goes into the shared fields pipeDiam, flangeThick, flangeDiam,
                 // cptOffset and depth. Ports 2 and 3 use locals, so every later use of pipeDiam
                 // refers to port 1.
                 UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth, true);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref op1Dia, ref op1FlangeThic, ref op1FlangeDiam, ref op1CptOffset, ref op1Depth, true);
-                UtilityFunctions.GetPipingPortData(3, pipeComponent, ref op2Dia, ref op2FlangeThic, ref op2FlangeDiam, ref op2CptOffset, ref op2Depth, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref port2Dia, ref port2FlangeThic, ref port2FlangeDiam, ref port2CptOffset, ref port2Depth, true);
+                UtilityFunctions.GetPipingPortData(3, pipeComponent, ref port3Dia, ref port3FlangeThic, ref port3FlangeDiam, ref port3CptOffset, ref op2Depth, true);
                 #endregion
                 // The nozzle length for port 1 includes its socket depth, while ports 2 and 3 use
                 // only their seat distance.
@@ -80,50 +80,50 @@ namespace Valnovex.SP3D.Content.Piping
                 this.m_Physical.Outputs["PNoz1"] = pipePort;
 
                 parHeight2 = val2;
-                pipePort = PortHelper.CreatePipeNozzleWithLength(pipeComponent as Part, connection, 2, new Position(val2 + op1CptOffset, 0, 0), new Vector(1, 0, 0), parHeight2, false, true);
+                pipePort = PortHelper.CreatePipeNozzleWithLength(pipeComponent as Part, connection, 2, new Position(val2 + port2CptOffset, 0, 0), new Vector(1, 0, 0), parHeight2, false, true);
                 this.m_Physical.Outputs["PNoz2"] = pipePort;
 
                 parHeight2 = val3;
-                pipePort = PortHelper.CreatePipeNozzleWithLength(pipeComponent as Part, connection, 3, new Position(0, val3 + op2CptOffset, 0), new Vector(0, 1, 0), parHeight2, false, true);
+                pipePort = PortHelper.CreatePipeNozzleWithLength(pipeComponent as Part, connection, 3, new Position(0, val3 + port3CptOffset, 0), new Vector(0, 1, 0), parHeight2, false, true);
                 this.m_Physical.Outputs["PNoz3"] = pipePort;
 
                 Collection<ICurve> curves = new Collection<ICurve>();
 
                 // This is the sweep height for the branch body: the sum of the run and branch
                 // radii. For example, a run of 0.2 and a branch of 0.1 give 0.15.
-                parHeight2 = pipeDiam / 2 + (op2Dia / 2);
-                Position center1 = new Position(0, val3 + op2CptOffset, 0);
+                parHeight2 = pipeDiam / 2 + (port3Dia / 2);
+                Position center1 = new Position(0, val3 + port3CptOffset, 0);
                 Vector normal1 = new Vector(0, 1, 0);
                 // The branch-face circle is the single cross section for the skin. The two complex
                 // strings added to coll2 below act as its traces.
-                Circle3d circle = Graphics3D.CreateCircle(center1, normal1, op2Dia / 2);
+                Circle3d circle = Graphics3D.CreateCircle(center1, normal1, port3Dia / 2);
                 Collection<BusinessObject> coll1 = new Collection<BusinessObject>();
                 Collection<BusinessObject> coll2 = new Collection<BusinessObject>();
                 coll1.Add(circle);
-                Position startPosition = new Position(0, val3 + op2CptOffset, -op2Dia / 2);
-                Position endPosition = new Position(0, val3 + op2CptOffset - parHeight2, -op2Dia / 2);
+                Position startPosition = new Position(0, val3 + port3CptOffset, -port3Dia / 2);
+                Position endPosition = new Position(0, val3 + port3CptOffset - parHeight2, -port3Dia / 2);
                 Line3d line = Graphics3D.CreateLine(startPosition, endPosition);
                 curves.Add(line);
-                center1.Set(0, 0, -op2Dia / 2);
+                center1.Set(0, 0, -port3Dia / 2);
                 normal1.Set(-1, 0, 0);
-                startPosition.Set(0, val3 + op2CptOffset - parHeight2, -op2Dia / 2);
-                endPosition.Set(0, 0, parHeight2 - (op2Dia / 2));
+                startPosition.Set(0, val3 + port3CptOffset - parHeight2, -port3Dia / 2);
+                endPosition.Set(0, 0, parHeight2 - (port3Dia / 2));
                 Arc3d arc = Graphics3D.CreateArc(center1, normal1, startPosition, endPosition);
                 curves.Add(arc);
                 ComplexString3d curveCollection = Graphics3D.CreateComplexString(curves);
                 coll2.Add(curveCollection);
                 curves = new Collection<ICurve>();
 
-                startPosition.Set(0, val3 + op2CptOffset, op2Dia / 2);
+                startPosition.Set(0, val3 + port3CptOffset, port3Dia / 2);
                 // This is where the branch cylinder's side at z = r2 meets the run pipe surface, y
                 // = sqrt(R1² − r2²). It is only real when the branch is no wider than the run.
                 // With equal diameters it is 0.
-                endPosition.Set(0, Math.Sqrt(Math.Pow(pipeDiam / 2, 2) - Math.Pow(op2Dia / 2, 2)), op2Dia / 2);
+                endPosition.Set(0, Math.Sqrt(Math.Pow(pipeDiam / 2, 2) - Math.Pow(port3Dia / 2, 2)), port3Dia / 2);
                 line = Graphics3D.CreateLine(startPosition, endPosition);
                 curves.Add(line);
                 center1.Set(0, 0, 0);
                 normal1.Set(-1, 0, 0);
-                startPosition.Set(0, endPosition.Y, op2Dia / 2);
+                startPosition.Set(0, endPosition.Y, port3Dia / 2);
                 endPosition.Set(0, 0, pipeDiam / 2);
                 arc = Graphics3D.CreateArc(center1, normal1, startPosition, endPosition);
                 curves.Add(arc);
@@ -149,14 +149,14 @@ namespace Valnovex.SP3D.Content.Piping
                 this.m_Insulation.Outputs["InsulatedBody"] = insulatedBody;
 
                 // Output port 2 faces
-                parHeight2 = op1Dia + 2 * parInsulationThickness;
-                startPosition.Set(val2 + op1CptOffset, 0, 0);
+                parHeight2 = port2Dia + 2 * parInsulationThickness;
+                startPosition.Set(val2 + port2CptOffset, 0, 0);
                 endPosition.Set(0, 0, 0);
                 Projection3d insulatedBody1 = Graphics3D.CreateCylinder(startPosition, endPosition, parHeight2);
                 this.m_Insulation.Outputs["InsulatedBody2"] = insulatedBody1;
 
-                parHeight2 = op2Dia + 2 * parInsulationThickness;
-                startPosition.Set(0, val3 + op2CptOffset, 0);
+                parHeight2 = port3Dia + 2 * parInsulationThickness;
+                startPosition.Set(0, val3 + port3CptOffset, 0);
                 endPosition.Set(0, 0, 0);
                 Projection3d insulatedBody2 = Graphics3D.CreateCylinder(startPosition, endPosition, parHeight2);
                 this.m_Insulation.Outputs["InsulatedBranch"] = insulatedBody2;
@@ -174,18 +174,18 @@ namespace Valnovex.SP3D.Content.Piping
                 this.m_Insulation.Outputs["InsulatedPort1"] = insulatedBody;
                 
                 // Output 2 Port (Near to face 2 port)
-                parHeight2 = Math.Max(op1FlangeDiam, op1Dia) + 2 * parInsulationThickness;
+                parHeight2 = Math.Max(port2FlangeDiam, port2Dia) + 2 * parInsulationThickness;
                 // This is the same floor as for port 1. The helper comparison is used in place of
                 // Math.Max.
-                parFace2toCenter = UtilityFunctions.CompareDoubleGreaterThan(op1FlangeThic, 0.0001) ? (op1FlangeThic) : 0.0001;
-                startPosition.Set(val2 + op1Depth, 0, 0);
-                endPosition.Set(val2 + op1Depth - parFace2toCenter, 0, 0);
+                parFace2toCenter = UtilityFunctions.CompareDoubleGreaterThan(port2FlangeThic, 0.0001) ? (port2FlangeThic) : 0.0001;
+                startPosition.Set(val2 + port2Depth, 0, 0);
+                endPosition.Set(val2 + port2Depth - parFace2toCenter, 0, 0);
                 insulatedBody1 = Graphics3D.CreateCylinder(startPosition, endPosition, parHeight2);
                 this.m_Insulation.Outputs["InsulatedPort2"] = insulatedBody1;
 
                 // Output 3 Port (Near to face 3 port)
-                parHeight2 = Math.Max(op2FlangeDiam, op2Dia) + 2 * parInsulationThickness;
-                parFace2toCenter = UtilityFunctions.CompareDoubleGreaterThan(op2FlangeThic, 0.0001) ? (op2FlangeThic) : 0.0001;
+                parHeight2 = Math.Max(port3FlangeDiam, port3Dia) + 2 * parInsulationThickness;
+                parFace2toCenter = UtilityFunctions.CompareDoubleGreaterThan(port3FlangeThic, 0.0001) ? (port3FlangeThic) : 0.0001;
                 startPosition.Set(0, val3 + op2Depth, 0);
                 endPosition.Set(0, val3 + op2Depth - parFace2toCenter, 0);
                 insulatedBody2 = Graphics3D.CreateCylinder(startPosition, endPosition, parHeight2);
@@ -194,12 +194,12 @@ namespace Valnovex.SP3D.Content.Piping
                 // This re-reads port 1 data, and it writes the socket depth into op2Depth. That
                 // value is not used again in this method.
                 UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref op2Depth, true);
-                parHeight1 = pipeDiam / 2 + (op2Dia / 2);
+                parHeight1 = pipeDiam / 2 + (port3Dia / 2);
                 // The insulation over the vortex body is a cylinder along X, offset to z = −r2.
                 // Its length is the branch diameter plus four times the insulation thickness, and
                 // its diameter is twice the radius sum from above.
-                startPosition.Set((op2Dia / 2) + (2 * parInsulationThickness), 0, -op2Dia / 2);
-                endPosition.Set(-((op2Dia / 2) + (2 * parInsulationThickness)), 0, -op2Dia / 2);
+                startPosition.Set((port3Dia / 2) + (2 * parInsulationThickness), 0, -port3Dia / 2);
+                endPosition.Set(-((port3Dia / 2) + (2 * parInsulationThickness)), 0, -port3Dia / 2);
                 Projection3d insulatedCylinder = Graphics3D.CreateCylinder(startPosition, endPosition, 2 * parHeight1);
                 this.m_Insulation.Outputs["InsVortexBody"] = insulatedCylinder;
             }
@@ -321,12 +321,12 @@ namespace Valnovex.SP3D.Content.Piping
         /// </summary>
         private void RunPDB2118(PipeComponent pipeComponent, SP3DConnection connection)
         {
-            double op1Dia = 0, op1FlangeThic = 0, op1FlangeDiam = 0, op1CptOffset = 0, op1Height, op1Depth = 0;
+            double port2Dia = 0, port2FlangeThic = 0, port2FlangeDiam = 0, port2CptOffset = 0, op1Height, port2Depth = 0;
             double op2Height = 0;
             UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth, true);
      
-            // Retrieve operator values
-            UtilityFunctions.GetPipingPortData(2, pipeComponent, ref op1Dia, ref op1FlangeThic, ref op1FlangeDiam, ref op1CptOffset, ref op1Depth, true);
+            // Retrieve port 2 values
+            UtilityFunctions.GetPipingPortData(2, pipeComponent, ref port2Dia, ref port2FlangeThic, ref port2FlangeDiam, ref port2CptOffset, ref port2Depth, true);
 
             // An unset length (about zero) or one shorter than face-to-center falls back to twice
             // face-to-center. For example, 0.15 becomes 0.3.
@@ -346,13 +346,13 @@ namespace Valnovex.SP3D.Content.Piping
                 op1Height = flangeThick;
             }
 
-            if (UtilityFunctions.CompareDoubleEqualTo(op1FlangeThic, 0))
+            if (UtilityFunctions.CompareDoubleEqualTo(port2FlangeThic, 0))
             {
                 op2Height = 0.05 * parLength;
             }
             else
             {
-                op2Height = op1FlangeThic;
+                op2Height = port2FlangeThic;
             }
 
             Position startPosition = new Position(-parFacetoCenter, 0, 0);
@@ -366,7 +366,7 @@ namespace Valnovex.SP3D.Content.Piping
             // centre.
             startPosition.Set(0, -parFacetoCenter, 0);
             endPosition.Set(0, parFacetoCenter, 0);
-            addCylinder = Graphics3D.CreateCylinder(startPosition, endPosition, 1.2 * op1Dia);
+            addCylinder = Graphics3D.CreateCylinder(startPosition, endPosition, 1.2 * port2Dia);
             this.m_Physical.Outputs["ObjCyl2"] = addCylinder;
             PipeNozzle pipePort = PortHelper.CreatePipeNozzleWithLength(pipeComponent as Part, connection, 1, new Position(-parFacetoCenter, 0, 0), new Vector(-1, 0, 0), op1Height, true, true);
             this.m_Physical.Outputs["PNoz1"] = pipePort;
@@ -382,7 +382,7 @@ namespace Valnovex.SP3D.Content.Piping
             this.m_Insulation.Outputs["InsulatedBody"] = insCyl;
             startPosition.Set(0, -parFacetoCenter - parInsulationThickness, 0);
             endPosition.Set(0, parFacetoCenter, 0);
-            Projection3d insCyl1 = Graphics3D.CreateCylinder(startPosition, endPosition, 1.2 * op1Dia + 2 * parInsulationThickness);
+            Projection3d insCyl1 = Graphics3D.CreateCylinder(startPosition, endPosition, 1.2 * port2Dia + 2 * parInsulationThickness);
             this.m_Insulation.Outputs["InsulatedBody1"] = insCyl1;
 
             double insDiameter = Math.Max(flangeDiam, pipeDiam) + 2 * parInsulationThickness;
@@ -393,8 +393,8 @@ namespace Valnovex.SP3D.Content.Piping
             Projection3d insProj = Graphics3D.CreateCylinder(startPosition, endPosition, insDiameter);
             this.m_Insulation.Outputs["InsulatedPort1"] = insProj;
 
-            insDiameter = Math.Max(op1FlangeDiam, op1Dia) + 2 * parInsulationThickness;
-            height = UtilityFunctions.CompareDoubleGreaterThan(op1FlangeThic, 0.0001) ? op1FlangeThic : 0.0001;
+            insDiameter = Math.Max(port2FlangeDiam, port2Dia) + 2 * parInsulationThickness;
+            height = UtilityFunctions.CompareDoubleGreaterThan(port2FlangeThic, 0.0001) ? port2FlangeThic : 0.0001;
             startPosition.Set(0, parFacetoCenter, 0);
             endPosition.Set(0, parFacetoCenter - height, 0);
             Projection3d insProj1 = Graphics3D.CreateCylinder(startPosition, endPosition, insDiameter);

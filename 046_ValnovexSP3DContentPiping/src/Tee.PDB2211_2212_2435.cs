@@ -163,59 +163,59 @@ namespace Valnovex.SP3D.Content.Piping
             insPort = Graphics3D.CreateCylinder(ptLow, ptHigh, insulationDiameter, true);
             this.m_Insulation.Outputs.Add("InsulatedPort1", insPort);
 
-            double data1 = 0;  //port2 DN
-            double data2 = 0;  //port2 Thick
-            double data3 = 0;  //port2 FlangeDiam
-            double data4 = 0;  //port3 DN
-            double data5 = 0;  //port3 Thick
-            double data6 = 0;  //port3 FlangeDiam
+            double pipeDiam2 = 0;  //port2 PipeDiam
+            double flangeThick2 = 0;  //port2 Thick
+            double flangeDiam2 = 0;  //port2 FlangeDiam
+            double pipeDiam3 = 0;  //port3 PipeDiam
+            double flangeThick3 = 0;  //port3 Thick
+            double flangeDiam3 = 0;  //port3 FlangeDiam
             double depth2 = 0; //port2 depth
             double depth3 = 0; //port3 depth
 
             //'   Access each port through PipingPortData (preffered over working with port coordinate system)
 
-            UtilityFunctions.GetPipingPortData(2, pipeComponent, ref data1, ref data2, ref data3, ref cptOffset, ref depth2, true);
-            UtilityFunctions.GetPipingPortData(3, pipeComponent, ref data4, ref data5, ref data6, ref cptOffset, ref depth3, true);
-            if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(data2, 0))
+            UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiam2, ref flangeThick2, ref flangeDiam2, ref cptOffset, ref depth2, true);
+            UtilityFunctions.GetPipingPortData(3, pipeComponent, ref pipeDiam3, ref flangeThick3, ref flangeDiam3, ref cptOffset, ref depth3, true);
+            if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(flangeThick2, 0))
             {
                 // Small positive substitute, so the port 2 insulation segment never has zero
                 // length when the thickness is missing.
-                data2 = 0.0001;
+                flangeThick2 = 0.0001;
             }
 
             //'   Insulation for Port2
             ptLow.Set(parFace1toCenter, 0, 0);
-            ptHigh.Set((parFace1toCenter - data2 - parInsulationThickness), 0, 0);
-            insulationDiameter = data1 + (parInsulationThickness * 2);
+            ptHigh.Set((parFace1toCenter - flangeThick2 - parInsulationThickness), 0, 0);
+            insulationDiameter = pipeDiam2 + (parInsulationThickness * 2);
 
-            if (UtilityFunctions.CompareDoubleGreaterThan(data3, data1))
+            if (UtilityFunctions.CompareDoubleGreaterThan(flangeDiam2, pipeDiam2))
             {
-                insulationDiameter = data3 + (parInsulationThickness * 2);
+                insulationDiameter = flangeDiam2 + (parInsulationThickness * 2);
             }
 
             insPort = Graphics3D.CreateCylinder(ptLow, ptHigh, insulationDiameter, true);
             this.m_Insulation.Outputs.Add("InsulatedPort2", insPort);
 
-            if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(data5, 0))
+            if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(flangeThick3, 0))
             {
-                data5 = 0.0001;
+                flangeThick3 = 0.0001;
 
             }
 
             //'   Insulation for Port3
-            ptLow.Set(0, 0, -(dA - data5 - parInsulationThickness));
+            ptLow.Set(0, 0, -(dA - flangeThick3 - parInsulationThickness));
             ptHigh.Set(0, 0, 0);
-            insulationDiameter = data4 + (parInsulationThickness * 2);
+            insulationDiameter = pipeDiam3 + (parInsulationThickness * 2);
             insPort = Graphics3D.CreateCylinder(ptLow, ptHigh, insulationDiameter, true);
             this.m_Insulation.Outputs.Add("InsulatedBranch", insPort);
 
             ptLow.Set(0, 0, -dA);
-            ptHigh.Set(0, 0, -(dA - data5 - parInsulationThickness));
-            insulationDiameter = data4 + (parInsulationThickness * 2);
+            ptHigh.Set(0, 0, -(dA - flangeThick3 - parInsulationThickness));
+            insulationDiameter = pipeDiam3 + (parInsulationThickness * 2);
 
-            if (UtilityFunctions.CompareDoubleGreaterThan(data6, data4))
+            if (UtilityFunctions.CompareDoubleGreaterThan(flangeDiam3, pipeDiam3))
             {
-                insulationDiameter = data6 + (parInsulationThickness * 2);
+                insulationDiameter = flangeDiam3 + (parInsulationThickness * 2);
             }
 
             Projection3d insPort3 = Graphics3D.CreateCylinder(ptLow, ptHigh, insulationDiameter, true);
@@ -242,83 +242,83 @@ namespace Valnovex.SP3D.Content.Piping
             UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth, true);
 
 
-            double data1 = 0;
-            double data2 = 0;
-            double data3 = 0;
-            double data4 = 0;
-            double data5 = 0;
-            double data6 = 0;
-            double data7 = 0;
-            double data8 = 0;
-            double data9 = 0;
-            double data10 = 0;
+            double flangeThick2 = 0;
+            double flangeDiam2 = 0;
+            double pipeDiam2 = 0;
+            double pipeDiam3 = 0;
+            double flangeThick3 = 0;
+            double flangeDiam3 = 0;
+            double depth3 = 0;
+            double depth2 = 0;
+            double cptOffset2 = 0;
+            double cptOffset3 = 0;
             double trimDL1;
             double trimDL2;
             double trimDL3;
 
             //'Access each port w/ PipingPortData (preffered over port coordinate system)
-            UtilityFunctions.GetPipingPortData(2, pipeComponent, ref data3, ref data1, ref data2, ref data9, ref data8, true);
-            UtilityFunctions.GetPipingPortData(3, pipeComponent, ref data4, ref data5, ref data6, ref data10, ref data7, true);
+            UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiam2, ref flangeThick2, ref flangeDiam2, ref cptOffset2, ref depth2, true);
+            UtilityFunctions.GetPipingPortData(3, pipeComponent, ref pipeDiam3, ref flangeThick3, ref flangeDiam3, ref cptOffset3, ref depth3, true);
 
             //'******************************************************************
             //'This part of the code finds the trimmed dimensions of the cylindrical body
             //'because face1toCenter are face2toCenter are constructed for center faces
             //'
             //'******************************************************************
-            trimDL1 = parFace1toCenter - flangeThick - (data4 / 2);
-            trimDL2 = parFace2toCenter - data1 - (data4 / 2);
+            trimDL1 = parFace1toCenter - flangeThick - (pipeDiam3 / 2);
+            trimDL2 = parFace2toCenter - flangeThick2 - (pipeDiam3 / 2);
             // The branch trim removes only the hub thickness, because the branch starts at the
             // centre.
-            trimDL3 = parFace3toCenter - data5;
+            trimDL3 = parFace3toCenter - flangeThick3;
             //'******************************************************************
-            Position ptLow = new Position(-data4 / 2, 0, 0);
-            Position ptHigh = new Position(data4 / 2, 0, 0);
+            Position ptLow = new Position(-pipeDiam3 / 2, 0, 0);
+            Position ptHigh = new Position(pipeDiam3 / 2, 0, 0);
 
             //Cylinders and Cones for the Physical Aspiect Body
             oCylinder = Graphics3D.CreateCylinder(ptLow, ptHigh, 0.8 * parFace3toCenter, true);
             this.m_Physical.Outputs.Add("Cylinder1", oCylinder);
 
-            ptLow.Set(-data4 / 2, 0, 0);
+            ptLow.Set(-pipeDiam3 / 2, 0, 0);
             // On each side of the run, the first 60% of the trimmed length tapers from the barrel
             // down to the port size. The remainder is straight pipe.
-            ptHigh.Set(-(data4 / 2) - (0.6 * (trimDL1)), 0, 0);
+            ptHigh.Set(-(pipeDiam3 / 2) - (0.6 * (trimDL1)), 0, 0);
             Cone3d oConeGeom = Graphics3D.CreateCone(ptLow, ptHigh, 0.8 * parFace3toCenter / 2, pipeDiam / 2, true);
             this.m_Physical.Outputs.Add("Cone1", oConeGeom);
 
-            ptLow.Set(-(data4 / 2) - (0.6 * (trimDL1)), 0, 0);
-            ptHigh.Set(-(data4 / 2) - (trimDL1), 0, 0);
+            ptLow.Set(-(pipeDiam3 / 2) - (0.6 * (trimDL1)), 0, 0);
+            ptHigh.Set(-(pipeDiam3 / 2) - (trimDL1), 0, 0);
             oCylinder = Graphics3D.CreateCylinder(ptLow, ptHigh, pipeDiam, true);
             this.m_Physical.Outputs.Add("Cylinder2", oCylinder);
 
-            ptLow.Set(data4 / 2, 0, 0);
-            ptHigh.Set((data4 / 2) + (0.6 * (trimDL2)), 0, 0);
+            ptLow.Set(pipeDiam3 / 2, 0, 0);
+            ptHigh.Set((pipeDiam3 / 2) + (0.6 * (trimDL2)), 0, 0);
             // The port 2 transition diameter is 1.2 times the port 1 diameter when 1.2 times the
             // port 2 diameter would exceed the barrel. Otherwise it is 1.2 times the port 2
             // diameter.
-            double transDiam = UtilityFunctions.CompareDoubleGreaterThan((1.2) * data3, (0.8) * parFace3toCenter) ? (1.2) * pipeDiam : (1.2) * data3;
+            double transDiam = UtilityFunctions.CompareDoubleGreaterThan((1.2) * pipeDiam2, (0.8) * parFace3toCenter) ? (1.2) * pipeDiam : (1.2) * pipeDiam2;
 
             oConeGeom = Graphics3D.CreateCone(ptLow, ptHigh, 0.8 * parFace3toCenter / 2, transDiam / 2, true);
             this.m_Physical.Outputs.Add("Cone2", oConeGeom);
 
             // When port 2 has a zero flange diameter, the straight part covers only 60 to 80% of
             // the trimmed length. A final cone (Cone3) then narrows it to the port 2 diameter.
-            if (UtilityFunctions.CompareDoubleEqualTo(data2, 0))
+            if (UtilityFunctions.CompareDoubleEqualTo(flangeDiam2, 0))
             {
-                ptLow.Set((data4 / 2) + (0.6 * (trimDL2)), 0, 0);
-                ptHigh.Set((data4 / 2) + (0.8 * (trimDL2)), 0, 0);
+                ptLow.Set((pipeDiam3 / 2) + (0.6 * (trimDL2)), 0, 0);
+                ptHigh.Set((pipeDiam3 / 2) + (0.8 * (trimDL2)), 0, 0);
             }
             else
             {
-                ptLow.Set((data4 / 2) + (0.6 * trimDL2), 0, 0);
-                ptHigh.Set((data4 / 2) + (trimDL2), 0, 0);
+                ptLow.Set((pipeDiam3 / 2) + (0.6 * trimDL2), 0, 0);
+                ptHigh.Set((pipeDiam3 / 2) + (trimDL2), 0, 0);
             }
             oCylinder = Graphics3D.CreateCylinder(ptLow, ptHigh, transDiam, true);
             this.m_Physical.Outputs.Add("Cylinder3", oCylinder);
-            if (UtilityFunctions.CompareDoubleEqualTo(data2, 0))
+            if (UtilityFunctions.CompareDoubleEqualTo(flangeDiam2, 0))
             {
-                ptLow.Set((data4 / 2) + (0.8 * (trimDL2)), 0, 0);
-                ptHigh.Set((data4 / 2) + (trimDL2), 0, 0);
-                oConeGeom = Graphics3D.CreateCone(ptLow, ptHigh, transDiam / 2, data3 / 2, true);
+                ptLow.Set((pipeDiam3 / 2) + (0.8 * (trimDL2)), 0, 0);
+                ptHigh.Set((pipeDiam3 / 2) + (trimDL2), 0, 0);
+                oConeGeom = Graphics3D.CreateCone(ptLow, ptHigh, transDiam / 2, pipeDiam2 / 2, true);
                 this.m_Physical.Outputs.Add("Cone3", oConeGeom);
             }
 
@@ -333,66 +333,66 @@ namespace Valnovex.SP3D.Content.Piping
             // missing. The nozzle length then falls back to the port 3 hub thickness.
             if (UtilityFunctions.CompareDoubleEqualTo(temp, 0.000001))
             {
-                temp = data5;
+                temp = flangeThick3;
             }
             oNozzle = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 3, new Position(0, parFace3toCenter, 0), new Vector(0, 1, 0), temp, true, true);
             this.m_Physical.Outputs.Add("PNoz3", oNozzle);
             //'Set up the Body Insulation Aspect
-            ptLow.Set(-data4 / 2, 0, 0);
-            ptHigh.Set(data4 / 2, 0, 0);
+            ptLow.Set(-pipeDiam3 / 2, 0, 0);
+            ptHigh.Set(pipeDiam3 / 2, 0, 0);
             double insulDiam = 0.8 * parFace3toCenter + (parInsulationThickness * 2);
             insCylinder = Graphics3D.CreateCylinder(ptLow, ptHigh, insulDiam, true);
             this.m_Insulation.Outputs.Add("InsCylinder1", insCylinder);
 
-            ptLow.Set(-data4 / 2, 0, 0);
-            ptHigh.Set(-(data4 / 2) - (0.6 * trimDL1), 0, 0);
+            ptLow.Set(-pipeDiam3 / 2, 0, 0);
+            ptHigh.Set(-(pipeDiam3 / 2) - (0.6 * trimDL1), 0, 0);
             insulDiam = 0.8 * parFace3toCenter + (parInsulationThickness * 2);
             double insulDiam1 = pipeDiam + (2 * parInsulationThickness);
             Cone3d insCone = Graphics3D.CreateCone(ptLow, ptHigh, insulDiam / 2, insulDiam1 / 2, true);
             this.m_Insulation.Outputs.Add("InsCone1", insCone);
 
-            ptLow.Set(-(data4 / 2) - (0.6 * trimDL1), 0, 0);
-            ptHigh.Set(-(data4 / 2) - trimDL1, 0, 0);
+            ptLow.Set(-(pipeDiam3 / 2) - (0.6 * trimDL1), 0, 0);
+            ptHigh.Set(-(pipeDiam3 / 2) - trimDL1, 0, 0);
             insulDiam = pipeDiam + (2 * parInsulationThickness);
             insCylinder = Graphics3D.CreateCylinder(ptLow, ptHigh, insulDiam, true);
             this.m_Insulation.Outputs.Add("InsCylinder2", insCylinder);
 
-            ptLow.Set(data4 / 2, 0, 0);
-            ptHigh.Set((data4 / 2) + (0.6 * trimDL2), 0, 0);
+            ptLow.Set(pipeDiam3 / 2, 0, 0);
+            ptHigh.Set((pipeDiam3 / 2) + (0.6 * trimDL2), 0, 0);
             // The insulation transition uses a 1.6 times pipe diameter threshold rather than the
             // barrel diameter used for the physical cone, so the two diameters can differ.
-            transDiam = UtilityFunctions.CompareDoubleGreaterThan((1.2) * data3, ((1.6) * pipeDiam)) ? (1.2) * pipeDiam : (1.2) * data3;
+            transDiam = UtilityFunctions.CompareDoubleGreaterThan((1.2) * pipeDiam2, ((1.6) * pipeDiam)) ? (1.2) * pipeDiam : (1.2) * pipeDiam2;
             insulDiam = 0.8 * parFace3toCenter + (parInsulationThickness * 2);
             insulDiam1 = transDiam + (2 * parInsulationThickness);
             insCone = Graphics3D.CreateCone(ptLow, ptHigh, insulDiam / 2, insulDiam1 / 2, true);
             this.m_Insulation.Outputs.Add("InsCone2", insCone);
 
-            if (UtilityFunctions.CompareDoubleEqualTo(data2, 0))
+            if (UtilityFunctions.CompareDoubleEqualTo(flangeDiam2, 0))
             {
-                ptLow.Set((data4 / 2) + (0.6 * trimDL2), 0, 0);
-                ptHigh.Set((data4 / 2) + (0.8 * trimDL2), 0, 0);
+                ptLow.Set((pipeDiam3 / 2) + (0.6 * trimDL2), 0, 0);
+                ptHigh.Set((pipeDiam3 / 2) + (0.8 * trimDL2), 0, 0);
             }
             else
             {
-                ptLow.Set((data4 / 2) + (0.6 * trimDL2), 0, 0);
-                ptHigh.Set((data4 / 2) + trimDL2, 0, 0);
+                ptLow.Set((pipeDiam3 / 2) + (0.6 * trimDL2), 0, 0);
+                ptHigh.Set((pipeDiam3 / 2) + trimDL2, 0, 0);
             }
             insulDiam = transDiam + (2 * parInsulationThickness);
             insCylinder = Graphics3D.CreateCylinder(ptLow, ptHigh, insulDiam, true);
             this.m_Insulation.Outputs.Add("InsCylinder3", insCylinder);
 
-            if (UtilityFunctions.CompareDoubleEqualTo(data2, 0))
+            if (UtilityFunctions.CompareDoubleEqualTo(flangeDiam2, 0))
             {
-                ptLow.Set((data4 / 2) + (0.8 * trimDL2), 0, 0);
-                ptHigh.Set((data4 / 2) + trimDL2, 0, 0);
+                ptLow.Set((pipeDiam3 / 2) + (0.8 * trimDL2), 0, 0);
+                ptHigh.Set((pipeDiam3 / 2) + trimDL2, 0, 0);
                 insulDiam = transDiam + (2 * parInsulationThickness);
-                insulDiam1 = data3 + (2 * parInsulationThickness);
+                insulDiam1 = pipeDiam2 + (2 * parInsulationThickness);
                 insCone = Graphics3D.CreateCone(ptLow, ptHigh, insulDiam / 2, insulDiam1 / 2, true);
                 this.m_Insulation.Outputs.Add("InsCone3", insCone);
             }
             ptLow.Set(0, 0, 0);
-            ptHigh.Set(0, parFace3toCenter - data5, 0);
-            insulDiam = data4 + (2 * parInsulationThickness);
+            ptHigh.Set(0, parFace3toCenter - flangeThick3, 0);
+            insulDiam = pipeDiam3 + (2 * parInsulationThickness);
             insCylinder = Graphics3D.CreateCylinder(ptLow, ptHigh, insulDiam, true);
             this.m_Insulation.Outputs.Add("Cylinder4", insCylinder);
 
@@ -435,29 +435,29 @@ namespace Valnovex.SP3D.Content.Piping
             //'Access BDB Hub connection Parameters
             UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth, true);
 
-            double data1 = 0;
-            double data2 = 0;
-            double data3 = 0;
-            double data4 = 0;
-            double data5 = 0;
-            double data6 = 0;
-            double data7 = 0;
-            double data8 = 0;
-            double data9 = 0;
-            double data10 = 0;
+            double flangeThick2 = 0;
+            double flangeDiam2 = 0;
+            double pipeDiam2 = 0;
+            double pipeDiam3 = 0;
+            double flangeThick3 = 0;
+            double flangeDiam3 = 0;
+            double depth3 = 0;
+            double depth2 = 0;
+            double cptOffset2 = 0;
+            double cptOffset3 = 0;
             double trimDL1;
             double trimDL2;
 
             //'Access each port w/ PipingPortData (preffered over port coordinate system)
-            UtilityFunctions.GetPipingPortData(2, pipeComponent, ref data3, ref data1, ref data2, ref data9, ref data8, true);
-            UtilityFunctions.GetPipingPortData(3, pipeComponent, ref data4, ref data5, ref data6, ref data10, ref data7, true);
+            UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiam2, ref flangeThick2, ref flangeDiam2, ref cptOffset2, ref depth2, true);
+            UtilityFunctions.GetPipingPortData(3, pipeComponent, ref pipeDiam3, ref flangeThick3, ref flangeDiam3, ref cptOffset3, ref depth3, true);
             //'******************************************************************
             //'This part of the code finds the trimmed dimensions of the cylindrical body
             //'because face1toCenter are face2toCenter are constructed for center faces
             //'
             //'******************************************************************
             trimDL1 = parFace1toCenter - flangeThick;
-            trimDL2 = parFace2toCenter - data1;
+            trimDL2 = parFace2toCenter - flangeThick2;
             //'******************************************************************
             //'******************************************************************
             //'Constructing Figure
@@ -479,7 +479,7 @@ namespace Valnovex.SP3D.Content.Piping
 
             ptLow.Set(0.7 * trimDL2, 0, 0);
             ptHigh.Set(trimDL2, 0, 0);
-            oCylinder = Graphics3D.CreateCylinder(ptLow, ptHigh, data3, true);
+            oCylinder = Graphics3D.CreateCylinder(ptLow, ptHigh, pipeDiam2, true);
             this.m_Physical.Outputs.Add("Cylinder2", oCylinder);
 
             //'Set up the supported Port Aspect
@@ -507,7 +507,7 @@ namespace Valnovex.SP3D.Content.Piping
 
             ptLow.Set(0.7 * trimDL2, 0, 0);
             ptHigh.Set(trimDL2, 0, 0);
-            ins = data3 + 2 * parInsulationThickness;
+            ins = pipeDiam2 + 2 * parInsulationThickness;
             insuBody = Graphics3D.CreateCylinder(ptLow, ptHigh, ins, true);
             this.m_Insulation.Outputs.Add("InsulatedPort2", insuBody);
 

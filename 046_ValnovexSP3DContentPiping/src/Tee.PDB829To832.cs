@@ -23,15 +23,15 @@ namespace Valnovex.SP3D.Content.Piping
             int index;
             Projection3d Port1Cylinder;
             Projection3d InsPort1Cylinder;
-            double m_dFlangeOD = 0;
-            double m_dInsulatedFlangeOD = 0;
-            double m_dFlangeThickness = 0;
-            double m_dInsulatedFlangeThickness = 0;
+            double flangeThick2 = 0;
+            double flangeThick4 = 0;
+            double flangeDiam2 = 0;
+            double flangeDiam4 = 0;
             double p_ASLengthUnSpecified;
-            double p_ASDiameter = 0;
-            double n_ASDiameter = 0;
-            double m_ASDiameter = 0;
-            double m_ASLengthUnSpecified = 0;
+            double pipeDiam4 = 0;
+            double flangeDiam3 = 0;
+            double pipeDiam3 = 0;
+            double flangeThick3 = 0;
             try
             {
                 //Check for the zero flats
@@ -88,13 +88,13 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Insulation.Outputs.Add("ObjIns_" + index.ToString(), InsPort1Cylinder);
                 // Values land in the variables in the order passed. Port 2's reading overwrites
                 // pipeDiam here, and ports 3 and 4 fill their own locals.
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiam, ref m_dFlangeOD, ref m_dFlangeThickness, ref cptOffset, ref depth, true);
-                UtilityFunctions.GetPipingPortData(3, pipeComponent, ref m_ASDiameter, ref m_ASLengthUnSpecified, ref n_ASDiameter, ref cptOffset, ref depth, true);
-                UtilityFunctions.GetPipingPortData(4, pipeComponent, ref p_ASDiameter, ref m_dInsulatedFlangeOD, ref m_dInsulatedFlangeThickness, ref cptOffset, ref depth, true);
-                if (!UtilityFunctions.CompareDoubleEqualTo(m_dFlangeOD, 0))
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiam, ref flangeThick2, ref flangeDiam2, ref cptOffset, ref depth, true);
+                UtilityFunctions.GetPipingPortData(3, pipeComponent, ref pipeDiam3, ref flangeThick3, ref flangeDiam3, ref cptOffset, ref depth, true);
+                UtilityFunctions.GetPipingPortData(4, pipeComponent, ref pipeDiam4, ref flangeThick4, ref flangeDiam4, ref cptOffset, ref depth, true);
+                if (!UtilityFunctions.CompareDoubleEqualTo(flangeThick2, 0))
                 {
                     // This length is capped at the run length, the same as the port 1 flange.
-                    insThick = (m_dFlangeOD + parInsulationThickness);
+                    insThick = (flangeThick2 + parInsulationThickness);
                     if (UtilityFunctions.CompareDoubleGreaterThan(insThick, hole2_radii))
                     {
                         insThick = hole2_radii;
@@ -102,18 +102,18 @@ namespace Valnovex.SP3D.Content.Piping
                     StartPosition.Set(hole2_radii - Hole_radii, 0, 0);
                     // This cylinder runs from the port 2 face back toward the centre.
                     EndPosition.Set(hole2_radii - Hole_radii - insThick, 0, 0);
-                    insdiam = m_dFlangeThickness + (2 * parInsulationThickness);
+                    insdiam = flangeDiam2 + (2 * parInsulationThickness);
                     Port1Cylinder = Graphics3D.CreateCylinder(StartPosition, EndPosition, insdiam, true);
                     index += 1;
                     m_Insulation.Outputs.Add("ObjIns_" + index.ToString(), Port1Cylinder);
                 }
                 // Port 3 insulation is added only when its second value is non-zero. It runs back
                 // along the branch direction by that value plus the insulation thickness.
-                if (!UtilityFunctions.CompareDoubleEqualTo(m_ASLengthUnSpecified, 0))
+                if (!UtilityFunctions.CompareDoubleEqualTo(flangeThick3, 0))
                 {
-                    insdiam = (n_ASDiameter + (2 * parInsulationThickness));
+                    insdiam = (flangeDiam3 + (2 * parInsulationThickness));
                     StartPosition.Set(parFace3toCenter * Math.Cos(parAngle), parFace3toCenter * Math.Sin(parAngle), 0);
-                    EndPosition.Set((parFace3toCenter - m_ASLengthUnSpecified - parInsulationThickness) * Math.Cos(parAngle), (parFace3toCenter - m_ASLengthUnSpecified - parInsulationThickness) * Math.Sin(parAngle), 0);
+                    EndPosition.Set((parFace3toCenter - flangeThick3 - parInsulationThickness) * Math.Cos(parAngle), (parFace3toCenter - flangeThick3 - parInsulationThickness) * Math.Sin(parAngle), 0);
                     Port1Cylinder = Graphics3D.CreateCylinder(StartPosition, EndPosition, insdiam, true);
                     index += 1;
                     m_Insulation.Outputs.Add("ObjIns_" + index.ToString(), Port1Cylinder);
@@ -122,14 +122,14 @@ namespace Valnovex.SP3D.Content.Piping
                 // cylinder. If it is, the branch cylinder below is added as "InsulatedPort1"
                 // instead, so the name is used only once.
                 int bodyIndex = 0;
-                if (!UtilityFunctions.CompareDoubleEqualTo(m_dInsulatedFlangeOD, 0))
+                if (!UtilityFunctions.CompareDoubleEqualTo(flangeThick4, 0))
                 {
-                    insdiam = (m_dInsulatedFlangeThickness + (2 * parInsulationThickness));
+                    insdiam = (flangeDiam4 + (2 * parInsulationThickness));
                     StartPosition.Set(0, 0, -parFace3toCenter);
                     // This runs from the port 4 face up toward the centre by the flange value plus
                     // insulation.
-                    EndPosition.Set(0, 0, -(parFace3toCenter - m_dInsulatedFlangeOD - parInsulationThickness));
-                    insdiam = (m_dInsulatedFlangeThickness + (2 * parInsulationThickness));
+                    EndPosition.Set(0, 0, -(parFace3toCenter - flangeThick4 - parInsulationThickness));
+                    insdiam = (flangeDiam4 + (2 * parInsulationThickness));
                     Port1Cylinder = Graphics3D.CreateCylinder(StartPosition, EndPosition, insdiam, true);
                     bodyIndex++;
                     m_Insulation.Outputs.Add("InsulatedBody", Port1Cylinder);
@@ -137,9 +137,9 @@ namespace Valnovex.SP3D.Content.Piping
                 // The branch insulation fills from where the port 3 cylinder ends to the origin.
                 // When that value is 0, it starts parFace3toCenter - parInsulationThickness along
                 // the branch.
-                StartPosition.Set((parFace3toCenter - m_ASLengthUnSpecified - parInsulationThickness) * Math.Cos(parAngle), (parFace3toCenter - m_ASLengthUnSpecified - parInsulationThickness) * Math.Sin(parAngle), 0);
+                StartPosition.Set((parFace3toCenter - flangeThick3 - parInsulationThickness) * Math.Cos(parAngle), (parFace3toCenter - flangeThick3 - parInsulationThickness) * Math.Sin(parAngle), 0);
                 EndPosition.Set(0, 0, 0);
-                insdiam = m_ASDiameter + 2 * parInsulationThickness;
+                insdiam = pipeDiam3 + 2 * parInsulationThickness;
                 Projection3d m_AS1Cylinder = Graphics3D.CreateCylinder(StartPosition, EndPosition, insdiam, true);
                 if (bodyIndex == 0)
                     m_Insulation.Outputs.Add("InsulatedBody", m_AS1Cylinder);
@@ -148,9 +148,9 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // The port 4 body cylinder fills from the end of the port 4 flange cylinder up to
                 // the origin.
-                StartPosition.Set(0, 0, -(parFace3toCenter - m_dInsulatedFlangeOD - parInsulationThickness));
+                StartPosition.Set(0, 0, -(parFace3toCenter - flangeThick4 - parInsulationThickness));
                 EndPosition.Set(0, 0, 0);
-                insdiam = p_ASDiameter + 2 * parInsulationThickness;
+                insdiam = pipeDiam4 + 2 * parInsulationThickness;
                 Projection3d m_AS2Cylinder = Graphics3D.CreateCylinder(StartPosition, EndPosition, insdiam, true);
                 // index is reset, so this output is always named "ObjCyl2_1".
                 index = 1;
@@ -171,9 +171,9 @@ namespace Valnovex.SP3D.Content.Piping
             Position Location1;
             Projection3d Cylinder;
             int i;
-            double length = 0;
+            double depth2 = 0;
             double Diam1;
-            double Diam2, n_ASDiameter = 0, m_ASLengthUnSpecified = 0, n_ASLengthUnSpecified = 0, insThick, insdiam;
+            double Diam2, pipeDiam2 = 0, flangeThick2 = 0, flangeDiam2 = 0, insThick, insdiam;
             try
             {
                 iDataBasis = pipeComponent.PartDataBasis;
@@ -198,13 +198,13 @@ namespace Valnovex.SP3D.Content.Piping
                 i = 1;
                 m_Physical.Outputs.Add("ObjCyl_" + i.ToString(), Cylinder);
                 //Get Port2 data
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref n_ASDiameter, ref m_ASLengthUnSpecified, ref n_ASLengthUnSpecified, ref cptOffset, ref length, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiam2, ref flangeThick2, ref flangeDiam2, ref cptOffset, ref depth2, true);
                 //Determine the distance from center of surface pipe to the outer-most point of branch
                 //This also determines the end of the nozzle
                 if (UtilityFunctions.CompareDoubleGreaterThan(parAngle, (Math.PI / 2)))
                 {
-                    Diam1 = parFace3toCenter - length;
-                    Diam2 = parFace3toCenter - length;
+                    Diam1 = parFace3toCenter - depth2;
+                    Diam2 = parFace3toCenter - depth2;
                 }
                 else
                 {
@@ -212,7 +212,7 @@ namespace Valnovex.SP3D.Content.Piping
                     Diam2 = parFace3toCenter;
                 }
                 //Business as usual logic
-                Circle3d P3Circle = Graphics3D.CreateCircle(new Position(-Diam2, 0, 0), new Vector(-1, 0, 0), n_ASDiameter / 2.0);
+                Circle3d P3Circle = Graphics3D.CreateCircle(new Position(-Diam2, 0, 0), new Vector(-1, 0, 0), pipeDiam2 / 2.0);
                 Position Vertex = new Position(-Diam1, Diam1, 0);
                 Vector Xaxis = new Vector(0.0, 0.0, 1.0);
                 Revolution3d P3Surface = Graphics3D.CreateRevolution(P3Circle, Xaxis, Vertex, parAngle, true);
@@ -237,7 +237,7 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Insulation.Outputs.Add("ObjCyl_" + i.ToString(), Cylinder);
                 //Business as usual logic
                 //If padd thick > surf pipe rad
-                insThick = n_ASDiameter / 2 + parInsulationThickness;
+                insThick = pipeDiam2 / 2 + parInsulationThickness;
                 // The swept circle radius is kept just under Diam1, with a 0.0001 margin, so it
                 // never reaches the axis of revolution. With Diam1 = 0.05 and a wanted radius of
                 // 0.06, 0.0499 is used.
@@ -291,11 +291,11 @@ namespace Valnovex.SP3D.Content.Piping
                 // Port 2 insulation is added only when the second value read for port 2 is
                 // non-zero. It runs from the branch face back toward the centre by that value plus
                 // the insulation thickness.
-                if (!UtilityFunctions.CompareDoubleEqualTo(m_ASLengthUnSpecified, 0))
+                if (!UtilityFunctions.CompareDoubleEqualTo(flangeThick2, 0))
                 {
-                    insdiam = (n_ASLengthUnSpecified + (2 * parInsulationThickness));
+                    insdiam = (flangeDiam2 + (2 * parInsulationThickness));
                     Location.Set(parFace3toCenter * Math.Cos(parAngle), parFace3toCenter * Math.Sin(parAngle), 0);
-                    Location1.Set((parFace3toCenter - m_ASLengthUnSpecified - parInsulationThickness) * Math.Cos(parAngle), (parFace3toCenter - m_ASLengthUnSpecified - parInsulationThickness) * Math.Sin(parAngle), 0);
+                    Location1.Set((parFace3toCenter - flangeThick2 - parInsulationThickness) * Math.Cos(parAngle), (parFace3toCenter - flangeThick2 - parInsulationThickness) * Math.Sin(parAngle), 0);
                     P3Cylinder = Graphics3D.CreateCylinder(Location, Location1, insdiam, true);
                     i++;
                     m_Insulation.Outputs.Add("ObjIns_" + i.ToString(), P3Cylinder);
@@ -314,10 +314,10 @@ namespace Valnovex.SP3D.Content.Piping
             {
                 UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth, true);
                 //Get Port2 Data
-                double m_dFlangeOD = 0, m_dFlangeThickness = 0, n_ASDiameter = 0, m_ASDiameter = 0, m_ASLengthUnSpecified = 0, n_ASLengthUnSpecified = 0;
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref n_ASDiameter, ref m_ASLengthUnSpecified, ref n_ASLengthUnSpecified, ref cptOffset, ref depth, true);
+                double flangeThick3 = 0, flangeDiam3 = 0, pipeDiam2 = 0, pipeDiam3 = 0, flangeThick2 = 0, flangeDiam2 = 0;
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiam2, ref flangeThick2, ref flangeDiam2, ref cptOffset, ref depth, true);
                 //Get Port3 Data
-                UtilityFunctions.GetPipingPortData(3, pipeComponent, ref m_ASDiameter, ref m_dFlangeOD, ref m_dFlangeThickness, ref cptOffset, ref depth, true);
+                UtilityFunctions.GetPipingPortData(3, pipeComponent, ref pipeDiam3, ref flangeThick3, ref flangeDiam3, ref cptOffset, ref depth, true);
                 //Determine the distance from center of surface pipe to the outer-most point of branch
                 //This also determines the end of the nozzle
                 double Diam1, Diam2;
@@ -335,11 +335,11 @@ namespace Valnovex.SP3D.Content.Piping
                     Diam2 = parFace3toCenter;
                 }
                 //If PD2 > pipe OD, PD2 = OD
-                if (UtilityFunctions.CompareDoubleGreaterThan(m_ASDiameter, pipeDiam))
+                if (UtilityFunctions.CompareDoubleGreaterThan(pipeDiam3, pipeDiam))
                 {
-                    m_ASDiameter = pipeDiam;
+                    pipeDiam3 = pipeDiam;
                 }
-                Circle3d P3Circle = Graphics3D.CreateCircle(new Position(-Diam2, 0, 0), new Vector(-1, 0, 0), m_ASDiameter / 2.0);
+                Circle3d P3Circle = Graphics3D.CreateCircle(new Position(-Diam2, 0, 0), new Vector(-1, 0, 0), pipeDiam3 / 2.0);
                 Position Vertex = new Position(-Diam1, Diam1, 0);
                 Vector Xaxis = new Vector(0.0, 0.0, 1.0);
                 Revolution3d P3Surface = Graphics3D.CreateRevolution(P3Circle, Xaxis, Vertex, parAngle, true);
@@ -362,14 +362,14 @@ namespace Valnovex.SP3D.Content.Piping
                 double insThick = 0;
                 double insdiam;
                 //If PD2 > pipe OD, PD2 = OD
-                if (UtilityFunctions.CompareDoubleGreaterThanOrEqualTo(m_ASDiameter, pipeDiam))
+                if (UtilityFunctions.CompareDoubleGreaterThanOrEqualTo(pipeDiam3, pipeDiam))
                 {
-                    m_ASDiameter = pipeDiam;
+                    pipeDiam3 = pipeDiam;
                 }
                 // The seat distance is stored in the shared field and is Face 3 less the port 1
                 // depth read last.
                 parSeat3toCenter = parFace3toCenter - depth;
-                insThick = (m_ASDiameter / 2 + parInsulationThickness);
+                insThick = (pipeDiam3 / 2 + parInsulationThickness);
                 //If angle > 90 deg. Seat Depth
                 if (UtilityFunctions.CompareDoubleGreaterThan(parAngle, (Math.PI / 2)))
                 {
@@ -431,25 +431,25 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Insulation.Outputs.Add("ObjIns_" + i.ToString(), P3Cylinder);
 
                 //Cylinder for Port2
-                if (!UtilityFunctions.CompareDoubleEqualTo(m_ASLengthUnSpecified, 0))
+                if (!UtilityFunctions.CompareDoubleEqualTo(flangeThick2, 0))
                 {
                     P3Pos1.Set(parFacetoFace - parFace1toCenter, 0, 0);
-                    P3Pos2.Set(parFacetoFace - parFace1toCenter - m_ASLengthUnSpecified, 0, 0);
-                    insThick = (m_ASLengthUnSpecified + parInsulationThickness);
+                    P3Pos2.Set(parFacetoFace - parFace1toCenter - flangeThick2, 0, 0);
+                    insThick = (flangeThick2 + parInsulationThickness);
                     // This diameter adds the insulation thickness once, not twice as the other
                     // cylinders do.
-                    insdiam = (n_ASLengthUnSpecified + parInsulationThickness);
+                    insdiam = (flangeDiam2 + parInsulationThickness);
                     P3Cylinder = Graphics3D.CreateCylinder(P3Pos1, P3Pos2, insdiam, true);
                     i = i + 1;
                     m_Insulation.Outputs.Add("ObjIns_" + i.ToString(), P3Cylinder);
                 }
 
                 //Cylinder for Port3
-                if (!UtilityFunctions.CompareDoubleEqualTo(m_dFlangeOD, 0))
+                if (!UtilityFunctions.CompareDoubleEqualTo(flangeThick3, 0))
                 {
-                    insdiam = (m_dFlangeThickness + (2 * parInsulationThickness));
+                    insdiam = (flangeDiam3 + (2 * parInsulationThickness));
                     P3Pos1.Set(parFace3toCenter * Math.Cos(parAngle), parFace3toCenter * Math.Sin(parAngle), 0);
-                    P3Pos2.Set((parFace3toCenter - m_dFlangeOD - parInsulationThickness) * Math.Cos(parAngle), (parFace3toCenter - m_dFlangeOD - parInsulationThickness) * Math.Sin(parAngle), 0);
+                    P3Pos2.Set((parFace3toCenter - flangeThick3 - parInsulationThickness) * Math.Cos(parAngle), (parFace3toCenter - flangeThick3 - parInsulationThickness) * Math.Sin(parAngle), 0);
                     Projection3d port3Cylinder = Graphics3D.CreateCylinder(P3Pos1, P3Pos2, insdiam, true);
                     i = i + 1;
                     m_Insulation.Outputs.Add("ObjIns_" + i.ToString(), port3Cylinder);

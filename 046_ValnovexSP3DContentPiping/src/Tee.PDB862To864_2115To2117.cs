@@ -32,12 +32,12 @@ namespace Valnovex.SP3D.Content.Piping
         /// </summary>
         private void RunPDB862_863_864_2115_2116_2117(PipeComponent pipeComponent, SP3DConnection connection)
         {
-            double pa5F1HD = default(double);
-            double pa5F2HD = default(double);
+            double pa5PipeDiam = default(double);
+            double pa5FlangeThick = default(double);
             double pa5CptOffset = default(double);
             double pa5Depth = default(double);
-            double pa6F1HD = default(double);
-            double pa6F2HD = default(double);
+            double pa6PipeDiam = default(double);
+            double pa6FlangeThick = default(double);
             double pa6CptOffset = default(double);
             double pa6Depth = default(double);
 
@@ -51,7 +51,7 @@ namespace Valnovex.SP3D.Content.Piping
                 // and depth. flangeThick decides below whether a default flange length is derived.
                 UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth, true);
                 // Port 2 data goes into the pa5 locals.
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pa5F1HD, ref pa5F2HD, ref pa5FlangeDiam, ref pa5CptOffset, ref pa5Depth, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pa5PipeDiam, ref pa5FlangeThick, ref pa5FlangeDiam, ref pa5CptOffset, ref pa5Depth, true);
 
                 // This default suits a symmetric run. Every basis except 862 replaces it in the
                 // switch below.
@@ -281,9 +281,9 @@ namespace Valnovex.SP3D.Content.Piping
                     {
                         case 864: //parallel bend
                             //   '   Nozzle -2
-                            if (UtilityFunctions.CompareDoubleLessThan(FlangeT, pa5F2HD))
+                            if (UtilityFunctions.CompareDoubleLessThan(FlangeT, pa5FlangeThick))
                             {
-                                FlangeT = pa5F2HD;
+                                FlangeT = pa5FlangeThick;
                             }
 
                             oNozzle =  PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 2, new Position(0,parFace3toCenter,0), new Vector(0,1,0), FlangeT, true,true);
@@ -298,17 +298,17 @@ namespace Valnovex.SP3D.Content.Piping
                             break;
                         default:
                             // Port 3 data is read here only for the nozzle lengths.
-                            UtilityFunctions.GetPipingPortData(3, pipeComponent, ref pa6F1HD, ref pa6F2HD, ref pa6FlangeDiam, ref pa6CptOffset, ref pa6Depth, true);
-                            if (UtilityFunctions.CompareDoubleLessThan(FlangeT, pa5F2HD))
+                            UtilityFunctions.GetPipingPortData(3, pipeComponent, ref pa6PipeDiam, ref pa6FlangeThick, ref pa6FlangeDiam, ref pa6CptOffset, ref pa6Depth, true);
+                            if (UtilityFunctions.CompareDoubleLessThan(FlangeT, pa5FlangeThick))
                             {
-                                FlangeT = pa5F2HD;
+                                FlangeT = pa5FlangeThick;
                             }
                             oNozzle = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 2, new Position(parFacetoFace - dFaceToCenter, 0, 0), new Vector(1, 0, 0), FlangeT, true, true);
 
                             m_Physical.Outputs.Add("PNoz2", oNozzle);
-                            if (UtilityFunctions.CompareDoubleLessThan(FlangeT, pa6F2HD))
+                            if (UtilityFunctions.CompareDoubleLessThan(FlangeT, pa6FlangeThick))
                             {
-                                FlangeT = pa6F2HD;
+                                FlangeT = pa6FlangeThick;
                             }
                             oNozzle = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 3, new Position(0, parFace3toCenter, 0), new Vector(0, 1, 0), FlangeT, true, true);
                             m_Physical.Outputs.Add("PNoz3", oNozzle);
@@ -501,22 +501,22 @@ namespace Valnovex.SP3D.Content.Piping
                             {
                                 Position pos1 =  new Position(0, parFace3toCenter, 0);
                                 Position pos2;
-                                // pa5F2HD = 0 falls back to FlangeT. If the flange plus insulation
+                                // pa5FlangeThick = 0 falls back to FlangeT. If the flange plus insulation
                                 // exceeds the leg, the sleeve is run back to the tee center.
-                                if (UtilityFunctions.CompareDoubleEqualTo(pa5F2HD, 0))
+                                if (UtilityFunctions.CompareDoubleEqualTo(pa5FlangeThick, 0))
                                 {
                                     pos2 = new Position(0,parFace3toCenter - FlangeT,0);
 
                                 }
                                 else
                                 {
-                                    pos2 = new Position(0,parFace3toCenter - pa5F2HD - parInsulationThickness,0);
+                                    pos2 = new Position(0,parFace3toCenter - pa5FlangeThick - parInsulationThickness,0);
                                 }
-                                if (UtilityFunctions.CompareDoubleGreaterThan(pa5F2HD + parInsulationThickness, parFace3toCenter))
+                                if (UtilityFunctions.CompareDoubleGreaterThan(pa5FlangeThick + parInsulationThickness, parFace3toCenter))
                                 {
                                     pos2.Set(0,0,0);
                                 }
-                                Projection3d oInsBranch = Graphics3D.CreateCylinder(pos1, pos2, System.Math.Max(pa5FlangeDiam, pa5F1HD) + 2 * parInsulationThickness,true);
+                                Projection3d oInsBranch = Graphics3D.CreateCylinder(pos1, pos2, System.Math.Max(pa5FlangeDiam, pa5PipeDiam) + 2 * parInsulationThickness,true);
                                 m_Insulation.Outputs.Add("InsulatedBranch", oInsBranch);
                                 // This insulated sphere is one insulation thickness larger than
                                 // the sphere in PNoz3, at the same center.
@@ -527,45 +527,45 @@ namespace Valnovex.SP3D.Content.Piping
                             }
                         default:
                             {
-                                // Port 3 data is read again. This refreshes pa6F2HD, which sizes
+                                // Port 3 data is read again. This refreshes pa6FlangeThick, which sizes
                                 // the port 3 sleeve below.
-                                UtilityFunctions.GetPipingPortData(3, pipeComponent, ref pa6F1HD, ref pa6F2HD, ref pa6FlangeDiam, ref pa6CptOffset, ref pa6Depth, true);
+                                UtilityFunctions.GetPipingPortData(3, pipeComponent, ref pa6PipeDiam, ref pa6FlangeThick, ref pa6FlangeDiam, ref pa6CptOffset, ref pa6Depth, true);
                                 Position pos1 = new Position(parFacetoFace - dFaceToCenter, 0, 0);
                                 Position pos2;
-                                if (UtilityFunctions.CompareDoubleEqualTo(pa5F2HD, 0))
+                                if (UtilityFunctions.CompareDoubleEqualTo(pa5FlangeThick, 0))
                                 {
                                     pos2 = new Position(parFacetoFace - dFaceToCenter - FlangeT, 0, 0);
                                 }
                                 else
                                 {
-                                    pos2 = new Position(parFacetoFace - dFaceToCenter - pa5F2HD - parInsulationThickness, 0, 0);
+                                    pos2 = new Position(parFacetoFace - dFaceToCenter - pa5FlangeThick - parInsulationThickness, 0, 0);
                                 }
                                 // This clamp compares against the whole face-to-face, not the
-                                // half-length on the +X side, so a pa5F2HD that is only slightly
+                                // half-length on the +X side, so a pa5FlangeThick that is only slightly
                                 // long can still overrun the center.
-                                if (UtilityFunctions.CompareDoubleGreaterThan(pa5F2HD + parInsulationThickness, parFacetoFace))
+                                if (UtilityFunctions.CompareDoubleGreaterThan(pa5FlangeThick + parInsulationThickness, parFacetoFace))
                                 {
                                     pos2.Set(parFacetoFace - dFaceToCenter,0,0);
                                 }
-                                Projection3d oInsBranch = Graphics3D.CreateCylinder(pos1, pos2, System.Math.Max(pa5FlangeDiam, pa5F1HD) + 2 * parInsulationThickness,true);
+                                Projection3d oInsBranch = Graphics3D.CreateCylinder(pos1, pos2, System.Math.Max(pa5FlangeDiam, pa5PipeDiam) + 2 * parInsulationThickness,true);
                                 m_Insulation.Outputs.Add("InsulatedBranch", oInsBranch);
 
                                 pos1.Set(0, parFace3toCenter, 0);
-                                if (UtilityFunctions.CompareDoubleEqualTo(pa6F2HD, 0))
+                                if (UtilityFunctions.CompareDoubleEqualTo(pa6FlangeThick, 0))
                                 {
                                     pos2.Set(0, parFace3toCenter - FlangeT, 0);
                                 }
                                 else
                                 {
-                                    pos2.Set(0, parFace3toCenter - pa6F2HD - parInsulationThickness, 0);
+                                    pos2.Set(0, parFace3toCenter - pa6FlangeThick - parInsulationThickness, 0);
                                 }
                                 // A flange that is longer than the branch leg sends the sleeve
                                 // back to the origin.
-                                if (UtilityFunctions.CompareDoubleGreaterThan(pa6F2HD + parInsulationThickness, parFace3toCenter))
+                                if (UtilityFunctions.CompareDoubleGreaterThan(pa6FlangeThick + parInsulationThickness, parFace3toCenter))
                                 {
                                     pos2.Set(0, 0, 0);
                                 }
-                                Projection3d oInsP3 = Graphics3D.CreateCylinder(pos1, pos2, System.Math.Max(pa6FlangeDiam, pa6F1HD) + 2 * parInsulationThickness,true);
+                                Projection3d oInsP3 = Graphics3D.CreateCylinder(pos1, pos2, System.Math.Max(pa6FlangeDiam, pa6PipeDiam) + 2 * parInsulationThickness,true);
                                 m_Insulation.Outputs.Add("InsulatedPort3", oInsP3);
                                 break;
                             }

@@ -448,13 +448,13 @@ namespace Valnovex.SP3D.Content.Piping
                 // here before any geometry is built.
                 UtilityFunctions.CheckParameterForZeroValues(this, ParamNames);
 
-                double[] portDiameter, insulationDiameter, nozzleLength, flangeDiameter, flangeThick;
-                portDiameter = new double[3]; insulationDiameter = new double[3]; nozzleLength = new double[3]; flangeDiameter = new double[3]; flangeThick = new double[3];
+                double[] portDiameter, portCptOffset, nozzleLength, flangeDiameter, portDepth;
+                portDiameter = new double[3]; portCptOffset = new double[3]; nozzleLength = new double[3]; flangeDiameter = new double[3]; portDepth = new double[3];
                 // Port data is read in port order 1, 2, 3 into array slots 0, 1, 2. Later code
                 // takes index 0 for the header and index 2 for the branch.
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref portDiameter[0], ref nozzleLength[0], ref flangeDiameter[0], ref insulationDiameter[0], ref flangeThick[0], true);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref portDiameter[1], ref nozzleLength[1], ref flangeDiameter[1], ref insulationDiameter[1], ref flangeThick[1], true);
-                UtilityFunctions.GetPipingPortData(3, pipeComponent, ref portDiameter[2], ref nozzleLength[2], ref flangeDiameter[2], ref insulationDiameter[2], ref flangeThick[2], true);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref portDiameter[0], ref nozzleLength[0], ref flangeDiameter[0], ref portCptOffset[0], ref portDepth[0], true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref portDiameter[1], ref nozzleLength[1], ref flangeDiameter[1], ref portCptOffset[1], ref portDepth[1], true);
+                UtilityFunctions.GetPipingPortData(3, pipeComponent, ref portDiameter[2], ref nozzleLength[2], ref flangeDiameter[2], ref portCptOffset[2], ref portDepth[2], true);
 
                 // Construct body
                 Valnovex.SP3D.Common.Middle.Position origPosition = new Valnovex.SP3D.Common.Middle.Position(-parFacetoCenter, 0.0, 0.0);
