@@ -31,11 +31,11 @@ namespace Valnovex.SP3D.Content.Piping
                 // whether a right nipple and its insulation are drawn.
                 int pdBasis = pipeComponent.PartDataBasis;
                 /// PART INPUTS ///
-                double[] end1PortDiameter = new double[2] { 0, 0 };
-                double[] end2PortDiameter = new double[2] { 0, 0 };
-                double[] nominalDiameter = new double[2] { 0, 0 };
-                double[] scheduleThickness = new double[2] { 0, 0 };
-                double[] retiredThickness = new double[2] { 0, 0 };
+                double[] portPipeDiam = new double[2] { 0, 0 };
+                double[] portFlangeThick = new double[2] { 0, 0 };
+                double[] portFlangeDiam = new double[2] { 0, 0 };
+                double[] portDepth = new double[2] { 0, 0 };
+                double[] portCptOffset = new double[2] { 0, 0 };
 
                 //Checking for zero values of facetocenter and nipple length
                 if (pdBasis == 2264)
@@ -59,10 +59,10 @@ namespace Valnovex.SP3D.Content.Piping
                 }
 
                 // Index 0 of each array holds port 1 data and index 1 holds port 2 data.
-                // end1PortDiameter is used as the pipe outside diameter and end2PortDiameter as
-                // the length the port insulation reaches along the axis.
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref end1PortDiameter[0], ref end2PortDiameter[0], ref nominalDiameter[0], ref retiredThickness[0], ref scheduleThickness[0], true);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref end1PortDiameter[1], ref end2PortDiameter[1], ref nominalDiameter[1], ref retiredThickness[1], ref scheduleThickness[1], true);
+                // portPipeDiam sizes the nipples and the body, and the flange thickness in
+                // portFlangeThick sets how far the port insulation reaches along the axis.
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref portPipeDiam[0], ref portFlangeThick[0], ref portFlangeDiam[0], ref portCptOffset[0], ref portDepth[0], true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref portPipeDiam[1], ref portFlangeThick[1], ref portFlangeDiam[1], ref portCptOffset[1], ref portDepth[1], true);
 
                 //Create Physical Aspect
 
@@ -70,15 +70,15 @@ namespace Valnovex.SP3D.Content.Piping
                 Position axisBasePoint = new Position(-0.5 * parValveFacetoFace - parNippleLength, 0.0, 0.0);
                 Position axisTipPoint = new Position(-0.5 * parValveFacetoFace, 0, 0);
 
-                Projection3d coneShape = Graphics3D.CreateCylinder(axisBasePoint, axisTipPoint, end1PortDiameter[0], true);
+                Projection3d coneShape = Graphics3D.CreateCylinder(axisBasePoint, axisTipPoint, portPipeDiam[0], true);
 
                 m_Physical.Outputs["LeftCone"] = coneShape;
 
                 // The body is a box centred on the origin, spanning the face-to-face length along
                 // X. Its half-size in Y and Z is half of (pipe radius + operator offset). With a
                 // 0.1 diameter and a 0.2 offset, the half-size is (0.05 + 0.2) / 2 = 0.125.
-                axisBasePoint.Set(-0.5 * parValveFacetoFace, -(0.5 * end1PortDiameter[0] + parOffsetFrmValCen) / 2, -(0.5 * end1PortDiameter[0] + parOffsetFrmValCen) / 2);
-                axisTipPoint.Set(0.5 * parValveFacetoFace, (0.5 * end1PortDiameter[0] + parOffsetFrmValCen) / 2, (0.5 * end1PortDiameter[0] + parOffsetFrmValCen) / 2);
+                axisBasePoint.Set(-0.5 * parValveFacetoFace, -(0.5 * portPipeDiam[0] + parOffsetFrmValCen) / 2, -(0.5 * portPipeDiam[0] + parOffsetFrmValCen) / 2);
+                axisTipPoint.Set(0.5 * parValveFacetoFace, (0.5 * portPipeDiam[0] + parOffsetFrmValCen) / 2, (0.5 * portPipeDiam[0] + parOffsetFrmValCen) / 2);
 
                 Projection3d boxShape = Graphics3D.CreateBox(axisBasePoint, axisTipPoint);
 
@@ -91,16 +91,16 @@ namespace Valnovex.SP3D.Content.Piping
                     axisBasePoint.Set(0.5 * parValveFacetoFace, 0, 0);
                     axisTipPoint.Set(0.5 * parValveFacetoFace + parNippleLength, 0, 0);
 
-                    Projection3d rightCone = Graphics3D.CreateCylinder(axisBasePoint, axisTipPoint, end1PortDiameter[1], true);
+                    Projection3d rightCone = Graphics3D.CreateCylinder(axisBasePoint, axisTipPoint, portPipeDiam[1], true);
 
                     m_Physical.Outputs["RightCone"] = rightCone;
                 }
                 // The stem cone runs from the body's bottom face to the operator offset below the
                 // centre.
-                axisBasePoint.Set(0, -(0.5 * end1PortDiameter[0] + parOffsetFrmValCen) / 2, 0);
+                axisBasePoint.Set(0, -(0.5 * portPipeDiam[0] + parOffsetFrmValCen) / 2, 0);
                 axisTipPoint.Set(0, -parOffsetFrmValCen, 0);
                 //Minimum of diameter of cone and half valve face to face dimension
-                double diameter = System.Math.Min((0.5 * end1PortDiameter[0] + parOffsetFrmValCen) / 2, 0.5 * parValveFacetoFace);
+                double diameter = System.Math.Min((0.5 * portPipeDiam[0] + parOffsetFrmValCen) / 2, 0.5 * parValveFacetoFace);
                 Cone3d arcCone = Graphics3D.CreateCone(axisBasePoint, axisTipPoint, diameter, 0.8 * diameter, true);
                 m_Physical.Outputs["Cone1"] = arcCone;
 
@@ -112,7 +112,7 @@ namespace Valnovex.SP3D.Content.Piping
                 Projection3d smallCylinder = Graphics3D.CreateCylinder(axisBasePoint, axisTipPoint, 1.6 * diameter, true);
                 m_Physical.Outputs["SmallCyl1"] = smallCylinder;
 
-                axisBasePoint.Set(0, (0.5 * end1PortDiameter[0] + parOffsetFrmValCen) / 2, 0);
+                axisBasePoint.Set(0, (0.5 * portPipeDiam[0] + parOffsetFrmValCen) / 2, 0);
                 axisTipPoint.Set(0, parOffsetFrmValCen, 0);
                 arcCone = Graphics3D.CreateCone(axisBasePoint, axisTipPoint, diameter, 0.8 * diameter, true);
                 m_Physical.Outputs["Cone2"] = arcCone;
@@ -160,16 +160,16 @@ namespace Valnovex.SP3D.Content.Piping
                 axisBasePoint.Set(-0.5 * parValveFacetoFace - parNippleLength, 0.0, 0.0);
                 axisTipPoint.Set(-0.5 * parValveFacetoFace, 0, 0);
 
-                coneShape = Graphics3D.CreateCylinder(axisBasePoint, axisTipPoint, end1PortDiameter[0] + 2 * parInsulationThickness, true);
+                coneShape = Graphics3D.CreateCylinder(axisBasePoint, axisTipPoint, portPipeDiam[0] + 2 * parInsulationThickness, true);
                 m_Insulation.Outputs["InsLeftCone"] = coneShape;
 
                 double horDist = 0.5 * parValveFacetoFace + parInsulationThickness;
 
                 // The insulation box is the body box grown by the insulation thickness on every
                 // side.
-                axisBasePoint.Set(-horDist, -(0.5 * end1PortDiameter[0] + parOffsetFrmValCen) / 2 - parInsulationThickness, -(0.5 * end1PortDiameter[0] + parOffsetFrmValCen) / 2 - parInsulationThickness);
+                axisBasePoint.Set(-horDist, -(0.5 * portPipeDiam[0] + parOffsetFrmValCen) / 2 - parInsulationThickness, -(0.5 * portPipeDiam[0] + parOffsetFrmValCen) / 2 - parInsulationThickness);
                 horDist = 0.5 * parValveFacetoFace + parInsulationThickness;
-                axisTipPoint.Set(horDist, (0.5 * end1PortDiameter[0] + parOffsetFrmValCen) / 2 + parInsulationThickness, (0.5 * end1PortDiameter[0] + parOffsetFrmValCen) / 2 + parInsulationThickness);
+                axisTipPoint.Set(horDist, (0.5 * portPipeDiam[0] + parOffsetFrmValCen) / 2 + parInsulationThickness, (0.5 * portPipeDiam[0] + parOffsetFrmValCen) / 2 + parInsulationThickness);
 
                 boxShape = Graphics3D.CreateBox(axisBasePoint, axisTipPoint);
 
@@ -180,18 +180,18 @@ namespace Valnovex.SP3D.Content.Piping
                     axisBasePoint.Set(0.5 * parValveFacetoFace, 0, 0);
                     axisTipPoint.Set(0.5 * parValveFacetoFace + parNippleLength, 0, 0);
 
-                    Projection3d rightCone = Graphics3D.CreateCylinder(axisBasePoint, axisTipPoint, end1PortDiameter[1] + 2 * parInsulationThickness, true);
+                    Projection3d rightCone = Graphics3D.CreateCylinder(axisBasePoint, axisTipPoint, portPipeDiam[1] + 2 * parInsulationThickness, true);
 
                     m_Insulation.Outputs["InsRightCone"] = rightCone;
                 }
 
-                axisBasePoint.Set(0, -(0.5 * end1PortDiameter[0] + parOffsetFrmValCen) / 2, 0);
+                axisBasePoint.Set(0, -(0.5 * portPipeDiam[0] + parOffsetFrmValCen) / 2, 0);
                 // The insulation cone reaches one insulation thickness past the operator offset,
                 // so it covers the stem disc.
                 axisTipPoint.Set(0, -parOffsetFrmValCen - parInsulationThickness, 0);
 
                 //Minimum of diameter of cone and half valve face to face dimension
-                diameter = System.Math.Min((0.5 * end1PortDiameter[0] + parOffsetFrmValCen) / 2, 0.5 * parValveFacetoFace);
+                diameter = System.Math.Min((0.5 * portPipeDiam[0] + parOffsetFrmValCen) / 2, 0.5 * parValveFacetoFace);
                 arcCone = Graphics3D.CreateCone(axisBasePoint, axisTipPoint, diameter + parInsulationThickness, 0.8 * diameter + parInsulationThickness, true);
                 m_Insulation.Outputs["Cone1"] = arcCone;
 
@@ -202,7 +202,7 @@ namespace Valnovex.SP3D.Content.Piping
                 smallCylinder = Graphics3D.CreateCylinder(axisBasePoint, axisTipPoint, 1.6 * diameter + 2 * parInsulationThickness, true);
                 m_Insulation.Outputs["SmallCyl"] = smallCylinder;
 
-                axisBasePoint.Set(0, (0.5 * end1PortDiameter[0] + parOffsetFrmValCen) / 2, 0);
+                axisBasePoint.Set(0, (0.5 * portPipeDiam[0] + parOffsetFrmValCen) / 2, 0);
                 axisTipPoint.Set(0, parOffsetFrmValCen + parInsulationThickness, 0);
                 arcCone = Graphics3D.CreateCone(axisBasePoint, axisTipPoint, diameter + parInsulationThickness, 0.8 * diameter + parInsulationThickness, true);
                 m_Insulation.Outputs["Cone2"] = arcCone;
@@ -213,39 +213,39 @@ namespace Valnovex.SP3D.Content.Piping
                 smallCylinder = Graphics3D.CreateCylinder(axisBasePoint, axisTipPoint, 1.6 * diameter + 2 * parInsulationThickness, true);
                 m_Insulation.Outputs["SmallCyl2"] = smallCylinder;
 
-                // Port insulation is drawn only when the port has a nonzero insulation length
-                // along the axis. A zero value leaves InsPort1 out.
-                if (!UtilityFunctions.CompareDoubleEqualTo(end2PortDiameter[0], 0))
+                // Port insulation is drawn only when the port has a nonzero flange thickness. A
+                // zero value leaves InsPort1 out.
+                if (!UtilityFunctions.CompareDoubleEqualTo(portFlangeThick[0], 0))
                 {
                     //Before Port Insulation Portion
                     axisBasePoint.Set(-(0.5 * parValveFacetoFace + parNippleLength), 0, 0);
-                    // The insulation starts at the port 1 face and runs inward by the port length
-                    // plus the insulation thickness.
-                    axisTipPoint.Set(-(0.5 * parValveFacetoFace + parNippleLength) + end2PortDiameter[0] + parInsulationThickness, 0, 0);
+                    // The insulation starts at the port 1 face and runs inward by the flange
+                    // thickness plus the insulation thickness.
+                    axisTipPoint.Set(-(0.5 * parValveFacetoFace + parNippleLength) + portFlangeThick[0] + parInsulationThickness, 0, 0);
 
                     if (pdBasis == 2269 || pdBasis == 2264)
                     {
                         // If that length is longer than the whole valve, the tip is pulled back to
                         // the valve centre. This keeps the cylinder from running past the other
                         // end.
-                        if (UtilityFunctions.CompareDoubleGreaterThan(end2PortDiameter[0] + parInsulationThickness, parValveFacetoFace + 2 * parNippleLength))
+                        if (UtilityFunctions.CompareDoubleGreaterThan(portFlangeThick[0] + parInsulationThickness, parValveFacetoFace + 2 * parNippleLength))
                         {
                             axisTipPoint.Set(0, 0, 0);
                         }
                     }
                     else
                     {
-                        if (UtilityFunctions.CompareDoubleGreaterThan(end2PortDiameter[0] + parInsulationThickness, parValveFacetoFace + parNippleLength))
+                        if (UtilityFunctions.CompareDoubleGreaterThan(portFlangeThick[0] + parInsulationThickness, parValveFacetoFace + parNippleLength))
                         {
                             axisTipPoint.Set(0, 0, 0);
                         }
                     }
-                    double insulationThick = end1PortDiameter[0] + 2 * parInsulationThickness;
-                    // The larger of the pipe outside diameter and the nominal diameter is used, so
+                    double insulationThick = portPipeDiam[0] + 2 * parInsulationThickness;
+                    // The larger of the pipe outside diameter and the flange diameter is used, so
                     // the insulation covers whichever is bigger.
-                    if (UtilityFunctions.CompareDoubleGreaterThan(nominalDiameter[0], end1PortDiameter[0]))
+                    if (UtilityFunctions.CompareDoubleGreaterThan(portFlangeDiam[0], portPipeDiam[0]))
                     {
-                        insulationThick = nominalDiameter[0] + 2 * parInsulationThickness;
+                        insulationThick = portFlangeDiam[0] + 2 * parInsulationThickness;
                     }
 
                     Projection3d portInsulationCylinder = Graphics3D.CreateCylinder(axisBasePoint, axisTipPoint, insulationThick, true);
@@ -254,39 +254,39 @@ namespace Valnovex.SP3D.Content.Piping
                 }
                 // This mirrors port 1 from the port 2 end, running inward along -X. The start
                 // point follows where port 2 was placed.
-                if (!UtilityFunctions.CompareDoubleEqualTo(end2PortDiameter[1], 0))
+                if (!UtilityFunctions.CompareDoubleEqualTo(portFlangeThick[1], 0))
                 {
                     if (pdBasis == 2269 || pdBasis == 2264)
                     {
                         //Before Port Insulation Portion
                         axisBasePoint.Set(0.5 * parValveFacetoFace + parNippleLength, 0, 0);
-                        axisTipPoint.Set(0.5 * parValveFacetoFace + parNippleLength - end2PortDiameter[1] - parInsulationThickness, 0, 0);
+                        axisTipPoint.Set(0.5 * parValveFacetoFace + parNippleLength - portFlangeThick[1] - parInsulationThickness, 0, 0);
                     }
                     else
                     {
                         //Before Port Insulation Portion
                         axisBasePoint.Set(0.5 * parValveFacetoFace, 0, 0);
-                        axisTipPoint.Set(0.5 * parValveFacetoFace - end2PortDiameter[1] - parInsulationThickness, 0, 0);
+                        axisTipPoint.Set(0.5 * parValveFacetoFace - portFlangeThick[1] - parInsulationThickness, 0, 0);
                     }
 
                     // This uses the same cap as port 1: an overlong insulation run ends at the
                     // valve centre.
                     if (pdBasis == 2269 || pdBasis == 2264)
                     {
-                        if (UtilityFunctions.CompareDoubleGreaterThan(end2PortDiameter[1] + parInsulationThickness, parValveFacetoFace + 2 * parNippleLength))
+                        if (UtilityFunctions.CompareDoubleGreaterThan(portFlangeThick[1] + parInsulationThickness, parValveFacetoFace + 2 * parNippleLength))
                         {
                             axisTipPoint.Set(0, 0, 0);
                         }
                     }
                     else
                     {
-                        if (UtilityFunctions.CompareDoubleGreaterThan(end2PortDiameter[1] + parInsulationThickness, parValveFacetoFace + parNippleLength))
+                        if (UtilityFunctions.CompareDoubleGreaterThan(portFlangeThick[1] + parInsulationThickness, parValveFacetoFace + parNippleLength))
                         {
                             axisTipPoint.Set(0, 0, 0);
                         }
                     }
 
-                    double insulationThick = System.Math.Max(nominalDiameter[1], end1PortDiameter[1]) + 2 * parInsulationThickness;
+                    double insulationThick = System.Math.Max(portFlangeDiam[1], portPipeDiam[1]) + 2 * parInsulationThickness;
 
                     Projection3d portInsulationCylinder = Graphics3D.CreateCylinder(axisBasePoint, axisTipPoint, insulationThick, true);
 

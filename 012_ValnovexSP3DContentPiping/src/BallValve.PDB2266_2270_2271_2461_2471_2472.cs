@@ -27,21 +27,21 @@ namespace Valnovex.SP3D.Content.Piping
                 UtilityFunctions.CheckParameterForZeroValues(this, "ValveFacetoFace");
 
                 //Get port data
+                double[] cptOffset = new double[2];
                 double[] flangeThickness = new double[2];
-                double[] insulationThickness = new double[2];
-                double[] boreDiameter = new double[2];
+                double[] pipeDiameter = new double[2];
                 double[] flangeDiameter = new double[2];
-                double[] flowAngle = new double[2];
+                double[] portDepth = new double[2];
 
                 // The part data basis chooses how EndtoEnd is read. Every branch below tests only
                 // 2270, so any other basis routed here takes the 2471 layout.
                 int pdb = pipeComponent.PartDataBasis;
 
-                // The bore diameter is used for the stub diameters and the body size. The flange
-                // diameter is used only for the port insulation. The port insulation thickness
-                // only decides whether port insulation is drawn at all.
-                UtilityFunctions.GetPipingPortData(1, (Part)pipeComponent, ref boreDiameter[0], ref insulationThickness[0], ref flangeDiameter[0], ref flangeThickness[0], ref flowAngle[0], true);
-                UtilityFunctions.GetPipingPortData(2, (Part)pipeComponent, ref boreDiameter[1], ref insulationThickness[1], ref flangeDiameter[1], ref flangeThickness[1], ref flowAngle[1], true);
+                // The pipe diameter is used for the stub diameters and the body size. The flange
+                // diameter is used only for the port insulation. The flange thickness decides
+                // whether port insulation is drawn at all and how far it runs.
+                UtilityFunctions.GetPipingPortData(1, (Part)pipeComponent, ref pipeDiameter[0], ref flangeThickness[0], ref flangeDiameter[0], ref cptOffset[0], ref portDepth[0], true);
+                UtilityFunctions.GetPipingPortData(2, (Part)pipeComponent, ref pipeDiameter[1], ref flangeThickness[1], ref flangeDiameter[1], ref cptOffset[1], ref portDepth[1], true);
 
                 //L-Valve
                 Valnovex.SP3D.Common.Middle.Position startPoint = new Valnovex.SP3D.Common.Middle.Position();
@@ -66,22 +66,22 @@ namespace Valnovex.SP3D.Content.Piping
                 // The left stub ends at the left body face. Its length is zero when EndtoEnd
                 // equals the face-to-face for 2270, and when EndtoEnd equals half the face-to-face
                 // for 2471.
-                Projection3d outputLeftCone = Graphics3D.CreateCylinder(startPoint, endPoint, boreDiameter[0], true);
+                Projection3d outputLeftCone = Graphics3D.CreateCylinder(startPoint, endPoint, pipeDiameter[0], true);
                 //add to the output collection
                 m_Physical.Outputs.Add("LeftCone", outputLeftCone);
 
                 // The insulation diameter grows by twice the thickness, so each side of the stub
                 // gets one InsulationThickness.
-                Projection3d outputInsLeftCone = Graphics3D.CreateCylinder(startPoint, endPoint, (boreDiameter[0] + (2 * parInsulationThickness)), true);
+                Projection3d outputInsLeftCone = Graphics3D.CreateCylinder(startPoint, endPoint, (pipeDiameter[0] + (2 * parInsulationThickness)), true);
                 //add to the output collection
                 m_Insulation.Outputs.Add("InsLeftCone", outputInsLeftCone);
 
                 //Valve Body
-                startPoint.Set(-0.5 * parValveFacetoFace, -(0.5 * boreDiameter[0] + parOffsetFrmValCen) / 2, -(0.5 * boreDiameter[0] + parOffsetFrmValCen) / 2);
+                startPoint.Set(-0.5 * parValveFacetoFace, -(0.5 * pipeDiameter[0] + parOffsetFrmValCen) / 2, -(0.5 * pipeDiameter[0] + parOffsetFrmValCen) / 2);
                 // The body is a box as long as the face-to-face. Its half height and half depth
-                // are (bore/2 + OffsetFrmValCen)/2. Example: bore 0.1 and offset 0.15 give a half
+                // are (pipe/2 + OffsetFrmValCen)/2. Example: pipe 0.1 and offset 0.15 give a half
                 // side of 0.1, so a box 0.2 wide and 0.2 high.
-                endPoint.Set(0.5 * parValveFacetoFace, (0.5 * boreDiameter[0] + parOffsetFrmValCen) / 2, (0.5 * boreDiameter[0] + parOffsetFrmValCen) / 2);
+                endPoint.Set(0.5 * parValveFacetoFace, (0.5 * pipeDiameter[0] + parOffsetFrmValCen) / 2, (0.5 * pipeDiameter[0] + parOffsetFrmValCen) / 2);
 
                 Projection3d outputBody = Graphics3D.CreateBox(startPoint, endPoint);
                 //add to the output collection
@@ -90,9 +90,9 @@ namespace Valnovex.SP3D.Content.Piping
                 // The insulation box is the body box grown by InsulationThickness on every face.
                 // The second assignment to distFromCenter gives the same value as the first.
                 double distFromCenter = 0.5 * parValveFacetoFace + parInsulationThickness;
-                startPoint.Set(-distFromCenter, -(0.5 * boreDiameter[0] + parOffsetFrmValCen) / 2 - parInsulationThickness, -(0.5 * boreDiameter[0] + parOffsetFrmValCen) / 2 - parInsulationThickness);
+                startPoint.Set(-distFromCenter, -(0.5 * pipeDiameter[0] + parOffsetFrmValCen) / 2 - parInsulationThickness, -(0.5 * pipeDiameter[0] + parOffsetFrmValCen) / 2 - parInsulationThickness);
                 distFromCenter = 0.5 * parValveFacetoFace + parInsulationThickness;
-                endPoint.Set(distFromCenter, (0.5 * boreDiameter[0] + parOffsetFrmValCen) / 2 + parInsulationThickness, (0.5 * boreDiameter[0] + parOffsetFrmValCen) / 2 + parInsulationThickness);
+                endPoint.Set(distFromCenter, (0.5 * pipeDiameter[0] + parOffsetFrmValCen) / 2 + parInsulationThickness, (0.5 * pipeDiameter[0] + parOffsetFrmValCen) / 2 + parInsulationThickness);
 
                 Projection3d outputInsBody = Graphics3D.CreateBox(startPoint, endPoint);
                 //add to the output collection
@@ -106,17 +106,17 @@ namespace Valnovex.SP3D.Content.Piping
                     startPoint.Set(0.5 * parValveFacetoFace, 0, 0);
                     endPoint.Set(0.5 * parEndtoEnd, 0, 0);
 
-                    Projection3d outputRightCone = Graphics3D.CreateCylinder(startPoint, endPoint, boreDiameter[1], true);
+                    Projection3d outputRightCone = Graphics3D.CreateCylinder(startPoint, endPoint, pipeDiameter[1], true);
                     //add to the output collection
                     m_Physical.Outputs.Add("RightCone", outputRightCone);
 
-                    Projection3d outputInsRightCone = Graphics3D.CreateCylinder(startPoint, endPoint, (boreDiameter[1] + (2 * parInsulationThickness)), true);
+                    Projection3d outputInsRightCone = Graphics3D.CreateCylinder(startPoint, endPoint, (pipeDiameter[1] + (2 * parInsulationThickness)), true);
                     //add to the output collection
                     m_Insulation.Outputs.Add("InsRightCone", outputInsRightCone);
                 }
 
                 //Cone1
-                startPoint.Set(0, -(0.5 * boreDiameter[0] + parOffsetFrmValCen) / 2, 0);
+                startPoint.Set(0, -(0.5 * pipeDiameter[0] + parOffsetFrmValCen) / 2, 0);
                 // Cone1 runs down the -Y axis from the body's bottom face to -OffsetFrmValCen. If
                 // the offset is smaller than the half side of the box, the cone points back into
                 // the body.
@@ -125,7 +125,7 @@ namespace Valnovex.SP3D.Content.Piping
                 // The cone base radius is the smaller of the box half side and half the
                 // face-to-face, so the cone is never wider than the box is long. Example: a half
                 // side of 0.1 and a face-to-face of 0.15 give 0.075.
-                double maxiRadius = UtilityFunctions.CompareDoubleLessThan((0.5 * boreDiameter[0] + parOffsetFrmValCen) / 2, 0.5 * parValveFacetoFace) ? (0.5 * boreDiameter[0] + parOffsetFrmValCen) / 2 : 0.5 * parValveFacetoFace;
+                double maxiRadius = UtilityFunctions.CompareDoubleLessThan((0.5 * pipeDiameter[0] + parOffsetFrmValCen) / 2, 0.5 * parValveFacetoFace) ? (0.5 * pipeDiameter[0] + parOffsetFrmValCen) / 2 : 0.5 * parValveFacetoFace;
 
                 // The cone narrows to 80% of its base radius at the tip.
                 Cone3d outputCone1 = Graphics3D.CreateCone(startPoint, endPoint, maxiRadius, 0.8 * maxiRadius, true);
@@ -133,7 +133,7 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Physical.Outputs.Add("Cone1", outputCone1);
 
                 //Insulation of Cone1
-                startPoint.Set(0, -(0.5 * boreDiameter[0] + parOffsetFrmValCen) / 2, 0);
+                startPoint.Set(0, -(0.5 * pipeDiameter[0] + parOffsetFrmValCen) / 2, 0);
                 // The insulation cone reaches InsulationThickness past the stem tip and has each
                 // radius grown by the same amount.
                 endPoint.Set(0, -(parOffsetFrmValCen + parInsulationThickness), 0);
@@ -165,7 +165,7 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Insulation.Outputs.Add("SmallCyl", outputInsSmallCyl);
 
                 //Cone2
-                startPoint.Set(0, (0.5 * boreDiameter[0] + parOffsetFrmValCen) / 2, 0);
+                startPoint.Set(0, (0.5 * pipeDiameter[0] + parOffsetFrmValCen) / 2, 0);
                 // Cone2 mirrors Cone1 on +Y, from the top face of the box up to OffsetFrmValCen.
                 endPoint.Set(0, parOffsetFrmValCen, 0);
 
@@ -174,7 +174,7 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Physical.Outputs.Add("Cone2", outputCone2);
 
                 //Insulation of Cone2
-                startPoint.Set(0, (0.5 * boreDiameter[0] + parOffsetFrmValCen) / 2, 0);
+                startPoint.Set(0, (0.5 * pipeDiameter[0] + parOffsetFrmValCen) / 2, 0);
                 endPoint.Set(0, parOffsetFrmValCen + parInsulationThickness, 0);
 
                 Cone3d outputInsCone2 = Graphics3D.CreateCone(startPoint, endPoint, maxiRadius + parInsulationThickness, 0.8 * maxiRadius + parInsulationThickness, true);
@@ -247,17 +247,17 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // Insulation around port 1
 
-                if (UtilityFunctions.CompareDoubleEqualTo(insulationThickness[0], 0.0) == false)
+                if (UtilityFunctions.CompareDoubleEqualTo(flangeThickness[0], 0.0) == false)
                 {
                     if (pdb == 2270)
                     {
                         startPoint.Set(-(0.5 * parEndtoEnd), 0, 0);
 
-                        endPoint.Set(-(0.5 * parEndtoEnd) + insulationThickness[0] + parInsulationThickness, 0, 0);
+                        endPoint.Set(-(0.5 * parEndtoEnd) + flangeThickness[0] + parInsulationThickness, 0, 0);
 
                         // If the sleeve would be longer than EndtoEnd, it is cut back so it ends
                         // at the valve centre.
-                        if (UtilityFunctions.CompareDoubleGreaterThan(insulationThickness[0] + parInsulationThickness, parEndtoEnd) == true)
+                        if (UtilityFunctions.CompareDoubleGreaterThan(flangeThickness[0] + parInsulationThickness, parEndtoEnd) == true)
                         {
                             endPoint.Set(0, 0, 0);
                         }
@@ -266,20 +266,20 @@ namespace Valnovex.SP3D.Content.Piping
                     {
 
                         startPoint.Set(-(parEndtoEnd - 0.5 * parValveFacetoFace), 0, 0);
-                        endPoint.Set(-(parEndtoEnd - 0.5 * parValveFacetoFace) + insulationThickness[0] + parInsulationThickness, 0, 0);
+                        endPoint.Set(-(parEndtoEnd - 0.5 * parValveFacetoFace) + flangeThickness[0] + parInsulationThickness, 0, 0);
                     }
 
 
                     // The same cut-back is applied again after both branches, so for 2471 it also
                     // uses EndtoEnd as the limit.
-                    if (UtilityFunctions.CompareDoubleGreaterThan(insulationThickness[0] + parInsulationThickness, parEndtoEnd) == true)
+                    if (UtilityFunctions.CompareDoubleGreaterThan(flangeThickness[0] + parInsulationThickness, parEndtoEnd) == true)
                     {
                         endPoint.Set(0, 0, 0);
                     }
 
-                    // The sleeve covers the larger of the flange and the bore, plus the symbol
+                    // The sleeve covers the larger of the flange and the pipe, plus the symbol
                     // insulation on each side.
-                    double tmpInsDiameter = Math.Max(flangeDiameter[0], boreDiameter[0]) + 2 * parInsulationThickness;
+                    double tmpInsDiameter = Math.Max(flangeDiameter[0], pipeDiameter[0]) + 2 * parInsulationThickness;
                     Projection3d insPort1 = Graphics3D.CreateCylinder(startPoint, endPoint, tmpInsDiameter, true);
                     //add to the output collection
                     m_Insulation.Outputs.Add("InsPort1", insPort1);
@@ -287,31 +287,31 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // Insulation around port 2
 
-                if (UtilityFunctions.CompareDoubleEqualTo(insulationThickness[1], 0) == false)
+                if (UtilityFunctions.CompareDoubleEqualTo(flangeThickness[1], 0) == false)
                 {
                     if (pdb == 2270)
                     {
                         startPoint.Set(0.5 * parEndtoEnd, 0, 0);
 
                         // The port 2 sleeve runs inward from the port toward the centre.
-                        endPoint.Set(0.5 * parEndtoEnd - insulationThickness[1] - parInsulationThickness, 0, 0);
+                        endPoint.Set(0.5 * parEndtoEnd - flangeThickness[1] - parInsulationThickness, 0, 0);
                     }
                     else
                     {
                         startPoint.Set(0.5 * parValveFacetoFace, 0, 0);
 
-                        endPoint.Set(0.5 * parValveFacetoFace - insulationThickness[1] - parInsulationThickness, 0, 0);
+                        endPoint.Set(0.5 * parValveFacetoFace - flangeThickness[1] - parInsulationThickness, 0, 0);
                     }
 
-                    if (UtilityFunctions.CompareDoubleGreaterThan(insulationThickness[1] + parInsulationThickness, parEndtoEnd) == true)
+                    if (UtilityFunctions.CompareDoubleGreaterThan(flangeThickness[1] + parInsulationThickness, parEndtoEnd) == true)
                     {
                         endPoint.Set(0, 0, 0);
                     }
 
-                    double tmpInsDiameter = boreDiameter[1] + 2 * parInsulationThickness;
-                    // The bore-only diameter computed above is overwritten here, so the flange
+                    double tmpInsDiameter = pipeDiameter[1] + 2 * parInsulationThickness;
+                    // The pipe-only diameter computed above is overwritten here, so the flange
                     // size is used.
-                    tmpInsDiameter = Math.Max(flangeDiameter[1], boreDiameter[1]) + 2 * parInsulationThickness;
+                    tmpInsDiameter = Math.Max(flangeDiameter[1], pipeDiameter[1]) + 2 * parInsulationThickness;
                     Projection3d insPort2 = Graphics3D.CreateCylinder(startPoint, endPoint, tmpInsDiameter, true);
                     //add to the output collection
                     m_Insulation.Outputs.Add("InsPort2", insPort2);
@@ -365,10 +365,10 @@ namespace Valnovex.SP3D.Content.Piping
                 }
 
                 //Get port data
-                double[] boreDiameter = new double[2];
+                double[] pipeDiameter = new double[2];
+                double[] cptOffset = new double[2];
                 double[] flangeThickness = new double[2];
-                double[] insulationThickness = new double[2];
-                double[] flowAngle = new double[2];
+                double[] portDepth = new double[2];
                 double[] flangeDiameter = new double[2];
 
                 // For 2461 and 2266 the face-to-center value is doubled into the face-to-face
@@ -379,15 +379,15 @@ namespace Valnovex.SP3D.Content.Piping
                     parValveFacetoFace = 2 * parValveFacetcenter;
                 }
 
-                UtilityFunctions.GetPipingPortData(1, (Part)pipeComponent, ref boreDiameter[0], ref insulationThickness[0], ref flangeDiameter[0], ref flangeThickness[0], ref flowAngle[0], true);
+                UtilityFunctions.GetPipingPortData(1, (Part)pipeComponent, ref pipeDiameter[0], ref flangeThickness[0], ref flangeDiameter[0], ref cptOffset[0], ref portDepth[0], true);
 
-                UtilityFunctions.GetPipingPortData(2, (Part)pipeComponent, ref boreDiameter[1], ref insulationThickness[1], ref flangeDiameter[1], ref flangeThickness[1], ref flowAngle[1], true);
+                UtilityFunctions.GetPipingPortData(2, (Part)pipeComponent, ref pipeDiameter[1], ref flangeThickness[1], ref flangeDiameter[1], ref cptOffset[1], ref portDepth[1], true);
 
                 //L-Valve
                 Valnovex.SP3D.Common.Middle.Position startPoint = new Valnovex.SP3D.Common.Middle.Position(-0.5 * parValveFacetoFace - parNippleLength, 0, 0);
                 Valnovex.SP3D.Common.Middle.Position endPoint = new Valnovex.SP3D.Common.Middle.Position(-0.5 * parValveFacetoFace, 0, 0);
 
-                Projection3d outputLeftCone = Graphics3D.CreateCylinder(startPoint, endPoint, boreDiameter[0], true);
+                Projection3d outputLeftCone = Graphics3D.CreateCylinder(startPoint, endPoint, pipeDiameter[0], true);
                 //add to the output collection
                 m_Physical.Outputs.Add("LeftCone", outputLeftCone);
 
@@ -395,7 +395,7 @@ namespace Valnovex.SP3D.Content.Piping
                 startPoint.Set(-0.5 * parValveFacetoFace - parNippleLength, 0, 0);
                 endPoint.Set(-0.5 * parValveFacetoFace, 0, 0);
 
-                Projection3d outputInsLeftCone = Graphics3D.CreateCylinder(startPoint, endPoint, (boreDiameter[0] + (2 * parInsulationThickness)), true);
+                Projection3d outputInsLeftCone = Graphics3D.CreateCylinder(startPoint, endPoint, (pipeDiameter[0] + (2 * parInsulationThickness)), true);
                 //add to the output collection
                 m_Insulation.Outputs.Add("InsLeftCone", outputInsLeftCone);
 
@@ -421,11 +421,11 @@ namespace Valnovex.SP3D.Content.Piping
                     startPoint.Set(0.5 * parValveFacetoFace, 0, 0);
                     endPoint.Set(0.5 * parValveFacetoFace + parNippleLength, 0, 0);
 
-                    Projection3d outputRightCone = Graphics3D.CreateCylinder(startPoint, endPoint, boreDiameter[1], true);
+                    Projection3d outputRightCone = Graphics3D.CreateCylinder(startPoint, endPoint, pipeDiameter[1], true);
                     //add to the output collection
                     m_Physical.Outputs.Add("RightCone", outputRightCone);
 
-                    Projection3d outputInsRightCone = Graphics3D.CreateCylinder(startPoint, endPoint, (boreDiameter[1] + (2 * parInsulationThickness)), true);
+                    Projection3d outputInsRightCone = Graphics3D.CreateCylinder(startPoint, endPoint, (pipeDiameter[1] + (2 * parInsulationThickness)), true);
                     //add to the output collection
                     m_Insulation.Outputs.Add("InsRightCone", outputInsRightCone);
                 }
@@ -434,14 +434,14 @@ namespace Valnovex.SP3D.Content.Piping
                 startPoint.Set(-0.4 * parValveFacetoFace, 0, 0);
                 endPoint.Set(-0.5 * parValveFacetoFace, 0, 0);
 
-                // The transition cone radius is the mean of the stem offset and the bore radius.
-                // Example: an offset of 0.15 and a bore of 0.1 give (0.15 + 0.05)/2 = 0.1.
-                double maxiRadius1 = (parOffsetFrmValCen + boreDiameter[0] / 2) / 2;
-                double maxiRadius2 = (parOffsetFrmValCen + boreDiameter[1] / 2) / 2;
+                // The transition cone radius is the mean of the stem offset and the pipe radius.
+                // Example: an offset of 0.15 and a pipe of 0.1 give (0.15 + 0.05)/2 = 0.1.
+                double maxiRadius1 = (parOffsetFrmValCen + pipeDiameter[0] / 2) / 2;
+                double maxiRadius2 = (parOffsetFrmValCen + pipeDiameter[1] / 2) / 2;
 
-                // Cone1 tapers from the body end at 0.4 times the face-to-face out to the bore
+                // Cone1 tapers from the body end at 0.4 times the face-to-face out to the pipe
                 // radius at the face, at 0.5 times the face-to-face.
-                Cone3d outputCone1 = Graphics3D.CreateCone(startPoint, endPoint, maxiRadius1, boreDiameter[0] / 2, true);
+                Cone3d outputCone1 = Graphics3D.CreateCone(startPoint, endPoint, maxiRadius1, pipeDiameter[0] / 2, true);
                 //add to the output collection
                 m_Physical.Outputs.Add("Cone1", outputCone1);
 
@@ -451,7 +451,7 @@ namespace Valnovex.SP3D.Content.Piping
                 // the start of the insulation on the left nipple.
                 endPoint.Set(-0.5 * parValveFacetoFace - parInsulationThickness, 0, 0);
 
-                Cone3d outputInsCone = Graphics3D.CreateCone(startPoint, endPoint, maxiRadius1 + parInsulationThickness, boreDiameter[0] / 2 + parInsulationThickness, true);
+                Cone3d outputInsCone = Graphics3D.CreateCone(startPoint, endPoint, maxiRadius1 + parInsulationThickness, pipeDiameter[0] / 2 + parInsulationThickness, true);
                 //add to the output collection
                 m_Insulation.Outputs.Add("InsCone1", outputInsCone);
 
@@ -459,7 +459,7 @@ namespace Valnovex.SP3D.Content.Piping
                 startPoint.Set(0.4 * parValveFacetoFace, 0, 0);
                 endPoint.Set(0.5 * parValveFacetoFace, 0, 0);
 
-                Cone3d outputCone2 = Graphics3D.CreateCone(startPoint, endPoint, maxiRadius2, boreDiameter[1] / 2, true);
+                Cone3d outputCone2 = Graphics3D.CreateCone(startPoint, endPoint, maxiRadius2, pipeDiameter[1] / 2, true);
                 //add to the output collection
                 m_Physical.Outputs.Add("Cone2", outputCone2);
 
@@ -467,7 +467,7 @@ namespace Valnovex.SP3D.Content.Piping
                 startPoint.Set(0.4 * parValveFacetoFace, 0, 0);
                 endPoint.Set(0.5 * parValveFacetoFace + parInsulationThickness, 0, 0);
 
-                Cone3d outputInsCone2 = Graphics3D.CreateCone(startPoint, endPoint, maxiRadius2 + parInsulationThickness, boreDiameter[1] / 2 + parInsulationThickness, true);
+                Cone3d outputInsCone2 = Graphics3D.CreateCone(startPoint, endPoint, maxiRadius2 + parInsulationThickness, pipeDiameter[1] / 2 + parInsulationThickness, true);
                 //add to the output collection
                 m_Insulation.Outputs.Add("InsCone2", outputInsCone2);
 
@@ -505,28 +505,28 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // Insulation around port 1
 
-                if (UtilityFunctions.CompareDoubleEqualTo(insulationThickness[0], 0) == false)
+                if (UtilityFunctions.CompareDoubleEqualTo(flangeThickness[0], 0) == false)
                 {
                     startPoint.Set(-(0.5 * parValveFacetoFace + parNippleLength), 0, 0);
-                    endPoint.Set(-(0.5 * parValveFacetoFace + parNippleLength) + insulationThickness[0] + parInsulationThickness, 0, 0);
+                    endPoint.Set(-(0.5 * parValveFacetoFace + parNippleLength) + flangeThickness[0] + parInsulationThickness, 0, 0);
 
                     // The cut-back limit is the total port span: the face-to-face plus two nipples
                     // when both nipples exist, and plus one nipple otherwise.
                     if (pdb == 2271 || pdb == 2461)
                     {
-                        if (UtilityFunctions.CompareDoubleGreaterThan(insulationThickness[0] + parInsulationThickness, parValveFacetoFace + 2 * parNippleLength) == true)
+                        if (UtilityFunctions.CompareDoubleGreaterThan(flangeThickness[0] + parInsulationThickness, parValveFacetoFace + 2 * parNippleLength) == true)
                         {
                             endPoint.Set(0, 0, 0);
                         }
                     }
                     else
                     {
-                        if (UtilityFunctions.CompareDoubleGreaterThan(insulationThickness[0] + parInsulationThickness, parValveFacetoFace + parNippleLength) == true)
+                        if (UtilityFunctions.CompareDoubleGreaterThan(flangeThickness[0] + parInsulationThickness, parValveFacetoFace + parNippleLength) == true)
                         {
                             endPoint.Set(0, 0, 0);
                         }
                     }
-                    double tmpInsDiameter = Math.Max(flangeDiameter[0], boreDiameter[0]) + 2 * parInsulationThickness;
+                    double tmpInsDiameter = Math.Max(flangeDiameter[0], pipeDiameter[0]) + 2 * parInsulationThickness;
                     Projection3d insPort1 = Graphics3D.CreateCylinder(startPoint, endPoint, tmpInsDiameter, true);
                     //add to the output collection
                     m_Insulation.Outputs.Add("InsPort1", insPort1);
@@ -534,36 +534,36 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // Insulation around port 2
 
-                if (UtilityFunctions.CompareDoubleEqualTo(insulationThickness[1], 0) == false)
+                if (UtilityFunctions.CompareDoubleEqualTo(flangeThickness[1], 0) == false)
                 {
                     // Port 2 insulation starts at the end of the nipple when there is a right
                     // nipple, and at the body face otherwise. It then runs inward.
                     if (pdb == 2271 || pdb == 2461)
                     {
                         startPoint.Set(0.5 * parValveFacetoFace + parNippleLength, 0, 0);
-                        endPoint.Set(0.5 * parValveFacetoFace + parNippleLength - insulationThickness[1] - parInsulationThickness, 0, 0);
+                        endPoint.Set(0.5 * parValveFacetoFace + parNippleLength - flangeThickness[1] - parInsulationThickness, 0, 0);
                     }
                     else
                     {
                         startPoint.Set(0.5 * parValveFacetoFace, 0, 0);
-                        endPoint.Set(0.5 * parValveFacetoFace - insulationThickness[1] - parInsulationThickness, 0, 0);
+                        endPoint.Set(0.5 * parValveFacetoFace - flangeThickness[1] - parInsulationThickness, 0, 0);
                     }
                     if (pdb == 2271 || pdb == 2461)
                     {
-                        if (UtilityFunctions.CompareDoubleGreaterThan(insulationThickness[1] + parInsulationThickness, parValveFacetoFace + 2 * parNippleLength) == true)
+                        if (UtilityFunctions.CompareDoubleGreaterThan(flangeThickness[1] + parInsulationThickness, parValveFacetoFace + 2 * parNippleLength) == true)
                         {
                             endPoint.Set(0, 0, 0);
                         }
                     }
                     else
                     {
-                        if (UtilityFunctions.CompareDoubleGreaterThan(insulationThickness[1] + parInsulationThickness, parValveFacetoFace + parNippleLength) == true)
+                        if (UtilityFunctions.CompareDoubleGreaterThan(flangeThickness[1] + parInsulationThickness, parValveFacetoFace + parNippleLength) == true)
                         {
                             endPoint.Set(0, 0, 0);
                         }
                     }
 
-                    double tmpInsDiameter = Math.Max(flangeDiameter[1], boreDiameter[1]) + 2 * parInsulationThickness;
+                    double tmpInsDiameter = Math.Max(flangeDiameter[1], pipeDiameter[1]) + 2 * parInsulationThickness;
                     Projection3d insPort2 = Graphics3D.CreateCylinder(startPoint, endPoint, tmpInsDiameter, true);
                     //add to the output collection
                     m_Insulation.Outputs.Add("InsPort2", insPort2);

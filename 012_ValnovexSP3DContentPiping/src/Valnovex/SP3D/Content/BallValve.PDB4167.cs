@@ -31,16 +31,16 @@ namespace Valnovex.SP3D.Content.Piping
                 f2 = parFacetoFace - parFace1toCenter;
                 // Port numbers are 1-based while the array slots are 0-based, so port n lands in
                 // slot n-1. Only slots 0 to 3 are filled.
-                double[] parPortOffset = new double[5];
-                double[] parPortDepth = new double[5];
-                double[] parPortDiameter = new double[5];
-                double[] parPortSCLength = new double[5]; 
-                double[] parPortCptOffset = new double[5];
+                double[] portPipeDiam = new double[5];
+                double[] portFlangeThick = new double[5];
+                double[] portFlangeDiam = new double[5];
+                double[] portCptOffset = new double[5]; 
+                double[] portDepth = new double[5];
 
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref parPortOffset[0], ref parPortDepth[0], ref parPortDiameter[0], ref parPortSCLength[0], ref parPortCptOffset[0], true);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref parPortOffset[1], ref parPortDepth[1], ref parPortDiameter[1], ref parPortSCLength[1], ref parPortCptOffset[1], true);
-                UtilityFunctions.GetPipingPortData(3, pipeComponent, ref parPortOffset[2], ref parPortDepth[2], ref parPortDiameter[2], ref parPortSCLength[2], ref parPortCptOffset[2], true);
-                UtilityFunctions.GetPipingPortData(4, pipeComponent, ref parPortOffset[3], ref parPortDepth[3], ref parPortDiameter[3], ref parPortSCLength[3], ref parPortCptOffset[3], true);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref portPipeDiam[0], ref portFlangeThick[0], ref portFlangeDiam[0], ref portCptOffset[0], ref portDepth[0], true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref portPipeDiam[1], ref portFlangeThick[1], ref portFlangeDiam[1], ref portCptOffset[1], ref portDepth[1], true);
+                UtilityFunctions.GetPipingPortData(3, pipeComponent, ref portPipeDiam[2], ref portFlangeThick[2], ref portFlangeDiam[2], ref portCptOffset[2], ref portDepth[2], true);
+                UtilityFunctions.GetPipingPortData(4, pipeComponent, ref portPipeDiam[3], ref portFlangeThick[3], ref portFlangeDiam[3], ref portCptOffset[3], ref portDepth[3], true);
                 
                 Position pos1 = new Position(), pos2 = new Position();
                 Vector vec = new Vector();
@@ -49,24 +49,24 @@ namespace Valnovex.SP3D.Content.Piping
                 pos1.Set(0.25 * f2, 0, 0);
                 pos2.Set(0.35 * f2, 0, 0);
                 // The left cone and the ball body are short cylinders placed at fixed fractions of
-                // f2, all sized from port 1's diameter.
-                Projection3d cylLeftCone = Graphics3D.CreateCylinder(pos1, pos2, 0.9 * parPortDiameter[0], true);
+                // f2, all sized from port 1's flange diameter.
+                Projection3d cylLeftCone = Graphics3D.CreateCylinder(pos1, pos2, 0.9 * portFlangeDiam[0], true);
                 m_Physical.Outputs.Add("LeftCone", cylLeftCone);
                 pos1.Set(0.375 * f2, 0, 0);
                 pos2.Set(0.475 * f2, 0, 0);
-                Projection3d cylValveBody = Graphics3D.CreateCylinder(pos1, pos2, 0.9 * parPortDiameter[0], true);
+                Projection3d cylValveBody = Graphics3D.CreateCylinder(pos1, pos2, 0.9 * portFlangeDiam[0], true);
                 m_Physical.Outputs.Add("ValveBody", cylValveBody);
                 
                 // This profile is closed by repeating its first point, and it lies in the xy plane
-                // with y >= 0, so revolving it about x gives a solid body out to port 2's depth.
+                // with y >= 0, so revolving it about x gives a solid body out to port 2's flange.
                 Collection<Position> polygon = new Collection<Position>();
                 polygon.Add(new Position(0.475 * f2, 0, 0));
-                polygon.Add(new Position(0.475 * f2, 0.95 * parPortDiameter[0] / 4, 0)); 
-                polygon.Add(new Position(0.85 * (f2 - parPortDepth[1]), 0.95 * parPortDiameter[0] / 4, 0));  
-                polygon.Add(new Position(0.875 * (f2 - parPortDepth[1]), 0.9 * parPortDiameter[0] / 4, 0));
-                polygon.Add(new Position(0.975 * (f2 - parPortDepth[1]), 0.9 * parPortDiameter[0] / 4, 0));
-                polygon.Add(new Position(f2 - parPortDepth[1], 0.95 * parPortDiameter[0] / 4, 0));
-                polygon.Add(new Position(f2 - parPortDepth[1], 0, 0));
+                polygon.Add(new Position(0.475 * f2, 0.95 * portFlangeDiam[0] / 4, 0)); 
+                polygon.Add(new Position(0.85 * (f2 - portFlangeThick[1]), 0.95 * portFlangeDiam[0] / 4, 0));  
+                polygon.Add(new Position(0.875 * (f2 - portFlangeThick[1]), 0.9 * portFlangeDiam[0] / 4, 0));
+                polygon.Add(new Position(0.975 * (f2 - portFlangeThick[1]), 0.9 * portFlangeDiam[0] / 4, 0));
+                polygon.Add(new Position(f2 - portFlangeThick[1], 0.95 * portFlangeDiam[0] / 4, 0));
+                polygon.Add(new Position(f2 - portFlangeThick[1], 0, 0));
                 polygon.Add(new Position(0.475 * f2, 0, 0));
                 LineString3d string1 = Graphics3D.CreateLineString(polygon);
                 // A full 2π revolution about the x axis through the origin.
@@ -75,39 +75,39 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // Body stem
                 polygon.Clear();
-                // The stem profile is revolved about the y axis instead, so the stem stands up
-                // from the body. Its x extent scales with the bore length f1 minus port 1's depth.
-                polygon.Add(new Position(0, parPortDiameter[0] / 4, 0));
-                polygon.Add(new Position(-0.5 * (f1 - parPortDepth[0]), parPortDiameter[0] / 4, 0));
-                polygon.Add(new Position(-0.5 * (f1 - parPortDepth[0]), 0.935 * parPortDiameter[0] / 2, 0));
-                polygon.Add(new Position(-0.7 * (f1 - parPortDepth[0]), 0.935 * parPortDiameter[0] / 2, 0));
-                polygon.Add(new Position(-0.7 * (f1 - parPortDepth[0]), 1.1 * parPortDiameter[0] / 2, 0));
-                polygon.Add(new Position(-0.6 * (f1 - parPortDepth[0]), 1.1 * parPortDiameter[0] / 2, 0));
-                polygon.Add(new Position(-0.6 * (f1 - parPortDepth[0]), 1.2 * parPortDiameter[0] / 2, 0));
-                polygon.Add(new Position(0, 1.2 * parPortDiameter[0] / 2, 0));
-                polygon.Add(new Position(0, parPortDiameter[0] / 4, 0));
+                // The stem profile is revolved about the y axis instead, so the stem stands up from the
+                // body. Its x extent scales with the bore length f1 minus port 1's flange thickness.
+                polygon.Add(new Position(0, portFlangeDiam[0] / 4, 0));
+                polygon.Add(new Position(-0.5 * (f1 - portFlangeThick[0]), portFlangeDiam[0] / 4, 0));
+                polygon.Add(new Position(-0.5 * (f1 - portFlangeThick[0]), 0.935 * portFlangeDiam[0] / 2, 0));
+                polygon.Add(new Position(-0.7 * (f1 - portFlangeThick[0]), 0.935 * portFlangeDiam[0] / 2, 0));
+                polygon.Add(new Position(-0.7 * (f1 - portFlangeThick[0]), 1.1 * portFlangeDiam[0] / 2, 0));
+                polygon.Add(new Position(-0.6 * (f1 - portFlangeThick[0]), 1.1 * portFlangeDiam[0] / 2, 0));
+                polygon.Add(new Position(-0.6 * (f1 - portFlangeThick[0]), 1.2 * portFlangeDiam[0] / 2, 0));
+                polygon.Add(new Position(0, 1.2 * portFlangeDiam[0] / 2, 0));
+                polygon.Add(new Position(0, portFlangeDiam[0] / 4, 0));
                 LineString3d string2 = Graphics3D.CreateLineString(polygon);
                 Revolution3d revVavleBodyStem = Graphics3D.CreateRevolution(string2, new Vector(0, 1, 0), new Position(0, 0, 0), 2 * Math.PI, true);
                 m_Physical.Outputs.Add("VavleBodyStem", revVavleBodyStem);
 
                 // Stem extension
                 polygon.Clear();
-                polygon.Add(new Position(-0.7 * (f1 - parPortDepth[0]), 1.1 * parPortDiameter[0] / 2, 0));
-                polygon.Add(new Position(-0.7 * (f1 - parPortDepth[0]), 1.25 * parPortDiameter[0] / 2, 0));
-                polygon.Add(new Position(-0.6 * (f1 - parPortDepth[0]), 1.25 * parPortDiameter[0] / 2, 0));
+                polygon.Add(new Position(-0.7 * (f1 - portFlangeThick[0]), 1.1 * portFlangeDiam[0] / 2, 0));
+                polygon.Add(new Position(-0.7 * (f1 - portFlangeThick[0]), 1.25 * portFlangeDiam[0] / 2, 0));
+                polygon.Add(new Position(-0.6 * (f1 - portFlangeThick[0]), 1.25 * portFlangeDiam[0] / 2, 0));
                 // These points reach up to the operator support height, so the extension follows
                 // OffsetFrmValCen rather than the port size.
-                polygon.Add(new Position(-0.6 * (f1 - parPortDepth[0]), 0.95 * parOffsetFrmValCen, 0));
-                polygon.Add(new Position(-0.6 * (f1 - parPortDepth[0]), 0.95 * parOffsetFrmValCen, 0));
-                polygon.Add(new Position(-0.7 * (f1 - parPortDepth[0]), 0.95 * parOffsetFrmValCen, 0));
-                polygon.Add(new Position(-0.7 * (f1 - parPortDepth[0]), 1.05 * parOffsetFrmValCen, 0));
-                polygon.Add(new Position(-0.25 * (f1 - parPortDepth[0]), 1.05 * parOffsetFrmValCen, 0));
-                polygon.Add(new Position(-0.25 * (f1 - parPortDepth[0]), parOffsetFrmValCen, 0));
-                polygon.Add(new Position(-0.5 * (f1 - parPortDepth[0]), parOffsetFrmValCen, 0));
-                polygon.Add(new Position(-0.5 * (f1 - parPortDepth[0]), 1.2 * parPortDiameter[0] / 2, 0));
-                polygon.Add(new Position(-0.6 * (f1 - parPortDepth[0]), 1.2 * parPortDiameter[0] / 2, 0));
-                polygon.Add(new Position(-0.6 * (f1 - parPortDepth[0]), 1.1 * parPortDiameter[0] / 2, 0));
-                polygon.Add(new Position(-0.7 * (f1 - parPortDepth[0]), 1.1 * parPortDiameter[0] / 2, 0));
+                polygon.Add(new Position(-0.6 * (f1 - portFlangeThick[0]), 0.95 * parOffsetFrmValCen, 0));
+                polygon.Add(new Position(-0.6 * (f1 - portFlangeThick[0]), 0.95 * parOffsetFrmValCen, 0));
+                polygon.Add(new Position(-0.7 * (f1 - portFlangeThick[0]), 0.95 * parOffsetFrmValCen, 0));
+                polygon.Add(new Position(-0.7 * (f1 - portFlangeThick[0]), 1.05 * parOffsetFrmValCen, 0));
+                polygon.Add(new Position(-0.25 * (f1 - portFlangeThick[0]), 1.05 * parOffsetFrmValCen, 0));
+                polygon.Add(new Position(-0.25 * (f1 - portFlangeThick[0]), parOffsetFrmValCen, 0));
+                polygon.Add(new Position(-0.5 * (f1 - portFlangeThick[0]), parOffsetFrmValCen, 0));
+                polygon.Add(new Position(-0.5 * (f1 - portFlangeThick[0]), 1.2 * portFlangeDiam[0] / 2, 0));
+                polygon.Add(new Position(-0.6 * (f1 - portFlangeThick[0]), 1.2 * portFlangeDiam[0] / 2, 0));
+                polygon.Add(new Position(-0.6 * (f1 - portFlangeThick[0]), 1.1 * portFlangeDiam[0] / 2, 0));
+                polygon.Add(new Position(-0.7 * (f1 - portFlangeThick[0]), 1.1 * portFlangeDiam[0] / 2, 0));
                 LineString3d string3 = Graphics3D.CreateLineString(polygon);
                 // The profile is extruded 0.15 * f1 along +z to give it thickness.
                 Projection3d projStem1 = Graphics3D.CreateProjection(string3, new Vector(0, 0, 1), 0.15 * f1, true);
@@ -122,27 +122,27 @@ namespace Valnovex.SP3D.Content.Piping
                 projStem2.Transform(matrix);
                 m_Physical.Outputs.Add("StemExtension2", projStem2);
 
-                pos1.Set(0, 1.2 * parPortDiameter[0] / 2, 0);
-                pos2.Set(0, 1.3 * parPortDiameter[0] / 2, 0);
+                pos1.Set(0, 1.2 * portFlangeDiam[0] / 2, 0);
+                pos2.Set(0, 1.3 * portFlangeDiam[0] / 2, 0);
                 // Stem collars are cylinders along y. The upper one runs up to OffsetFrmValCen,
                 // which meets the operator's support point.
-                Projection3d cylStem1 = Graphics3D.CreateCylinder(pos1, pos2, 0.9 * (f1 - parPortDepth[0]), true);
+                Projection3d cylStem1 = Graphics3D.CreateCylinder(pos1, pos2, 0.9 * (f1 - portFlangeThick[0]), true);
                 m_Physical.Outputs.Add("StemExtension3", cylStem1);
-                pos1.Set(0, 1.2 * parPortDiameter[0] / 2, 0);
+                pos1.Set(0, 1.2 * portFlangeDiam[0] / 2, 0);
                 pos2.Set(0, parOffsetFrmValCen, 0);
-                Projection3d cylStem2 = Graphics3D.CreateCylinder(pos1, pos2, 0.8 * (f1 - parPortDepth[0]), true);
+                Projection3d cylStem2 = Graphics3D.CreateCylinder(pos1, pos2, 0.8 * (f1 - portFlangeThick[0]), true);
                 m_Physical.Outputs.Add("StemExtension4", cylStem2);
 
                 // Partial Jacket
                 polygon.Clear();
                 // hh is the flat length of the jacket shoulder, 45% of port 1's bore length.
-                double hh = 0.45 * (f1 - parPortDepth[0]);
-                polygon.Add(new Position(parPortDepth[0] - f1, 0, 0));
-                polygon.Add(new Position(parPortDepth[0] - f1, 1.2 * parPortDiameter[0] / 4, 0));
-                polygon.Add(new Position(parPortDepth[0] - f1 + hh, 1.2 * parPortDiameter[0] / 4, 0));
-                polygon.Add(new Position(0.25 * f2, 0.9 * parPortDiameter[0] / 2, 0));
+                double hh = 0.45 * (f1 - portFlangeThick[0]);
+                polygon.Add(new Position(portFlangeThick[0] - f1, 0, 0));
+                polygon.Add(new Position(portFlangeThick[0] - f1, 1.2 * portFlangeDiam[0] / 4, 0));
+                polygon.Add(new Position(portFlangeThick[0] - f1 + hh, 1.2 * portFlangeDiam[0] / 4, 0));
+                polygon.Add(new Position(0.25 * f2, 0.9 * portFlangeDiam[0] / 2, 0));
                 polygon.Add(new Position(0.25 * f2, 0, 0));
-                polygon.Add(new Position(parPortDepth[0] - f1, 0, 0));
+                polygon.Add(new Position(portFlangeThick[0] - f1, 0, 0));
                 LineString3d rectanglePartialJacket = Graphics3D.CreateLineString(polygon);
                 // The axis passes 0.00001 below the origin, so profile edges lying on y = 0 sit
                 // just off the revolution axis rather than exactly on it.
@@ -191,89 +191,89 @@ namespace Valnovex.SP3D.Content.Piping
                 pos2.Set(0.475 * f2, 0, 0);
                 // The insulation diameter grows by twice the thickness, one layer on each side.
                 // For example, a 0.09 body with 0.025 insulation gives 0.14.
-                Projection3d insBody = Graphics3D.CreateCylinder(pos1, pos2, 0.9 * parPortDiameter[0] + 2 * parInsulationThickness, true);
+                Projection3d insBody = Graphics3D.CreateCylinder(pos1, pos2, 0.9 * portFlangeDiam[0] + 2 * parInsulationThickness, true);
                 m_Insulation.Outputs.Add("BallInsulation", insBody);
 
                 // Insulation around right body
                 polygon.Clear();
                 polygon.Add(new Position(0.475 * f2, 0, 0));
-                polygon.Add(new Position(0.475 * f2, 0.95 * parPortDiameter[0] / 4 + parInsulationThickness, 0));
-                polygon.Add(new Position(0.85 * (f2 - parPortDepth[1]), 0.95 * parPortDiameter[0] / 4 + parInsulationThickness, 0));
-                polygon.Add(new Position(0.875 * (f2 - parPortDepth[1]), 0.9 * parPortDiameter[0] / 4 + parInsulationThickness, 0));
-                polygon.Add(new Position(0.975 * (f2 - parPortDepth[1]), 0.9 * parPortDiameter[0] / 4 + parInsulationThickness, 0));
-                polygon.Add(new Position(f2 - parPortDepth[1], 0.95 * parPortDiameter[0] / 4 + parInsulationThickness, 0));
+                polygon.Add(new Position(0.475 * f2, 0.95 * portFlangeDiam[0] / 4 + parInsulationThickness, 0));
+                polygon.Add(new Position(0.85 * (f2 - portFlangeThick[1]), 0.95 * portFlangeDiam[0] / 4 + parInsulationThickness, 0));
+                polygon.Add(new Position(0.875 * (f2 - portFlangeThick[1]), 0.9 * portFlangeDiam[0] / 4 + parInsulationThickness, 0));
+                polygon.Add(new Position(0.975 * (f2 - portFlangeThick[1]), 0.9 * portFlangeDiam[0] / 4 + parInsulationThickness, 0));
+                polygon.Add(new Position(f2 - portFlangeThick[1], 0.95 * portFlangeDiam[0] / 4 + parInsulationThickness, 0));
                 // The inner edge is raised to the insulation thickness instead of 0, so the shell
                 // starts off the axis.
-                polygon.Add(new Position(f2 - parPortDepth[1], parInsulationThickness, 0));
+                polygon.Add(new Position(f2 - portFlangeThick[1], parInsulationThickness, 0));
                 polygon.Add(new Position(0.475 * f2, parInsulationThickness, 0));
                 LineString3d insRightBody = Graphics3D.CreateLineString(polygon);
                 Revolution3d revInsRightBody = Graphics3D.CreateRevolution(insRightBody, new Vector(1, 0, 0), new Position(0, -0.00001, 0), 2 * Math.PI, true);
                 m_Insulation.Outputs.Add("InsLongFlange", revInsRightBody);
 
                 // Insulation around stem extension
-                pos1.Set(-0.7 * (f1 - parPortDepth[0]) - parInsulationThickness, 1.05 * parOffsetFrmValCen, -0.001 - parInsulationThickness);
-                pos2.Set(0.7 * (f1 - parPortDepth[0]) + parInsulationThickness, 0.935 * parPortDiameter[0] / 2, 0.001 + parInsulationThickness);
+                pos1.Set(-0.7 * (f1 - portFlangeThick[0]) - parInsulationThickness, 1.05 * parOffsetFrmValCen, -0.001 - parInsulationThickness);
+                pos2.Set(0.7 * (f1 - portFlangeThick[0]) + parInsulationThickness, 0.935 * portFlangeDiam[0] / 2, 0.001 + parInsulationThickness);
                 Projection3d insStemBox = Graphics3D.CreateBox(pos1, pos2);
                 m_Insulation.Outputs.Add("InsStemExtension", insStemBox);
 
                 // Insulation around partial Jacket
                 polygon.Clear();
-                polygon.Add(new Position(parPortDepth[0] - f1, parInsulationThickness, 0));
-                polygon.Add(new Position(parPortDepth[0] - f1, 1.2 * parPortDiameter[0] / 4 + parInsulationThickness, 0));
-                polygon.Add(new Position(parPortDepth[0] - f1 + hh, 1.2 * parPortDiameter[0] / 4 + parInsulationThickness, 0));
-                polygon.Add(new Position(0.25 * f2, 0.9 * parPortDiameter[0] / 2 + parInsulationThickness, 0));
+                polygon.Add(new Position(portFlangeThick[0] - f1, parInsulationThickness, 0));
+                polygon.Add(new Position(portFlangeThick[0] - f1, 1.2 * portFlangeDiam[0] / 4 + parInsulationThickness, 0));
+                polygon.Add(new Position(portFlangeThick[0] - f1 + hh, 1.2 * portFlangeDiam[0] / 4 + parInsulationThickness, 0));
+                polygon.Add(new Position(0.25 * f2, 0.9 * portFlangeDiam[0] / 2 + parInsulationThickness, 0));
                 polygon.Add(new Position(0.25 * f2, parInsulationThickness, 0));
-                polygon.Add(new Position(parPortDepth[0] - f1, parInsulationThickness, 0));
+                polygon.Add(new Position(portFlangeThick[0] - f1, parInsulationThickness, 0));
                 LineString3d insRectanglePartialJacket = Graphics3D.CreateLineString(polygon);
                 Revolution3d insRevPartialJacket = Graphics3D.CreateRevolution(insRectanglePartialJacket, new Vector(1, 0, 0), new Position(0, -0.00001, 0), 2 * Math.PI, true);
                 m_Insulation.Outputs.Add("InsPartialJacket", insRevPartialJacket);
 
                 // Insulation around ports
-                double maxPortDiameter1 = Math.Max(parPortDiameter[0], parPortOffset[0]) + 2 * parInsulationThickness;
-                double maxPortDiameter2 = Math.Max(parPortDiameter[1], parPortOffset[1]) + 2 * parInsulationThickness;
+                double maxPortDiameter1 = Math.Max(portFlangeDiam[0], portPipeDiam[0]) + 2 * parInsulationThickness;
+                double maxPortDiameter2 = Math.Max(portFlangeDiam[1], portPipeDiam[1]) + 2 * parInsulationThickness;
 
-                // Port insulation is drawn only when the depth exceeds 0.000001. Zero-depth ports
-                // get none.
-                if (UtilityFunctions.CompareDoubleGreaterThan(parPortDepth[0], 0.000001))
+                // Port insulation is drawn only when the flange thickness exceeds 0.000001. Ports
+                // without a flange thickness get none.
+                if (UtilityFunctions.CompareDoubleGreaterThan(portFlangeThick[0], 0.000001))
                 {
                     pos1.Set(-f1, 0, 0);
-                    pos2.Set(-(f1 - parPortDepth[0] - parInsulationThickness), 0, 0);
-                    // When depth plus insulation exceeds the face-to-face, the cylinder is clamped
-                    // at the opposite face. For example, a 0.28 depth with 0.03 insulation against
-                    // a 0.3 valve would otherwise overshoot.
-                    if (UtilityFunctions.CompareDoubleGreaterThan((parPortDepth[0] + parInsulationThickness), parFacetoFace))
+                    pos2.Set(-(f1 - portFlangeThick[0] - parInsulationThickness), 0, 0);
+                    // When flange thickness plus insulation exceeds the face-to-face, the cylinder
+                    // is clamped at the opposite face. For example, a 0.28 flange thickness with
+                    // 0.03 insulation against a 0.3 valve would otherwise overshoot.
+                    if (UtilityFunctions.CompareDoubleGreaterThan((portFlangeThick[0] + parInsulationThickness), parFacetoFace))
                     {
                         pos2.Set(f2, 0, 0);
                     }
                     Projection3d insPort1 = Graphics3D.CreateCylinder(pos1, pos2, maxPortDiameter1, true);
                     m_Insulation.Outputs.Add("InsPort1", insPort1);
                 }
-                if (UtilityFunctions.CompareDoubleGreaterThan(parPortDepth[1], 0.000001))
+                if (UtilityFunctions.CompareDoubleGreaterThan(portFlangeThick[1], 0.000001))
                 {
                     pos1.Set(f2, 0, 0);
-                    pos2.Set(f2 - parPortDepth[1] - parInsulationThickness, 0, 0);
-                    if (UtilityFunctions.CompareDoubleGreaterThan((parPortDepth[1] + parInsulationThickness), parFacetoFace))
+                    pos2.Set(f2 - portFlangeThick[1] - parInsulationThickness, 0, 0);
+                    if (UtilityFunctions.CompareDoubleGreaterThan((portFlangeThick[1] + parInsulationThickness), parFacetoFace))
                     {
                         pos2.Set(-f1, 0, 0);
                     }
                     Projection3d insPort2 = Graphics3D.CreateCylinder(pos1, pos2, maxPortDiameter2, true);
                     m_Insulation.Outputs.Add("InsPort2", insPort2);
                 }
-                // Side-port insulation is skipped when that port's diameter is zero.
-                if (!UtilityFunctions.CompareDoubleEqualTo(parPortDiameter[2], 0))
+                // Side-port insulation is skipped when that port's flange diameter is zero.
+                if (!UtilityFunctions.CompareDoubleEqualTo(portFlangeDiam[2], 0))
                 {
                     pos1.Set(f1 - parInletOutletXOffset, 0, parInletOutletYOffset);
-                    // This runs from the port face back toward the run by the port depth plus the
-                    // thickness.
-                    pos2.Set(f1 - parInletOutletXOffset, 0, parInletOutletYOffset - parPortDepth[2] - parInsulationThickness);
-                    Projection3d insPort3 = Graphics3D.CreateCylinder(pos1, pos2, parPortDiameter[2] + 2 * parInsulationThickness, true);
+                    // This runs from the port face back toward the run by the flange thickness plus
+                    // the insulation thickness.
+                    pos2.Set(f1 - parInletOutletXOffset, 0, parInletOutletYOffset - portFlangeThick[2] - parInsulationThickness);
+                    Projection3d insPort3 = Graphics3D.CreateCylinder(pos1, pos2, portFlangeDiam[2] + 2 * parInsulationThickness, true);
                     m_Insulation.Outputs.Add("InsPort3", insPort3);
                 }
-                if (!UtilityFunctions.CompareDoubleEqualTo(parPortDiameter[3], 0))
+                if (!UtilityFunctions.CompareDoubleEqualTo(portFlangeDiam[3], 0))
                 {
                     pos1.Set(f1 - parInletOutletXOffset, 0, -parInletOutletYOffset);
-                    pos2.Set(f1 - parInletOutletXOffset, 0, -parInletOutletYOffset + parPortDepth[3] + parInsulationThickness);
-                    Projection3d insPort4 = Graphics3D.CreateCylinder(pos1, pos2, parPortDiameter[3] + 2 * parInsulationThickness, true);
+                    pos2.Set(f1 - parInletOutletXOffset, 0, -parInletOutletYOffset + portFlangeThick[3] + parInsulationThickness);
+                    Projection3d insPort4 = Graphics3D.CreateCylinder(pos1, pos2, portFlangeDiam[3] + 2 * parInsulationThickness, true);
                     m_Insulation.Outputs.Add("InsPort4", insPort4);
                 }
  
