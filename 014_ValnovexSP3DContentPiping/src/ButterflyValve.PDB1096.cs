@@ -16,13 +16,13 @@ namespace Valnovex.SP3D.Content.Piping
         private void RunPDB1096(Valnovex.SP3D.ReferenceData.Middle.PipeComponent pipeComponent, SP3DConnection connection)
         {
             double port1Diameter = 0;
-            double port1Thickness = 0;
+            double port1FlangeThickness = 0;
             double port2Diameter = 0;
-            double port2Thickness = 0;
-            double port1InsulationThickness = 0;
-            double port2InsulationThickness = 0;
+            double port2FlangeThickness = 0;
+            double port1FlangeDiameter = 0;
+            double port2FlangeDiameter = 0;
             double uniQuaDistValvCen = 0;
-            double valveRadius;
+            double depth;
             double insulationShopLength;
             double distFrValveCenLine;
             double d4;
@@ -50,10 +50,10 @@ namespace Valnovex.SP3D.Content.Piping
                 // FacetoFace is the only parameter checked here; every length below scales from
                 // it.
                 UtilityFunctions.CheckParameterForZeroValues(ps, checkedList);
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, out port1Diameter, out port1Thickness, out port1InsulationThickness, out uniQuaDistValvCen, out valveRadius, true);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, out port1Diameter, out port1FlangeThickness, out port1FlangeDiameter, out uniQuaDistValvCen, out depth, true);
                 // The last two out values from port 2 overwrite those from port 1, and the next
                 // line replaces the offset anyway.
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, out port2Diameter, out port2Thickness, out port2InsulationThickness, out uniQuaDistValvCen, out valveRadius, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, out port2Diameter, out port2FlangeThickness, out port2FlangeDiameter, out uniQuaDistValvCen, out depth, true);
                 uniQuaDistValvCen = parOffsetFrmValCen;
                 // A zero face-to-center means a symmetric body, e.g. parFacetoFace 0.2 gives 0.1
                 // on each side.
@@ -63,11 +63,11 @@ namespace Valnovex.SP3D.Content.Piping
                 }
                 distFrValveCenLine = parFacetoCenter;
                 insulationShopLength = parFacetoFace - parFacetoCenter;
-                // With no port insulation thickness given, the insulation and the disc tips are
+                // With no port 1 flange diameter given, the insulation and the disc tips are
                 // sized from 1.1 times the port diameter.
-                if (UtilityFunctions.CompareDoubleEqualTo(port1InsulationThickness, 0))
+                if (UtilityFunctions.CompareDoubleEqualTo(port1FlangeDiameter, 0))
                 {
-                    port1InsulationThickness = 1.1 * port1Diameter;
+                    port1FlangeDiameter = 1.1 * port1Diameter;
                 }
                 // d4 is the top block length; parFacetoCenter 0.1 and parFacetoFace 0.2 give 1.6 *
                 // 0.1 = 0.16.
@@ -76,7 +76,7 @@ namespace Valnovex.SP3D.Content.Piping
                 origin = new Position(-distFrValveCenLine, 0, 0);
                 end = new Position(insulationShopLength, 0, 0);
                 m_Physical.Outputs["ValveBody"] = Graphics3D.CreateCylinder(origin, end, handlerHeight, true);
-                radius = Math.Max(Math.Max(port1Diameter, port1InsulationThickness), Math.Max(port2InsulationThickness, port2Diameter)) + 2 * parInsulationThickness;
+                radius = Math.Max(Math.Max(port1Diameter, port1FlangeDiameter), Math.Max(port2FlangeDiameter, port2Diameter)) + 2 * parInsulationThickness;
                 m_Insulation.Outputs["InsulCylinder"] = Graphics3D.CreateCylinder(origin, end, radius, true);
                 height = .4 * handlerHeight;
                 // The top block starts where a chord of width height meets the body circle, so it
@@ -126,15 +126,15 @@ namespace Valnovex.SP3D.Content.Piping
                 end.Set(0, parOffsetFrmValCen, 0);
                 m_Physical.Outputs["Mounting Pad"] = Graphics3D.CreateCylinder(origin, end, mountingCylinderHeight, true);
                 m_Insulation.Outputs["InsMounting Pad"] = Graphics3D.CreateCylinder(origin, end, (mountingCylinderHeight + 2 * parInsulationThickness), true);
-                // The disc tip profile uses a chord of half-width 0.05 * port1InsulationThickness
+                // The disc tip profile uses a chord of half-width 0.05 * port1FlangeDiameter
                 // on a circle of radius port1Diameter / 2; if that half-width exceeds the radius
                 // the square root is NaN.
-                double curveCLDistance = Math.Sqrt(Math.Pow(.5 * port1Diameter, 2)- Math.Pow(.05 * port1InsulationThickness,2));
-                double wayAngle = Math.Atan((.05 *port1InsulationThickness/ curveCLDistance));
-                // The arc closing the tip spans from the chord out to half the insulation
-                // thickness.
-                double curveRadiusActual = .5 * port1InsulationThickness - curveCLDistance;
-                double curve2Radius = .05 * port1InsulationThickness / curveRadiusActual;
+                double curveCLDistance = Math.Sqrt(Math.Pow(.5 * port1Diameter, 2)- Math.Pow(.05 * port1FlangeDiameter,2));
+                double wayAngle = Math.Atan((.05 *port1FlangeDiameter/ curveCLDistance));
+                // The arc closing the tip spans from the chord out to half the flange
+                // diameter.
+                double curveRadiusActual = .5 * port1FlangeDiameter - curveCLDistance;
+                double curve2Radius = .05 * port1FlangeDiameter / curveRadiusActual;
                 // The first tip is placed at 45 degrees in the Y-Z plane and projected 0.1 *
                 // parFacetoFace back along -X from X = 0.05 * parFacetoFace, so it is centred on
                 // the valve.

@@ -14,19 +14,19 @@ namespace Valnovex.SP3D.Content.Piping
         private void RunPDB1097(PipeComponent pipeComponent, SP3DConnection connection)
         {
             double facetoFace, insulationThickness, face1toCenter, valCenLineToBot, offsetFrmValCen;
-            double width, mounting_Pad_Width, halfWidth, trenchDepth, flowDir = 0;
-            double npd1 = 0, npd2 = 0, npd1ActualID = 0, npd2ActualID = 0, endPrep1 = 0, endPrep2 = 0, endPrepAngle1 = 0, endPrepAngle2 = 0;
+            double width, mounting_Pad_Width, halfWidth, trenchDepth, depth = 0;
+            double pipeDiam1 = 0, pipeDiam2 = 0, flangeThick1 = 0, flangeThick2 = 0, flangeDiam1 = 0, flangeDiam2 = 0, cptOffset1 = 0, cptOffset2 = 0;
             try
             {
                 //Validate Parameters for Zero Values
                 UtilityFunctions.CheckParameterForZeroValues(this, "FacetoFace");
                 // Get port information.
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref npd1, ref npd1ActualID, ref endPrep1, ref endPrepAngle1,
-                                                    ref flowDir, true);
-                // Both calls write into the same flowDir, so the value from port 2 is the one
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiam1, ref flangeThick1, ref flangeDiam1, ref cptOffset1,
+                                                    ref depth, true);
+                // Both calls write into the same depth, so the value from port 2 is the one
                 // kept.
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref npd2, ref npd2ActualID, ref endPrep2, ref endPrepAngle2,
-                                                    ref flowDir, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiam2, ref flangeThick2, ref flangeDiam2, ref cptOffset2,
+                                                    ref depth, true);
 
                 //Extracting the parameters needed for construction of symbol
                 facetoFace = parFacetoFace / 2;
@@ -38,8 +38,8 @@ namespace Valnovex.SP3D.Content.Piping
                 // The slab thickness of the rounded corner shapes is 20% of face-to-face.
                 trenchDepth = 0.20 * mounting_Pad_Width;
                 valCenLineToBot = parValCenLineToBot;
-                // The body diameter comes from port 1's nominal size, not from parWidth.
-                width = npd1;
+                // The body diameter comes from port 1's pipe diameter, not from parWidth.
+                width = pipeDiam1;
                 halfWidth = parWidth / 2;
                 insulationThickness = parInsulationThickness;
 
@@ -51,9 +51,9 @@ namespace Valnovex.SP3D.Content.Piping
 
                 //Inserulation Volume
                 //Create Cylinder Valve Body
-                double insulationWidth = Math.Max(Math.Max(endPrep1, npd1), Math.Max(endPrep2, npd2)) + 2 * insulationThickness;
-                // The insulated body diameter uses the largest of either port's end prep or
-                // nominal size.
+                double insulationWidth = Math.Max(Math.Max(flangeDiam1, pipeDiam1), Math.Max(flangeDiam2, pipeDiam2)) + 2 * insulationThickness;
+                // The insulated body diameter uses the largest of either port's flange or pipe
+                // diameter.
                 m_Insulation.Outputs["InsulCylinder"] = Graphics3D.CreateCylinder(pos1, pos2, insulationWidth, true);
 
                 double diameter1 = 0.4 * width;

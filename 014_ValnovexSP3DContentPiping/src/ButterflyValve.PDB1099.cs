@@ -16,8 +16,8 @@ namespace Valnovex.SP3D.Content.Piping
         /// </summary>
         private void RunPDB1099(PipeComponent pipeComponent, SP3DConnection connection)
         {
-            double nozzle1Length = 0, nozzle1OD = 0, nozzle1FlangeThick = 0, nozzle1FlangeDia = 0, addInsuThick1 = 0;
-            double nozzle2Length = 0, nozzle2OD = 0, nozzle2FlangeThick = 0, nozzle2FlangeDia = 0, addInsuThick2 = 0;
+            double nozzle1CptOffset = 0, nozzle1OD = 0, nozzle1FlangeThick = 0, nozzle1FlangeDia = 0, nozzle1Depth = 0;
+            double nozzle2CptOffset = 0, nozzle2OD = 0, nozzle2FlangeThick = 0, nozzle2FlangeDia = 0, nozzle2Depth = 0;
             double valveDiameter, dInsuDia, XAxisOfPost, YAxisOfPost, valveOperatorAngle, valveCenLine;
             double bodyAngle, plateAngle, tan, curveBodyOrigin, projLength;
             double offset;
@@ -27,8 +27,8 @@ namespace Valnovex.SP3D.Content.Piping
             {
                 // Check Missing Values
                 UtilityFunctions.CheckParameterForZeroValues(this, "FacetoFace", "Face2toCenter", "C");
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref nozzle1OD, ref nozzle1FlangeThick, ref nozzle1FlangeDia, ref nozzle1Length, ref addInsuThick1, true);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref nozzle2OD, ref nozzle2FlangeThick, ref nozzle2FlangeDia, ref nozzle2Length, ref addInsuThick2, true);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref nozzle1OD, ref nozzle1FlangeThick, ref nozzle1FlangeDia, ref nozzle1CptOffset, ref nozzle1Depth, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref nozzle2OD, ref nozzle2FlangeThick, ref nozzle2FlangeDia, ref nozzle2CptOffset, ref nozzle2Depth, true);
 
                 // Dimensional logic
                 offset = parB - parC;

@@ -24,15 +24,15 @@ namespace Valnovex.SP3D.Content.Piping
                 UtilityFunctions.CheckParameterForZeroValues(this, "FacetoFace");
 
                 //Getting the Pipe Port data for both the ports
-                double port1Diameter = 0, port1Cptoface = 0, port1EndPreparationLength = 0, port1Weight = 0, port1Depth = 0, port2Diameter = 0, port2Cptoface = 0, port2EndPreparationLength = 0, port2Weight = 0, port2Depth = 0;
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref port1Diameter, ref port1Cptoface, ref port1Depth, ref port1EndPreparationLength, ref port1Weight, true);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref port2Diameter, ref port2Cptoface, ref port2Depth, ref port2EndPreparationLength, ref port2Weight, true);
+                double port1Diameter = 0, port1FlangeThickness = 0, port1CptOffset = 0, port1Depth = 0, port1FlangeDiameter = 0, port2Diameter = 0, port2FlangeThickness = 0, port2CptOffset = 0, port2Depth = 0, port2FlangeDiameter = 0;
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref port1Diameter, ref port1FlangeThickness, ref port1FlangeDiameter, ref port1CptOffset, ref port1Depth, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref port2Diameter, ref port2FlangeThickness, ref port2FlangeDiameter, ref port2CptOffset, ref port2Depth, true);
 
-                // A port depth of zero would give zero-size insulation and disc geometry, so it
+                // A flange diameter of zero would give zero-size insulation and disc geometry, so it
                 // defaults to 10% more than the port diameter.
-                if (true == UtilityFunctions.CompareDoubleEqualTo(port1Depth, 0))
+                if (true == UtilityFunctions.CompareDoubleEqualTo(port1FlangeDiameter, 0))
                 {
-                    port1Depth = 1.1 * port1Diameter;
+                    port1FlangeDiameter = 1.1 * port1Diameter;
                 }
 
                 //................
@@ -75,7 +75,7 @@ namespace Valnovex.SP3D.Content.Piping
                 //................
 
                 double insulationDiameter;
-                insulationDiameter = Math.Max(Math.Max(port1Depth, port1Diameter), Math.Max(port2Diameter, port2Depth)) + 2 * parInsulationThickness;
+                insulationDiameter = Math.Max(Math.Max(port1FlangeDiameter, port1Diameter), Math.Max(port2Diameter, port2FlangeDiameter)) + 2 * parInsulationThickness;
                 m_Insulation.Outputs["InsulCylinder"] = Graphics3D.CreateCylinder(ptEnd1, ptEnd2, insulationDiameter, true);
 
 
@@ -284,11 +284,11 @@ namespace Valnovex.SP3D.Content.Piping
 
                 //Parameters
                 double valveShapeTheta = 0.9 * (Math.PI / 2 - Math.Atan(T1 / l1));
-                // R1 is the radius at which a chord offset 5% of the port depth from the centre
-                // meets the port circle; it needs port1Depth below 10 times the port diameter for
-                // a real root.
-                double valveShapeR1 = Math.Sqrt(Math.Pow(.5 * port1Diameter, 2) - Math.Pow(.05 * port1Depth, 2));
-                double valveShapeBeta = Math.Atan(.05 * port1Depth / valveShapeR1);
+                // R1 is the radius at which a chord offset 5% of the flange diameter from the
+                // centre meets the port circle; it needs port1FlangeDiameter below 10 times the
+                // port diameter for a real root.
+                double valveShapeR1 = Math.Sqrt(Math.Pow(.5 * port1Diameter, 2) - Math.Pow(.05 * port1FlangeDiameter, 2));
+                double valveShapeBeta = Math.Atan(.05 * port1FlangeDiameter / valveShapeR1);
                 double valveShapeAlpha = valveShapeTheta - valveShapeBeta;
                 double valveShapeRho = (valveShapeTheta + valveShapeAlpha) / 2;
 
@@ -298,8 +298,8 @@ namespace Valnovex.SP3D.Content.Piping
                 Position vTempPos = new Position(ptEnd1.X, (ptEnd1.Y + ptEnd2.Y) / 2, (ptEnd1.Z + ptEnd2.Z) / 2);
 
                 // Minor axis of the disc lobe is the gap from the chord midpoint out to half the
-                // port depth, which the 1.1 default of port depth keeps positive.
-                double vShapeMinorAxisLength = .5 * port1Depth - Math.Sqrt(Math.Pow(vTempPos.Y, 2) + Math.Pow(vTempPos.Z, 2));
+                // flange diameter, which the 1.1 default of the flange diameter keeps positive.
+                double vShapeMinorAxisLength = .5 * port1FlangeDiameter - Math.Sqrt(Math.Pow(vTempPos.Y, 2) + Math.Pow(vTempPos.Z, 2));
                 double vChordDistance = ptEnd1.DistanceToPoint(ptEnd2) / 2;
                 double tempAlongAngle = vChordDistance / vShapeMinorAxisLength;
 
@@ -397,8 +397,8 @@ namespace Valnovex.SP3D.Content.Piping
 
 
         /// <summary>
-        /// Second geometry variant: body sizes come from port depth and the A and B parameters, and
-        /// there is no disc.
+        /// Second geometry variant: body sizes come from the flange diameter and the A and B
+        /// parameters, and there is no disc.
         /// </summary>
         private void RunPDB1101(PipeComponent pipeComponent, SP3DConnection connection)
         {
@@ -406,17 +406,17 @@ namespace Valnovex.SP3D.Content.Piping
             try
             {
                 UtilityFunctions.CheckParameterForZeroValues(this, "FacetoFace");
-                double port1Diameter = 0, port1Cptoface = 0, port1EndPreparationLength = 0, port1Weight = 0, port1Depth = 0, port2Diameter = 0, port2Cptoface = 0, port2EndPreparationLength = 0, port2Weight = 0, port2Depth = 0;
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref port1Diameter, ref port1Cptoface, ref port1Depth, ref port1EndPreparationLength, ref port1Weight, true);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref port2Diameter, ref port2Cptoface, ref port2Depth, ref port2EndPreparationLength, ref port2Weight, true);
+                double port1Diameter = 0, port1FlangeThickness = 0, port1CptOffset = 0, port1Depth = 0, port1FlangeDiameter = 0, port2Diameter = 0, port2FlangeThickness = 0, port2CptOffset = 0, port2Depth = 0, port2FlangeDiameter = 0;
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref port1Diameter, ref port1FlangeThickness, ref port1FlangeDiameter, ref port1CptOffset, ref port1Depth, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref port2Diameter, ref port2FlangeThickness, ref port2FlangeDiameter, ref port2CptOffset, ref port2Depth, true);
                 double l = parFacetoFace / 2;
                 double g = parFacetoFace / 2;
-                if (true == UtilityFunctions.CompareDoubleEqualTo(port1Depth, 0))
+                if (true == UtilityFunctions.CompareDoubleEqualTo(port1FlangeDiameter, 0))
                 {
-                    port1Depth = 1.1 * port1Diameter;
+                    port1FlangeDiameter = 1.1 * port1Diameter;
                 }
                 double ODS = parFacetoFace;
-                double Width = port1Depth;
+                double Width = port1FlangeDiameter;
 
                 // Body
                 double T1 = 0.3 * Width;
@@ -445,7 +445,7 @@ namespace Valnovex.SP3D.Content.Piping
                 ptEnd2 = new Position(g, 0, 0);
                 m_Physical.Outputs["ValveBody"] = Graphics3D.CreateCylinder(ptEnd1, ptEnd2, Width, true);
                 double insulationDiameter;
-                insulationDiameter = Math.Max(Math.Max(port1Depth, port1Diameter), Math.Max(port2Diameter, port2Depth)) + 2 * parInsulationThickness;
+                insulationDiameter = Math.Max(Math.Max(port1FlangeDiameter, port1Diameter), Math.Max(port2Diameter, port2FlangeDiameter)) + 2 * parInsulationThickness;
                 m_Insulation.Outputs["InsulCylinder"] = Graphics3D.CreateCylinder(ptEnd1, ptEnd2, insulationDiameter, true);
 
                 //' Create Upper tall box shape

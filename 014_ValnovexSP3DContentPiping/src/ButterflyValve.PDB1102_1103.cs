@@ -19,28 +19,28 @@ namespace Valnovex.SP3D.Content.Piping
             // The port-data calls fill these by ref. They start at zero so later Max calls always
             // have a value.
             double flangeThickness1 = 0;
-            double flangeDiameter1 = 0;
+            double pipeDiameter1 = 0;
             double flangeThickness2 = 0;
+            double pipeDiameter2 = 0;
+            double cptOffset1 = 0;
+            double flangeDiameter1 = 0;
+            double depth1 = 0;
             double flangeDiameter2 = 0;
-            double insulatedDiameter1 = 0;
-            double insulatedDiameter2 = 0;
-            double insulatedDiameter3 = 0;
-            double insulatedDiameter4 = 0;
-            double insulatedDiameter5 = 0;
-            double insulatedDiameter6 = 0;
+            double cptOffset2 = 0;
+            double depth2 = 0;
             try
             {
                 // Check zero value for parFacetoFace
                 UtilityFunctions.CheckParameterForZeroValues(this, "FacetoFace");
 
                 // Calling function to get Port data for HUB End
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref flangeDiameter1, ref flangeThickness1, ref insulatedDiameter2, ref insulatedDiameter1, ref insulatedDiameter3, true);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiameter1, ref flangeThickness1, ref flangeDiameter1, ref cptOffset1, ref depth1, true);
 
                 // Calaling function to get Port data for pipe end
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref flangeDiameter2, ref flangeThickness2, ref insulatedDiameter4, ref insulatedDiameter5, ref insulatedDiameter6, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiameter2, ref flangeThickness2, ref flangeDiameter2, ref cptOffset2, ref depth2, true);
 
                 //Constant Variables for the Valve
-                double xPort1 = parFacetoFace / 2, xPort2 = parFacetoFace / 2, width = 0.9 * parFacetoFace, thickness = 0.2 * width, valCenLineToBot = parValCenLineToBot, cylinderDiameterValveBody = flangeDiameter1, cylinderRadius = parWidth / 2, offFromValCen = parOffsetFrmValCen;
+                double xPort1 = parFacetoFace / 2, xPort2 = parFacetoFace / 2, width = 0.9 * parFacetoFace, thickness = 0.2 * width, valCenLineToBot = parValCenLineToBot, cylinderDiameterValveBody = pipeDiameter1, cylinderRadius = parWidth / 2, offFromValCen = parOffsetFrmValCen;
                 // Both points are reused as scratch corners for every later box and cylinder. Each
                 // block must Set them before use.
                 Position nozzleHubEndPoint = new Position(-xPort1, 0, 0);
@@ -50,7 +50,7 @@ namespace Valnovex.SP3D.Content.Piping
                 this.m_Physical.Outputs.Add("ValveBody", Graphics3D.CreateCylinder(nozzleHubEndPoint, nozzlePipeEndPoint, cylinderDiameterValveBody, true));
 
                 //Insulation
-                double insulatedDiam = (Math.Max(Math.Max(insulatedDiameter2, flangeDiameter1), Math.Max(insulatedDiameter4, flangeDiameter2))) + 2 * parInsulationThickness;
+                double insulatedDiam = (Math.Max(Math.Max(flangeDiameter1, pipeDiameter1), Math.Max(flangeDiameter2, pipeDiameter2))) + 2 * parInsulationThickness;
                 this.m_Insulation.Outputs.Add("InsulCylinder", Graphics3D.CreateCylinder(nozzleHubEndPoint, nozzlePipeEndPoint, insulatedDiam, true));
 
                 // Create Box 1 on the top of the Valve Body
@@ -200,25 +200,25 @@ namespace Valnovex.SP3D.Content.Piping
         private void RunPDB1103(PipeComponent pipeComponent, SP3DConnection connection)
         {
             double flangeThickness1 = 0;
-            double flangeDiameter1 = 0;
+            double pipeDiameter1 = 0;
             double flangeThickness2 = 0;
+            double pipeDiameter2 = 0;
+            double cptOffset1 = 0;
+            double flangeDiameter1 = 0;
+            double depth1 = 0;
             double flangeDiameter2 = 0;
-            double insulatedDiameter1 = 0;
-            double insulatedDiameter2 = 0;
-            double insulatedDiameter3 = 0;
-            double insulatedDiameter4 = 0;
-            double insulatedDiameter5 = 0;
-            double insulatedDiameter6 = 0;
+            double cptOffset2 = 0;
+            double depth2 = 0;
             try
             {
                 // Check zero value for parFacetoFace
                 UtilityFunctions.CheckParameterForZeroValues(this, "FacetoFace");
 
                 // Calling function to get Port data for HUB End
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref flangeDiameter1, ref flangeThickness1, ref insulatedDiameter2, ref insulatedDiameter1, ref insulatedDiameter3, true);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiameter1, ref flangeThickness1, ref flangeDiameter1, ref cptOffset1, ref depth1, true);
 
                 // Calling function to get Port data for Pipe End
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref flangeDiameter2, ref flangeThickness2, ref insulatedDiameter4, ref insulatedDiameter5, ref insulatedDiameter6, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiameter2, ref flangeThickness2, ref flangeDiameter2, ref cptOffset2, ref depth2, true);
 
                 //Constant Variables for the Valve
                 double xPort1 = parFacetoFace / 2,
@@ -227,7 +227,7 @@ namespace Valnovex.SP3D.Content.Piping
                       width = 0.9 * parFacetoFace,
                       thickness = 0.2 * width,
                       valCenLineToBot = parValCenLineToBot,
-                      cylinderDiameterValveBody = flangeDiameter1,
+                      cylinderDiameterValveBody = pipeDiameter1,
                       complexRadius = parWidth - cylinderDiameterValveBody / 2;
                 Position nozzleHubEndPoint = new Position(-xPort1, 0, 0);
                 Position nozzlePipeEndPoint = new Position(xPort2, 0, 0);
@@ -236,7 +236,7 @@ namespace Valnovex.SP3D.Content.Piping
                 this.m_Physical.Outputs.Add("ValveBody", Graphics3D.CreateCylinder(nozzleHubEndPoint, nozzlePipeEndPoint, cylinderDiameterValveBody, true));
 
                 //Insulation
-                double insulatedDiam = (Math.Max(Math.Max(insulatedDiameter2, flangeDiameter1), Math.Max(insulatedDiameter4, flangeDiameter2))) + 2 * parInsulationThickness;
+                double insulatedDiam = (Math.Max(Math.Max(flangeDiameter1, pipeDiameter1), Math.Max(flangeDiameter2, pipeDiameter2))) + 2 * parInsulationThickness;
                 this.m_Insulation.Outputs.Add("InsulCylinder", Graphics3D.CreateCylinder(nozzleHubEndPoint, nozzlePipeEndPoint, insulatedDiam, true));
 
                 // Create Box 1 on the top of the Valve Body

@@ -21,16 +21,16 @@ namespace Valnovex.SP3D.Content.Piping
         private void RunPDB1106(PipeComponent pipeComponent, SP3DConnection connection)
         {
 
-            double endPreparationAngle1, endPreparationAngle2, endPreparationAngle3, endPreparationAngle4, flangeThickness1, flangeThickness2, flangeDiameter1, flangeDiameter2, pressureRating1, pressureRating2;
+            double pipeDiameter1, flangeThickness1, pipeDiameter2, flangeThickness2, cptOffset1, cptOffset2, flangeDiameter1, flangeDiameter2, depth1, depth2;
 
             try
             {
                 //Get the data from the database
                 UtilityFunctions.CheckParameterForZeroValues(this, new string[] { "FacetoFace" });
-                // Port 1's second-to-last outputs feed the body and insulation sizes below. The
-                // final true argument is passed the same way for both ports.
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, out endPreparationAngle1, out endPreparationAngle2, out flangeDiameter1, out flangeThickness1, out pressureRating1, true);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, out endPreparationAngle3, out endPreparationAngle4, out flangeDiameter2, out flangeThickness2, out pressureRating2, true);
+                // Port 1's pipe diameter feeds the body and insulation sizes below. The final true
+                // argument is passed the same way for both ports.
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, out pipeDiameter1, out flangeThickness1, out flangeDiameter1, out cptOffset1, out depth1, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, out pipeDiameter2, out flangeThickness2, out flangeDiameter2, out cptOffset2, out depth2, true);
 
                 #region "Local_Variable_Initialization"
                 double facetoFace = parFacetoFace;
@@ -52,7 +52,7 @@ namespace Valnovex.SP3D.Content.Piping
                 // Every body, box and curve size below scales from dCH. Both square roots that use
                 // it stay real: with Br = 0.4 dCH the first root covers 0.84 dCH², and with Vy =
                 // 0.4 dCH the curve root covers 0.09 dCH², so Cym = 0.3 dCH.
-                double dCH = endPreparationAngle1;
+                double dCH = pipeDiameter1;
 
                 #endregion
 
@@ -62,7 +62,7 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Physical.Outputs.Add("ValveBody", Graphics3D.CreateCylinder(position1, position2, dCH, true));
 
                 //Create Insulation cylinder
-                double insulationDiameter = Math.Max(Math.Max(flangeDiameter1, endPreparationAngle1), Math.Max(flangeDiameter2, endPreparationAngle3)) + 2 * insulationThickness;
+                double insulationDiameter = Math.Max(Math.Max(flangeDiameter1, pipeDiameter1), Math.Max(flangeDiameter2, pipeDiameter2)) + 2 * insulationThickness;
                 m_Insulation.Outputs.Add("InsulCylinder", Graphics3D.CreateCylinder(position1, position2, insulationDiameter, true));
 
                 //Create Box 1
@@ -272,14 +272,14 @@ namespace Valnovex.SP3D.Content.Piping
         /// </summary>
         private void RunPDB1107(PipeComponent pipeComponent, SP3DConnection connection)
         {
-            double endPreparationAngle1, endPreparationAngle2, endPreparationAngle3, endPreparationAngle4, flangeThickness1, flangeThickness2, flangeDiameter1, flangeDiameter2, pressureRating1, pressureRating2;
+            double pipeDiameter1, flangeThickness1, pipeDiameter2, flangeThickness2, cptOffset1, cptOffset2, flangeDiameter1, flangeDiameter2, depth1, depth2;
 
             try
             {
                 //Get the data from the database
                 UtilityFunctions.CheckParameterForZeroValues(this, new string[] { "FacetoFace" });
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, out endPreparationAngle1, out endPreparationAngle2, out flangeDiameter1, out flangeThickness1, out pressureRating1, true);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, out endPreparationAngle3, out endPreparationAngle4, out flangeDiameter2, out flangeThickness2, out pressureRating2, true);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, out pipeDiameter1, out flangeThickness1, out flangeDiameter1, out cptOffset1, out depth1, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, out pipeDiameter2, out flangeThickness2, out flangeDiameter2, out cptOffset2, out depth2, true);
 
                 #region "Local_Variable_Initialization"
                 double facetoFace = parFacetoFace;
@@ -298,7 +298,7 @@ namespace Valnovex.SP3D.Content.Piping
                 double minFacetoFace = facetoFace;
                 double widthValveLawn = 0.2 * minFacetoFace;
                 double valCenLine = valCenLineToBot;
-                double dCH = endPreparationAngle1;
+                double dCH = pipeDiameter1;
 
                 #endregion
 
@@ -308,7 +308,7 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Physical.Outputs.Add("ValveBody", Graphics3D.CreateCylinder(position1, position2, dCH, true));
 
                 //Create Insulation cylinder
-                double insulationDiameter = Math.Max(Math.Max(flangeDiameter1, endPreparationAngle1), Math.Max(flangeDiameter2, endPreparationAngle3)) + 2 * insulationThickness;
+                double insulationDiameter = Math.Max(Math.Max(flangeDiameter1, pipeDiameter1), Math.Max(flangeDiameter2, pipeDiameter2)) + 2 * insulationThickness;
                 m_Insulation.Outputs.Add("InsulCylinder", Graphics3D.CreateCylinder(position1, position2, insulationDiameter, true));
 
                 //Create Box 1

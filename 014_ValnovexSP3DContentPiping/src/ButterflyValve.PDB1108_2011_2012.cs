@@ -25,18 +25,17 @@ namespace Valnovex.SP3D.Content.Piping
 
                  //Step 3. Retrieve input interface Port Data
                  //Port port 1 && port 2
-                 double[] dCorFlangeThickness = new double[2];
                  double[] dFlangeDiameter = new double[2];
-                 double[] dFlangeLength = new double[2];
-                 double[] dOpeningDiameter = new double[2];
-                 double[] dPortCoorAlongOrigPort = new double[2]; 
+                 double[] dFlangeThickness = new double[2];
+                 double[] dDepth = new double[2];
+                 double[] dCptOffset = new double[2];
+                 double[] dPipeDiameter = new double[2]; 
 
                  // GetPipingPortData is called with the same argument order in all three methods.
-                 // Here the slots are stored under different names than in RunPDB2011 and
-                 // RunPDB2012, so the variable names alone do not say which port value each slot
-                 // holds.
-                 UtilityFunctions.GetPipingPortData(1, pipeComponent, ref dPortCoorAlongOrigPort[0], ref dFlangeDiameter[0], ref dCorFlangeThickness[0], ref dOpeningDiameter[0], ref dFlangeLength[0]);
-                 UtilityFunctions.GetPipingPortData(2, pipeComponent, ref dPortCoorAlongOrigPort[1], ref dFlangeDiameter[1], ref dCorFlangeThickness[1], ref dOpeningDiameter[1], ref dFlangeLength[1]);
+                 // Here each value is kept in a two-slot array, index 0 for port 1 and index 1 for
+                 // port 2.
+                 UtilityFunctions.GetPipingPortData(1, pipeComponent, ref dPipeDiameter[0], ref dFlangeThickness[0], ref dFlangeDiameter[0], ref dCptOffset[0], ref dDepth[0]);
+                 UtilityFunctions.GetPipingPortData(2, pipeComponent, ref dPipeDiameter[1], ref dFlangeThickness[1], ref dFlangeDiameter[1], ref dCptOffset[1], ref dDepth[1]);
                                     
                  //Step 4 : local Variable Declaration
 
@@ -58,8 +57,8 @@ namespace Valnovex.SP3D.Content.Piping
                  // Create Symbol geometry
 
                  // Valve Body Creation 
-                 if (UtilityFunctions.CompareDoubleEqualTo(dCorFlangeThickness[0], 0.000001))
-                    dCorFlangeThickness[0] = dPortCoorAlongOrigPort[0];
+                 if (UtilityFunctions.CompareDoubleEqualTo(dFlangeDiameter[0], 0.000001))
+                    dFlangeDiameter[0] = dPipeDiameter[0];
 
                  // The body runs from the valve centre's X up the Y axis to parOffsetFrmValCen,
                  // with diameter parFacetoFace. The centre X is -(0.5 * parFacetoFace -
@@ -73,10 +72,10 @@ namespace Valnovex.SP3D.Content.Piping
                  // Valve Port1 Creation 
                  startPosition.Set(-(parFacetoFace - parFace2toCenter), 0, 0);
                  // The port spans from -(parFacetoFace - parFace2toCenter) to parFace2toCenter
-                 // along X, so its length always equals parFacetoFace. Its diameter is the port
-                 // thickness value, not a diameter parameter.
+                 // along X, so its length always equals parFacetoFace. Its diameter is the port 1
+                 // flange diameter, not a diameter parameter.
                  endPosition.Set(parFace2toCenter, 0, 0);
-                 Projection3d ValvePort1 = Graphics3D.CreateCylinder(startPosition, endPosition, dCorFlangeThickness[0], true);
+                 Projection3d ValvePort1 = Graphics3D.CreateCylinder(startPosition, endPosition, dFlangeDiameter[0], true);
                  m_Physical.Outputs.Add("Output2", ValvePort1);
 
                  // Valve Top Port Creation 
@@ -102,9 +101,9 @@ namespace Valnovex.SP3D.Content.Piping
                  // plane: two lines along Z, a half arc of radius 0.125 * parFacetoFace, and a
                  // closing line. It is extruded along +X by 0.25 * parFacetoFace and reused for
                  // all four spokes.
-                 Line3d Line1 = Graphics3D.CreateLine(new Position(-0.125 * parFacetoFace, 0.125 * parFacetoFace, 0), new Position(-0.125 * parFacetoFace, 0.125 * parFacetoFace, dCorFlangeThickness[0] / 2)); //origination
-                 Arc3d Arc1 = Graphics3D.CreateArc(new Position(-0.125 * parFacetoFace, 0.125 * parFacetoFace, dCorFlangeThickness[0] / 2), new Position(-0.125 * parFacetoFace, 0, dCorFlangeThickness[0] / 2 + 0.125 * parFacetoFace), new Position(-0.125 * parFacetoFace, -0.125 * parFacetoFace, dCorFlangeThickness[0] / 2));
-                 Line3d Line2 = Graphics3D.CreateLine(new Position(-0.125 * parFacetoFace, -0.125 * parFacetoFace, dCorFlangeThickness[0] / 2), new Position(-0.125 * parFacetoFace, -0.125 * parFacetoFace, 0));
+                 Line3d Line1 = Graphics3D.CreateLine(new Position(-0.125 * parFacetoFace, 0.125 * parFacetoFace, 0), new Position(-0.125 * parFacetoFace, 0.125 * parFacetoFace, dFlangeDiameter[0] / 2)); //origination
+                 Arc3d Arc1 = Graphics3D.CreateArc(new Position(-0.125 * parFacetoFace, 0.125 * parFacetoFace, dFlangeDiameter[0] / 2), new Position(-0.125 * parFacetoFace, 0, dFlangeDiameter[0] / 2 + 0.125 * parFacetoFace), new Position(-0.125 * parFacetoFace, -0.125 * parFacetoFace, dFlangeDiameter[0] / 2));
+                 Line3d Line2 = Graphics3D.CreateLine(new Position(-0.125 * parFacetoFace, -0.125 * parFacetoFace, dFlangeDiameter[0] / 2), new Position(-0.125 * parFacetoFace, -0.125 * parFacetoFace, 0));
                  Line3d Line3 = Graphics3D.CreateLine(new Position(-0.125 * parFacetoFace, -0.125 * parFacetoFace, 0), new Position(-0.125 * parFacetoFace, 0.125 * parFacetoFace, 0));
                  curveCollection.Add(Line1);
                  curveCollection.Add(Arc1);
@@ -123,7 +122,7 @@ namespace Valnovex.SP3D.Content.Piping
                  // plane. It is rotated by the same matrix and then appended as a translation, so
                  // each handwheel spoke is tilted and pushed off the axis. The four copies below
                  // differ only in the signs of Y and Z and in the rotation direction.
-                 normal.Set(0, 0.2 * dCorFlangeThickness[0] * Math.Cos(12.0 * Math.PI / 180.0), 0.2 * dCorFlangeThickness[0] * Math.Sin(12.0 * Math.PI / 180.0));
+                 normal.Set(0, 0.2 * dFlangeDiameter[0] * Math.Cos(12.0 * Math.PI / 180.0), 0.2 * dFlangeDiameter[0] * Math.Sin(12.0 * Math.PI / 180.0));
                  normal = matrix.Transform(normal);
                  matrix.Translate(normal);
                  temp.Transform(matrix);
@@ -133,7 +132,7 @@ namespace Valnovex.SP3D.Content.Piping
                  normal.Set(1, 0, 0);
                  matrix.SetIdentity();
                  matrix.Rotate(12.0 * (Math.PI / 180.0), normal);
-                 normal.Set(0, -0.2 * dCorFlangeThickness[0] * Math.Cos(12.0 * Math.PI / 180.0), 0.2 * dCorFlangeThickness[0] * Math.Sin(12.0 * Math.PI / 180.0));
+                 normal.Set(0, -0.2 * dFlangeDiameter[0] * Math.Cos(12.0 * Math.PI / 180.0), 0.2 * dFlangeDiameter[0] * Math.Sin(12.0 * Math.PI / 180.0));
                  normal = matrix.Transform(normal);
                  matrix.Translate(normal);
                  temp.Transform(matrix);
@@ -150,7 +149,7 @@ namespace Valnovex.SP3D.Content.Piping
                  normal.Set(-1, 0, 0);
                  matrix.SetIdentity();
                  matrix.Rotate(12.0 * (Math.PI / 180.0), normal);
-                 normal.Set(0, -0.2 * dCorFlangeThickness[0] * Math.Cos(12.0 * Math.PI / 180.0), -0.2 * dCorFlangeThickness[0] * Math.Sin(12.0 * Math.PI / 180.0));
+                 normal.Set(0, -0.2 * dFlangeDiameter[0] * Math.Cos(12.0 * Math.PI / 180.0), -0.2 * dFlangeDiameter[0] * Math.Sin(12.0 * Math.PI / 180.0));
                  normal = matrix.Transform(normal);
                  matrix.Translate(normal);
                  temp.Transform(matrix);
@@ -164,7 +163,7 @@ namespace Valnovex.SP3D.Content.Piping
                  normal.Set(1, 0, 0);
                  matrix.SetIdentity();
                  matrix.Rotate(12.0 * (Math.PI / 180.0), normal);
-                 normal.Set(0, 0.2 * dCorFlangeThickness[0] * Math.Cos(12.0 * Math.PI / 180.0), -0.2 * dCorFlangeThickness[0] * Math.Sin(12.0 * Math.PI / 180.0));
+                 normal.Set(0, 0.2 * dFlangeDiameter[0] * Math.Cos(12.0 * Math.PI / 180.0), -0.2 * dFlangeDiameter[0] * Math.Sin(12.0 * Math.PI / 180.0));
                  normal = matrix.Transform(normal);
                  matrix.Translate(normal);
                  temp.Transform(matrix);
@@ -172,13 +171,13 @@ namespace Valnovex.SP3D.Content.Piping
 
                  //Create Ports for the Valve
                  //Nozzle1
-                 Position locationOfNozzle1 = new Position(-(parFacetoFace - parFace2toCenter - dFlangeLength[0] + dOpeningDiameter[0]), 0, 0);
+                 Position locationOfNozzle1 = new Position(-(parFacetoFace - parFace2toCenter - dDepth[0] + dCptOffset[0]), 0, 0);
                  Vector directionOfNozzle1 = new Vector(-1, 0, 0);
                  PipeNozzle objPipeNozzle1 = PortHelper.CreatePipeNozzle(pipeComponent, connection, true, 1, locationOfNozzle1, directionOfNozzle1, true);
                  m_Physical.Outputs.Add("PNoz1", objPipeNozzle1);
 
                  //Nozzle2
-                 Position locationOfNozzle2 = new Position(parFace2toCenter - dFlangeLength[1] + dOpeningDiameter[1], 0, 0);
+                 Position locationOfNozzle2 = new Position(parFace2toCenter - dDepth[1] + dCptOffset[1], 0, 0);
                  Vector directionOfNozzle2 = new Vector(1, 0, 0);
                  PipeNozzle objPipeNozzle2 = PortHelper.CreatePipeNozzle(pipeComponent, connection, true, 2, locationOfNozzle2, directionOfNozzle2, true);
                  m_Physical.Outputs.Add("PNoz2", objPipeNozzle2);
@@ -198,10 +197,10 @@ namespace Valnovex.SP3D.Content.Piping
                      m_Physical.Outputs.Add("ValveOperator", valveOperator);
                  }
                  // This repeats the substitution made before the body was built.
-                 // dCorFlangeThickness[0] has not changed since then, so the value used by the
+                 // dFlangeDiameter[0] has not changed since then, so the value used by the
                  // insulation below is the same one used by the physical port.
-                 if (UtilityFunctions.CompareDoubleEqualTo(dCorFlangeThickness[0], 0.000001))
-                    dCorFlangeThickness[0] = dPortCoorAlongOrigPort[0];
+                 if (UtilityFunctions.CompareDoubleEqualTo(dFlangeDiameter[0], 0.000001))
+                    dFlangeDiameter[0] = dPipeDiameter[0];
 
                  // Insulation Geometry 
                  // Valve Body Insulation Creation 
@@ -213,7 +212,7 @@ namespace Valnovex.SP3D.Content.Piping
                  // Valve Port1 Insulation Creation 
                  startPosition.Set(-(parFacetoFace - parFace2toCenter), 0, 0);
                  endPosition.Set(parFace2toCenter, 0, 0);
-                 Projection3d InsValvePort1 = Graphics3D.CreateCylinder(startPosition, endPosition, (dCorFlangeThickness[0] + (2 * parInsulationThickness)), true);
+                 Projection3d InsValvePort1 = Graphics3D.CreateCylinder(startPosition, endPosition, (dFlangeDiameter[0] + (2 * parInsulationThickness)), true);
                  m_Insulation.Outputs.Add("InsOutput2", InsValvePort1);
 
                  // Valve Top Port Insulation Creation 
@@ -224,7 +223,7 @@ namespace Valnovex.SP3D.Content.Piping
                  m_Insulation.Outputs.Add("InsOutput3", InsTopPort);
 
                  // Valve Bottom Port Insulation craetion
-                 startPosition.Set(0, -(dCorFlangeThickness[0] / 2), 0);
+                 startPosition.Set(0, -(dFlangeDiameter[0] / 2), 0);
                  endPosition.Set(0, -parValCenLineToBot, 0);
 
                  Projection3d InsBottomPort = Graphics3D.CreateCylinder(startPosition, endPosition, ((0.8 * parFacetoFace) + (2 * parInsulationThickness)), true);// Magic number for T
@@ -245,7 +244,7 @@ namespace Valnovex.SP3D.Content.Piping
         //---------------------------------------------------------------------------------------------------------------
         private void RunPDB2011(PipeComponent pipeComponent, SP3DConnection connection)
         {
-            double dPipingPort1OCCStart = 0, dPipingPort1OCCEnd = 0, dPipingPort2OCCStart = 0, dPipingPort2OCCEnd = 0, dPort1FlangeDiameter = 0, dPort2FlangeDiameter = 0, dPort1FlangeThickness = 0, dPort2FlangeThickness = 0, dPort1FlangeLength = 0, dPort2FlangeLength = 0;
+            double dPort1PipeDiameter = 0, dPort1FlangeThickness = 0, dPort2PipeDiameter = 0, dPort2FlangeThickness = 0, dPort1FlangeDiameter = 0, dPort2FlangeDiameter = 0, dPort1CptOffset = 0, dPort2CptOffset = 0, dPort1Depth = 0, dPort2Depth = 0;
             try
             {
                 // Step 2a. Check All Parameters against Zero
@@ -253,8 +252,8 @@ namespace Valnovex.SP3D.Content.Piping
                 UtilityFunctions.CheckParameterForZeroValues(this, parameterNameCollection);   
 
                 // Step 3a. Retrieve input interface port data
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref dPipingPort1OCCStart, ref dPipingPort1OCCEnd, ref dPort1FlangeDiameter, ref dPort1FlangeThickness, ref dPort1FlangeLength);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref dPipingPort2OCCStart, ref dPipingPort2OCCEnd, ref dPort2FlangeDiameter, ref dPort2FlangeThickness, ref dPort2FlangeLength);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref dPort1PipeDiameter, ref dPort1FlangeThickness, ref dPort1FlangeDiameter, ref dPort1CptOffset, ref dPort1Depth);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref dPort2PipeDiameter, ref dPort2FlangeThickness, ref dPort2FlangeDiameter, ref dPort2CptOffset, ref dPort2Depth);
 
                 // Local Variable
                 double dCenterToPort1;
@@ -266,26 +265,26 @@ namespace Valnovex.SP3D.Content.Piping
                 // The valve diameter comes from the first port value. The body insulation instead
                 // uses the larger of the flange and port values at both ends, so it is never
                 // smaller than any flange.
-                dValveDiameter = dPipingPort1OCCStart;
+                dValveDiameter = dPort1PipeDiameter;
                 // This is the height of the mounting pad top above the pipe axis. The top cylinder
                 // then runs on from there to parA. For example, parA 0.5 and parB 0.1 give 0.4.
                 double dOffSetToPipeAxis = parA - parB;
                 // The pad thickness is half the gap between the pad top and the flange outer
                 // radius. For example, an offset of 0.4 with a flange of 0.3 gives 0.5 * (0.4 -
                 // 0.15) = 0.125.
-                double dPlateZPosition = 0.5 * (dOffSetToPipeAxis - 0.5 * Math.Max(dPort1FlangeDiameter, dPipingPort1OCCStart));
+                double dPlateZPosition = 0.5 * (dOffSetToPipeAxis - 0.5 * Math.Max(dPort1FlangeDiameter, dPort1PipeDiameter));
                 double dValveBodyWidth = 0.3 * dValveDiameter;
                 // This is half the chord of the body circle at the given width, so the boxes start
                 // on the cylinder surface. For example, a diameter of 0.2 gives a width of 0.06
                 // and 0.5 * sqrt(0.04 - 0.0036) ≈ 0.0954.
                 double dValveBodyHalfWidth = 0.5 * Math.Sqrt(Math.Pow(dValveDiameter, 2) - Math.Pow(dValveBodyWidth, 2));
-                double dCenterToFlange1 = dCenterToPort1 - dPipingPort1OCCEnd;
+                double dCenterToFlange1 = dCenterToPort1 - dPort1FlangeThickness;
                 // The pad diameter is at least the body width. It grows to twice the distance from
                 // the centre to flange 1 when that distance is larger.
                 double dPlateLength = 2 * Math.Max(dCenterToFlange1, 0.5 * dValveBodyWidth);
                 // This is 1.2 times the shorter centre-to-flange distance. It sets the X extent of
                 // box 2 and, halved, the +X end of boxes 1 and 3.
-                double dMinimumInsulationClearance = 1.2 * Math.Min(dCenterToPort1 - dPipingPort1OCCEnd, dCenterToPort2 - dPipingPort2OCCEnd);
+                double dMinimumInsulationClearance = 1.2 * Math.Min(dCenterToPort1 - dPort1FlangeThickness, dCenterToPort2 - dPort2FlangeThickness);
                 double dFlangeWidth = dMinimumInsulationClearance / 2;                     
 
                 // Step 4a. Create the output graphics collections for the physical and insulation aspect.
@@ -299,7 +298,7 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Physical.Outputs.Add("ValveBody", ValveBody);
 
                 // Creating Valve Body Insulation Cylinder
-                Projection3d ValveBodyInsulationCylinder = Graphics3D.CreateCylinder(startPosition, endPosition, (Math.Max(Math.Max(dPort1FlangeDiameter, dPipingPort1OCCStart), Math.Max(dPort2FlangeDiameter, dPipingPort2OCCStart)) + 2 * parInsulationThickness), true);
+                Projection3d ValveBodyInsulationCylinder = Graphics3D.CreateCylinder(startPosition, endPosition, (Math.Max(Math.Max(dPort1FlangeDiameter, dPort1PipeDiameter), Math.Max(dPort2FlangeDiameter, dPort2PipeDiameter)) + 2 * parInsulationThickness), true);
 
                 // Adding the Cylinder to the Insulation Aspect
                 m_Insulation.Outputs.Add("InsulCylinder", ValveBodyInsulationCylinder);
@@ -437,7 +436,7 @@ namespace Valnovex.SP3D.Content.Piping
         //---------------------------------------------------------------------------------------------------------------
         private void RunPDB2012(PipeComponent pipeComponent, SP3DConnection connection)
         {
-            double dPipingPort1OCCStart = 0, dPipingPort1OCCEnd = 0, dPipingPort2OCCStart = 0, dPipingPort2OCCEnd = 0, dPort1FlangeDiameter = 0, dPort2FlangeDiameter = 0, dPort1FlangeThickness = 0, dPort2FlangeThickness = 0, dPort1FlangeLength = 0, dPort2FlangeLength = 0;
+            double dPort1PipeDiameter = 0, dPort1FlangeThickness = 0, dPort2PipeDiameter = 0, dPort2FlangeThickness = 0, dPort1FlangeDiameter = 0, dPort2FlangeDiameter = 0, dPort1CptOffset = 0, dPort2CptOffset = 0, dPort1Depth = 0, dPort2Depth = 0;
             try
             {
                 // Step 2a. Check All Parameters against Zero
@@ -445,8 +444,8 @@ namespace Valnovex.SP3D.Content.Piping
                 UtilityFunctions.CheckParameterForZeroValues(this, parameterNameCollection);               
 
                 // Step 3a. Retrieve input interface port data
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref dPipingPort1OCCStart, ref dPipingPort1OCCEnd, ref dPort1FlangeDiameter, ref dPort1FlangeThickness, ref dPort1FlangeLength);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref dPipingPort2OCCStart, ref dPipingPort2OCCEnd, ref dPort2FlangeDiameter, ref dPort2FlangeThickness, ref dPort2FlangeLength);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref dPort1PipeDiameter, ref dPort1FlangeThickness, ref dPort1FlangeDiameter, ref dPort1CptOffset, ref dPort1Depth);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref dPort2PipeDiameter, ref dPort2FlangeThickness, ref dPort2FlangeDiameter, ref dPort2CptOffset, ref dPort2Depth);
 
                 // A near-zero parOffset is replaced by a quarter of parFacetoFace. parOffset is
                 // not used afterwards in this method.
@@ -465,7 +464,7 @@ namespace Valnovex.SP3D.Content.Piping
                 double dCylinderHeightZPosition;
                 dCenterToPort1 = parFacetoFace - parFace2toCenter;
                 dCenterToPort2 = parFace2toCenter;
-                dValveDiameter = dPipingPort1OCCStart;
+                dValveDiameter = dPort1PipeDiameter;
                 dOffSetToPipeAxis = parA - parB;
                 Position startPosition = new Position(-(dCenterToPort1), 0, 0);
                 Position endPosition = new Position((dCenterToPort2), 0, 0);
@@ -476,13 +475,13 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Physical.Outputs.Add("ValveBody", ValveBody);
 
                 // Creating Valve Body Insulation Cylinder
-                Projection3d ValveBodyInsulationCylinder = Graphics3D.CreateCylinder(startPosition, endPosition, (Math.Max(Math.Max(dPort1FlangeDiameter, dPipingPort1OCCStart), Math.Max(dPort2FlangeDiameter, dPipingPort2OCCStart)) + 2 * parInsulationThickness), true);
+                Projection3d ValveBodyInsulationCylinder = Graphics3D.CreateCylinder(startPosition, endPosition, (Math.Max(Math.Max(dPort1FlangeDiameter, dPort1PipeDiameter), Math.Max(dPort2FlangeDiameter, dPort2PipeDiameter)) + 2 * parInsulationThickness), true);
                 // Adding the Cylinder to the Insulation Aspect
                 m_Insulation.Outputs.Add("InsulCylinder", ValveBodyInsulationCylinder);
                 
                 // In this style the pad thickness is one fifth of the gap, not half of it as in
                 // RunPDB2011.
-                dPlateZPosition = 0.2 * (dOffSetToPipeAxis - 0.5 * Math.Max(dPort1FlangeDiameter, dPipingPort1OCCStart));
+                dPlateZPosition = 0.2 * (dOffSetToPipeAxis - 0.5 * Math.Max(dPort1FlangeDiameter, dPort1PipeDiameter));
                 dCylinderdOffSetToCenter = 0.3 * dValveDiameter;
                 dFlangeThickness = 0.2 * dValveDiameter;
                 // The neck cylinders start on the body surface at the chord height for a width of

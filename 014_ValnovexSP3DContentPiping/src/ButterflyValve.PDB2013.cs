@@ -20,23 +20,23 @@ namespace Valnovex.SP3D.Content.Piping
         private void RunPDB2013(PipeComponent pipeComponent, SP3DConnection connection)
         {
             double pipeDiameter1 = 0;
-            double corrosionThickness1 = 0;
-            double endPreparationLength1 = 0;
-            double endPreparationAngle1 = 0;
-            double insulationThickness1 = 0;
+            double flangeThickness1 = 0;
+            double cptOffset1 = 0;
+            double depth1 = 0;
+            double flangeDiameter1 = 0;
             double pipeDiameter2 = 0;
-            double corrosionThickness2 = 0;
-            double endPreparationLength2 = 0;
-            double endPreparationAngle2 = 0;
-            double insulationThickness2 = 0;
+            double flangeThickness2 = 0;
+            double cptOffset2 = 0;
+            double depth2 = 0;
+            double flangeDiameter2 = 0;
 
             try
             {
                 string[] checkableParameters = new string[] { "FacetoFace" };
                 UtilityFunctions.CheckParameterForZeroValues(this, checkableParameters);
 
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiameter1, ref corrosionThickness1, ref insulationThickness1, ref endPreparationLength1, ref endPreparationAngle1, true);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiameter2, ref corrosionThickness2, ref insulationThickness2, ref endPreparationLength2, ref endPreparationAngle2, true);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiameter1, ref flangeThickness1, ref flangeDiameter1, ref cptOffset1, ref depth1, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiameter2, ref flangeThickness2, ref flangeDiameter2, ref cptOffset2, ref depth2, true);
 
                 double facetoface = parFacetoFace / 2;
                 double centerCoordinate = parFacetoFace / 2;
@@ -55,8 +55,8 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Physical.Outputs.Add("ValveBody", Graphics3D.CreateCylinder(position, position2, valvebodydiamtertoruleroutput, true));
 
                 // The insulation cylinder covers the larger of each port's pipe diameter and
-                // insulation value, plus twice the insulation thickness of the symbol.
-                double diameter = Math.Max(Math.Max(insulationThickness1, pipeDiameter1), Math.Max(insulationThickness2, pipeDiameter2)) + 2 * this.parInsulationThickness;
+                // flange diameter, plus twice the insulation thickness of the symbol.
+                double diameter = Math.Max(Math.Max(flangeDiameter1, pipeDiameter1), Math.Max(flangeDiameter2, pipeDiameter2)) + 2 * this.parInsulationThickness;
                 m_Insulation.Outputs.Add("InsulCylinder", Graphics3D.CreateCylinder(position, position2, diameter, true));
 
                 double y = 0.4 * valvebodydiamtertoruleroutput;
@@ -273,11 +273,11 @@ namespace Valnovex.SP3D.Content.Piping
                 position2.Set(0.05 * this.parFacetoFace, valvebodydiamtertoruleroutput * Math.Sin(boxSize2) / 2, valvebodydiamtertoruleroutput * Math.Cos(boxSize2) / 2);
 
                 Position middleCentre = new Position(position.X, (position.Y + position2.Y) / 2, (position.Z + position2.Z) / 2);
-                // Radius is half of port 1's insulationThickness minus the distance of the chord
+                // Radius is half of port 1's flange diameter minus the distance of the chord
                 // midpoint from the pipe axis, so it shrinks as the chord moves outward. If the
                 // two are equal the radius is zero, and correctionFactor on the next line divides
                 // by it.
-                double radius = (0.5 * insulationThickness1) - Math.Sqrt(Math.Pow(middleCentre.Y, 2) + Math.Pow(middleCentre.Z, 2));
+                double radius = (0.5 * flangeDiameter1) - Math.Sqrt(Math.Pow(middleCentre.Y, 2) + Math.Pow(middleCentre.Z, 2));
                 double chordLength = position.DistanceToPoint(position2) / 2;
 
                 double correctionFactor = chordLength / radius;

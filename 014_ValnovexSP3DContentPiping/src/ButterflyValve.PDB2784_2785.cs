@@ -34,20 +34,20 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // Create physical aspect
                 double[] flowDia = new double[3];
-                double[] endPrepLength = new double[3];
-                double[] angle = new double[3];
+                double[] flangeThick = new double[3];
                 double[] cptOffset = new double[3];
+                double[] flangeDiam = new double[3];
                 double[] depth = new double[3];
                 // Index 0 holds port 1 and index 1 holds port 2. The body and insulation diameters
                 // are taken from port 1 only.
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, out flowDia[0], out endPrepLength[0], out cptOffset[0], out angle[0], out depth[0], true);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, out flowDia[1], out endPrepLength[1], out cptOffset[1], out angle[1], out depth[1], true);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, out flowDia[0], out flangeThick[0], out flangeDiam[0], out cptOffset[0], out depth[0], true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, out flowDia[1], out flangeThick[1], out flangeDiam[1], out cptOffset[1], out depth[1], true);
                 // Declare other variable for triple offset valves(pdb=2785)
                 if (partDataBasis == 2785)
                 {
                     // Port 3 data is only read for the triple-offset variant, so index 2 of these
                     // arrays stays zero for type 2784.
-                    UtilityFunctions.GetPipingPortData(3, pipeComponent, out flowDia[2], out endPrepLength[2], out cptOffset[2], out angle[2], out depth[2], true);
+                    UtilityFunctions.GetPipingPortData(3, pipeComponent, out flowDia[2], out flangeThick[2], out flangeDiam[2], out cptOffset[2], out depth[2], true);
                 }
                 // Parameter to assist in calculation
                 double CalBx = this.parFacetoFace - this.parA;
@@ -275,30 +275,30 @@ namespace Valnovex.SP3D.Content.Piping
                     ValueForComapareSemi = 2 * CalBx;
                 }
                 m_Insulation.Outputs.Add("Base", Graphics3D.CreateCylinder(position, position2, ValueForComapareSemi, true));
-                // End insulation is only drawn when the port reports a nonzero cptOffset. Its
+                // End insulation is only drawn when the port reports a nonzero flange diameter. Its
                 // value, plus twice the insulation, sets the cylinder diameter.
-                if (!UtilityFunctions.CompareDoubleEqualTo(cptOffset[0], System.Convert.ToDouble(0.0)))
+                if (!UtilityFunctions.CompareDoubleEqualTo(flangeDiam[0], System.Convert.ToDouble(0.0)))
                 {
                     position.Set(-0.5 * parFacetoFace, 0, 0);
-                    position2.Set(-0.5 * parFacetoFace + endPrepLength[0] + parInsulationThickness, 0, 0);
-                    // If end prep plus insulation goes past the body centre, the cylinder is cut
-                    // off at the origin.
-                    if (UtilityFunctions.CompareDoubleGreaterThan((endPrepLength[0] + parInsulationThickness), (0.5 * parFacetoFace)))
+                    position2.Set(-0.5 * parFacetoFace + flangeThick[0] + parInsulationThickness, 0, 0);
+                    // If the flange thickness plus insulation goes past the body centre, the
+                    // cylinder is cut off at the origin.
+                    if (UtilityFunctions.CompareDoubleGreaterThan((flangeThick[0] + parInsulationThickness), (0.5 * parFacetoFace)))
                     {
                         position2.Set(0, 0, 0);
                     }
-                    m_Insulation.Outputs.Add("Port1Ins", Graphics3D.CreateCylinder(position, position2, cptOffset[0] + 2 * this.parInsulationThickness, true));
+                    m_Insulation.Outputs.Add("Port1Ins", Graphics3D.CreateCylinder(position, position2, flangeDiam[0] + 2 * this.parInsulationThickness, true));
                 }
-                if (!UtilityFunctions.CompareDoubleEqualTo(cptOffset[1], System.Convert.ToDouble(0.0)))
+                if (!UtilityFunctions.CompareDoubleEqualTo(flangeDiam[1], System.Convert.ToDouble(0.0)))
                 {
                     position.Set(0.5 * parFacetoFace, 0, 0);
-                    position2.Set(0.5 * parFacetoFace - endPrepLength[1] - parInsulationThickness, 0, 0);
+                    position2.Set(0.5 * parFacetoFace - flangeThick[1] - parInsulationThickness, 0, 0);
                     // This is the mirror of the port 1 check, measured from the +X end.
-                    if (UtilityFunctions.CompareDoubleGreaterThan((endPrepLength[1] + parInsulationThickness), (0.5 * parFacetoFace)))
+                    if (UtilityFunctions.CompareDoubleGreaterThan((flangeThick[1] + parInsulationThickness), (0.5 * parFacetoFace)))
                     {
                         position2.Set(0, 0, 0);
                     }
-                    m_Insulation.Outputs.Add("Port2Ins", Graphics3D.CreateCylinder(position, position2, cptOffset[1] + 2 * this.parInsulationThickness, true));
+                    m_Insulation.Outputs.Add("Port2Ins", Graphics3D.CreateCylinder(position, position2, flangeDiam[1] + 2 * this.parInsulationThickness, true));
                 }
 
             }

@@ -23,19 +23,19 @@ namespace Valnovex.SP3D.Content.Piping
                 localPartDataBasis = (int)pipeComponent.PartDataBasis;
 
                 double[] port_Diameter = new double[3];
+                double[] port_FlangeThickness = new double[3];
+                double[] port_FlangeDiameter = new double[3];
                 double[] port_CptOffset = new double[3];
-                double[] port_FlowDirection = new double[3];
-                double[] port_CentrePosition = new double[3];
-                double[] port_Direction = new double[3];
+                double[] port_Depth = new double[3];
 
 
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, out port_Diameter[0], out port_CptOffset[0], out port_FlowDirection[0], out port_CentrePosition[0], out port_Direction[0]);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, out port_Diameter[1], out port_CptOffset[1], out port_FlowDirection[1], out port_CentrePosition[1], out port_Direction[1]);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, out port_Diameter[0], out port_FlangeThickness[0], out port_FlangeDiameter[0], out port_CptOffset[0], out port_Depth[0]);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, out port_Diameter[1], out port_FlangeThickness[1], out port_FlangeDiameter[1], out port_CptOffset[1], out port_Depth[1]);
 
                 // Port 3 data is read only for basis 2787. For basis 2786, index 2 of each port
                 // array stays 0.0, so any later use of it must stay behind the same basis check.
                 if (localPartDataBasis == 2787)
-                    UtilityFunctions.GetPipingPortData(3, pipeComponent, out port_Diameter[2], out port_CptOffset[2], out port_FlowDirection[2], out port_CentrePosition[2], out port_Direction[2]);
+                    UtilityFunctions.GetPipingPortData(3, pipeComponent, out port_Diameter[2], out port_FlangeThickness[2], out port_FlangeDiameter[2], out port_CptOffset[2], out port_Depth[2]);
 
                 // Physical Aspect
                 double localFlangeOffset = parFacetoFace - parA;
@@ -367,27 +367,27 @@ namespace Valnovex.SP3D.Content.Piping
                 Projection3d localBox = Graphics3D.CreateBox(localPosition, localPosition1);
                 m_Insulation.Outputs.Add("InsulOpBase", localBox);
 
-                    // Port insulation is added only when the value read into the flow-direction
-                    // slot is nonzero. That same value then serves as the cylinder diameter.
-                    if (!UtilityFunctions.CompareDoubleEqualTo((port_FlowDirection[0]), 0))
+                    // Port insulation is added only when the port's flange diameter is nonzero.
+                    // That same value then serves as the cylinder diameter.
+                    if (!UtilityFunctions.CompareDoubleEqualTo((port_FlangeDiameter[0]), 0))
                     {
                         localPosition.Set(0 - parFacetoFace / 2, 0, 0);
-                        localPosition1.Set(-0.5 * parFacetoFace + port_CptOffset[0] + parInsulationThickness, 0, 0);
-                        // If the offset plus insulation passes mid-body, the port 1 cylinder is
-                        // cut off at the centre so that it does not overlap port 2's.
-                        if (UtilityFunctions.CompareDoubleGreaterThan((port_CptOffset[0] + parInsulationThickness), 0.5 * parFacetoFace))
+                        localPosition1.Set(-0.5 * parFacetoFace + port_FlangeThickness[0] + parInsulationThickness, 0, 0);
+                        // If the flange thickness plus insulation passes mid-body, the port 1
+                        // cylinder is cut off at the centre so that it does not overlap port 2's.
+                        if (UtilityFunctions.CompareDoubleGreaterThan((port_FlangeThickness[0] + parInsulationThickness), 0.5 * parFacetoFace))
                             localPosition1.Set(0, 0, 0);
-                        localCylinder = Graphics3D.CreateCylinder(localPosition, localPosition1, port_FlowDirection[0] + 2.0 * parInsulationThickness, true);
+                        localCylinder = Graphics3D.CreateCylinder(localPosition, localPosition1, port_FlangeDiameter[0] + 2.0 * parInsulationThickness, true);
                         m_Insulation.Outputs.Add("Port1Ins", localCylinder);
                     }
-                    if (!UtilityFunctions.CompareDoubleEqualTo((port_FlowDirection[1]), 0))
+                    if (!UtilityFunctions.CompareDoubleEqualTo((port_FlangeDiameter[1]), 0))
                     {
                         localPosition.Set(parFacetoFace / 2  , 0, 0);
-                        localPosition1.Set(0.5 * parFacetoFace - port_CptOffset[1] - parInsulationThickness, 0, 0);
+                        localPosition1.Set(0.5 * parFacetoFace - port_FlangeThickness[1] - parInsulationThickness, 0, 0);
                         // This is the same mid-body cut-off for port 2, measured from the +X end.
-                        if (UtilityFunctions.CompareDoubleGreaterThan((port_CptOffset[1] + parInsulationThickness), 0.5 * parFacetoFace))
+                        if (UtilityFunctions.CompareDoubleGreaterThan((port_FlangeThickness[1] + parInsulationThickness), 0.5 * parFacetoFace))
                             localPosition1.Set(0, 0, 0);
-                        localCylinder = Graphics3D.CreateCylinder(localPosition, localPosition1, port_FlowDirection[1] + 2.0 * parInsulationThickness, true);
+                        localCylinder = Graphics3D.CreateCylinder(localPosition, localPosition1, port_FlangeDiameter[1] + 2.0 * parInsulationThickness, true);
                         m_Insulation.Outputs.Add("Port2Ins", localCylinder);
                     }
                   

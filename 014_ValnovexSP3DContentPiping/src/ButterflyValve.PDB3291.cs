@@ -31,30 +31,30 @@ namespace Valnovex.SP3D.Content.Piping
 
                 UtilityFunctions.CheckParameterForZeroValues(this, strParametersToCheck);
 
-                double[] dCPDs = new double[2];
-                double[] dCPCs = new double[2];
-                double[] dNPDs = new double[2];
-                double[] dGCs = new double[2];
-                double[] dFCs = new double[2];
+                double[] dPipeDiameters = new double[2];
+                double[] dFlangeDiameters = new double[2];
+                double[] dFlangeThicknesses = new double[2];
+                double[] dCptOffsets = new double[2];
+                double[] dDepths = new double[2];
 
                 // Slot 0 holds port 1 and slot 1 holds port 2; only port 1's values drive the body
                 // size below.
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, out dCPDs[0], out dNPDs[0], out dCPCs[0], out dGCs[0], out dFCs[0]);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, out dCPDs[1], out dNPDs[1], out dCPCs[1], out dGCs[1], out dFCs[1]);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, out dPipeDiameters[0], out dFlangeThicknesses[0], out dFlangeDiameters[0], out dCptOffsets[0], out dDepths[0]);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, out dPipeDiameters[1], out dFlangeThicknesses[1], out dFlangeDiameters[1], out dCptOffsets[1], out dDepths[1]);
 
                 // If port1's flange diameter is zero, then use the pipe diameter instead
-                if (UtilityFunctions.CompareDoubleEqualTo(dCPCs[0], 0.0))
-                    dCPCs[0] = dCPDs[0];
+                if (UtilityFunctions.CompareDoubleEqualTo(dFlangeDiameters[0], 0.0))
+                    dFlangeDiameters[0] = dPipeDiameters[0];
 
                 // The body runs along X and is centred on the origin, so each face lies half the
                 // face-to-face distance from centre. For example, a face-to-face of 0.2 puts the
                 // faces at x = -0.1 and x = 0.1.
                 Position position1 = new Position(-this.parFacetoFace / 2.0, 0, 0);
                 Position position2 = new Position(this.parFacetoFace / 2.0, 0, 0);
-                this.m_Physical.Outputs["ValveBody"] = Graphics3D.CreateCylinder(position1, position2, dCPCs[0], true);
+                this.m_Physical.Outputs["ValveBody"] = Graphics3D.CreateCylinder(position1, position2, dFlangeDiameters[0], true);
                 // The insulation is as thick on both sides, so it adds twice the thickness to the
                 // body size.
-                this.m_Insulation.Outputs["InsulCylinder"] = Graphics3D.CreateCylinder(position1, position2, dCPCs[0] + (2 * this.parInsulationThickness), true);
+                this.m_Insulation.Outputs["InsulCylinder"] = Graphics3D.CreateCylinder(position1, position2, dFlangeDiameters[0] + (2 * this.parInsulationThickness), true);
 
                 position1.Set(0.0, this.parOffsetFrmValCen, 0.0);
                 position2.Set(0.0, 0, 0);
@@ -83,15 +83,15 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // This is the distance from the edge of the body down to the bottom. For example,
                 // ValCenLineToBot 0.3 with a body size of 0.2 gives 0.3 - 0.1 = 0.2.
-                double d13 = this.parValCenLineToBot - dCPCs[0] / 2; // Valve cap length
+                double d13 = this.parValCenLineToBot - dFlangeDiameters[0] / 2; // Valve cap length
 
                 position1.Set(0.0, 0.0, 0.0);
                 // The cylinder takes the first 45% of the cap length below the body, and the cone
                 // at the next step fills the rest down to the bottom.
-                position2.Set(0.0, -(dCPCs[0] / 2) - (0.45 * d13), 0.0);
+                position2.Set(0.0, -(dFlangeDiameters[0] / 2) - (0.45 * d13), 0.0);
                 this.m_Physical.Outputs["Output4"] = Graphics3D.CreateCylinder(position1, position2, 0.8 * this.parFacetoFace, true);
 
-                position1.Set(0.0, -(dCPCs[0] / 2) - (0.45 * d13), 0.0);
+                position1.Set(0.0, -(dFlangeDiameters[0] / 2) - (0.45 * d13), 0.0);
                 position2.Set(0.0, -(this.parValCenLineToBot), 0.0);
                 this.m_Physical.Outputs["Output5"] = Graphics3D.CreateCone(position1, position2, 0.4 * this.parFacetoFace, 0.3 * this.parFacetoFace, true);
 
