@@ -122,10 +122,10 @@ namespace Valnovex.SP3D.Content.Piping
 
         private void RunPDB1_57_60_65(PipeComponent pipeComponent, SP3DConnection connection)
         {
-            double flangeDiameter, facetoFace, schedulefaceDiameter, faceDiameter, depth;
+            double pipeDiam, flangeThick, cptOffset, flangeDiam, depth;
             try
             {
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, out flangeDiameter, out facetoFace, out faceDiameter, out schedulefaceDiameter, out depth, true);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, out pipeDiam, out flangeThick, out flangeDiam, out cptOffset, out depth, true);
                 Position startPosition = new Position();
                 Position endPosition = new Position();
                 double diameter = 0;
@@ -147,7 +147,7 @@ namespace Valnovex.SP3D.Content.Piping
                             diameter = 0.75 * parFacetoEnd;
                             double radius = parFacetoEnd / 4;
                             //Create startPos for the ellipse
-                            EllipticalArc3d ellipticalArc = Graphics3D.CreateEllipticalArc(new Position(diameter, 0, 0), new Vector(0, 0, -1), new Vector(0, flangeDiameter / 2, 0), radius / (flangeDiameter / 2), 0, Math.PI / 2);
+                            EllipticalArc3d ellipticalArc = Graphics3D.CreateEllipticalArc(new Position(diameter, 0, 0), new Vector(0, 0, -1), new Vector(0, pipeDiam / 2, 0), radius / (pipeDiam / 2), 0, Math.PI / 2);
                             Revolution3d revolution = Graphics3D.CreateRevolution(ellipticalArc, new Vector(1, 0, 0), new Position(0, 0, 0), 2 * Math.PI, true);
                             m_Physical.Outputs.Add("Body", revolution);
                             PipeNozzle pNoz = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 1, new Position(0, 0, 0), new Vector(-1, 0, 0), diameter, false, true);
@@ -155,13 +155,13 @@ namespace Valnovex.SP3D.Content.Piping
                         }
                         else
                         {
-                            // The offset shifts the body back by socket depth minus the port
-                            // value, so the cap's inner end lines up with the pipe end inside the
-                            // socket.
-                            difference = depth - schedulefaceDiameter;
+                            // The offset shifts the body back by socket depth minus the
+                            // connect-point offset, so the cap's inner end lines up with the pipe
+                            // end inside the socket.
+                            difference = depth - cptOffset;
                             startPosition.Set(-(difference), 0, 0);
                             endPosition.Set((parFacetoEnd - (difference)), 0, 0);
-                            Projection3d cylinder = Graphics3D.CreateCylinder(startPosition, endPosition, faceDiameter, true);
+                            Projection3d cylinder = Graphics3D.CreateCylinder(startPosition, endPosition, flangeDiam, true);
                             m_Physical.Outputs.Add("Body", cylinder);
                             PipeNozzle pNoz = PortHelper.CreatePipeNozzle(pipeComponent, connection, true, 1, new Position(0, 0, 0), new Vector(-1, 0, 0), false, true);
                             m_Physical.Outputs.Add("PNoz1", pNoz);
@@ -169,28 +169,28 @@ namespace Valnovex.SP3D.Content.Piping
                         break;
                     case 60:
                         UtilityFunctions.CheckParameterForZeroValues(this, "FacetoEnd");
-                        difference = depth - schedulefaceDiameter;
+                        difference = depth - cptOffset;
                         startPosition.Set(-(difference), 0, 0);
                         endPosition.Set((parFacetoEnd - (difference)), 0, 0);
-                        Projection3d cylinder1 = Graphics3D.CreateCylinder(startPosition, endPosition, flangeDiameter, true);
+                        Projection3d cylinder1 = Graphics3D.CreateCylinder(startPosition, endPosition, pipeDiam, true);
                         m_Physical.Outputs.Add("Body", cylinder1);
                         PipeNozzle pNoz1 = PortHelper.CreatePipeNozzle(pipeComponent, connection, true, 1, new Position(0, 0, 0), new Vector(-1, 0, 0), false, true);
                         m_Physical.Outputs.Add("PNoz1", pNoz1);
                         break;
                     case 65:
                         UtilityFunctions.CheckParameterForZeroValues(this, "FacetoEnd");
-                        difference = depth - schedulefaceDiameter;
+                        difference = depth - cptOffset;
                         // Closed outline revolved into a stepped body: full flange radius for
                         // Face1toCenter, a taper over a further quarter of that length, then 0.75
                         // of the flange radius out to the end.
                         Collection<Position> posCollection = new Collection<Position>();
-                        posCollection.Add(new Position(-(difference), flangeDiameter / 2, 0));
-                        posCollection.Add(new Position(-(difference) + parFace1toCenter, flangeDiameter / 2, 0));
-                        posCollection.Add(new Position(-(difference) + (parFace1toCenter) + (0.25 * parFace1toCenter), 0.75 * flangeDiameter / 2, 0));
-                        posCollection.Add(new Position((parFacetoEnd - (difference)), 0.75 * flangeDiameter / 2, 0));
+                        posCollection.Add(new Position(-(difference), pipeDiam / 2, 0));
+                        posCollection.Add(new Position(-(difference) + parFace1toCenter, pipeDiam / 2, 0));
+                        posCollection.Add(new Position(-(difference) + (parFace1toCenter) + (0.25 * parFace1toCenter), 0.75 * pipeDiam / 2, 0));
+                        posCollection.Add(new Position((parFacetoEnd - (difference)), 0.75 * pipeDiam / 2, 0));
                         posCollection.Add(new Position((parFacetoEnd - (difference)), 0, 0));
                         posCollection.Add(new Position(-(difference), 0, 0));
-                        posCollection.Add(new Position(-(difference), flangeDiameter / 2, 0));
+                        posCollection.Add(new Position(-(difference), pipeDiam / 2, 0));
                         LineString3d lineString = Graphics3D.CreateLineString(posCollection);
                         // The revolution axis point sits slightly off zero in Y, so the profile
                         // edge lying on the axis is not exactly on it.
@@ -202,22 +202,22 @@ namespace Valnovex.SP3D.Content.Piping
                 }
 
                 // The insulation always follows the depth test, not the basis: with zero depth it
-                // starts at the face and uses the flange diameter; otherwise it starts at the
-                // shifted face and uses the face diameter.
+                // starts at the face and uses the pipe diameter; otherwise it starts at the
+                // shifted face and uses the flange diameter.
                 double OuterDia = 0.00;
                 if (UtilityFunctions.CompareDoubleEqualTo(depth, 0))
                 {
                     startPosition.Set(0, 0, 0);
                     double x = parFacetoEnd + parInsulationThickness;
                     endPosition.Set(x, 0, 0);
-                    OuterDia = flangeDiameter + (parInsulationThickness * 2);
+                    OuterDia = pipeDiam + (parInsulationThickness * 2);
 
                 }
                 else
                 {
                     startPosition.Set(-(difference), 0, 0);
                     endPosition.Set((parFacetoEnd - (difference)) + parInsulationThickness, 0, 0);
-                    OuterDia = faceDiameter + (parInsulationThickness * 2);
+                    OuterDia = flangeDiam + (parInsulationThickness * 2);
                 }
 
                 Projection3d cylinder2 = Graphics3D.CreateCylinder(startPosition, endPosition, OuterDia, true);
@@ -231,12 +231,12 @@ namespace Valnovex.SP3D.Content.Piping
 
         private void RunPDB819(PipeComponent pipeComponent, SP3DConnection connection)
         {
-            double flangeDiameter, facetoFace, schedulefaceDiameter, faceDiameter, depth;
+            double pipeDiam, flangeThick, cptOffset, flangeDiam, depth;
             try
             {
                 UtilityFunctions.CheckParameterForZeroValues(this, "CapLength");
 
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, out flangeDiameter, out facetoFace, out faceDiameter, out schedulefaceDiameter, out depth, true);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, out pipeDiam, out flangeThick, out flangeDiam, out cptOffset, out depth, true);
 
                 //Creating Body
                 Collection<ICurve> curveCollection = new Collection<ICurve>();
@@ -246,15 +246,15 @@ namespace Valnovex.SP3D.Content.Piping
                 double tanLen = UtilityFunctions.CompareDoubleEqualTo(parTangentLength, 0) ? 0.75 * parCapLength : parTangentLength;
 
                 //Dlineobj1
-                Position startPos = new Position(-(depth - schedulefaceDiameter), flangeDiameter / 2, 0);
-                Position endPos = new Position(-(depth - schedulefaceDiameter - tanLen), startPos.Y, startPos.Z);
+                Position startPos = new Position(-(depth - cptOffset), pipeDiam / 2, 0);
+                Position endPos = new Position(-(depth - cptOffset - tanLen), startPos.Y, startPos.Z);
                 curveCollection.Add(Graphics3D.CreateLine(startPos, endPos));
 
                 //Delarc1
-                double sweep = (parCapLength - tanLen) / ((flangeDiameter - parCapInsideDia) / 2);
+                double sweep = (parCapLength - tanLen) / ((pipeDiam - parCapInsideDia) / 2);
 
-                curveCollection.Add(Graphics3D.CreateEllipticalArc(new Position(-(depth - schedulefaceDiameter) + tanLen, parCapInsideDia / 2, 0),
-                                             new Vector(0, 0, -1), new Vector(0, (flangeDiameter - parCapInsideDia) / 2, 0),
+                curveCollection.Add(Graphics3D.CreateEllipticalArc(new Position(-(depth - cptOffset) + tanLen, parCapInsideDia / 2, 0),
+                                             new Vector(0, 0, -1), new Vector(0, (pipeDiam - parCapInsideDia) / 2, 0),
                                              sweep, 0,
                                              Math.PI / 2));
 
@@ -270,17 +270,17 @@ namespace Valnovex.SP3D.Content.Piping
                 // body curves out of it.
                 curveCollection.Clear();
 
-                startPos.Set(-(depth - schedulefaceDiameter), flangeDiameter / 2 + parInsulationThickness, 0.0);
-                endPos.Set(-(depth - schedulefaceDiameter - tanLen), startPos.Y, startPos.Z);
+                startPos.Set(-(depth - cptOffset), pipeDiam / 2 + parInsulationThickness, 0.0);
+                endPos.Set(-(depth - cptOffset - tanLen), startPos.Y, startPos.Z);
                 curveCollection.Add(Graphics3D.CreateLine(startPos, endPos));
 
                 // Same ratio as the body arc with the insulation thickness added to both axes, so
                 // the insulation shell stays roughly parallel to the cap surface.
-                sweep = (parCapLength - tanLen + parInsulationThickness) / ((flangeDiameter - parCapInsideDia) / 2 + parInsulationThickness);
+                sweep = (parCapLength - tanLen + parInsulationThickness) / ((pipeDiam - parCapInsideDia) / 2 + parInsulationThickness);
 
                 //Delarc1
-                curveCollection.Add(Graphics3D.CreateEllipticalArc(new Position(-(depth - schedulefaceDiameter) + tanLen, parCapInsideDia / 2, 0),
-                                             new Vector(0, 0, -1), new Vector(0, (flangeDiameter - parCapInsideDia) / 2 + parInsulationThickness, 0),
+                curveCollection.Add(Graphics3D.CreateEllipticalArc(new Position(-(depth - cptOffset) + tanLen, parCapInsideDia / 2, 0),
+                                             new Vector(0, 0, -1), new Vector(0, (pipeDiam - parCapInsideDia) / 2 + parInsulationThickness, 0),
                                              sweep, 0,
                                              Math.PI / 2));
 
@@ -289,12 +289,12 @@ namespace Valnovex.SP3D.Content.Piping
                 Revolution3d revolution1 = Graphics3D.CreateRevolution(complexString, new Vector(-1, 0, 0), new Position(0, 0, 0), 2 * Math.PI, true);
                 m_Insulation.Outputs.Add("InsulatedBody", revolution1);
 
-                double OuterDia = Math.Max(flangeDiameter, faceDiameter) + (2 * parInsulationThickness);
-                // A zero face-to-face value gives a near-zero length instead of zero, so the port
+                double OuterDia = Math.Max(pipeDiam, flangeDiam) + (2 * parInsulationThickness);
+                // A zero flange thickness gives a near-zero length instead of zero, so the port
                 // insulation cylinder is never degenerate.
-                double x1 = UtilityFunctions.CompareDoubleEqualTo(facetoFace, 0) ? 0.0001 : facetoFace + parInsulationThickness;
+                double x1 = UtilityFunctions.CompareDoubleEqualTo(flangeThick, 0) ? 0.0001 : flangeThick + parInsulationThickness;
 
-                startPos.Set(-(depth - schedulefaceDiameter), 0.0, 0);
+                startPos.Set(-(depth - cptOffset), 0.0, 0);
 
                 endPos.Set(x1, 0.0, 0.0);
 
@@ -309,17 +309,17 @@ namespace Valnovex.SP3D.Content.Piping
 
         private void RunPDB1087_1088_1089(PipeComponent pipeComponent, SP3DConnection connection)
         {
-            double flangeDiameter, facetoFace, schedulefaceDiameter, faceDiameter, depth;
+            double pipeDiam, flangeThick, cptOffset, depth, flangeDiam;
             try
             {
                 UtilityFunctions.CheckParameterForZeroValues(this, "FacetoEnd");
 
                 SymbolGeometryHelper Helper = new SymbolGeometryHelper();
 
-                // Unlike the other methods, depth and face diameter are passed in swapped
-                // out-parameter positions here, so "depth" below receives the fifth port value and
-                // "faceDiameter" the seventh.
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, out flangeDiameter, out facetoFace, out depth, out schedulefaceDiameter, out faceDiameter, true);
+                // The port values come back in the same out-parameter order as in the other
+                // methods; the larger of the pipe and flange diameters sizes the polygon and its
+                // insulation below.
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, out pipeDiam, out flangeThick, out flangeDiam, out cptOffset, out depth, true);
 
                 // numFacets stays zero only if this method is reached with a basis other than
                 // 1087, 1088 or 1089, which would divide by zero below; the switch in
@@ -343,7 +343,7 @@ namespace Valnovex.SP3D.Content.Piping
                 double totalDeg = (360.0 / numFacets) * Math.PI / 180;
 
                 //Apothem of the hexagon
-                double apothem = Math.Max(depth, flangeDiameter) * Math.Tan(totalDeg / 2);
+                double apothem = Math.Max(flangeDiam, pipeDiam) * Math.Tan(totalDeg / 2);
 
                 UtilityFunctions.SetPosOrien(ref Helper, new Position(0, 0, 0), new Vector(1, 0, 0), new Vector(0, 1, 0));
                 Projection3d hexagonCounterBore = Graphics3D.CreatePolygon(ref Helper, numFacets, apothem, parFacetoEnd, true);
@@ -363,7 +363,7 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // Insulation extends one thickness past both the face and the end, with the
                 // diameter from the larger of the two port values.
-                double outerDia = Math.Max(depth, flangeDiameter) + (parInsulationThickness * 2);
+                double outerDia = Math.Max(flangeDiam, pipeDiam) + (parInsulationThickness * 2);
 
                 Projection3d cylinder = Graphics3D.CreateCylinder(startPosition, endPosition, outerDia, true);
                 m_Insulation.Outputs.Add("InsulatedBody", cylinder);
