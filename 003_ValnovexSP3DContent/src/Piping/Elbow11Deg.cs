@@ -162,15 +162,15 @@ namespace Valnovex.SP3D.Content.Piping
             try
             {
                 double diameter1 = 0, diameter2 = 0;
-                double diameter1atend = 0, diameter2atend = 0;
-                double insdiameterpar1 = 0, insdiameterpar2 = 0;
+                double flangeThick1 = 0, flangeThick2 = 0;
+                double flangeDiam1 = 0, flangeDiam2 = 0;
                 double cptOffset1 = 0, cptOffset2 = 0;
                 double depth1 = 0, depth2 = 0;
                 
-                // The diameter "atend" values read here act as the shortest allowed straight
-                // length at each port.
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref diameter1, ref diameter1atend, ref insdiameterpar1, ref cptOffset1, ref depth1, true);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref diameter2, ref diameter2atend, ref insdiameterpar2, ref cptOffset2, ref depth2, true);
+                // The flange thicknesses read here act as the shortest allowed straight length,
+                // the end length, at each port.
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref diameter1, ref flangeThick1, ref flangeDiam1, ref cptOffset1, ref depth1, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref diameter2, ref flangeThick2, ref flangeDiam2, ref cptOffset2, ref depth2, true);
 
                 // alpha is the nominal 11.25 degree angle (tan(alpha/2) is about 0.0985). It
                 // derives the bend radius from the catalog dimensions, while parAngle is the angle
@@ -189,11 +189,11 @@ namespace Valnovex.SP3D.Content.Piping
                         UtilityFunctions.CheckParameterForZeroValues(this, "Angle", "FacetoCenter");
                         R = parFacetoCenter;
                         H = parFacetoCenter;
-                        // This is the bend radius that leaves only diameter1atend of straight at
+                        // This is the bend radius that leaves only flangeThick1 of straight at
                         // port 1. With FacetoCenter 0.1524 and a zero end length, L = 0.1524 /
                         // 0.0985, about 1.547.
-                        L = (parFacetoCenter - diameter1atend) / System.Math.Tan(alpha * 0.5);
-                        T2 = (parFacetoCenter - diameter2atend) / System.Math.Tan(alpha * 0.5);
+                        L = (parFacetoCenter - flangeThick1) / System.Math.Tan(alpha * 0.5);
+                        T2 = (parFacetoCenter - flangeThick2) / System.Math.Tan(alpha * 0.5);
                         // The smaller radius is taken so that neither straight length comes out
                         // shorter than its end length.
                         if (true == UtilityFunctions.CompareDoubleLessThanOrEqualTo(L, T2))
@@ -222,14 +222,14 @@ namespace Valnovex.SP3D.Content.Piping
                         // length, and the longer side takes up the difference as straight.
                         if (true == UtilityFunctions.CompareDoubleLessThanOrEqualTo(R, H))
                         {
-                            r = (R - diameter1atend) / System.Math.Tan(alpha * 0.5);
-                            s = diameter1atend;
+                            r = (R - flangeThick1) / System.Math.Tan(alpha * 0.5);
+                            s = flangeThick1;
                             T1 = H - r * System.Math.Tan(alpha * 0.5);
                         }
                         else
                         {
-                            r = (H - diameter2atend) / System.Math.Tan(alpha * 0.5);
-                            T1 = diameter2atend;
+                            r = (H - flangeThick2) / System.Math.Tan(alpha * 0.5);
+                            T1 = flangeThick2;
                             s = R - r * System.Math.Tan(alpha * 0.5);
                         }
                         R = r * System.Math.Tan(parAngle * 0.5) + s;
@@ -237,13 +237,13 @@ namespace Valnovex.SP3D.Content.Piping
                         // For a parAngle smaller than alpha, the straight lengths stay as derived.
                         // The check after the switch also holds them at no less than the end
                         // lengths.
-                        if (true == UtilityFunctions.CompareDoubleLessThan(s, diameter1atend))
+                        if (true == UtilityFunctions.CompareDoubleLessThan(s, flangeThick1))
                         {
-                            s = diameter1atend;
+                            s = flangeThick1;
                         }
-                        if (true == UtilityFunctions.CompareDoubleLessThan(T1, diameter2atend))
+                        if (true == UtilityFunctions.CompareDoubleLessThan(T1, flangeThick2))
                         {
-                            T1 = diameter2atend;
+                            T1 = flangeThick2;
                         }
                         break;
 
@@ -257,25 +257,25 @@ namespace Valnovex.SP3D.Content.Piping
                         H = parSeattoCenter + depth2;
                         if (true == UtilityFunctions.CompareDoubleLessThanOrEqualTo(R, H))
                         {
-                            r = (R - diameter1atend) / System.Math.Tan(alpha * 0.5);
-                            s = diameter1atend;
+                            r = (R - flangeThick1) / System.Math.Tan(alpha * 0.5);
+                            s = flangeThick1;
                             T1 = H - r * System.Math.Tan(alpha * 0.5);
                         }
                         else
                         {
-                            r = (H - diameter2atend) / System.Math.Tan(alpha * 0.5);
-                            T1 = diameter2atend;
+                            r = (H - flangeThick2) / System.Math.Tan(alpha * 0.5);
+                            T1 = flangeThick2;
                             s = R - r * System.Math.Tan(alpha * 0.5);
                         }
                         R = r * System.Math.Tan(parAngle * 0.5) + s;
                         H = r * System.Math.Tan(parAngle * 0.5) + T1;
-                        if (true == UtilityFunctions.CompareDoubleLessThan(s, diameter1atend))
+                        if (true == UtilityFunctions.CompareDoubleLessThan(s, flangeThick1))
                         {
-                            s = diameter1atend;
+                            s = flangeThick1;
                         }
-                        if (true == UtilityFunctions.CompareDoubleLessThan(T1, diameter2atend))
+                        if (true == UtilityFunctions.CompareDoubleLessThan(T1, flangeThick2))
                         {
-                            T1 = diameter2atend;
+                            T1 = flangeThick2;
                         }
                         break;
 
@@ -287,25 +287,25 @@ namespace Valnovex.SP3D.Content.Piping
                         H = parSeat2toCenter + depth2;
                         if (true == UtilityFunctions.CompareDoubleLessThanOrEqualTo(R, H)) 
                         {
-                            r = (R - diameter1atend) / System.Math.Tan(alpha * 0.5);
-                            s = diameter1atend;
+                            r = (R - flangeThick1) / System.Math.Tan(alpha * 0.5);
+                            s = flangeThick1;
                             T1 = H - r * System.Math.Tan(alpha * 0.5);
                         }
                         else
                         {
-                            r = (H - diameter2atend) / System.Math.Tan(alpha * 0.5);
-                            T1 = diameter2atend;
+                            r = (H - flangeThick2) / System.Math.Tan(alpha * 0.5);
+                            T1 = flangeThick2;
                             s = R - r * System.Math.Tan(alpha * 0.5);
                         }
                         R = r * System.Math.Tan(parAngle * 0.5) + s;
                         H = r * System.Math.Tan(parAngle * 0.5) + T1;
-                        if (true == UtilityFunctions.CompareDoubleLessThan(s, diameter1atend))
+                        if (true == UtilityFunctions.CompareDoubleLessThan(s, flangeThick1))
                         {
-                            s = diameter1atend;
+                            s = flangeThick1;
                         }
-                        if (true == UtilityFunctions.CompareDoubleLessThan(T1, diameter2atend))
+                        if (true == UtilityFunctions.CompareDoubleLessThan(T1, flangeThick2))
                         {
-                            T1 = diameter2atend;
+                            T1 = flangeThick2;
                         }
                         break;
 
@@ -378,8 +378,8 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // This is the last step before drawing, so no straight is ever shorter than the
                 // port's end length. R and H are not changed to match.
-                if (true == UtilityFunctions.CompareDoubleLessThan(s, diameter1atend)) s = diameter1atend;
-                if (true == UtilityFunctions.CompareDoubleLessThan(T1, diameter2atend)) T1 = diameter2atend;
+                if (true == UtilityFunctions.CompareDoubleLessThan(s, flangeThick1)) s = flangeThick1;
+                if (true == UtilityFunctions.CompareDoubleLessThan(T1, flangeThick2)) T1 = flangeThick2;
  
                 // The arc starts where the port 1 straight ends, at x = -R + s, with the elbow's
                 // corner point at the origin.
@@ -454,7 +454,7 @@ namespace Valnovex.SP3D.Content.Piping
                 Position position2 = new Position();
                 // Insulated straights are drawn only when the straight is longer than the end
                 // length; otherwise the port insulation already covers it.
-                if (false == UtilityFunctions.CompareDoubleLessThanOrEqualTo(s, diameter1atend))
+                if (false == UtilityFunctions.CompareDoubleLessThanOrEqualTo(s, flangeThick1))
                 {
                     position1.Set(-R, 0, 0);
                     position2.Set(-R + s, 0, 0);
@@ -463,7 +463,7 @@ namespace Valnovex.SP3D.Content.Piping
                     m_Insulation.Outputs.Add("InsulatedTangent1", insulatedTangent1);
                 }
 
-                if (false == UtilityFunctions.CompareDoubleLessThanOrEqualTo(T1, diameter2atend))
+                if (false == UtilityFunctions.CompareDoubleLessThanOrEqualTo(T1, flangeThick2))
                 {
                     position1.Set((H) * System.Math.Cos(parAngle), (H) * System.Math.Sin(parAngle), 0);
                     position2.Set((((H) - (T1)) * System.Math.Cos(parAngle)), (((H) - (T1)) * System.Math.Sin(parAngle)), 0);
@@ -475,14 +475,14 @@ namespace Valnovex.SP3D.Content.Piping
                 position1.Set(-R, 0, 0);
                 // The port insulation runs from the port face over the end length plus one
                 // insulation thickness.
-                position2.Set(-R + diameter1atend + parInsulationThickness, 0, 0);
+                position2.Set(-R + flangeThick1 + parInsulationThickness, 0, 0);
                 double Outerdiameter1 = diameter1 + this.parInsulationThickness * 2;
-                // A larger insulation diameter from the port data overrides the pipe diameter.
-                if (true == UtilityFunctions.CompareDoubleGreaterThan(insdiameterpar1, diameter1))
+                // A larger flange diameter from the port data overrides the pipe diameter.
+                if (true == UtilityFunctions.CompareDoubleGreaterThan(flangeDiam1, diameter1))
                 {
-                    Outerdiameter1 = insdiameterpar1 + 2 * parInsulationThickness;
+                    Outerdiameter1 = flangeDiam1 + 2 * parInsulationThickness;
                 }
-                if (true == UtilityFunctions.CompareDoubleEqualTo(diameter1atend, 0))
+                if (true == UtilityFunctions.CompareDoubleEqualTo(flangeThick1, 0))
                 {
                     // A zero end length would give a cylinder of zero length, so a length of
                     // 0.0001 is used instead.
@@ -493,15 +493,15 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Insulation.Outputs.Add("InsulatedPort1", insulatedPort1);
 
                 position1.Set((H) * System.Math.Cos(parAngle), (H) * System.Math.Sin(parAngle), 0);
-                position2.Set((((H) - diameter2atend - parInsulationThickness) * System.Math.Cos(parAngle)), (((H) - 
-                    (diameter2atend) - parInsulationThickness) * System.Math.Sin(parAngle)), 0);
+                position2.Set((((H) - flangeThick2 - parInsulationThickness) * System.Math.Cos(parAngle)), (((H) - 
+                    (flangeThick2) - parInsulationThickness) * System.Math.Sin(parAngle)), 0);
                 Outerdiameter1 = diameter2 + this.parInsulationThickness * 2;
-                // A larger insulation diameter from port 2's data overrides its pipe diameter.
-                if (true == UtilityFunctions.CompareDoubleGreaterThan(insdiameterpar2, diameter2))
+                // A larger flange diameter from port 2's data overrides its pipe diameter.
+                if (true == UtilityFunctions.CompareDoubleGreaterThan(flangeDiam2, diameter2))
                 {
-                    Outerdiameter1 = insdiameterpar2 + 2 * parInsulationThickness;
+                    Outerdiameter1 = flangeDiam2 + 2 * parInsulationThickness;
                 }
-                if (true == UtilityFunctions.CompareDoubleEqualTo(diameter2atend, 0))
+                if (true == UtilityFunctions.CompareDoubleEqualTo(flangeThick2, 0))
                 {
                     // Same as port 1: a zero end length is replaced by a 0.0001 length along the
                     // port 2 direction.
