@@ -93,16 +93,16 @@ namespace Valnovex.SP3D.Content.Piping
         private void RunPDB1(SP3DConnection connection, PipeComponent pipeComponent)
         {
             double port1OD = 0;
-            double port1_wt = 0;
-            double port1_od2 = 0;
-            double port1Cp = 0;
-            double port1CpOff = 0;
+            double port1FlangeThick = 0;
+            double port1FlangeOD = 0;
+            double port1CptOffset = 0;
+            double port1Depth = 0;
 
             double port2OD = 0;
-            double port2_wt = 0;
-            double port2_od2 = 0;
-            double port2Cp = 0;
-            double port2CpOff = 0;
+            double port2FlangeThick = 0;
+            double port2FlangeOD = 0;
+            double port2CptOffset = 0;
+            double port2Depth = 0;
 
             try
             {
@@ -114,7 +114,7 @@ namespace Valnovex.SP3D.Content.Piping
                 // gives 0.02286.
                 double nozz1Length = 0.15 * parFacetoFace;
                 
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref port1OD, ref port1_wt, ref port1_od2, ref port1Cp, ref port1CpOff, true);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref port1OD, ref port1FlangeThick, ref port1FlangeOD, ref port1CptOffset, ref port1Depth, true);
 
                 // Where the straight nozzle on port 1 ends, the body starts. With the defaults
                 // this is -0.1524 + 0.02286 = -0.12954.
@@ -178,14 +178,14 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Physical.Outputs.Add("PNoz1", PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 1, new Position(-cLpt1, 0, 0), new Vector(-1.0, 0.0, 0.0), nozz1Length, true, true));
                 // Port 2 data is read for the nozzle only. Both body sections are sized from the
                 // port 1 OD.
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref port2OD, ref port2_wt, ref port2_od2, ref port2Cp, ref port2CpOff, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref port2OD, ref port2FlangeThick, ref port2FlangeOD, ref port2CptOffset, ref port2Depth, true);
                 m_Physical.Outputs.Add("PNoz2", PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 2, new Position(0, 0, 0), new Vector(System.Math.Cos(deg225), System.Math.Sin(deg225), 0.0), nozz1Length, true, true));
 
 
                 //****************************************************************************
                 // INSULATION
                 //****************************************************************************
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref port1OD, ref port1_wt, ref port1_od2, ref port1Cp, ref port1CpOff, true);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref port1OD, ref port1FlangeThick, ref port1FlangeOD, ref port1CptOffset, ref port1Depth, true);
 
                 circles.Clear();
                 // Same construction as the bare body, with every radius and rail point pushed
@@ -228,28 +228,28 @@ namespace Valnovex.SP3D.Content.Piping
                 port1InsPos.Set(-cLpt1, 0, 0);
                 port1InsPosEnd.Set((-cLpt1 + nozz1Length), 0, 0);
                 double insDia = port1OD + (2 * parInsulationThickness);
-                // A wall thickness above tol marks a flanged or socket end. There the insulation
+                // A flange thickness above tol marks a flanged or socket end. There the insulation
                 // extends one thickness past the nozzle and uses the larger of the two diameters.
-                if (UtilityFunctions.CompareDoubleGreaterThan(port1_wt, tol))
+                if (UtilityFunctions.CompareDoubleGreaterThan(port1FlangeThick, tol))
                 {
                     port1InsPosEnd.Set(-cLpt1 + nozz1Length + parInsulationThickness, 0, 0);
-                    insDia = System.Math.Max(port1_od2, port1OD) + (2 * parInsulationThickness);
+                    insDia = System.Math.Max(port1FlangeOD, port1OD) + (2 * parInsulationThickness);
                 }
                 m_Insulation.Outputs.Add("InsulatedPort1", Graphics3D.CreateCylinder(port1InsPos, port1InsPosEnd, insDia, true));
 
                 // Port 2 data overwrites the port 1 variables. Everything after this line refers
                 // to port 2.
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref port1OD, ref port1_wt, ref port1_od2, ref port1Cp, ref port1CpOff, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref port1OD, ref port1FlangeThick, ref port1FlangeOD, ref port1CptOffset, ref port1Depth, true);
 
                 port1InsPos.Set(0, 0, 0);
                 // Port 2 insulation runs from the port face at the origin back along the 22.5
                 // degree axis to the end of the body.
                 port1InsPosEnd.Set(-endX2, -endY2, 0);
                 insDia = port1OD + (2 * parInsulationThickness);
-                if (UtilityFunctions.CompareDoubleGreaterThan(port1_wt, tol))
+                if (UtilityFunctions.CompareDoubleGreaterThan(port1FlangeThick, tol))
                 {
                     port1InsPosEnd.Set(-endX2 - (parInsulationThickness * System.Math.Cos(deg225)), -endY2 - (parInsulationThickness * System.Math.Sin(deg225)), 0);
-                    insDia = System.Math.Max(port1_od2, port1OD) + (2 * parInsulationThickness);
+                    insDia = System.Math.Max(port1FlangeOD, port1OD) + (2 * parInsulationThickness);
                 }
                 m_Insulation.Outputs.Add("InsulatedPort2", Graphics3D.CreateCylinder(port1InsPos, port1InsPosEnd, insDia, true));
             }
