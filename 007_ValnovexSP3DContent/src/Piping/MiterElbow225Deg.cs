@@ -129,15 +129,15 @@ namespace Valnovex.SP3D.Content.Piping
         /// </summary>
         void RunPDB1(SP3DConnection connection, PipeComponent pipeComponent)
         {
-            double Port1NPS;
-            double PortBore;
-            double Port1Bore;
-            double Port1Wth1;
-            double Port1Wth2;
+            double Port1PipeDiameter;
+            double Port2FlangeThickness;
+            double Port1FlangeThickness;
+            double Port1FlangeDiameter;
+            double Port1CptOffset;
             double Port1Depth;
-            double Port2NPS;
-            double Port2Wth1;
-            double Port2Wth2;
+            double Port2PipeDiameter;
+            double Port2FlangeDiameter;
+            double Port2CptOffset;
             double Port2Depth;
             try
             {
@@ -145,7 +145,7 @@ namespace Valnovex.SP3D.Content.Piping
                 UtilityFunctions.CheckParameterForZeroValues(this, "Angle", "FacetoCenter");
 
                 // Ports
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, out Port1NPS, out Port1Bore, out Port1Wth1, out Port1Wth2, out Port1Depth);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, out Port1PipeDiameter, out Port1FlangeThickness, out Port1FlangeDiameter, out Port1CptOffset, out Port1Depth);
 
 
                 //          O
@@ -156,9 +156,8 @@ namespace Valnovex.SP3D.Content.Piping
                 //          O/
 
                 double localFaceToCenter = parFacetoCenter / System.Math.Tan(parAngle / 2);
-                // The port 1 face circle. Its radius is half the port 1 NPS value, so that value
-                // is used as a diameter.
-                Circle3d circle1 = Graphics3D.CreateCircle(new Position(-parFacetoCenter, 0, 0), new Vector(1, 0, 0), Port1NPS / 2);
+                // The port 1 face circle. Its radius is half the port 1 pipe diameter.
+                Circle3d circle1 = Graphics3D.CreateCircle(new Position(-parFacetoCenter, 0, 0), new Vector(1, 0, 0), Port1PipeDiameter / 2);
 
                 // Each end cut turns by half of Angle divided by the cut count. With the defaults,
                 // 22.5 / (2 * 2) = 5.625 degrees.
@@ -167,7 +166,7 @@ namespace Valnovex.SP3D.Content.Piping
                 Position centerPos = new Position(-parFacetoCenter + localFaceToCenter * System.Math.Tan(parHalfMiterAngle), 0, 0);
                 // The in-plane semi-axis of a cut at angle h is lengthened by 1/cos(h). This
                 // vector is (-tan h * r, r), and its length is r / cos h.
-                Vector minorAxis = new Vector(-System.Math.Tan(parHalfMiterAngle) * Port1NPS / 2, Port1NPS / 2, 0);
+                Vector minorAxis = new Vector(-System.Math.Tan(parHalfMiterAngle) * Port1PipeDiameter / 2, Port1PipeDiameter / 2, 0);
 
                 // Each ruled surface joins the port circle to the tilted ellipse where the cut is
                 // made, forming one straight miter piece.
@@ -176,20 +175,21 @@ namespace Valnovex.SP3D.Content.Piping
 
  
                 // insulation between center of port 1 to the center of miter bend
-                if (UtilityFunctions.CompareDoubleGreaterThanOrEqualTo(parInsulationThickness, localFaceToCenter - Port1NPS / 2))
-                    parInsulationThickness = localFaceToCenter - Port1NPS / 2 - 0.0001;
+                if (UtilityFunctions.CompareDoubleGreaterThanOrEqualTo(parInsulationThickness, localFaceToCenter - Port1PipeDiameter / 2))
+                    parInsulationThickness = localFaceToCenter - Port1PipeDiameter / 2 - 0.0001;
 
                 // The thickness may have been clamped just above, so the insulation on port 1 is
                 // never thicker than localFaceToCenter minus the pipe radius.
-                circle1 = Graphics3D.CreateCircle(new Position(-parFacetoCenter, 0, 0), new Vector(1, 0, 0), Port1NPS / 2 + parInsulationThickness);
-                minorAxis = new Vector(-System.Math.Tan(parHalfMiterAngle) * (Port1NPS / 2 + parInsulationThickness), Port1NPS / 2 + parInsulationThickness, 0);
+                circle1 = Graphics3D.CreateCircle(new Position(-parFacetoCenter, 0, 0), new Vector(1, 0, 0), Port1PipeDiameter / 2 + parInsulationThickness);
+                minorAxis = new Vector(-System.Math.Tan(parHalfMiterAngle) * (Port1PipeDiameter / 2 + parInsulationThickness), Port1PipeDiameter / 2 + parInsulationThickness, 0);
                 
                 Ellipse3d ellipse2 = Graphics3D.CreateEllipse(centerPos, majorAxis, minorAxis, System.Math.Cos(parHalfMiterAngle));
                 m_Insulation.Outputs["InsTangentAtPort1"] = Graphics3D.CreateRuledSurface(circle1, ellipse2, true);
 
 
-                // PortBore holds port 2's value; nozzle 1's insulation reads Port1Bore.
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, out Port2NPS, out PortBore, out Port2Wth1, out Port2Wth2, out Port2Depth);
+                // Port2FlangeThickness holds port 2's value; nozzle 1's insulation reads
+                // Port1FlangeThickness.
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, out Port2PipeDiameter, out Port2FlangeThickness, out Port2FlangeDiameter, out Port2CptOffset, out Port2Depth);
 
 
                 //   O
@@ -201,7 +201,7 @@ namespace Valnovex.SP3D.Content.Piping
 
                 circle1 = Graphics3D.CreateCircle(new Position(parFacetoCenter * System.Math.Cos(parAngle),
                                                                parFacetoCenter * System.Math.Sin(parAngle), 0),
-                                                  new Vector(System.Math.Cos(parAngle), System.Math.Sin(parAngle), 0), Port2NPS / 2);
+                                                  new Vector(System.Math.Cos(parAngle), System.Math.Sin(parAngle), 0), Port2PipeDiameter / 2);
 
                 // The port 2 cut center is the port 2 face pulled back toward the origin by
                 // localFaceToCenter * tan(half angle), the mirror image of the port 1 cut.
@@ -212,7 +212,7 @@ namespace Valnovex.SP3D.Content.Piping
                 // angle.
                 double miterAngle = parAngle - parHalfMiterAngle;
                 majorAxis = new Vector(System.Math.Cos(miterAngle), System.Math.Sin(miterAngle), 0.0);
-                minorAxis = new Vector(0.5 * Port2NPS / System.Math.Cos(parHalfMiterAngle) * System.Math.Sin(miterAngle), -(0.5 * Port2NPS / System.Math.Cos(parHalfMiterAngle) * System.Math.Cos(
+                minorAxis = new Vector(0.5 * Port2PipeDiameter / System.Math.Cos(parHalfMiterAngle) * System.Math.Sin(miterAngle), -(0.5 * Port2PipeDiameter / System.Math.Cos(parHalfMiterAngle) * System.Math.Cos(
                                                        miterAngle)), 0.00);
 
                 ellipse1 = Graphics3D.CreateEllipse(centerPos, majorAxis, minorAxis, System.Math.Cos(parHalfMiterAngle));
@@ -220,16 +220,16 @@ namespace Valnovex.SP3D.Content.Piping
 
 
                 //insulation between miter bend to port2
-                if (UtilityFunctions.CompareDoubleGreaterThanOrEqualTo(parInsulationThickness, localFaceToCenter - Port2NPS / 2))
-                    parInsulationThickness = localFaceToCenter - Port2NPS / 2 - 0.0001;
+                if (UtilityFunctions.CompareDoubleGreaterThanOrEqualTo(parInsulationThickness, localFaceToCenter - Port2PipeDiameter / 2))
+                    parInsulationThickness = localFaceToCenter - Port2PipeDiameter / 2 - 0.0001;
 
                 circle1 = Graphics3D.CreateCircle(new Position(parFacetoCenter * System.Math.Cos(parAngle),
                                                                parFacetoCenter * System.Math.Sin(parAngle), 0),
-                                                  new Vector(System.Math.Cos(parAngle), System.Math.Sin(parAngle), 0), Port2NPS / 2 + parInsulationThickness);
+                                                  new Vector(System.Math.Cos(parAngle), System.Math.Sin(parAngle), 0), Port2PipeDiameter / 2 + parInsulationThickness);
 
                 // Set changes this vector in place. The physical ellipse for port 2 was created
                 // from the earlier values, and this rewrite does not reach back into it.
-                minorAxis.Set((0.5 * Port2NPS + parInsulationThickness) / System.Math.Cos(parHalfMiterAngle) * System.Math.Sin(miterAngle), -((0.5 * Port2NPS + parInsulationThickness) / System.Math.Cos(
+                minorAxis.Set((0.5 * Port2PipeDiameter + parInsulationThickness) / System.Math.Cos(parHalfMiterAngle) * System.Math.Sin(miterAngle), -((0.5 * Port2PipeDiameter + parInsulationThickness) / System.Math.Cos(
                                                        parHalfMiterAngle) * System.Math.Cos(miterAngle)), 0.00);
 
                 ellipse2 = Graphics3D.CreateEllipse(centerPos, majorAxis, minorAxis, System.Math.Cos(parHalfMiterAngle));
@@ -265,7 +265,7 @@ namespace Valnovex.SP3D.Content.Piping
                                                           localFaceToCenter * (1 - System.Math.Cos(parNormalOutputAngle)) -
                                                           localFaceToCenter * System.Math.Tan(gamma / 2) * System.Math.Sin(parNormalOutputAngle), 0.0);
                         majorAxis.Set(-System.Math.Cos(miterAngle), -System.Math.Sin(miterAngle), 0);
-                        minorAxis.Set(0.5 * Port1NPS / System.Math.Cos(gamma / 2) * System.Math.Sin(miterAngle), -(0.5 * Port1NPS / System.Math.Cos(gamma / 2) * System.Math.Cos(miterAngle)), 0);
+                        minorAxis.Set(0.5 * Port1PipeDiameter / System.Math.Cos(gamma / 2) * System.Math.Sin(miterAngle), -(0.5 * Port1PipeDiameter / System.Math.Cos(gamma / 2) * System.Math.Cos(miterAngle)), 0);
 
                         //Physical Aspect
                         Ellipse3d curve2 = Graphics3D.CreateEllipse(normalOutputPosition, majorAxis, minorAxis, System.Math.Cos(parHalfMiterAngle));
@@ -275,18 +275,18 @@ namespace Valnovex.SP3D.Content.Piping
 
 
                         //Insulation Aspect
-                        minorAxis.Set((0.5 * Port1NPS + parInsulationThickness) / System.Math.Cos(gamma / 2) * System.Math.Sin(miterAngle), -((0.5 * Port1NPS + parInsulationThickness) / System.Math.Cos(
+                        minorAxis.Set((0.5 * Port1PipeDiameter + parInsulationThickness) / System.Math.Cos(gamma / 2) * System.Math.Sin(miterAngle), -((0.5 * Port1PipeDiameter + parInsulationThickness) / System.Math.Cos(
                                                       gamma / 2) * System.Math.Cos(miterAngle)), 0.00);
                         Ellipse3d insulationCurve2 = Graphics3D.CreateEllipse(normalOutputPosition, majorAxis, minorAxis, System.Math.Cos(parHalfMiterAngle));
                         m_Insulation.Outputs["MiddleSegment_" + i.ToString()] = Graphics3D.CreateRuledSurface(ellipse2, insulationCurve2, true);
 
 
                         //Physical Aspect
-                        minorAxis.Set(0.5 * Port1NPS / System.Math.Cos(gamma / 2) * System.Math.Sin(miterAngle), -((0.5 * Port1NPS) / System.Math.Cos(gamma / 2) * System.Math.Cos(miterAngle)), 0);
+                        minorAxis.Set(0.5 * Port1PipeDiameter / System.Math.Cos(gamma / 2) * System.Math.Sin(miterAngle), -((0.5 * Port1PipeDiameter) / System.Math.Cos(gamma / 2) * System.Math.Cos(miterAngle)), 0);
                         ellipse1 = Graphics3D.CreateEllipse(normalOutputPosition, majorAxis, minorAxis, System.Math.Cos(parHalfMiterAngle));
 
                         //Insulation Aspect
-                        minorAxis.Set((0.5 * Port1NPS + parInsulationThickness) / System.Math.Cos(gamma / 2) * System.Math.Sin(miterAngle), -((0.5 * Port1NPS + parInsulationThickness) / System.Math.Cos(
+                        minorAxis.Set((0.5 * Port1PipeDiameter + parInsulationThickness) / System.Math.Cos(gamma / 2) * System.Math.Sin(miterAngle), -((0.5 * Port1PipeDiameter + parInsulationThickness) / System.Math.Cos(
                                                       gamma / 2) * System.Math.Cos(miterAngle)), 0.00);
                         ellipse2 = Graphics3D.CreateEllipse(normalOutputPosition, majorAxis, minorAxis, System.Math.Cos(parHalfMiterAngle));
 
@@ -311,17 +311,17 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // Nozzle 1 Insulation
                 pos1.Set(-parFacetoCenter, 0, 0);
-                // The nozzle 1 insulation runs from the face inward over bore plus thickness, but
-                // never past the bend center at x = 0.
-                pos2.Set(System.Math.Min(-parFacetoCenter + Port1Bore + parInsulationThickness, 0), 0, 0);
-                // A zero Port1Bore would give an insulation cylinder of zero length, so a 0.0001
-                // length is used instead.
-                if (UtilityFunctions.CompareDoubleEqualTo(Port1Bore, 0))
+                // The nozzle 1 insulation runs from the face inward over the flange thickness plus
+                // the insulation thickness, but never past the bend center at x = 0.
+                pos2.Set(System.Math.Min(-parFacetoCenter + Port1FlangeThickness + parInsulationThickness, 0), 0, 0);
+                // A zero Port1FlangeThickness would give an insulation cylinder of zero length, so
+                // a 0.0001 length is used instead.
+                if (UtilityFunctions.CompareDoubleEqualTo(Port1FlangeThickness, 0))
                     pos2.Set(-parFacetoCenter + 0.0001, 0, 0);
 
-                // The insulation diameter is the larger of flange width and pipe size, plus
+                // The insulation diameter is the larger of flange and pipe diameter, plus
                 // insulation on both sides.
-                m_Insulation.Outputs["InsulatedNozzle1"] = Graphics3D.CreateCylinder(pos1, pos2, System.Math.Max(Port1Wth1, Port1NPS) + 2 * parInsulationThickness, true);
+                m_Insulation.Outputs["InsulatedNozzle1"] = Graphics3D.CreateCylinder(pos1, pos2, System.Math.Max(Port1FlangeDiameter, Port1PipeDiameter) + 2 * parInsulationThickness, true);
 
 
                 // Nozzle 2 Insulated Symbol
@@ -330,22 +330,23 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // When the inward run would reach or pass the bend center, the cylinder is stopped
                 // at the origin.
-                if (UtilityFunctions.CompareDoubleLessThanOrEqualTo((parFacetoCenter - PortBore - parInsulationThickness) * System.Math.Cos(parAngle), 0))
+                if (UtilityFunctions.CompareDoubleLessThanOrEqualTo((parFacetoCenter - Port2FlangeThickness - parInsulationThickness) * System.Math.Cos(parAngle), 0))
                     pos2.Set(0, 0, 0);
                 else
                 {
-                    pos2.Set((parFacetoCenter - (PortBore + parInsulationThickness)) * System.Math.Cos(parAngle),
-                                     (parFacetoCenter - (PortBore + parInsulationThickness)) * System.Math.Sin(parAngle), 0);
+                    pos2.Set((parFacetoCenter - (Port2FlangeThickness + parInsulationThickness)) * System.Math.Cos(parAngle),
+                                     (parFacetoCenter - (Port2FlangeThickness + parInsulationThickness)) * System.Math.Sin(parAngle), 0);
                 }
 
-                // This applies the same 0.0001 minimum length as nozzle 1 when the bore is zero.
-                if (UtilityFunctions.CompareDoubleEqualTo(PortBore, 0))
+                // This applies the same 0.0001 minimum length as nozzle 1 when the flange thickness
+                // is zero.
+                if (UtilityFunctions.CompareDoubleEqualTo(Port2FlangeThickness, 0))
                 {
                     pos2.Set((parFacetoCenter - 0.0001) * System.Math.Cos(parAngle),
                                      (parFacetoCenter - 0.0001) * System.Math.Sin(parAngle), 0);
 
                 }
-                m_Insulation.Outputs["InsulatedNozzle2"] = Graphics3D.CreateCylinder(pos1, pos2, System.Math.Max(Port2Wth1, Port2NPS) + 2 * parInsulationThickness, true);
+                m_Insulation.Outputs["InsulatedNozzle2"] = Graphics3D.CreateCylinder(pos1, pos2, System.Math.Max(Port2FlangeDiameter, Port2PipeDiameter) + 2 * parInsulationThickness, true);
 
                 return;
             }
