@@ -1543,14 +1543,14 @@ namespace Valnovex.SP3D.Content.Piping
 				 UtilityFunctions.CheckParameterForZeroValues(this,"FacetoCenter");
 
 				double[] od = new double[2];
-				double[] id = new double[2];
-				double[] ep = new double[2];
-				double[] wt = new double[2];
-				double[] sf = new double[2];
-				// In this method the port data go into arrays: diameter, end-prep thickness, a
-				// third value used as port diameter, and two more unused here.
-				UtilityFunctions.GetPipingPortData(1, (Part)pipeComponent, ref od[0], ref ep[0], ref id[0], ref wt[0], ref sf[0], true);
-				UtilityFunctions.GetPipingPortData(2, (Part)pipeComponent, ref od[1], ref ep[1], ref id[1], ref wt[1], ref sf[1], true);
+				double[] flangeDiam = new double[2];
+				double[] flangeThick = new double[2];
+				double[] cptOffset = new double[2];
+				double[] depth = new double[2];
+				// In this method the port data go into arrays: pipe diameter, flange thickness,
+				// flange diameter, and two more unused here.
+				UtilityFunctions.GetPipingPortData(1, (Part)pipeComponent, ref od[0], ref flangeThick[0], ref flangeDiam[0], ref cptOffset[0], ref depth[0], true);
+				UtilityFunctions.GetPipingPortData(2, (Part)pipeComponent, ref od[1], ref flangeThick[1], ref flangeDiam[1], ref cptOffset[1], ref depth[1], true);
 
                 //Check if Limiting Length value is correct.
                 if (UtilityFunctions.CompareDoubleEqualTo(parB, 0))
@@ -1649,17 +1649,17 @@ namespace Valnovex.SP3D.Content.Piping
 				m_Physical.Outputs.Add("PNoz2", PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 2, pos2, vec2, true, true));
 
                 //Insulation for Ports
-				if (UtilityFunctions.CompareDoubleEqualTo(ep[0], 0) == false)
+				if (UtilityFunctions.CompareDoubleEqualTo(flangeThick[0], 0) == false)
 				{
-					Position bar1 = new Position(-parFacetoCenter + ep[0] + parInsulationThickness, 0, 0);
+					Position bar1 = new Position(-parFacetoCenter + flangeThick[0] + parInsulationThickness, 0, 0);
 					Position bar2 = new Position(-parFacetoCenter, 0, 0);
-					m_Insulation.Outputs.Add("InsulatedPort1", Graphics3D.CreateCylinder(bar1, bar2, id[0] + parInsulationThickness * 2, true));
+					m_Insulation.Outputs.Add("InsulatedPort1", Graphics3D.CreateCylinder(bar1, bar2, flangeDiam[0] + parInsulationThickness * 2, true));
 				}
-				if (UtilityFunctions.CompareDoubleEqualTo(ep[1], 0) == false)
+				if (UtilityFunctions.CompareDoubleEqualTo(flangeThick[1], 0) == false)
 				{
 					Position bar1 = new Position(z * Math.Cos(Math.PI/4.0), z * Math.Sin(Math.PI/4.0), 0);
-					Position bar2 = new Position((z - ep[1] - parInsulationThickness) * Math.Cos(Math.PI/4.0), (z - ep[1] - parInsulationThickness) * Math.Sin(Math.PI/4.0), 0);
-					m_Insulation.Outputs.Add("InsulatedPort2", Graphics3D.CreateCylinder(bar1, bar2, id[1] + parInsulationThickness * 2, true));
+					Position bar2 = new Position((z - flangeThick[1] - parInsulationThickness) * Math.Cos(Math.PI/4.0), (z - flangeThick[1] - parInsulationThickness) * Math.Sin(Math.PI/4.0), 0);
+					m_Insulation.Outputs.Add("InsulatedPort2", Graphics3D.CreateCylinder(bar1, bar2, flangeDiam[1] + parInsulationThickness * 2, true));
 				}
 			}
 			catch (Exception e)
