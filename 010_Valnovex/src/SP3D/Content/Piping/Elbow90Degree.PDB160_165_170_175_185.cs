@@ -28,8 +28,8 @@ namespace Valnovex.SP3D.Content.Piping
             double port2FlangeThickness = 0;
             double port1FlangeDiameter = 0;
             double port2FlangeDiameter = 0;
-            double xCenter = 0;
-            double zCenter = 0;
+            double portCptOffset = 0;
+            double portDepth = 0;
             double port1Diameter = 0;
             double port2Diameter = 0;
 
@@ -109,8 +109,8 @@ namespace Valnovex.SP3D.Content.Piping
                 }
 
                
-                UtilityFunctions.GetPipingPortData(1, (Part)pipeComponent, ref port1Diameter, ref port1FlangeThickness, ref port1FlangeDiameter, ref xCenter, ref zCenter, true);
-                UtilityFunctions.GetPipingPortData(2, (Part)pipeComponent, ref port2Diameter, ref port2FlangeThickness, ref port2FlangeDiameter, ref xCenter, ref zCenter, true);
+                UtilityFunctions.GetPipingPortData(1, (Part)pipeComponent, ref port1Diameter, ref port1FlangeThickness, ref port1FlangeDiameter, ref portCptOffset, ref portDepth, true);
+                UtilityFunctions.GetPipingPortData(2, (Part)pipeComponent, ref port2Diameter, ref port2FlangeThickness, ref port2FlangeDiameter, ref portCptOffset, ref portDepth, true);
                
                 // The bend starts where tangent 1 ends, at x = −R·tan(angle/2), which is where the
                 // cross-section circle is placed.
@@ -156,8 +156,8 @@ namespace Valnovex.SP3D.Content.Piping
                 this.m_PhysicalAspect.Outputs.Add("PNoz2", physicalPort);
                 // Port data is read again after both nozzles exist, and the values from here on
                 // feed only the insulation.
-                UtilityFunctions.GetPipingPortData(1, (Part)pipeComponent, ref port1Diameter, ref port1FlangeThickness, ref port1FlangeDiameter, ref xCenter, ref zCenter, true);
-                UtilityFunctions.GetPipingPortData(2, (Part)pipeComponent, ref port2Diameter, ref port2FlangeThickness, ref port2FlangeDiameter, ref xCenter, ref zCenter, true);
+                UtilityFunctions.GetPipingPortData(1, (Part)pipeComponent, ref port1Diameter, ref port1FlangeThickness, ref port1FlangeDiameter, ref portCptOffset, ref portDepth, true);
+                UtilityFunctions.GetPipingPortData(2, (Part)pipeComponent, ref port2Diameter, ref port2FlangeThickness, ref port2FlangeDiameter, ref portCptOffset, ref portDepth, true);
 
                 if (UtilityFunctions.CompareDoubleEqualTo(port1FlangeThickness, 0))
                 {
