@@ -142,17 +142,17 @@ namespace Valnovex.SP3D.Content.Piping
             try
             {
                 double TangentLength1, TangentLength2, AxisEccent, Face1toCenter, Face2toCenter, DeltaPara;
-                double PortTangent1, HalfPortOD1, YVector1, PortTangent2, HalfPortOD2, YVector2;
-                double HalfPortWidth1, CptOffset1, HalfPortWidth2, CptOffset2;
+                double PipeDiam1, FlangeThick1, Depth1, PipeDiam2, FlangeThick2, Depth2;
+                double FlangeDiam1, CptOffset1, FlangeDiam2, CptOffset2;
                 // Every value starts at zero, so any value a case leaves unset stays at zero when
                 // the geometry is built.
                 TangentLength1 = TangentLength2 = 0;
                 AxisEccent = 0;
                 Face1toCenter = Face2toCenter = 0;
-                PortTangent1 = PortTangent2 = 0;
-                HalfPortOD1 = HalfPortOD2 = 0;
-                YVector1 = YVector2 = 0;
-                HalfPortWidth1 = HalfPortWidth2 = 0;
+                PipeDiam1 = PipeDiam2 = 0;
+                FlangeThick1 = FlangeThick2 = 0;
+                Depth1 = Depth2 = 0;
+                FlangeDiam1 = FlangeDiam2 = 0;
                 CptOffset1 = CptOffset2 = 0;
 
                 switch (partDataBasis)
@@ -271,86 +271,86 @@ namespace Valnovex.SP3D.Content.Piping
                         break;
                 }
 
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref PortTangent1, ref HalfPortOD1, ref HalfPortWidth1, ref CptOffset1, ref YVector1, true);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref PipeDiam1, ref FlangeThick1, ref FlangeDiam1, ref CptOffset1, ref Depth1, true);
 
                 // X position where tangent 1 meets the bend. The bend is a quarter revolution
                 // about the Z axis centered AxisEccent above that point, and it ends on the Y
                 // axis.
                 DeltaPara = Face1toCenter - TangentLength1;
-                Circle3d ModelCircle = Graphics3D.CreateCircle(new Position(-DeltaPara, 0, 0), new Vector(1, 0, 0), PortTangent1 / 2);
+                Circle3d ModelCircle = Graphics3D.CreateCircle(new Position(-DeltaPara, 0, 0), new Vector(1, 0, 0), PipeDiam1 / 2);
                 // The sweep is fixed at PI/2 here. parAngle is used only for the port-2 insulation
                 // tangent.
                 Revolution3d ModelRev = Graphics3D.CreateRevolution(ModelCircle, new Vector(0, 0, 1), new Position(-DeltaPara, AxisEccent, 0), Math.PI / 2, true);
                 m_SimplePhysical.Outputs.Add("Elbow", ModelRev);
 
-                // The nozzle is at least as long as the port's hub depth, even when the tangent is
-                // shorter.
-                double MaxLength = System.Math.Max(TangentLength1, HalfPortOD1);
+                // The nozzle is at least as long as the port's hub thickness, even when the tangent
+                // is shorter.
+                double MaxLength = System.Math.Max(TangentLength1, FlangeThick1);
                 PipeNozzle oPipeNozzle = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 1, new Position(-Face1toCenter, 0, 0), new Vector(-1, 0, 0), MaxLength, true, true);
                 m_SimplePhysical.Outputs.Add("PNoz1", oPipeNozzle);
 
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref PortTangent2, ref HalfPortOD2, ref HalfPortWidth2, ref CptOffset2, ref YVector2, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref PipeDiam2, ref FlangeThick2, ref FlangeDiam2, ref CptOffset2, ref Depth2, true);
 
-                MaxLength = System.Math.Max(TangentLength2, HalfPortOD2);
+                MaxLength = System.Math.Max(TangentLength2, FlangeThick2);
                 oPipeNozzle = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 2, new Position(0, Face2toCenter, 0), new Vector(0, 1, 0), MaxLength, true, true);
                 m_SimplePhysical.Outputs.Add("PNoz2", oPipeNozzle);
 
-                // A zero hub depth is replaced by a tiny value. This matches the 0.0001 nudge used
-                // below when TangentLength2 equals HalfPortOD2.
-                if (UtilityFunctions.CompareDoubleEqualTo(HalfPortOD1, 0))
-                    HalfPortOD1 = 0.0001;
-                if (UtilityFunctions.CompareDoubleEqualTo(HalfPortOD2, 0))
-                    HalfPortOD2 = 0.0001;
+                // A zero hub thickness is replaced by a tiny value. This matches the 0.0001 nudge
+                // used below when TangentLength2 equals FlangeThick2.
+                if (UtilityFunctions.CompareDoubleEqualTo(FlangeThick1, 0))
+                    FlangeThick1 = 0.0001;
+                if (UtilityFunctions.CompareDoubleEqualTo(FlangeThick2, 0))
+                    FlangeThick2 = 0.0001;
 
                 DeltaPara = Face1toCenter - TangentLength1;
                 // OuterDia is really a radius, so it is doubled for the cylinder diameter.
-                double OuterDia = 0.5 * PortTangent1 + parInsulationThickness;
+                double OuterDia = 0.5 * PipeDiam1 + parInsulationThickness;
                 // Insulation on tangent 1 runs from the back of the port 1 hub to the start of the
                 // bend.
-                Projection3d InsulatedCylinder = Graphics3D.CreateCylinder(new Position(-Face1toCenter + HalfPortOD1, 0, 0), new Position(-DeltaPara, 0, 0), 2 * OuterDia, true);
+                Projection3d InsulatedCylinder = Graphics3D.CreateCylinder(new Position(-Face1toCenter + FlangeThick1, 0, 0), new Position(-DeltaPara, 0, 0), 2 * OuterDia, true);
                 m_Insulation.Outputs.Add("InsulatedTangent1", InsulatedCylinder);
 
                 // The insulation radius is capped at AxisEccent, so the revolved circle never
                 // crosses the bend axis.
-                OuterDia = System.Math.Min(PortTangent1 / 2 + parInsulationThickness, AxisEccent);
+                OuterDia = System.Math.Min(PipeDiam1 / 2 + parInsulationThickness, AxisEccent);
                 Circle3d InsulatedCircle = Graphics3D.CreateCircle(new Position(-DeltaPara, 0, 0), new Vector(1, 0, 0), OuterDia);
                 Revolution3d InsulatedRev = Graphics3D.CreateRevolution(InsulatedCircle, new Vector(0, 0, 1), new Position(-DeltaPara, AxisEccent, 0), Math.PI / 2, true);
                 m_Insulation.Outputs.Add("InsulatedBody", InsulatedRev);
 
                 // Equal values would give a zero-length insulation cylinder for tangent 2, so they
                 // are nudged apart.
-                if (UtilityFunctions.CompareDoubleEqualTo(TangentLength2, HalfPortOD2))
+                if (UtilityFunctions.CompareDoubleEqualTo(TangentLength2, FlangeThick2))
                 {
                     TangentLength2 = TangentLength2 + 0.0001;
                 }
                 DeltaPara = Face2toCenter - TangentLength2;
-                OuterDia = PortTangent2 / 2 + parInsulationThickness;
+                OuterDia = PipeDiam2 / 2 + parInsulationThickness;
                 // Tangent-2 insulation is laid out along parAngle from the origin, whereas nozzle
                 // 2 is placed on the +Y axis. The two line up only when parAngle is PI/2, which is
                 // the default.
-                InsulatedCylinder = Graphics3D.CreateCylinder(new Position((Face2toCenter - HalfPortOD2) * System.Math.Cos(parAngle),
-                    (Face2toCenter - HalfPortOD2) * System.Math.Sin(parAngle), 0), new Position(DeltaPara * System.Math.Cos(parAngle), DeltaPara * System.Math.Sin(parAngle), 0),
+                InsulatedCylinder = Graphics3D.CreateCylinder(new Position((Face2toCenter - FlangeThick2) * System.Math.Cos(parAngle),
+                    (Face2toCenter - FlangeThick2) * System.Math.Sin(parAngle), 0), new Position(DeltaPara * System.Math.Cos(parAngle), DeltaPara * System.Math.Sin(parAngle), 0),
                     2 * OuterDia, true);
                 m_Insulation.Outputs.Add("InsulatedTangent2", InsulatedCylinder);
 
-                // Flange insulation is added only when the port reports a flange width. These
+                // Flange insulation is added only when the port reports a flange diameter. These
                 // outputs are not listed among the declared symbol outputs, which is possible
                 // because the class uses VariableOutputs.
-                if (UtilityFunctions.CompareDoubleGreaterThan(HalfPortWidth1, 0.000001))
+                if (UtilityFunctions.CompareDoubleGreaterThan(FlangeDiam1, 0.000001))
                 {
-                    // HalfPortWidth plus twice the thickness is passed directly as the cylinder
-                    // diameter.
-                    OuterDia = HalfPortWidth1 + parInsulationThickness * 2;
+                    // The flange diameter plus twice the thickness is passed directly as the
+                    // cylinder diameter.
+                    OuterDia = FlangeDiam1 + parInsulationThickness * 2;
                     Projection3d oInsPort = Graphics3D.CreateCylinder(new Position(-Face1toCenter, 0, 0),
-                        new Position(-Face1toCenter + HalfPortOD1 + parInsulationThickness, 0, 0), OuterDia, true);
+                        new Position(-Face1toCenter + FlangeThick1 + parInsulationThickness, 0, 0), OuterDia, true);
                     m_Insulation.Outputs.Add("InsulatedPort1", oInsPort);
                 }
 
-                if (UtilityFunctions.CompareDoubleGreaterThan(HalfPortWidth2, 0.000001))
+                if (UtilityFunctions.CompareDoubleGreaterThan(FlangeDiam2, 0.000001))
                 {
-                    OuterDia = HalfPortWidth2 + parInsulationThickness * 2;
+                    OuterDia = FlangeDiam2 + parInsulationThickness * 2;
                     Projection3d oInsPort = Graphics3D.CreateCylinder(new Position(0, Face2toCenter, 0),
-                        new Position(0, Face2toCenter - HalfPortOD2 - parInsulationThickness, 0), OuterDia, true);
+                        new Position(0, Face2toCenter - FlangeThick2 - parInsulationThickness, 0), OuterDia, true);
                     m_Insulation.Outputs.Add("InsulatedPort2", oInsPort);
                 }
             }
