@@ -77,7 +77,7 @@ namespace Valnovex.SP3D.Content.Piping
                 double[] CptOffset = new double[2];
                 double[] depth = new double[2];
 
-                //Getting the pipe outer diameter and wallthickness
+                //Getting the pipe outer diameter and the flange thickness and diameter
                 UtilityFunctions.GetPipingPortData(1, pipeComponent, ref D[0], ref F[0], ref FlangeDiam[0], ref CptOffset[0], ref depth[0], false);
                 UtilityFunctions.GetPipingPortData(2, pipeComponent, ref D[1], ref F[1], ref FlangeDiam[1], ref CptOffset[1], ref depth[1], false);
 
@@ -304,7 +304,7 @@ namespace Valnovex.SP3D.Content.Piping
                 // the nuts, so their faces never coincide.
                 double EPS = 5.0e-4; // epsilon used as reduction of the cylinders to be connected
 
-                //Getting the pipe outer diameter and wallthickness
+                //Getting the pipe outer diameter and the flange thickness and diameter
 
                 UtilityFunctions.GetPipingPortData(1, pipeComponent, ref D[0], ref F[0], ref FlangeDiam[0], ref CptOffset[0], ref depth[0], true);
                 UtilityFunctions.GetPipingPortData(2, pipeComponent, ref D[1], ref F[1], ref FlangeDiam[1], ref CptOffset[1], ref depth[1], true);
