@@ -17,7 +17,7 @@ namespace Valnovex.SP3D.Content.Piping
         /// </summary>
         private void RunPDB2142(PipeComponent pipeComponent,SP3DConnection connection)
         {
-            double depth = 0.0, flangeThickness = 0.0, face1toCenter = 0.0, face2toCenter = 0.0, pipingEndPreparation = 0.0;
+            double pipeDiameter = 0.0, flangeThickness = 0.0, flangeDiameter = 0.0, cptOffset = 0.0, depth = 0.0;
 
             try
             {
@@ -30,7 +30,7 @@ namespace Valnovex.SP3D.Content.Piping
 
                 //Get Dimensions
 
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, out depth, out flangeThickness, out face1toCenter, out face2toCenter, out pipingEndPreparation, true);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, out pipeDiameter, out flangeThickness, out flangeDiameter, out cptOffset, out depth, true);
 
                 //Body
 
@@ -41,9 +41,9 @@ namespace Valnovex.SP3D.Content.Piping
                 // of FacetoFace from Port1.
                 Position posBodyEnd2 = new Position((parFacetoFace - 0.25 * parFacetoFace) - flangeThickness, 0, 0);
 
-                m_Physical.Outputs.Add("Body", Graphics3D.CreateCylinder(posBodyEnd1, posBodyEnd2, depth, true));
+                m_Physical.Outputs.Add("Body", Graphics3D.CreateCylinder(posBodyEnd1, posBodyEnd2, pipeDiameter, true));
 
-                double insulatedBodyDiameter = depth + 2 * parInsulationThickness;
+                double insulatedBodyDiameter = pipeDiameter + 2 * parInsulationThickness;
                 m_Insulation.Outputs.Add("InsulatedBody",
                 Graphics3D.CreateCylinder(posBodyEnd1, posBodyEnd2, insulatedBodyDiameter, true));
 
@@ -58,7 +58,7 @@ namespace Valnovex.SP3D.Content.Piping
                 // and the end is (0.809, 0.809, 0).
                 posBodyEnd2.Set((0.95 * parHeightFrmValCen - 0.5 * parDiameter * Math.Cos(handwheelAngle)) / Math.Tan(handwheelAngle), 0.95 * parHeightFrmValCen - 0.5 * parDiameter * Math.Cos(handwheelAngle), 0);
 
-                m_Physical.Outputs.Add("OperatorBase", Graphics3D.CreateCylinder(posBodyEnd1, posBodyEnd2, depth, true));
+                m_Physical.Outputs.Add("OperatorBase", Graphics3D.CreateCylinder(posBodyEnd1, posBodyEnd2, pipeDiameter, true));
                 m_Insulation.Outputs.Add("OperatorBaseIns",
                 Graphics3D.CreateCylinder(posBodyEnd1, posBodyEnd2, insulatedBodyDiameter, true));
 
@@ -81,19 +81,19 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // Create equalizer
                 Collection<Position> positionCollection = new Collection<Position>();
-                positionCollection.Add(new Position(0.5 * parFacetoFace, 0, -0.4 * depth));   // 1st control point
-                positionCollection.Add(new Position(0.5 * parFacetoFace, 0, -parEqualizerClearance + .1 * depth));  // 2nd control point
+                positionCollection.Add(new Position(0.5 * parFacetoFace, 0, -0.4 * pipeDiameter));   // 1st control point
+                positionCollection.Add(new Position(0.5 * parFacetoFace, 0, -parEqualizerClearance + .1 * pipeDiameter));  // 2nd control point
                 // The 3rd and 4th points lie at 0.75 of the operator base length along the
                 // inclined axis, so the equalizer rises from the body up to the operator base.
-                positionCollection.Add(new Position(0.75 * (0.95 * parHeightFrmValCen - 0.5 * parDiameter * Math.Cos(handwheelAngle)) / Math.Tan(handwheelAngle), 0.75 * (0.95 * parHeightFrmValCen - 0.5 * parDiameter * Math.Cos(handwheelAngle)), -parEqualizerClearance + .1 * depth));  // 3rd control point
-                positionCollection.Add(new Position(0.75 * (0.95 * parHeightFrmValCen - 0.5 * parDiameter * Math.Cos(handwheelAngle)) / Math.Tan(handwheelAngle), 0.75 * (0.95 * parHeightFrmValCen - 0.5 * parDiameter * Math.Cos(handwheelAngle)), -.4 * depth));  // 4th control point
+                positionCollection.Add(new Position(0.75 * (0.95 * parHeightFrmValCen - 0.5 * parDiameter * Math.Cos(handwheelAngle)) / Math.Tan(handwheelAngle), 0.75 * (0.95 * parHeightFrmValCen - 0.5 * parDiameter * Math.Cos(handwheelAngle)), -parEqualizerClearance + .1 * pipeDiameter));  // 3rd control point
+                positionCollection.Add(new Position(0.75 * (0.95 * parHeightFrmValCen - 0.5 * parDiameter * Math.Cos(handwheelAngle)) / Math.Tan(handwheelAngle), 0.75 * (0.95 * parHeightFrmValCen - 0.5 * parDiameter * Math.Cos(handwheelAngle)), -.4 * pipeDiameter));  // 4th control point
                 LineString3d controlPoints = Graphics3D.CreateLineString(positionCollection);
 
                 // The sweep cross-section is centred on the first control point and normal to Z,
                 // matching the direction of the first leg.
-                Circle3d oPath = Graphics3D.CreateCircle(new Position(0.5 * parFacetoFace, 0, -.4 * depth),
+                Circle3d oPath = Graphics3D.CreateCircle(new Position(0.5 * parFacetoFace, 0, -.4 * pipeDiameter),
                                                         new Vector(0, 0, 1),
-                                                        0.1 * depth);
+                                                        0.1 * pipeDiameter);
 
                 var oSpheres = Graphics3D.CreateBySingleSweepWCaps(controlPoints, oPath,
                                     SkinningCornerOptions.RoundCornerCCB, SkinningBreakOptions.FilletBreak,
@@ -107,19 +107,19 @@ namespace Valnovex.SP3D.Content.Piping
 
                 m_Physical.Outputs.Add("PNoz1",
                     PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 1,
-                                                      new Position(-0.25 * parFacetoFace - face2toCenter + pipingEndPreparation, 0, 0), new Vector(-1, 0, 0),
+                                                      new Position(-0.25 * parFacetoFace - cptOffset + depth, 0, 0), new Vector(-1, 0, 0),
                                                      false, true));
                 // The nozzle positions are derived from the quarter-offset body. Port1 is placed
-                // at -0.25*FacetoFace minus face2toCenter, and Port2 at 0.75*FacetoFace plus
-                // face2toCenter, each corrected by the end preparation.
+                // at -0.25*FacetoFace minus cptOffset, and Port2 at 0.75*FacetoFace plus
+                // cptOffset, each corrected by the depth.
                 m_Physical.Outputs.Add("PNoz2",
                     PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 2,
-                                                       new Position((0.75) * parFacetoFace + face2toCenter - pipingEndPreparation, 0, 0), new Vector(1, 0, 0),
+                                                       new Position((0.75) * parFacetoFace + cptOffset - depth, 0, 0), new Vector(1, 0, 0),
                                                         false, true));
 
-                        // The insulated radius adds InsulationThickness to the 0.1*depth equalizer
-                        // radius.
-                        double insulatedEqualizerNominalDiameter = 0.1 * depth + parInsulationThickness;
+                        // The insulated radius adds InsulationThickness to the 0.1*pipeDiameter
+                        // equalizer radius.
+                        double insulatedEqualizerNominalDiameter = 0.1 * pipeDiameter + parInsulationThickness;
 
                         // Only the X and Y distance between points 0 and 2 is measured; it is the
                         // horizontal span of the loop and is treated as its shortest leg.
@@ -136,7 +136,7 @@ namespace Valnovex.SP3D.Content.Piping
                             insulatedEqualizerNominalDiameter = (UtilityFunctions.CompareDoubleGreaterThan(shortestLegLength, parEqualizerClearance)) ? 0.99 * parEqualizerClearance : 0.49 * shortestLegLength;
                         }
 
-                        oPath = Graphics3D.CreateCircle(new Position(0.5 * parFacetoFace, 0, -.4 * depth),
+                        oPath = Graphics3D.CreateCircle(new Position(0.5 * parFacetoFace, 0, -.4 * pipeDiameter),
                                                               new Vector(0, 0, 1),
                                                               insulatedEqualizerNominalDiameter);
 
@@ -156,7 +156,7 @@ namespace Valnovex.SP3D.Content.Piping
                     posBodyEnd1.Set(-0.25 * parFacetoFace, 0, 0);
                     posBodyEnd2.Set(-0.25 * parFacetoFace + flangeThickness + parInsulationThickness, 0, 0);
                     m_Insulation.Outputs.Add("Port1Ins",
-                        Graphics3D.CreateCylinder(posBodyEnd1, posBodyEnd2, Math.Max(face1toCenter, depth) + (parInsulationThickness * 2), true));
+                        Graphics3D.CreateCylinder(posBodyEnd1, posBodyEnd2, Math.Max(flangeDiameter, pipeDiameter) + (parInsulationThickness * 2), true));
                 }
 
                 // Provide insulation for Port2 pipe collar
@@ -165,7 +165,7 @@ namespace Valnovex.SP3D.Content.Piping
                     posBodyEnd1.Set(0.75 * parFacetoFace, 0, 0);
                     posBodyEnd2.Set(0.75 * parFacetoFace - flangeThickness - parInsulationThickness, 0, 0);
                     m_Insulation.Outputs.Add("Port2Ins",
-                        Graphics3D.CreateCylinder(posBodyEnd1, posBodyEnd2, Math.Max(face1toCenter, depth) + (parInsulationThickness * 2), true));
+                        Graphics3D.CreateCylinder(posBodyEnd1, posBodyEnd2, Math.Max(flangeDiameter, pipeDiameter) + (parInsulationThickness * 2), true));
                 }
             }
             catch (Exception)
@@ -183,7 +183,7 @@ namespace Valnovex.SP3D.Content.Piping
         /// </summary>
         private void RunPDB2157_2199(PipeComponent pipeComponent,SP3DConnection connection)
         {
-            double depth = 0.0, flangeThickness = 0.0, face1toCenter = 0.0, face2toCenter = 0.0, pipingEndPreparation = 0.0;
+            double pipeDiameter = 0.0, flangeThickness = 0.0, flangeDiameter = 0.0, cptOffset = 0.0, depth = 0.0;
             double mountingFlangeMaxHeight;
 
             try
@@ -207,7 +207,7 @@ namespace Valnovex.SP3D.Content.Piping
                 // Port1 and Port2 are of the same type.
 
                 //Get Dimensions
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, out depth, out flangeThickness, out face1toCenter, out face2toCenter, out pipingEndPreparation, true);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, out pipeDiameter, out flangeThickness, out flangeDiameter, out cptOffset, out depth, true);
 
 
                 // Create body
@@ -223,14 +223,14 @@ namespace Valnovex.SP3D.Content.Piping
 
                 //first sweep of the main body (top) itself
                 controlPoints.Clear();
-                // The top rail peaks at 0.7*depth and the bottom rail dips to -0.85*depth, so the
-                // body bulges more downward. Both rails end at plus or minus depth/2 to meet the
-                // port circles.
-                controlPoints.Add(new Position(-0.5 * parFacetoFace, depth / 2, 0));
-                controlPoints.Add(new Position(-0.25 * parFacetoFace, 0.4 * depth, 0));
-                controlPoints.Add(new Position(0, 0.7 * depth, 0));
-                controlPoints.Add(new Position(0.25 * parFacetoFace, 0.6 * depth, 0));
-                controlPoints.Add(new Position(0.5 * parFacetoFace, depth / 2, 0));
+                // The top rail peaks at 0.7*pipeDiameter and the bottom rail dips to
+                // -0.85*pipeDiameter, so the body bulges more downward. Both rails end at plus or
+                // minus pipeDiameter/2 to meet the port circles.
+                controlPoints.Add(new Position(-0.5 * parFacetoFace, pipeDiameter / 2, 0));
+                controlPoints.Add(new Position(-0.25 * parFacetoFace, 0.4 * pipeDiameter, 0));
+                controlPoints.Add(new Position(0, 0.7 * pipeDiameter, 0));
+                controlPoints.Add(new Position(0.25 * parFacetoFace, 0.6 * pipeDiameter, 0));
+                controlPoints.Add(new Position(0.5 * parFacetoFace, pipeDiameter / 2, 0));
 
 
                 // The curve is order 4, with both end tangents along +X, so the body blends
@@ -242,11 +242,11 @@ namespace Valnovex.SP3D.Content.Piping
                 
                 controlPoints.Clear();
 
-                controlPoints.Add(new Position(-0.5 * parFacetoFace, -depth / 2, 0));
-                controlPoints.Add(new Position(-0.25 * parFacetoFace, -0.85 * depth, 0));
-                controlPoints.Add(new Position(0, -0.85 * depth, 0));
-                controlPoints.Add(new Position(0.25 * parFacetoFace, -0.5 * depth, 0));
-                controlPoints.Add(new Position(0.5 * parFacetoFace, -depth / 2, 0));
+                controlPoints.Add(new Position(-0.5 * parFacetoFace, -pipeDiameter / 2, 0));
+                controlPoints.Add(new Position(-0.25 * parFacetoFace, -0.85 * pipeDiameter, 0));
+                controlPoints.Add(new Position(0, -0.85 * pipeDiameter, 0));
+                controlPoints.Add(new Position(0.25 * parFacetoFace, -0.5 * pipeDiameter, 0));
+                controlPoints.Add(new Position(0.5 * parFacetoFace, -pipeDiameter / 2, 0));
 
                 BSplineCurve3d bottomPath = Graphics3D.CreateBSplineCurve(4, controlPoints, new Vector(1, 0, 0), new Vector(1, 0, 0), false, false);
                 mainBodySweep.Add(bottomPath);
@@ -258,20 +258,21 @@ namespace Valnovex.SP3D.Content.Piping
                 //first profile
                 Circle3d oSectionCurve = Graphics3D.CreateCircle(new Position(-0.5 * parFacetoFace, 0, 0),
                                                                      new Vector(1, 0, 0),
-                                                                     depth / 2);
+                                                                     pipeDiameter / 2);
                 profiles.Add(oSectionCurve);
 
-                // The middle profile has radius 0.775*depth centred at -0.075*depth. Its top and
-                // bottom are 0.7*depth and -0.85*depth, the rail extremes at X = 0.
-                oSectionCurve = Graphics3D.CreateCircle(new Position(0, -0.075 * depth, 0),
+                // The middle profile has radius 0.775*pipeDiameter centred at
+                // -0.075*pipeDiameter. Its top and bottom are 0.7*pipeDiameter and
+                // -0.85*pipeDiameter, the rail extremes at X = 0.
+                oSectionCurve = Graphics3D.CreateCircle(new Position(0, -0.075 * pipeDiameter, 0),
                                                                      new Vector(1, 0, 0),
-                                                                     0.775 * depth);
+                                                                     0.775 * pipeDiameter);
                 profiles.Add(oSectionCurve);
 
                 //third profile
                 oSectionCurve = Graphics3D.CreateCircle(new Position(0.5 * parFacetoFace, 0, 0),
                                                                      new Vector(1, 0, 0),
-                                                                     depth / 2);
+                                                                     pipeDiameter / 2);
                 profiles.Add(oSectionCurve);
 
 
@@ -288,7 +289,7 @@ namespace Valnovex.SP3D.Content.Piping
                 // 5%.
                 Position posEnd2 = new Position(0, 0.95 * mountingFlangeMaxHeight, 0);
 
-                m_Physical.Outputs.Add("Body", Graphics3D.CreateCylinder(posEnd1, posEnd2, depth, true));
+                m_Physical.Outputs.Add("Body", Graphics3D.CreateCylinder(posEnd1, posEnd2, pipeDiameter, true));
 
                 // Mounting Flange
 
@@ -300,17 +301,17 @@ namespace Valnovex.SP3D.Content.Piping
                 // Create equalizer
 
                 Collection<Position> equalizerPoints = new Collection<Position>();
-                equalizerPoints.Add(new Position(0.4 * parFacetoFace, 0, -.4 * depth));   // 1st control point
-                equalizerPoints.Add(new Position(0.4 * parFacetoFace, 0, -parEqualizerClearance + .1 * depth));  // 2nd control point
+                equalizerPoints.Add(new Position(0.4 * parFacetoFace, 0, -.4 * pipeDiameter));   // 1st control point
+                equalizerPoints.Add(new Position(0.4 * parFacetoFace, 0, -parEqualizerClearance + .1 * pipeDiameter));  // 2nd control point
                 // The equalizer rises from 0.4*FacetoFace on the body to 0.8 of the riser height
                 // on the vertical body, so the loop joins the riser.
-                equalizerPoints.Add(new Position(0, 0.8 * mountingFlangeMaxHeight, -parEqualizerClearance + .1 * depth));  // 3rd control point
-                equalizerPoints.Add(new Position(0, 0.8 * mountingFlangeMaxHeight, -.4 * depth));  // 4th control point
+                equalizerPoints.Add(new Position(0, 0.8 * mountingFlangeMaxHeight, -parEqualizerClearance + .1 * pipeDiameter));  // 3rd control point
+                equalizerPoints.Add(new Position(0, 0.8 * mountingFlangeMaxHeight, -.4 * pipeDiameter));  // 4th control point
                 LineString3d equalizerRiser = Graphics3D.CreateLineString(equalizerPoints);
 
-                oSectionCurve = Graphics3D.CreateCircle(new Position(0.4 * parFacetoFace, 0, -.4 * depth),
+                oSectionCurve = Graphics3D.CreateCircle(new Position(0.4 * parFacetoFace, 0, -.4 * pipeDiameter),
                                                               new Vector(0, 0, 1),
-                                                              0.1 * depth);
+                                                              0.1 * pipeDiameter);
 
                 var oSpheres = Graphics3D.CreateBySingleSweepWCaps(equalizerRiser, oSectionCurve,
                                     SkinningCornerOptions.RoundCornerCCB, SkinningBreakOptions.FilletBreak,
@@ -368,11 +369,11 @@ namespace Valnovex.SP3D.Content.Piping
                 controlPoints.Clear();
                 // The rails are rebuilt with the same points as the physical body, and
                 // mainBodySweep is cleared first, so the insulation skin follows the same outline.
-                controlPoints.Add(new Position(-0.5 * parFacetoFace, depth / 2, 0));
-                controlPoints.Add(new Position(-0.25 * parFacetoFace, 0.4 * depth, 0));
-                controlPoints.Add(new Position(0, 0.7 * depth, 0));
-                controlPoints.Add(new Position(0.25 * parFacetoFace, 0.6 * depth, 0));
-                controlPoints.Add(new Position(0.5 * parFacetoFace, depth / 2, 0));
+                controlPoints.Add(new Position(-0.5 * parFacetoFace, pipeDiameter / 2, 0));
+                controlPoints.Add(new Position(-0.25 * parFacetoFace, 0.4 * pipeDiameter, 0));
+                controlPoints.Add(new Position(0, 0.7 * pipeDiameter, 0));
+                controlPoints.Add(new Position(0.25 * parFacetoFace, 0.6 * pipeDiameter, 0));
+                controlPoints.Add(new Position(0.5 * parFacetoFace, pipeDiameter / 2, 0));
 
 
                 topPath = Graphics3D.CreateBSplineCurve(4, controlPoints, new Vector(1, 0, 0), new Vector(1, 0, 0), false, false);
@@ -386,18 +387,18 @@ namespace Valnovex.SP3D.Content.Piping
 
                 controlPoints.Clear();
 
-                controlPoints.Add(new Position(-0.5 * parFacetoFace, -depth / 2, 0));
-                controlPoints.Add(new Position(-0.25 * parFacetoFace, -0.85 * depth, 0));
-                controlPoints.Add(new Position(0, -0.85 * depth, 0));
-                controlPoints.Add(new Position(0.25 * parFacetoFace, -0.5 * depth, 0));
-                controlPoints.Add(new Position(0.5 * parFacetoFace, -depth / 2, 0));
+                controlPoints.Add(new Position(-0.5 * parFacetoFace, -pipeDiameter / 2, 0));
+                controlPoints.Add(new Position(-0.25 * parFacetoFace, -0.85 * pipeDiameter, 0));
+                controlPoints.Add(new Position(0, -0.85 * pipeDiameter, 0));
+                controlPoints.Add(new Position(0.25 * parFacetoFace, -0.5 * pipeDiameter, 0));
+                controlPoints.Add(new Position(0.5 * parFacetoFace, -pipeDiameter / 2, 0));
 
                 bottomPath = Graphics3D.CreateBSplineCurve(4, controlPoints, new Vector(1, 0, 0), new Vector(1, 0, 0), false, false);
                 mainBodySweep.Add(bottomPath);
 
                 // Equalizer Insulation
 
-                double insulatedEqualizerNominalDiameter = 0.1 * depth + parInsulationThickness;
+                double insulatedEqualizerNominalDiameter = 0.1 * pipeDiameter + parInsulationThickness;
                 double shortestLegLength = Math.Sqrt((Math.Pow(((equalizerPoints[0]).X - (equalizerPoints[2]).X), 2)) +
                     (Math.Pow(((equalizerPoints[0]).Y - (equalizerPoints[2]).Y), 2)));
 
@@ -413,7 +414,7 @@ namespace Valnovex.SP3D.Content.Piping
                         insulatedEqualizerNominalDiameter = 0.44 * shortestLegLength;
                 }
 
-                oSectionCurve = Graphics3D.CreateCircle(new Position(0.4 * parFacetoFace, 0, -.4 * depth),
+                oSectionCurve = Graphics3D.CreateCircle(new Position(0.4 * parFacetoFace, 0, -.4 * pipeDiameter),
                                                               new Vector(0, 0, 1),
                                                               insulatedEqualizerNominalDiameter);
 
@@ -429,7 +430,7 @@ namespace Valnovex.SP3D.Content.Piping
                 // The insulated body ends InsulationThickness below the flange, where the flange
                 // insulation begins.
                 posEnd2.Set(0, 0.95 * mountingFlangeMaxHeight - parInsulationThickness, 0);
-                double insulatedBodyDiameter = depth + 2 * parInsulationThickness;
+                double insulatedBodyDiameter = pipeDiameter + 2 * parInsulationThickness;
 
                 // Insulation of the vertical part of the check valve body
 
@@ -445,18 +446,18 @@ namespace Valnovex.SP3D.Content.Piping
                 // evenly.
                 Circle3d topCircleFirst = Graphics3D.CreateCircle(new Position(-0.5 * parFacetoFace, 0, 0),
                                                                      new Vector(1, 0, 0),
-                                                                     depth / 2 + parInsulationThickness);
+                                                                     pipeDiameter / 2 + parInsulationThickness);
                 profiles.Add(topCircleFirst);
 
 
-                Circle3d topCircleSecond = Graphics3D.CreateCircle(new Position(0, -0.075 * depth, 0),
+                Circle3d topCircleSecond = Graphics3D.CreateCircle(new Position(0, -0.075 * pipeDiameter, 0),
                                                                         new Vector(1, 0, 0),
-                                                                        0.775 * depth + parInsulationThickness);
+                                                                        0.775 * pipeDiameter + parInsulationThickness);
                 profiles.Add(topCircleSecond);
 
                 Circle3d topCircleThird = Graphics3D.CreateCircle(new Position(0.5 * parFacetoFace, 0, 0),
                                                                         new Vector(1, 0, 0),
-                                                                        depth / 2 + parInsulationThickness);
+                                                                        pipeDiameter / 2 + parInsulationThickness);
                 profiles.Add(topCircleThird);
 
                 //------use skinning to create the main body
@@ -490,7 +491,7 @@ namespace Valnovex.SP3D.Content.Piping
                     // the port face by the flange thickness plus InsulationThickness.
                     posEnd1.Set(-0.5 * parFacetoFace, 0, 0);
                     posEnd2.Set(-0.5 * parFacetoFace + flangeThickness + parInsulationThickness, 0, 0);
-                    double maxPipeCollarHeight = Math.Max(face1toCenter, depth) + (parInsulationThickness * 2);
+                    double maxPipeCollarHeight = Math.Max(flangeDiameter, pipeDiameter) + (parInsulationThickness * 2);
                     m_Insulation.Outputs.Add("Port1Ins",
                         Graphics3D.CreateCylinder(posEnd1, posEnd2, maxPipeCollarHeight, true));
                 }
@@ -500,7 +501,7 @@ namespace Valnovex.SP3D.Content.Piping
                 {
                     posEnd1.Set(0.5 * parFacetoFace, 0, 0);
                     posEnd2.Set(0.5 * parFacetoFace - flangeThickness - parInsulationThickness, 0, 0);
-                    double maxPipeCollarHeight = Math.Max(face1toCenter, depth) + (parInsulationThickness * 2);
+                    double maxPipeCollarHeight = Math.Max(flangeDiameter, pipeDiameter) + (parInsulationThickness * 2);
                     m_Insulation.Outputs.Add("Port2Ins",
                         Graphics3D.CreateCylinder(posEnd1, posEnd2, maxPipeCollarHeight, true));
                 }

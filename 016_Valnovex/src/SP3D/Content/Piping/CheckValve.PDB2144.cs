@@ -20,8 +20,8 @@ namespace Valnovex.SP3D.Content.Piping
     {
         private void RunPDB2144(PipeComponent pipeComponent, SP3DConnection connection)
         {
-            double flowArea = 0, dNominalFacetoFace = 0, flowWidth = 0, dNominalCenterToPos1 = 0,
-                dFace1toCenter = 0, dNominalCenterToPos2 = 0, dFace2toCenter = 0;
+            double pipeDiam = 0, flangeDiam = 0, flangeThick = 0, dNominalCenterToPos1 = 0,
+                dFace1toCenter = 0, cptOffset2 = 0, depth2 = 0;
 
             try
             {
@@ -34,19 +34,19 @@ namespace Valnovex.SP3D.Content.Piping
 
                 //Read the part data
                 UtilityFunctions.GetPipingPortData(1, pipeComponent,
-                    ref flowArea, ref flowWidth, ref dNominalFacetoFace, ref dFace1toCenter, ref dNominalCenterToPos1, true);
+                    ref pipeDiam, ref flangeThick, ref flangeDiam, ref dFace1toCenter, ref dNominalCenterToPos1, true);
 
                 //Create the valve body 
-                Position startPoint = new Position(-parFace1toCenter + (double)flowWidth, 0, 0);
-                // Both ends of the body are pulled in by flowWidth. The body runs only between the
+                Position startPoint = new Position(-parFace1toCenter + (double)flangeThick, 0, 0);
+                // Both ends of the body are pulled in by flangeThick. The body runs only between the
                 // port ends and does not overlap the nozzle lengths.
-                Position endPoint = new Position((parFace2toCenter - (double)flowWidth), 0, 0);
+                Position endPoint = new Position((parFace2toCenter - (double)flangeThick), 0, 0);
 
-                Projection3d bodyCylinder = Graphics3D.CreateCylinder(startPoint, endPoint, (double)flowArea, true);
+                Projection3d bodyCylinder = Graphics3D.CreateCylinder(startPoint, endPoint, (double)pipeDiam, true);
                 m_Physical.Outputs.Add("Body", bodyCylinder);
 
                 //Create insulated body
-                double outerDia = flowArea + 2 * parInsulationThickness;
+                double outerDia = pipeDiam + 2 * parInsulationThickness;
                 bodyCylinder = Graphics3D.CreateCylinder(startPoint, endPoint, outerDia, true);
                 m_Insulation.Outputs.Add("InsulatedBody", bodyCylinder);
 
@@ -60,9 +60,9 @@ namespace Valnovex.SP3D.Content.Piping
                 endPoint.Set(0.95 * parOffsetFrmValCen / Math.Tan(angle), 0.95 * parOffsetFrmValCen, 0);
 
                 //Create operator base
-                Projection3d cone = Graphics3D.CreateCylinder(startPoint, endPoint, flowArea, true);
+                Projection3d cone = Graphics3D.CreateCylinder(startPoint, endPoint, pipeDiam, true);
                 m_Physical.Outputs.Add("OperatorBase", cone);
-                cone = Graphics3D.CreateCylinder(startPoint, endPoint, flowArea + 2 * parInsulationThickness, true);
+                cone = Graphics3D.CreateCylinder(startPoint, endPoint, pipeDiam + 2 * parInsulationThickness, true);
                 m_Insulation.Outputs.Add("OperatorBaseIns", cone);
 
                 //Create mounting flange
@@ -78,19 +78,19 @@ namespace Valnovex.SP3D.Content.Piping
                 Collection<Position> linePoints = new Collection<Position>();
                 // The equalizer path drops below the body at 67% of face 2. It runs across at the
                 // clearance depth, then rises at the point 75% along the operator axis.
-                linePoints.Add(new Position(0.67 * parFace2toCenter, 0, -0.4 * flowArea));
-                linePoints.Add(new Position(0.67 * parFace2toCenter, 0, -parEqualizerClearance + 0.1 * flowArea));
+                linePoints.Add(new Position(0.67 * parFace2toCenter, 0, -0.4 * pipeDiam));
+                linePoints.Add(new Position(0.67 * parFace2toCenter, 0, -parEqualizerClearance + 0.1 * pipeDiam));
                 linePoints.Add(new Position(0.75 * parOffsetFrmValCen / Math.Tan(angle), 0.75 * parOffsetFrmValCen,
-                    -parEqualizerClearance + 0.1 * flowArea));
+                    -parEqualizerClearance + 0.1 * pipeDiam));
                 linePoints.Add(new Position(0.75 * parOffsetFrmValCen / Math.Tan(angle), 0.75 * parOffsetFrmValCen,
-                    -0.4 * flowArea));
+                    -0.4 * pipeDiam));
 
                 LineString3d line = Graphics3D.CreateLineString(linePoints);
 
                 // The profile circle lies in the XY plane at the first path point, with radius 0.1
-                // times flowArea, and is swept along the path.
-                Circle3d circle = Graphics3D.CreateCircle(new Position(0.67 * parFace2toCenter, 0, -0.4 * flowArea),
-                    new Vector(0, 0, 1), 0.1 * flowArea);
+                // times pipeDiam, and is swept along the path.
+                Circle3d circle = Graphics3D.CreateCircle(new Position(0.67 * parFace2toCenter, 0, -0.4 * pipeDiam),
+                    new Vector(0, 0, 1), 0.1 * pipeDiam);
 
                 ReadOnlyCollection<BusinessObject> equalizers = Graphics3D.CreateBySingleSweepWCaps(line, circle,
                     SkinningCornerOptions.ShortestDistance, SkinningBreakOptions.createNaturalFaceted,
@@ -140,11 +140,11 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Physical.Outputs.Add("PNoz1", nozzle);
 
                 //Nozzle 2
-                //Get the flow area and distance of port 2 to "center" from the part data
+                //Get the pipe and flange dimensions, offset and depth of port 2 from the part data
                 UtilityFunctions.GetPipingPortData(2, pipeComponent,
-                    ref flowArea, ref flowWidth, ref dNominalFacetoFace, ref dNominalCenterToPos2, ref dFace2toCenter, true);
+                    ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset2, ref depth2, true);
 
-                position.Set(((double)parFace2toCenter + dNominalCenterToPos2 - (double)dFace2toCenter), 0, 0);
+                position.Set(((double)parFace2toCenter + cptOffset2 - (double)depth2), 0, 0);
                 direction.Set(1, 0, 0);
 
                 nozzle = PortHelper.CreatePipeNozzle(pipeComponent, connection, false,
@@ -162,16 +162,16 @@ namespace Valnovex.SP3D.Content.Piping
 
                 //Create the equalizer (insulation)
                 linePoints.Clear();
-                linePoints.Add(new Position(0.67 * parFace2toCenter, 0, -0.4 * flowArea));
-                linePoints.Add(new Position(0.67 * parFace2toCenter, 0, -parEqualizerClearance + 0.1 * flowArea));
+                linePoints.Add(new Position(0.67 * parFace2toCenter, 0, -0.4 * pipeDiam));
+                linePoints.Add(new Position(0.67 * parFace2toCenter, 0, -parEqualizerClearance + 0.1 * pipeDiam));
                 linePoints.Add(new Position(0.75 * parOffsetFrmValCen / Math.Tan(angle), 0.75 * parOffsetFrmValCen,
-                    -parEqualizerClearance + 0.1 * flowArea));
+                    -parEqualizerClearance + 0.1 * pipeDiam));
                 linePoints.Add(new Position(0.75 * parOffsetFrmValCen / Math.Tan(angle), 0.75 * parOffsetFrmValCen,
-                    -0.4 * flowArea));
+                    -0.4 * pipeDiam));
 
                 line = Graphics3D.CreateLineString(linePoints);
 
-                double tempRadius = 0.1 * flowArea + parInsulationThickness;
+                double tempRadius = 0.1 * pipeDiam + parInsulationThickness;
                 // This is the XY distance between the equalizer's drop point and its rise point,
                 // meaning the horizontal run of the path.
                 double BendRadiusofNozzle2Equalizer = Math.Sqrt(Math.Pow((0.67 * parFace2toCenter - 0.75 * parOffsetFrmValCen / Math.Tan(angle)), 2) + Math.Pow((0 - 0.75 * parOffsetFrmValCen), 2));
@@ -191,7 +191,7 @@ namespace Valnovex.SP3D.Content.Piping
                     }
                 }
 
-                circle = Graphics3D.CreateCircle(new Position(0.67 * parFace2toCenter, 0, -0.4 * flowArea),
+                circle = Graphics3D.CreateCircle(new Position(0.67 * parFace2toCenter, 0, -0.4 * pipeDiam),
                     new Vector(0, 0, 1), tempRadius);
 
                 equalizers = Graphics3D.CreateBySingleSweepWCaps(line, circle,
@@ -207,48 +207,48 @@ namespace Valnovex.SP3D.Content.Piping
 
                 //Create Port 1 Insulation
                 Projection3d nozIns = null;
-                //Get the flow area and distance of port 1 to "center" from the part data
+                //Get the pipe and flange dimensions, offset and depth of port 1 from the part data
                 UtilityFunctions.GetPipingPortData(1, pipeComponent,
-                    ref flowArea, ref flowWidth, ref dNominalFacetoFace, ref dNominalCenterToPos1, ref dFace1toCenter, true);
+                    ref pipeDiam, ref flangeThick, ref flangeDiam, ref dNominalCenterToPos1, ref dFace1toCenter, true);
 
-                // Ports with no width, up to 1E-06, get no insulation cylinder.
-                if (UtilityFunctions.CompareDoubleGreaterThan(flowWidth, 1E-06))
+                // Ports with no flange thickness, up to 1E-06, get no insulation cylinder.
+                if (UtilityFunctions.CompareDoubleGreaterThan(flangeThick, 1E-06))
                 {
                     startPoint.Set(-parFace1toCenter, 0, 0);
-                    // When the face is no farther from the center than the port width plus the
-                    // insulation, the insulation runs all the way to the valve center.
-                    if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(parFace1toCenter, (flowWidth + parInsulationThickness)))
+                    // When the face is no farther from the center than the flange thickness plus
+                    // the insulation, the insulation runs all the way to the valve center.
+                    if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(parFace1toCenter, (flangeThick + parInsulationThickness)))
                     {
                         endPoint.Set(0, 0, 0);
                     }
                     else
                     {
-                        endPoint.Set(-(parFace1toCenter) + (flowWidth) + (parInsulationThickness), 0, 0);
+                        endPoint.Set(-(parFace1toCenter) + (flangeThick) + (parInsulationThickness), 0, 0);
                     }
                     // The insulation sizes from the larger of the two part diameters, plus the
                     // thickness on both sides.
-                    double dInsDiameter = Math.Max(dNominalFacetoFace, flowArea) + 2 * parInsulationThickness;
+                    double dInsDiameter = Math.Max(flangeDiam, pipeDiam) + 2 * parInsulationThickness;
                     nozIns = Graphics3D.CreateCylinder(startPoint, endPoint, dInsDiameter, true);
                     m_Insulation.Outputs.Add("Port1Ins", nozIns);
                 }
 
                 //Create Port 2 Insulation
                 UtilityFunctions.GetPipingPortData(2, pipeComponent,
-                    ref flowArea, ref flowWidth, ref dNominalFacetoFace, ref dNominalCenterToPos2, ref dFace2toCenter, true);
+                    ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset2, ref depth2, true);
 
-                if (UtilityFunctions.CompareDoubleGreaterThan(flowWidth, 1E-06))
+                if (UtilityFunctions.CompareDoubleGreaterThan(flangeThick, 1E-06))
                 {
                     startPoint.Set(parFace2toCenter, 0, 0);
                     // Same rule as port 1, mirrored on +X.
-                    if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(parFace2toCenter, (flowWidth + parInsulationThickness)))
+                    if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(parFace2toCenter, (flangeThick + parInsulationThickness)))
                     {
                         endPoint.Set(0, 0, 0);
                     }
                     else
                     {
-                        endPoint.Set((parFace2toCenter) - (flowWidth) - (parInsulationThickness), 0, 0);
+                        endPoint.Set((parFace2toCenter) - (flangeThick) - (parInsulationThickness), 0, 0);
                     }
-                    double dInsDiameter = Math.Max(dNominalFacetoFace, flowArea) + 2 * parInsulationThickness;
+                    double dInsDiameter = Math.Max(flangeDiam, pipeDiam) + 2 * parInsulationThickness;
                     nozIns = Graphics3D.CreateCylinder(startPoint, endPoint, dInsDiameter, true);
                     m_Insulation.Outputs.Add("Port2Ins", nozIns);
                 }

@@ -17,7 +17,7 @@ namespace Valnovex.SP3D.Content.Piping
         {
             double pipeDiameter = 0.0;
             double flangeThickness = 0.0;
-            double sptOffset = 0.0;
+            double cptOffset = 0.0;
             double flangeDiameter = 0.0;
             double depth = 0.0;
             try
@@ -28,7 +28,7 @@ namespace Valnovex.SP3D.Content.Piping
 				UtilityFunctions.CheckParameterForZeroValues(refObject, new string[] { "FacetoFace", "Width" });
                 // Port 1 data is used for the body and the body insulation; port 2 is read only
                 // later, for its own end cylinder.
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiameter, ref flangeThickness, ref flangeDiameter, ref sptOffset, ref depth, true);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiameter, ref flangeThickness, ref flangeDiameter, ref cptOffset, ref depth, true);
                 Collection<ICurve> curves = new Collection<ICurve>();
                 Line3d line;
                 line = Graphics3D.CreateLine((new Position(-0.5 * parFacetoFace + flangeThickness, pipeDiameter / 2, 0)), (new Position(-0.35 * parFacetoFace, pipeDiameter / 2, 0)));				
@@ -88,7 +88,7 @@ namespace Valnovex.SP3D.Content.Piping
                 }
                 // This overwrites the port 1 values, so everything that depends on port 1 must
                 // come before it.
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiameter, ref flangeThickness, ref flangeDiameter, ref sptOffset, ref depth, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiameter, ref flangeThickness, ref flangeDiameter, ref cptOffset, ref depth, true);
                 if(UtilityFunctions.CompareDoubleGreaterThan(flangeThickness, 0.000001))
                 {                    
                     oPosition.Set(0.5 * parFacetoFace, 0, 0);

@@ -36,27 +36,27 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // Index 0 holds the data of port 1 and index 1 the data of port 2; every later
                 // dimension taken from these arrays follows that order.
-                double[] dNpDNoz = new double[2], dNa = new double[2], dNb = new double[2], dNj = new double[2], dNh = new double[2];
+                double[] pipeDiam = new double[2], flangeThick = new double[2], flangeDiam = new double[2], cptOffset = new double[2], depth = new double[2];
 
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref dNpDNoz[0], ref dNa[0], ref dNb[0], ref dNj[0], ref dNh[0], true);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref dNpDNoz[1], ref dNa[1], ref dNb[1], ref dNj[1], ref dNh[1], true);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiam[0], ref flangeThick[0], ref flangeDiam[0], ref cptOffset[0], ref depth[0], true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiam[1], ref flangeThick[1], ref flangeDiam[1], ref cptOffset[1], ref depth[1], true);
 
                 Position position = new Position(-0.5 * parFacetoFace, 0.0, 0.0);
                 Position endPosition = new Position(-0.25 * parFacetoFace, 0.0, 0.0);
 
                 // Creating cylindrical geometry for Port1
-                m_Physical.Outputs.Add("Body", Graphics3D.CreateCylinder(position, endPosition, dNpDNoz[0], true));
-                m_Insulation.Outputs.Add("InsulatedBody", Graphics3D.CreateCylinder(position, endPosition, (dNpDNoz[0] + (2 * (parInsulationThickness))), true));
+                m_Physical.Outputs.Add("Body", Graphics3D.CreateCylinder(position, endPosition, pipeDiam[0], true));
+                m_Insulation.Outputs.Add("InsulatedBody", Graphics3D.CreateCylinder(position, endPosition, (pipeDiam[0] + (2 * (parInsulationThickness))), true));
 
                 position.Set(0.5 * parFacetoFace, 0.0, 0.0);
                 endPosition.Set((0.5 * parFacetoFace) - (1.3 * parC), 0.0, 0.0);
 
                 // Creating cylindrical geometry for Port2
-                m_Physical.Outputs.Add("Body1", Graphics3D.CreateCylinder(position, endPosition, dNpDNoz[1], true));
-                m_Insulation.Outputs.Add("InsulatedBody1", Graphics3D.CreateCylinder(position, endPosition, (dNpDNoz[1] + (2 * parInsulationThickness)), true));
+                m_Physical.Outputs.Add("Body1", Graphics3D.CreateCylinder(position, endPosition, pipeDiam[1], true));
+                m_Insulation.Outputs.Add("InsulatedBody1", Graphics3D.CreateCylinder(position, endPosition, (pipeDiam[1] + (2 * parInsulationThickness)), true));
 
-                position.Set((0.5 * parFacetoFace) - dNb[1], -0.4 * dNpDNoz[1], 0.15 * dNpDNoz[1]);
-                endPosition.Set((0.5 * parFacetoFace) - 1.3 * parC, (-1) * parMajorBodyDiameter, -0.15 * dNpDNoz[1]);
+                position.Set((0.5 * parFacetoFace) - flangeDiam[1], -0.4 * pipeDiam[1], 0.15 * pipeDiam[1]);
+                endPosition.Set((0.5 * parFacetoFace) - 1.3 * parC, (-1) * parMajorBodyDiameter, -0.15 * pipeDiam[1]);
 
                 // Creating Box for port2
                 m_Physical.Outputs.Add("Body2", Graphics3D.CreateBox(position, endPosition));
@@ -66,12 +66,12 @@ namespace Valnovex.SP3D.Content.Piping
                 // r1 is half the gap between the pipe radius and parA, used as the centre offset
                 // of the inlet ring in Y. Example: parA = 0.2 and a pipe diameter of 0.1 give r1 =
                 // (0.2 - 0.05) / 2 = 0.075.
-                double r1 = (parA - dNpDNoz[0] / 2) / 2;
+                double r1 = (parA - pipeDiam[0] / 2) / 2;
                 // r2 reaches from the ring centre out to the pipe wall plus r1, so the ring spans
                 // from Y = r1 - r2 up to Y = r1 + r2. Example: pipe diameter 0.1 and r1 = 0.075
                 // give r2 = 0.125, so Y runs from -0.05 to 0.2 and the top meets parA.
-                double r2 = dNpDNoz[0] / 2 + r1;
-                Position centerPosition = new Position(-0.25 * parFacetoFace, ((parA - dNpDNoz[0] / 2) / 2), 0.0);
+                double r2 = pipeDiam[0] / 2 + r1;
+                Position centerPosition = new Position(-0.25 * parFacetoFace, ((parA - pipeDiam[0] / 2) / 2), 0.0);
 
                 // Creating Complete String Curve
                 Collection<ICurve> curves = new Collection<ICurve>();
@@ -162,7 +162,7 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // r2 is computed again from the pipe radius and r1, then grown by the insulation
                 // thickness so the insulated ring wraps the bare one.
-                r2 = (dNpDNoz[0] / 2 + r1) + parInsulationThickness;
+                r2 = (pipeDiam[0] / 2 + r1) + parInsulationThickness;
                 // The insulated ring is moved back along -X by the insulation thickness so the
                 // insulation also covers the start of the taper.
                 centerPosition.Set(-0.25 * parFacetoFace - parInsulationThickness, r1, 0);
@@ -266,15 +266,15 @@ namespace Valnovex.SP3D.Content.Piping
                 #region Insulated Geometry around the End Area of Valve
 
                 position.Set(-0.5 * parFacetoFace, 0.0, 0.0);
-                endPosition.Set((-0.5 * parFacetoFace) + dNb[0] + parInsulationThickness, 0, 0);
+                endPosition.Set((-0.5 * parFacetoFace) + flangeDiam[0] + parInsulationThickness, 0, 0);
 
-                // The end insulation covers the larger of the pipe diameter and dNh, plus
+                // The end insulation covers the larger of the pipe diameter and depth, plus
                 // insulation on both sides.
-                double diameter = Math.Max(dNpDNoz[0], dNh[0]) + 2 * parInsulationThickness;
+                double diameter = Math.Max(pipeDiam[0], depth[0]) + 2 * parInsulationThickness;
 
-                // When dNb is zero the start and end points would be the same, so a 0.1 mm length
-                // is used to avoid a zero-length cylinder.
-                if (UtilityFunctions.CompareDoubleEqualTo(dNb[0], 0))
+                // When flangeDiam is zero the start and end points would be the same, so a 0.1 mm
+                // length is used to avoid a zero-length cylinder.
+                if (UtilityFunctions.CompareDoubleEqualTo(flangeDiam[0], 0))
                 {
                     endPosition.Set(((-0.5 * parFacetoFace) + 0.0001), 0, 0); //Adjusting to 0.1mm to overcome the zero length cylinder exception
                 }
@@ -283,11 +283,11 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Insulation.Outputs.Add("InsulatedBody3", Graphics3D.CreateCylinder(position, endPosition, diameter, true));
 
                 position.Set(0.5 * parFacetoFace, 0.0, 0.0);
-                endPosition.Set((0.5 * parFacetoFace) - dNb[1] - parInsulationThickness, 0.0, 0.0);
+                endPosition.Set((0.5 * parFacetoFace) - flangeDiam[1] - parInsulationThickness, 0.0, 0.0);
 
-                diameter = Math.Max(dNpDNoz[1], dNh[1]) + 2 * parInsulationThickness;
+                diameter = Math.Max(pipeDiam[1], depth[1]) + 2 * parInsulationThickness;
 
-                if (UtilityFunctions.CompareDoubleEqualTo(dNb[1], 0))
+                if (UtilityFunctions.CompareDoubleEqualTo(flangeDiam[1], 0))
                 {
                     endPosition.Set(((0.5 * parFacetoFace) + 0.0001), 0, 0); //Adjusting to 0.1mm to overcome the zero length cylinder exception
                 }
@@ -315,25 +315,25 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Physical.Outputs.Add("PNoz2", nozzle);
 
                 // For port3
-                pos.Set(parFacetoFace / 2 - parC, 0, dNpDNoz[1] / 2);  // HardCoding to avoid penetration
+                pos.Set(parFacetoFace / 2 - parC, 0, pipeDiam[1] / 2);  // HardCoding to avoid penetration
                 dir.Set(0, 0, 1);
                 nozzle = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 3, pos, dir, true, true);
                 m_Physical.Outputs.Add("PNoz3", nozzle);
 
                 // For Port4
-                pos.Set(parFacetoFace / 2 - parC, 0, (-1) * dNpDNoz[1] / 2); // HardCoding to avoid penetration
+                pos.Set(parFacetoFace / 2 - parC, 0, (-1) * pipeDiam[1] / 2); // HardCoding to avoid penetration
                 dir.Set(0, 0, -1);
                 nozzle = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 4, pos, dir, true, true);
                 m_Physical.Outputs.Add("PNoz4", nozzle);
 
                 // For port5
-                pos.Set((parFacetoFace / 2 - parD), -dNpDNoz[1] * 0.5 * Math.Cos(Math.PI / 4), dNpDNoz[1] * 0.5 * Math.Sin(Math.PI / 4));
+                pos.Set((parFacetoFace / 2 - parD), -pipeDiam[1] * 0.5 * Math.Cos(Math.PI / 4), pipeDiam[1] * 0.5 * Math.Sin(Math.PI / 4));
                 dir.Set(0, -Math.Cos(Math.PI / 4), Math.Sin(Math.PI / 4));
                 nozzle = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 5, pos, dir, true, true);
                 m_Physical.Outputs.Add("PNoz5", nozzle);
 
                 // For Port6
-                pos.Set((parFacetoFace / 2 - parD), -dNpDNoz[1] * 0.5 * Math.Cos(Math.PI / 4), -dNpDNoz[1] * 0.5 * Math.Sin(Math.PI / 4));
+                pos.Set((parFacetoFace / 2 - parD), -pipeDiam[1] * 0.5 * Math.Cos(Math.PI / 4), -pipeDiam[1] * 0.5 * Math.Sin(Math.PI / 4));
                 dir.Set(0, -Math.Cos(Math.PI / 4), -Math.Sin(Math.PI / 4));
                 nozzle = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 6, pos, dir, true, true);
                 m_Physical.Outputs.Add("PNoz6", nozzle);

@@ -20,9 +20,9 @@ namespace Valnovex.SP3D.Content.Piping
         {
             // These ref targets start at zero so a port that reports nothing leaves zero, and the
             // insulation stubs at the end are then skipped.
-            double port1Diameter = 0, port1MetricFace = 0, port1OutsideDiameter = 0, port1ValveInsulatedDiameter = 0;
-            double port1AngleFromGReferenceArm = 0, port2Diameter = 0, port2MetricFace = 0, port2OutsideDiameter = 0;
-            double port2ValveInsulatedDiameter = 0, port2AngleFromGReferenceArm = 0, bodyDiameter = 0, bodyValInsDia = 0;
+            double port1Diameter = 0, port1FlangeThickness = 0, port1FlangeDiameter = 0, port1Depth = 0;
+            double port1CptOffset = 0, port2Diameter = 0, port2FlangeThickness = 0, port2FlangeDiameter = 0;
+            double port2Depth = 0, port2CptOffset = 0, bodyDiameter = 0, bodyValInsDia = 0;
             double supHeight = 0;
 
             try
@@ -48,29 +48,29 @@ namespace Valnovex.SP3D.Content.Piping
                 UtilityFunctions.GetPipingPortData(1,
                                                 (Part)pipeComponent,
                                                 ref port1Diameter,
-                                                ref port1MetricFace,
-                                                ref port1OutsideDiameter,
-                                                ref port1AngleFromGReferenceArm,
-                                                ref port1ValveInsulatedDiameter,
+                                                ref port1FlangeThickness,
+                                                ref port1FlangeDiameter,
+                                                ref port1CptOffset,
+                                                ref port1Depth,
                                                 true);
 
                 //Output port 2 data
                 UtilityFunctions.GetPipingPortData(2,
                                                     (Part)pipeComponent,
                                                     ref port2Diameter,
-                                                    ref port2MetricFace,                                                    
-                                                    ref port2OutsideDiameter,
-                                                    ref port2AngleFromGReferenceArm,
-                                                    ref port2ValveInsulatedDiameter,
+                                                    ref port2FlangeThickness,                                                    
+                                                    ref port2FlangeDiameter,
+                                                    ref port2CptOffset,
+                                                    ref port2Depth,
                                                     true);
 
                 //Calculate body diameter and Valve insulation diameter for body
                 if (port1TerminationClass == 15 || port2TerminationClass == 15)
                 {
                     // When either end has termination class 15, the body is sized from the ports'
-                    // outside diameters instead of their nominal diameters, taking the larger of
+                    // flange diameters instead of their pipe diameters, taking the larger of
                     // the two ends.
-                    bodyDiameter = Math.Max(port1OutsideDiameter, port2OutsideDiameter);
+                    bodyDiameter = Math.Max(port1FlangeDiameter, port2FlangeDiameter);
                 }
                 else
                 {
@@ -102,21 +102,21 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // Create the box representing the insulation of the Valve Body
                 if (UtilityFunctions.CompareDoubleLessThan(
-                    (0.45 * (parFacetoFace - port2MetricFace) + parInsulationThickness),
+                    (0.45 * (parFacetoFace - port2FlangeThickness) + parInsulationThickness),
                     parFacetoFace / 2)
                 )
                 {
-                    // The insulation box uses 45% of the length left after each port face, plus
-                    // the insulation thickness. For example, with FacetoFace 0.5, both faces 0.05
-                    // and insulation 0.025, the half-width is 0.45*0.45+0.025 = 0.2275, which is
-                    // less than 0.25.
+                    // The insulation box uses 45% of the length left after each flange thickness,
+                    // plus the insulation thickness. For example, with FacetoFace 0.5, both flange
+                    // thicknesses 0.05 and insulation 0.025, the half-width is 0.45*0.45+0.025 =
+                    // 0.2275, which is less than 0.25.
                     ptPos.Set(
-                            -0.45 * (parFacetoFace - port1MetricFace) - parInsulationThickness,
+                            -0.45 * (parFacetoFace - port1FlangeThickness) - parInsulationThickness,
                             0.5 * bodyDiameter - parInsulationThickness,
                             0.75 * bodyDiameter + parInsulationThickness);
 
                     ptPosAxis.Set(
-                            0.45 * (parFacetoFace - port2MetricFace) + parInsulationThickness,
+                            0.45 * (parFacetoFace - port2FlangeThickness) + parInsulationThickness,
                             parHeightFrmValCen + parInsulationThickness,
                             -0.75 * bodyDiameter - parInsulationThickness);
                 }
@@ -139,25 +139,25 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Insulation.Outputs.Add("Body2", Graphics3D.CreateBox(ptPos, ptPosAxis));
                 
                 // Create the box representing the valve body
-                ptPos.Set(-0.95 * (0.5 * parFacetoFace - port1MetricFace),
+                ptPos.Set(-0.95 * (0.5 * parFacetoFace - port1FlangeThickness),
                             0.5 * bodyDiameter,
                             0.75 * bodyDiameter);
 
                 // The lower body box reaches 40% of the way from the pipe top (half the body
                 // diameter) up to HeightFrmValCen. The next box continues to 80%, so the two stack
                 // with no gap.
-                ptPosAxis.Set(0.95 * (0.5 * parFacetoFace - port2MetricFace),
+                ptPosAxis.Set(0.95 * (0.5 * parFacetoFace - port2FlangeThickness),
                             0.5 * bodyDiameter + 0.4 * (parHeightFrmValCen - 0.5 * bodyDiameter),
                             -0.75 * bodyDiameter);
 
                 m_Physical.Outputs.Add("Body3", Graphics3D.CreateBox(ptPos, ptPosAxis));
 
                 // Create the box representing the valve body above it
-                ptPos.Set(-0.95 * (0.5 * parFacetoFace - port1MetricFace),
+                ptPos.Set(-0.95 * (0.5 * parFacetoFace - port1FlangeThickness),
                             0.5 * bodyDiameter + 0.4 * (parHeightFrmValCen - 0.5 * bodyDiameter),
                             0.75 * bodyDiameter);
 
-                ptPosAxis.Set(0.95 * (0.5 * parFacetoFace - port2MetricFace),
+                ptPosAxis.Set(0.95 * (0.5 * parFacetoFace - port2FlangeThickness),
                             0.5 * bodyDiameter + 0.8 * (parHeightFrmValCen - 0.5 * bodyDiameter),
                             -0.75 * bodyDiameter);
 
@@ -166,7 +166,7 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Physical.Outputs.Add("Body4", Graphics3D.CreateBox(ptPos, ptPosAxis));
 
                 //Create the cylinder representing the insulation of the Valve Body
-                bodyValInsDia = System.Math.Min(0.75 * (parFacetoFace - port1MetricFace - port2MetricFace) + 2 * parInsulationThickness, parFacetoFace);
+                bodyValInsDia = System.Math.Min(0.75 * (parFacetoFace - port1FlangeThickness - port2FlangeThickness) + 2 * parInsulationThickness, parFacetoFace);
 
                 ptPos.Set(0, 0.5 * bodyDiameter, 0);
                 // The cylinder runs downward from the pipe top through the bottom of the body,
@@ -183,7 +183,7 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // Nut size is one sixteenth of 80% of the inner length. For example,
                 // 0.8*(0.5-0.1)/16 = 0.02.
-                double facetoface = 0.8 * (parFacetoFace - port1MetricFace - port2MetricFace) / 16;
+                double facetoface = 0.8 * (parFacetoFace - port1FlangeThickness - port2FlangeThickness) / 16;
                 // Scaling by tan 60° turns the across-flats value into the diameter passed for the
                 // hexagon. For example, 0.02*1.732 = 0.0346.
                 double circumdiameter = facetoface * Math.Tan(Math.PI / 3);
@@ -197,21 +197,21 @@ namespace Valnovex.SP3D.Content.Piping
                     if (i == 1)
                     {
                         // All nut centres sit at 80% of the rise, which is the top of Body4. They
-                        // are set 2 nut widths in from x = ±0.4*FacetoFace adjusted by the port
-                        // face, and 1.5 widths in from z = ±0.6*bodyDiameter.
-                        vTrans.Set(-(0.4 * parFacetoFace - port1MetricFace) + 2 * facetoface, 0.5 * bodyDiameter + 0.8 * (parHeightFrmValCen - 0.5 * bodyDiameter), -(0.6 * bodyDiameter - 1.5 * facetoface));
+                        // are set 2 nut widths in from x = ±0.4*FacetoFace adjusted by the flange
+                        // thickness, and 1.5 widths in from z = ±0.6*bodyDiameter.
+                        vTrans.Set(-(0.4 * parFacetoFace - port1FlangeThickness) + 2 * facetoface, 0.5 * bodyDiameter + 0.8 * (parHeightFrmValCen - 0.5 * bodyDiameter), -(0.6 * bodyDiameter - 1.5 * facetoface));
                     }
                     else if (i == 2)
                     {
-                        vTrans.Set(-(0.4 * parFacetoFace - port1MetricFace) + 2 * facetoface, 0.5 * bodyDiameter + 0.8 * (parHeightFrmValCen - 0.5 * bodyDiameter), 0.6 * bodyDiameter - 1.5 * facetoface);
+                        vTrans.Set(-(0.4 * parFacetoFace - port1FlangeThickness) + 2 * facetoface, 0.5 * bodyDiameter + 0.8 * (parHeightFrmValCen - 0.5 * bodyDiameter), 0.6 * bodyDiameter - 1.5 * facetoface);
                     }
                     else if (i == 3)
                     {
-                        vTrans.Set(0.4 * parFacetoFace - port2MetricFace - 2 * facetoface, 0.5 * bodyDiameter + 0.8 * (parHeightFrmValCen - 0.5 * bodyDiameter), -(0.6 * bodyDiameter - 1.5 * facetoface));
+                        vTrans.Set(0.4 * parFacetoFace - port2FlangeThickness - 2 * facetoface, 0.5 * bodyDiameter + 0.8 * (parHeightFrmValCen - 0.5 * bodyDiameter), -(0.6 * bodyDiameter - 1.5 * facetoface));
                     }
                     else if (i == 4)
                     {
-                        vTrans.Set(0.4 * parFacetoFace - port2MetricFace - 2 * facetoface, 0.5 * bodyDiameter + 0.8 * (parHeightFrmValCen - 0.5 * bodyDiameter), 0.6 * bodyDiameter - 1.5 * facetoface);
+                        vTrans.Set(0.4 * parFacetoFace - port2FlangeThickness - 2 * facetoface, 0.5 * bodyDiameter + 0.8 * (parHeightFrmValCen - 0.5 * bodyDiameter), 0.6 * bodyDiameter - 1.5 * facetoface);
                     }
 
                     // Create Nut Polygon
@@ -233,7 +233,7 @@ namespace Valnovex.SP3D.Content.Piping
                 }
 
                 // Creating Operating Level
-                double lengthOpLevel = (parFacetoFace - port1MetricFace - port2MetricFace);
+                double lengthOpLevel = (parFacetoFace - port1FlangeThickness - port2FlangeThickness);
 
                 Collection<ICurve> curves = new Collection<ICurve>();
                 // The bottom edge of the profile is a straight run over the outer 15% of the
@@ -304,22 +304,22 @@ namespace Valnovex.SP3D.Content.Piping
                 //Output port1 & port2 insulation stubs
                 int count = 1;
 
-                // An insulation stub is added only when the port has both a face length and an
-                // outside diameter. Otherwise no stub is output for that port and the counter does
+                // An insulation stub is added only when the port has both a flange thickness and a
+                // flange diameter. Otherwise no stub is output for that port and the counter does
                 // not advance.
-                if (!(UtilityFunctions.CompareDoubleEqualTo(port1MetricFace, 0)) && !(UtilityFunctions.CompareDoubleEqualTo(port1OutsideDiameter, 0)))
+                if (!(UtilityFunctions.CompareDoubleEqualTo(port1FlangeThickness, 0)) && !(UtilityFunctions.CompareDoubleEqualTo(port1FlangeDiameter, 0)))
                 {
                     ptPos.Set(-parFacetoFace / 2, 0, 0);
-                    // The stub runs from the port face inward by the face length plus the
+                    // The stub runs from the port face inward by the flange thickness plus the
                     // insulation thickness.
-                    ptPosAxis.Set((-parFacetoFace / 2) + port1MetricFace + parInsulationThickness, 0, 0);
-                    if (UtilityFunctions.CompareDoubleGreaterThan((parInsulationThickness + port1MetricFace), parFacetoFace))
+                    ptPosAxis.Set((-parFacetoFace / 2) + port1FlangeThickness + parInsulationThickness, 0, 0);
+                    if (UtilityFunctions.CompareDoubleGreaterThan((parInsulationThickness + port1FlangeThickness), parFacetoFace))
                     {
                         ptPosAxis.Set((parFacetoFace / 2) + supSpacing, 0, 0);
                     }
-                    // The stub's diameter is the port's outside diameter with insulation added on
+                    // The stub's diameter is the port's flange diameter with insulation added on
                     // both sides.
-                    double insulationDiameter = (port1OutsideDiameter + (2* parInsulationThickness));
+                    double insulationDiameter = (port1FlangeDiameter + (2* parInsulationThickness));
 
                     // count keeps the stub names sequential, so when only port 2 has a stub it is
                     // named InsVal_1.
@@ -327,19 +327,19 @@ namespace Valnovex.SP3D.Content.Piping
                     count++;
                 }
 
-                if (!(UtilityFunctions.CompareDoubleEqualTo(port2MetricFace, 0)) && !(UtilityFunctions.CompareDoubleEqualTo(port2OutsideDiameter, 0)))
+                if (!(UtilityFunctions.CompareDoubleEqualTo(port2FlangeThickness, 0)) && !(UtilityFunctions.CompareDoubleEqualTo(port2FlangeDiameter, 0)))
                 {
                     ptPos.Set((parFacetoFace / 2), 0, 0);
                     // This mirrors the port 1 stub from the other end, running in the -x
                     // direction.
-                    ptPosAxis.Set((parFacetoFace / 2) - port2MetricFace - parInsulationThickness, 0, 0);
-                    if (UtilityFunctions.CompareDoubleGreaterThan((port2MetricFace + parInsulationThickness), parFacetoFace))
+                    ptPosAxis.Set((parFacetoFace / 2) - port2FlangeThickness - parInsulationThickness, 0, 0);
+                    if (UtilityFunctions.CompareDoubleGreaterThan((port2FlangeThickness + parInsulationThickness), parFacetoFace))
                     {
                         // If the stub would be longer than the valve, it is stopped at the port 1
                         // face.
                         ptPosAxis.Set(-(parFacetoFace / 2), 0, 0);
                     }
-                    supHeight = port2OutsideDiameter + (2 * parInsulationThickness);
+                    supHeight = port2FlangeDiameter + (2 * parInsulationThickness);
                     m_Insulation.Outputs.Add("InsVal_" + count, Graphics3D.CreateCylinder(ptPos, ptPosAxis, supHeight, true));
                 }
             }
@@ -354,8 +354,8 @@ namespace Valnovex.SP3D.Content.Piping
         /// <param name="connection">SP3DConnection instance</param>
         private void RunPDB2469(PipeComponent pipeComponent, SP3DConnection connection)
         {
-            double port1Diameter = 0, port1MetricFace = 0, port1OutsideDiameter = 0, port1ValveInsulatedDiameter = 0, port1AngleFromGReferenceArm = 0;
-            double port2Diameter = 0, port2MetricFace = 0, port2OutsideDiameter = 0, port2ValveInsulatedDiameter = 0, port2AngleFromGReferenceArm = 0;
+            double port1Diameter = 0, port1FlangeThickness = 0, port1FlangeDiameter = 0, port1Depth = 0, port1CptOffset = 0;
+            double port2Diameter = 0, port2FlangeThickness = 0, port2FlangeDiameter = 0, port2Depth = 0, port2CptOffset = 0;
             double bodyDiameter = 0, valveInsulatedDiameter = 0;
 
             try
@@ -380,28 +380,28 @@ namespace Valnovex.SP3D.Content.Piping
                 UtilityFunctions.GetPipingPortData(1,
                                                 (Part)pipeComponent,
                                                 ref port1Diameter,
-                                                ref port1MetricFace,
-                                                ref port1OutsideDiameter,
-                                                ref port1AngleFromGReferenceArm,
-                                                ref port1ValveInsulatedDiameter,
+                                                ref port1FlangeThickness,
+                                                ref port1FlangeDiameter,
+                                                ref port1CptOffset,
+                                                ref port1Depth,
                                                 true);
 
                 //Output port 2 data
                 UtilityFunctions.GetPipingPortData(2,
                                                     (Part)pipeComponent,
                                                     ref port2Diameter,
-                                                    ref port2MetricFace,
-                                                    ref port2OutsideDiameter,
-                                                    ref port2AngleFromGReferenceArm,
-                                                    ref port2ValveInsulatedDiameter,
+                                                    ref port2FlangeThickness,
+                                                    ref port2FlangeDiameter,
+                                                    ref port2CptOffset,
+                                                    ref port2Depth,
                                                     true);
 
                 // Calculate valve body diamater
                 if (port1TerminationClass == 15 || port2TerminationClass == 15)
                 {
                     // The same body-diameter rule as the other body style: for class 15 ends, use
-                    // the larger outside diameter.
-                    bodyDiameter = Math.Max(port1OutsideDiameter, port2OutsideDiameter);
+                    // the larger flange diameter.
+                    bodyDiameter = Math.Max(port1FlangeDiameter, port2FlangeDiameter);
                 }
                 else
                 {
@@ -425,19 +425,19 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // Create the box representing the insulation of the Valve Body
                 if (UtilityFunctions.CompareDoubleLessThan(
-                    (0.45 * (parFacetoFace - port2MetricFace) + parInsulationThickness),
+                    (0.45 * (parFacetoFace - port2FlangeThickness) + parInsulationThickness),
                     parFacetoFace / 2)
                 )
                 {
                     // This box uses the same clamp rule as the other body style, shrinking to the
                     // face-to-face length when the scaled box would pass an end.
                     ptPos.Set(
-                            -0.45 * (parFacetoFace - port1MetricFace) - parInsulationThickness,
+                            -0.45 * (parFacetoFace - port1FlangeThickness) - parInsulationThickness,
                             0.5 * bodyDiameter - parInsulationThickness,
                             0.75 * bodyDiameter + parInsulationThickness);
 
                     ptPosAxis.Set(
-                            0.45 * (parFacetoFace - port2MetricFace) + parInsulationThickness,
+                            0.45 * (parFacetoFace - port2FlangeThickness) + parInsulationThickness,
                             parHeightFrmValCen + parInsulationThickness,
                             -0.75 * bodyDiameter - parInsulationThickness);
                 }
@@ -457,19 +457,19 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // Create the box representing the valve body
                 ptPos.Set(
-                        -(0.45 * parFacetoFace - port1MetricFace),
+                        -(0.45 * parFacetoFace - port1FlangeThickness),
                         0.5 * bodyDiameter,
                         0.75 * bodyDiameter);
 
                 ptPosAxis.Set(
-                        0.45 * parFacetoFace - port2MetricFace,
+                        0.45 * parFacetoFace - port2FlangeThickness,
                         0.5 * bodyDiameter + 0.5 * (parHeightFrmValCen - 0.5 * bodyDiameter),
                         -0.75 * bodyDiameter);
 
                 m_Physical.Outputs.Add("Body3", Graphics3D.CreateBox(ptPos, ptPosAxis));
 
                 //Create the cylinder representing the insulation of the Valve Body
-                valveInsulatedDiameter = 0.75 * (parFacetoFace - port1MetricFace - port2MetricFace) + 2 * parInsulationThickness;
+                valveInsulatedDiameter = 0.75 * (parFacetoFace - port1FlangeThickness - port2FlangeThickness) + 2 * parInsulationThickness;
                 // This cap matches the Math.Min used in the other style, so the insulation is
                 // never wider than the valve is long.
                 if (UtilityFunctions.CompareDoubleGreaterThan(valveInsulatedDiameter, parFacetoFace))
@@ -486,23 +486,23 @@ namespace Valnovex.SP3D.Content.Piping
                 Collection<Position> linePoints = new Collection<Position>();
                 // The lower outline is a closed rectangle at the top of Body3 (half the rise). The
                 // fifth point repeats the first to close the loop.
-                linePoints.Add(new Position(-(0.45 * parFacetoFace - port1MetricFace),
+                linePoints.Add(new Position(-(0.45 * parFacetoFace - port1FlangeThickness),
                                             0.5 * bodyDiameter + 0.5 * (parHeightFrmValCen - 0.5 * bodyDiameter),
                                             0.75 * bodyDiameter));
 
-                linePoints.Add(new Position(-(0.45 * parFacetoFace - port1MetricFace),
+                linePoints.Add(new Position(-(0.45 * parFacetoFace - port1FlangeThickness),
                                             0.5 * bodyDiameter + 0.5 * (parHeightFrmValCen - 0.5 * bodyDiameter),
                                             -0.75 * bodyDiameter));
 
-                linePoints.Add(new Position(0.45 * parFacetoFace - port2MetricFace,
+                linePoints.Add(new Position(0.45 * parFacetoFace - port2FlangeThickness,
                                             0.5 * bodyDiameter + 0.5 * (parHeightFrmValCen - 0.5 * bodyDiameter),
                                             -0.75 * bodyDiameter));
 
-                linePoints.Add(new Position(0.45 * parFacetoFace - port2MetricFace,
+                linePoints.Add(new Position(0.45 * parFacetoFace - port2FlangeThickness,
                                             0.5 * bodyDiameter + 0.5 * (parHeightFrmValCen - 0.5 * bodyDiameter),
                                             0.75 * bodyDiameter));
 
-                linePoints.Add(new Position(-(0.45 * parFacetoFace - port1MetricFace),
+                linePoints.Add(new Position(-(0.45 * parFacetoFace - port1FlangeThickness),
                                             0.5 * bodyDiameter + 0.5 * (parHeightFrmValCen - 0.5 * bodyDiameter),
                                             0.75 * bodyDiameter));
 
@@ -513,22 +513,22 @@ namespace Valnovex.SP3D.Content.Piping
                 linePoints.Clear();
                 // The upper outline is a smaller closed rectangle at 75% of the rise, so the ruled
                 // surface tapers from the body box up to the bonnet box.
-                linePoints.Add(new Position(-(0.35 * parFacetoFace - port1MetricFace),
+                linePoints.Add(new Position(-(0.35 * parFacetoFace - port1FlangeThickness),
                                             0.5 * bodyDiameter + 0.75 * (parHeightFrmValCen - 0.5 * bodyDiameter),
                                             0.6 * bodyDiameter));
 
-                linePoints.Add(new Position(-(0.35 * parFacetoFace - port1MetricFace),
+                linePoints.Add(new Position(-(0.35 * parFacetoFace - port1FlangeThickness),
                                             0.5 * bodyDiameter + 0.75 * (parHeightFrmValCen - 0.5 * bodyDiameter),
                                             -0.6 * bodyDiameter));
 
-                linePoints.Add(new Position(0.35 * parFacetoFace - port2MetricFace,
+                linePoints.Add(new Position(0.35 * parFacetoFace - port2FlangeThickness,
                                             0.5 * bodyDiameter + 0.75 * (parHeightFrmValCen - 0.5 * bodyDiameter),
                                             -0.6 * bodyDiameter));
 
-                linePoints.Add(new Position(0.35 * parFacetoFace - port2MetricFace,
+                linePoints.Add(new Position(0.35 * parFacetoFace - port2FlangeThickness,
                                             0.5 * bodyDiameter + 0.75 * (parHeightFrmValCen - 0.5 * bodyDiameter),
                                             0.6 * bodyDiameter));
-                linePoints.Add(new Position(-(0.35 * parFacetoFace - port1MetricFace),
+                linePoints.Add(new Position(-(0.35 * parFacetoFace - port1FlangeThickness),
                                             0.5 * bodyDiameter + 0.75 * (parHeightFrmValCen - 0.5 * bodyDiameter),
                                             0.6 * bodyDiameter));
 
@@ -540,20 +540,20 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // Create the box representing the valve body
                 ptPos.Set(
-                        -(0.35 * parFacetoFace - port1MetricFace),
+                        -(0.35 * parFacetoFace - port1FlangeThickness),
                         0.5 * bodyDiameter + 0.75 * (parHeightFrmValCen - 0.5 * bodyDiameter),
                         0.6 * bodyDiameter);
 
                 // The top box starts at the upper outline and reaches the full HeightFrmValCen.
                 ptPosAxis.Set(
-                        0.35 * parFacetoFace - port2MetricFace,
+                        0.35 * parFacetoFace - port2FlangeThickness,
                         0.5 * bodyDiameter + (parHeightFrmValCen - 0.5 * bodyDiameter),
                         -0.6 * bodyDiameter);
 
                 m_Physical.Outputs.Add("Body5", Graphics3D.CreateBox(ptPos, ptPosAxis));
 
                 // Creating the Operating Level Handel                
-                double lengthOpLevel = (parFacetoFace - port1MetricFace - port2MetricFace);
+                double lengthOpLevel = (parFacetoFace - port1FlangeThickness - port2FlangeThickness);
 
                 Collection<ICurve> curves = new Collection<ICurve>();
                 ptPos.Set(-lengthOpLevel / 2, -bodyDiameter / 2, 0);
@@ -616,32 +616,32 @@ namespace Valnovex.SP3D.Content.Piping
                 //Output port1 & port2 insulation stubs
                 int count = 1;
 
-                // Stubs are added only when the port has both a face length and an outside
+                // Stubs are added only when the port has both a flange thickness and a flange
                 // diameter. count numbers them in the order they are added.
-                if (!(UtilityFunctions.CompareDoubleEqualTo(port1MetricFace, 0)) && !(UtilityFunctions.CompareDoubleEqualTo(port1OutsideDiameter, 0)))
+                if (!(UtilityFunctions.CompareDoubleEqualTo(port1FlangeThickness, 0)) && !(UtilityFunctions.CompareDoubleEqualTo(port1FlangeDiameter, 0)))
                 {
                     ptPos.Set(-parFacetoFace / 2, 0, 0);
-                    ptPosAxis.Set((-parFacetoFace / 2) + port1MetricFace + parInsulationThickness, 0, 0);
-                    if (UtilityFunctions.CompareDoubleGreaterThan((parInsulationThickness + port1MetricFace), parFacetoFace))
+                    ptPosAxis.Set((-parFacetoFace / 2) + port1FlangeThickness + parInsulationThickness, 0, 0);
+                    if (UtilityFunctions.CompareDoubleGreaterThan((parInsulationThickness + port1FlangeThickness), parFacetoFace))
                     {
                         ptPosAxis.Set((parFacetoFace / 2) + supSpacing, 0, 0);
                     }
-                    valveInsulatedDiameter = port1OutsideDiameter + (2 * parInsulationThickness);
+                    valveInsulatedDiameter = port1FlangeDiameter + (2 * parInsulationThickness);
 
                     m_Insulation.Outputs.Add("InsVal_" + count, Graphics3D.CreateCylinder(ptPos, ptPosAxis, valveInsulatedDiameter, true));
                     count++;
                 }
 
-                if (!(UtilityFunctions.CompareDoubleEqualTo(port2MetricFace, 0)) && !(UtilityFunctions.CompareDoubleEqualTo(port2OutsideDiameter, 0)))
+                if (!(UtilityFunctions.CompareDoubleEqualTo(port2FlangeThickness, 0)) && !(UtilityFunctions.CompareDoubleEqualTo(port2FlangeDiameter, 0)))
                 {
                     ptPos.Set(parFacetoFace / 2, 0, 0);
-                    ptPosAxis.Set((parFacetoFace / 2) - port2MetricFace - parInsulationThickness, 0, 0);
-                    if (UtilityFunctions.CompareDoubleGreaterThan((port2MetricFace + parInsulationThickness), parFacetoFace))
+                    ptPosAxis.Set((parFacetoFace / 2) - port2FlangeThickness - parInsulationThickness, 0, 0);
+                    if (UtilityFunctions.CompareDoubleGreaterThan((port2FlangeThickness + parInsulationThickness), parFacetoFace))
                     {
                         // If the stub would exceed the valve's length, it ends at the port 1 face.
                         ptPosAxis.Set(-parFacetoFace / 2, 0, 0);
                     }
-                    valveInsulatedDiameter = port2OutsideDiameter + (2 * parInsulationThickness);
+                    valveInsulatedDiameter = port2FlangeDiameter + (2 * parInsulationThickness);
                     m_Insulation.Outputs.Add("InsVal_" + count, Graphics3D.CreateCylinder(ptPos, ptPosAxis, valveInsulatedDiameter, true));
                     count++;
                 }

@@ -28,8 +28,8 @@ namespace Valnovex.SP3D.Content.Piping
 
                 SymbolGeometryHelper oSymbolGeometryHelper = new SymbolGeometryHelper();
 
-                double Port1Length = 0, Port2Length = 0, Port1FactoryDimToEnd = 0, Port2FactoryDimToEnd = 0, Port1FaceOffset = 0, Port2FaceOffset = 0,
-                    Port1CptofEnd = 0, Port2CptofEnd = 0, Port1CptofFlange = 0, Port2CptofFlange = 0, Port1ProjToFlgEnd = 0, Port2ProjToFlgEnd = 0, Port1FacingProjection = 0;
+                double Port1PipeDiam = 0, Port2PipeDiam = 0, Port1CptOffset = 0, Port2CptOffset = 0, Port1FlangeDiam = 0, Port2FlangeDiam = 0,
+                    Port1FlangeThick = 0, Port2FlangeThick = 0, Port1Depth = 0, Port2Depth = 0, Port1ProjToFlgEnd = 0, Port2ProjToFlgEnd = 0, Port1FacingProjection = 0;
 
                 double BodyRadialLength = 0;
                 double radOfdia, insMinFrAllow;
@@ -54,16 +54,16 @@ namespace Valnovex.SP3D.Content.Piping
                 int termClassOfPort2 = pipePortDef.TerminationClass;
 
                 //Get Nozzle 1 Data
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref Port1Length, ref Port1CptofEnd, ref Port1FaceOffset, ref Port1FactoryDimToEnd, ref Port1CptofFlange, true);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref Port1PipeDiam, ref Port1FlangeThick, ref Port1FlangeDiam, ref Port1CptOffset, ref Port1Depth, true);
 
                 //Get Nozzle 2 Data
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref Port2Length, ref Port2CptofEnd, ref Port2FaceOffset, ref Port2FactoryDimToEnd, ref Port2CptofFlange, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref Port2PipeDiam, ref Port2FlangeThick, ref Port2FlangeDiam, ref Port2CptOffset, ref Port2Depth, true);
 
                 // When either end has termination class 15, the body size comes from the larger
-                // face offset of the two ports. Otherwise it comes from the larger port length.
+                // flange diameter of the two ports. Otherwise the larger pipe diameter is used.
                 // The value is passed as the cylinder diameter, and the vertical offsets below use
                 // half of it as the radius.
-                BodyRadialLength = (termClassOfPort1 == 15 || termClassOfPort2 == 15) ? Math.Max(Port1FaceOffset, Port2FaceOffset) : Math.Max(Port1Length, Port2Length);
+                BodyRadialLength = (termClassOfPort1 == 15 || termClassOfPort2 == 15) ? Math.Max(Port1FlangeDiam, Port2FlangeDiam) : Math.Max(Port1PipeDiam, Port2PipeDiam);
 
                 // The body is two cylinders meeting at the valve centre, one per half of the face
                 // to face length.
@@ -75,7 +75,7 @@ namespace Valnovex.SP3D.Content.Piping
                 pos2.Set(0, 0, 0);
                 m_Physical.Outputs.Add("Body2", Graphics3D.CreateCylinder(pos1, pos2, BodyRadialLength, true));
                 //---------Body3---------------------------------
-                radOfdia = 0.35 * (parFacetoFace - Port1CptofEnd - Port2CptofEnd);
+                radOfdia = 0.35 * (parFacetoFace - Port1FlangeThick - Port2FlangeThick);
                 // Everything above the body is sized from the gap between the body radius and
                 // parHeightFrmValCen. Body3 takes 20 percent of that gap, Body4 reaches 50
                 // percent, Body5 reaches 85 percent, and the nuts start at 85 percent. For
@@ -85,17 +85,17 @@ namespace Valnovex.SP3D.Content.Piping
                 pos2.Set(0, 0.5 * BodyRadialLength + 0.2 * (parHeightFrmValCen - (0.5 * BodyRadialLength)), 0);
                 m_Physical.Outputs.Add("Body3", Graphics3D.CreateCylinder(pos1, pos2, radOfdia, true));
                 //-------------Body4--------------------------------------
-                pos1.Set(-(0.45 * parFacetoFace - Port1CptofEnd), 0.5 * BodyRadialLength + 0.2 * (parHeightFrmValCen - 0.5 * BodyRadialLength), 0.75 * BodyRadialLength);
-                pos2.Set((0.45 * parFacetoFace - Port2CptofEnd), 0.5 * BodyRadialLength + 0.5 * (parHeightFrmValCen - 0.5 * BodyRadialLength), -0.75 * BodyRadialLength);
+                pos1.Set(-(0.45 * parFacetoFace - Port1FlangeThick), 0.5 * BodyRadialLength + 0.2 * (parHeightFrmValCen - 0.5 * BodyRadialLength), 0.75 * BodyRadialLength);
+                pos2.Set((0.45 * parFacetoFace - Port2FlangeThick), 0.5 * BodyRadialLength + 0.5 * (parHeightFrmValCen - 0.5 * BodyRadialLength), -0.75 * BodyRadialLength);
                 m_Physical.Outputs.Add("Body4", Graphics3D.CreateBox(pos1, pos2));
 
                 //--------------Body5------------------------------------
-                pos1.Set(-(0.45 * parFacetoFace - Port1CptofEnd), 0.5 * BodyRadialLength + 0.5 * (parHeightFrmValCen - 0.5 * BodyRadialLength), 0.75 * BodyRadialLength);
-                pos2.Set((0.45 * parFacetoFace - Port2CptofEnd), 0.5 * BodyRadialLength + 0.85 * (parHeightFrmValCen - 0.5 * BodyRadialLength), -0.75 * BodyRadialLength);
+                pos1.Set(-(0.45 * parFacetoFace - Port1FlangeThick), 0.5 * BodyRadialLength + 0.5 * (parHeightFrmValCen - 0.5 * BodyRadialLength), 0.75 * BodyRadialLength);
+                pos2.Set((0.45 * parFacetoFace - Port2FlangeThick), 0.5 * BodyRadialLength + 0.85 * (parHeightFrmValCen - 0.5 * BodyRadialLength), -0.75 * BodyRadialLength);
                 m_Physical.Outputs.Add("Body5", Graphics3D.CreateBox(pos1, pos2));
 
                 //----------------Body6-----------------------------------
-                double lenOfTrhoBody = parFacetoFace - Port1CptofEnd - Port2CptofEnd;
+                double lenOfTrhoBody = parFacetoFace - Port1FlangeThick - Port2FlangeThick;
                 double tHicknessofBody = 0.7 * BodyRadialLength;
 
                 Collection<ICurve> numberOfCurves = new Collection<ICurve>();
@@ -155,8 +155,8 @@ namespace Valnovex.SP3D.Content.Piping
                 // The nut size scales with the length inside the end connections. Each nut is a
                 // hexagon whose height is the cut-back value times tan 60°, and it is extruded by
                 // 15 percent of the bonnet gap. For example, a FacetoFace of 0.5 with both
-                // centre-to-end values at 0.05 gives (0.35 − 0.1) / 16 ≈ 0.0156.
-                cutBackDiaOfNut = (0.7 * this.parFacetoFace - Port1CptofEnd - Port2CptofEnd) / 16;
+                // flange thicknesses at 0.05 gives (0.35 − 0.1) / 16 ≈ 0.0156.
+                cutBackDiaOfNut = (0.7 * this.parFacetoFace - Port1FlangeThick - Port2FlangeThick) / 16;
                 heightOfNut = cutBackDiaOfNut * (Math.Tan(Math.PI / 3));
                 insMinFrAllow = 0.15 * (parHeightFrmValCen - 0.5 * BodyRadialLength);
 
@@ -168,35 +168,35 @@ namespace Valnovex.SP3D.Content.Piping
 
                     if (j == 1)
                     {
-                        translate.Set(-(0.4 * this.parFacetoFace - Port1CptofEnd) + (2 * cutBackDiaOfNut), 0.5 * BodyRadialLength + 0.85 * (this.parHeightFrmValCen - (0.5 * BodyRadialLength)), -(0.6 * BodyRadialLength - 1.5 * cutBackDiaOfNut));
+                        translate.Set(-(0.4 * this.parFacetoFace - Port1FlangeThick) + (2 * cutBackDiaOfNut), 0.5 * BodyRadialLength + 0.85 * (this.parHeightFrmValCen - (0.5 * BodyRadialLength)), -(0.6 * BodyRadialLength - 1.5 * cutBackDiaOfNut));
                     }
                     else if (j == 2)
                     {
-                        translate.Set(-(0.4 * this.parFacetoFace - Port1CptofEnd) + (2 * cutBackDiaOfNut), 0.5 * BodyRadialLength + 0.85 * (this.parHeightFrmValCen - (0.5 * BodyRadialLength)), 0.6 * BodyRadialLength - 1.5 * cutBackDiaOfNut);
+                        translate.Set(-(0.4 * this.parFacetoFace - Port1FlangeThick) + (2 * cutBackDiaOfNut), 0.5 * BodyRadialLength + 0.85 * (this.parHeightFrmValCen - (0.5 * BodyRadialLength)), 0.6 * BodyRadialLength - 1.5 * cutBackDiaOfNut);
                     }
                     else if (j == 3)
                     {
-                        translate.Set(0.4 * this.parFacetoFace - Port2CptofEnd - 2 * cutBackDiaOfNut, 0.5 * BodyRadialLength + 0.85 * (this.parHeightFrmValCen - (0.5 * BodyRadialLength)), -(0.6 * BodyRadialLength - 1.5 * cutBackDiaOfNut));
+                        translate.Set(0.4 * this.parFacetoFace - Port2FlangeThick - 2 * cutBackDiaOfNut, 0.5 * BodyRadialLength + 0.85 * (this.parHeightFrmValCen - (0.5 * BodyRadialLength)), -(0.6 * BodyRadialLength - 1.5 * cutBackDiaOfNut));
                     }
                     else if (j == 4)
                     {
-                        translate.Set(0.4 * this.parFacetoFace - Port2CptofEnd - 2 * cutBackDiaOfNut, 0.5 * BodyRadialLength + 0.85 * (this.parHeightFrmValCen - (0.5 * BodyRadialLength)), 0.6 * BodyRadialLength - 1.5 * cutBackDiaOfNut);
+                        translate.Set(0.4 * this.parFacetoFace - Port2FlangeThick - 2 * cutBackDiaOfNut, 0.5 * BodyRadialLength + 0.85 * (this.parHeightFrmValCen - (0.5 * BodyRadialLength)), 0.6 * BodyRadialLength - 1.5 * cutBackDiaOfNut);
                     }
                     else if (j == 5)
                     {
-                        translate.Set(0.4 * this.parFacetoFace - Port2CptofEnd - 7 * cutBackDiaOfNut, 0.5 * BodyRadialLength + 0.85 * (this.parHeightFrmValCen - (0.5 * BodyRadialLength)), 0.6 * BodyRadialLength - 1.5 * cutBackDiaOfNut);
+                        translate.Set(0.4 * this.parFacetoFace - Port2FlangeThick - 7 * cutBackDiaOfNut, 0.5 * BodyRadialLength + 0.85 * (this.parHeightFrmValCen - (0.5 * BodyRadialLength)), 0.6 * BodyRadialLength - 1.5 * cutBackDiaOfNut);
                     }
                     else if (j == 6)
                     {
-                        translate.Set(-(0.4 * this.parFacetoFace - Port1CptofEnd) + 7 * cutBackDiaOfNut, 0.5 * BodyRadialLength + 0.85 * (this.parHeightFrmValCen - (0.5 * BodyRadialLength)), 0.6 * BodyRadialLength - 1.5 * cutBackDiaOfNut);
+                        translate.Set(-(0.4 * this.parFacetoFace - Port1FlangeThick) + 7 * cutBackDiaOfNut, 0.5 * BodyRadialLength + 0.85 * (this.parHeightFrmValCen - (0.5 * BodyRadialLength)), 0.6 * BodyRadialLength - 1.5 * cutBackDiaOfNut);
                     }
                     else if (j == 7)
                     {
-                        translate.Set(0.4 * this.parFacetoFace - Port2CptofEnd - 7 * cutBackDiaOfNut, 0.5 * BodyRadialLength + 0.85 * (this.parHeightFrmValCen - (0.5 * BodyRadialLength)), -(0.6 * BodyRadialLength - 1.5 * cutBackDiaOfNut));
+                        translate.Set(0.4 * this.parFacetoFace - Port2FlangeThick - 7 * cutBackDiaOfNut, 0.5 * BodyRadialLength + 0.85 * (this.parHeightFrmValCen - (0.5 * BodyRadialLength)), -(0.6 * BodyRadialLength - 1.5 * cutBackDiaOfNut));
                     }
                     else if (j == 8)
                     {
-                        translate.Set(-(0.4 * this.parFacetoFace - Port1CptofEnd) + 7 * cutBackDiaOfNut, 0.5 * BodyRadialLength + 0.85 * (this.parHeightFrmValCen - (0.5 * BodyRadialLength)), -(0.6 * BodyRadialLength - 1.5 * cutBackDiaOfNut));
+                        translate.Set(-(0.4 * this.parFacetoFace - Port1FlangeThick) + 7 * cutBackDiaOfNut, 0.5 * BodyRadialLength + 0.85 * (this.parHeightFrmValCen - (0.5 * BodyRadialLength)), -(0.6 * BodyRadialLength - 1.5 * cutBackDiaOfNut));
                     }
 
                     Projection3d NutValve = Graphics3D.CreatePolygon(ref oSymbolGeometryHelper, 6, heightOfNut, insMinFrAllow, true);
@@ -231,45 +231,45 @@ namespace Valnovex.SP3D.Content.Piping
                 // thickness, over the full face to face length.
                 m_Insulation.Outputs.Add("InsulatedBody", Graphics3D.CreateCylinder(pos1, pos2, nozzle1OD, true));
 
-                pos1.Set(-0.45 * (parFacetoFace - Port1CptofEnd) - parInsulationThickness, 0.5 * BodyRadialLength - parInsulationThickness, 0.75 * BodyRadialLength + parInsulationThickness);
-                pos2.Set(0.45 * (parFacetoFace - Port2CptofEnd) + parInsulationThickness, parHeightFrmValCen + parInsulationThickness, -0.75 * BodyRadialLength - parInsulationThickness);
+                pos1.Set(-0.45 * (parFacetoFace - Port1FlangeThick) - parInsulationThickness, 0.5 * BodyRadialLength - parInsulationThickness, 0.75 * BodyRadialLength + parInsulationThickness);
+                pos2.Set(0.45 * (parFacetoFace - Port2FlangeThick) + parInsulationThickness, parHeightFrmValCen + parInsulationThickness, -0.75 * BodyRadialLength - parInsulationThickness);
                 m_Insulation.Outputs.Add("Body2", Graphics3D.CreateBox(pos1, pos2));
                 //Insulation for body3
-                nozzle1OD = 0.35 * (parFacetoFace - Port1CptofEnd - Port2CptofEnd) + 2 * parInsulationThickness;
+                nozzle1OD = 0.35 * (parFacetoFace - Port1FlangeThick - Port2FlangeThick) + 2 * parInsulationThickness;
                 pos1.Set(0, 0.5 * BodyRadialLength, 0);
                 pos2.Set(0, 0.5 * BodyRadialLength + 0.2 * (parHeightFrmValCen - (0.5 * BodyRadialLength)), 0);
                 m_Insulation.Outputs.Add("InsBody3", Graphics3D.CreateCylinder(pos1, pos2, nozzle1OD, true));
 
-                nozzle1OD = 0.75 * (parFacetoFace - Port1CptofEnd - Port2CptofEnd) + 2 * parInsulationThickness;
+                nozzle1OD = 0.75 * (parFacetoFace - Port1FlangeThick - Port2FlangeThick) + 2 * parInsulationThickness;
                 pos1.Set(0, 0.5 * BodyRadialLength, 0);
                 pos2.Set(0, -0.75 * BodyRadialLength - parInsulationThickness, 0);
                 m_Insulation.Outputs.Add("InsValvBody", Graphics3D.CreateCylinder(pos1, pos2, nozzle1OD, true));
 
                 int portN = 1;
-                // An end cylinder is added only when the port has both a non-zero centre-to-end
-                // value and a non-zero face offset. portN numbers these cylinders consecutively,
-                // so names stay unique when port 1 is skipped.
-                if (!(UtilityFunctions.CompareDoubleEqualTo(Port1CptofEnd, 0) || UtilityFunctions.CompareDoubleEqualTo(Port1FaceOffset, 0)))
+                // An end cylinder is added only when the port has both a non-zero flange
+                // thickness and a non-zero flange diameter. portN numbers these cylinders
+                // consecutively, so names stay unique when port 1 is skipped.
+                if (!(UtilityFunctions.CompareDoubleEqualTo(Port1FlangeThick, 0) || UtilityFunctions.CompareDoubleEqualTo(Port1FlangeDiam, 0)))
                 {
                     pos1.Set(-(parFacetoFace) / 2, 0, 0);
-                    pos2.Set((-parFacetoFace) / 2 + Port1CptofEnd + parInsulationThickness, 0, 0);
-                    // Clamps the end insulation so it never extends past the far face when the end
-                    // length plus the insulation exceeds FacetoFace.
-                    if (UtilityFunctions.CompareDoubleGreaterThan(parInsulationThickness + Port1CptofEnd, parFacetoFace))
+                    pos2.Set((-parFacetoFace) / 2 + Port1FlangeThick + parInsulationThickness, 0, 0);
+                    // Clamps the end insulation so it never extends past the far face when the
+                    // flange thickness plus the insulation exceeds FacetoFace.
+                    if (UtilityFunctions.CompareDoubleGreaterThan(parInsulationThickness + Port1FlangeThick, parFacetoFace))
                         pos2.Set((parFacetoFace) / 2, 0, 0);
-                    nozzle1OD = Port1FaceOffset + 2 * parInsulationThickness;
+                    nozzle1OD = Port1FlangeDiam + 2 * parInsulationThickness;
                     m_Insulation.Outputs.Add("InsVal_" + portN, Graphics3D.CreateCylinder(pos1, pos2, nozzle1OD, true));
                     portN++;
                 }
 
-                if (!(UtilityFunctions.CompareDoubleEqualTo(Port2CptofEnd, 0) || UtilityFunctions.CompareDoubleEqualTo(Port2FaceOffset, 0)))
+                if (!(UtilityFunctions.CompareDoubleEqualTo(Port2FlangeThick, 0) || UtilityFunctions.CompareDoubleEqualTo(Port2FlangeDiam, 0)))
                 {
                     pos1.Set((parFacetoFace) / 2, 0, 0);
-                    pos2.Set((parFacetoFace) / 2 - Port2CptofEnd - parInsulationThickness, 0, 0);
+                    pos2.Set((parFacetoFace) / 2 - Port2FlangeThick - parInsulationThickness, 0, 0);
 
-                    if (UtilityFunctions.CompareDoubleGreaterThan(Port2CptofEnd + parInsulationThickness, parFacetoFace))
+                    if (UtilityFunctions.CompareDoubleGreaterThan(Port2FlangeThick + parInsulationThickness, parFacetoFace))
                         pos2.Set((-parFacetoFace) / 2, 0, 0);
-                    nozzle1OD = Port2FaceOffset + 2 * parInsulationThickness;
+                    nozzle1OD = Port2FlangeDiam + 2 * parInsulationThickness;
 
                     m_Insulation.Outputs.Add("InsVal_" + portN, Graphics3D.CreateCylinder(pos1, pos2, nozzle1OD, true));
                 }
@@ -299,18 +299,18 @@ namespace Valnovex.SP3D.Content.Piping
                 }
 
 
-                double Port1Length = 0, Port2Length = 0, Port1FactoryDimToEnd = 0, Port2FactoryDimToEnd = 0, Port1FaceOffset = 0, Port2FaceOffset = 0,
-                    Port1CptofEnd = 0, Port2CptofEnd = 0, Port1CptofFlange = 0, Port2CptofFlange = 0, Port1ProjToFlgEnd = 0, Port2ProjToFlgEnd = 0, Port1FacingProjection = 0;
+                double Port1PipeDiam = 0, Port2PipeDiam = 0, Port1FlangeThick = 0, Port2FlangeThick = 0, Port1FlangeDiam = 0, Port2FlangeDiam = 0,
+                    Port1CptOffset = 0, Port2CptOffset = 0, Port1Depth = 0, Port2Depth = 0, Port1ProjToFlgEnd = 0, Port2ProjToFlgEnd = 0, Port1FacingProjection = 0;
 
                 //Get Nozzle 1 Data
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref Port1Length, ref Port1FactoryDimToEnd, ref Port1FaceOffset, ref Port1CptofEnd, ref Port1CptofFlange, true);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref Port1PipeDiam, ref Port1FlangeThick, ref Port1FlangeDiam, ref Port1CptOffset, ref Port1Depth, true);
                 //Get Nozzle 2 Data
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref Port2Length, ref Port2FactoryDimToEnd, ref Port2FaceOffset, ref Port2CptofEnd, ref Port2CptofFlange, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref Port2PipeDiam, ref Port2FlangeThick, ref Port2FlangeDiam, ref Port2CptOffset, ref Port2Depth, true);
 
-                // The body is sized by the largest of both ports' lengths and face offsets. bntOd
+                // The body is sized by the largest of both ports' pipe and flange diameters. bntOd
                 // then takes 80 percent of half that size plus the bonnet height, and the bonnet,
                 // nuts and skinned body are all scaled from it.
-                double BodyRadialLength = Math.Max(Math.Max(Port1Length, Port1FaceOffset), Math.Max(Port2Length, Port2FaceOffset));
+                double BodyRadialLength = Math.Max(Math.Max(Port1PipeDiam, Port1FlangeDiam), Math.Max(Port2PipeDiam, Port2FlangeDiam));
 
                 double bntOd = 0.8 * (0.5 * BodyRadialLength + parHeightFrmValCen);
 
@@ -323,11 +323,11 @@ namespace Valnovex.SP3D.Content.Piping
                 // The nipple cylinders extend outward from each valve face by nozEndLgth, and the
                 // port positions below sit at their outer ends.
                 pos2.Set(-parValveFacetoFace / 2 - nozEndLgth, 0, 0);
-                m_Physical.Outputs.Add("Body2", Graphics3D.CreateCylinder(pos1, pos2, Math.Max(Port1Length, Port1FaceOffset), true));
+                m_Physical.Outputs.Add("Body2", Graphics3D.CreateCylinder(pos1, pos2, Math.Max(Port1PipeDiam, Port1FlangeDiam), true));
 
                 pos1.Set(parValveFacetoFace / 2, 0, 0);
                 pos2.Set(parValveFacetoFace / 2 + nozEndLgth, 0, 0);
-                m_Physical.Outputs.Add("Body3", Graphics3D.CreateCylinder(pos1, pos2, Math.Max(Port2Length, Port2FaceOffset), true));
+                m_Physical.Outputs.Add("Body3", Graphics3D.CreateCylinder(pos1, pos2, Math.Max(Port2PipeDiam, Port2FlangeDiam), true));
 
                 pos1.Set(-0.4 * parValveFacetoFace, 0.45 * bntOd, 0.35 * bntOd);
                 pos2.Set(0.4 * parValveFacetoFace, 0.45 * bntOd + 0.5 * (parHeightFrmValCen - (0.45 * bntOd)), -0.35 * bntOd);

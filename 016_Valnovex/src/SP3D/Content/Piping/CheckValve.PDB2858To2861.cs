@@ -47,25 +47,25 @@ namespace Valnovex.SP3D.Content.Piping
                 }
 
                 //end1OD    => D at End1
-                //end1AngleRad width at end1
+                //end1FlangeThick flange thickness at end1
                 //end2OD    => D at End2
-                //end2AngleRad    width at end2
+                //end2FlangeThick    flange thickness at end2
                 double end1OD = 0;
-                double end1AngleRad = 0;
-                double end1Position = 0;
-                double planeHeight = 0;
+                double end1FlangeThick = 0;
+                double end1FlangeDiam = 0;
+                double endCptOffset = 0;
                 double end2OD = 0;
-                double end2AngleRad = 0;
-                double end2Position = 0;
-                double position = 0;
+                double end2FlangeThick = 0;
+                double end2FlangeDiam = 0;
+                double endDepth = 0;
 
-                // planeHeight and position are passed by ref to both calls, so after the second
-                // call they hold port 2's values. Only OD and the position value are used below.
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref end1OD, ref end1AngleRad, ref end1Position, ref planeHeight, ref position, true);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref end2OD, ref end2AngleRad, ref end2Position, ref planeHeight, ref position, true);
+                // endCptOffset and endDepth are passed by ref to both calls, so after the second
+                // call they hold port 2's values. Only the ODs and flange diameters are used below.
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref end1OD, ref end1FlangeThick, ref end1FlangeDiam, ref endCptOffset, ref endDepth, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref end2OD, ref end2FlangeThick, ref end2FlangeDiam, ref endCptOffset, ref endDepth, true);
                 
                 //Heigth of large cylinder is 0.8 times (pipe D/2 + h)
-                double tallCylinderHeight = 0.8 * (0.5 * (Math.Max(Math.Max(end1OD, end1Position), Math.Max(end2OD, end2Position))) + parHeightFrmValCen);
+                double tallCylinderHeight = 0.8 * (0.5 * (Math.Max(Math.Max(end1OD, end1FlangeDiam), Math.Max(end2OD, end2FlangeDiam))) + parHeightFrmValCen);
                 // The body is centred on the origin along X, from -F/2 to +F/2, where F is
                 // parValveFacetoFace. Every other piece is placed relative to these two faces.
                 Position oPos = new Position(-parValveFacetoFace / 2, 0, 0);
@@ -82,7 +82,7 @@ namespace Valnovex.SP3D.Content.Piping
                 // outer face is where PNoz1 is placed.
                 oBasePos.Set(-parValveFacetoFace / 2 - valveFacetoFace, 0, 0);
                 // Body2
-                m_Physical.Outputs["Body2"] = Graphics3D.CreateCylinder(oPos, oBasePos, Math.Max(end1OD, end1Position), true);
+                m_Physical.Outputs["Body2"] = Graphics3D.CreateCylinder(oPos, oBasePos, Math.Max(end1OD, end1FlangeDiam), true);
 
                 // This mirrors the left end piece. Its outer face at +(F/2 + end-piece length) is
                 // where PNoz2 is placed.
@@ -90,7 +90,7 @@ namespace Valnovex.SP3D.Content.Piping
                 oBasePos.Set((parValveFacetoFace / 2 + valveFacetoFace), 0, 0);
 
                 // Body3
-                m_Physical.Outputs["Body3"] = Graphics3D.CreateCylinder(oPos, oBasePos, Math.Max(end2OD, end2Position), true);
+                m_Physical.Outputs["Body3"] = Graphics3D.CreateCylinder(oPos, oBasePos, Math.Max(end2OD, end2FlangeDiam), true);
 
                 // The cover heights are fractions of the gap between 0.45 of the body height and
                 // parHeightFrmValCen. For example, with body height 0.2 and parHeightFrmValCen
@@ -219,24 +219,24 @@ namespace Valnovex.SP3D.Content.Piping
                     valveFacetoFace = (parEndtoEnd - parValveFacetoFace) / 2;
                 }
                 //end1OD    => D at End1
-                //end1AngleRad width at end1
+                //end1FlangeThick flange thickness at end1
                 //end2OD    => D at End2
-                //end2AngleRad    width at end2
+                //end2FlangeThick    flange thickness at end2
                 double end1OD = 0;
-                double end1AngleRad = 0;
-                double end1Position = 0;
-                double planeHeight = 0;
+                double end1FlangeThick = 0;
+                double end1FlangeDiam = 0;
+                double endCptOffset = 0;
                 double end2OD = 0;
-                double end2AngleRad = 0;
-                double end2Position = 0;
-                double position = 0;
+                double end2FlangeThick = 0;
+                double end2FlangeDiam = 0;
+                double endDepth = 0;
 
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref end1OD, ref end1AngleRad, ref end1Position, ref planeHeight, ref position, true);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref end2OD, ref end2AngleRad, ref end2Position, ref planeHeight, ref position, true);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref end1OD, ref end1FlangeThick, ref end1FlangeDiam, ref endCptOffset, ref endDepth, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref end2OD, ref end2FlangeThick, ref end2FlangeDiam, ref endCptOffset, ref endDepth, true);
                 
-                // The largest of the two port ODs and position values drives the body size. For
+                // The largest of the two port ODs and flange diameters drives the body size. For
                 // example, 0.1 with parHeightFrmValCen 0.2 gives a height of 0.8*(0.05+0.2) = 0.2.
-                double pipeDiameter =  Math.Max(Math.Max(end1OD, end1Position), Math.Max(end2OD, end2Position));
+                double pipeDiameter =  Math.Max(Math.Max(end1OD, end1FlangeDiam), Math.Max(end2OD, end2FlangeDiam));
                 //Heigth of large cylinder is 0.8 times (pipe D/2 + h)
                 double tallCylinderHeight = 0.8 * (0.5 * pipeDiameter + parHeightFrmValCen);
                 
@@ -251,11 +251,11 @@ namespace Valnovex.SP3D.Content.Piping
                 oPos.Set(-parValveFacetoFace / 2, 0, 0);
                 oBasePos.Set(-parValveFacetoFace / 2 - valveFacetoFace, 0, 0);
                 // Body2
-                m_Physical.Outputs["Body2"] = Graphics3D.CreateCylinder(oPos, oBasePos, Math.Max(end1OD, end1Position), true);
+                m_Physical.Outputs["Body2"] = Graphics3D.CreateCylinder(oPos, oBasePos, Math.Max(end1OD, end1FlangeDiam), true);
                 oPos.Set(parValveFacetoFace / 2, 0, 0);
                 oBasePos.Set((parValveFacetoFace / 2 + valveFacetoFace), 0, 0);
                 // Body3
-                m_Physical.Outputs["Body3"] = Graphics3D.CreateCylinder(oPos, oBasePos, Math.Max(end2OD, end2Position), true);
+                m_Physical.Outputs["Body3"] = Graphics3D.CreateCylinder(oPos, oBasePos, Math.Max(end2OD, end2FlangeDiam), true);
 
                 // Round white cylinder Diameter-0.5Valvefacetoface
                 double whiteCylDia = 0.5 * parValveFacetoFace;

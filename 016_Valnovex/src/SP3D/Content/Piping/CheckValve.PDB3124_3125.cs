@@ -31,19 +31,19 @@ namespace Valnovex.SP3D.Content.Piping
 
                 double outDiameter2 = 0.75 * parWidth;
 
-                double[] port1 = new double[4];
-                double[] port2 = new double[4];
-                double[] port3 = new double[4];
-                double[] port4 = new double[4];
-                double[] port5 = new double[4];
+                double[] pipeDiam = new double[4];
+                double[] flangeThick = new double[4];
+                double[] flangeDiam = new double[4];
+                double[] cptOffset = new double[4];
+                double[] depth = new double[4];
 
                 // Index k of each array holds the data of port k+1, so element 0 is port 1,
                 // element 3 is port 4. The diameter, length and position of every later output is
                 // read from these slots.
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref port1[0], ref port2[0], ref port3[0], ref port4[0], ref port5[0], true);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref port1[1], ref port2[1], ref port3[1], ref port4[1], ref port5[1], true);
-                UtilityFunctions.GetPipingPortData(3, pipeComponent, ref port1[2], ref port2[2], ref port3[2], ref port4[2], ref port5[2], true);
-                UtilityFunctions.GetPipingPortData(4, pipeComponent, ref port1[3], ref port2[3], ref port3[3], ref port4[3], ref port5[3], true);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiam[0], ref flangeThick[0], ref flangeDiam[0], ref cptOffset[0], ref depth[0], true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiam[1], ref flangeThick[1], ref flangeDiam[1], ref cptOffset[1], ref depth[1], true);
+                UtilityFunctions.GetPipingPortData(3, pipeComponent, ref pipeDiam[2], ref flangeThick[2], ref flangeDiam[2], ref cptOffset[2], ref depth[2], true);
+                UtilityFunctions.GetPipingPortData(4, pipeComponent, ref pipeDiam[3], ref flangeThick[3], ref flangeDiam[3], ref cptOffset[3], ref depth[3], true);
 
                 //Output No - 01
                 Position basePos = new Position(-1 * parFacetoFace / 2, 0, 0);
@@ -51,13 +51,13 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // The body runs centred on the origin along X, from -FacetoFace/2 to
                 // +FacetoFace/2, using port 1's diameter.
-                m_Physical.Outputs.Add("Body", Graphics3D.CreateCylinder(basePos, offsetPos, port1[0], true) as object);
+                m_Physical.Outputs.Add("Body", Graphics3D.CreateCylinder(basePos, offsetPos, pipeDiam[0], true) as object);
 
                 //Output No - 02
                 basePos.Set(0, 0.75 * parHeightFrmValCen, 0);
                 // The stem runs from 0.75 of the height down to the bottom of the body, that is,
                 // half of port 1's diameter below the axis.
-                offsetPos.Set(0, -1 * port1[0] / 2, 0);
+                offsetPos.Set(0, -1 * pipeDiam[0] / 2, 0);
 
                 m_Physical.Outputs.Add("Output2", Graphics3D.CreateCylinder(basePos, offsetPos, outDiameter2, true) as object);
 
@@ -74,14 +74,14 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Physical.Outputs.Add("Output4", Graphics3D.CreateBox(basePos, offsetPos) as object);
 
                 //Output No - 05
-                double cylinderDiameter = Math.Max(port3[3], port1[3]);
+                double cylinderDiameter = Math.Max(flangeDiam[3], pipeDiam[3]);
                 basePos.Set(0, 0, 0);
                 offsetPos.Set(0, -1 * parYOffJacketOutlet, 0);
 
                 m_Physical.Outputs.Add("Output5", Graphics3D.CreateCylinder(basePos, offsetPos, cylinderDiameter, true) as object);
 
                 //Output No - 06
-                cylinderDiameter = Math.Max(port3[2], port1[2]);
+                cylinderDiameter = Math.Max(flangeDiam[2], pipeDiam[2]);
                 // The jacket inlet sits XOffJacketInlet in from the left face and extends along
                 // +Z.
                 basePos.Set(-0.5 * parFacetoFace + parXOffJacketInlet, 0, 0);
@@ -118,15 +118,15 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // Each insulation output is its physical shape grown by the insulation thickness
                 // on every side, which adds twice the thickness to a diameter.
-                m_Insulation.Outputs.Add("InsulatedBody", Graphics3D.CreateCylinder(basePos, offsetPos, port1[0] + 2 * parInsulationThickness, true) as object);
+                m_Insulation.Outputs.Add("InsulatedBody", Graphics3D.CreateCylinder(basePos, offsetPos, pipeDiam[0] + 2 * parInsulationThickness, true) as object);
 
                 //Insulated Body Ins-Out-02
                 basePos.Set(0, 0.75 * parHeightFrmValCen, 0);
-                offsetPos.Set(0, -1 * port1[0] / 2 - parInsulationThickness, 0);
+                offsetPos.Set(0, -1 * pipeDiam[0] / 2 - parInsulationThickness, 0);
 
                 // If the bottom of the stem insulation would reach past the jacket outlet
                 // position, it is clipped to end exactly at that outlet.
-                if (UtilityFunctions.CompareDoubleGreaterThan((port1[0] / 2 + parInsulationThickness), parYOffJacketOutlet))
+                if (UtilityFunctions.CompareDoubleGreaterThan((pipeDiam[0] / 2 + parInsulationThickness), parYOffJacketOutlet))
                 {
                     offsetPos.Set(0, -parYOffJacketOutlet, 0);
                 }
@@ -147,34 +147,34 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Insulation.Outputs.Add("InsOutput3", Graphics3D.CreateBox(basePos, offsetPos) as object);
 
                 //Insulated Body Ins-Out-04 and Ins-Out-05
-                cylinderDiameter = Math.Max(port3[3], port1[3]);
+                cylinderDiameter = Math.Max(flangeDiam[3], pipeDiam[3]);
                 basePos.Set(0, 0, 0);
                 offsetPos.Set(0, -1 * parYOffJacketOutlet, 0);
 
                 m_Insulation.Outputs.Add("InsOutput4", Graphics3D.CreateCylinder(basePos, offsetPos, cylinderDiameter + 2 * parInsulationThickness, true) as object);
 
-                cylinderDiameter = Math.Max(port3[2], port1[2]);
+                cylinderDiameter = Math.Max(flangeDiam[2], pipeDiam[2]);
                 basePos.Set(-0.5 * parFacetoFace + parXOffJacketInlet, 0, 0);
                 offsetPos.Set(-0.5 * parFacetoFace + parXOffJacketInlet, 0, parZOffJacketInlet);
 
                 m_Insulation.Outputs.Add("InsOutput5", Graphics3D.CreateCylinder(basePos, offsetPos, cylinderDiameter + 2 * parInsulationThickness, true) as object);
 
                 //Insulated Body Ins-Out-06
-                if (!UtilityFunctions.CompareDoubleEqualTo(port3[0], 0))
+                if (!UtilityFunctions.CompareDoubleEqualTo(flangeDiam[0], 0))
                 {
                     basePos.Set(-parFacetoFace / 2, 0, 0);
-                    offsetPos.Set(-parFacetoFace / 2 + port2[0] + parInsulationThickness, 0, 0);
+                    offsetPos.Set(-parFacetoFace / 2 + flangeThick[0] + parInsulationThickness, 0, 0);
 
-                    m_Insulation.Outputs.Add("InsOutput6", Graphics3D.CreateCylinder(basePos, offsetPos, port3[0] + 2 * parInsulationThickness, true) as object);
+                    m_Insulation.Outputs.Add("InsOutput6", Graphics3D.CreateCylinder(basePos, offsetPos, flangeDiam[0] + 2 * parInsulationThickness, true) as object);
                 }
 
                 //Insulated Body Ins-Out-07
-                if (!UtilityFunctions.CompareDoubleEqualTo(port3[1], 0))
+                if (!UtilityFunctions.CompareDoubleEqualTo(flangeDiam[1], 0))
                 {
                     basePos.Set(parFacetoFace / 2, 0, 0);
-                    offsetPos.Set(parFacetoFace / 2 - port2[1] - parInsulationThickness, 0, 0);
+                    offsetPos.Set(parFacetoFace / 2 - flangeThick[1] - parInsulationThickness, 0, 0);
 
-                    m_Insulation.Outputs.Add("InsOutput7", Graphics3D.CreateCylinder(basePos, offsetPos, port3[1] + 2 * parInsulationThickness, true) as object);
+                    m_Insulation.Outputs.Add("InsOutput7", Graphics3D.CreateCylinder(basePos, offsetPos, flangeDiam[1] + 2 * parInsulationThickness, true) as object);
                 }
             }
             catch (Exception e)
@@ -204,22 +204,22 @@ namespace Valnovex.SP3D.Content.Piping
 
                 double outDiameter2 = 1.2 * parWidth;
 
-                double[] port1 = new double[4];
-                double[] port2 = new double[4];
-                double[] port3 = new double[4];
-                double[] port4 = new double[4];
-                double[] port5 = new double[4];
+                double[] pipeDiam = new double[4];
+                double[] flangeThick = new double[4];
+                double[] flangeDiam = new double[4];
+                double[] cptOffset = new double[4];
+                double[] depth = new double[4];
 
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref port1[0], ref port2[0], ref port3[0], ref port4[0], ref port5[0], true);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref port1[1], ref port2[1], ref port3[1], ref port4[1], ref port5[1], true);
-                UtilityFunctions.GetPipingPortData(3, pipeComponent, ref port1[2], ref port2[2], ref port3[2], ref port4[2], ref port5[2], true);
-                UtilityFunctions.GetPipingPortData(4, pipeComponent, ref port1[3], ref port2[3], ref port3[3], ref port4[3], ref port5[3], true);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiam[0], ref flangeThick[0], ref flangeDiam[0], ref cptOffset[0], ref depth[0], true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiam[1], ref flangeThick[1], ref flangeDiam[1], ref cptOffset[1], ref depth[1], true);
+                UtilityFunctions.GetPipingPortData(3, pipeComponent, ref pipeDiam[2], ref flangeThick[2], ref flangeDiam[2], ref cptOffset[2], ref depth[2], true);
+                UtilityFunctions.GetPipingPortData(4, pipeComponent, ref pipeDiam[3], ref flangeThick[3], ref flangeDiam[3], ref cptOffset[3], ref depth[3], true);
 
                 //Output No - 01
                 Position basePos = new Position(-1 * parFacetoFace / 2, 0, 0);
                 Position offsetPos = new Position(parFacetoFace / 2, 0, 0);
 
-                m_Physical.Outputs.Add("Body", Graphics3D.CreateCylinder(basePos, offsetPos, port1[0], true) as object);
+                m_Physical.Outputs.Add("Body", Graphics3D.CreateCylinder(basePos, offsetPos, pipeDiam[0], true) as object);
 
                 //Output No - 02
                 basePos.Set(0, 0.8 * parHeightFrmValCen, 0);
@@ -243,13 +243,13 @@ namespace Valnovex.SP3D.Content.Piping
                 // does not come off the body as it does in PDB_3_124.
                 offsetPos.Set(0, parYOffJacketInlet, parZOffJacketInlet);
 
-                m_Physical.Outputs.Add("Output4", Graphics3D.CreateCylinder(basePos, offsetPos, Math.Max(port1[2], port3[2]), true) as object);
+                m_Physical.Outputs.Add("Output4", Graphics3D.CreateCylinder(basePos, offsetPos, Math.Max(pipeDiam[2], flangeDiam[2]), true) as object);
 
                 //Output No - 05 - Proposed nozzle 4
                 basePos.Set(0, -0.75 * parYOffJacketOutlet, 0);
                 offsetPos.Set(0, -parYOffJacketOutlet, 0);
 
-                m_Physical.Outputs.Add("Output5", Graphics3D.CreateCylinder(basePos, offsetPos, Math.Max(port1[3], port3[3]), true) as object);
+                m_Physical.Outputs.Add("Output5", Graphics3D.CreateCylinder(basePos, offsetPos, Math.Max(pipeDiam[3], flangeDiam[3]), true) as object);
 
                 //creating Nozzles
                 Position nozzlePosition = new Position(-1 * parFacetoFace / 2, 0, 0);
@@ -274,7 +274,7 @@ namespace Valnovex.SP3D.Content.Piping
                 basePos.Set(-parFacetoFace / 2, 0, 0);
                 offsetPos.Set(parFacetoFace / 2, 0, 0);
 
-                m_Insulation.Outputs.Add("InsulatedBody", Graphics3D.CreateCylinder(basePos, offsetPos, port1[0] + 2 * parInsulationThickness, true) as object);
+                m_Insulation.Outputs.Add("InsulatedBody", Graphics3D.CreateCylinder(basePos, offsetPos, pipeDiam[0] + 2 * parInsulationThickness, true) as object);
 
                 //Insulated Body Ins-Out-02
                 basePos.Set(0, 0.8 * parHeightFrmValCen + parInsulationThickness, 0);
@@ -292,13 +292,13 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Insulation.Outputs.Add("InsOutput3", Graphics3D.CreateBox(basePos, offsetPos) as object);
 
                 //Insulated Body Ins-Out-04 and Ins-Out-05
-                double cylinderDiameter = Math.Max(port1[2], port3[2]);
+                double cylinderDiameter = Math.Max(pipeDiam[2], flangeDiam[2]);
                 basePos.Set(0, parYOffJacketInlet, 0);
                 offsetPos.Set(0, parYOffJacketInlet, parZOffJacketInlet);
 
                 m_Insulation.Outputs.Add("InsOutput4", Graphics3D.CreateCylinder(basePos, offsetPos, cylinderDiameter + 2 * parInsulationThickness, true) as object);
 
-                cylinderDiameter = Math.Max(port1[3], port3[3]);
+                cylinderDiameter = Math.Max(pipeDiam[3], flangeDiam[3]);
                 // This insulation covers only the outlet segment below the stem, matching Output5.
                 basePos.Set(0, -0.75 * parYOffJacketOutlet, 0);
                 offsetPos.Set(0, -1 * parYOffJacketOutlet, 0);
@@ -306,21 +306,21 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Insulation.Outputs.Add("InsOutput5", Graphics3D.CreateCylinder(basePos, offsetPos, cylinderDiameter + 2 * parInsulationThickness, true) as object);
 
                 //Insulated Body Ins-Out-06
-                if (!UtilityFunctions.CompareDoubleEqualTo(port3[0], 0))
+                if (!UtilityFunctions.CompareDoubleEqualTo(flangeDiam[0], 0))
                 {
                     basePos.Set(-parFacetoFace / 2, 0, 0);
-                    offsetPos.Set(-parFacetoFace / 2 + port2[0] + parInsulationThickness, 0, 0);
+                    offsetPos.Set(-parFacetoFace / 2 + flangeThick[0] + parInsulationThickness, 0, 0);
 
-                    m_Insulation.Outputs.Add("InsOutput6", Graphics3D.CreateCylinder(basePos, offsetPos, port3[0] + 2 * parInsulationThickness, true) as object);
+                    m_Insulation.Outputs.Add("InsOutput6", Graphics3D.CreateCylinder(basePos, offsetPos, flangeDiam[0] + 2 * parInsulationThickness, true) as object);
                 }
 
                 //Insulated Body Ins-Out-07
-                if (!UtilityFunctions.CompareDoubleEqualTo(port3[1], 0))
+                if (!UtilityFunctions.CompareDoubleEqualTo(flangeDiam[1], 0))
                 {
                     basePos.Set(parFacetoFace / 2, 0, 0);
-                    offsetPos.Set(parFacetoFace / 2 - port2[1] - parInsulationThickness, 0, 0);
+                    offsetPos.Set(parFacetoFace / 2 - flangeThick[1] - parInsulationThickness, 0, 0);
 
-                    m_Insulation.Outputs.Add("InsOutput7", Graphics3D.CreateCylinder(basePos, offsetPos, port3[1] + 2 * parInsulationThickness, true) as object);
+                    m_Insulation.Outputs.Add("InsOutput7", Graphics3D.CreateCylinder(basePos, offsetPos, flangeDiam[1] + 2 * parInsulationThickness, true) as object);
                 }
             }
             catch (Exception e)

@@ -25,24 +25,24 @@ namespace Valnovex.SP3D.Content.Piping
                 // Each array is indexed by port number minus one, so slot 0 holds port 1 and slot
                 // 4 holds port 5.
                 double[] pipeDiam = new double[5];
-                double[] insPipeDiam = new double[5];
-                double[] insThick = new double[5];
-                double[] allowItemFlagRevision = new double[5];
-                double[] allowItemFlagHig = new double[5];
+                double[] flangeDiam = new double[5];
+                double[] flangeThick = new double[5];
+                double[] cptOffset = new double[5];
+                double[] depth = new double[5];
                 UtilityFunctions.GetPipingPortData(1, pipeComponent,
-                                    ref pipeDiam[0], ref insThick[0], ref insPipeDiam[0], ref allowItemFlagRevision[0], ref allowItemFlagHig[0],
+                                    ref pipeDiam[0], ref flangeThick[0], ref flangeDiam[0], ref cptOffset[0], ref depth[0],
                                     true);
                 UtilityFunctions.GetPipingPortData(2, pipeComponent,
-                                    ref pipeDiam[1], ref insThick[1], ref insPipeDiam[1], ref allowItemFlagRevision[1], ref allowItemFlagHig[1],
+                                    ref pipeDiam[1], ref flangeThick[1], ref flangeDiam[1], ref cptOffset[1], ref depth[1],
                                     true);
                 UtilityFunctions.GetPipingPortData(3, pipeComponent,
-                                    ref pipeDiam[2], ref insThick[2], ref insPipeDiam[2], ref allowItemFlagRevision[2], ref allowItemFlagHig[2],
+                                    ref pipeDiam[2], ref flangeThick[2], ref flangeDiam[2], ref cptOffset[2], ref depth[2],
                                     true);
                 UtilityFunctions.GetPipingPortData(4, pipeComponent,
-                                    ref pipeDiam[3], ref insThick[3], ref insPipeDiam[3], ref allowItemFlagRevision[3], ref allowItemFlagHig[3],
+                                    ref pipeDiam[3], ref flangeThick[3], ref flangeDiam[3], ref cptOffset[3], ref depth[3],
                                     true);
                 UtilityFunctions.GetPipingPortData(5, pipeComponent,
-                                    ref pipeDiam[4], ref insThick[4], ref insPipeDiam[4], ref allowItemFlagRevision[4], ref allowItemFlagHig[4],
+                                    ref pipeDiam[4], ref flangeThick[4], ref flangeDiam[4], ref cptOffset[4], ref depth[4],
                                     true);
 
                 // A zero diameter falls back to half the face-to-face. This must run before the
@@ -154,38 +154,38 @@ namespace Valnovex.SP3D.Content.Piping
                 maxPipeDiam = Math.Min(parDiameter + 2 * parInsulationThickness, parFacetoFace);
                 m_Insulation.Outputs.Add("InsulatedBody", Graphics3D.CreateCylinder(startPosition, endPosition, maxPipeDiam));
 
-                // A port gets an insulation stub only when its insulation thickness is non-zero.
+                // A port gets an insulation stub only when its flange thickness is non-zero.
                 // Each stub starts at the port face and grows inward by that thickness plus
                 // parInsulationThickness.
-                if (!UtilityFunctions.CompareDoubleEqualTo(insThick[0], 0))
+                if (!UtilityFunctions.CompareDoubleEqualTo(flangeThick[0], 0))
                 {
                     startPosition.Set(-parFacetoFace / 2, 0, 0);
-                    endPosition.Set(-parFacetoFace / 2 + insThick[0] + parInsulationThickness, 0, 0);
-                    m_Insulation.Outputs.Add("InsPNoz1", Graphics3D.CreateCylinder(startPosition, endPosition, insPipeDiam[0] + 2 * parInsulationThickness));
+                    endPosition.Set(-parFacetoFace / 2 + flangeThick[0] + parInsulationThickness, 0, 0);
+                    m_Insulation.Outputs.Add("InsPNoz1", Graphics3D.CreateCylinder(startPosition, endPosition, flangeDiam[0] + 2 * parInsulationThickness));
                 }
-                if (!UtilityFunctions.CompareDoubleEqualTo(insThick[1], 0))
+                if (!UtilityFunctions.CompareDoubleEqualTo(flangeThick[1], 0))
                 {
                     startPosition.Set(parFacetoFace / 2, 0, 0);
-                    endPosition.Set(parFacetoFace / 2 - insThick[1] - parInsulationThickness, 0, 0);
-                    m_Insulation.Outputs.Add("InsPNoz2", Graphics3D.CreateCylinder(startPosition, endPosition, insPipeDiam[1] + 2 * parInsulationThickness));
+                    endPosition.Set(parFacetoFace / 2 - flangeThick[1] - parInsulationThickness, 0, 0);
+                    m_Insulation.Outputs.Add("InsPNoz2", Graphics3D.CreateCylinder(startPosition, endPosition, flangeDiam[1] + 2 * parInsulationThickness));
                 }
-                if (!UtilityFunctions.CompareDoubleEqualTo(insThick[2], 0))
+                if (!UtilityFunctions.CompareDoubleEqualTo(flangeThick[2], 0))
                 {
                     startPosition.Set(0, 0, parZOffJacketInlet);
-                    endPosition.Set(0, 0, parZOffJacketInlet - insThick[2] - parInsulationThickness);
-                    m_Insulation.Outputs.Add("InsPNoz3", Graphics3D.CreateCylinder(startPosition, endPosition, insPipeDiam[2] + 2 * parInsulationThickness));
+                    endPosition.Set(0, 0, parZOffJacketInlet - flangeThick[2] - parInsulationThickness);
+                    m_Insulation.Outputs.Add("InsPNoz3", Graphics3D.CreateCylinder(startPosition, endPosition, flangeDiam[2] + 2 * parInsulationThickness));
                 }
-                if (!UtilityFunctions.CompareDoubleEqualTo(insThick[3], 0))
+                if (!UtilityFunctions.CompareDoubleEqualTo(flangeThick[3], 0))
                 {
                     startPosition.Set(0, 0, -parZOffJacketInlet);
-                    endPosition.Set(0, 0, -parZOffJacketInlet + insThick[3] + parInsulationThickness);
-                    m_Insulation.Outputs.Add("InsPNoz4", Graphics3D.CreateCylinder(startPosition, endPosition, insPipeDiam[3] + 2 * parInsulationThickness));
+                    endPosition.Set(0, 0, -parZOffJacketInlet + flangeThick[3] + parInsulationThickness);
+                    m_Insulation.Outputs.Add("InsPNoz4", Graphics3D.CreateCylinder(startPosition, endPosition, flangeDiam[3] + 2 * parInsulationThickness));
                 }
-                if (!UtilityFunctions.CompareDoubleEqualTo(insThick[4], 0))
+                if (!UtilityFunctions.CompareDoubleEqualTo(flangeThick[4], 0))
                 {
                     startPosition.Set(0, -parYOffJacketOutlet, 0);
-                    endPosition.Set(0, -parYOffJacketOutlet + insThick[4] + parInsulationThickness, 0);
-                    m_Insulation.Outputs.Add("InsPNoz5", Graphics3D.CreateCylinder(startPosition, endPosition, insPipeDiam[4] + 2 * parInsulationThickness));
+                    endPosition.Set(0, -parYOffJacketOutlet + flangeThick[4] + parInsulationThickness, 0);
+                    m_Insulation.Outputs.Add("InsPNoz5", Graphics3D.CreateCylinder(startPosition, endPosition, flangeDiam[4] + 2 * parInsulationThickness));
                 }
             }
             catch (Exception e)
@@ -201,7 +201,7 @@ namespace Valnovex.SP3D.Content.Piping
         /// <param name = "connection">Active connection.</param>
         private void RunCheckVWithNippleEnds(PipeComponent pipeComponent, SP3DConnection connection)
         {
-            double pipeDiam1 = 0, insDiam1 = 0, pipeDiam2 = 0, insDiam2 = 0, insThickness1 = 0, insThickness2 = 0, flag1 = 0, flag2 = 0, flag3 = 0, flag4 = 0;
+            double pipeDiam1 = 0, flangeDiam1 = 0, pipeDiam2 = 0, flangeDiam2 = 0, flangeThick1 = 0, flangeThick2 = 0, cptOffset1 = 0, cptOffset2 = 0, depth1 = 0, depth2 = 0;
             try
             {
                 double nippleLength = 0;
@@ -217,31 +217,31 @@ namespace Valnovex.SP3D.Content.Piping
                 {
                     nippleLength = (parEndtoEnd - parValveFacetoFace) / 2;
                 }
-                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiam1, ref insThickness1, ref insDiam1,
-                          ref flag1, ref flag3, true);
-                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiam2, ref insThickness2, ref insDiam2,
-                                ref flag2, ref flag4, true);
+                UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiam1, ref flangeThick1, ref flangeDiam1,
+                          ref cptOffset1, ref depth1, true);
+                UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiam2, ref flangeThick2, ref flangeDiam2,
+                                ref cptOffset2, ref depth2, true);
 
                 double maxPipDiam = 0;
-                // When the pipe diameter exceeds the insulation diameter reported for the port,
+                // When the pipe diameter exceeds the flange diameter reported for the port,
                 // 1.6 times the pipe diameter is used instead. For example, a pipe of 0.1 gives
                 // 0.16.
-                if (UtilityFunctions.CompareDoubleGreaterThan(pipeDiam1, insDiam1))
+                if (UtilityFunctions.CompareDoubleGreaterThan(pipeDiam1, flangeDiam1))
                 {
                     maxPipDiam = 1.6 * pipeDiam1;
                 }
                 else
                 {
-                    maxPipDiam = insDiam1;
+                    maxPipDiam = flangeDiam1;
                 }
                 double maxInsDiam = 0;
-                if (UtilityFunctions.CompareDoubleGreaterThan(pipeDiam2, insDiam2))
+                if (UtilityFunctions.CompareDoubleGreaterThan(pipeDiam2, flangeDiam2))
                 {
                     maxInsDiam = 1.6 * pipeDiam2;
                 }
                 else
                 {
-                    maxInsDiam = insDiam2;
+                    maxInsDiam = flangeDiam2;
                 }
                 double maxPortDiam = Math.Max(maxPipDiam, maxInsDiam);
                 // For example, maxPortDiam 0.1 and parHeightFrmValCen 0.2 give flangeDiam = 0.8 *
@@ -292,32 +292,32 @@ namespace Valnovex.SP3D.Content.Piping
                 }
                 // Output of insulated aspect.
                 int portIndex = 1;
-                // A stub is drawn only when both the thickness and the insulation diameter are
+                // A stub is drawn only when both the flange thickness and the flange diameter are
                 // non-zero.
-                if (!(UtilityFunctions.CompareDoubleEqualTo(insThickness1, 0) || UtilityFunctions.CompareDoubleEqualTo(insDiam1, 0)))
+                if (!(UtilityFunctions.CompareDoubleEqualTo(flangeThick1, 0) || UtilityFunctions.CompareDoubleEqualTo(flangeDiam1, 0)))
                 {
                     startPosition.Set(-parValveFacetoFace / 2 - nippleLength, 0, 0);
-                    endPosition.Set(-parValveFacetoFace / 2 - nippleLength + insThickness1 + parInsulationThickness, 0, 0);
+                    endPosition.Set(-parValveFacetoFace / 2 - nippleLength + flangeThick1 + parInsulationThickness, 0, 0);
                     // If the stub would be longer than the whole valve including both nipples, it
                     // is clamped to end at the opposite nipple end.
-                    if (UtilityFunctions.CompareDoubleGreaterThan(parInsulationThickness + insThickness1, parValveFacetoFace + 2 * nippleLength))
+                    if (UtilityFunctions.CompareDoubleGreaterThan(parInsulationThickness + flangeThick1, parValveFacetoFace + 2 * nippleLength))
                     {
                         endPosition.Set(parValveFacetoFace / 2 + nippleLength, 0, 0);
                     }
-                    double insCylDiam = insDiam1 + 2 * parInsulationThickness; ;
+                    double insCylDiam = flangeDiam1 + 2 * parInsulationThickness; ;
                     m_Insulation.Outputs.Add("InsVal_" + portIndex.ToString(), Graphics3D.CreateCylinder(startPosition, endPosition, insCylDiam));
                     portIndex++;
                 }
-                if (!(UtilityFunctions.CompareDoubleEqualTo(insThickness2, 0) || UtilityFunctions.CompareDoubleEqualTo(insDiam2, 0)))
+                if (!(UtilityFunctions.CompareDoubleEqualTo(flangeThick2, 0) || UtilityFunctions.CompareDoubleEqualTo(flangeDiam2, 0)))
                 {
                     startPosition.Set(parValveFacetoFace / 2 + nippleLength, 0, 0);
-                    endPosition.Set(parValveFacetoFace / 2 + nippleLength - insThickness2 - parInsulationThickness, 0, 0);
+                    endPosition.Set(parValveFacetoFace / 2 + nippleLength - flangeThick2 - parInsulationThickness, 0, 0);
                     // This is the same clamp as for port 1, mirrored from the other end.
-                    if (UtilityFunctions.CompareDoubleGreaterThan(insThickness2 + parInsulationThickness, parValveFacetoFace + 2 * nippleLength))
+                    if (UtilityFunctions.CompareDoubleGreaterThan(flangeThick2 + parInsulationThickness, parValveFacetoFace + 2 * nippleLength))
                     {
                         endPosition.Set(-parValveFacetoFace / 2 - nippleLength, 0, 0);
                     }
-                    double insCylDiam = insDiam2 + 2 * parInsulationThickness; ;
+                    double insCylDiam = flangeDiam2 + 2 * parInsulationThickness; ;
                     m_Insulation.Outputs.Add("InsVal_" + portIndex.ToString(), Graphics3D.CreateCylinder(startPosition, endPosition, insCylDiam));
                 }
 
@@ -351,22 +351,22 @@ namespace Valnovex.SP3D.Content.Piping
                 double pipeDiameter = Math.Sqrt(2 * parWidth * parWidth);
 
                 double[] pipeDiam = new double[4];
-                double[] insPipeDiam = new double[4];
-                double[] insThick = new double[4];
-                double[] allowItemFlagRevision = new double[4];
-                double[] allowItemFlagHig = new double[4];
+                double[] flangeDiam = new double[4];
+                double[] flangeThick = new double[4];
+                double[] cptOffset = new double[4];
+                double[] depth = new double[4];
 
                 UtilityFunctions.GetPipingPortData(1, pipeComponent,
-                                    ref pipeDiam[0], ref insThick[0], ref insPipeDiam[0], ref allowItemFlagRevision[0], ref allowItemFlagHig[0],
+                                    ref pipeDiam[0], ref flangeThick[0], ref flangeDiam[0], ref cptOffset[0], ref depth[0],
                                     true);
                 UtilityFunctions.GetPipingPortData(2, pipeComponent,
-                                    ref pipeDiam[1], ref insThick[1], ref insPipeDiam[1], ref allowItemFlagRevision[1], ref allowItemFlagHig[1],
+                                    ref pipeDiam[1], ref flangeThick[1], ref flangeDiam[1], ref cptOffset[1], ref depth[1],
                                     true);
                 UtilityFunctions.GetPipingPortData(3, pipeComponent,
-                                    ref pipeDiam[2], ref insThick[2], ref insPipeDiam[2], ref allowItemFlagRevision[2], ref allowItemFlagHig[2],
+                                    ref pipeDiam[2], ref flangeThick[2], ref flangeDiam[2], ref cptOffset[2], ref depth[2],
                                     true);
                 UtilityFunctions.GetPipingPortData(4, pipeComponent,
-                                    ref pipeDiam[3], ref insThick[3], ref insPipeDiam[3], ref allowItemFlagRevision[3], ref allowItemFlagHig[3],
+                                    ref pipeDiam[3], ref flangeThick[3], ref flangeDiam[3], ref cptOffset[3], ref depth[3],
                                     true);
 
                 Position startPosition = new Position(-parFacetoFace / 2, 0, 0);
@@ -390,9 +390,9 @@ namespace Valnovex.SP3D.Content.Piping
                 Projection3d box = Graphics3D.CreateBox(startPosition, endPosition);
                 m_Physical.Outputs.Add("Output3", box);
 
-                // The jacket branch uses whichever is larger, the pipe diameter or the insulation
+                // The jacket branch uses whichever is larger, the pipe diameter or the flange
                 // diameter of port 3. Port 4 is handled the same way below.
-                double maxPipeDiam = UtilityFunctions.CompareDoubleLessThan(pipeDiam[2], insPipeDiam[2]) ? insPipeDiam[2] : pipeDiam[2];
+                double maxPipeDiam = UtilityFunctions.CompareDoubleLessThan(pipeDiam[2], flangeDiam[2]) ? flangeDiam[2] : pipeDiam[2];
 
                 // The jacket inlet branch is offset in Y by parYOffJacketInlet and runs out along
                 // +Z to the nozzle 3 position.
@@ -401,7 +401,7 @@ namespace Valnovex.SP3D.Content.Piping
                 cylinder = Graphics3D.CreateCylinder(startPosition, endPosition, maxPipeDiam);
                 m_Physical.Outputs.Add("Output4", cylinder);
 
-                maxPipeDiam = UtilityFunctions.CompareDoubleLessThan(pipeDiam[3], insPipeDiam[3]) ? insPipeDiam[3] : pipeDiam[3];
+                maxPipeDiam = UtilityFunctions.CompareDoubleLessThan(pipeDiam[3], flangeDiam[3]) ? flangeDiam[3] : pipeDiam[3];
 
                 startPosition.Set(0, -0.75 * parYOffJacketOutlet, 0);
                 endPosition.Set(0, -parYOffJacketOutlet, 0);
@@ -442,35 +442,35 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // The diameter is recomputed here because maxPipeDiam was overwritten with the
                 // port 4 value above.
-                maxPipeDiam = UtilityFunctions.CompareDoubleLessThan(pipeDiam[2], insPipeDiam[2]) ? insPipeDiam[2] : pipeDiam[2];
+                maxPipeDiam = UtilityFunctions.CompareDoubleLessThan(pipeDiam[2], flangeDiam[2]) ? flangeDiam[2] : pipeDiam[2];
 
                 startPosition.Set(0, parYOffJacketInlet, 0);
                 endPosition.Set(0, parYOffJacketInlet, parZOffJacketInlet);
                 cylinder = Graphics3D.CreateCylinder(startPosition, endPosition, maxPipeDiam + 2 * parInsulationThickness);
                 m_Insulation.Outputs.Add("InsOutput4", cylinder);
 
-                maxPipeDiam = UtilityFunctions.CompareDoubleLessThan(pipeDiam[3], insPipeDiam[3]) ? insPipeDiam[3] : pipeDiam[3];
+                maxPipeDiam = UtilityFunctions.CompareDoubleLessThan(pipeDiam[3], flangeDiam[3]) ? flangeDiam[3] : pipeDiam[3];
 
                 startPosition.Set(0, -0.75 * parYOffJacketOutlet, 0);
                 endPosition.Set(0, -parYOffJacketOutlet, 0);
                 cylinder = Graphics3D.CreateCylinder(startPosition, endPosition, maxPipeDiam + 2 * parInsulationThickness);
                 m_Insulation.Outputs.Add("InsOutput5", cylinder);
 
-                // Unlike the other valve style, these stubs are gated on the insulation diameter
-                // rather than the thickness. A port with zero insulation diameter gets no stub.
-                if (!UtilityFunctions.CompareDoubleEqualTo(insPipeDiam[0], 0))
+                // Unlike the other valve style, these stubs are gated on the flange diameter
+                // rather than the flange thickness. A port with zero flange diameter gets no stub.
+                if (!UtilityFunctions.CompareDoubleEqualTo(flangeDiam[0], 0))
                 {
                     startPosition.Set(-parFacetoFace / 2, 0, 0);
-                    endPosition.Set(-parFacetoFace / 2 + insThick[0] + parInsulationThickness, 0, 0);
-                    cylinder = Graphics3D.CreateCylinder(startPosition, endPosition, insPipeDiam[0] + 2 * parInsulationThickness);
+                    endPosition.Set(-parFacetoFace / 2 + flangeThick[0] + parInsulationThickness, 0, 0);
+                    cylinder = Graphics3D.CreateCylinder(startPosition, endPosition, flangeDiam[0] + 2 * parInsulationThickness);
                     m_Insulation.Outputs.Add("InsOutput6", cylinder);
                 }
-                if (!UtilityFunctions.CompareDoubleEqualTo(insPipeDiam[1], 0))
+                if (!UtilityFunctions.CompareDoubleEqualTo(flangeDiam[1], 0))
                 {
                     // The port 2 stub grows inward from +X, mirroring port 1.
                     startPosition.Set(parFacetoFace / 2, 0, 0);
-                    endPosition.Set(parFacetoFace / 2 - insThick[1] - parInsulationThickness, 0, 0);
-                    cylinder = Graphics3D.CreateCylinder(startPosition, endPosition, insPipeDiam[1] + 2 * parInsulationThickness);
+                    endPosition.Set(parFacetoFace / 2 - flangeThick[1] - parInsulationThickness, 0, 0);
+                    cylinder = Graphics3D.CreateCylinder(startPosition, endPosition, flangeDiam[1] + 2 * parInsulationThickness);
                     m_Insulation.Outputs.Add("InsOutput7", cylinder);
                 }
             }

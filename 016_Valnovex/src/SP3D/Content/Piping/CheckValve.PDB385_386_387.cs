@@ -16,11 +16,11 @@ namespace Valnovex.SP3D.Content.Piping
             try
             {
                 // Get the port information from the catalog 1
-                double port1End1x = 0, port1End2x = 0, port1End3x = 0, port1Diameter = 0, port1WeightArea = 0;
+                double port1PipeDiameter = 0, port1FlangeThickness = 0, port1CptOffset = 0, port1FlangeDiameter = 0, port1Depth = 0;
                 // Get the port information from the catalog 2
-                double port2End1x = 0, port2End2x = 0, port2End3x = 0, port2Diameter = 0, port2WeightArea = 0;
-                SharedSymbolMath.UtilityFunctions.GetPipingPortData(1, pipeComponent, ref port1End1x, ref port1End2x, ref port1Diameter, ref port1End3x, ref port1WeightArea, true);
-                SharedSymbolMath.UtilityFunctions.GetPipingPortData(2, pipeComponent, ref port2End1x, ref port2End2x, ref port2Diameter, ref port2End3x, ref port2WeightArea, true);
+                double port2PipeDiameter = 0, port2FlangeThickness = 0, port2CptOffset = 0, port2FlangeDiameter = 0, port2Depth = 0;
+                SharedSymbolMath.UtilityFunctions.GetPipingPortData(1, pipeComponent, ref port1PipeDiameter, ref port1FlangeThickness, ref port1FlangeDiameter, ref port1CptOffset, ref port1Depth, true);
+                SharedSymbolMath.UtilityFunctions.GetPipingPortData(2, pipeComponent, ref port2PipeDiameter, ref port2FlangeThickness, ref port2FlangeDiameter, ref port2CptOffset, ref port2Depth, true);
 
                 int partDataBasis = pipeComponent.PartDataBasis;
 
@@ -51,43 +51,44 @@ namespace Valnovex.SP3D.Content.Piping
                 //----------------------------------------------
                 // Place body
                 //----------------------------------------------
-                if (SharedSymbolMath.UtilityFunctions.CompareDoubleLessThanOrEqualTo(port1End2x, -1e-06))
-                    port1End2x = 0.0001;
-                else if (SharedSymbolMath.UtilityFunctions.CompareDoubleLessThanOrEqualTo(port2End2x, -1e-06))
-                    port2End2x = 0.0001;
+                if (SharedSymbolMath.UtilityFunctions.CompareDoubleLessThanOrEqualTo(port1FlangeThickness, -1e-06))
+                    port1FlangeThickness = 0.0001;
+                else if (SharedSymbolMath.UtilityFunctions.CompareDoubleLessThanOrEqualTo(port2FlangeThickness, -1e-06))
+                    port2FlangeThickness = 0.0001;
 
                 // The body spans between the inner faces of the two ends, pulled in from each face
-                // by that port's catalog value, so it does not overlap the connection ends.
-                position = new Position(-x1Value + port1End2x, 0, 0);
-                endPosition = new Position(x2Value - port2End2x, 0, 0);
+                // by that port's flange thickness, so it does not overlap the connection ends.
+                position = new Position(-x1Value + port1FlangeThickness, 0, 0);
+                endPosition = new Position(x2Value - port2FlangeThickness, 0, 0);
 
-                Projection3d cylinder = SharedSymbolMath.Graphics3D.CreateCylinder(position, endPosition, port1End1x, true);
+                Projection3d cylinder = SharedSymbolMath.Graphics3D.CreateCylinder(position, endPosition, port1PipeDiameter, true);
                 m_Physical.Outputs.Add("Body", cylinder);
 
                 //----------------------------------------------
                 // Place branch
                 //----------------------------------------------
                 double angle = Math.PI / 4;
-                double distance = Math.Sqrt(Math.Pow(port1End1x / 2, 2) + Math.Pow(x2Value, 2)); // distance between port2 and branch axis end point
+                double distance = Math.Sqrt(Math.Pow(port1PipeDiameter / 2, 2) + Math.Pow(x2Value, 2)); // distance between port2 and branch axis end point
                 // This is the angle of the line from the centre to the body corner at port 2, so
                 // adding it to the branch angle gives the direction used for the envelope.
-                double offsetAngle = Math.Atan(0.5 * port1End1x / x2Value); // angle between x-axis and distance
+                double offsetAngle = Math.Atan(0.5 * port1PipeDiameter / x2Value); // angle between x-axis and distance
 
                 //calculate maximum of diameter so branch is within body envelope
                 double variableAngle = (angle + offsetAngle);
 
                 // This envelope keeps the angled branch inside the body. For example, with
-                // port1End1x = 0.2 and x2Value = 0.3, distance = 0.316 and variableAngle = 0.785 +
-                // 0.322 = 1.107 rad, giving an envelope of 2 * 0.316 * cos(1.107) = 0.283.
+                // port1PipeDiameter = 0.2 and x2Value = 0.3, distance = 0.316 and variableAngle =
+                // 0.785 + 0.322 = 1.107 rad, giving an envelope of 2 * 0.316 * cos(1.107) = 0.283.
                 double diameterMaxEnvelope1 = 2 * distance * Math.Cos(variableAngle);
                 // The second envelope limits the branch by the port 1 side length. With x1Value =
                 // 0.3 it is 0.6 / sin(45°) = 0.849.
                 double diameterMaxEnvelope2 = (2 * x1Value) / Math.Sin(angle);
-                double maxDimension = port1End1x / Math.Cos(angle);
+                double maxDimension = port1PipeDiameter / Math.Cos(angle);
 
-                // The branch is drawn at the nominal width port1End1x / cos(45°) unless that
-                // exceeds either envelope, in which case it is cut to 95% of the smaller envelope.
-                // With the example above it stays at 0.283, so it just reaches the body envelope.
+                // The branch is drawn at the nominal width port1PipeDiameter / cos(45°) unless
+                // that exceeds either envelope, in which case it is cut to 95% of the smaller
+                // envelope. With the example above it stays at 0.283, so it just reaches the body
+                // envelope.
                 if (SharedSymbolMath.UtilityFunctions.CompareDoubleGreaterThan(maxDimension, diameterMaxEnvelope1) || SharedSymbolMath.UtilityFunctions.CompareDoubleGreaterThan(maxDimension, diameterMaxEnvelope2))
                 {
                     maxDimension = 0.95 * Math.Min(diameterMaxEnvelope1, diameterMaxEnvelope2); //Less by 5% to acccomadate tolerence
@@ -117,13 +118,13 @@ namespace Valnovex.SP3D.Content.Piping
                 //=============================
                 // 3. Place filler
                 //=============================
-                if (SharedSymbolMath.UtilityFunctions.CompareDoubleGreaterThan(maxDimension, port1End1x))
+                if (SharedSymbolMath.UtilityFunctions.CompareDoubleGreaterThan(maxDimension, port1PipeDiameter))
                 {
                     position.Set(position2.X, 0, 0);
                     // With a 45° branch, tan equals 1, so the cone runs from the branch base to a
-                    // point r back along x and r down in y, where r is half of port1End1x. That
-                    // point lies on the far side of the body.
-                    endPosition.Set((position2.X - (port1End1x) / (2 * Math.Tan(angle))), (-port1End1x) / 2, 0);
+                    // point r back along x and r down in y, where r is half of port1PipeDiameter.
+                    // That point lies on the far side of the body.
+                    endPosition.Set((position2.X - (port1PipeDiameter) / (2 * Math.Tan(angle))), (-port1PipeDiameter) / 2, 0);
 
                     //Create the cone           
                     Cone3d cone = SharedSymbolMath.Graphics3D.CreateCone(position, endPosition, maxDimension / 2, 0, true);
@@ -159,17 +160,17 @@ namespace Valnovex.SP3D.Content.Piping
                 //---------------------------------------------
                 // Place Insulated Body
                 //---------------------------------------------
-                if (SharedSymbolMath.UtilityFunctions.CompareDoubleLessThanOrEqualTo(port1Diameter, 1e-06))
-                    port1Diameter = 0.0001;
+                if (SharedSymbolMath.UtilityFunctions.CompareDoubleLessThanOrEqualTo(port1FlangeDiameter, 1e-06))
+                    port1FlangeDiameter = 0.0001;
 
                 // The body insulation runs face to face along the full valve length.
-                double insDiameter = port1Diameter + 2 * parInsulationThickness;
+                double insDiameter = port1FlangeDiameter + 2 * parInsulationThickness;
 
-                // The body insulation wraps whichever is larger, the port 1 value or port1End1x,
-                // so it always covers the drawn body.
-                if (SharedSymbolMath.UtilityFunctions.CompareDoubleGreaterThan(port1End1x, port1Diameter))
+                // The body insulation wraps whichever is larger, the port 1 flange diameter or
+                // port1PipeDiameter, so it always covers the drawn body.
+                if (SharedSymbolMath.UtilityFunctions.CompareDoubleGreaterThan(port1PipeDiameter, port1FlangeDiameter))
                 {
-                    insDiameter = port1End1x + 2 * parInsulationThickness;
+                    insDiameter = port1PipeDiameter + 2 * parInsulationThickness;
                 }
 
                 //set position
@@ -183,45 +184,45 @@ namespace Valnovex.SP3D.Content.Piping
                 //=============================
                 // Place Port Insulation
                 //=============================
-                double[] portX = new double[2];
-                double[] portDia = new double[2];
-                double[] portX1 = new double[2];
-                double[] portX2 = new double[2];
-                double[] portX3 = new double[2];
+                double[] pipeDiameter = new double[2];
+                double[] flangeThickness = new double[2];
+                double[] flangeDiameter = new double[2];
+                double[] cptOffset = new double[2];
+                double[] depth = new double[2];
                 // Get the piping point information from the catalog 
-                SharedSymbolMath.UtilityFunctions.GetPipingPortData(1, pipeComponent, ref portX[0], ref portDia[0], ref portX1[0], ref portX2[0], ref portX3[0], true);
-                SharedSymbolMath.UtilityFunctions.GetPipingPortData(2, pipeComponent, ref portX[1], ref portDia[1], ref portX1[1], ref portX2[1], ref portX3[1], true);
+                SharedSymbolMath.UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiameter[0], ref flangeThickness[0], ref flangeDiameter[0], ref cptOffset[0], ref depth[0], true);
+                SharedSymbolMath.UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiameter[1], ref flangeThickness[1], ref flangeDiameter[1], ref cptOffset[1], ref depth[1], true);
 
                 //port 1
-                if (!SharedSymbolMath.UtilityFunctions.CompareDoubleLessThanOrEqualTo(portDia[0], 0))
+                if (!SharedSymbolMath.UtilityFunctions.CompareDoubleLessThanOrEqualTo(flangeThickness[0], 0))
                 {
                     position.Set(-x1Value, 0, 0);
-                    // The end insulation extends inward from the port face by the port value plus
-                    // the insulation thickness.
-                    endPosition.Set((-x1Value + portDia[0] + parInsulationThickness), 0, 0);
+                    // The end insulation extends inward from the port face by the flange thickness
+                    // plus the insulation thickness.
+                    endPosition.Set((-x1Value + flangeThickness[0] + parInsulationThickness), 0, 0);
 
                     //set position
-                    if (SharedSymbolMath.UtilityFunctions.CompareDoubleLessThanOrEqualTo(x1Value, portDia[0] + parInsulationThickness))
+                    if (SharedSymbolMath.UtilityFunctions.CompareDoubleLessThanOrEqualTo(x1Value, flangeThickness[0] + parInsulationThickness))
                     {
                         endPosition.Set(0, 0, 0);
                     }
 
-                    Projection3d ins3 = SharedSymbolMath.Graphics3D.CreateCylinder(position, endPosition, portX1[0] + 2 * parInsulationThickness, true);
+                    Projection3d ins3 = SharedSymbolMath.Graphics3D.CreateCylinder(position, endPosition, flangeDiameter[0] + 2 * parInsulationThickness, true);
                     m_Insulation.Outputs.Add("InsPNoz1", ins3);
                 }
                 //port 2
-                if (!SharedSymbolMath.UtilityFunctions.CompareDoubleEqualTo(portDia[1], 0))
+                if (!SharedSymbolMath.UtilityFunctions.CompareDoubleEqualTo(flangeThickness[1], 0))
                 {
                     position.Set(x2Value, 0, 0);
-                    endPosition.Set((x2Value - portDia[1] - parInsulationThickness), 0, 0);
+                    endPosition.Set((x2Value - flangeThickness[1] - parInsulationThickness), 0, 0);
 
                     //set position
-                    if (SharedSymbolMath.UtilityFunctions.CompareDoubleLessThanOrEqualTo(x2Value, portDia[1] + parInsulationThickness))
+                    if (SharedSymbolMath.UtilityFunctions.CompareDoubleLessThanOrEqualTo(x2Value, flangeThickness[1] + parInsulationThickness))
                     {
                         endPosition.Set(0, 0, 0);
                     }
 
-                    Projection3d ins4 = SharedSymbolMath.Graphics3D.CreateCylinder(position, endPosition, portX1[1] + 2 * parInsulationThickness, true);
+                    Projection3d ins4 = SharedSymbolMath.Graphics3D.CreateCylinder(position, endPosition, flangeDiameter[1] + 2 * parInsulationThickness, true);
                     m_Insulation.Outputs.Add("InsPNoz2", ins4);
 
                 }
