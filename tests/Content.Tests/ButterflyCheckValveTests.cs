@@ -138,6 +138,19 @@ namespace Content.Tests
         }
 
         [Fact]
+        public void CheckValve2381EndInsulationCoversItsOwnFlange()
+        {
+            // Each end piece runs the flange thickness plus the insulation in from its face and covers the flange.
+            var valve = Run(new[] { "CheckValve", "2381", "FacetoFace=0.4", "InsulationThickness=0.025", "A=0.12", "C=0.05", "D=0.06",
+                "MajorBodyDiameter=0.15" }.Concat(Port(1, 0.1, 0.02, 0.2)).Concat(Port(2, 0.1, 0.03, 0.2)).Concat(Port(3, 0.04)).Concat(Port(4, 0.04))
+                .Concat(Port(5, 0.04)).Concat(Port(6, 0.04)));
+            var end1 = Output<Projection3d>(valve, "Insulation", "InsulatedBody3");
+            Assert.Equal(0.045, end1.Length, 9);
+            Assert.Equal(0.125, Radius(end1), 9);
+            Assert.Equal(0.055, Output<Projection3d>(valve, "Insulation", "InsulatedBody4").Length, 9);
+        }
+
+        [Fact]
         public void CheckValveInsulationIsClippedOnlyWhereItWouldPassAFace()
         {
             // 2271: the insulated arc reaches 0.35 F + ins = 0.18, short of the flange face at 0.19.

@@ -266,15 +266,15 @@ namespace Valnovex.SP3D.Content.Piping
                 #region Insulated Geometry around the End Area of Valve
 
                 position.Set(-0.5 * parFacetoFace, 0.0, 0.0);
-                endPosition.Set((-0.5 * parFacetoFace) + flangeDiam[0] + parInsulationThickness, 0, 0);
+                endPosition.Set((-0.5 * parFacetoFace) + flangeThick[0] + parInsulationThickness, 0, 0);
 
-                // The end insulation covers the larger of the pipe diameter and depth, plus
+                // The end insulation covers the larger of the pipe and flange diameters, plus
                 // insulation on both sides.
-                double diameter = Math.Max(pipeDiam[0], depth[0]) + 2 * parInsulationThickness;
+                double diameter = Math.Max(pipeDiam[0], flangeDiam[0]) + 2 * parInsulationThickness;
 
-                // When flangeDiam is zero the start and end points would be the same, so a 0.1 mm
+                // When flangeThick is zero the start and end points would be the same, so a 0.1 mm
                 // length is used to avoid a zero-length cylinder.
-                if (UtilityFunctions.CompareDoubleEqualTo(flangeDiam[0], 0))
+                if (UtilityFunctions.CompareDoubleEqualTo(flangeThick[0], 0))
                 {
                     endPosition.Set(((-0.5 * parFacetoFace) + 0.0001), 0, 0); //Adjusting to 0.1mm to overcome the zero length cylinder exception
                 }
@@ -283,11 +283,11 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Insulation.Outputs.Add("InsulatedBody3", Graphics3D.CreateCylinder(position, endPosition, diameter, true));
 
                 position.Set(0.5 * parFacetoFace, 0.0, 0.0);
-                endPosition.Set((0.5 * parFacetoFace) - flangeDiam[1] - parInsulationThickness, 0.0, 0.0);
+                endPosition.Set((0.5 * parFacetoFace) - flangeThick[1] - parInsulationThickness, 0.0, 0.0);
 
-                diameter = Math.Max(pipeDiam[1], depth[1]) + 2 * parInsulationThickness;
+                diameter = Math.Max(pipeDiam[1], flangeDiam[1]) + 2 * parInsulationThickness;
 
-                if (UtilityFunctions.CompareDoubleEqualTo(flangeDiam[1], 0))
+                if (UtilityFunctions.CompareDoubleEqualTo(flangeThick[1], 0))
                 {
                     endPosition.Set(((0.5 * parFacetoFace) + 0.0001), 0, 0); //Adjusting to 0.1mm to overcome the zero length cylinder exception
                 }
