@@ -188,22 +188,22 @@ namespace Valnovex.SP3D.Content.Piping
                 // 60 degrees, which is about 1.047 rad.
                 double angle = ((360.0 / endNumbers) * Math.PI) / 180;
 
-                double eccFlgRadius = 0, eccInsFlgRadius = 0;
+                double sideLength = 0, insSideLength = 0;
                 Position pos1 = new Position(0, 0, 0);
                 Position pos2 = new Position(parLength1, 0, 0);
                 // A zero Width makes the size fall back to a multiple of pipeDiam, so the
                 // polygon never has zero size.
                 if(UtilityFunctions.CompareDoubleEqualTo(parWidth, 0))
                 {
-                    eccFlgRadius = 0.8 * pipeDiam;
-                    eccInsFlgRadius = 1.2 * pipeDiam + parInsulationThickness;
+                    sideLength = 0.8 * pipeDiam;
+                    insSideLength = 1.2 * pipeDiam + parInsulationThickness;
                 }
                 else
                 {
                     // The polygon size is Width times sin(angle/2). For example, Width 0.1 with 6
                     // sides gives 0.1 times sin(30 degrees), which is 0.05.
-                    eccFlgRadius = parWidth * Math.Sin(angle / 2);
-                    eccInsFlgRadius = parWidth * Math.Sin(angle / 2) + parInsulationThickness;
+                    sideLength = parWidth * Math.Sin(angle / 2);
+                    insSideLength = parWidth * Math.Sin(angle / 2) + parInsulationThickness;
                 }
 
                 #region Output calculation
@@ -219,11 +219,11 @@ namespace Valnovex.SP3D.Content.Piping
                 // The polygon starts where the cylindrical body ends, at Length1, and extends
                 // Length2 along X.
                 UtilityFunctions.SetPosOrien(ref geometryHelper, new Position(parLength1, 0, 0), new Vector(1, 0, 0), new Vector(0, 1, 0));
-                m_Physical.Outputs.Add("Body2", Graphics3D.CreatePolygon(ref geometryHelper, endNumbers, eccFlgRadius, parLength2));
+                m_Physical.Outputs.Add("Body2", Graphics3D.CreatePolygon(ref geometryHelper, endNumbers, sideLength, parLength2));
 
                 // Insulation for Body2
                 UtilityFunctions.SetPosOrien(ref geometryHelper, new Position(parLength1, 0, 0), new Vector(1, 0, 0), new Vector(0, 1, 0));
-                m_Insulation.Outputs.Add("InsulatedBody2", Graphics3D.CreatePolygon(ref geometryHelper, endNumbers, eccInsFlgRadius, (parLength2 + parInsulationThickness)));
+                m_Insulation.Outputs.Add("InsulatedBody2", Graphics3D.CreatePolygon(ref geometryHelper, endNumbers, insSideLength, (parLength2 + parInsulationThickness)));
 
                 // Output for Nozzle 1.
                 Nozzle nozzle1 = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, Port.Port1, new Position(0, 0, 0), new Vector(-1, 0, 0), false);
@@ -259,8 +259,8 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // Output of Insulated Body
                 pos2.Set(parFacetoEnd + parInsulationThickness, 0, 0);
-                double insRadius = pipeDiam + 2 * parInsulationThickness;
-                Projection3d insulatedBody = Graphics3D.CreateCylinder(pos1, pos2, insRadius);
+                double insDiameter = pipeDiam + 2 * parInsulationThickness;
+                Projection3d insulatedBody = Graphics3D.CreateCylinder(pos1, pos2, insDiameter);
                 m_Insulation.Outputs.Add("InsulatedBody", insulatedBody);
                 #endregion
             }
@@ -296,8 +296,8 @@ namespace Valnovex.SP3D.Content.Piping
                 // Length2.
                 pos1.Set(parLength1, ((-parWidth) / 2), ((-parWidth) / 2));
                 pos2.Set(parLength1 + parLength2, parWidth / 2, parWidth / 2);
-                Projection3d innerCylinder= Graphics3D.CreateBox(pos1, pos2);
-                m_Physical.Outputs.Add("Body2", innerCylinder);
+                Projection3d endBox= Graphics3D.CreateBox(pos1, pos2);
+                m_Physical.Outputs.Add("Body2", endBox);
 
                 // Output for Nozzle 1.
                 Nozzle nozzle1 = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, Port.Port1, new Position(0, 0, 0), new Vector(-1, 0, 0), false);
@@ -307,8 +307,8 @@ namespace Valnovex.SP3D.Content.Piping
                 // Output of Insulated Body
                 pos1.Set(0, 0, 0);
                 pos2.Set(parLength1 + parInsulationThickness, 0, 0);
-                double insRadius = pipeDiam + 2 * parInsulationThickness;
-                Projection3d insulatedBody = Graphics3D.CreateCylinder(pos1, pos2, insRadius);
+                double insDiameter = pipeDiam + 2 * parInsulationThickness;
+                Projection3d insulatedBody = Graphics3D.CreateCylinder(pos1, pos2, insDiameter);
                 m_Insulation.Outputs.Add("InsulatedBody", insulatedBody);
 
                 pos1.Set(parLength1, ((-parWidth) / 2) - parInsulationThickness, ((-parWidth) / 2) - parInsulationThickness);
@@ -344,8 +344,8 @@ namespace Valnovex.SP3D.Content.Piping
 
                 //Output for for Insulation
                 pos2.Set(0.8 * parFacetoEnd + parInsulationThickness, 0, 0);
-                double insRadius = pipeDiam + 2 * parInsulationThickness;
-                Projection3d insulatedBody = Graphics3D.CreateCylinder(pos1, pos2, insRadius);
+                double insDiameter = pipeDiam + 2 * parInsulationThickness;
+                Projection3d insulatedBody = Graphics3D.CreateCylinder(pos1, pos2, insDiameter);
                 m_Insulation.Outputs.Add("InsulatedBody", insulatedBody);
 
                 // Width is filled in only after the body outputs are built, because only the end
@@ -356,8 +356,8 @@ namespace Valnovex.SP3D.Content.Piping
                 }
                 pos1.Set(0.8 * parFacetoEnd, ((-parWidth) / 2), ((-parWidth) / 2));
                 pos2.Set(parFacetoEnd, (parWidth / 2), (parWidth / 2));
-                Projection3d innerCylinder = Graphics3D.CreateBox(pos1, pos2);
-                m_Physical.Outputs.Add("Body2", innerCylinder);
+                Projection3d endBox = Graphics3D.CreateBox(pos1, pos2);
+                m_Physical.Outputs.Add("Body2", endBox);
 
                 //Output2 for Insulation
                 pos1.Set(0.8 * parFacetoEnd, ((-parWidth) / 2) - parInsulationThickness, ((-parWidth) / 2) - parInsulationThickness);
@@ -393,8 +393,8 @@ namespace Valnovex.SP3D.Content.Piping
 
                 //Output for Insulation
                 pos2.Set(0.8 * parFacetoEnd + parInsulationThickness, 0, 0);
-                double insRadius = pipeDiam + 2 * parInsulationThickness;
-                Projection3d insulatedBody = Graphics3D.CreateCylinder(pos1, pos2, insRadius);
+                double insDiameter = pipeDiam + 2 * parInsulationThickness;
+                Projection3d insulatedBody = Graphics3D.CreateCylinder(pos1, pos2, insDiameter);
                 m_Insulation.Outputs.Add("InsulatedBody", insulatedBody);
 
                 if (UtilityFunctions.CompareDoubleEqualTo(parWidth, 0))
@@ -441,8 +441,8 @@ namespace Valnovex.SP3D.Content.Piping
 
                 //Output for Insulation
                 pos2.Set(parFacetoEnd + parInsulationThickness, 0, 0);
-                double insRadius = pipeDiam + 2 * parInsulationThickness;
-                Projection3d insulatedBody = Graphics3D.CreateCylinder(pos1, pos2, insRadius);
+                double insDiameter = pipeDiam + 2 * parInsulationThickness;
+                Projection3d insulatedBody = Graphics3D.CreateCylinder(pos1, pos2, insDiameter);
                 m_Insulation.Outputs.Add("InsulatedBody", insulatedBody);
          
                 if (UtilityFunctions.CompareDoubleEqualTo(parWidth, 0))
@@ -517,8 +517,8 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // Output of Insulated Body
                 pos2.Set(parLength + parInsulationThickness, 0, 0);
-                double insSurfaceArea = pipeDiam + 2 * parInsulationThickness;
-                Projection3d insulatedBody = Graphics3D.CreateCylinder(pos1, pos2, insSurfaceArea);
+                double insDiameter = pipeDiam + 2 * parInsulationThickness;
+                Projection3d insulatedBody = Graphics3D.CreateCylinder(pos1, pos2, insDiameter);
                 m_Insulation.Outputs.Add("InsulatedBody", insulatedBody);
 
                 // Output for Nozzle 1.
@@ -555,9 +555,9 @@ namespace Valnovex.SP3D.Content.Piping
                 // The body starts 5% of Length along the axis. That same gap is passed as the
                 // nozzle length below, so the nozzle fills the gap up to the body. For example,
                 // Length 0.4 gives a 0.02 gap.
-                double bodyLessThansurfaceAread2 = parLength * 0.05;
+                double nozzleLength = parLength * 0.05;
 
-                Position bodyPosition1 = new Position(bodyLessThansurfaceAread2, 0, 0);
+                Position bodyPosition1 = new Position(nozzleLength, 0, 0);
                 // The cylinder stops half a diameter short of Length, leaving room for the dome.
                 // The dome is a quarter elliptical arc revolved a full turn about X, with its
                 // centre at that point, and it reaches back out to Length.
@@ -579,7 +579,7 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // The nozzle length equals the 5% gap, so the port geometry meets the start of the
                 // body.
-                m_Physical.Outputs.Add("PNoz1", PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, Port.Port1, new Position(0, 0, 0), new Vector(-1, 0, 0), bodyLessThansurfaceAread2, false));
+                m_Physical.Outputs.Add("PNoz1", PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, Port.Port1, new Position(0, 0, 0), new Vector(-1, 0, 0), nozzleLength, false));
 
             }
             catch (Exception err)
