@@ -61,9 +61,9 @@ namespace Valnovex.SP3D.Content.Piping
                 parB = m_B.Value;
                 parC = m_C.Value;
 
-                PipeComponent oPlnElbow = (PipeComponent)partFclt.Value;
+                PipeComponent pipeComponent = (PipeComponent)partFclt.Value;
                 SP3DConnection oConnection = this.OccurrenceConnection;
-                partDataBasis = oPlnElbow.PartDataBasis;
+                partDataBasis = pipeComponent.PartDataBasis;
 
                 // The data basis picks the geometry. 1 and 2818 give a plain cylinder; 2819 and
                 // 2820 give the wrench section with 6 and 8 sides.
@@ -72,13 +72,13 @@ namespace Valnovex.SP3D.Content.Piping
                     case 1://PutPartDataBasis={1,2818}
                     case 2818://PutPartDataBasis
                         {
-                            runPDB1_2818(oPlnElbow, oConnection);
+                            runPDB1_2818(pipeComponent, oConnection);
                             break;
                         }
                     case 2819://PutPartDataBasis={2819,2820}
                     case 2820://PutPartDataBasis
                         {
-                            runPDB2819_2820(oPlnElbow, oConnection);
+                            runPDB2819_2820(pipeComponent, oConnection);
                             break;
                         }
                     default://Part not implemented
@@ -123,8 +123,8 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Physical.Outputs.Add("PNoz2", pipeNozzle);
 
                 //Insulation geometry
-                double dInsulationAngle = dPipeDiam + (2 * parInsulationThickness);
-                Projection3d oInsGeom = Graphics3D.CreateCylinder(new Position(0, 0, 0), port2Pos, dInsulationAngle, false);
+                double dInsulationDiam = dPipeDiam + (2 * parInsulationThickness);
+                Projection3d oInsGeom = Graphics3D.CreateCylinder(new Position(0, 0, 0), port2Pos, dInsulationDiam, false);
                 m_Insulation.Outputs.Add("InsulatedBody", oInsGeom);
 
             }
@@ -158,23 +158,23 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // The insulated body shares the body's endpoints. Its diameter is the port 1
                 // diameter plus twice the insulation thickness.
-                double dInsulationAngle = dPipeDiam1 + (2 * parInsulationThickness);
+                double dInsulationDiam = dPipeDiam1 + (2 * parInsulationThickness);
                 Projection3d oInsGeom = Graphics3D.CreateCylinder(new Position(-parFacetoFace + (parA / 2) + parB, 0, 0),
-                                                                 new Position(parA / 2 + parB, 0, 0), dInsulationAngle, true);
+                                                                 new Position(parA / 2 + parB, 0, 0), dInsulationDiam, true);
                 m_Insulation.Outputs.Add("InsulatedBody", oInsGeom);
 
                 //Hexagonal or Octagonal geometry
                 long lNoSides = 0;
-                double dApothem = 0.0;
+                double dSideLength = 0.0;
                 SymbolGeometryHelper oSymGeomHelper = new SymbolGeometryHelper();
 
                 if (partDataBasis == 2819)
                 {
                     lNoSides = 6;
-                    // The apothem is C times the tangent of pi over the side count, so C acts as
+                    // The side length is C times the tangent of pi over the side count, so C acts as
                     // the distance across flats. Example: C = 0.05 with 6 sides gives 0.05 *
                     // tan(30°) ≈ 0.0289.
-                    dApothem = parC * Math.Tan((Math.PI * 2.0) / (lNoSides * 2));
+                    dSideLength = parC * Math.Tan((Math.PI * 2.0) / (lNoSides * 2));
 
                     // The wrench section starts at -A/2 along X and extends A along the axis, so
                     // it is centred on the origin. The third vector rotates the polygon by 60
@@ -182,35 +182,35 @@ namespace Valnovex.SP3D.Content.Piping
                     UtilityFunctions.SetPosOrien(ref oSymGeomHelper, new Position(-(parA / 2), 0, 0),
                          new Vector(1, 0, 0), new Vector(0, Math.Sin((Math.PI * 2.0) / 6), Math.Cos((Math.PI * 2.0) / 6)));
 
-                    Projection3d oBody1 = Graphics3D.CreatePolygon(ref oSymGeomHelper, lNoSides, dApothem, parA, true);
+                    Projection3d oBody1 = Graphics3D.CreatePolygon(ref oSymGeomHelper, lNoSides, dSideLength, parA, true);
                     m_Physical.Outputs.Add("Body2", oBody1);
 
                     //Insulation Geometry
-                    dApothem = (parC + 2 * parInsulationThickness) * Math.Tan((Math.PI * 2.0) / (lNoSides * 2));
+                    dSideLength = (parC + 2 * parInsulationThickness) * Math.Tan((Math.PI * 2.0) / (lNoSides * 2));
                     UtilityFunctions.SetPosOrien(ref oSymGeomHelper, new Position(-(parA / 2), 0, 0),
                         new Vector(1, 0, 0), new Vector(0, Math.Sin((Math.PI * 2.0) / 6), Math.Cos((Math.PI * 2.0) / 6)));
 
-                    Projection3d oInsBody = Graphics3D.CreatePolygon(ref oSymGeomHelper, lNoSides, dApothem, parA, true);
+                    Projection3d oInsBody = Graphics3D.CreatePolygon(ref oSymGeomHelper, lNoSides, dSideLength, parA, true);
                     m_Insulation.Outputs.Add("InsBody2", oInsBody);
                 }
                 else if (partDataBasis == 2820)
                 {
                     lNoSides = 8;
-                    dApothem = parC * Math.Tan((Math.PI * 2.0) / (lNoSides * 2));
+                    dSideLength = parC * Math.Tan((Math.PI * 2.0) / (lNoSides * 2));
 
                     // The octagon is rotated by 45 degrees about the pipe axis.
                     UtilityFunctions.SetPosOrien(ref oSymGeomHelper, new Position(-(parA / 2), 0, 0),
                         new Vector(1, 0, 0), new Vector(0, Math.Sin(Math.PI / 4), Math.Cos(Math.PI / 4)));
 
-                    Projection3d oBody1 = Graphics3D.CreatePolygon(ref oSymGeomHelper, lNoSides, dApothem, parA, true);
+                    Projection3d oBody1 = Graphics3D.CreatePolygon(ref oSymGeomHelper, lNoSides, dSideLength, parA, true);
                     m_Physical.Outputs.Add("Body2", oBody1);
 
                     //Insulation Geometry
-                    dApothem = (parC + 2 * parInsulationThickness) * Math.Tan((Math.PI * 2.0) / (lNoSides * 2));
+                    dSideLength = (parC + 2 * parInsulationThickness) * Math.Tan((Math.PI * 2.0) / (lNoSides * 2));
                     UtilityFunctions.SetPosOrien(ref oSymGeomHelper, new Position(-(parA / 2), 0, 0),
                         new Vector(1, 0, 0), new Vector(0, Math.Sin(Math.PI / 4), Math.Cos(Math.PI / 4)));
 
-                    Projection3d oInsBody = Graphics3D.CreatePolygon(ref oSymGeomHelper, lNoSides, dApothem, parA, true);
+                    Projection3d oInsBody = Graphics3D.CreatePolygon(ref oSymGeomHelper, lNoSides, dSideLength, parA, true);
                     m_Insulation.Outputs.Add("InsBody2", oInsBody);
                 }
 
