@@ -100,10 +100,10 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Physical.Outputs.Add("PNoz2", PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 2, new Position(parFacetoFace / 2.0, 0.0, 0.0), new Vector(1, 0, 0), true, true));
 
                 //Creat the insulations:
-                ////Create a dummy positions:
-                Position dummystart = new Position();
-                Position dummystop = new Position();
-                double dummyDia;
+                ////Create the insulation positions:
+                Position insStart = new Position();
+                Position insEnd = new Position();
+                double insDia;
 
                 ////Protect zero valued vertices:
                 if (FlangeThick1 == 0)
@@ -113,29 +113,29 @@ namespace Valnovex.SP3D.Content.Piping
                     FlangeThick2 = 0.0001;
 
                 ////Insulated body cylinder:
-                dummystart.Set(-parFacetoFace / 2.0 + FlangeThick1, 0.0, 0.0);
+                insStart.Set(-parFacetoFace / 2.0 + FlangeThick1, 0.0, 0.0);
                 // The body spans from FlangeThick1 inside end 1 to FlangeThick2 inside end 2; with
                 // FacetoFace 0.4, FlangeThick1 0.05 and FlangeThick2 0.05 it runs from -0.15 to 0.15.
-                dummystop.Set(parFacetoFace / 2.0 - FlangeThick2, 0.0, 0.0);
+                insEnd.Set(parFacetoFace / 2.0 - FlangeThick2, 0.0, 0.0);
                 // The body diameter takes the largest of both pipe diameters and flange thicknesses,
                 // plus insulation on both sides; e.g. max 0.1 with thickness 0.025 gives 0.15.
-                dummyDia = (new[] { PipeDia1, FlangeThick1, PipeDia2, FlangeThick2 }).Max() + (parInsulationThickness * 2);
-                m_Insulation.Outputs.Add("InsulatedBody", Graphics3D.CreateCylinder(dummystart, dummystop, dummyDia, true));
+                insDia = (new[] { PipeDia1, FlangeThick1, PipeDia2, FlangeThick2 }).Max() + (parInsulationThickness * 2);
+                m_Insulation.Outputs.Add("InsulatedBody", Graphics3D.CreateCylinder(insStart, insEnd, insDia, true));
 
                 //Insulated Port 1:
-                dummystart.Set(-parFacetoFace / 2.0, 0.0, 0.0);
+                insStart.Set(-parFacetoFace / 2.0, 0.0, 0.0);
                 // Port 1 insulation runs inward from face 1 across its flange thickness plus one
                 // insulation thickness.
-                dummystop.Set(dummystart.X + FlangeThick1 + parInsulationThickness, 0.0, 0.0);
-                dummyDia = Math.Max(FlangeDia1, PipeDia1) + (parInsulationThickness * 2);
-                m_Insulation.Outputs.Add("InsulatedPort1", Graphics3D.CreateCylinder(dummystart, dummystop, dummyDia, true));
+                insEnd.Set(insStart.X + FlangeThick1 + parInsulationThickness, 0.0, 0.0);
+                insDia = Math.Max(FlangeDia1, PipeDia1) + (parInsulationThickness * 2);
+                m_Insulation.Outputs.Add("InsulatedPort1", Graphics3D.CreateCylinder(insStart, insEnd, insDia, true));
 
                 //Insulated Port 2:
-                dummystart.Set(parFacetoFace / 2.0, 0.0, 0.0);
+                insStart.Set(parFacetoFace / 2.0, 0.0, 0.0);
                 // Port 2 runs the other way, from face 2 toward the centre.
-                dummystop.Set(dummystart.X - FlangeThick2 - parInsulationThickness, 0.0, 0.0);
-                dummyDia = Math.Max(FlangeDia2, PipeDia2) + (parInsulationThickness * 2);
-                m_Insulation.Outputs.Add("InsulatedPort2", Graphics3D.CreateCylinder(dummystart, dummystop, dummyDia, true));
+                insEnd.Set(insStart.X - FlangeThick2 - parInsulationThickness, 0.0, 0.0);
+                insDia = Math.Max(FlangeDia2, PipeDia2) + (parInsulationThickness * 2);
+                m_Insulation.Outputs.Add("InsulatedPort2", Graphics3D.CreateCylinder(insStart, insEnd, insDia, true));
             }
             catch (Exception ex)
             {
