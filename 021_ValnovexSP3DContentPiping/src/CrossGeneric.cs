@@ -312,32 +312,32 @@ namespace Valnovex.SP3D.Content.Piping
 			    // Flange insulation uses the larger of the port diameter and the port flange
 			    // diameter, each plus twice the insulation thickness. Example: port 0.1, flange
 			    // diameter 0.12, insulation thickness 0.05 gives 0.22.
-			    Projection3d projection23 =
+			    Projection3d port1FlangeIns =
                     Graphics3D.CreateCylinder(
                                     new Position(-this.parFace1toCenter, 0d, 0d),
                                     new Position(-(this.parFace1toCenter - Port1FlangeThickness - this.parInsulationThickness), 0d, 0d),
                                     (Port1Diameter + this.parInsulationThickness * 2d) > (Port1FlangeDiameter + this.parInsulationThickness * 2d) ? (Port1Diameter + this.parInsulationThickness * 2d) : (Port1FlangeDiameter + this.parInsulationThickness * 2d),
                                     true);
-                this.m_Insulation.Outputs.Add("Port1Insulation", projection23);
+                this.m_Insulation.Outputs.Add("Port1Insulation", port1FlangeIns);
                 // Leg insulation starts where the flange ends and runs to the center using the
                 // bare port diameter. It overlaps the flange insulation by the insulation
                 // thickness.
-                Projection3d projection24 =
+                Projection3d leg1Ins =
                     Graphics3D.CreateCylinder(
                                     new Position(-(this.parFace1toCenter - Port1FlangeThickness), 0d, 0d),
                                     new Position(0d, 0d, 0d),
                                     Port1Diameter + (this.parInsulationThickness * 2d),
                                     true);
-                this.m_Insulation.Outputs.Add("MainBodyInsul", projection24);
+                this.m_Insulation.Outputs.Add("MainBodyInsul", leg1Ins);
 			    if (UtilityFunctions.CompareDoubleEqualTo(Port2FlangeThickness, 0d))
 				    Port2FlangeThickness = 0.0001;
-                Projection3d projection25 =
+                Projection3d port2FlangeIns =
                     Graphics3D.CreateCylinder(
                                     new Position(this.parFace2toCenter, 0d, 0d),
                                     new Position(this.parFace2toCenter - Port2FlangeThickness - this.parInsulationThickness, 0d, 0d),
                                     (Port2Diameter + (this.parInsulationThickness * 2d)) > (Port2FlangeDiameter + (this.parInsulationThickness * 2d)) ? (Port2Diameter + (this.parInsulationThickness * 2d)) : (Port2FlangeDiameter + (this.parInsulationThickness * 2d)),
                                     true);
-                this.m_Insulation.Outputs.Add("Port2Insulation", projection25);
+                this.m_Insulation.Outputs.Add("Port2Insulation", port2FlangeIns);
                 // From here on, Port1Diameter and Port2Diameter include the insulation. Every
                 // earlier use needs the bare value, so these two lines must stay after the port 2
                 // flange insulation.
@@ -363,39 +363,39 @@ namespace Valnovex.SP3D.Content.Piping
                 this.m_Insulation.Outputs.Add("TaperConeInsul", ruled2);
 			    if (UtilityFunctions.CompareDoubleEqualTo(Port3FlangeThickness, 0d))
 				    Port3FlangeThickness = 0.0001;
-                Projection3d projection26 =
+                Projection3d port3FlangeIns =
                     Graphics3D.CreateCylinder(
                                     new Position(0d, this.parFace3toCenter, 0d),
                                     new Position(0d, this.parFace3toCenter - Port3FlangeThickness - this.parInsulationThickness, 0d),
                                     (Port3Diameter + (this.parInsulationThickness * 2d)) > (Port3FlangeDiameter + (this.parInsulationThickness * 2d)) ? (Port3Diameter + (this.parInsulationThickness * 2d)) : (Port3FlangeDiameter + (this.parInsulationThickness * 2d)),
                                     true);
-                this.m_Insulation.Outputs.Add("Port3Insulation", projection26);
-                Projection3d projection27 =
+                this.m_Insulation.Outputs.Add("Port3Insulation", port3FlangeIns);
+                Projection3d leg3Ins =
                     Graphics3D.CreateCylinder(
                                     new Position(0d, (this.parFace3toCenter - Port3FlangeThickness), 0d),
                                     new Position(0d, 0d, 0d),
                                     Port3Diameter + (this.parInsulationThickness * 2d),
                                     true);
-                this.m_Insulation.Outputs.Add("BranchInsulation", projection27);
+                this.m_Insulation.Outputs.Add("BranchInsulation", leg3Ins);
                 if (UtilityFunctions.CompareDoubleEqualTo(Port4FlangeThickness, 0d))
                     Port4FlangeThickness = 0.0001;
 
                 // Port 4 points along -Y, so the flange insulation end is found by adding the
                 // thickness to the negative face position rather than subtracting it.
-                Projection3d projection28 =
+                Projection3d port4FlangeIns =
                     Graphics3D.CreateCylinder(
                                     new Position(0d, -this.parFace4toCenter, 0d),
                                     new Position(0d, (-this.parFace4toCenter) + Port4FlangeThickness + this.parInsulationThickness, 0d),
                                     (Port4Diameter + (this.parInsulationThickness * 2d)) > (((this.parInsulationThickness * 2d) + Port4FlangeDiameter)) ? (Port4Diameter + (this.parInsulationThickness * 2d)) : (((this.parInsulationThickness * 2d) + Port4FlangeDiameter)),
                                     true);
-                this.m_Insulation.Outputs.Add("Port4Insulation", projection28);
-                Projection3d projection29 =
+                this.m_Insulation.Outputs.Add("Port4Insulation", port4FlangeIns);
+                Projection3d leg4Ins =
                     Graphics3D.CreateCylinder(
                                     new Position(0d, -(this.parFace4toCenter - Port4FlangeThickness), 0d),
                                     new Position(0d, 0d, 0d),
                                     Port4Diameter + (this.parInsulationThickness * 2d),
                                     true); 
-                this.m_Insulation.Outputs.Add("BranchInsulation1", projection29);
+                this.m_Insulation.Outputs.Add("BranchInsulation1", leg4Ins);
             }
             catch (Exception ex)
             {
@@ -979,7 +979,7 @@ namespace Valnovex.SP3D.Content.Piping
                 double angle = System.Math.PI / 2;
                 // Fixed stub length of 0.0254. Each face keeps a cylinder of the port diameter
                 // half this long, and the body of Body_Dia starts after it.
-                double port1Insdia = 0.0254;
+                double stubLength = 0.0254;
                 double H = 0;
                 double W = 0;
                 double Body_Dia = 0;
@@ -993,19 +993,19 @@ namespace Valnovex.SP3D.Content.Piping
                 Position P2;
                 Vector P2_Normal;
                 Position P3;
-                Projection3d Mcross;
-                Projection3d Header;
+                Projection3d header;
+                Projection3d portBody;
                 Position P8;
                 Position T1Pos;
                 Vector xAxis1;
-                Vector xAxis2;
+                Vector bendAxis;
                 Circle3d circle1;
                 Circle3d circle2;
                 Revolution3d TaperCone;
                 Revolution3d Elbow2;
                 Matrix4X4 mr1;
                 Vector v3;
-                Projection3d Port1Body;
+                Projection3d port2Body;
                 Projection3d Branch1;
                 Projection3d Branch2;
                 Position P4;
@@ -1108,32 +1108,32 @@ namespace Valnovex.SP3D.Content.Piping
                 this.m_SimplePhysical.Outputs.Add("Nozzle", nozzle);
 
                 // Main Cross Body
-                P3 = new Position(-(L1 - port1Insdia / 2), 0, 0);
-                Position P4_2 = new Position((L1 - port1Insdia / 2), 0, 0);
-                Mcross = Graphics3D.CreateCylinder(P3, P4_2, Body_Dia, true);
-                this.m_SimplePhysical.Outputs.Add("Header", Mcross);
+                P3 = new Position(-(L1 - stubLength / 2), 0, 0);
+                Position P4_2 = new Position((L1 - stubLength / 2), 0, 0);
+                header = Graphics3D.CreateCylinder(P3, P4_2, Body_Dia, true);
+                this.m_SimplePhysical.Outputs.Add("Header", header);
 
                 //Main Cross Body
                 P3.Set(-L1, 0, 0);
-                P4_2.Set(-(L1 - port1Insdia / 2), 0, 0);
-                Header = Graphics3D.CreateCylinder(P3, P4_2, Port1Diameter, true);
-                this.m_SimplePhysical.Outputs.Add("Port1Body", Header);
+                P4_2.Set(-(L1 - stubLength / 2), 0, 0);
+                portBody = Graphics3D.CreateCylinder(P3, P4_2, Port1Diameter, true);
+                this.m_SimplePhysical.Outputs.Add("Port1Body", portBody);
 
                 //Main Cross Body
                 P3.Set(L1, 0, 0);
-                P4_2.Set(L1 - port1Insdia / 2, 0, 0);
-                Port1Body = Graphics3D.CreateCylinder(P3, P4_2, Port2Diameter, true);
-                this.m_SimplePhysical.Outputs.Add("Port2Body", Port1Body);
+                P4_2.Set(L1 - stubLength / 2, 0, 0);
+                port2Body = Graphics3D.CreateCylinder(P3, P4_2, Port2Diameter, true);
+                this.m_SimplePhysical.Outputs.Add("Port2Body", port2Body);
 
                 //Main Taper Cone
                 T1Pos = new Position(-(L1 - C_X), (H - C_Y - L2), 0);
                 xAxis1 = new Vector(1, 0, 0);
                 circle1 = Graphics3D.CreateCircle(T1Pos, xAxis1, Body_Dia / 2);
                 P8 = new Position(-(L1 - C_X), H - C_Y, 0);
-                xAxis2 = new Vector(0, 0, 1);
-                TaperCone = Graphics3D.CreateRevolution(circle1, xAxis2, P8, angle, true);
+                bendAxis = new Vector(0, 0, 1);
+                TaperCone = Graphics3D.CreateRevolution(circle1, bendAxis, P8, angle, true);
                 this.m_SimplePhysical.Outputs.Add("TaperCone", TaperCone);
-                Elbow2 = Graphics3D.CreateRevolution(circle1, xAxis2, P8, angle, true);
+                Elbow2 = Graphics3D.CreateRevolution(circle1, bendAxis, P8, angle, true);
                 mr1 = new Matrix4X4();
                 mr1.SetIdentity();
                 v3 = new Vector(0, 1, 0);
@@ -1150,26 +1150,26 @@ namespace Valnovex.SP3D.Content.Piping
                 this.m_SimplePhysical.Outputs.Add("BranchNozLen", nozzle);
 
                 //Branch Cross
-                P2 = new Position(0, H - port1Insdia / 2, 0);
+                P2 = new Position(0, H - stubLength / 2, 0);
                 P3 = new Position(0, H - C_Y, 0);
                 Branch1 = Graphics3D.CreateCylinder(P2, P3, Body_Dia, true);
                 this.m_SimplePhysical.Outputs.Add("Branch1", Branch1);
 
                 // Branch Cross
                 P2.Set(0, H, 0);
-                P3.Set(0, H - port1Insdia / 2, 0);
-                Header = Graphics3D.CreateCylinder(P2, P3, Port3Diameter, true);
-                this.m_SimplePhysical.Outputs.Add("Port3Body", Header);
+                P3.Set(0, H - stubLength / 2, 0);
+                portBody = Graphics3D.CreateCylinder(P2, P3, Port3Diameter, true);
+                this.m_SimplePhysical.Outputs.Add("Port3Body", portBody);
 
                 //Branch Taper Cone
                 T1Pos.Set(-(L1 - C_X), -(H - C_Y - L2), 0);
                 xAxis1.Set(1, 0, 0);
                 circle1 = Graphics3D.CreateCircle(T1Pos, xAxis1, Body_Dia / 2);
                 P8.Set(-(L1 - C_X), -(H - C_Y), 0);
-                xAxis2.Set(0, 0, -1);
-                TaperCone = Graphics3D.CreateRevolution(circle1, xAxis2, P8, angle, true);
+                bendAxis.Set(0, 0, -1);
+                TaperCone = Graphics3D.CreateRevolution(circle1, bendAxis, P8, angle, true);
                 this.m_SimplePhysical.Outputs.Add("BranchNozLen1", TaperCone);
-                Elbow2 = Graphics3D.CreateRevolution(circle1, xAxis2, P8, angle, true);
+                Elbow2 = Graphics3D.CreateRevolution(circle1, bendAxis, P8, angle, true);
                 mr1.SetIdentity();
                 v3.Set(0, -1, 0);
                 mr1.Rotate(Math.PI, v3);
@@ -1183,53 +1183,53 @@ namespace Valnovex.SP3D.Content.Piping
                 this.m_SimplePhysical.Outputs.Add("Nozzle4", nozzle);
 
                 //Branch Cross
-                P2 = new Position(0, -(H - port1Insdia / 2), 0);
+                P2 = new Position(0, -(H - stubLength / 2), 0);
                 P3 = new Position(0, -(H - C_Y), 0);
                 Branch2 = Graphics3D.CreateCylinder(P2, P3, Body_Dia, true);
                 this.m_SimplePhysical.Outputs.Add("Branch2", Branch2);
 
                 // Branch Cross
                 P2.Set(0, -H, 0);
-                P3.Set(0, -(H - port1Insdia / 2), 0);
-                Header = Graphics3D.CreateCylinder(P2, P3, Port4Diameter, true);
-                this.m_SimplePhysical.Outputs.Add("Port4Body", Header);
+                P3.Set(0, -(H - stubLength / 2), 0);
+                portBody = Graphics3D.CreateCylinder(P2, P3, Port4Diameter, true);
+                this.m_SimplePhysical.Outputs.Add("Port4Body", portBody);
 
-                double port1InsDia = 0;
-                double port1InsThickness = 0;
+                double insDia = 0;
+                double insLength = 0;
                 // The port 1 flange insulation length is capped at L1 so it cannot pass the
                 // center.
-                this.GetInsDiaAndThick(1, pipeComponent, connection, ref port1InsDia, ref port1InsThickness, parInsulationThickness);
-                port1InsThickness = System.Math.Min(L1, port1InsThickness);
+                this.GetInsDiaAndThick(1, pipeComponent, connection, ref insDia, ref insLength, parInsulationThickness);
+                insLength = System.Math.Min(L1, insLength);
 
                 // Insulation Port1
-                projection1 = Graphics3D.CreateCylinder(new Position(-L1, 0, 0), new Position(-(L1 - port1InsThickness), 0, 0), port1InsDia, true);
+                projection1 = Graphics3D.CreateCylinder(new Position(-L1, 0, 0), new Position(-(L1 - insLength), 0, 0), insDia, true);
                 this.m_Insulation.Outputs.Add("Port1Insulation", projection1);
 
                 // Main Body Insulation
-                port1InsDia = Body_Dia + 2 * parInsulationThickness;
-                Projection3d projection2 = Graphics3D.CreateCylinder(new Position(-L1, 0, 0), new Position(L1, 0, 0), port1InsDia, true);
+                insDia = Body_Dia + 2 * parInsulationThickness;
+                Projection3d projection2 = Graphics3D.CreateCylinder(new Position(-L1, 0, 0), new Position(L1, 0, 0), insDia, true);
                 this.m_Insulation.Outputs.Add("MainBodyInsul", projection2);
 
                 // Insulation Port2
-                this.GetInsDiaAndThick(2, pipeComponent, connection, ref port1InsDia, ref port1InsThickness, parInsulationThickness);
-                port1InsThickness = System.Math.Min(L1, port1InsThickness);
-                projection3 = Graphics3D.CreateCylinder(new Position(L1, 0, 0), new Position(L1 - port1InsThickness, 0, 0), port1InsDia, true);
+                this.GetInsDiaAndThick(2, pipeComponent, connection, ref insDia, ref insLength, parInsulationThickness);
+                insLength = System.Math.Min(L1, insLength);
+                projection3 = Graphics3D.CreateCylinder(new Position(L1, 0, 0), new Position(L1 - insLength, 0, 0), insDia, true);
                 this.m_Insulation.Outputs.Add("Port2Insulation", projection3);
 
                 //Main Taper Cone
                 Vector vectorX = new Vector(1, 0, 0);
-                double ins_dia = Body_Dia / 2 + parInsulationThickness;
+                double insRadius = Body_Dia / 2 + parInsulationThickness;
                 // The tube radius is capped under the bend radius so the revolution does not fold
                 // onto its axis.
-                if (UtilityFunctions.CompareDoubleGreaterThan(ins_dia,L2))
-                    ins_dia = L2-0.0001 ;
+                if (UtilityFunctions.CompareDoubleGreaterThan(insRadius,L2))
+                    insRadius = L2-0.0001 ;
                 P4 = new Position(-(L1 - C_X), (H - C_Y - L2), 0);
-                circle2 = Graphics3D.CreateCircle(P4, vectorX, ins_dia);
+                circle2 = Graphics3D.CreateCircle(P4, vectorX, insRadius);
                 P5 = new Position(-(L1 - C_X), H - C_Y, 0);
-                Vector xVector = new Vector(0, 0, 1);
-                Revolution3d revolutionX = Graphics3D.CreateRevolution(circle2, xVector, P5, angle, true);
+                Vector insBendAxis = new Vector(0, 0, 1);
+                Revolution3d revolutionX = Graphics3D.CreateRevolution(circle2, insBendAxis, P5, angle, true);
                 this.m_Insulation.Outputs.Add("TaperConeInsul", revolutionX);
-                Revolution3d revolutionY = Graphics3D.CreateRevolution(circle2, xVector, P5, angle, true);
+                Revolution3d revolutionY = Graphics3D.CreateRevolution(circle2, insBendAxis, P5, angle, true);
                 mr1.SetIdentity();
                 v3.Set(0, 1, 0);
                 mr1.Rotate(Math.PI, v3);
@@ -1237,20 +1237,20 @@ namespace Valnovex.SP3D.Content.Piping
                 this.m_Insulation.Outputs.Add("InsElbow2", revolutionY);
 
                 // Branch Cross
-                ins_dia = Body_Dia / 2 + parInsulationThickness;
-                projection1a = Graphics3D.CreateCylinder(new Position(0, H, 0), new Position(0, H - C_Y, 0), 2 * ins_dia, true);
+                insRadius = Body_Dia / 2 + parInsulationThickness;
+                projection1a = Graphics3D.CreateCylinder(new Position(0, H, 0), new Position(0, H - C_Y, 0), 2 * insRadius, true);
                 this.m_Insulation.Outputs.Add("Port3Insulation", projection1a); 
                 //Branch Taper Cone
                 P4 = new Position(-(L1 - C_X), -(H - C_Y - L2), 0);
-                ins_dia = Body_Dia / 2 + parInsulationThickness;
-                if (UtilityFunctions.CompareDoubleGreaterThan(ins_dia,L2))
-                    ins_dia = L2-0.0001 ;
-                circle2 = Graphics3D.CreateCircle(P4, vectorX, ins_dia);
+                insRadius = Body_Dia / 2 + parInsulationThickness;
+                if (UtilityFunctions.CompareDoubleGreaterThan(insRadius,L2))
+                    insRadius = L2-0.0001 ;
+                circle2 = Graphics3D.CreateCircle(P4, vectorX, insRadius);
                 P5.Set(-(L1 - C_X), -(H - C_Y), 0);
-                xVector.Set(0, 0, -1);
-                revolutionX = Graphics3D.CreateRevolution(circle2, xVector, P5, angle, true);
+                insBendAxis.Set(0, 0, -1);
+                revolutionX = Graphics3D.CreateRevolution(circle2, insBendAxis, P5, angle, true);
                 this.m_Insulation.Outputs.Add("BranchInsulation", revolutionX);
-                revolutionY = Graphics3D.CreateRevolution(circle2, xVector, P5, angle, true);
+                revolutionY = Graphics3D.CreateRevolution(circle2, insBendAxis, P5, angle, true);
                 mr1.SetIdentity();
                 v3.Set(0, -1, 0);
                 mr1.Rotate(Math.PI, v3);
@@ -1258,18 +1258,18 @@ namespace Valnovex.SP3D.Content.Piping
                 this.m_Insulation.Outputs.Add("InsElbow4", revolutionY);
 
                 //Branch Nozzle 2
-                ins_dia = Body_Dia / 2 + parInsulationThickness;
-                projection7 = Graphics3D.CreateCylinder(new Position(0, -H, 0), new Position(0, -(H - C_Y), 0), 2 * ins_dia, true);
+                insRadius = Body_Dia / 2 + parInsulationThickness;
+                projection7 = Graphics3D.CreateCylinder(new Position(0, -H, 0), new Position(0, -(H - C_Y), 0), 2 * insRadius, true);
                 this.m_Insulation.Outputs.Add("Port4Insulation", projection7);
                 // Both branch flange insulations take their diameter and length from ports 3 and 4,
                 // with the length capped at H.
-                this.GetInsDiaAndThick(3, pipeComponent, connection, ref port1InsDia, ref port1InsThickness, parInsulationThickness);
-                port1InsThickness = Math.Min(H, port1InsThickness);
-                projection8 = Graphics3D.CreateCylinder(new Position(0, H, 0), new Position(0, H - port1InsThickness, 0), port1InsDia, true);
+                this.GetInsDiaAndThick(3, pipeComponent, connection, ref insDia, ref insLength, parInsulationThickness);
+                insLength = Math.Min(H, insLength);
+                projection8 = Graphics3D.CreateCylinder(new Position(0, H, 0), new Position(0, H - insLength, 0), insDia, true);
                 this.m_Insulation.Outputs.Add("BranchInsulation1", projection8);
-                this.GetInsDiaAndThick(4, pipeComponent, connection, ref port1InsDia, ref port1InsThickness, parInsulationThickness);
-                port1InsThickness = Math.Min(H, port1InsThickness);
-                projection5 = Graphics3D.CreateCylinder(new Position(0, -H, 0), new Position(0, -(H - port1InsThickness), 0), port1InsDia, true);
+                this.GetInsDiaAndThick(4, pipeComponent, connection, ref insDia, ref insLength, parInsulationThickness);
+                insLength = Math.Min(H, insLength);
+                projection5 = Graphics3D.CreateCylinder(new Position(0, -H, 0), new Position(0, -(H - insLength), 0), insDia, true);
                 this.m_Insulation.Outputs.Add("InsPort4", projection5);
             }
 
@@ -1317,7 +1317,7 @@ namespace Valnovex.SP3D.Content.Piping
                 double bodyOffset = 0;
                 // The same fixed stub length of 0.0254 is used. Only base 2104 sets the body back
                 // by half of it. Base 2103 keeps bodyOffset at 0, so its body runs face to face.
-                double port1Insdia = 0.0254;
+                double stubLength = 0.0254;
                 switch (this.partDataBasis)
                 {
                     case 2103:
@@ -1332,15 +1332,15 @@ namespace Valnovex.SP3D.Content.Piping
                             Body_Dia = this.parBodyOutsideDia;
                         else
                             Body_Dia = 1.2 * Port1Diameter;
-                        bodyOffset = port1Insdia / 2;//to create cylinder
+                        bodyOffset = stubLength / 2;//to create cylinder
                         break;
                 }
 
                 // Main Cross Body
                 Position P1 = new Position(-(this.parFacetoCenter - bodyOffset), 0, 0);
                 Position P4 = new Position(this.parFacetoCenter - bodyOffset, 0, 0);
-                Projection3d Mcross = Graphics3D.CreateCylinder(P1, P4, Body_Dia, true);
-                this.m_SimplePhysical.Outputs.Add("TaperCone", Mcross);
+                Projection3d runBody = Graphics3D.CreateCylinder(P1, P4, Body_Dia, true);
+                this.m_SimplePhysical.Outputs.Add("TaperCone", runBody);
 
                 //Branch Cross Body
                 P1.Set(0, (this.parBranchFacetoCenter - bodyOffset), 0);
@@ -1372,7 +1372,7 @@ namespace Valnovex.SP3D.Content.Piping
 
                 if (this.partDataBasis == 2104)
                 {
-                    bodyOffset = port1Insdia / 2;//to create cylinder
+                    bodyOffset = stubLength / 2;//to create cylinder
                     P1.Set(-this.parFacetoCenter, 0, 0);
                     P4.Set(-(this.parFacetoCenter - bodyOffset), 0, 0);
                     Projection3d Header = Graphics3D.CreateCylinder(P1, P4, Port1Diameter, true);
@@ -1425,44 +1425,44 @@ namespace Valnovex.SP3D.Content.Piping
                 Bcross = Graphics3D.CreateCylinder(P1, P4, Insulation_Dia, true);
                 this.m_Insulation.Outputs.Add("TaperConeInsul", Bcross);
 
-                double port1InsDia = 0;
-                double port1InsThickness = 0;
+                double insDia = 0;
+                double insLength = 0;
 
                 // Each face insulation length is capped at the center distance so it stays within
                 // its own half.
-                this.GetInsDiaAndThick(1, pipeComponent, connection, ref port1InsDia, ref port1InsThickness, parInsulationThickness);
-                port1InsThickness = System.Math.Min(this.parFacetoCenter, port1InsThickness);
+                this.GetInsDiaAndThick(1, pipeComponent, connection, ref insDia, ref insLength, parInsulationThickness);
+                insLength = System.Math.Min(this.parFacetoCenter, insLength);
 
                 // Port 1 and Port 2 Insulation Replaced from Standard Insulation Attributes
                 P1.Set(-(this.parFacetoCenter), 0, 0);
-                P4.Set(-(this.parFacetoCenter - port1InsThickness), 0, 0);
-                Projection3d Insulation_H = Graphics3D.CreateCylinder(P1, P4, port1InsDia, true);
+                P4.Set(-(this.parFacetoCenter - insLength), 0, 0);
+                Projection3d Insulation_H = Graphics3D.CreateCylinder(P1, P4, insDia, true);
                 this.m_Insulation.Outputs.Add("Port3Insulation", Insulation_H);
 
-                this.GetInsDiaAndThick(2, pipeComponent, connection, ref port1InsDia, ref port1InsThickness, parInsulationThickness);
-                port1InsThickness = System.Math.Min(this.parFacetoCenter, port1InsThickness);
+                this.GetInsDiaAndThick(2, pipeComponent, connection, ref insDia, ref insLength, parInsulationThickness);
+                insLength = System.Math.Min(this.parFacetoCenter, insLength);
 
                 P1.Set(this.parFacetoCenter, 0, 0);
-                P4.Set(this.parFacetoCenter - port1InsThickness, 0, 0);
-                Projection3d Insulation_H1 = Graphics3D.CreateCylinder(P1, P4, port1InsDia, true);
+                P4.Set(this.parFacetoCenter - insLength, 0, 0);
+                Projection3d Insulation_H1 = Graphics3D.CreateCylinder(P1, P4, insDia, true);
                 this.m_Insulation.Outputs.Add("BranchInsulation", Insulation_H1);
 
 
                 // Port 3 and Port 4 Insulation Replaced from standard Insulation Attribute
-                this.GetInsDiaAndThick(3, pipeComponent, connection, ref port1InsDia, ref port1InsThickness, parInsulationThickness);
-                port1InsThickness = System.Math.Min(this.parBranchFacetoCenter, port1InsThickness);
+                this.GetInsDiaAndThick(3, pipeComponent, connection, ref insDia, ref insLength, parInsulationThickness);
+                insLength = System.Math.Min(this.parBranchFacetoCenter, insLength);
 
                 P1.Set(0, this.parBranchFacetoCenter, 0);
-                P4.Set(0, this.parBranchFacetoCenter - port1InsThickness, 0);
-                Projection3d Insulation_H2 = Graphics3D.CreateCylinder(P1, P4, port1InsDia, true);
+                P4.Set(0, this.parBranchFacetoCenter - insLength, 0);
+                Projection3d Insulation_H2 = Graphics3D.CreateCylinder(P1, P4, insDia, true);
                 this.m_Insulation.Outputs.Add("Port4Insulation", Insulation_H2);
 
-                this.GetInsDiaAndThick(4, pipeComponent, connection, ref port1InsDia, ref port1InsThickness, parInsulationThickness);
-                port1InsThickness = System.Math.Min(this.parBranchFacetoCenter, port1InsThickness);
+                this.GetInsDiaAndThick(4, pipeComponent, connection, ref insDia, ref insLength, parInsulationThickness);
+                insLength = System.Math.Min(this.parBranchFacetoCenter, insLength);
 
                 P1.Set(0, -this.parBranchFacetoCenter, 0);
-                P4.Set(0, -(this.parBranchFacetoCenter - port1InsThickness), 0);
-                Projection3d Insulation_H3 = Graphics3D.CreateCylinder(P1, P4, port1InsDia, true);
+                P4.Set(0, -(this.parBranchFacetoCenter - insLength), 0);
+                Projection3d Insulation_H3 = Graphics3D.CreateCylinder(P1, P4, insDia, true);
                 this.m_Insulation.Outputs.Add("BranchInsulation1", Insulation_H3);
 
             }
@@ -1519,12 +1519,12 @@ namespace Valnovex.SP3D.Content.Piping
                 // The collar is 1.1 times the port diameter and runs from 0.75 of the center
                 // distance to the start of the cone. Its end radius (0.55 D) matches the cone's
                 // wide end.
-                Projection3d Body1 = Graphics3D.CreateCylinder(p1, p2, 1.1 * Port1Diameter, true);
-                this.m_SimplePhysical.Outputs.Add("Body1_1", Body1);
+                Projection3d collar1 = Graphics3D.CreateCylinder(p1, p2, 1.1 * Port1Diameter, true);
+                this.m_SimplePhysical.Outputs.Add("Body1_1", collar1);
                 p1.Set(-this.parFacetoCenter + R, 0, 0);
                 p2.Set(-this.parFacetoCenter, 0, 0);
-                Cone3d Body2 = Graphics3D.CreateCone(p1, p2, 0.55 * Port1Diameter, Port1Diameter / 2, true);
-                this.m_SimplePhysical.Outputs.Add("Body1_2", Body2);
+                Cone3d cone1 = Graphics3D.CreateCone(p1, p2, 0.55 * Port1Diameter, Port1Diameter / 2, true);
+                this.m_SimplePhysical.Outputs.Add("Body1_2", cone1);
 
                 p.Set(this.parFacetoCenter, 0, 0);
                 normal.Set(1, 0, 0);
@@ -1534,12 +1534,12 @@ namespace Valnovex.SP3D.Content.Piping
 
                 p1.Set(this.parFacetoCenter * 0.75, 0, 0);
                 p2.Set(this.parFacetoCenter - R, 0, 0);
-                Projection3d Body23 = Graphics3D.CreateCylinder(p1, p2, 1.1 * Port2Diameter, true);
-                this.m_SimplePhysical.Outputs.Add("Body2_1", Body23);
+                Projection3d collar2 = Graphics3D.CreateCylinder(p1, p2, 1.1 * Port2Diameter, true);
+                this.m_SimplePhysical.Outputs.Add("Body2_1", collar2);
                 p1.Set(this.parFacetoCenter - R, 0, 0);
                 p2.Set(this.parFacetoCenter, 0, 0);
-                Cone3d cone11 = Graphics3D.CreateCone(p1, p2, 0.55 * Port2Diameter, Port2Diameter / 2, true);
-                this.m_SimplePhysical.Outputs.Add("Body2_2", cone11);
+                Cone3d cone2 = Graphics3D.CreateCone(p1, p2, 0.55 * Port2Diameter, Port2Diameter / 2, true);
+                this.m_SimplePhysical.Outputs.Add("Body2_2", cone2);
 
 
                 p.Set(0, this.parFacetoCenter, 0);
@@ -1548,12 +1548,12 @@ namespace Valnovex.SP3D.Content.Piping
                 this.m_SimplePhysical.Outputs.Add("TaperCone", nozzle);
                 p1.Set(0, this.parFacetoCenter * 0.75, 0);
                 p2.Set(0, this.parFacetoCenter - R, 0);
-                Projection3d cone12 = Graphics3D.CreateCylinder(p1, p2, 1.1 * Port3Diameter, true);
-                this.m_SimplePhysical.Outputs.Add("Body3_1", cone12);
+                Projection3d collar3 = Graphics3D.CreateCylinder(p1, p2, 1.1 * Port3Diameter, true);
+                this.m_SimplePhysical.Outputs.Add("Body3_1", collar3);
                 p1.Set(0, this.parFacetoCenter - R, 0);
                 p2.Set(0, this.parFacetoCenter, 0);
-                Cone3d cone13 = Graphics3D.CreateCone(p1, p2, 0.55 * Port3Diameter, Port3Diameter / 2, true);
-                this.m_SimplePhysical.Outputs.Add("Body3_2", cone13);
+                Cone3d cone3 = Graphics3D.CreateCone(p1, p2, 0.55 * Port3Diameter, Port3Diameter / 2, true);
+                this.m_SimplePhysical.Outputs.Add("Body3_2", cone3);
 
 
                 p.Set(0, -this.parFacetoCenter, 0);
@@ -1562,12 +1562,12 @@ namespace Valnovex.SP3D.Content.Piping
                 this.m_SimplePhysical.Outputs.Add("BranchNozLen", nozzle);
                 p1.Set(0, -this.parFacetoCenter * 0.75, 0);
                 p2.Set(0, -this.parFacetoCenter + R, 0);
-                Projection3d cone14 = Graphics3D.CreateCylinder(p1, p2, 1.1 * Port4Diameter, true);
-                this.m_SimplePhysical.Outputs.Add("Body4_1", cone14);
+                Projection3d collar4 = Graphics3D.CreateCylinder(p1, p2, 1.1 * Port4Diameter, true);
+                this.m_SimplePhysical.Outputs.Add("Body4_1", collar4);
                 p1.Set(0, -this.parFacetoCenter + R, 0);
                 p2.Set(0, -this.parFacetoCenter, 0);
-                Cone3d cone15 = Graphics3D.CreateCone(p1, p2, 0.55 * Port4Diameter, Port4Diameter / 2, true);
-                this.m_SimplePhysical.Outputs.Add("Body4_2", cone15);
+                Cone3d cone4 = Graphics3D.CreateCone(p1, p2, 0.55 * Port4Diameter, Port4Diameter / 2, true);
+                this.m_SimplePhysical.Outputs.Add("Body4_2", cone4);
                 // The center box is a cube of half-size 0.75 FacetoCenter, so it meets the collar
                 // starts on every leg.
                 p1.Set(-this.parFacetoCenter * 0.75, -this.parFacetoCenter * 0.75, -this.parFacetoCenter * 0.75);
@@ -1583,8 +1583,8 @@ namespace Valnovex.SP3D.Content.Piping
 					Port1FlangeThickness = 0.0001;
                 p1.Set(-this.parFacetoCenter, 0, 0);
                 p2.Set(-this.parFacetoCenter + Port1FlangeThickness + parInsulationThickness, 0, 0);
-                Projection3d box2 = Graphics3D.CreateCylinder(p1, p2, System.Math.Max(Port1FlangeDiameter, Port1Diameter) + 2 * this.parInsulationThickness, true);
-                this.m_Insulation.Outputs.Add("Port1Insulation", box2);
+                Projection3d port1FlangeIns = Graphics3D.CreateCylinder(p1, p2, System.Math.Max(Port1FlangeDiameter, Port1Diameter) + 2 * this.parInsulationThickness, true);
+                this.m_Insulation.Outputs.Add("Port1Insulation", port1FlangeIns);
 
                 p1.Set(-this.parFacetoCenter + Port1FlangeThickness + parInsulationThickness, 0, 0);
                 // The leg insulation runs to a quarter of the center distance, inside the box
@@ -1595,53 +1595,53 @@ namespace Valnovex.SP3D.Content.Piping
 				// envelope.
 				if (UtilityFunctions.CompareDoubleLessThan(parFacetoCenter, ins_dia/2))
 					ins_dia = 2 * parFacetoCenter;
-                Projection3d box3 = Graphics3D.CreateCylinder(p1, p2, ins_dia, true);
-                this.m_Insulation.Outputs.Add("MainBodyInsul", box3);
+                Projection3d leg1Ins = Graphics3D.CreateCylinder(p1, p2, ins_dia, true);
+                this.m_Insulation.Outputs.Add("MainBodyInsul", leg1Ins);
 
 				if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(Port2FlangeThickness , 0))
 					Port2FlangeThickness = 0.0001;
                 p1.Set(this.parFacetoCenter, 0, 0);
                 p2.Set(this.parFacetoCenter - Port2FlangeThickness - parInsulationThickness, 0, 0);
-                Projection3d box4 = Graphics3D.CreateCylinder(p1, p2, System.Math.Max(Port2FlangeDiameter, Port2Diameter) + 2 * this.parInsulationThickness, true);
-                this.m_Insulation.Outputs.Add("Port2Insulation", box4);
+                Projection3d port2FlangeIns = Graphics3D.CreateCylinder(p1, p2, System.Math.Max(Port2FlangeDiameter, Port2Diameter) + 2 * this.parInsulationThickness, true);
+                this.m_Insulation.Outputs.Add("Port2Insulation", port2FlangeIns);
 
                 p1.Set(this.parFacetoCenter - Port2FlangeThickness - parInsulationThickness, 0, 0);
                 p2.Set(this.parFacetoCenter / 4, 0, 0);
                 ins_dia = 1.1 * Port2Diameter + 2 * parInsulationThickness;
                 if (UtilityFunctions.CompareDoubleLessThan(parFacetoCenter ,  ins_dia/ 2))
                     ins_dia = 2 * parFacetoCenter;
-                Projection3d box5 = Graphics3D.CreateCylinder(p1, p2, ins_dia, true);
-                this.m_Insulation.Outputs.Add("TaperConeInsul", box5);
+                Projection3d leg2Ins = Graphics3D.CreateCylinder(p1, p2, ins_dia, true);
+                this.m_Insulation.Outputs.Add("TaperConeInsul", leg2Ins);
 
                 if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(Port3FlangeThickness , 0))
                     Port3FlangeThickness = 0.0001;
                 p1.Set(0, this.parFacetoCenter, 0);
                 p2.Set(0, this.parFacetoCenter - Port3FlangeThickness - parInsulationThickness, 0);
-                Projection3d box6 = Graphics3D.CreateCylinder(p1, p2, System.Math.Max(Port3FlangeDiameter, Port3Diameter) + 2 * this.parInsulationThickness, true);
-                this.m_Insulation.Outputs.Add("Port3Insulation", box6);
+                Projection3d port3FlangeIns = Graphics3D.CreateCylinder(p1, p2, System.Math.Max(Port3FlangeDiameter, Port3Diameter) + 2 * this.parInsulationThickness, true);
+                this.m_Insulation.Outputs.Add("Port3Insulation", port3FlangeIns);
 
                 p1.Set(0, this.parFacetoCenter - Port3FlangeThickness - parInsulationThickness, 0);
                 p2.Set(0, this.parFacetoCenter / 4, 0);
                 ins_dia = 1.1 * Port3Diameter + 2 * parInsulationThickness;
                 if (UtilityFunctions.CompareDoubleLessThan(parFacetoCenter , ins_dia / 2))
                     ins_dia = 2 * parFacetoCenter;
-                Projection3d box7 = Graphics3D.CreateCylinder(p1, p2, ins_dia, true);
-                this.m_Insulation.Outputs.Add("BranchInsulation", box7);
+                Projection3d leg3Ins = Graphics3D.CreateCylinder(p1, p2, ins_dia, true);
+                this.m_Insulation.Outputs.Add("BranchInsulation", leg3Ins);
 
                 if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(Port4FlangeThickness , 0))
                     Port4FlangeThickness = 0.0001;
                 p1.Set(0, -this.parFacetoCenter, 0);
                 p2.Set(0, -this.parFacetoCenter + Port4FlangeThickness + parInsulationThickness, 0);
-                Projection3d box8 = Graphics3D.CreateCylinder(p1, p2, System.Math.Max(Port4FlangeDiameter, Port4Diameter) + 2 * this.parInsulationThickness, true);
-                this.m_Insulation.Outputs.Add("Port4Insulation", box8);
+                Projection3d port4FlangeIns = Graphics3D.CreateCylinder(p1, p2, System.Math.Max(Port4FlangeDiameter, Port4Diameter) + 2 * this.parInsulationThickness, true);
+                this.m_Insulation.Outputs.Add("Port4Insulation", port4FlangeIns);
 
                 p1.Set(0, -this.parFacetoCenter + Port4FlangeThickness + parInsulationThickness, 0);
                 p2.Set(0, -this.parFacetoCenter / 4, 0);
                 ins_dia = 1.1 * Port4Diameter + 2 * parInsulationThickness;
                 if (UtilityFunctions.CompareDoubleLessThan(parFacetoCenter , ins_dia / 2))
                     ins_dia = 2 * parFacetoCenter;
-                Projection3d box9 = Graphics3D.CreateCylinder(p1, p2, ins_dia, true);
-                this.m_Insulation.Outputs.Add("BranchInsulation1", box9);
+                Projection3d leg4Ins = Graphics3D.CreateCylinder(p1, p2, ins_dia, true);
+                this.m_Insulation.Outputs.Add("BranchInsulation1", leg4Ins);
 
                 // Cross Body Insulation
                 ins_r = parFacetoCenter * 0.75 + parInsulationThickness;
@@ -1877,19 +1877,19 @@ namespace Valnovex.SP3D.Content.Piping
             // Branch Port4 Insulation
 
             UtilityFunctions.GetPipingPortData(4, pipeComponent, ref Port1Diameter, ref Port1FlangeThickness, ref Port1FlangeDiameter, ref Port1CptOffset, ref Port1Depth, true);
-            double port1To = this.parFace4toCenter;
-            P1_Ins.Set(0, -port1To, 0);
-            P2_Ins.Set(0, -(port1To - Port1FlangeThickness - this.parInsulationThickness), 0);
+            double face4toCenter = this.parFace4toCenter;
+            P1_Ins.Set(0, -face4toCenter, 0);
+            P2_Ins.Set(0, -(face4toCenter - Port1FlangeThickness - this.parInsulationThickness), 0);
             if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(Port1FlangeThickness ,  0))
             {
-                P2_Ins.Set(0, -(port1To - 0.0001), 0);
+                P2_Ins.Set(0, -(face4toCenter - 0.0001), 0);
             }
             double Ins_port4Dia = Port1Diameter + this.parInsulationThickness * 2;
             if (UtilityFunctions.CompareDoubleGreaterThan(Port1FlangeDiameter ,  Port1Diameter))
                 Ins_port4Dia = Port1FlangeDiameter + this.parInsulationThickness * 2;
             Projection3d Port4Insulation = Graphics3D.CreateCylinder(P1_Ins, P2_Ins, Ins_port4Dia, true);
             this.m_Insulation.Outputs.Add("Port4Insulation", Port4Insulation);
-            P1_Ins.Set(0, -(port1To - Port1FlangeThickness), 0);
+            P1_Ins.Set(0, -(face4toCenter - Port1FlangeThickness), 0);
             P2_Ins.Set(0, 0, 0);
             double Ins_Header4_Dia = Port1Diameter + this.parInsulationThickness * 2;
             Projection3d Header4 = Graphics3D.CreateCylinder(P1_Ins, P2_Ins, Ins_Header4_Dia, true);
