@@ -242,14 +242,14 @@ namespace Valnovex.SP3D.Content.Piping
                 // CutoffDistance is 60% of parameter FacetoFace
                 double CutoffDistance = 0.6 * parFacetoFace;
 
-                // Radius1 is 15% of FacetoFace
-                double Radius1 = 0.15 * parFacetoFace;
+                // coneLength is 15% of FacetoFace
+                double coneLength = 0.15 * parFacetoFace;
 
                 // Get circle of dia 1 at the start of Cone Axis
                 Circle3d Circle1 = Graphics3D.CreateCircle(new Position(((-parFacetoFace / 2) + CutoffDistance), 0, 0), new Vector(1, 0, 0), Diameter1 / 2);
 
                 // Get circle for port 2 at the end of Cone Axis
-                Circle3d Circle2 = Graphics3D.CreateCircle(new Position(((-parFacetoFace / 2) + CutoffDistance + Radius1), 0, 0), new Vector(1, 0, 0), Diameter2 / 2);
+                Circle3d Circle2 = Graphics3D.CreateCircle(new Position(((-parFacetoFace / 2) + CutoffDistance + coneLength), 0, 0), new Vector(1, 0, 0), Diameter2 / 2);
 
                 // Get Surface of Cone from two circles created above.
                 Ruled3d Surface2 = Graphics3D.CreateRuledSurface(Circle1, Circle2, true);
@@ -274,7 +274,7 @@ namespace Valnovex.SP3D.Content.Piping
                 Circle1 = Graphics3D.CreateCircle(new Position(((-parFacetoFace / 2) + CutoffDistance), 0, 0), new Vector(1, 0, 0), (Diameter1 / 2) + parInsulationThickness);
 
                 // Get circle for port 2 at the end of Cone Axis
-                Circle2 = Graphics3D.CreateCircle(new Position(((-parFacetoFace / 2) + CutoffDistance + Radius1), 0, 0), new Vector(1, 0, 0), (Diameter2 / 2) + parInsulationThickness);
+                Circle2 = Graphics3D.CreateCircle(new Position(((-parFacetoFace / 2) + CutoffDistance + coneLength), 0, 0), new Vector(1, 0, 0), (Diameter2 / 2) + parInsulationThickness);
 
                 // Get Surface of Cone from two circles created above
                 Ruled3d Surface3 = Graphics3D.CreateRuledSurface(Circle1, Circle2, true);
@@ -397,10 +397,10 @@ namespace Valnovex.SP3D.Content.Piping
                 UtilityFunctions.GetPipingPortData(2, pipeComponent, ref dPipeDiameter2, ref dFlangeThickness2, ref dFlangeDiameter2, ref dCptOffset2, ref dDepth2, true);
 
                 PipePortDef oPipePort = GetPipePortDefintion(pipeComponent, 1);
-                Double dOutsideDiameter1 = oPipePort.PipingInsideDiameter;
+                Double dInsideDiameter1 = oPipePort.PipingInsideDiameter;
 
                 oPipePort = GetPipePortDefintion(pipeComponent, 2);
-                Double dOutsideDiameter2 = oPipePort.PipingInsideDiameter;
+                Double dInsideDiameter2 = oPipePort.PipingInsideDiameter;
 
                 Collection<Position> oPos = new Collection<Position>();
 
@@ -489,10 +489,10 @@ namespace Valnovex.SP3D.Content.Piping
                 UtilityFunctions.GetPipingPortData(2, pipeComponent, ref dPipeDiameter2, ref dFlangeThickness2, ref dFlangeDiameter2, ref dCptOffset2, ref dDepth2, true);
 
                 PipePortDef oPipePort = GetPipePortDefintion(pipeComponent, 1);
-                Double outsideDiameter1 = oPipePort.PipingInsideDiameter;
+                Double insideDiameter1 = oPipePort.PipingInsideDiameter;
 
                 oPipePort = GetPipePortDefintion(pipeComponent, 2);
-                Double outsideDiameter2 = oPipePort.PipingInsideDiameter;
+                Double insideDiameter2 = oPipePort.PipingInsideDiameter;
 
                 Collection<Position> points = new Collection<Position>();
 
@@ -567,10 +567,10 @@ namespace Valnovex.SP3D.Content.Piping
                 UtilityFunctions.GetPipingPortData(2, pipeComponent, ref dPipeDiameter2, ref dFlangeThickness2, ref dFlangeDiameter2, ref dCptOffset2, ref dDepth2, true);
 
                 PipePortDef oPipePort = GetPipePortDefintion(pipeComponent, 1);
-                Double dOutsideDiameter1 = oPipePort.PipingInsideDiameter;
+                Double dInsideDiameter1 = oPipePort.PipingInsideDiameter;
 
                 oPipePort = GetPipePortDefintion(pipeComponent, 2);
-                Double dOutsideDiameter2 = oPipePort.PipingInsideDiameter;
+                Double dInsideDiameter2 = oPipePort.PipingInsideDiameter;
 
                 // Get the end lengths from the catalog. Else assume 15% of the FacetoFace
                 double endLength1 = parEndLength1;
@@ -653,12 +653,12 @@ namespace Valnovex.SP3D.Content.Piping
                 UtilityFunctions.GetPipingPortData(2, pipeComponent, ref dPipeDiameter2, ref dFlangeThickness2, ref dFlangeDiameter2, ref dCptOffset2, ref dDepth2, true);
 
                 PipePortDef oPipePort = GetPipePortDefintion(pipeComponent, 1);
-                Double dOutsideDiameter1 = oPipePort.PipingInsideDiameter;
+                Double dInsideDiameter1 = oPipePort.PipingInsideDiameter;
 
                 oPipePort = GetPipePortDefintion(pipeComponent, 2);
-                Double dOutsideDiameter2 = oPipePort.PipingInsideDiameter;
+                Double dInsideDiameter2 = oPipePort.PipingInsideDiameter;
 
-                Double dFaceFace = 0.0, dConeHeight = 0.0, dPort1EndLength = 0.0, dPort2EndLength = 0.0, TangentLength1 = 0.0;
+                Double dFaceFace = 0.0, port1StraightLength = 0.0, dPort1EndLength = 0.0, coneLength = 0.0, port2StraightLength = 0.0;
                 Position dCenter1 = new Position(), dCenter2 = new Position();
                 Double dRatioCone = 0.15;
 
@@ -677,19 +677,19 @@ namespace Valnovex.SP3D.Content.Piping
                                 "facetoFace must be non-nehgative ");
                         }
 
-                        dConeHeight = parTangentLength;
+                        port1StraightLength = parTangentLength;
                         // Whatever length is left after the tangent and the port 2 hub is split
                         // 40/60. For example, FacetoFace 0.5, TangentLength 0.2 and thickness2
-                        // 0.05 leave 0.25. That gives dPort2EndLength 0.1 and TangentLength1 0.05
+                        // 0.05 leave 0.25. That gives coneLength 0.1 and port2StraightLength 0.05
                         // + 0.15 = 0.2. The cone then runs from -0.05 to 0.05, and 0.2 + 0.1 + 0.2
                         // adds back up to 0.5.
-                        dPort2EndLength = (dFaceFace - parTangentLength - dFlangeThickness2) * 0.4;
-                        TangentLength1 = dFlangeThickness2 + (dFaceFace - parTangentLength - dFlangeThickness2) * 0.6;
+                        coneLength = (dFaceFace - parTangentLength - dFlangeThickness2) * 0.4;
+                        port2StraightLength = dFlangeThickness2 + (dFaceFace - parTangentLength - dFlangeThickness2) * 0.6;
 
                         // The cone starts TangentLength in from the port 1 face at -dFaceFace/2
-                        // and is dPort2EndLength long.
+                        // and is coneLength long.
                         dCenter1 = new Position(-0.5 * dFaceFace + parTangentLength, 0, 0);
-                        dCenter2 = new Position(dCenter1.X + dPort2EndLength, 0, 0);
+                        dCenter2 = new Position(dCenter1.X + coneLength, 0, 0);
                         break;
                     case 621:
                         UtilityFunctions.CheckParameterForZeroValues(this, "SeattoSeat");
@@ -703,78 +703,78 @@ namespace Valnovex.SP3D.Content.Piping
                                 "facetoFace must be non-nehgative");
                         }
 
-                        dConeHeight = parTangentLength;
-                        dPort2EndLength = (dFaceFace - parTangentLength - dFlangeThickness2) * 0.4;
-                        TangentLength1 = dFlangeThickness2 + (dFaceFace - parTangentLength - dFlangeThickness2) * 0.6;
+                        port1StraightLength = parTangentLength;
+                        coneLength = (dFaceFace - parTangentLength - dFlangeThickness2) * 0.4;
+                        port2StraightLength = dFlangeThickness2 + (dFaceFace - parTangentLength - dFlangeThickness2) * 0.6;
 
                         dCenter1 = new Position(-0.5 * dFaceFace + parTangentLength, 0, 0);
-                        dCenter2 = new Position(dCenter1.X + dPort2EndLength, 0, 0);
+                        dCenter2 = new Position(dCenter1.X + coneLength, 0, 0);
                         break;
                     case 623:
                         UtilityFunctions.CheckParameterForZeroValues(this, "SeattoSeat");
                         // Here the port 2 end is 10% longer than its hub thickness, and the cone
                         // takes 15% of face to face. For example, SeattoSeat 0.4, depths 0.05 and
-                        // thickness2 0.02 give dFaceFace 0.5, TangentLength1 0.022 and
-                        // dPort2EndLength 0.075. dCenter1.X is then 0.25 - 0.097 = 0.153,
-                        // dCenter2.X is 0.228, and dConeHeight is 0.403. That height is the
+                        // thickness2 0.02 give dFaceFace 0.5, port2StraightLength 0.022 and
+                        // coneLength 0.075. dCenter1.X is then 0.25 - 0.097 = 0.153,
+                        // dCenter2.X is 0.228, and port1StraightLength is 0.403. That length is the
                         // distance from the port 1 face at -0.25 to dCenter1.
-                        TangentLength1 = dFlangeThickness2 * 1.1;
+                        port2StraightLength = dFlangeThickness2 * 1.1;
                         dFaceFace = parSeattoSeat + dDepth1 + dDepth2;
-                        dPort2EndLength = dRatioCone * dFaceFace;
-                        dCenter1.Set((dFaceFace / 2.0) - TangentLength1 - dPort2EndLength, 0, 0);
-                        dCenter2.Set(dCenter1.X + dPort2EndLength, 0, 0);
-                        dConeHeight = dFaceFace - TangentLength1 - dPort2EndLength;
+                        coneLength = dRatioCone * dFaceFace;
+                        dCenter1.Set((dFaceFace / 2.0) - port2StraightLength - coneLength, 0, 0);
+                        dCenter2.Set(dCenter1.X + coneLength, 0, 0);
+                        port1StraightLength = dFaceFace - port2StraightLength - coneLength;
                         break;
                     case 625:
                         UtilityFunctions.CheckParameterForZeroValues(this, "FacetoFace");
                         dFaceFace = parFacetoFace;
-                        dConeHeight = parTangentLength;
-                        TangentLength1 = dFlangeThickness2;
-                        // dPort2EndLength takes whatever length the tangent and the port 2 hub
+                        port1StraightLength = parTangentLength;
+                        port2StraightLength = dFlangeThickness2;
+                        // coneLength takes whatever length the tangent and the port 2 hub
                         // leave. It follows that dCenter1.X works out to -dFaceFace/2 +
                         // TangentLength, and dCenter2.X to dFaceFace/2 - thickness2.
-                        dPort2EndLength = dFaceFace - dConeHeight - TangentLength1;
-                        dCenter1.Set((dFaceFace / 2.0) - TangentLength1 - dPort2EndLength, 0, 0);
-                        dCenter2.Set(dCenter1.X + dPort2EndLength, 0, 0);
+                        coneLength = dFaceFace - port1StraightLength - port2StraightLength;
+                        dCenter1.Set((dFaceFace / 2.0) - port2StraightLength - coneLength, 0, 0);
+                        dCenter2.Set(dCenter1.X + coneLength, 0, 0);
                         break;
                     case 626:
                         UtilityFunctions.CheckParameterForZeroValues(this, "SeattoSeat");
                         dFaceFace = parSeattoSeat + dDepth1 + dDepth2;
-                        dConeHeight = parTangentLength;
-                        TangentLength1 = dFlangeThickness2;
-                        dPort2EndLength = dFaceFace - dConeHeight - TangentLength1;
-                        dCenter1.Set((dFaceFace / 2.0) - TangentLength1 - dPort2EndLength, 0, 0);
-                        dCenter2.Set(dCenter1.X + dPort2EndLength, 0, 0);
+                        port1StraightLength = parTangentLength;
+                        port2StraightLength = dFlangeThickness2;
+                        coneLength = dFaceFace - port1StraightLength - port2StraightLength;
+                        dCenter1.Set((dFaceFace / 2.0) - port2StraightLength - coneLength, 0, 0);
+                        dCenter2.Set(dCenter1.X + coneLength, 0, 0);
                         break;
                     case 628:
                         UtilityFunctions.CheckParameterForZeroValues(this, "SeattoSeat");
                         dFaceFace = parSeattoSeat + dDepth1 + dDepth2;
-                        dPort2EndLength = dFaceFace * 0.3; //Assume 30% of facetoface
-                        TangentLength1 = dFlangeThickness2;
-                        dConeHeight = dFaceFace - TangentLength1 - dPort2EndLength;
-                        dCenter1.Set((dFaceFace / 2.0) - TangentLength1 - dPort2EndLength, 0, 0);
-                        dCenter2.Set(dCenter1.X + dPort2EndLength, 0, 0);
+                        coneLength = dFaceFace * 0.3; //Assume 30% of facetoface
+                        port2StraightLength = dFlangeThickness2;
+                        port1StraightLength = dFaceFace - port2StraightLength - coneLength;
+                        dCenter1.Set((dFaceFace / 2.0) - port2StraightLength - coneLength, 0, 0);
+                        dCenter2.Set(dCenter1.X + coneLength, 0, 0);
                         break;
                     case 630:
                         UtilityFunctions.CheckParameterForZeroValues(this, "FacetoFace");
                         dFaceFace = parFacetoFace;
                         dPort1EndLength = parTangentLength;
-                        dPort2EndLength = parReducerLength;
+                        coneLength = parReducerLength;
                         // The 15% cone length applies only when both TangentLength and
                         // ReducerLength are at or below 1e-6. If only one of them is set,
                         // ReducerLength is used as it stands.
                         if ((UtilityFunctions.CompareDoubleLessThanOrEqualTo(dPort1EndLength, 0.000001)) &&
-                            (UtilityFunctions.CompareDoubleLessThanOrEqualTo(dPort2EndLength, 0.000001)))
+                            (UtilityFunctions.CompareDoubleLessThanOrEqualTo(coneLength, 0.000001)))
                         {
-                            dPort2EndLength = dRatioCone * dFaceFace;
+                            coneLength = dRatioCone * dFaceFace;
                         }
 
-                        dConeHeight = parTangentLength;
-                        // TangentLength1 is what remains after the cone height and the cone
+                        port1StraightLength = parTangentLength;
+                        // port2StraightLength is what remains after the port 1 straight length and the cone
                         // length. With that, dCenter1.X reduces to -dFaceFace/2 + TangentLength.
-                        TangentLength1 = dFaceFace - dConeHeight - dPort2EndLength;
-                        dCenter1.Set((dFaceFace / 2.0) - TangentLength1 - dPort2EndLength, 0, 0);
-                        dCenter2.Set(dCenter1.X + dPort2EndLength, 0, 0);
+                        port2StraightLength = dFaceFace - port1StraightLength - coneLength;
+                        dCenter1.Set((dFaceFace / 2.0) - port2StraightLength - coneLength, 0, 0);
+                        dCenter2.Set(dCenter1.X + coneLength, 0, 0);
                         break;
                     case 632:
                         UtilityFunctions.CheckParameterForZeroValues(this, "SeattoSeat");
@@ -787,37 +787,37 @@ namespace Valnovex.SP3D.Content.Piping
                         if ((UtilityFunctions.CompareDoubleEqualTo(dFlangeThickness1, 0.0)) &&
                             (UtilityFunctions.CompareDoubleEqualTo(dFlangeThickness2, 0.0)))
                         {
-                            dPort2EndLength = dFaceFace / 3.0;
-                            dConeHeight = dPort2EndLength;
-                            TangentLength1 = dFaceFace - dConeHeight - dPort2EndLength;
+                            coneLength = dFaceFace / 3.0;
+                            port1StraightLength = coneLength;
+                            port2StraightLength = dFaceFace - port1StraightLength - coneLength;
                         }
                         else if ((UtilityFunctions.CompareDoubleEqualTo(dFlangeThickness1, 0.0)) ||
                                  (UtilityFunctions.CompareDoubleEqualTo(dFlangeThickness2, 0.0)))
                         {
-                            dPort2EndLength = (dFaceFace - dFlangeThickness1 - dFlangeThickness2) / 2.0;
+                            coneLength = (dFaceFace - dFlangeThickness1 - dFlangeThickness2) / 2.0;
                             // Of the two checks below, at most one can pass, because this branch
                             // is reached only when exactly one thickness is zero.
                             if (UtilityFunctions.CompareDoubleGreaterThan(dFlangeThickness1, 0.000001))
                             {
-                                dConeHeight = dFlangeThickness1;
-                                TangentLength1 = dPort2EndLength;
+                                port1StraightLength = dFlangeThickness1;
+                                port2StraightLength = coneLength;
                             }
 
                             if (UtilityFunctions.CompareDoubleGreaterThan(dFlangeThickness2, 0.000001))
                             {
-                                TangentLength1 = dFlangeThickness2;
-                                dConeHeight = dPort2EndLength;
+                                port2StraightLength = dFlangeThickness2;
+                                port1StraightLength = coneLength;
                             }
                         }
                         else
                         {
-                            dConeHeight = dFlangeThickness1;
-                            TangentLength1 = dFlangeThickness2;
-                            dPort2EndLength = dFaceFace - dFlangeThickness1 - dFlangeThickness2;
+                            port1StraightLength = dFlangeThickness1;
+                            port2StraightLength = dFlangeThickness2;
+                            coneLength = dFaceFace - dFlangeThickness1 - dFlangeThickness2;
                         }
 
-                        dCenter1.Set((dFaceFace / 2.0) - TangentLength1 - dPort2EndLength, 0, 0);
-                        dCenter2.Set(dCenter1.X + dPort2EndLength, 0, 0);
+                        dCenter1.Set((dFaceFace / 2.0) - port2StraightLength - coneLength, 0, 0);
+                        dCenter2.Set(dCenter1.X + coneLength, 0, 0);
                         break;
                     case 634:
                         UtilityFunctions.CheckParameterForZeroValues(this, "FacetoFace");
@@ -825,24 +825,24 @@ namespace Valnovex.SP3D.Content.Piping
                         dRatioCone = 0.2;
                         // This layout is symmetric about the origin. For example, FacetoFace 0.5
                         // gives a cone length of 0.1 from -0.05 to 0.05 and 0.2 on each side.
-                        dPort2EndLength = dRatioCone * dFaceFace;
-                        dConeHeight = (dFaceFace - dPort2EndLength) / 2.0;
-                        TangentLength1 = dConeHeight;
-                        dCenter1.Set(-dPort2EndLength / 2.0, 0, 0);
-                        dCenter2.Set(dCenter1.X + dPort2EndLength, 0, 0);
+                        coneLength = dRatioCone * dFaceFace;
+                        port1StraightLength = (dFaceFace - coneLength) / 2.0;
+                        port2StraightLength = port1StraightLength;
+                        dCenter1.Set(-coneLength / 2.0, 0, 0);
+                        dCenter2.Set(dCenter1.X + coneLength, 0, 0);
                         break;
                     case 636:
                         UtilityFunctions.CheckParameterForZeroValues(this, "FacetoFace");
                         dFaceFace = parFacetoFace;
-                        TangentLength1 = dFlangeThickness2;
+                        port2StraightLength = dFlangeThickness2;
                         dRatioCone = 0.2;
-                        dPort2EndLength = dRatioCone * dFaceFace;
-                        dCenter1.Set((dFaceFace / 2.0) - TangentLength1 - dPort2EndLength, 0, 0);
-                        dCenter2.Set(dCenter1.X + dPort2EndLength, 0, 0);
-                        // Because dCenter1.X is dFaceFace/2 - TangentLength1 - dPort2EndLength,
-                        // this height is the distance from the port 1 face at -dFaceFace/2 to the
+                        coneLength = dRatioCone * dFaceFace;
+                        dCenter1.Set((dFaceFace / 2.0) - port2StraightLength - coneLength, 0, 0);
+                        dCenter2.Set(dCenter1.X + coneLength, 0, 0);
+                        // Because dCenter1.X is dFaceFace/2 - port2StraightLength - coneLength,
+                        // this length is the distance from the port 1 face at -dFaceFace/2 to the
                         // start of the cone.
-                        dConeHeight = dFaceFace - TangentLength1 - dPort2EndLength;
+                        port1StraightLength = dFaceFace - port2StraightLength - coneLength;
                         break;
                 }
 
@@ -852,23 +852,23 @@ namespace Valnovex.SP3D.Content.Piping
                 this.m_Physical.Outputs.Add("Reducer", oCone);
 
                 //Create Physical Nozzles
-                if (UtilityFunctions.CompareDoubleLessThan(dConeHeight, dFlangeThickness1))
+                if (UtilityFunctions.CompareDoubleLessThan(port1StraightLength, dFlangeThickness1))
                 {
-                    dConeHeight = dFlangeThickness1;
+                    port1StraightLength = dFlangeThickness1;
                 }
 
                 PipeNozzle oInputNozzle = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 1,
-                    new Position(-0.5 * dFaceFace, 0, 0), new Vector(-1, 0, 0), dConeHeight, true, true);
+                    new Position(-0.5 * dFaceFace, 0, 0), new Vector(-1, 0, 0), port1StraightLength, true, true);
                 this.m_Physical.Outputs.Add("PNoz1", oInputNozzle);
 
 
-                if (UtilityFunctions.CompareDoubleLessThan(TangentLength1, dFlangeThickness2))
+                if (UtilityFunctions.CompareDoubleLessThan(port2StraightLength, dFlangeThickness2))
                 {
-                    TangentLength1 = dFlangeThickness2;
+                    port2StraightLength = dFlangeThickness2;
                 }
 
                 PipeNozzle oOutputNozzle = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 2,
-                    new Position(+0.5 * dFaceFace, 0, 0), new Vector(+1, 0, 0), TangentLength1, true, true);
+                    new Position(+0.5 * dFaceFace, 0, 0), new Vector(+1, 0, 0), port2StraightLength, true, true);
                 this.m_Physical.Outputs.Add("PNoz2", oOutputNozzle);
 
                 //Insulation of the reducer:
@@ -977,10 +977,10 @@ namespace Valnovex.SP3D.Content.Piping
                 UtilityFunctions.GetPipingPortData(2, pipeComponent, ref dPipeDiameter2, ref dFlangeThickness2, ref dFlangeDiameter2, ref dCptOffset2, ref dDepth2, true);
 
                 PipePortDef oPipePort = GetPipePortDefintion(pipeComponent, 1);
-                Double outsideDiameter1 = oPipePort.PipingInsideDiameter;
+                Double insideDiameter1 = oPipePort.PipingInsideDiameter;
 
                 oPipePort = GetPipePortDefintion(pipeComponent, 2);
-                Double outsideDiameter2 = oPipePort.PipingInsideDiameter;
+                Double insideDiameter2 = oPipePort.PipingInsideDiameter;
 
                 Double faceFace = parSeattoSeat + dDepth1 + dDepth2;
 
@@ -1185,8 +1185,8 @@ namespace Valnovex.SP3D.Content.Piping
                 // to 0.1, an arc to -0.25, and a line to -0.5. The two arcs climb 30% and then the
                 // remaining 70% of the radius difference dZ. The profile spans the full face to
                 // face, from the port 2 end to the port 1 end.
-                Double d273 = 0.25 * parFacetoFace;
-                Double angle_Large = (0.5 * parFacetoFace);
+                Double port1LineLength = 0.25 * parFacetoFace;
+                Double taperLength = (0.5 * parFacetoFace);
                 Double dZ = dPipeDiameter1 / 2.0 - (dPipeDiameter2 / 2.0);
 
                 Collection<ICurve> arrCurves = new Collection<ICurve>();
@@ -1199,19 +1199,19 @@ namespace Valnovex.SP3D.Content.Piping
                 Line3d oLine1 = Graphics3D.CreateLine(oStart, oEnd);
 
                 oStart.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace), dPipeDiameter2 / 2.0, 0);
-                oEnd.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - 0.3 * angle_Large), dPipeDiameter2 / 2.0 + 0.3 * dZ, 0);
+                oEnd.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - 0.3 * taperLength), dPipeDiameter2 / 2.0 + 0.3 * dZ, 0);
                 Arc3d oArc1 = Graphics3D.CreateArc(oStart,
                     new Position((parFacetoFace / 2.0 - 0.325 * parFacetoFace),
                         dPipeDiameter2 / 2.0 + 0.075 * dZ, 0), oEnd);
 
-                oStart.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - 0.3 * angle_Large), dPipeDiameter2 / 2.0 + 0.3 * dZ, 0);
-                oEnd.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - angle_Large), (dPipeDiameter1 / 2.0), 0);
+                oStart.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - 0.3 * taperLength), dPipeDiameter2 / 2.0 + 0.3 * dZ, 0);
+                oEnd.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - taperLength), (dPipeDiameter1 / 2.0), 0);
                 Arc3d oArc2 = Graphics3D.CreateArc(oStart,
                     new Position((parFacetoFace / 2.0 - 0.575 * parFacetoFace),
                         dPipeDiameter2 / 2.0 + 0.8 * dZ, 0), oEnd);
 
-                oStart.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - angle_Large), (dPipeDiameter1 / 2.0), 0);
-                oEnd.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - angle_Large - d273), (dPipeDiameter1 / 2.0), 0);
+                oStart.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - taperLength), (dPipeDiameter1 / 2.0), 0);
+                oEnd.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - taperLength - port1LineLength), (dPipeDiameter1 / 2.0), 0);
                 Line3d oLine2 = Graphics3D.CreateLine(oStart, oEnd);
 
                 arrCurves.Add(oLine1);
@@ -1228,19 +1228,19 @@ namespace Valnovex.SP3D.Content.Piping
                 Line3d oLine3 = Graphics3D.CreateLine(oStart, oEnd);
 
                 oStart.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace), -dPipeDiameter2 / 2.0, 0);
-                oEnd.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - 0.3 * angle_Large), -(dPipeDiameter2 / 2.0 + 0.3 * dZ), 0);
+                oEnd.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - 0.3 * taperLength), -(dPipeDiameter2 / 2.0 + 0.3 * dZ), 0);
                 Arc3d oArc3 = Graphics3D.CreateArc(oStart,
                     new Position((parFacetoFace / 2.0 - 0.325 * parFacetoFace),
                         -(dPipeDiameter2 / 2.0 + 0.075 * dZ), 0), oEnd);
 
-                oStart.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - 0.3 * angle_Large), -(dPipeDiameter2 / 2.0 + 0.3 * dZ), 0);
-                oEnd.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - angle_Large), -dPipeDiameter1 / 2.0, 0);
+                oStart.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - 0.3 * taperLength), -(dPipeDiameter2 / 2.0 + 0.3 * dZ), 0);
+                oEnd.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - taperLength), -dPipeDiameter1 / 2.0, 0);
                 Arc3d oArc4 = Graphics3D.CreateArc(oStart,
                     new Position((parFacetoFace / 2.0 - 0.575 * parFacetoFace),
                         -(dPipeDiameter2 / 2.0 + 0.8 * dZ), 0), oEnd);
 
-                oStart.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - angle_Large), -dPipeDiameter1 / 2.0, 0);
-                oEnd.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - angle_Large - d273), -dPipeDiameter1 / 2.0, 0);
+                oStart.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - taperLength), -dPipeDiameter1 / 2.0, 0);
+                oEnd.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - taperLength - port1LineLength), -dPipeDiameter1 / 2.0, 0);
                 Line3d oLine4 = Graphics3D.CreateLine(oStart, oEnd);
 
                 arrCurves2.Add(oLine3);
@@ -1293,24 +1293,24 @@ namespace Valnovex.SP3D.Content.Piping
                 oLine1 = Graphics3D.CreateLine(oStart, oEnd);
 
                 oStart.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace), (dPipeDiameter2 / 2.0 + parInsulationThickness), 0);
-                oEnd.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - 0.3 * angle_Large),
+                oEnd.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - 0.3 * taperLength),
                     (dPipeDiameter2 / 2.0 + 0.3 * dZ + parInsulationThickness), 0);
                 oArc1 = Graphics3D.CreateArc(oStart,
                     new Position((parFacetoFace / 2.0 - 0.325 * parFacetoFace),
                         (dPipeDiameter2 / 2.0 + 0.075 * dZ + parInsulationThickness), 0), oEnd);
 
 
-                oStart.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - 0.3 * angle_Large),
+                oStart.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - 0.3 * taperLength),
                     (dPipeDiameter2 / 2.0 + 0.3 * dZ + parInsulationThickness), 0);
-                oEnd.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - angle_Large), (dPipeDiameter1 / 2.0 + parInsulationThickness), 0);
+                oEnd.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - taperLength), (dPipeDiameter1 / 2.0 + parInsulationThickness), 0);
                 oArc2 = Graphics3D.CreateArc(oStart,
                     new Position((parFacetoFace / 2.0 - 0.575 * parFacetoFace),
                         (dPipeDiameter2 / 2.0 + 0.8 * dZ + parInsulationThickness), 0),
                     oEnd);
 
 
-                oStart.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - angle_Large), (dPipeDiameter1 / 2.0 + parInsulationThickness), 0);
-                oEnd.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - angle_Large - d273), (dPipeDiameter1 / 2.0 + parInsulationThickness), 0);
+                oStart.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - taperLength), (dPipeDiameter1 / 2.0 + parInsulationThickness), 0);
+                oEnd.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - taperLength - port1LineLength), (dPipeDiameter1 / 2.0 + parInsulationThickness), 0);
                 oLine2 = Graphics3D.CreateLine(oStart, oEnd);
 
                 arrCurves.Add(oLine1);
@@ -1328,23 +1328,23 @@ namespace Valnovex.SP3D.Content.Piping
 
                 oStart.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace),
                     -(dPipeDiameter2 / 2.0 + parInsulationThickness), 0);
-                oEnd.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - 0.3 * angle_Large),
+                oEnd.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - 0.3 * taperLength),
                     -(dPipeDiameter2 / 2.0 + 0.3 * dZ + parInsulationThickness), 0);
                 oArc3 = Graphics3D.CreateArc(oStart,
                     new Position((parFacetoFace / 2.0 - 0.325 * parFacetoFace),
                         -(dPipeDiameter2 / 2.0 + 0.075 * dZ + parInsulationThickness), 0), oEnd);
 
-                oStart.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - 0.3 * angle_Large),
+                oStart.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - 0.3 * taperLength),
                     -(dPipeDiameter2 / 2.0 + 0.3 * dZ + parInsulationThickness), 0);
-                oEnd.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - angle_Large),
+                oEnd.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - taperLength),
                     -(dPipeDiameter1 / 2.0 + parInsulationThickness), 0);
                 oArc4 = Graphics3D.CreateArc(oStart,
                     new Position((parFacetoFace / 2.0 - 0.575 * parFacetoFace),
                         -(dPipeDiameter2 / 2.0 + 0.8 * dZ + parInsulationThickness), 0), oEnd);
 
-                oStart.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - angle_Large),
+                oStart.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - taperLength),
                     -(dPipeDiameter1 / 2.0 + parInsulationThickness), 0);
-                oEnd.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - angle_Large - d273),
+                oEnd.Set((parFacetoFace / 2.0 - 0.25 * parFacetoFace - taperLength - port1LineLength),
                     -(dPipeDiameter1 / 2.0 + parInsulationThickness), 0);
                 oLine4 = Graphics3D.CreateLine(oStart, oEnd);
 
