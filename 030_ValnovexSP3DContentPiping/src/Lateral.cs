@@ -244,31 +244,31 @@ namespace Valnovex.SP3D.Content.Piping
 
             Position origin = new Position(0, 0, 0);
             Position endPoint = new Position(0, 0, 0);
-            double offset;
+            double nozzleLength;
             // For the fabricated PDBs the nozzle length is 5% of offset 1; for example, 0.2 gives
             // 0.01. The main pipe and branch are then shortened by this length at each end so they
             // meet the nozzles.
             if ( PDB == 2095 || PDB == 2096)
-                offset = nozzleOffset1*0.05;
+                nozzleLength = nozzleOffset1*0.05;
             else
-                offset = nozzleOffset1 + nozzleOffset2 - port2FlangeThickness;
+                nozzleLength = nozzleOffset1 + nozzleOffset2 - port2FlangeThickness;
             // Create Physical Nozzle
-            PipeNozzle physicalNoz = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 1, new Position(-nozzleOffset1, 0, 0), new Vector(-1, 0, 0), offset, true, true);
+            PipeNozzle physicalNoz = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 1, new Position(-nozzleOffset1, 0, 0), new Vector(-1, 0, 0), nozzleLength, true, true);
             m_Physical.Outputs.Add("PNoz1", physicalNoz);
 
             if (PDB == 2095 || PDB == 2096)
             {   //Fabricated sample
-                m_Physical.Outputs.Add("PNoz2", PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 2, new Position(nozzleOffset2, 0, 0), new Vector(1, 0, 0), offset, true, true));
-                m_Physical.Outputs.Add("PNoz3", PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 3, new Position(nozzleOffset3 * Math.Cos(parAngle), nozzleOffset3 * Math.Sin(parAngle), 0), new Vector(Math.Cos(parAngle), Math.Sin(parAngle), 0), offset, true, true));
+                m_Physical.Outputs.Add("PNoz2", PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 2, new Position(nozzleOffset2, 0, 0), new Vector(1, 0, 0), nozzleLength, true, true));
+                m_Physical.Outputs.Add("PNoz3", PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 3, new Position(nozzleOffset3 * Math.Cos(parAngle), nozzleOffset3 * Math.Sin(parAngle), 0), new Vector(Math.Cos(parAngle), Math.Sin(parAngle), 0), nozzleLength, true, true));
                 
                 //Draw main pipe
-                origin.Set(-nozzleOffset1 + offset, 0, 0);
-                endPoint.Set(nozzleOffset2 - offset, 0, 0);
+                origin.Set(-nozzleOffset1 + nozzleLength, 0, 0);
+                endPoint.Set(nozzleOffset2 - nozzleLength, 0, 0);
                 m_Physical.Outputs.Add("MainPipe", Graphics3D.CreateCylinder(origin, endPoint, parBodyOutsideDia, true));
                 
                 //Draw Branch
                 origin.Set(0, 0, 0);
-                endPoint.Set((nozzleOffset3 - offset) * Math.Cos(parAngle), (nozzleOffset3 - offset) * Math.Sin(parAngle), 0);
+                endPoint.Set((nozzleOffset3 - nozzleLength) * Math.Cos(parAngle), (nozzleOffset3 - nozzleLength) * Math.Sin(parAngle), 0);
                 Projection3d Branch = Graphics3D.CreateCylinder(origin, endPoint, parBodyOutsideDia, true);
                 m_Physical.Outputs.Add("Brach", Branch);
             }
@@ -458,7 +458,7 @@ namespace Valnovex.SP3D.Content.Piping
                 Ts = 12.5 * 0.001;
 
                 double R1RFmin = 0.0;
-                double R1RFMax = 0.0;
+                double branchStraightLength = 0.0;
                 double B = 0.0;
                 double L = 0.0;
                 if (pipeComponent.PartDataBasis == 2128 || pipeComponent.PartDataBasis == 2130)
@@ -474,10 +474,10 @@ namespace Valnovex.SP3D.Content.Piping
                     // Face1toCenter = 0.3 and A = 0.05, R1RFmin = (0.1 - 0.1092 + 0.0182) /
                     // 1.7002, which is about 0.0053.
                     R1RFmin = (((B - parFace1toCenter * FtanPsi) + parA * FtanPsi) / ((1 + cosPsi - FtanPsi) + (sinPsi * FtanPsi)));
-                    // R1RFMax is the length of straight branch beyond the bend. It is positive
+                    // branchStraightLength is the length of straight branch beyond the bend. It is positive
                     // only while Face1toCenter exceeds A plus the bend's run. Further down, a
                     // straight cylinder is drawn only when it exceeds Ts.
-                    R1RFMax = (parFace1toCenter - parA - R1RFmin * (1 - sinPsi)) / cosPsi;
+                    branchStraightLength = (parFace1toCenter - parA - R1RFmin * (1 - sinPsi)) / cosPsi;
                 }
                 else
                 {
@@ -582,10 +582,10 @@ namespace Valnovex.SP3D.Content.Piping
                 }
                 else if (pipeComponent.PartDataBasis == 2129 || pipeComponent.PartDataBasis == 2130)
                 {
-                    EllipticalArc3d OuterRadius = Graphics3D.CreateEllipticalArc(new Position(origin.X + (parFacetoFace) - (L / 2), origin.Y, origin.Z),
+                    EllipticalArc3d capProfile = Graphics3D.CreateEllipticalArc(new Position(origin.X + (parFacetoFace) - (L / 2), origin.Y, origin.Z),
                                 new Vector(0, 1, 0), new Vector(0, 0, L / 2), 1.0, Math.PI / 2.0, Math.PI / 2.0);
                     //NoBranch1(parallelogram shape)
-                    m_Physical.Outputs.Add("PNoz1", Graphics3D.CreateRevolution(OuterRadius, new Vector(-1, 0, 0), new Position(origin.X + (L / 2), 0, 0), 2 * Math.PI, true));
+                    m_Physical.Outputs.Add("PNoz1", Graphics3D.CreateRevolution(capProfile, new Vector(-1, 0, 0), new Position(origin.X + (L / 2), 0, 0), 2 * Math.PI, true));
                 }
 
 
@@ -622,18 +622,18 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Physical.Outputs.Add("Neck", Graphics3D.CreateRevolution(NeckCircle, new Vector(0, 0, -1), new Position(origin.X, origin.Y - R1RFmin, origin.Z), (Math.PI - Psi), true));
                 //--------------- End of Neck
 
-                if (UtilityFunctions.CompareDoubleGreaterThan(R1RFMax, Ts))
+                if (UtilityFunctions.CompareDoubleGreaterThan(branchStraightLength, Ts))
                 {
                     // Draw cylinder - no fabrication
                     EndPoint.Set(origin.X + (R1RFmin * sinPsi), origin.Y - (R1RFmin * (1 + cosPsi)), origin.Z);
-                    Point2.Set((origin.X + (R1RFmin * sinPsi) - (R1RFMax - Ts) * cosPsi), (origin.Y - (R1RFmin * (1 + cosPsi)) - (R1RFMax - Ts) * sinPsi), origin.Z);
+                    Point2.Set((origin.X + (R1RFmin * sinPsi) - (branchStraightLength - Ts) * cosPsi), (origin.Y - (R1RFmin * (1 + cosPsi)) - (branchStraightLength - Ts) * sinPsi), origin.Z);
 
                     // Cylinder
                     m_Physical.Outputs.Add("Cylinder", Graphics3D.CreateCylinder(EndPoint, Point2, L, true));
                     EndPoint.Set(Point2.X, Point2.Y, Point2.Z);
                     // Ts no longer holds the 12.5 mm end length after this line. Any later use in
-                    // this physical section sees R1RFMax instead.
-                    Ts = R1RFMax;
+                    // this physical section sees branchStraightLength instead.
+                    Ts = branchStraightLength;
                 }
                 else
                 {
@@ -693,7 +693,7 @@ namespace Valnovex.SP3D.Content.Piping
                     B = parPorttoPortOffset;
                     L = UtilityFunctions.CompareDoubleLessThanOrEqualTo(parBodyOutsideDia, 0.000001) ? 1.1 * port1Diameter : parBodyOutsideDia;
                     R1RFmin = (((B - parFace1toCenter * FtanPsi) + parA * FtanPsi) / ((1 + cosPsi - FtanPsi) + (sinPsi * FtanPsi)));
-                    R1RFMax = (parFace1toCenter - parA - R1RFmin * (1 - sinPsi)) / cosPsi;
+                    branchStraightLength = (parFace1toCenter - parA - R1RFmin * (1 - sinPsi)) / cosPsi;
                 }
                 else
                 {
@@ -770,14 +770,14 @@ namespace Valnovex.SP3D.Content.Piping
                 // Its radius is grown by the insulation thickness to match the insulated body.
                 if (pipeComponent.PartDataBasis == 2129 || pipeComponent.PartDataBasis == 2130)
                 {
-                    EllipticalArc3d weldOlet = Graphics3D.CreateEllipticalArc(new Position(origin.X + parFacetoFace - (L / 2), origin.Y, origin.Z), new Vector(0, 1, 0), new Vector(0, 0, L / 2 + parInsulationThickness), 1.0, Math.PI / 2, Math.PI / 2);
+                    EllipticalArc3d insCapProfile = Graphics3D.CreateEllipticalArc(new Position(origin.X + parFacetoFace - (L / 2), origin.Y, origin.Z), new Vector(0, 1, 0), new Vector(0, 0, L / 2 + parInsulationThickness), 1.0, Math.PI / 2, Math.PI / 2);
                     iTempProxy += 1;
                     //NoBranch1(parallelogram shape)
-                    m_Insulation.Outputs.Add(body[iTempProxy], Graphics3D.CreateRevolution(weldOlet, new Vector(-1, 0, 0), new Position(origin.X + (L / 2), 0, 0), 2 * Math.PI, true));
+                    m_Insulation.Outputs.Add(body[iTempProxy], Graphics3D.CreateRevolution(insCapProfile, new Vector(-1, 0, 0), new Position(origin.X + (L / 2), 0, 0), 2 * Math.PI, true));
                 }
 
                 // Insulated port 1
-                double TempOffset = 0;
+                double insPortDiameter = 0;
                 // A zero value is replaced by 0.1 mm so the port insulation cylinder never has
                 // zero length.
                 if (UtilityFunctions.CompareDoubleEqualTo(port1FlangeThickness, 0.000001))
@@ -794,13 +794,13 @@ namespace Valnovex.SP3D.Content.Piping
                     Point2.Set(origin.X + port1FlangeThickness + parInsulationThickness, origin.Y, origin.Z);
                 }
 
-                TempOffset = port1Diameter + parInsulationThickness * 2;
+                insPortDiameter = port1Diameter + parInsulationThickness * 2;
                 if (UtilityFunctions.CompareDoubleGreaterThan(port1FlangeDiameter, port1Diameter))
                 {
-                    TempOffset = port1FlangeDiameter + parInsulationThickness * 2;
+                    insPortDiameter = port1FlangeDiameter + parInsulationThickness * 2;
                 }
                 iTempProxy += 1;
-                m_Insulation.Outputs.Add(body[iTempProxy], Graphics3D.CreateCylinder(EndPoint, Point2, TempOffset, true));
+                m_Insulation.Outputs.Add(body[iTempProxy], Graphics3D.CreateCylinder(EndPoint, Point2, insPortDiameter, true));
 
                 if (pipeComponent.PartDataBasis == 2126 || pipeComponent.PartDataBasis == 2127 || pipeComponent.PartDataBasis == 2128)
                 {
@@ -814,13 +814,13 @@ namespace Valnovex.SP3D.Content.Piping
                     {
                         Point2.Set(origin.X + parFacetoFace - (port2FlangeThickness + parInsulationThickness), origin.Y, origin.Z);
                     }
-                    TempOffset = port2Diameter + parInsulationThickness * 2;
+                    insPortDiameter = port2Diameter + parInsulationThickness * 2;
                     if (UtilityFunctions.CompareDoubleGreaterThan(port2FlangeDiameter, port2Diameter))
                     {
-                        TempOffset = port2FlangeDiameter + parInsulationThickness * 2;
+                        insPortDiameter = port2FlangeDiameter + parInsulationThickness * 2;
                     }
                     iTempProxy += 1;
-                    m_Insulation.Outputs.Add(body[iTempProxy], Graphics3D.CreateCylinder(EndPoint, Point2, TempOffset, true));
+                    m_Insulation.Outputs.Add(body[iTempProxy], Graphics3D.CreateCylinder(EndPoint, Point2, insPortDiameter, true));
                 }
 
                 if (pipeComponent.PartDataBasis == 2128 || pipeComponent.PartDataBasis == 2130)
@@ -839,10 +839,10 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // This repeats the physical-pass rule: a straight length above Ts moves the port-3
                 // start to the end of the straight piece.
-                if (UtilityFunctions.CompareDoubleGreaterThan(R1RFMax, Ts))
+                if (UtilityFunctions.CompareDoubleGreaterThan(branchStraightLength, Ts))
                 {
                     EndPoint.Set((origin.X + (R1RFmin * sinPsi)), (origin.Y - ((R1RFmin * (1 + cosPsi)))), origin.Z);
-                    Ts = R1RFMax;
+                    Ts = branchStraightLength;
                 }
                 else
                 {
@@ -862,12 +862,12 @@ namespace Valnovex.SP3D.Content.Piping
                         else
                             Point2.Set(origin.X + (R1RFmin * sinPsi) - Ts * cosPsi + (port3FlangeThickness + parInsulationThickness) * cosPsi, origin.Y - B + (port3FlangeThickness + parInsulationThickness) * sinPsi, origin.Z);
 
-                        TempOffset = port3Diameter + parInsulationThickness * 2;
+                        insPortDiameter = port3Diameter + parInsulationThickness * 2;
                         if (UtilityFunctions.CompareDoubleGreaterThan(port3FlangeDiameter, port3Diameter))
                         {
-                            TempOffset = port3FlangeDiameter + parInsulationThickness * 2;
+                            insPortDiameter = port3FlangeDiameter + parInsulationThickness * 2;
                         }
-                        m_Insulation.Outputs.Add("InsulatedPort3", Graphics3D.CreateCylinder(EndPoint, Point2, TempOffset, true));
+                        m_Insulation.Outputs.Add("InsulatedPort3", Graphics3D.CreateCylinder(EndPoint, Point2, insPortDiameter, true));
 
                         break;
 
@@ -880,13 +880,13 @@ namespace Valnovex.SP3D.Content.Piping
                         else
                             Point2.Set(origin.X + (R1RFmin * sinPsi) - Ts * cosPsi + port2FlangeThickness * cosPsi, origin.Y - B + port2FlangeThickness * sinPsi, origin.Z);
 
-                        TempOffset = port2Diameter + parInsulationThickness * 2;
+                        insPortDiameter = port2Diameter + parInsulationThickness * 2;
                         if (UtilityFunctions.CompareDoubleGreaterThan(port2FlangeDiameter, port2Diameter))
                         {
-                            TempOffset = port2FlangeDiameter + parInsulationThickness * 2;
+                            insPortDiameter = port2FlangeDiameter + parInsulationThickness * 2;
                         }
                         iTempProxy = iTempProxy + 1;
-                        m_Insulation.Outputs.Add(body[iTempProxy], Graphics3D.CreateCylinder(EndPoint, Point2, TempOffset, true));
+                        m_Insulation.Outputs.Add(body[iTempProxy], Graphics3D.CreateCylinder(EndPoint, Point2, insPortDiameter, true));
                         break;
                 }
 
@@ -1003,8 +1003,8 @@ namespace Valnovex.SP3D.Content.Piping
                 UtilityFunctions.GetPipingPortData(2, pipeComponent, ref port2Diameter, ref port2FlangeThickness, ref port2FlangeDiameter, ref port2CptOffset, ref port2Depth, true);
                 endPoint.Set(origin.X, origin.Y, origin.Z);
                 point.Set(origin.X + (parFace2toCenter - port2FlangeThickness), origin.Y, origin.Z);
-                double lineWidth = port2Diameter;
-                Cone3d cone = Graphics3D.CreateCone(endPoint, point, outsideDiameter / 2.0, lineWidth / 2.0, true);
+                double coneEndDiameter = port2Diameter;
+                Cone3d cone = Graphics3D.CreateCone(endPoint, point, outsideDiameter / 2.0, coneEndDiameter / 2.0, true);
                 m_Physical.Outputs.Add("TruncCone", cone);
                 UtilityFunctions.GetPipingPortData(1, pipeComponent, ref port1Diameter, ref port1FlangeThickness, ref port1FlangeDiameter, ref port1CptOffset, ref port1Depth, true);
                 Position position1 = new Position(origin.X - (parFace1toCenter - port1FlangeThickness), origin.Y, origin.Z);
