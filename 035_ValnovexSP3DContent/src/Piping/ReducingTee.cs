@@ -185,8 +185,8 @@ namespace Valnovex.SP3D.Content.Piping
                 insCylinderEndPoint.Set(-(this.parFace1toCenter - flangeThickness1 - this.parInsulationThickness), 0, 0);
                 // The port insulation ring covers whichever is larger, the pipe diameter or the
                 // port's flange diameter.
-                double insPortThickness = System.Math.Max(pipeDiameter1, flangeDiameter1) + this.parInsulationThickness * 2;
-                Projection3d insulatedPort1 = Graphics3D.CreateCylinder(insCylinderStartPoint, insCylinderEndPoint, insPortThickness, true);
+                double insPortDiameter = System.Math.Max(pipeDiameter1, flangeDiameter1) + this.parInsulationThickness * 2;
+                Projection3d insulatedPort1 = Graphics3D.CreateCylinder(insCylinderStartPoint, insCylinderEndPoint, insPortDiameter, true);
                 m_Insulation.Outputs.Add("InsulatedPort1", insulatedPort1);
                 if (flangeThickness2 == 0)
                 {
@@ -202,9 +202,9 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Insulation.Outputs.Add("InsulatedBody2", insulatedBody2);
                 insCylinderStartPoint.Set(this.parFace2toCenter, 0, 0);
                 insCylinderEndPoint.Set(this.parFace2toCenter - flangeThickness2 - this.parInsulationThickness, 0, 0);
-                insPortThickness = System.Math.Max(pipeDiameter2, flangeDiameter2) + this.parInsulationThickness * 2;
-                Projection3d insulatedOlet1 = Graphics3D.CreateCylinder(insCylinderStartPoint, insCylinderEndPoint, insPortThickness, true);
-                m_Insulation.Outputs.Add("InsulatedPort2", insulatedOlet1);
+                insPortDiameter = System.Math.Max(pipeDiameter2, flangeDiameter2) + this.parInsulationThickness * 2;
+                Projection3d insulatedPort2 = Graphics3D.CreateCylinder(insCylinderStartPoint, insCylinderEndPoint, insPortDiameter, true);
+                m_Insulation.Outputs.Add("InsulatedPort2", insulatedPort2);
                 if (flangeThickness3 == 0)
                 {
                     flangeThickness3 = 0.0001;
@@ -218,9 +218,9 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Insulation.Outputs.Add("InsulatedBranch", insulatedBranch);
                 insCylinderStartPoint.Set(0, this.parFace3toCenter, 0);
                 insCylinderEndPoint.Set(0, this.parFace3toCenter - flangeThickness3 - this.parInsulationThickness, 0);
-                insPortThickness = System.Math.Max(pipeDiameter3, flangeDiameter3) + this.parInsulationThickness * 2;
-                Projection3d insulatedOlet2 = Graphics3D.CreateCylinder(insCylinderStartPoint, insCylinderEndPoint, insPortThickness, true);
-                m_Insulation.Outputs.Add("InsulatedPort3", insulatedOlet2);
+                insPortDiameter = System.Math.Max(pipeDiameter3, flangeDiameter3) + this.parInsulationThickness * 2;
+                Projection3d insulatedPort3 = Graphics3D.CreateCylinder(insCylinderStartPoint, insCylinderEndPoint, insPortDiameter, true);
+                m_Insulation.Outputs.Add("InsulatedPort3", insulatedPort3);
             }
             catch (System.Exception e)
             {
@@ -299,7 +299,7 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Physical.Outputs.Add("PNoz2", (BusinessObject)PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 2, new Position(this.parEndtoCenter2, 0, 0), new Vector(1, 0, 0), true, true));
                 m_Physical.Outputs.Add("PNoz3", (BusinessObject)PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 3, new Position(0, this.parEndtoCenter3, 0), new Vector(0, 1, 0), this.parEndtoCenter3, true, true));
 
-                double insDiameter, insPortThickness, scLength;
+                double insDiameter, insPortDiameter, scLength;
                 Position insCylinderStartPoint = new Position(-seatcenter, 0, 0);
                 Position insCylinderEndPoint = new Position(0, 0, 0);
 
@@ -320,14 +320,14 @@ namespace Valnovex.SP3D.Content.Piping
                 if (UtilityFunctions.CompareDoubleGreaterThan(flangeDiameter1, pipeDiameter1))
                 {
                     insCylinderEndPoint.Set(-seatcenter + flangeThickness1 + this.parInsulationThickness, 0, 0);
-                    insPortThickness = flangeDiameter1 + (2 * this.parInsulationThickness);
+                    insPortDiameter = flangeDiameter1 + (2 * this.parInsulationThickness);
                 }
                 else
                 {
                     insCylinderEndPoint.Set(-seatcenter + NEGLIGIBLE_THICKNESS, 0, 0);
-                    insPortThickness = pipeDiameter1 + (2 * this.parInsulationThickness);
+                    insPortDiameter = pipeDiameter1 + (2 * this.parInsulationThickness);
                 }
-                m_Insulation.Outputs.Add("InsulatedPort1", Graphics3D.CreateCylinder(insCylinderStartPoint, insCylinderEndPoint, insPortThickness, true));
+                m_Insulation.Outputs.Add("InsulatedPort1", Graphics3D.CreateCylinder(insCylinderStartPoint, insCylinderEndPoint, insPortDiameter, true));
 
                 insCylinderStartPoint.Set(this.parEndtoCenter2, 0, 0);
                 insCylinderEndPoint.Set(0, 0, 0);
@@ -341,14 +341,14 @@ namespace Valnovex.SP3D.Content.Piping
                 if (UtilityFunctions.CompareDoubleGreaterThan(flangeDiameter2, pipeDiameter2))
                 {
                     insCylinderEndPoint.Set(this.parEndtoCenter2 - flangeThickness2 - this.parInsulationThickness, 0, 0);
-                    insPortThickness = flangeDiameter2 + (2 * this.parInsulationThickness);
+                    insPortDiameter = flangeDiameter2 + (2 * this.parInsulationThickness);
                 }
                 else
                 {
                     insCylinderEndPoint.Set(this.parEndtoCenter2 - NEGLIGIBLE_THICKNESS, 0, 0);
-                    insPortThickness = pipeDiameter2 + (2 * this.parInsulationThickness);
+                    insPortDiameter = pipeDiameter2 + (2 * this.parInsulationThickness);
                 }
-                m_Insulation.Outputs.Add("InsulatedPort2", Graphics3D.CreateCylinder(insCylinderStartPoint, insCylinderEndPoint, insPortThickness, true));
+                m_Insulation.Outputs.Add("InsulatedPort2", Graphics3D.CreateCylinder(insCylinderStartPoint, insCylinderEndPoint, insPortDiameter, true));
 
                 insCylinderStartPoint.Set(0, 0, 0);
                 insCylinderEndPoint.Set(0, this.parEndtoCenter3, 0);
@@ -365,26 +365,26 @@ namespace Valnovex.SP3D.Content.Piping
                 if (UtilityFunctions.CompareDoubleGreaterThan(flangeDiameter3, pipeDiameter3))
                 {
                     insCylinderEndPoint.Set(0, this.parEndtoCenter3 - flangeThickness3 - this.parInsulationThickness, 0);
-                    insPortThickness = flangeDiameter3 + (2 * this.parInsulationThickness);
+                    insPortDiameter = flangeDiameter3 + (2 * this.parInsulationThickness);
                 }
                 else
                 {
                     insCylinderEndPoint.Set(0, this.parEndtoCenter3 - NEGLIGIBLE_THICKNESS, 0);
-                    insPortThickness = pipeDiameter3 + (2 * this.parInsulationThickness);
+                    insPortDiameter = pipeDiameter3 + (2 * this.parInsulationThickness);
                 }
-                m_Insulation.Outputs.Add("InsulatedPort3", Graphics3D.CreateCylinder(insCylinderStartPoint, insCylinderEndPoint, insPortThickness, true));
+                m_Insulation.Outputs.Add("InsulatedPort3", Graphics3D.CreateCylinder(insCylinderStartPoint, insCylinderEndPoint, insPortDiameter, true));
                 // The vortex insulation spans the branch radius plus the insulation on each side
                 // of center, capped by each run arm; its diameter is also capped at twice the
                 // branch length.
                 if (partDataBasis == 2134)
                 {
-                    double insulatedVortexLength;
+                    double insulatedVortexDiameter;
                     scLength = System.Math.Min(pipeDiameter3 / 2 + this.parInsulationThickness, seatcenter);
                     insCylinderStartPoint.Set(-scLength, 0, 0);
                     scLength = System.Math.Min(pipeDiameter3 / 2 + this.parInsulationThickness, this.parEndtoCenter2);
                     insCylinderEndPoint.Set(scLength, 0, 0);
-                    insulatedVortexLength = 2 * System.Math.Min(pipeDiameter1 / 2 + pipeDiameter3 + this.parInsulationThickness, this.parEndtoCenter3);
-                    m_Insulation.Outputs.Add("InsulatedVortex", Graphics3D.CreateCylinder(insCylinderStartPoint, insCylinderEndPoint, insulatedVortexLength, true));
+                    insulatedVortexDiameter = 2 * System.Math.Min(pipeDiameter1 / 2 + pipeDiameter3 + this.parInsulationThickness, this.parEndtoCenter3);
+                    m_Insulation.Outputs.Add("InsulatedVortex", Graphics3D.CreateCylinder(insCylinderStartPoint, insCylinderEndPoint, insulatedVortexDiameter, true));
                 }
             }
             catch (System.Exception e)
@@ -487,8 +487,8 @@ namespace Valnovex.SP3D.Content.Piping
                 endPoint.Set(-(zVariable - flangeThickness1 - this.parInsulationThickness), 0, 0);
 				
                 //This is the insulation cylinder for port 1
-			    double insPortThickness = System.Math.Max(pipeDiameter1, flangeDiameter1) + this.parInsulationThickness * 2;
-			    m_Insulation.Outputs.Add("InsulatedPort1", Graphics3D.CreateCylinder(startPoint, endPoint, insPortThickness, true));
+			    double insPortDiameter = System.Math.Max(pipeDiameter1, flangeDiameter1) + this.parInsulationThickness * 2;
+			    m_Insulation.Outputs.Add("InsulatedPort1", Graphics3D.CreateCylinder(startPoint, endPoint, insPortDiameter, true));
 			
                 if (flangeThickness2 == 0)
                 {
@@ -505,8 +505,8 @@ namespace Valnovex.SP3D.Content.Piping
 			    endPoint.Set(0, yVariable - flangeThickness2 - this.parInsulationThickness, 0);		
 
                 //This is the insulation cylinder for port 2	
-			    insPortThickness = System.Math.Max(pipeDiameter2, flangeDiameter2) + this.parInsulationThickness * 2;			
-			    m_Insulation.Outputs.Add("InsulatedPort2", Graphics3D.CreateCylinder(startPoint, endPoint, insPortThickness, true));
+			    insPortDiameter = System.Math.Max(pipeDiameter2, flangeDiameter2) + this.parInsulationThickness * 2;			
+			    m_Insulation.Outputs.Add("InsulatedPort2", Graphics3D.CreateCylinder(startPoint, endPoint, insPortDiameter, true));
 
 			    if (flangeThickness3 == 0)
                 {
@@ -526,9 +526,9 @@ namespace Valnovex.SP3D.Content.Piping
 			    endPoint.Set(xVariable - flangeThickness3 - this.parInsulationThickness, 0, 0);
 		
                 //This is the insulation cylinder for port 3
-			    insPortThickness = System.Math.Max(pipeDiameter3, flangeDiameter3) + this.parInsulationThickness * 2;		
-			    Projection3d insOlet2 = Graphics3D.CreateCylinder(startPoint, endPoint, insPortThickness, true);
-			    m_Insulation.Outputs.Add("InsulatedPort3", insOlet2);
+			    insPortDiameter = System.Math.Max(pipeDiameter3, flangeDiameter3) + this.parInsulationThickness * 2;		
+			    Projection3d insulatedPort3 = Graphics3D.CreateCylinder(startPoint, endPoint, insPortDiameter, true);
+			    m_Insulation.Outputs.Add("InsulatedPort3", insulatedPort3);
             }
             catch (System.Exception e)
             {
