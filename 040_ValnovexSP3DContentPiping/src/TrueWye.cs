@@ -411,9 +411,9 @@ namespace Valnovex.SP3D.Content.Piping
                 //Nozzle 1
                 CmnFuncs.UtilityFunctions.GetPipingPortData(1, pipeComponent, ref P1od, ref P1FlangeThick, ref P1EndD, ref P1CptOffset, ref P1Depth, true);
 
-                Position PortOrigin1 = new Position(-parFace1toCenter, 0, 0);
-                Vector PortDir1 = new Vector(-1, 0, 0);
-                PipeNozzle PNoz = CmnFuncs.PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 1, PortOrigin1, PortDir1, parFace1toCenter, true, true);
+                Position portOrigin = new Position(-parFace1toCenter, 0, 0);
+                Vector portDirection = new Vector(-1, 0, 0);
+                PipeNozzle PNoz = CmnFuncs.PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 1, portOrigin, portDirection, parFace1toCenter, true, true);
                 m_SimplePhysical.Outputs.Add("PNoz1", PNoz);
 
                 //Nozzle 2
@@ -422,10 +422,10 @@ namespace Valnovex.SP3D.Content.Piping
                 // Branch 2 lies below the X axis at half the included angle. With Angle = PI/2 and
                 // Face2toCenter = 0.09842, the half angle is 45° and the port sits at about
                 // (0.0696, -0.0696, 0), pointing outward along the same line.
-                PortOrigin1.Set(parFace2toCenter * Math.Cos(parAngle/2), -parFace2toCenter * Math.Sin(parAngle/2), 0);
-                PortDir1.Set(Math.Cos(parAngle/2), -Math.Sin(parAngle/2), 0);
+                portOrigin.Set(parFace2toCenter * Math.Cos(parAngle/2), -parFace2toCenter * Math.Sin(parAngle/2), 0);
+                portDirection.Set(Math.Cos(parAngle/2), -Math.Sin(parAngle/2), 0);
                 double P2Length = parFace2toCenter;
-                PNoz = CmnFuncs.PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 2, PortOrigin1, PortDir1, P2Length, true, true);
+                PNoz = CmnFuncs.PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 2, portOrigin, portDirection, P2Length, true, true);
                 m_SimplePhysical.Outputs.Add("PNoz2", PNoz);
                 
                 //Nozzle 3
@@ -433,10 +433,10 @@ namespace Valnovex.SP3D.Content.Piping
                 
                 // Branch 3 mirrors branch 2 above the X axis, so the two branches are symmetric
                 // about the run and together span the full Angle.
-                PortOrigin1.Set(Face3toCenter * Math.Cos(parAngle/2), Face3toCenter * Math.Sin(parAngle/2), 0);
-                PortDir1.Set(Math.Cos(parAngle/2), Math.Sin(parAngle/2), 0);
+                portOrigin.Set(Face3toCenter * Math.Cos(parAngle/2), Face3toCenter * Math.Sin(parAngle/2), 0);
+                portDirection.Set(Math.Cos(parAngle/2), Math.Sin(parAngle/2), 0);
                 
-                PNoz = CmnFuncs.PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 3, PortOrigin1, PortDir1, Face3toCenter, true, true);
+                PNoz = CmnFuncs.PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 3, portOrigin, portDirection, Face3toCenter, true, true);
                 m_SimplePhysical.Outputs.Add("PNoz3", PNoz);
 
                 
@@ -572,10 +572,10 @@ namespace Valnovex.SP3D.Content.Piping
                 insBodyEnd = new Position(-(parFace1toCenter - P1FlangeThick), 0, 0);
                 Projection3d Branch1 = CmnFuncs.Graphics3D.CreateCylinder(insBodyOrigin, insBodyEnd, P1od, true);
                 m_SimplePhysical.Outputs.Add("Branch1", Branch1);
-                Position PortOrigin1 = new Position(-parFace1toCenter, 0, 0);
-                Vector PortDir1 = new Vector(-1, 0, 0);
-                PipeNozzle Nozzle1 = CmnFuncs.PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 1, PortOrigin1, PortDir1, true, true);
-                m_SimplePhysical.Outputs.Add("PNoz1", Nozzle1);
+                Position portOrigin = new Position(-parFace1toCenter, 0, 0);
+                Vector portDirection = new Vector(-1, 0, 0);
+                PipeNozzle nozzle = CmnFuncs.PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 1, portOrigin, portDirection, true, true);
+                m_SimplePhysical.Outputs.Add("PNoz1", nozzle);
 
                 insBodyOrigin.Set(0, 0, 0);
                 // Here each branch uses its own angle measured from the +X axis rather than half
@@ -583,11 +583,11 @@ namespace Valnovex.SP3D.Content.Piping
                 insBodyEnd.Set((parFace2toCenter - P2FlangeThick) * Math.Cos(parAngle1), -(parFace2toCenter - P2FlangeThick) * Math.Sin(parAngle1), 0);
                 Projection3d Branch2 = CmnFuncs.Graphics3D.CreateCylinder(insBodyOrigin, insBodyEnd, P2od, true);
                 m_SimplePhysical.Outputs.Add("Branch2", Branch2);
-                PortOrigin1.Set(parFace2toCenter * Math.Cos(parAngle1), -parFace2toCenter * Math.Sin(parAngle1), 0);
-                PortDir1.Set(Math.Cos(parAngle1), -Math.Sin(parAngle1), 0);
+                portOrigin.Set(parFace2toCenter * Math.Cos(parAngle1), -parFace2toCenter * Math.Sin(parAngle1), 0);
+                portDirection.Set(Math.Cos(parAngle1), -Math.Sin(parAngle1), 0);
                 
-                Nozzle1 = CmnFuncs.PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 2, PortOrigin1, PortDir1, true, true);
-                m_SimplePhysical.Outputs.Add("PNoz2", Nozzle1);
+                nozzle = CmnFuncs.PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 2, portOrigin, portDirection, true, true);
+                m_SimplePhysical.Outputs.Add("PNoz2", nozzle);
 
                 insBodyOrigin.Set(0, 0, 0);
                 // Branch 3 goes above the axis at Angle2, which equals Angle1 when Angle2 was left
@@ -595,11 +595,11 @@ namespace Valnovex.SP3D.Content.Piping
                 insBodyEnd.Set((parFace3toCenter - P3FlangeThick) * Math.Cos(parAngle2), (parFace3toCenter - P3FlangeThick) * Math.Sin(parAngle2), 0);
                 Projection3d Branch3 = CmnFuncs.Graphics3D.CreateCylinder(insBodyOrigin, insBodyEnd, P3od, true);
                 m_SimplePhysical.Outputs.Add("Branch3", Branch3);
-                PortOrigin1.Set(parFace3toCenter * Math.Cos(parAngle2), parFace3toCenter * Math.Sin(parAngle2), 0);
-                PortDir1.Set(Math.Cos(parAngle2), Math.Sin(parAngle2), 0);
+                portOrigin.Set(parFace3toCenter * Math.Cos(parAngle2), parFace3toCenter * Math.Sin(parAngle2), 0);
+                portDirection.Set(Math.Cos(parAngle2), Math.Sin(parAngle2), 0);
                 
-                Nozzle1 = CmnFuncs.PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 3, PortOrigin1, PortDir1, true, true);
-                m_SimplePhysical.Outputs.Add("PNoz3", Nozzle1);
+                nozzle = CmnFuncs.PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 3, portOrigin, portDirection, true, true);
+                m_SimplePhysical.Outputs.Add("PNoz3", nozzle);
 
                 //-------------------------------------------------------------
                 // Construct Outputs
