@@ -170,8 +170,8 @@ namespace Valnovex.SP3D.Content.Piping
                 // Insulation diameters are the port values plus the thickness on both sides.
                 // Thickness 0.05 adds 0.1.
                 double diameter = pipeDiamPort1 + (this.parInsulationThickness * 2);
-                var insPort1 = Graphics3D.CreateCylinder(p1, p2, diameter, true);
-                this.m_Insulation.Outputs.Add("InsulatedBody", insPort1);
+                var insBody = Graphics3D.CreateCylinder(p1, p2, diameter, true);
+                this.m_Insulation.Outputs.Add("InsulatedBody", insBody);
 
                 p1.Set(-slngFace1toCenter, 0, 0);
                 // Each port cylinder starts at the face and extends inward by the port value plus
@@ -180,15 +180,15 @@ namespace Valnovex.SP3D.Content.Piping
                 // Port cylinders use the larger of the two port dimensions, so flanged ends are
                 // fully covered.
                 diameter = Math.Max(flangeDiamPort1, pipeDiamPort1) + (this.parInsulationThickness * 2);
-                var insPort2 = Graphics3D.CreateCylinder(p1, p2, diameter, true);
-                this.m_Insulation.Outputs.Add("InsulatedPort1", insPort2);
+                var insPort1 = Graphics3D.CreateCylinder(p1, p2, diameter, true);
+                this.m_Insulation.Outputs.Add("InsulatedPort1", insPort1);
 
                 flangeThickPort2 = flangeThickPort2 == 0 ? 0.0001 : flangeThickPort2;
                 p1.Set(slngFace1toCenter, 0, 0);
                 p2.Set(slngFace1toCenter - flangeThickPort2 - this.parInsulationThickness, 0, 0);
                 diameter = Math.Max(pipeDiamPort2, flangeDiamPort2) + (this.parInsulationThickness * 2);
-                var insPort3 = Graphics3D.CreateCylinder(p1, p2, diameter, true);
-                this.m_Insulation.Outputs.Add("InsulatedPort2", insPort3);
+                var insPort2 = Graphics3D.CreateCylinder(p1, p2, diameter, true);
+                this.m_Insulation.Outputs.Add("InsulatedPort2", insPort2);
 
                 flangeThickPort3 = flangeThickPort3 == 0 ? 0.0001 : flangeThickPort3;
                 // The branch cylinder runs from the run axis out to the branch face at the same
@@ -196,14 +196,14 @@ namespace Valnovex.SP3D.Content.Piping
                 p1.Set(0, 0, (pipeDiamPort1 - pipeDiamPort3) / 2);
                 p2.Set(0, slngFace2toCenter, (pipeDiamPort1 - pipeDiamPort3) / 2);
                 diameter = pipeDiamPort3 + (this.parInsulationThickness * 2);
-                var insPort4 = Graphics3D.CreateCylinder(p1, p2, diameter, true);
-                this.m_Insulation.Outputs.Add("InsulatedBranch", insPort4);
+                var insBranch = Graphics3D.CreateCylinder(p1, p2, diameter, true);
+                this.m_Insulation.Outputs.Add("InsulatedBranch", insBranch);
 
                 p1.Set(0, slngFace2toCenter, (pipeDiamPort1 - pipeDiamPort3) / 2);
                 p2.Set(0, slngFace2toCenter - flangeThickPort3 - this.parInsulationThickness, (pipeDiamPort1 - pipeDiamPort3) / 2);
                 diameter = Math.Max(pipeDiamPort3, flangeDiamPort3) + (this.parInsulationThickness * 2);
-                var insPort5 = Graphics3D.CreateCylinder(p1, p2, diameter, true);
-                this.m_Insulation.Outputs.Add("InsulatedPort3", insPort5);
+                var insPort3 = Graphics3D.CreateCylinder(p1, p2, diameter, true);
+                this.m_Insulation.Outputs.Add("InsulatedPort3", insPort3);
 
             }
             catch (Exception)
