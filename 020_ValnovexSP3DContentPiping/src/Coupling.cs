@@ -366,48 +366,48 @@ namespace Valnovex.SP3D.Content.Piping
 				}
 				if (partDataBasis == 2107)
 				{
-					double lengthToOutDia, outDiaAtLend;
+					double port1EndDistance, port2EndDistance;
 
 					UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth, true);
-					// lengthToOutDia is the distance from the center to the port 1 end of the
+					// port1EndDistance is the distance from the center to the port 1 end of the
 					// body, using port 1's depth.
-					lengthToOutDia = facetoCenter + depth;
+					port1EndDistance = facetoCenter + depth;
 
 					UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth, true);
 					// This uses facetoCenter, not face1ToCenter, with port 2's depth. The two
 					// are equal for this basis because both are SeattoSeat / 2.
-					outDiaAtLend = facetoCenter + depth;
+					port2EndDistance = facetoCenter + depth;
 
-					double insDia, tempIThickPort1, tempIThickPort2;
-					GetInsDiaAndThick(1, pipeComponent, out insDia, out tempIThickPort1, parInsulationThickness);
+					double insDia, insLengthPort1, insLengthPort2;
+					GetInsDiaAndThick(1, pipeComponent, out insDia, out insLengthPort1, parInsulationThickness);
 					// The port insulation length is capped at the half length, so it cannot cross
 					// the center.
-					tempIThickPort1 = System.Math.Min(lengthToOutDia, tempIThickPort1);
+					insLengthPort1 = System.Math.Min(port1EndDistance, insLengthPort1);
 
-					point1.Set(-lengthToOutDia, 0, 0);
-					point2.Set(-lengthToOutDia + tempIThickPort1, 0, 0);
+					point1.Set(-port1EndDistance, 0, 0);
+					point2.Set(-port1EndDistance + insLengthPort1, 0, 0);
 					Projection3d insCylinder = Graphics3D.CreateCylinder(point1, point2, insDia, true);
 					m_Insulation.Outputs.Add("InsPort1", insCylinder);
 
-					GetInsDiaAndThick(2, pipeComponent, out insDia, out tempIThickPort2, parInsulationThickness);
-					tempIThickPort2 = System.Math.Min(outDiaAtLend, tempIThickPort2);
+					GetInsDiaAndThick(2, pipeComponent, out insDia, out insLengthPort2, parInsulationThickness);
+					insLengthPort2 = System.Math.Min(port2EndDistance, insLengthPort2);
 
-					point1.Set(outDiaAtLend, 0, 0);
-					point2.Set(outDiaAtLend - tempIThickPort2, 0, 0);
+					point1.Set(port2EndDistance, 0, 0);
+					point2.Set(port2EndDistance - insLengthPort2, 0, 0);
 					insCylinder = Graphics3D.CreateCylinder(point1, point2, insDia, true);
 					m_Insulation.Outputs.Add("InsPort2", insCylinder);
 
-					double insulationDep = pipeDiam + 2 * parInsulationThickness;
+					double bodyInsDia = pipeDiam + 2 * parInsulationThickness;
 					// The body insulation diameter is limited to 2 pipeDiam. For example, with
 					// pipeDiam 0.05 and a thickness 0.04, 0.13 becomes 0.10.
-					insulationDep = (UtilityFunctions.CompareDoubleGreaterThan(insulationDep, 2 * pipeDiam)) ? 2 * pipeDiam : insulationDep;
+					bodyInsDia = (UtilityFunctions.CompareDoubleGreaterThan(bodyInsDia, 2 * pipeDiam)) ? 2 * pipeDiam : bodyInsDia;
 
 					// flangeThick now holds port 2 data from the call at 334 and is used
 					// for both ends. The body insulation is shortened by that amount at each end,
 					// which leaves room for the port insulation pieces.
 					point1.Set((-1) * facetoCenter - depth + flangeThick, 0, 0);
 					point2.Set(face1ToCenter + depth - flangeThick, 0, 0);
-					insCylinder = Graphics3D.CreateCylinder(point1, point2, insulationDep, true);
+					insCylinder = Graphics3D.CreateCylinder(point1, point2, bodyInsDia, true);
 					m_Insulation.Outputs.Add("InsulatedBody", insCylinder);
 				}
 			}
@@ -425,7 +425,7 @@ namespace Valnovex.SP3D.Content.Piping
 				UtilityFunctions.CheckAllParametersForZeroValues(this, "CouplingLength");
 
 				double pipeDiam = 0, flangeThick = 0, cptOffset = 0, flangeDiam = 0, depth = 0;
-				double tempVar2;
+				double ringDia;
 				UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth, true);
 
 				Position port1Position = new Position((-1.00) * parCouplingLength / 2, 0, 0);
@@ -442,11 +442,11 @@ namespace Valnovex.SP3D.Content.Piping
 				//Both the logic for parameter A is same, checking for flangeDiam and determining the coupling ring diameter.
 				if (UtilityFunctions.CompareDoubleEqualTo(flangeDiam, 0))
 				{
-					tempVar2 = 1.3 * pipeDiam;
+					ringDia = 1.3 * pipeDiam;
 				}
 				else
 				{
-					tempVar2 = (flangeDiam + pipeDiam) / 2;
+					ringDia = (flangeDiam + pipeDiam) / 2;
 				}
 
 				// Each ring is 5% of CouplingLength wide, centered at ±A/2. For example, A 0.2 and
@@ -455,13 +455,13 @@ namespace Valnovex.SP3D.Content.Piping
 				port2Position.Set((-1.00) * parA / 2 + 0.025 * parCouplingLength, 0, 0);
 
 				//The cylinder_1 is made.
-				cylinder = Graphics3D.CreateCylinder(port1Position, port2Position, tempVar2, true);
+				cylinder = Graphics3D.CreateCylinder(port1Position, port2Position, ringDia, true);
 				m_Physical.Outputs.Add("CouplingRing_1", cylinder);
 
 				port1Position.Set(parA / 2 - 0.025 * parCouplingLength, 0, 0);
 				port2Position.Set(parA / 2 + 0.025 * parCouplingLength, 0, 0);
 
-				cylinder = Graphics3D.CreateCylinder(port1Position, port2Position, tempVar2, true);
+				cylinder = Graphics3D.CreateCylinder(port1Position, port2Position, ringDia, true);
 				m_Physical.Outputs.Add("CouplingRing_2", cylinder);
 
 				//The port1 is created at the left end of the body.
@@ -477,11 +477,11 @@ namespace Valnovex.SP3D.Content.Piping
 
 				if (UtilityFunctions.CompareDoubleEqualTo(flangeDiam, 0))
 				{
-					tempVar2 = 1.3 * pipeDiam + 2 * parInsulationThickness;
+					ringDia = 1.3 * pipeDiam + 2 * parInsulationThickness;
 				}
 				else
 				{
-					tempVar2 = (flangeDiam + pipeDiam) / 2 + 2 * parInsulationThickness;
+					ringDia = (flangeDiam + pipeDiam) / 2 + 2 * parInsulationThickness;
 				}
 
 				// Each ring's insulation extends by one insulation thickness on each side, both
@@ -490,13 +490,13 @@ namespace Valnovex.SP3D.Content.Piping
 				port2Position.Set((-1.00) * parA / 2 + 0.025 * parCouplingLength + parInsulationThickness, 0, 0);
 
 				//The cylinder_1 is made.
-				Projection3d insCylinder1 = Graphics3D.CreateCylinder(port1Position, port2Position, tempVar2, true);
+				Projection3d insCylinder1 = Graphics3D.CreateCylinder(port1Position, port2Position, ringDia, true);
 				m_Insulation.Outputs.Add("CouplingRing_1", insCylinder1);
 
 				port1Position.Set(parA / 2 - 0.025 * parCouplingLength - parInsulationThickness, 0, 0);
 				port2Position.Set(parA / 2 + 0.025 * parCouplingLength + parInsulationThickness, 0, 0);
 
-				Projection3d insCylinder2 = Graphics3D.CreateCylinder(port1Position, port2Position, tempVar2, true);
+				Projection3d insCylinder2 = Graphics3D.CreateCylinder(port1Position, port2Position, ringDia, true);
 				m_Insulation.Outputs.Add("CouplingRing_2", insCylinder2);
 
 				//insulation aspect.
@@ -527,7 +527,7 @@ namespace Valnovex.SP3D.Content.Piping
 			try
 			{
 				double pipeDiam = 0, flangeThick = 0, cptOffset = 0, flangeDiam = 0, depth = 0;
-				double tempVar2 = 0;
+				double ringDia = 0;
 				UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth, true);
 
 				Position port1Position = new Position((-1.00) * parCouplingLength / 2, 0, 0);
@@ -544,11 +544,11 @@ namespace Valnovex.SP3D.Content.Piping
 				//Both the logic for parameter A is same, checking for flangeDiam and determining the coupling ring diameter.
 				if (UtilityFunctions.CompareDoubleEqualTo(flangeDiam, 0))
 				{
-					tempVar2 = 1.3 * pipeDiam;
+					ringDia = 1.3 * pipeDiam;
 				}
 				else
 				{
-					tempVar2 = (flangeDiam + pipeDiam) / 2;
+					ringDia = (flangeDiam + pipeDiam) / 2;
 				}
 
 				// Basis 3131 places the rings at fixed fractions of CouplingLength and does not
@@ -557,13 +557,13 @@ namespace Valnovex.SP3D.Content.Piping
 				port2Position.Set((-0.055) * parCouplingLength, 0, 0);
 
 				//The cylinder_1 is made.
-				cylinder = Graphics3D.CreateCylinder(port1Position, port2Position, tempVar2, true);
+				cylinder = Graphics3D.CreateCylinder(port1Position, port2Position, ringDia, true);
 				m_Physical.Outputs.Add("CouplingRing_1", cylinder);
 
 				port1Position.Set(0.105 * parCouplingLength, 0, 0);
 				port2Position.Set(0.055 * parCouplingLength, 0, 0);
 
-				cylinder = Graphics3D.CreateCylinder(port1Position, port2Position, tempVar2, true);
+				cylinder = Graphics3D.CreateCylinder(port1Position, port2Position, ringDia, true);
 				m_Physical.Outputs.Add("CouplingRing_2", cylinder);
 
 				PipeNozzle port = Valnovex.SP3D.CommonSymbolFunctions.PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 1, new Position((-1.00) * parCouplingLength / 2, 0, 0), new Vector((-1.00), 0, 0), true, true);
@@ -576,11 +576,11 @@ namespace Valnovex.SP3D.Content.Piping
 
 				if (UtilityFunctions.CompareDoubleEqualTo(flangeDiam, 0))
 				{
-					tempVar2 = 1.3 * pipeDiam + 2 * parInsulationThickness;
+					ringDia = 1.3 * pipeDiam + 2 * parInsulationThickness;
 				}
 				else
 				{
-					tempVar2 = (flangeDiam + pipeDiam) / 2 + 2 * parInsulationThickness;
+					ringDia = (flangeDiam + pipeDiam) / 2 + 2 * parInsulationThickness;
 				}
 
 				// The insulation widens each ring by one thickness toward both ends. For ring 2
@@ -589,13 +589,13 @@ namespace Valnovex.SP3D.Content.Piping
 				port2Position.Set((-0.055) * parCouplingLength + parInsulationThickness, 0, 0);
 
 				//The cylinder_1 is made.
-				Projection3d insCylinder1 = Graphics3D.CreateCylinder(port1Position, port2Position, tempVar2, true);
+				Projection3d insCylinder1 = Graphics3D.CreateCylinder(port1Position, port2Position, ringDia, true);
 				m_Insulation.Outputs.Add("CouplingRing_1", insCylinder1);
 
 				port1Position.Set(0.105 * parCouplingLength + parInsulationThickness, 0, 0);
 				port2Position.Set(0.055 * parCouplingLength - parInsulationThickness, 0, 0);
 
-				Projection3d insCylinder2 = Graphics3D.CreateCylinder(port1Position, port2Position, tempVar2, true);
+				Projection3d insCylinder2 = Graphics3D.CreateCylinder(port1Position, port2Position, ringDia, true);
 				m_Insulation.Outputs.Add("CouplingRing_2", insCylinder2);
 
 				//insulation aspect.
