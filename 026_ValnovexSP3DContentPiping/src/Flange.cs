@@ -200,11 +200,11 @@ namespace Valnovex.SP3D.Content.Piping
 
                 if (partDataBasis == 15 || partDataBasis == 20)
                 {
-                    ReadOnlyCollection<BusinessObject> busobj = ((Part)pipingPart).PortDefinitions;
+                    ReadOnlyCollection<BusinessObject> portDefinitions = pipingPart.PortDefinitions;
                     // Index 1 is the second port definition, and index 0 is the first, as used for
                     // the drilling template further down.
-                    PipePortDef pipeport0 = (PipePortDef)busobj[1];
-                    if (pipeport0.TerminationClass == 15)
+                    PipePortDef pipePort2 = (PipePortDef)portDefinitions[1];
+                    if (pipePort2.TerminationClass == 15)
                     {
                         if (UtilityFunctions.CompareDoubleEqualTo(hubDia, 0))
                         {
@@ -357,11 +357,11 @@ namespace Valnovex.SP3D.Content.Piping
                         // The square root needs t squared to be at least (0.4*flangeDiam1 -
                         // 0.5*length) squared, or the result is NaN. Example: flangeDiam1 = 0.3,
                         // length = 0.2, width = 0.1 gives t = 0.05 and a term of 0.02, so
-                        // sqrt(0.0021) ≈ 0.0458 and returnvar ≈ 0.0042.
-                        double returnvar = 0.5 * width - System.Math.Sqrt(System.Math.Pow(t, 2) - System.Math.Pow((0.4 * flangeDiam1 - 0.5 * length), 2));
+                        // sqrt(0.0021) ≈ 0.0458 and flatHalfLength ≈ 0.0042.
+                        double flatHalfLength = 0.5 * width - System.Math.Sqrt(System.Math.Pow(t, 2) - System.Math.Pow((0.4 * flangeDiam1 - 0.5 * length), 2));
 
-                        Position pos1 = new Position(0, 0.4 * flangeDiam1, returnvar);
-                        Position pos2 = new Position(0, 0.4 * flangeDiam1, -1 * returnvar);
+                        Position pos1 = new Position(0, 0.4 * flangeDiam1, flatHalfLength);
+                        Position pos2 = new Position(0, 0.4 * flangeDiam1, -1 * flatHalfLength);
 
                         Collection<ICurve> completeCurve = new Collection<ICurve>();
 
@@ -374,7 +374,7 @@ namespace Valnovex.SP3D.Content.Piping
                         Position origin1 = new Position(0, 0.5 * length, -0.5 * width);
                         // pos1 and pos2 are reused and reset before each curve. Each Set call must
                         // keep the end of one piece equal to the start of the next.
-                        pos1.Set(0, 0.4 * flangeDiam1, -1 * returnvar);
+                        pos1.Set(0, 0.4 * flangeDiam1, -1 * flatHalfLength);
                         pos2.Set(0, 0.5 * length, -1 * r);
 
                         Arc3d arc1 = new Arc3d(origin1, null, pos1, pos2);
@@ -395,19 +395,19 @@ namespace Valnovex.SP3D.Content.Piping
 
                         origin1.Set(0, -0.5 * length, -0.5 * width);
                         pos1.Set(0, -0.5 * length, -1 * r);
-                        pos2.Set(0, -0.4 * flangeDiam1, -1 * returnvar);
+                        pos2.Set(0, -0.4 * flangeDiam1, -1 * flatHalfLength);
 
                         arc1 = new Arc3d(origin1, null, pos1, pos2);
                         completeCurve.Add(arc1);
 
-                        pos1.Set(0, -0.4 * flangeDiam1, -1 * returnvar);
-                        pos2.Set(0, -0.4 * flangeDiam1, returnvar);
+                        pos1.Set(0, -0.4 * flangeDiam1, -1 * flatHalfLength);
+                        pos2.Set(0, -0.4 * flangeDiam1, flatHalfLength);
 
                         lineL = new Line3d(pos1, pos2);
                         completeCurve.Add(lineL);
 
                         origin1.Set(0, -0.5 * length, 0.5 * width);
-                        pos1.Set(0, -0.4 * flangeDiam1, returnvar);
+                        pos1.Set(0, -0.4 * flangeDiam1, flatHalfLength);
                         pos2.Set(0, -0.5 * length, 1 * r);
 
                         arc1 = new Arc3d(origin1, null, pos1, pos2);
@@ -423,7 +423,7 @@ namespace Valnovex.SP3D.Content.Piping
 
                         origin1.Set(0, 0.5 * length, 0.5 * width);
                         pos1.Set(0, 0.5 * length, r);
-                        pos2.Set(0, 0.4 * flangeDiam1, returnvar);
+                        pos2.Set(0, 0.4 * flangeDiam1, flatHalfLength);
 
                         arc1 = new Arc3d(origin1, null, pos1, pos2);
                         completeCurve.Add(arc1);
@@ -630,8 +630,8 @@ namespace Valnovex.SP3D.Content.Piping
                     double w = parFlangeWidth + 2 * parInsulationThickness;
                     // Example: length = 0.2, flangeDiam1 = 0.3, offset = 0.05 gives 0.1 + 0.05 =
                     // 0.15. The box then spans Y from -0.15 to 0.15 before insulation.
-                    double dummyOffset = (length / 2) + (flangeDiam1 - (offset + length));
-                    Position point1Ins = new Position(0, -dummyOffset - parInsulationThickness, -1 * (w / 2));
+                    double lowerExtent = (length / 2) + (flangeDiam1 - (offset + length));
+                    Position point1Ins = new Position(0, -lowerExtent - parInsulationThickness, -1 * (w / 2));
                     Position point2Ins = new Position(flangeThick1, (length / 2) + offset + parInsulationThickness, (w / 2));
                     Projection3d rect = Graphics3D.CreateBox(point1Ins, point2Ins);
                     m_Insulation.Outputs["InsulatedBody"] = rect;
@@ -658,8 +658,8 @@ namespace Valnovex.SP3D.Content.Piping
                         parFlangeWidth = 1.7 * width;
                     }
                     double w = parFlangeWidth + 2 * parInsulationThickness;
-                    double dummyOffset = (length / 2) + (flangeDiam1 - (offset + length));
-                    Position point1Ins = new Position(0, -dummyOffset - parInsulationThickness, -1 * (w / 2));
+                    double lowerExtent = (length / 2) + (flangeDiam1 - (offset + length));
+                    Position point1Ins = new Position(0, -lowerExtent - parInsulationThickness, -1 * (w / 2));
                     Position point2Ins = new Position(flangeThick1, (length / 2) + offset + parInsulationThickness, (w / 2));
                     Projection3d rect = Graphics3D.CreateBox(point1Ins, point2Ins);
                     m_Insulation.Outputs["InsulatedBody"] = rect;
@@ -966,8 +966,8 @@ namespace Valnovex.SP3D.Content.Piping
                 {
                     Position originPoint = new Position(-parLength / 2, 0, 0);
                     Position endPoint = new Position(-parLength / 2 + parInsulationThickness + flangeThick1, 0, 0);
-                    Projection3d svcCylObj2 = Graphics3D.CreateCylinder(originPoint, endPoint, flangeDiam1 + 2 * parInsulationThickness, true);
-                    m_Insulation.Outputs["InsFlangeBody_" + x.ToString()] = svcCylObj2;
+                    Projection3d insPort1Cyl = Graphics3D.CreateCylinder(originPoint, endPoint, flangeDiam1 + 2 * parInsulationThickness, true);
+                    m_Insulation.Outputs["InsFlangeBody_" + x.ToString()] = insPort1Cyl;
                 }
             }
             catch (Exception e)
@@ -1088,7 +1088,7 @@ namespace Valnovex.SP3D.Content.Piping
                 int joint_type = pipingPart.PartDataBasis;
                 // The physical hub uses flangeDiam2 for the tip and pipeDiam2/2 as the far radius.
                 double hubTip = flangeDiam2;
-                double hubDia = pipeDiam2 / 2;
+                double hubRadius = pipeDiam2 / 2;
 
                 Position pos1 = new Position(flangeThick1, 0, 0);
                 Position pos2 = new Position(parLengthThroughHub, 0, 0);
@@ -1096,7 +1096,7 @@ namespace Valnovex.SP3D.Content.Piping
                 // 3122 draws a cone and 3123 a plain cylinder of diameter flangeDiam2.
                 if (joint_type == 3122)
                 {
-                    Cone3d hub = Graphics3D.CreateCone(pos1, pos2, hubTip / 2, hubDia, true);
+                    Cone3d hub = Graphics3D.CreateCone(pos1, pos2, hubTip / 2, hubRadius, true);
                     m_Physical.Outputs["ConicalHub"] = hub;
                 }
                 else
@@ -1124,23 +1124,23 @@ namespace Valnovex.SP3D.Content.Piping
                 // Insulation of the body
                 //
                 double insDia = flangeDiam1 + (2 * parInsulationThickness);
-                double insulatedBlend = flangeThick1 + parInsulationThickness;
+                double insPort1Length = flangeThick1 + parInsulationThickness;
                 // Port 1 insulation is capped at the hub length.
-                if (UtilityFunctions.CompareDoubleGreaterThan(insulatedBlend, parLengthThroughHub))
+                if (UtilityFunctions.CompareDoubleGreaterThan(insPort1Length, parLengthThroughHub))
                 {
-                    insulatedBlend = parLengthThroughHub;
+                    insPort1Length = parLengthThroughHub;
                 }
                 // Reset for insulation: the far radius becomes flangeDiam2/2, not the pipeDiam2/2
                 // used by the physical cone.
                 hubTip = flangeDiam2;
-                hubDia = flangeDiam2 / 2;
+                hubRadius = flangeDiam2 / 2;
 
                 // Only 3122 and 3123 reach this method, so one of the two branches always assigns
                 // it.
                 BusinessObject boInsulatedHubCone = null;
                 if (joint_type == 3122)
                 {
-                    boInsulatedHubCone = Graphics3D.CreateCone(pos1, pos2, hubTip / 2 + parInsulationThickness, hubDia + parInsulationThickness, true);
+                    boInsulatedHubCone = Graphics3D.CreateCone(pos1, pos2, hubTip / 2 + parInsulationThickness, hubRadius + parInsulationThickness, true);
                 }
                 else if (joint_type == 3123)
                 {
@@ -1152,7 +1152,7 @@ namespace Valnovex.SP3D.Content.Piping
                 // pos1 and pos2 are reused after the hub output is built. Moving them earlier
                 // would change the hub.
                 pos1.Set(0, 0, 0);
-                pos2.Set(insulatedBlend, 0, 0);
+                pos2.Set(insPort1Length, 0, 0);
                 Projection3d insulatedBody = Graphics3D.CreateCylinder(pos1, pos2, insDia, true);
                 m_Insulation.Outputs["InsulatedBody"] = insulatedBody;
 
@@ -1201,11 +1201,11 @@ namespace Valnovex.SP3D.Content.Piping
                 double blendLength = 0.8 * (parLengthThroughHub - flangeThick1);
                 // The tip diameter comes from the HubDiameter input, not from port data.
                 double hubTip = parHubDiameter;
-                double hubDia = pipeDiam2 / 2;
+                double hubRadius = pipeDiam2 / 2;
 
                 Position pos1 = new Position(flangeThick1, 0, 0);
                 Position pos2 = new Position(flangeThick1 + blendLength, 0, 0);
-                Cone3d hub = Graphics3D.CreateCone(pos1, pos2, hubTip / 2, hubDia, true);
+                Cone3d hub = Graphics3D.CreateCone(pos1, pos2, hubTip / 2, hubRadius, true);
                 m_Physical.Outputs["FlangeBody"] = hub;
 
                 pos1.Set(flangeThick1 + blendLength, 0, 0);
@@ -1230,7 +1230,7 @@ namespace Valnovex.SP3D.Content.Piping
                 //
                 pos1.Set(flangeThick1, 0, 0);
                 pos2.Set(flangeThick1 + blendLength, 0, 0);
-                Cone3d insHub = Graphics3D.CreateCone(pos1, pos2, hubTip / 2 + parInsulationThickness, hubDia + parInsulationThickness, true);
+                Cone3d insHub = Graphics3D.CreateCone(pos1, pos2, hubTip / 2 + parInsulationThickness, hubRadius + parInsulationThickness, true);
                 m_Insulation.Outputs["InsulatedBody"] = insHub;
 
                 pos1.Set(flangeThick1 + blendLength, 0, 0);
@@ -1246,17 +1246,17 @@ namespace Valnovex.SP3D.Content.Piping
                 //insulation on port2
                 if (UtilityFunctions.CompareDoubleGreaterThan(flangeDiam2, 0.000001) && UtilityFunctions.CompareDoubleGreaterThan(flangeThick2, 0.000001))
                 {
-                    double y;
+                    double insPort2Length;
                     if (UtilityFunctions.CompareDoubleGreaterThan((flangeThick2 + parInsulationThickness), parLengthThroughHub))
                     {
-                        y = parLengthThroughHub;
+                        insPort2Length = parLengthThroughHub;
                     }
                     else
                     {
-                        y = flangeThick2 + parInsulationThickness;
+                        insPort2Length = flangeThick2 + parInsulationThickness;
                     }
 
-                    pos1.Set(parLengthThroughHub - y, 0, 0);
+                    pos1.Set(parLengthThroughHub - insPort2Length, 0, 0);
                     pos2.Set(parLengthThroughHub, 0, 0);
 
                     Projection3d ins2Cylinder = Graphics3D.CreateCylinder(pos1, pos2, flangeDiam2 + 2 * parInsulationThickness, true);
@@ -1332,18 +1332,18 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Insulation.Outputs["InsFlangeBody3"] = insCylinder1;
 
                 //Insulation on port1
-                double insBlendDiameter1;
+                double insPortLength;
                 if (UtilityFunctions.CompareDoubleGreaterThan((flangeThick1 + parInsulationThickness), parLengthThroughHub))
                 {
-                    insBlendDiameter1 = parLengthThroughHub;
+                    insPortLength = parLengthThroughHub;
                 }
                 else
                 {
-                    insBlendDiameter1 = flangeThick1 + parInsulationThickness;
+                    insPortLength = flangeThick1 + parInsulationThickness;
                 }
 
                 pos1.Set(0, 0, 0);
-                pos2.Set(insBlendDiameter1, 0, 0);
+                pos2.Set(insPortLength, 0, 0);
                 Projection3d insCylinder2 = Graphics3D.CreateCylinder(pos1, pos2, flangeDiam1 + 2 * parInsulationThickness, true);
                 m_Insulation.Outputs["InsPort1"] = insCylinder2;
 
@@ -1352,14 +1352,14 @@ namespace Valnovex.SP3D.Content.Piping
                 {
                     if (UtilityFunctions.CompareDoubleGreaterThan((flangeThick2 + parInsulationThickness), parLengthThroughHub))
                     {
-                        insBlendDiameter1 = parLengthThroughHub;
+                        insPortLength = parLengthThroughHub;
                     }
                     else
                     {
-                        insBlendDiameter1 = flangeThick2 + parInsulationThickness;
+                        insPortLength = flangeThick2 + parInsulationThickness;
                     }
 
-                    pos1.Set(parLengthThroughHub - insBlendDiameter1, 0, 0);
+                    pos1.Set(parLengthThroughHub - insPortLength, 0, 0);
                     pos2.Set(parLengthThroughHub, 0, 0);
                     Projection3d insCylinder3 = Graphics3D.CreateCylinder(pos1, pos2, flangeDiam2 + 2 * parInsulationThickness, true);
                     m_Insulation.Outputs["InsPort2"] = insCylinder3;
@@ -1432,19 +1432,19 @@ namespace Valnovex.SP3D.Content.Piping
                 insHub = Graphics3D.CreateCylinder(pos1, pos2, pipeDiam2 + 2 * parInsulationThickness, true);
                 m_Insulation.Outputs["InsFlangeBody3"] = insHub;
 
-                double insBlendDiameter1;
+                double insPortLength;
                 if (UtilityFunctions.CompareDoubleGreaterThan((flangeThick1 + parInsulationThickness), parLengthThroughHub))
                 {
-                    insBlendDiameter1 = parLengthThroughHub;
+                    insPortLength = parLengthThroughHub;
                 }
                 else
                 {
-                    insBlendDiameter1 = flangeThick1 + parInsulationThickness;
+                    insPortLength = flangeThick1 + parInsulationThickness;
                 }
 
                 //Insulation on port1
                 pos1.Set(0, 0, 0);
-                pos2.Set(insBlendDiameter1, 0, 0);
+                pos2.Set(insPortLength, 0, 0);
                 Projection3d insCylinder1 = Graphics3D.CreateCylinder(pos1, pos2, flangeDiam1 + 2 * parInsulationThickness, true);
                 m_Insulation.Outputs["InsPort1"] = insCylinder1;
 
@@ -1454,14 +1454,14 @@ namespace Valnovex.SP3D.Content.Piping
                 {
                     if (UtilityFunctions.CompareDoubleGreaterThan((flangeThick2 + parInsulationThickness), parLengthThroughHub))
                     {
-                        insBlendDiameter1 = parLengthThroughHub;
+                        insPortLength = parLengthThroughHub;
                     }
                     else
                     {
-                        insBlendDiameter1 = flangeThick2 + parInsulationThickness;
+                        insPortLength = flangeThick2 + parInsulationThickness;
                     }
 
-                    pos1.Set(parLengthThroughHub - insBlendDiameter1, 0, 0);
+                    pos1.Set(parLengthThroughHub - insPortLength, 0, 0);
                     pos2.Set(parLengthThroughHub, 0, 0);
                     Projection3d insCylinder2 = Graphics3D.CreateCylinder(pos1, pos2, flangeDiam2 + 2 * parInsulationThickness, true);
                     m_Insulation.Outputs["InsPort2"] = insCylinder2;
@@ -1492,12 +1492,12 @@ namespace Valnovex.SP3D.Content.Piping
                Position pos2 = new Position(parFacetoFace, 0, 0);
                // One cylinder with diameter pipeDiam1 covers the whole face-to-face length.
                // The same positions are reused for its insulation.
-               Projection3d flScrew = Graphics3D.CreateCylinder(pos1, pos2, pipeDiam1, true);
-               m_Physical.Outputs["FlangeBody"] = flScrew;
+               Projection3d bodyCyl = Graphics3D.CreateCylinder(pos1, pos2, pipeDiam1, true);
+               m_Physical.Outputs["FlangeBody"] = bodyCyl;
 
                //Insulation of the body          
-               flScrew = Graphics3D.CreateCylinder(pos1, pos2, pipeDiam1 + (2 * parInsulationThickness), true);
-               m_Insulation.Outputs["InsulatedBody"] = flScrew;
+               bodyCyl = Graphics3D.CreateCylinder(pos1, pos2, pipeDiam1 + (2 * parInsulationThickness), true);
+               m_Insulation.Outputs["InsulatedBody"] = bodyCyl;
 
                //
                // Place Nozzle 1
@@ -1515,11 +1515,11 @@ namespace Valnovex.SP3D.Content.Piping
 
                if (UtilityFunctions.CompareDoubleGreaterThan(flangeThick1, 0.000001) && UtilityFunctions.CompareDoubleGreaterThan(flangeDiam1, 0.000001))
                {
-                   double insTubeDia = flangeThick1 + parInsulationThickness;
-                   insTubeDia = System.Math.Min(insTubeDia, parFacetoFace);
+                   double insTubeLength = flangeThick1 + parInsulationThickness;
+                   insTubeLength = System.Math.Min(insTubeLength, parFacetoFace);
 
                    pos1.Set(0, 0, 0);
-                   pos2.Set(insTubeDia, 0, 0);
+                   pos2.Set(insTubeLength, 0, 0);
 
                    Projection3d insTube1 = Graphics3D.CreateCylinder(pos1, pos2, flangeDiam1 + 2 * parInsulationThickness, true);
                    m_Insulation.Outputs["InsPort1"] = insTube1;
@@ -1530,11 +1530,11 @@ namespace Valnovex.SP3D.Content.Piping
                {
                    // Mirrors port 1 from the port 2 face. Example: FacetoFace = 0.05, flangeThick2
                    // = 0.03, insulation 0.025 caps at 0.05, so the tube reaches X = 0.
-                   double insTubeDia = flangeThick2 + parInsulationThickness;
-                   insTubeDia = System.Math.Min(insTubeDia, parFacetoFace);
+                   double insTubeLength = flangeThick2 + parInsulationThickness;
+                   insTubeLength = System.Math.Min(insTubeLength, parFacetoFace);
 
                    pos1.Set(parFacetoFace, 0, 0);
-                   pos2.Set(parFacetoFace - insTubeDia, 0, 0);
+                   pos2.Set(parFacetoFace - insTubeLength, 0, 0);
 
                    Projection3d insTube2 = Graphics3D.CreateCylinder(pos1, pos2, flangeDiam2 + 2 * parInsulationThickness, true);
                    m_Insulation.Outputs["InsPort2"] = insTube2;
