@@ -290,24 +290,24 @@ namespace Valnovex.SP3D.Content.Piping
                 // and flange diameters, then adds insulation on both sides.
                 double insulatedDiameter = (UtilityFunctions.CompareDoubleGreaterThan(Math.Max(port1D, port1D1), Math.Max(port2D, port2D1))
                                            ? Math.Max(port1D, port1D1) : Math.Max(port2D, port2D1)) + 2 * parInsulationThickness;
-                double operatorHeight = 0.0, valveBodyDiameter = 0.0;
-                double operatorLocation = 0.0;
+                double bodyHeight = 0.0, valveBodyDiameter = 0.0;
+                double insulationHeight = 0.0;
 
                 // Operator handling
                 if (UtilityFunctions.CompareDoubleGreaterThan(parOperatorHeight, 0.000001))
                 {
                     // When a catalog operator height is given, the drawn body covers 60% of it.
                     // The rest is left for the operator symbol.
-                    operatorHeight = 0.6 * parOperatorHeight; // mm
+                    bodyHeight = 0.6 * parOperatorHeight; // mm
                 }
                 else
                 {
-                    operatorHeight = face1toCenter + face2toCenter; // parFacetoFace
+                    bodyHeight = face1toCenter + face2toCenter; // parFacetoFace
                 }
 
                 // The insulated stem reaches one insulation thickness past the top of the body,
                 // which caps its end.
-                operatorLocation = operatorHeight + parInsulationThickness;
+                insulationHeight = bodyHeight + parInsulationThickness;
 
                 // Valve handling
                 if (UtilityFunctions.CompareDoubleGreaterThan((face1toCenter + face2toCenter - port1T - port2T), 0.000001))
@@ -323,13 +323,13 @@ namespace Valnovex.SP3D.Content.Piping
                     valveBodyDiameter = 0.001;
                 }
 
-                double insulatedOperator = valveBodyDiameter + 2 * parInsulationThickness;
+                double insulatedBodyDiameter = valveBodyDiameter + 2 * parInsulationThickness;
 
                 // create geometry
                 // valve geometry
-                m_PhysicalAspect.Outputs.Add("Body", Graphics3D.CreateCylinder(new Position(0, 0, 0), new Position(0, operatorHeight, 0), valveBodyDiameter, true));
+                m_PhysicalAspect.Outputs.Add("Body", Graphics3D.CreateCylinder(new Position(0, 0, 0), new Position(0, bodyHeight, 0), valveBodyDiameter, true));
                 // insualtion geometry for operator, a cylinder
-                m_InsulationAspect.Outputs.Add("InsulatedBody1", Graphics3D.CreateCylinder(new Position(0, 0, 0), new Position(0, operatorLocation, 0), insulatedOperator, true));
+                m_InsulationAspect.Outputs.Add("InsulatedBody1", Graphics3D.CreateCylinder(new Position(0, 0, 0), new Position(0, insulationHeight, 0), insulatedBodyDiameter, true));
                 // The pipe insulation spans face to face along X.
                 m_InsulationAspect.Outputs.Add("InsulatedBody2", Graphics3D.CreateCylinder(new Position(-face1toCenter, 0, 0),
                                                              new Position(face2toCenter, 0, 0), insulatedDiameter, true));
@@ -396,22 +396,22 @@ namespace Valnovex.SP3D.Content.Piping
 
                 double insulatedDiameter = (UtilityFunctions.CompareDoubleGreaterThan(Math.Max(port1D, port1D1), Math.Max(port2D, port2D1))
                                            ? Math.Max(port1D, port1D1) : Math.Max(port2D, port2D1)) + 2 * parInsulationThickness;
-                double operatorHeight = 0.0, valveBodyDiameter = 0.0, operatorWidth = 0.0;
-                double operatorLocation = 0.0;
+                double bodyHeight = 0.0, valveBodyDiameter = 0.0, operatorWidth = 0.0;
+                double insulationHeight = 0.0;
                 // Operator handling
                 if (UtilityFunctions.CompareDoubleGreaterThan(parOperatorHeight, 0.000001))
                 {
                     // Here the body takes 40% of a given operator height, not the 60% used by the
                     // other layouts.
-                    operatorHeight = 0.4 * parOperatorHeight; // mm
+                    bodyHeight = 0.4 * parOperatorHeight; // mm
                 }
                 else
                 {
-                    operatorHeight = face1toCenter + face2toCenter; // OperatorHeight
+                    bodyHeight = face1toCenter + face2toCenter; // OperatorHeight
                 }
                 // Unlike the other layouts, the insulation height here equals the body height with
                 // no extra thickness added.
-                operatorLocation = operatorHeight;
+                insulationHeight = bodyHeight;
                 // Valve handling
                 if (UtilityFunctions.CompareDoubleGreaterThan((face1toCenter + face2toCenter - port1T - port2T), 0.000001))
                 {
@@ -423,7 +423,7 @@ namespace Valnovex.SP3D.Content.Piping
                 {
                     valveBodyDiameter = 0.001;
                 }
-                double insulatedOperator = valveBodyDiameter + 2 * parInsulationThickness;
+                double insulatedBodyDiameter = valveBodyDiameter + 2 * parInsulationThickness;
                 // Operator diameter
                 if (UtilityFunctions.CompareDoubleGreaterThan(parOperatorDiameter, 0.000001))
                 {
@@ -439,15 +439,15 @@ namespace Valnovex.SP3D.Content.Piping
                 m_PhysicalAspect.Outputs.Add("Body", Graphics3D.CreateSphere(new Position(0.0, 0.0, 0.0), 0.8 * valveBodyDiameter / 2, true));
                 // The sphere's radius is 0.8 times half the body diameter, so the sphere is
                 // narrower than the stem cylinder.
-                m_InsulationAspect.Outputs.Add("InsulatedBody1", Graphics3D.CreateSphere(new Position(0.0, 0.0, 0.0), 0.8 * insulatedOperator / 2, true));
+                m_InsulationAspect.Outputs.Add("InsulatedBody1", Graphics3D.CreateSphere(new Position(0.0, 0.0, 0.0), 0.8 * insulatedBodyDiameter / 2, true));
 
-                m_PhysicalAspect.Outputs.Add("ValveBody2", Graphics3D.CreateCylinder(new Position(0, 0, 0), new Position(0, .8 * operatorHeight, 0), valveBodyDiameter, true));
-                m_InsulationAspect.Outputs.Add("InsulatedBody3", Graphics3D.CreateCylinder(new Position(0, 0, 0), new Position(0, .8 * operatorLocation, 0), insulatedOperator, true));
+                m_PhysicalAspect.Outputs.Add("ValveBody2", Graphics3D.CreateCylinder(new Position(0, 0, 0), new Position(0, .8 * bodyHeight, 0), valveBodyDiameter, true));
+                m_InsulationAspect.Outputs.Add("InsulatedBody3", Graphics3D.CreateCylinder(new Position(0, 0, 0), new Position(0, .8 * insulationHeight, 0), insulatedBodyDiameter, true));
 
                 // The operator head fills the band from 0.8 to 1.0 of the body height, with
                 // operatorWidth as its diameter.
-                m_PhysicalAspect.Outputs.Add("ValveBody3", Graphics3D.CreateCylinder(new Position(0, 0.8 * operatorHeight, 0), new Position(0, operatorHeight, 0), operatorWidth, true));
-                m_InsulationAspect.Outputs.Add("InsulatedBody4", Graphics3D.CreateCylinder(new Position(0, 0.8 * operatorLocation, 0), new Position(0, operatorLocation, 0), insulatedOperatorWidth, true));
+                m_PhysicalAspect.Outputs.Add("ValveBody3", Graphics3D.CreateCylinder(new Position(0, 0.8 * bodyHeight, 0), new Position(0, bodyHeight, 0), operatorWidth, true));
+                m_InsulationAspect.Outputs.Add("InsulatedBody4", Graphics3D.CreateCylinder(new Position(0, 0.8 * insulationHeight, 0), new Position(0, insulationHeight, 0), insulatedOperatorWidth, true));
                 m_InsulationAspect.Outputs.Add("InsulatedBody2", Graphics3D.CreateCylinder(new Position(-face1toCenter, 0, 0), new Position(face2toCenter, 0, 0), insulatedDiameter, true));
 
                 // create port
@@ -499,18 +499,18 @@ namespace Valnovex.SP3D.Content.Piping
                 face2toCenter = m_FacetoCenter.Value; // mm;
 
                 // Operator handling
-                double operatorHeight = 0.0;
+                double bodyHeight = 0.0;
                 double valveBodyDiameter = 0.0;
-                double operatorLocation;
+                double insulationHeight;
                 if (UtilityFunctions.CompareDoubleGreaterThan(parOperatorHeight, 0.000001))
                 {
-                    operatorHeight = 0.6 * parOperatorHeight; // mm
+                    bodyHeight = 0.6 * parOperatorHeight; // mm
                 }
                 else
                 {
-                    operatorHeight = face1toCenter + face2toCenter; // OperatorHeight
+                    bodyHeight = face1toCenter + face2toCenter; // OperatorHeight
                 }
-                operatorLocation = operatorHeight + parInsulationThickness;
+                insulationHeight = bodyHeight + parInsulationThickness;
 
                 // Valve body handling
                 if (UtilityFunctions.CompareDoubleGreaterThan((face1toCenter + face2toCenter - port1T - port2T), 0.000001))
@@ -528,8 +528,8 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // create geometry
                 // operator
-                m_PhysicalAspect.Outputs.Add("Body", Graphics3D.CreateCylinder(new Position(0, 0, 0), new Position(0, operatorHeight, 0), valveBodyDiameter, true));
-                m_InsulationAspect.Outputs.Add("InsulatedBody1", Graphics3D.CreateCylinder(new Position(0, 0, 0), new Position(0, operatorLocation, 0), insulatedValveBodyDiameter, true));
+                m_PhysicalAspect.Outputs.Add("Body", Graphics3D.CreateCylinder(new Position(0, 0, 0), new Position(0, bodyHeight, 0), valveBodyDiameter, true));
+                m_InsulationAspect.Outputs.Add("InsulatedBody1", Graphics3D.CreateCylinder(new Position(0, 0, 0), new Position(0, insulationHeight, 0), insulatedValveBodyDiameter, true));
                 // valve body
                 double insulatedDiameter1 = Math.Max(port1D, port1D1) + 2 * parInsulationThickness;
                 // Each leg is insulated to the size of its own port, because the legs are not
