@@ -165,20 +165,20 @@ namespace Valnovex.SP3D.Content.Piping
             //Bolt ear
             Vector rNorm = new Vector(0, 1, 0);
             double dBoltHeadOutDia = 0.45 * parDiscDiameter;
-            // bondo is half of what is left of the disc width after 1.1 × pipe diameter. Ears sit
-            // in that band. Example: width 0.3, pipe 0.1 gives bondo 0.095 and bond 0.0285.
-            double bondo = (parDiscWidth - (1.1 * dPipeDiameter)) / 2;
-            double bond = 0.3 * bondo;
+            // earInnerOffset is half of what is left of the disc width after 1.1 × pipe diameter. Ears sit
+            // in that band. Example: width 0.3, pipe 0.1 gives earInnerOffset 0.095 and earOuterOffset 0.0285.
+            double earInnerOffset = (parDiscWidth - (1.1 * dPipeDiameter)) / 2;
+            double earOuterOffset = 0.3 * earInnerOffset;
 
             // Ear profile lies in the plane y = −0.5 × bolt head diameter. It is closed by an arc
             // through the disc edge point, then projected +Y by the full head diameter so it is
             // centred on y = 0.
             var points = new Collection<Position>
             {
-                new Position(0.5 * parFacetoFace, -0.5 * dBoltHeadOutDia, parDiscWidth / 2 - bondo),
-                new Position(0.5 * parFacetoFace, -0.5 * dBoltHeadOutDia, parDiscWidth / 2 - bond),
-                new Position(-0.5 * parFacetoFace, -0.5 * dBoltHeadOutDia, parDiscWidth / 2 - bond),
-                new Position(-0.5 * parFacetoFace, -0.5 * dBoltHeadOutDia, parDiscWidth / 2 - bondo),
+                new Position(0.5 * parFacetoFace, -0.5 * dBoltHeadOutDia, parDiscWidth / 2 - earInnerOffset),
+                new Position(0.5 * parFacetoFace, -0.5 * dBoltHeadOutDia, parDiscWidth / 2 - earOuterOffset),
+                new Position(-0.5 * parFacetoFace, -0.5 * dBoltHeadOutDia, parDiscWidth / 2 - earOuterOffset),
+                new Position(-0.5 * parFacetoFace, -0.5 * dBoltHeadOutDia, parDiscWidth / 2 - earInnerOffset),
                 new Position(0, -0.5 * dBoltHeadOutDia, parDiscWidth / 2)
             };
 
@@ -196,10 +196,10 @@ namespace Valnovex.SP3D.Content.Piping
             points.Clear();
 
             // Same profile mirrored in Z for the opposite ear.
-            points.Add(new Position(0.5 * parFacetoFace, -0.5 * dBoltHeadOutDia, bondo - parDiscWidth / 2));
-            points.Add(new Position(0.5 * parFacetoFace, -0.5 * dBoltHeadOutDia, bond - parDiscWidth / 2));
-            points.Add(new Position(-0.5 * parFacetoFace, -0.5 * dBoltHeadOutDia, bond - parDiscWidth / 2));
-            points.Add(new Position(-0.5 * parFacetoFace, -0.5 * dBoltHeadOutDia, bondo - parDiscWidth / 2));
+            points.Add(new Position(0.5 * parFacetoFace, -0.5 * dBoltHeadOutDia, earInnerOffset - parDiscWidth / 2));
+            points.Add(new Position(0.5 * parFacetoFace, -0.5 * dBoltHeadOutDia, earOuterOffset - parDiscWidth / 2));
+            points.Add(new Position(-0.5 * parFacetoFace, -0.5 * dBoltHeadOutDia, earOuterOffset - parDiscWidth / 2));
+            points.Add(new Position(-0.5 * parFacetoFace, -0.5 * dBoltHeadOutDia, earInnerOffset - parDiscWidth / 2));
             points.Add(new Position(0, -0.5 * dBoltHeadOutDia, -parDiscWidth / 2));
 
             lineString.Clear();
@@ -255,11 +255,11 @@ namespace Valnovex.SP3D.Content.Piping
             // Integer division: only pairs of bolts are drawn, so an odd NumberOfBolts such as 5
             // gives 2 and the odd bolt is dropped. A value below 2 gives 0, and the next line then
             // divides by zero.
-            int number = (int)parNumberOfBolts / 2;
+            int boltPairs = (int)parNumberOfBolts / 2;
 
             // Splits each half of the coupling width into equal slots, one per bolt pair. For
-            // CouplingWidth 0.2 and 4 bolts, number is 2 and each slot is 0.05.
-            double halfboxWidth = (0.5 * parCouplingWidth) / number;
+            // CouplingWidth 0.2 and 4 bolts, boltPairs is 2 and each slot is 0.05.
+            double halfboxWidth = (0.5 * parCouplingWidth) / boltPairs;
 
             //Bolt nut straps
             circularDisplacement = new Vector(0, 0, 1);
@@ -426,7 +426,7 @@ namespace Valnovex.SP3D.Content.Piping
             // The first bolt pair was drawn above, so the loop starts at 2. Each pass copies the
             // first-slot geometry and shifts it by one more slot: left side toward +X, right side
             // toward -X. With fewer than two pairs the loop does not run.
-            for (dIterator = 2; dIterator <= number; dIterator++)
+            for (dIterator = 2; dIterator <= boltPairs; dIterator++)
             {
                 //Generate box before moving to next position
                 if (UtilityFunctions.CompareDoubleEqualTo(parBoltDiameter, 0) && UtilityFunctions.CompareDoubleEqualTo(parBoltLength, 0))
@@ -633,8 +633,8 @@ namespace Valnovex.SP3D.Content.Piping
             double dFlangeThickness = 0;
             double dDepth = 0;
 
-            Projection3d circle1;
-            Projection3d circle2;
+            Projection3d solid;
+            Projection3d nut2;
             ComplexString3d boxFace;
             Collection<Position> points;
             Collection<ICurve> complicatedCurve;
@@ -654,26 +654,26 @@ namespace Valnovex.SP3D.Content.Piping
             points.Add(new Position(-parCouplingWidth / 2, 0.9 * parCouplingOutsideDiameter / 2, 0));
             points.Add(new Position(-parCouplingWidth / 2, boltEarBase / 2, 0));
 
-            var portfaceLine = Graphics3D.CreateLineString(points);
+            var bodyProfile = Graphics3D.CreateLineString(points);
 
             // Profile starts at 0.8 OD, so the body is a hollow ring, not solid.
-            var revBody = Graphics3D.CreateRevolution(portfaceLine, new Vector(1, 0, 0), new Position(0, 0, 0), 2 * Math.PI);
+            var revBody = Graphics3D.CreateRevolution(bodyProfile, new Vector(1, 0, 0), new Position(0, 0, 0), 2 * Math.PI);
             m_Physical.Outputs.Add("Body", revBody);			
 
-            double halfboltLength = 0.25 * parBoltLength;
+            double quarterBoltLength = 0.25 * parBoltLength;
             double halfPortProj = boltEarBase / 2;
 
             double halfWt = 0.5 * parCouplingWidth;
             // Half-chord: bolt holes sit on a circle of diameter CouplingLength, offset by
-            // halfboltLength from the axis plane. For CouplingLength 0.2 and BoltLength 0.16:
-            // halfboltLength is 0.04 and sqrt(0.1² - 0.04²) * 2 ≈ 0.1833. The result is NaN when
-            // halfboltLength exceeds CouplingLength / 2, that is when BoltLength is more than
+            // quarterBoltLength from the axis plane. For CouplingLength 0.2 and BoltLength 0.16:
+            // quarterBoltLength is 0.04 and sqrt(0.1² - 0.04²) * 2 ≈ 0.1833. The result is NaN when
+            // quarterBoltLength exceeds CouplingLength / 2, that is when BoltLength is more than
             // twice CouplingLength.
-            double distBetweenHoles = Math.Sqrt(Math.Pow((parCouplingLength / 2), 2) - Math.Pow(halfboltLength, 2)) * 2;
+            double distBetweenHoles = Math.Sqrt(Math.Pow((parCouplingLength / 2), 2) - Math.Pow(quarterBoltLength, 2)) * 2;
 
             points.Clear();
 
-            points.Add(new Position(-parCouplingWidth / 2, halfboltLength, -halfPortProj));
+            points.Add(new Position(-parCouplingWidth / 2, quarterBoltLength, -halfPortProj));
             points.Add(new Position(-parCouplingWidth / 2, points[0].Y, -distBetweenHoles / 2 + halfWt));
             points.Add(new Position(parCouplingWidth / 2, points[0].Y, -distBetweenHoles / 2 + halfWt));
             points.Add(new Position(parCouplingWidth / 2, points[0].Y, -halfPortProj));
@@ -687,10 +687,10 @@ namespace Valnovex.SP3D.Content.Piping
                 Graphics3D.CreateLine(points[3], points[0]),
             };
             boxFace = Graphics3D.CreateComplexString(complicatedCurve);
-            // Projection is 1 % shorter than halfboltLength so that neighbouring ears do not
+            // Projection is 1 % shorter than quarterBoltLength so that neighbouring ears do not
             // touch.
-            circle1 = Graphics3D.CreateProjection(boxFace, new Vector(0, -1, 0), halfboltLength - 0.01 * halfboltLength);//modified to improve geometry clarity
-            m_Physical.Outputs.Add("BoltEar", circle1);
+            solid = Graphics3D.CreateProjection(boxFace, new Vector(0, -1, 0), quarterBoltLength - 0.01 * quarterBoltLength);//modified to improve geometry clarity
+            m_Physical.Outputs.Add("BoltEar", solid);
 
             //Transform matrix for the faces
             Matrix4X4 holder = new Matrix4X4();
@@ -699,77 +699,77 @@ namespace Valnovex.SP3D.Content.Piping
             holder.Rotate(Math.PI, new Vector(0, 1, 0));//rotates around y axis by 180 degrees
 
             //Box at bolt ear
-            circle1 = Graphics3D.CreateProjection(boxFace, new Vector(0, -1, 0), halfboltLength - 0.01 * halfboltLength);//modified to improve geometry clarity
-            circle1.Transform(holder);
-            m_Physical.Outputs.Add("RightTop Box ", circle1);
+            solid = Graphics3D.CreateProjection(boxFace, new Vector(0, -1, 0), quarterBoltLength - 0.01 * quarterBoltLength);//modified to improve geometry clarity
+            solid.Transform(holder);
+            m_Physical.Outputs.Add("RightTop Box ", solid);
 
             // Bottom left facing box
 
-            circle1 = Graphics3D.CreateProjection(boxFace, new Vector(0, -1, 0), halfboltLength - 0.01 * halfboltLength);//modified to improve geometry clarity
+            solid = Graphics3D.CreateProjection(boxFace, new Vector(0, -1, 0), quarterBoltLength - 0.01 * quarterBoltLength);//modified to improve geometry clarity
             holder.SetIdentity();
             // A 180° turn about Z flips the ear below the axis.
             holder.Rotate(Math.PI, new Vector(0, 0, 1));//rotates around z axis by 180 degrees
-            circle1.Transform(holder);
-            m_Physical.Outputs.Add("LeftBottom Box ", circle1);
+            solid.Transform(holder);
+            m_Physical.Outputs.Add("LeftBottom Box ", solid);
 
             //Right bottom facing box
-            circle1 = Graphics3D.CreateProjection(boxFace, new Vector(0, -1, 0), halfboltLength - 0.01 * halfboltLength);//modified to improve geometry clarity
+            solid = Graphics3D.CreateProjection(boxFace, new Vector(0, -1, 0), quarterBoltLength - 0.01 * quarterBoltLength);//modified to improve geometry clarity
             holder.SetIdentity();
 
-            // For the last ear, rotate about Y and then shift down by halfboltLength. Both steps
+            // For the last ear, rotate about Y and then shift down by quarterBoltLength. Both steps
             // are applied in order and the matrix is reset between them.
             holder.Rotate(Math.PI, new Vector(0, 1, 0));//rotate 180 degress about y axis
-            circle1.Transform(holder);
+            solid.Transform(holder);
 
             holder.SetIdentity();
-            holder.Translate(new Vector(0, -halfboltLength, 0));
-            circle1.Transform(holder);
+            holder.Translate(new Vector(0, -quarterBoltLength, 0));
+            solid.Transform(holder);
 
-            m_Physical.Outputs.Add("RightBottom Box ", circle1);
+            m_Physical.Outputs.Add("RightBottom Box ", solid);
 
             SymbolGeometryHelper shapingHelper = new SymbolGeometryHelper();
             UtilityFunctions.SetPosOrien(ref shapingHelper, new Position(0, 0, 0),
                 new Vector(1, 0, 0), new Vector(0, 1, 0));
-            circle1 = Graphics3D.CreatePolygon(ref shapingHelper, 6, parBoltDiameter, 0.2 * parBoltLength);
+            solid = Graphics3D.CreatePolygon(ref shapingHelper, 6, parBoltDiameter, 0.2 * parBoltLength);
 
             holder.SetIdentity();
 
             holder.Rotate(Math.PI / 2, new Vector(0, 0, 1));//rotate 90 degress about z axis
-            circle1.Transform(holder);
+            solid.Transform(holder);
             
             //Adjust hexagonal to lie flat
-            double interiorAngle = 60 * (Math.PI / 180);
+            double centralAngle = 60 * (Math.PI / 180);
             // Apothem relation for a hexagon: D / (2·tan 30°) ≈ 0.866 D. The nut is then moved 1.3
             // × that value inward from the hole.
-            double circumRadius = parBoltDiameter / (2 * Math.Tan(interiorAngle / 2));
+            double apothem = parBoltDiameter / (2 * Math.Tan(centralAngle / 2));
             holder.SetIdentity();
-            holder.Translate(new Vector(0, halfboltLength, -(distBetweenHoles / 2) + 1.3 * circumRadius));
-            circle1.Transform(holder);
+            holder.Translate(new Vector(0, quarterBoltLength, -(distBetweenHoles / 2) + 1.3 * apothem));
+            solid.Transform(holder);
             
-            m_Physical.Outputs.Add("HexagonalNut1", circle1);
+            m_Physical.Outputs.Add("HexagonalNut1", solid);
 
             //Nut 2
             shapingHelper = new SymbolGeometryHelper();
             UtilityFunctions.SetPosOrien(ref shapingHelper, new Position(0, 0, 0),
                 new Vector(1, 0, 0), new Vector(0, 1, 0));
-            circle2 = Graphics3D.CreatePolygon(ref shapingHelper, 6,
+            nut2 = Graphics3D.CreatePolygon(ref shapingHelper, 6,
                 parBoltDiameter, 0.2 * parBoltLength);
             
             holder.SetIdentity();
             holder.Rotate(Math.PI / 2, new Vector(0, 0, 1));//rotate 90 degress about z axis
-            circle2.Transform(holder);
+            nut2.Transform(holder);
 
             holder.SetIdentity();
-            holder.Translate(new Vector(0, halfboltLength, (distBetweenHoles / 2) - 1.3 * circumRadius));
-            circle2.Transform(holder);
-            m_Physical.Outputs.Add("HexagonalNut2", circle2);
+            holder.Translate(new Vector(0, quarterBoltLength, (distBetweenHoles / 2) - 1.3 * apothem));
+            nut2.Transform(holder);
+            m_Physical.Outputs.Add("HexagonalNut2", nut2);
 
             points.Clear();
             // The bolt runs in Y from −0.25 L to 0.55 L at the hole position.
-            points.Add(new Position(0, -0.25 * parBoltLength, -distBetweenHoles / 2 + 1.3 * circumRadius));
-            points.Add(new Position(0, 0.55 * parBoltLength, -distBetweenHoles / 2 + 1.3 * circumRadius));
-            circle1 = Graphics3D.CreateCylinder(points[0], points[1], parBoltDiameter);
-            m_Physical.Outputs.Add("Bolt 1", circle1);
+            points.Add(new Position(0, -0.25 * parBoltLength, -distBetweenHoles / 2 + 1.3 * apothem));
+            points.Add(new Position(0, 0.55 * parBoltLength, -distBetweenHoles / 2 + 1.3 * apothem));
+            solid = Graphics3D.CreateCylinder(points[0], points[1], parBoltDiameter);
+            m_Physical.Outputs.Add("Bolt 1", solid);
 
             Arc3d arc1 = Graphics3D.CreateArc(points[0], null, new Position(points[0].X, points[0].Y, points[0].Z + 0.2 * parBoltLength),
                 new Position(points[0].X, points[0].Y - 0.6 * parBoltDiameter, points[0].Z));
@@ -778,10 +778,10 @@ namespace Valnovex.SP3D.Content.Piping
             m_Physical.Outputs.Add("Bolt Head 1", revBolt1);
 
             // Appended after points[0..1], so the second bolt uses indices 2 and 3.
-            points.Add(new Position(0, -0.25 * parBoltLength, distBetweenHoles / 2 - 1.3 * circumRadius));
-            points.Add(new Position(0, 0.55 * parBoltLength, distBetweenHoles / 2 - 1.3 * circumRadius));
-            circle1 = Graphics3D.CreateCylinder(points[2], points[3], parBoltDiameter);
-            m_Physical.Outputs.Add("Bolt 2", circle1);
+            points.Add(new Position(0, -0.25 * parBoltLength, distBetweenHoles / 2 - 1.3 * apothem));
+            points.Add(new Position(0, 0.55 * parBoltLength, distBetweenHoles / 2 - 1.3 * apothem));
+            solid = Graphics3D.CreateCylinder(points[2], points[3], parBoltDiameter);
+            m_Physical.Outputs.Add("Bolt 2", solid);
 
             Arc3d arc2 = Graphics3D.CreateArc(points[2], null, new Position(points[2].X, points[2].Y, points[2].Z + 0.2 * parBoltLength),
                 new Position(points[2].X, points[2].Y - 0.6 * parBoltDiameter, points[2].Z));
