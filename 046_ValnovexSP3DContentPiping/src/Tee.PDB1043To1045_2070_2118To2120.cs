@@ -218,13 +218,13 @@ namespace Valnovex.SP3D.Content.Piping
         /// </summary>
         private void RunPDB2070(PipeComponent pipeComponent, SP3DConnection connection)
         {
-            double op1Dia = 0, op1FlangeThic = 0, op1FlangeDiam = 0, op1CptOffset = 0, op1Depth = 0;
-            double op2Dia = 0, op2FlangeThic = 0, op2FlangeDiam = 0, op2CptOffset = 0, op2Depth = 0;
+            double op1Dia = 0, op1FlangeThic = 0, port2FlangeDiam = 0, port2CptOffset = 0, port2Depth = 0;
+            double port3Dia = 0, port3FlangeThic = 0, port3FlangeDiam = 0, port3CptOffset = 0, port3Depth = 0;
 
-            // Get the operator values
+            // Get the port data
             UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiam, ref flangeThick, ref flangeDiam, ref cptOffset, ref depth, true);
-            UtilityFunctions.GetPipingPortData(2, pipeComponent, ref op1Dia, ref op1FlangeThic, ref op1FlangeDiam, ref op1CptOffset, ref op1Depth, true);
-            UtilityFunctions.GetPipingPortData(3, pipeComponent, ref op2Dia, ref op2FlangeThic, ref op2FlangeDiam, ref op2CptOffset, ref op2Depth, true);
+            UtilityFunctions.GetPipingPortData(2, pipeComponent, ref op1Dia, ref op1FlangeThic, ref port2FlangeDiam, ref port2CptOffset, ref port2Depth, true);
+            UtilityFunctions.GetPipingPortData(3, pipeComponent, ref port3Dia, ref port3FlangeThic, ref port3FlangeDiam, ref port3CptOffset, ref port3Depth, true);
 
             // Create port 1
             Position port1 = new Position(-parSeat1toCenter - cptOffset, 0, 0);
@@ -234,13 +234,13 @@ namespace Valnovex.SP3D.Content.Piping
             this.m_Physical.Outputs["PNoz1"] = nozzleOutput1;
 
             // Create port 2
-            port1.Set(parSeat1toCenter + op1CptOffset, 0, 0);
+            port1.Set(parSeat1toCenter + port2CptOffset, 0, 0);
             axis1.Set(1, 0, 0);
             nozzleOutput1 = PortHelper.CreatePipeNozzle(pipeComponent as Part, connection, false, 2, port1, axis1, false, true);
             this.m_Physical.Outputs["PNoz2"] = nozzleOutput1;
 
             // Create port 3
-            port1.Set(0, parSeat1toCenter + op2CptOffset, 0);
+            port1.Set(0, parSeat1toCenter + port3CptOffset, 0);
             axis1.Set(0, 1, 0);
             nozzleOutput1 = PortHelper.CreatePipeNozzle(pipeComponent as Part, connection, false, 3, port1, axis1, false, true);
             this.m_Physical.Outputs["PNoz3"] = nozzleOutput1;
@@ -249,14 +249,14 @@ namespace Valnovex.SP3D.Content.Piping
             Position startPosition = new Position(-parSeat1toCenter - depth, 0, 0);
             // The run cylinder spans from socket bottom to socket bottom, using the depth of port
             // 1 and port 2.
-            Position endPosition = new Position(parSeat1toCenter + op1Depth, 0, 0);
+            Position endPosition = new Position(parSeat1toCenter + port2Depth, 0, 0);
             Projection3d cylinder = Graphics3D.CreateCylinder(startPosition, endPosition, pipeDiam);
             m_Physical.Outputs["Cylinder"] = cylinder;
 
             // Create second part for the physical aspect
             startPosition.Set(0, 0, 0);
-            endPosition.Set(0, parSeat1toCenter + op2Depth, 0);
-            cylinder = Graphics3D.CreateCylinder(startPosition, endPosition, op2Dia);
+            endPosition.Set(0, parSeat1toCenter + port3Depth, 0);
+            cylinder = Graphics3D.CreateCylinder(startPosition, endPosition, port3Dia);
             m_Physical.Outputs["Cylinder1"] = cylinder;
 
             // Create nozzle for the insulation aspect
@@ -273,7 +273,7 @@ namespace Valnovex.SP3D.Content.Piping
             m_Insulation.Outputs["InsulatedPort1"] = insulatedCylinder;
 
             // Get the port2 Insulation
-            height = parSeat1toCenter + op1Depth;
+            height = parSeat1toCenter + port2Depth;
             this.GetInsDiaAndThick(2, pipeComponent, ref op1Dia, ref op1FlangeThic, parInsulationThickness);
             op1FlangeThic = Math.Min(height, op1FlangeThic);
             startPosition.Set(height, 0, 0);
@@ -282,7 +282,7 @@ namespace Valnovex.SP3D.Content.Piping
             m_Insulation.Outputs["InsulatedPort2"] = insulatedCylinder1;
 
             // Port 3 Insulation
-            height = parSeat1toCenter + op2Depth;
+            height = parSeat1toCenter + port3Depth;
             this.GetInsDiaAndThick(3, pipeComponent, ref op1Dia, ref op1FlangeThic, parInsulationThickness);
             op1FlangeThic = Math.Min(height, op1FlangeThic);
             startPosition.Set(0, height, 0);
@@ -298,16 +298,16 @@ namespace Valnovex.SP3D.Content.Piping
             // The run insulation is trimmed by port 1's flange thickness at both ends, even on the
             // port 2 side.
             startPosition.Set(-parSeat1toCenter - depth + flangeThick, 0, 0);
-            endPosition.Set(parSeat1toCenter + op1Depth - flangeThick, 0, 0);
+            endPosition.Set(parSeat1toCenter + port2Depth - flangeThick, 0, 0);
             Projection3d insulatedBody = Graphics3D.CreateCylinder(startPosition, endPosition, op1Dia);
             m_Insulation.Outputs["InsulatedBody"] = insulatedBody;
 
             // Create insulation for the branch joint.
-            op1Dia = op2Dia + (2 * parInsulationThickness);
+            op1Dia = port3Dia + (2 * parInsulationThickness);
             // The branch insulation is capped by the port 1 distance, not by the branch port's own
             // distance.
             op1Dia = UtilityFunctions.CompareDoubleGreaterThan(op1Dia, 2 * (parSeat1toCenter + depth)) ? 2 * (parSeat1toCenter + depth) : op1Dia;
-            startPosition.Set(0, parSeat1toCenter + op2Depth - flangeThick, 0);
+            startPosition.Set(0, parSeat1toCenter + port3Depth - flangeThick, 0);
             endPosition.Set(0, 0, 0);
             insulatedBody = Graphics3D.CreateCylinder(startPosition, endPosition, op1Dia);
             m_Insulation.Outputs["InsulatedBranch"] = insulatedBody;

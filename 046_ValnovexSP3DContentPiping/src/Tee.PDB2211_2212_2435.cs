@@ -396,30 +396,30 @@ namespace Valnovex.SP3D.Content.Piping
             insCylinder = Graphics3D.CreateCylinder(ptLow, ptHigh, insulDiam, true);
             this.m_Insulation.Outputs.Add("Cylinder4", insCylinder);
 
-            double outDiam = 0;
+            double insLength = 0;
             //'Port Insulation for port1
-            GetInsDiaAndThick(1, pipeComponent, ref insulDiam, ref outDiam, parInsulationThickness);
+            GetInsDiaAndThick(1, pipeComponent, ref insulDiam, ref insLength, parInsulationThickness);
             // Port insulation length is capped at the trimmed length, so it cannot reach past the
             // body start.
-            outDiam = Math.Min(trimDL1, outDiam);
+            insLength = Math.Min(trimDL1, insLength);
             ptLow.Set(-parFace1toCenter, 0, 0);
-            ptHigh.Set(-(parFace1toCenter - outDiam), 0, 0);
+            ptHigh.Set(-(parFace1toCenter - insLength), 0, 0);
             insCylinder = Graphics3D.CreateCylinder(ptLow, ptHigh, insulDiam, true);
             this.m_Insulation.Outputs.Add("InsulatedPort1", insCylinder);
 
             //'Port Insulation for port2
-            GetInsDiaAndThick(2, pipeComponent, ref insulDiam, ref outDiam, parInsulationThickness);
-            outDiam = Math.Min(trimDL2, outDiam);
+            GetInsDiaAndThick(2, pipeComponent, ref insulDiam, ref insLength, parInsulationThickness);
+            insLength = Math.Min(trimDL2, insLength);
             ptLow.Set(parFace2toCenter, 0, 0);
-            ptHigh.Set((parFace2toCenter - outDiam), 0, 0);
+            ptHigh.Set((parFace2toCenter - insLength), 0, 0);
             insCylinder = Graphics3D.CreateCylinder(ptLow, ptHigh, insulDiam, true);
             this.m_Insulation.Outputs.Add("InsulatedPort2", insCylinder);
 
             //'Port Insulation for port3
-            GetInsDiaAndThick(3, pipeComponent, ref insulDiam, ref outDiam, parInsulationThickness);
-            outDiam = Math.Min(trimDL3, outDiam);
+            GetInsDiaAndThick(3, pipeComponent, ref insulDiam, ref insLength, parInsulationThickness);
+            insLength = Math.Min(trimDL3, insLength);
             ptLow.Set(0, parFace3toCenter, 0);
-            ptHigh.Set(0, parFace3toCenter - outDiam, 0);
+            ptHigh.Set(0, parFace3toCenter - insLength, 0);
             insCylinder = Graphics3D.CreateCylinder(ptLow, ptHigh, insulDiam, true);
             this.m_Insulation.Outputs.Add("InsulatedPort3", insCylinder);
 
@@ -511,21 +511,21 @@ namespace Valnovex.SP3D.Content.Piping
             insuBody = Graphics3D.CreateCylinder(ptLow, ptHigh, ins, true);
             this.m_Insulation.Outputs.Add("InsulatedPort2", insuBody);
 
-            double outDiam = 0;
+            double insLength = 0;
             //'Port Insulation for port1
-            GetInsDiaAndThick(1, pipeComponent, ref ins, ref outDiam, parInsulationThickness);
+            GetInsDiaAndThick(1, pipeComponent, ref ins, ref insLength, parInsulationThickness);
             // Each port insulation length is capped at that port's trimmed length.
-            outDiam = Math.Min(trimDL1, outDiam);
+            insLength = Math.Min(trimDL1, insLength);
             ptLow.Set(-parFace1toCenter, 0, 0);
-            ptHigh.Set(-(parFace1toCenter - outDiam), 0, 0);
+            ptHigh.Set(-(parFace1toCenter - insLength), 0, 0);
             Projection3d insuPort = Graphics3D.CreateCylinder(ptLow, ptHigh, ins, true);
             this.m_Insulation.Outputs.Add("InsulatedBranch", insuPort);
 
             //'Port Insulation for port2
-            GetInsDiaAndThick(2, pipeComponent, ref ins, ref outDiam, parInsulationThickness);
-            outDiam = Math.Min(trimDL2, outDiam);
+            GetInsDiaAndThick(2, pipeComponent, ref ins, ref insLength, parInsulationThickness);
+            insLength = Math.Min(trimDL2, insLength);
             ptLow.Set(parFace2toCenter, 0, 0);
-            ptHigh.Set(parFace2toCenter - outDiam, 0, 0);
+            ptHigh.Set(parFace2toCenter - insLength, 0, 0);
             Projection3d insuPort2 = Graphics3D.CreateCylinder(ptLow, ptHigh, ins, true);
             this.m_Insulation.Outputs.Add("InsulatedPort3", insuPort2);
         }

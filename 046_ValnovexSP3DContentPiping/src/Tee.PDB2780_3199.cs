@@ -173,12 +173,12 @@ namespace Valnovex.SP3D.Content.Piping
             m_Physical.Outputs.Add("Output3", geometry);
 
             // Body with expanded diameter.
-            double lengthFactor = 1.4 * (UtilityFunctions.CompareDoubleGreaterThan(parPipeDiameter1, parPipeDiameter2) ? parPipeDiameter1 : parPipeDiameter2);
+            double bodyDiameter = 1.4 * (UtilityFunctions.CompareDoubleGreaterThan(parPipeDiameter1, parPipeDiameter2) ? parPipeDiameter1 : parPipeDiameter2);
             // The body is inset by parOffset at each end, so parOffset must be under half of
             // parFacetoFace for it to have length.
             position.Set(-parFacetoFace / 2 + parOffset, 0, 0);
             position2.Set(parFacetoFace / 2 - parOffset, 0, 0);
-            geometry = Graphics3D.CreateCylinder(position, position2, lengthFactor, true);
+            geometry = Graphics3D.CreateCylinder(position, position2, bodyDiameter, true);
             m_Physical.Outputs.Add("Output4", geometry);
             //End - Physical
 
@@ -210,9 +210,9 @@ namespace Valnovex.SP3D.Content.Piping
             position2.Set(0, parBranchOutOff, 0);
             // The branch insulation diameter is capped at the face-to-face length so it never
             // spans wider than the run.
-            double path = parPipeDiameter3 + 2 * parInsulationThickness;
-            if (UtilityFunctions.CompareDoubleGreaterThan(path, parFacetoFace)) path = parFacetoFace;
-            geometry = Graphics3D.CreateCylinder(position, position2, path, true);
+            double branchInsDiameter = parPipeDiameter3 + 2 * parInsulationThickness;
+            if (UtilityFunctions.CompareDoubleGreaterThan(branchInsDiameter, parFacetoFace)) branchInsDiameter = parFacetoFace;
+            geometry = Graphics3D.CreateCylinder(position, position2, branchInsDiameter, true);
             m_Insulation.Outputs.Add("InsulatedPort2", geometry);
 
             //Port3
@@ -251,9 +251,9 @@ namespace Valnovex.SP3D.Content.Piping
                 position.Set(0, parBranchOutOff, 0);
                 position2.Set(0, parBranchOutOff - parFlangeThickness3 - parInsulationThickness, 0);
                 // Capped at the face-to-face length, as for the branch pipe insulation.
-                path = parFlangeDiameter3 + 2 * parInsulationThickness;
-                if (UtilityFunctions.CompareDoubleGreaterThan(path, parFacetoFace)) path = parFacetoFace;
-                geometry = Graphics3D.CreateCylinder(position, position2, path, true);
+                branchInsDiameter = parFlangeDiameter3 + 2 * parInsulationThickness;
+                if (UtilityFunctions.CompareDoubleGreaterThan(branchInsDiameter, parFacetoFace)) branchInsDiameter = parFacetoFace;
+                geometry = Graphics3D.CreateCylinder(position, position2, branchInsDiameter, true);
                 m_Insulation.Outputs.Add("InsOutput2", geometry);
             }
             //End Insulation

@@ -195,13 +195,13 @@ namespace Valnovex.SP3D.Content.Piping
 				// means a plain end.
 				if (flangeThick != 0)
 				{
-					double dia = Math.Min(parFacetoFace, flangeThick + parInsulationThickness);
+					double insLength = Math.Min(parFacetoFace, flangeThick + parInsulationThickness);
 					
 					// Flange insulation diameter example: flangeDiam 0.3 with 0.05 insulation
 					// gives 0.4.
 					insulatedDiameter = flangeDiam + 2 * parInsulationThickness;
 					StartPt.Set(-parFace1toCenter, 0, 0);
-					EndPt.Set(-parFace1toCenter + dia, 0, 0);
+					EndPt.Set(-parFace1toCenter + insLength, 0, 0);
 					Projection3d ObjInsulatedPort1 = Graphics3D.CreateCylinder(StartPt, EndPt, insulatedDiameter, true);
 					
 					outputNumber = outputNumber + 1;
@@ -421,20 +421,20 @@ namespace Valnovex.SP3D.Content.Piping
 				
 				if (UtilityFunctions.CompareDoubleEqualTo(flangeThick, 0) == false)
 				{
-					double dia;
+					double insLength;
 					// Flange insulation length is flange thickness plus insulation thickness,
 					// capped at the whole run length H.
 					if (UtilityFunctions.CompareDoubleGreaterThan(H, (flangeThick + parInsulationThickness)))
 					{
-						dia = (flangeThick + parInsulationThickness);
+						insLength = (flangeThick + parInsulationThickness);
 					}
 					else
 					{
-						dia = H;
+						insLength = H;
 					}
 
 					StartPt.Set(-L1, 0, 0);
-					EndPt.Set(-L1 + dia, 0, 0);
+					EndPt.Set(-L1 + insLength, 0, 0);
 					Projection3d insPort1 = Graphics3D.CreateCylinder(StartPt, EndPt, flangeDiam + 2 * parInsulationThickness, true);
 					
 					outputNo++;

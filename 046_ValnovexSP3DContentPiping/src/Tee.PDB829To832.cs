@@ -18,8 +18,8 @@ namespace Valnovex.SP3D.Content.Piping
             double insdiam;
             Position StartPosition;
             Position EndPosition;
-            double Hole_radii;
-            double hole2_radii;
+            double runHalfLength;
+            double runLength;
             int index;
             Projection3d Port1Cylinder;
             Projection3d InsPort1Cylinder;
@@ -53,36 +53,36 @@ namespace Valnovex.SP3D.Content.Piping
                 //Insulation
                 StartPosition = new Position();
                 EndPosition = new Position();
-                // The run lies from -parFace1toCenter to +parFace1toCenter, so hole2_radii is its
-                // full length. Positions below are measured from the port 1 face as -Hole_radii +
+                // The run lies from -parFace1toCenter to +parFace1toCenter, so runLength is its
+                // full length. Positions below are measured from the port 1 face as -runHalfLength +
                 // offset.
-                Hole_radii = parFace1toCenter;
-                hole2_radii = 2 * parFace1toCenter;
+                runHalfLength = parFace1toCenter;
+                runLength = 2 * parFace1toCenter;
                 index = 0;
                 if (!UtilityFunctions.CompareDoubleEqualTo(flangeThick, 0))
                 {
                     // The flange insulation is capped at the run length so it cannot extend past
                     // the opposite face.
-                    if (UtilityFunctions.CompareDoubleGreaterThan(hole2_radii, (flangeThick + parInsulationThickness)))
+                    if (UtilityFunctions.CompareDoubleGreaterThan(runLength, (flangeThick + parInsulationThickness)))
                     {
                         insThick = (flangeThick + parInsulationThickness);
                     }
                     else
                     {
-                        insThick = hole2_radii;
+                        insThick = runLength;
                     }
-                    StartPosition.Set(-Hole_radii, 0, 0);
-                    EndPosition.Set(-Hole_radii + insThick, 0, 0);
+                    StartPosition.Set(-runHalfLength, 0, 0);
+                    EndPosition.Set(-runHalfLength + insThick, 0, 0);
                     insdiam = flangeDiam + (2 * parInsulationThickness);
                     Port1Cylinder = Graphics3D.CreateCylinder(StartPosition, EndPosition, insdiam, true);
                     index += 1;
                     m_Insulation.Outputs.Add("ObjIns_" + index.ToString(), Port1Cylinder);
                 }
                 insdiam = pipeDiam + (2 * parInsulationThickness);
-                StartPosition.Set(-Hole_radii + flangeThick, 0, 0);
-                // The run body ends at hole2_radii - Hole_radii, which is +parFace1toCenter, the
+                StartPosition.Set(-runHalfLength + flangeThick, 0, 0);
+                // The run body ends at runLength - runHalfLength, which is +parFace1toCenter, the
                 // port 2 face.
-                EndPosition.Set(hole2_radii - Hole_radii, 0, 0);
+                EndPosition.Set(runLength - runHalfLength, 0, 0);
                 InsPort1Cylinder = Graphics3D.CreateCylinder(StartPosition, EndPosition, insdiam, true);
                 index += 1;
                 m_Insulation.Outputs.Add("ObjIns_" + index.ToString(), InsPort1Cylinder);
@@ -95,13 +95,13 @@ namespace Valnovex.SP3D.Content.Piping
                 {
                     // This length is capped at the run length, the same as the port 1 flange.
                     insThick = (flangeThick2 + parInsulationThickness);
-                    if (UtilityFunctions.CompareDoubleGreaterThan(insThick, hole2_radii))
+                    if (UtilityFunctions.CompareDoubleGreaterThan(insThick, runLength))
                     {
-                        insThick = hole2_radii;
+                        insThick = runLength;
                     }
-                    StartPosition.Set(hole2_radii - Hole_radii, 0, 0);
+                    StartPosition.Set(runLength - runHalfLength, 0, 0);
                     // This cylinder runs from the port 2 face back toward the centre.
-                    EndPosition.Set(hole2_radii - Hole_radii - insThick, 0, 0);
+                    EndPosition.Set(runLength - runHalfLength - insThick, 0, 0);
                     insdiam = flangeDiam2 + (2 * parInsulationThickness);
                     Port1Cylinder = Graphics3D.CreateCylinder(StartPosition, EndPosition, insdiam, true);
                     index += 1;

@@ -69,7 +69,7 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Physical.Outputs.Add("CurSur_" + k, revolutionPort3Accessory4);
                 m_Insulation.Outputs.Add("CurSur_" + k, insRevolutionPort3Accessory4);
                 // The minor-to-major ratio of the branch ellipse. 0.5 / 0.7 ≈ 0.714.
-                double ellLength = 0.5 / 0.7;
+                double ellRatio = 0.5 / 0.7;
                 k = 1;
                 // The branch surface is ruled between an ellipse in the run plane and a circle at
                 // 0.7 of the branch face distance. The last 0.3 of that distance is left for the
@@ -77,7 +77,7 @@ namespace Valnovex.SP3D.Content.Piping
                 // height.
                 if (partDataBasis == 833 || partDataBasis == 854)
                 {
-                    Ellipse3d ellPort2 = Graphics3D.CreateEllipse(new Position(this.parOutOffsetPort1 - parFace1toCenter - 0.2 * pipeDiam4, 0, 0), new Vector(0, 0, -1), new Vector(this.parOutOffsetPort1 - parFace1toCenter + 0.7 * pipeDiam4, 0, 0), ellLength);
+                    Ellipse3d ellPort2 = Graphics3D.CreateEllipse(new Position(this.parOutOffsetPort1 - parFace1toCenter - 0.2 * pipeDiam4, 0, 0), new Vector(0, 0, -1), new Vector(this.parOutOffsetPort1 - parFace1toCenter + 0.7 * pipeDiam4, 0, 0), ellRatio);
                     Circle3d circleBranch = Graphics3D.CreateCircle(new Position(this.parOutOffsetPort1 - parFace1toCenter, 0, 0.7 * parOutFacetoCenter), new Vector(0, 0, 1), pipeDiam4 / 2);
                     Ruled3d objCurBranch = Graphics3D.CreateRuledSurface(ellPort2, circleBranch, true);
                     m_Physical.Outputs.Add("ObjCur_" + k, objCurBranch);
@@ -86,18 +86,18 @@ namespace Valnovex.SP3D.Content.Piping
                 {
                     // The downward branch mirrors the upward one. The normal and the major-axis
                     // direction are both flipped, so the ruled surface opens toward negative Z.
-                    Ellipse3d ellPort2UpDwn = Graphics3D.CreateEllipse(new Position(this.parOutOffsetPort1 - parFace1toCenter - 0.2 * pipeDiam4, 0, 0), new Vector(0, 0, 1), new Vector(-(this.parOutOffsetPort1 - parFace1toCenter + 0.7 * pipeDiam4), 0, 0), ellLength);
+                    Ellipse3d ellPort2UpDwn = Graphics3D.CreateEllipse(new Position(this.parOutOffsetPort1 - parFace1toCenter - 0.2 * pipeDiam4, 0, 0), new Vector(0, 0, 1), new Vector(-(this.parOutOffsetPort1 - parFace1toCenter + 0.7 * pipeDiam4), 0, 0), ellRatio);
                     Circle3d circleBranchDwn = Graphics3D.CreateCircle(new Position(this.parOutOffsetPort1 - parFace1toCenter, 0, -0.7 * parOutFacetoCenter), new Vector(0, 0, -1), pipeDiam4 / 2);
                     Ruled3d objCurBranchDwn = Graphics3D.CreateRuledSurface(ellPort2UpDwn, circleBranchDwn, true);
                     m_Physical.Outputs.Add("ObjCur_" + k, objCurBranchDwn);
                 }
                 else if (partDataBasis == 835 || partDataBasis == 856)
                 {
-                    Ellipse3d ellPort2Up = Graphics3D.CreateEllipse(new Position(this.parOutOffsetPort1 - parFace1toCenter - 0.2 * pipeDiam4, 0, 0), new Vector(0, 0, -1), new Vector(this.parOutOffsetPort1 - parFace1toCenter + 0.7 * pipeDiam4, 0, 0), ellLength);
+                    Ellipse3d ellPort2Up = Graphics3D.CreateEllipse(new Position(this.parOutOffsetPort1 - parFace1toCenter - 0.2 * pipeDiam4, 0, 0), new Vector(0, 0, -1), new Vector(this.parOutOffsetPort1 - parFace1toCenter + 0.7 * pipeDiam4, 0, 0), ellRatio);
                     Circle3d circleBranchUp = Graphics3D.CreateCircle(new Position(this.parOutOffsetPort1 - parFace1toCenter, 0, 0.7 * parOutFacetoCenter), new Vector(0, 0, 1), pipeDiam4 / 2);
                     Ruled3d objCurBranchUp = Graphics3D.CreateRuledSurface(ellPort2Up, circleBranchUp, true);
                     m_Physical.Outputs.Add("ObjCur_" + k, objCurBranchUp);
-                    Ellipse3d ellPort2Down = Graphics3D.CreateEllipse(new Position(this.parOutOffsetPort1 - parFace1toCenter - 0.2 * pipeDiam4, 0, 0), new Vector(0, 0, 1), new Vector(-(this.parOutOffsetPort1 - parFace1toCenter + 0.7 * pipeDiam4), 0, 0), ellLength);
+                    Ellipse3d ellPort2Down = Graphics3D.CreateEllipse(new Position(this.parOutOffsetPort1 - parFace1toCenter - 0.2 * pipeDiam4, 0, 0), new Vector(0, 0, 1), new Vector(-(this.parOutOffsetPort1 - parFace1toCenter + 0.7 * pipeDiam4), 0, 0), ellRatio);
                     Circle3d circleBranchDown = Graphics3D.CreateCircle(new Position(this.parOutOffsetPort1 - parFace1toCenter, 0, -0.7 * parOutFacetoCenter), new Vector(0, 0, -1), pipeDiam4 / 2);
                     Ruled3d objCurBranchDown = Graphics3D.CreateRuledSurface(ellPort2Down, circleBranchDown, true);
                     // The second branch needs its own output name. Reusing "ObjCur_1" would clash
@@ -138,29 +138,29 @@ namespace Valnovex.SP3D.Content.Piping
                 }
                 // The insulation ellipse ratio is grown by the thickness. For example, with a
                 // thickness of 0.05 this gives 0.5 + 0.0714 + 0.05 ≈ 0.621.
-                double insulationParOutOffsetPort1 = 0.5 + this.parInsulationThickness / 0.7 + this.parInsulationThickness;
+                double insEllRatio = 0.5 + this.parInsulationThickness / 0.7 + this.parInsulationThickness;
                 k = 1;
                 if (partDataBasis == 833 || partDataBasis == 854)
                 {
-                    Ellipse3d ellPort2 = Graphics3D.CreateEllipse(new Position(this.parOutOffsetPort1 - parFace1toCenter - 0.2 * pipeDiam4, 0, 0), new Vector(0, 0, -1), new Vector(this.parOutOffsetPort1 - parFace1toCenter + 0.7 * pipeDiam4 + this.parInsulationThickness, 0, 0), insulationParOutOffsetPort1);
+                    Ellipse3d ellPort2 = Graphics3D.CreateEllipse(new Position(this.parOutOffsetPort1 - parFace1toCenter - 0.2 * pipeDiam4, 0, 0), new Vector(0, 0, -1), new Vector(this.parOutOffsetPort1 - parFace1toCenter + 0.7 * pipeDiam4 + this.parInsulationThickness, 0, 0), insEllRatio);
                     Circle3d circleBranch = Graphics3D.CreateCircle(new Position(this.parOutOffsetPort1 - parFace1toCenter, 0, 0.7 * parOutFacetoCenter), new Vector(0, 0, 1), pipeDiam4 / 2 + this.parInsulationThickness);
                     Ruled3d insObjCurBranch = Graphics3D.CreateRuledSurface(ellPort2, circleBranch, true);
                     m_Insulation.Outputs.Add("ObjCur_" + k, insObjCurBranch);
                 }
                 else if (partDataBasis == 834 || partDataBasis == 855)
                 {
-                    Ellipse3d ellPort2UpDwn = Graphics3D.CreateEllipse(new Position(this.parOutOffsetPort1 - parFace1toCenter - 0.2 * pipeDiam4, 0, 0), new Vector(0, 0, 1), new Vector(-(this.parOutOffsetPort1 - parFace1toCenter + 0.7 * pipeDiam4 + this.parInsulationThickness), 0, 0), insulationParOutOffsetPort1);
+                    Ellipse3d ellPort2UpDwn = Graphics3D.CreateEllipse(new Position(this.parOutOffsetPort1 - parFace1toCenter - 0.2 * pipeDiam4, 0, 0), new Vector(0, 0, 1), new Vector(-(this.parOutOffsetPort1 - parFace1toCenter + 0.7 * pipeDiam4 + this.parInsulationThickness), 0, 0), insEllRatio);
                     Circle3d circleBranchDwn = Graphics3D.CreateCircle(new Position(this.parOutOffsetPort1 - parFace1toCenter, 0, -0.7 * parOutFacetoCenter), new Vector(0, 0, -1), pipeDiam4 / 2 + this.parInsulationThickness);
                     Ruled3d insObjCurBranchDwn = Graphics3D.CreateRuledSurface(ellPort2UpDwn, circleBranchDwn, true);
                     m_Insulation.Outputs.Add("ObjCur_" + k, insObjCurBranchDwn);
                 }
                 else if (partDataBasis == 835 || partDataBasis == 856)
                 {
-                    Ellipse3d ellPort2Up = Graphics3D.CreateEllipse(new Position(this.parOutOffsetPort1 - parFace1toCenter - 0.2 * pipeDiam4, 0, 0), new Vector(0, 0, -1), new Vector(this.parOutOffsetPort1 - parFace1toCenter + 0.7 * pipeDiam4 + this.parInsulationThickness, 0, 0), insulationParOutOffsetPort1);
+                    Ellipse3d ellPort2Up = Graphics3D.CreateEllipse(new Position(this.parOutOffsetPort1 - parFace1toCenter - 0.2 * pipeDiam4, 0, 0), new Vector(0, 0, -1), new Vector(this.parOutOffsetPort1 - parFace1toCenter + 0.7 * pipeDiam4 + this.parInsulationThickness, 0, 0), insEllRatio);
                     Circle3d circleBranchUp = Graphics3D.CreateCircle(new Position(this.parOutOffsetPort1 - parFace1toCenter, 0, 0.7 * parOutFacetoCenter), new Vector(0, 0, 1), pipeDiam4 / 2 + this.parInsulationThickness);
                     Ruled3d insObjCurBranchUp = Graphics3D.CreateRuledSurface(ellPort2Up, circleBranchUp, true);
                     m_Insulation.Outputs.Add("ObjCur_" + k, insObjCurBranchUp);
-                    Ellipse3d ellPort2Down = Graphics3D.CreateEllipse(new Position(this.parOutOffsetPort1 - parFace1toCenter - 0.2 * pipeDiam4, 0, 0), new Vector(0, 0, 1), new Vector(-(this.parOutOffsetPort1 - parFace1toCenter + 0.7 * pipeDiam4 + this.parInsulationThickness), 0, 0), insulationParOutOffsetPort1);
+                    Ellipse3d ellPort2Down = Graphics3D.CreateEllipse(new Position(this.parOutOffsetPort1 - parFace1toCenter - 0.2 * pipeDiam4, 0, 0), new Vector(0, 0, 1), new Vector(-(this.parOutOffsetPort1 - parFace1toCenter + 0.7 * pipeDiam4 + this.parInsulationThickness), 0, 0), insEllRatio);
                     Circle3d circleBranchDown = Graphics3D.CreateCircle(new Position(this.parOutOffsetPort1 - parFace1toCenter, 0, -0.7 * parOutFacetoCenter), new Vector(0, 0, -1), pipeDiam4 / 2 + this.parInsulationThickness);
                     k++;
                     Ruled3d insObjCurBranchDown = Graphics3D.CreateRuledSurface(ellPort2Down, circleBranchDown, true);

@@ -22,7 +22,7 @@ namespace Valnovex.SP3D.Content.Piping
             double pipeDiam3 = 0;
             double flangeThick3 = 0;
             double flangeDiam3 = 0;
-            double offset = 0;
+            double portCptOffset = 0;
             double depth2 = 0;
             double depth3 = 0;
             try
@@ -30,11 +30,11 @@ namespace Valnovex.SP3D.Content.Piping
                 partDataBasis = pipeComponent.PartDataBasis;
 
                 // Port 1 data goes into the instance fields, while ports 2 and 3 use locals. Ports
-                // 2 and 3 share the single offset variable, so after both reads it holds the port
+                // 2 and 3 share the single portCptOffset variable, so after both reads it holds the port
                 // 3 value.
                 Valnovex.SP3D.CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(1, pipeComponent, ref this.pipeDiam, ref this.flangeThick, ref this.flangeDiam, ref this.cptOffset, ref this.depth, true);
-                Valnovex.SP3D.CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiam2, ref flangeThick2, ref flangeDiam2, ref offset, ref depth2, true);
-                Valnovex.SP3D.CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(3, pipeComponent, ref pipeDiam3, ref flangeThick3, ref flangeDiam3, ref offset, ref depth3, true);
+                Valnovex.SP3D.CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiam2, ref flangeThick2, ref flangeDiam2, ref portCptOffset, ref depth2, true);
+                Valnovex.SP3D.CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(3, pipeComponent, ref pipeDiam3, ref flangeThick3, ref flangeDiam3, ref portCptOffset, ref depth3, true);
 
                 // Basis 840 gives seat-to-center dimensions, which are turned into face-to-center
                 // by adding each port's socket depth. For example, a seat of 0.1 with a depth of
@@ -62,26 +62,26 @@ namespace Valnovex.SP3D.Content.Piping
                 minPosition.Set((0 - (this.parBaseWidth / 2)), (0 - (this.pipeDiam / 2)), (0 - (this.parRibThickness / 2)));
                 maxPosition.Set((this.parBaseWidth / 2), (0 - this.parBasetoCenter), (this.parRibThickness / 2));
 
-                Projection3d insulationBody1 = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateBox(minPosition, maxPosition);
+                Projection3d rib1 = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateBox(minPosition, maxPosition);
                 // These support boxes go into the physical aspect under the PNoz1..PNoz3 output
                 // names. The nozzles below use ObjNoz_ names so the two sets of output names never
                 // collide.
-                this.m_Physical.Outputs.Add("PNoz1", insulationBody1);
+                this.m_Physical.Outputs.Add("PNoz1", rib1);
 
                 // The second rib is the first one turned 90 degrees about Y, with its X and Z
                 // extents swapped.
                 minPosition.Set((0 - (this.parRibThickness / 2)), (0 - (this.pipeDiam / 2)), (0 - (this.parBaseWidth / 2)));
                 maxPosition.Set((this.parRibThickness / 2), (0 - this.parBasetoCenter), (this.parBaseWidth / 2));
-                Projection3d insulationBody2 = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateBox(minPosition, maxPosition);
-                this.m_Physical.Outputs.Add("PNoz2", insulationBody2);
+                Projection3d rib2 = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateBox(minPosition, maxPosition);
+                this.m_Physical.Outputs.Add("PNoz2", rib2);
 
                 // This is the base plate, one plate thickness tall, sitting at the parBasetoCenter
                 // distance below the center.
                 minPosition.Set((0 - (this.parBaseWidth / 2)), ((0 - this.parBasetoCenter) + (this.parBaseThickness)), (0 - (this.parBaseWidth / 2)));
                 maxPosition.Set((this.parBaseWidth / 2), (0 - this.parBasetoCenter), (this.parBaseWidth / 2));
 
-                Projection3d insulationBody3 = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateBox(minPosition, maxPosition);
-                this.m_Physical.Outputs.Add("PNoz3", insulationBody3);
+                Projection3d basePlate = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateBox(minPosition, maxPosition);
+                this.m_Physical.Outputs.Add("PNoz3", basePlate);
 
                 /* create nozzles */
                 Valnovex.SP3D.Equipment.Middle.PipeNozzle objNozzle;
@@ -452,12 +452,12 @@ namespace Valnovex.SP3D.Content.Piping
             double pipeDiam2 = 0;
             double flangeThick2 = 0;
             double flangeDiam2 = 0;
-            double offset2 = 0;
+            double cptOffset2 = 0;
             double depth2 = 0;
             double pipeDiam3 = 0;
             double flangeThick3 = 0;
             double flangeDiam3 = 0;
-            double offset3 = 0;
+            double cptOffset3 = 0;
             double depth3 = 0;
 
             try
@@ -466,23 +466,23 @@ namespace Valnovex.SP3D.Content.Piping
                 // front because the nozzle positions need each port's offset and depth.
                 Valnovex.SP3D.CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(1, pipeComponent, ref this.pipeDiam, ref this.flangeThick, ref this.flangeDiam, ref this.cptOffset, ref this.depth, true);
 
-                Valnovex.SP3D.CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiam2, ref flangeThick2, ref flangeDiam2, ref offset2, ref depth2, true);
+                Valnovex.SP3D.CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiam2, ref flangeThick2, ref flangeDiam2, ref cptOffset2, ref depth2, true);
 
-                Valnovex.SP3D.CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(3, pipeComponent, ref pipeDiam3, ref flangeThick3, ref flangeDiam3, ref offset3, ref depth3, true);
+                Valnovex.SP3D.CommonSymbolFunctions.UtilityFunctions.GetPipingPortData(3, pipeComponent, ref pipeDiam3, ref flangeThick3, ref flangeDiam3, ref cptOffset3, ref depth3, true);
 
                 // Port 1 sits at the seat distance plus its offset. Its length, seat-to-seat plus
                 // both depths, spans face 1 to face 2.
                 Valnovex.SP3D.Equipment.Middle.PipeNozzle objNozzle = Valnovex.SP3D.CommonSymbolFunctions.PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 1, new Position((0 - this.parSeat1toCenter - this.cptOffset), 0, 0), new Vector(-1, 0, 0), this.parSeat1toSeat2 + this.depth + depth2, false, true);
                 this.m_Physical.Outputs.Add("PNoz1", objNozzle);
 
-                // For example, a seat-to-seat of 0.3, a seat1 of 0.15 and offset2 of 0.01 put port
+                // For example, a seat-to-seat of 0.3, a seat1 of 0.15 and cptOffset2 of 0.01 put port
                 // 2 at X 0.16.
-                objNozzle = Valnovex.SP3D.CommonSymbolFunctions.PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 2, new Position(this.parSeat1toSeat2 + offset2 - this.parSeat1toCenter, 0, 0), new Vector(1, 0, 0), false, true);
+                objNozzle = Valnovex.SP3D.CommonSymbolFunctions.PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 2, new Position(this.parSeat1toSeat2 + cptOffset2 - this.parSeat1toCenter, 0, 0), new Vector(1, 0, 0), false, true);
                 this.m_Physical.Outputs.Add("PNoz2", objNozzle);
 
                 // The port 3 position and length are built the same way, from the seat plus the
                 // offset and the seat plus the depth.
-                objNozzle = Valnovex.SP3D.CommonSymbolFunctions.PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 3, new Position((this.parSeat3toCenter + offset3) * Math.Cos(this.parAngle), (this.parSeat3toCenter + offset3) * Math.Sin(this.parAngle), 0), new Vector(Math.Cos(this.parAngle), Math.Sin(this.parAngle), 0), this.parSeat3toCenter + depth3, false, true);
+                objNozzle = Valnovex.SP3D.CommonSymbolFunctions.PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 3, new Position((this.parSeat3toCenter + cptOffset3) * Math.Cos(this.parAngle), (this.parSeat3toCenter + cptOffset3) * Math.Sin(this.parAngle), 0), new Vector(Math.Cos(this.parAngle), Math.Sin(this.parAngle), 0), this.parSeat3toCenter + depth3, false, true);
                 this.m_Physical.Outputs.Add("PNoz3", objNozzle);
 
                 Position minPosition = new Position();

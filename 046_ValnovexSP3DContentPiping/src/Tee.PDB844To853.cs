@@ -120,24 +120,24 @@ namespace Valnovex.SP3D.Content.Piping
 				Revolution3d revolution;
 				int index;
 
-				double startAngle, stopAngle;
+				double sweepRadius, sectionDist;
 				// At branch angles of 90 degrees or more the curve stops short of the branch
 				// tangent; below 90 degrees it runs to the full face 3 distance. In both cases the
-				// start and stop values are equal.
+				// sweep radius and section distance are equal.
 				if (UtilityFunctions.CompareDoubleGreaterThanOrEqualTo(parAngle, System.Math.PI / 2)) //branch angle >= 90
 				{
-					startAngle = parFace3toCenter - parTangentLength3;
-					stopAngle = parFace3toCenter - parTangentLength3;
+					sweepRadius = parFace3toCenter - parTangentLength3;
+					sectionDist = parFace3toCenter - parTangentLength3;
 				}
 				else
 				{
-					startAngle = parFace3toCenter;
-					stopAngle = parFace3toCenter;
+					sweepRadius = parFace3toCenter;
+					sectionDist = parFace3toCenter;
 				}
 				// The swept circle has the branch pipe's radius and is centred on the header axis
-				// at -stopAngle, facing -X.
-				sectionCircle = Graphics3D.CreateCircle(new Position(-stopAngle, 0, 0), new Vector(-1, 0, 0), pipeDiam3 / 2);
-				origin = new Position(-startAngle, startAngle, 0);
+				// at -sectionDist, facing -X.
+				sectionCircle = Graphics3D.CreateCircle(new Position(-sectionDist, 0, 0), new Vector(-1, 0, 0), pipeDiam3 / 2);
+				origin = new Position(-sweepRadius, sweepRadius, 0);
 				normal = new Vector(0, 0, 1);
 				// The section is revolved about Z through parAngle around a point offset equally
 				// in -X and +Y. The sweep therefore follows the branch angle.
@@ -157,16 +157,16 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // The insulated curve radius is the branch pipe radius plus the insulation
                 // thickness.
-                double neckThickness = pipeDiam3 / 2 + this.parInsulationThickness;
-				if (UtilityFunctions.CompareDoubleLessThan(this.parBranchRadius, neckThickness))
+                double insulatedRadius = pipeDiam3 / 2 + this.parInsulationThickness;
+				if (UtilityFunctions.CompareDoubleLessThan(this.parBranchRadius, insulatedRadius))
 				{
 					// When the bend radius is smaller than the insulated radius, the insulation
-					// radius is capped just under startAngle, so that the revolved circle does not
+					// radius is capped just under sweepRadius, so that the revolved circle does not
 					// reach the axis of revolution.
-					neckThickness = startAngle - 0.0001;
+					insulatedRadius = sweepRadius - 0.0001;
 				}
-				sectionCircle = Graphics3D.CreateCircle(new Position(-stopAngle, 0, 0), new Vector(-1, 0, 0), neckThickness);
-				origin.Set(-startAngle, startAngle, 0);
+				sectionCircle = Graphics3D.CreateCircle(new Position(-sectionDist, 0, 0), new Vector(-1, 0, 0), insulatedRadius);
+				origin.Set(-sweepRadius, sweepRadius, 0);
 				normal.Set(0, 0, 1);
 				revolution = Graphics3D.CreateRevolution(sectionCircle, normal, origin, parAngle, true);
                 // The counter restarts at 1 because this output goes to the insulation aspect,
@@ -201,12 +201,12 @@ namespace Valnovex.SP3D.Content.Piping
                     index++;
                     this.m_Insulation.Outputs.Add("ObjIns_" + (index), pr);
 				}
-				// This local hides the pipeDiam field; the bare name in the next lines means the
-				// insulated diameter.
-				double pipeDiam = this.pipeDiam + 2 * this.parInsulationThickness;
+				// The run insulation diameter is the port 1 pipe diameter plus insulation on both
+				// sides.
+				double insDiameter = this.pipeDiam + 2 * this.parInsulationThickness;
                 pos1.Set(-this.parFace1toCenter + this.flangeThick, 0, 0);
 				pos2.Set(ydist - this.parFace1toCenter, 0, 0);
-                Projection3d pR = Graphics3D.CreateCylinder(pos1, pos2, pipeDiam);
+                Projection3d pR = Graphics3D.CreateCylinder(pos1, pos2, insDiameter);
                 index++;
                 this.m_Insulation.Outputs.Add("ObjIns_" + (index), pR);
 				//add insulation to Port 2

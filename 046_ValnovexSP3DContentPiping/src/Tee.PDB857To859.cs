@@ -261,20 +261,19 @@ namespace Valnovex.SP3D.Content.Piping
                     dDist2FromCtr = parFace3toCenter;
                 }
 
-                double dAngle = (dFace2Diameter / 2) + parInsulationThickness;
-                // dAngle holds a radius, not an angle: the branch outlet radius plus the
-                // insulation thickness.
-                if (UtilityFunctions.CompareDoubleLessThan(dDist2FromCtr, dAngle))
+                double dInsRadius = (dFace2Diameter / 2) + parInsulationThickness;
+                // dInsRadius is the branch outlet radius plus the insulation thickness.
+                if (UtilityFunctions.CompareDoubleLessThan(dDist2FromCtr, dInsRadius))
                 {
                     // Insulation radius is clamped just below the distance from the centre, so the
                     // swept circle never reaches the rotation axis and the revolution stays valid.
                     // With a distance of 0.05 and a radius of 0.06, the radius becomes 0.0499.
-                    dAngle = dDist2FromCtr - 0.0001;
+                    dInsRadius = dDist2FromCtr - 0.0001;
                 }
                 ccObjCir1 = Graphics3D.CreateCircle(
                            new Position(-dDist2FromCtr, 0, 0),
                            new Vector(-1, 0, 0),
-                           dAngle);
+                           dInsRadius);
 
                 ptRotPos1.Set(-dDist1FromCtr, dDist1FromCtr, 0);
                 RotAxis.Set(0, 0, 1);
