@@ -723,7 +723,7 @@ namespace Valnovex.SP3D.Content.Piping
                     connectionPort2Orientation.Set(0, 1, 0);
                 }
                 double[] FlangeLength = new double[2];
-                double pipeDiameter, flangeDiameter;
+                double taperEndDiameter, bodyDiameter;
                 double currentHeadFlangeProjection = 0;
                 double pipeNozzleHeadFlangeProjection = 0;
 
@@ -742,8 +742,8 @@ namespace Valnovex.SP3D.Content.Piping
                     UtilityFunctions.GetPipingPortData(pipeComponent, pipingPort1, ref in_pipeDiameter[0], ref in_FlangeThickness[0], ref in_FlangeDiameter[0], ref in_cptOffset[0], ref in_depth[0], true);
                     UtilityFunctions.GetPipingPortData(pipeComponent, pipingPort2, ref in_pipeDiameter[1], ref in_FlangeThickness[1], ref in_FlangeDiameter[1], ref in_cptOffset[1], ref in_depth[1], true);
 
-                    pipeDiameter = this.GetDiameterfromOntheFlyPort1(pipingPort1, in_FlangeDiameter[0], in_pipeDiameter[0]);
-                    flangeDiameter = this.GetDiameterfromOntheFlyPort2(pipingPort2, in_FlangeDiameter[1], in_pipeDiameter[1]);
+                    taperEndDiameter = this.GetDiameterfromOntheFlyPort1(pipingPort1, in_FlangeDiameter[0], in_pipeDiameter[0]);
+                    bodyDiameter = this.GetDiameterfromOntheFlyPort2(pipingPort2, in_FlangeDiameter[1], in_pipeDiameter[1]);
 
                     FlangeLength[0] = this.GetRaisedFlangeFaceProjectionForOntheFlyPort(pipingPort1);
                     FlangeLength[1] = this.GetRaisedFlangeFaceProjectionForOntheFlyPort(pipingPort2);
@@ -753,11 +753,11 @@ namespace Valnovex.SP3D.Content.Piping
                     UtilityFunctions.GetPipingPortData(1, pipeComponent, ref in_pipeDiameter[0], ref in_FlangeThickness[0], ref in_FlangeDiameter[0], ref in_cptOffset[0], ref in_depth[0], true);
                     UtilityFunctions.GetPipingPortData(2, pipeComponent, ref in_pipeDiameter[1], ref in_FlangeThickness[1], ref in_FlangeDiameter[1], ref in_cptOffset[1], ref in_depth[1], true);
 
-                    pipeDiameter = this.GetDiameter1(1, pipeComponent, in_FlangeDiameter[0], in_pipeDiameter[0]);
+                    taperEndDiameter = this.GetDiameter1(1, pipeComponent, in_FlangeDiameter[0], in_pipeDiameter[0]);
                     // Both body diameters are taken from port 1's data (index 1, element 0 of the
                     // arrays), so in catalogue mode the outlet port's flange and pipe sizes do not
                     // change the body.
-                    flangeDiameter = this.GetDiameter2(1, pipeComponent, in_FlangeDiameter[0], in_pipeDiameter[0]);
+                    bodyDiameter = this.GetDiameter2(1, pipeComponent, in_FlangeDiameter[0], in_pipeDiameter[0]);
 
                     FlangeLength[0] = this.GetRaisedFlangeFaceProjection(1, pipeComponent);
                     FlangeLength[1] = this.GetRaisedFlangeFaceProjection(2, pipeComponent);
@@ -796,44 +796,44 @@ namespace Valnovex.SP3D.Content.Piping
                 // the flange-based body diameter.
                 Position contactPosition1 = new Position(-this.parB / 2, 0, 0);
                 Position contactPosition2 = new Position(this.parB / 2, 0, 0);
-                Projection3d Outputs1 = Graphics3D.CreateCylinder(contactPosition1, contactPosition2, flangeDiameter, true);
+                Projection3d Outputs1 = Graphics3D.CreateCylinder(contactPosition1, contactPosition2, bodyDiameter, true);
                 this.m_Physical.Outputs.Add("Output1", Outputs1);
                 contactPosition1.Set(-this.parB / 2, 0, 0);
                 // The inlet taper runs from the body face to the back of the inlet flange, so it
                 // stops short of the flange thickness and raised-face projection and does not
                 // overlap the port geometry.
                 contactPosition2.Set(-range_1_Length + in_FlangeThickness[0] + FlangeLength[0], 0, 0);
-                Cone3d Outputs2 = Graphics3D.CreateCone(contactPosition1, contactPosition2, 0.5 * flangeDiameter, 0.5 * pipeDiameter, true);
+                Cone3d Outputs2 = Graphics3D.CreateCone(contactPosition1, contactPosition2, 0.5 * bodyDiameter, 0.5 * taperEndDiameter, true);
                 this.m_Physical.Outputs.Add("Output2", Outputs2);
                 // An elliptical base at half the body diameter above the axis, with semi-axes B/2
                 // along X and half the body diameter across, is projected downward and then ruled
                 // to a circle at B/2. This blends the cylindrical body into the round branch neck.
-                Position CenterPt3 = new Position(0, 0.5 * flangeDiameter, 0);
+                Position CenterPt3 = new Position(0, 0.5 * bodyDiameter, 0);
                 double dMajorAxis = this.parB / 2;
-                double dMinorAxis = flangeDiameter / 2;
+                double dMinorAxis = bodyDiameter / 2;
                 double dRatioMinorToMajorAxis = dMinorAxis / dMajorAxis;
                 Ellipse3d baseEllipse3 = Graphics3D.CreateEllipse(CenterPt3, new Vector(0, -1, 0), new Vector(dMajorAxis, 0, 0), dRatioMinorToMajorAxis);
                 connectionPort2Orientation.Set(0, -1, 0);
-                Projection3d Outputs3 = Graphics3D.CreateProjection(baseEllipse3, connectionPort2Orientation, 0.5 * flangeDiameter, true);
+                Projection3d Outputs3 = Graphics3D.CreateProjection(baseEllipse3, connectionPort2Orientation, 0.5 * bodyDiameter, true);
                 // This body solid is stored under the key "PNoz3", which is also a nozzle output
                 // name declared on the aspect.
                 this.m_Physical.Outputs.Add("PNoz3", Outputs3);
                 connectionPort2Orientation.Set(0, 1, 0);
                 CenterPt3.Set(0, this.parB / 2, 0);
-                Circle3d baseEllipse4 = Graphics3D.CreateCircle(CenterPt3, connectionPort2Orientation, 0.5 * flangeDiameter);
+                Circle3d baseEllipse4 = Graphics3D.CreateCircle(CenterPt3, connectionPort2Orientation, 0.5 * bodyDiameter);
                 Ruled3d Outputs4 = Graphics3D.CreateRuledSurface(baseEllipse3, baseEllipse4, false);
                 this.m_Physical.Outputs.Add("Output3", Outputs4);
                 contactPosition1.Set(this.parB / 2, 0, 0);
                 // The outlet taper is drawn along +X. For 3492 it is rotated onto the Y axis
                 // further down so that it meets the port placed on Y.
                 contactPosition2.Set(range_2_Length - FlangeLength[1] - in_FlangeThickness[1], 0, 0);
-                Cone3d Outputs5 = Graphics3D.CreateCone(contactPosition1, contactPosition2, 0.5 * flangeDiameter, 0.5 * pipeDiameter, true);
+                Cone3d Outputs5 = Graphics3D.CreateCone(contactPosition1, contactPosition2, 0.5 * bodyDiameter, 0.5 * taperEndDiameter, true);
                 contactPosition1.Set(0, this.parB / 2, 0);
                 // The branch taper narrows from the body diameter to 0.325 of the cover flange
                 // diameter. It ends two cover thicknesses below A, which leaves room for the two
                 // flange discs that stack up to A.
                 contactPosition2.Set(0, this.parA - (2 * pipeNozzleHeadFlangeProjection), 0);
-                Cone3d Outputs6 = Graphics3D.CreateCone(contactPosition1, contactPosition2, 0.5 * flangeDiameter, 0.325 * currentHeadFlangeProjection, true);
+                Cone3d Outputs6 = Graphics3D.CreateCone(contactPosition1, contactPosition2, 0.5 * bodyDiameter, 0.325 * currentHeadFlangeProjection, true);
                 contactPosition1.Set(0, this.parA - (2 * pipeNozzleHeadFlangeProjection), 0);
                 contactPosition2.Set(0, this.parA - pipeNozzleHeadFlangeProjection, 0);
                 Projection3d Outputs7 = Graphics3D.CreateCylinder(contactPosition1, contactPosition2, currentHeadFlangeProjection, true);
@@ -1024,16 +1024,16 @@ namespace Valnovex.SP3D.Content.Piping
                 }
                 // The run insulation diameter is capped at B so the cylinder never gets wider than
                 // the body length value.
-                double dInsulDiameter = pipeDiameter + (2 * this.parInsulationThickness);
-                // Example: a 0.1 body diameter with 0.025 insulation gives 0.15; with B = 0.1443
+                double dInsulDiameter = taperEndDiameter + (2 * this.parInsulationThickness);
+                // Example: a 0.1 taper end diameter with 0.025 insulation gives 0.15; with B = 0.1443
                 // the diameter is capped to 0.1443.
                 dInsulDiameter = (UtilityFunctions.CompareDoubleGreaterThan(dInsulDiameter, this.parB)) ? this.parB : dInsulDiameter;
                 Projection3d Insulation1 = Graphics3D.CreateCylinder(contactPosition1, contactPosition2, dInsulDiameter, true);
                 this.m_Insulation.Outputs.Add("InsStrainer", Insulation1);
-                double dblInsulLength;
+                double branchInsulDiameter;
                 if (PDB == 3491)
                 {
-                    contactPosition1.Set(0, (flangeDiameter / 2), 0);
+                    contactPosition1.Set(0, (bodyDiameter / 2), 0);
                     if (this.parLiftingLugRequirement == 5)
                     {
                         contactPosition2.Set(0, this.parA + (0.5 * pipeNozzleHeadFlangeProjection) + (70E-3 * currentHeadFlangeProjection) + this.parInsulationThickness, 0);
@@ -1043,19 +1043,19 @@ namespace Valnovex.SP3D.Content.Piping
                         contactPosition2.Set(0, this.parA + (0.8 * pipeNozzleHeadFlangeProjection) + this.parInsulationThickness, 0);
                     }
 
-                    dblInsulLength = currentHeadFlangeProjection + (2 * this.parInsulationThickness);
+                    branchInsulDiameter = currentHeadFlangeProjection + (2 * this.parInsulationThickness);
                 }
                 else
                 {
-                    contactPosition1.Set(0, flangeDiameter / 2, 0);
+                    contactPosition1.Set(0, bodyDiameter / 2, 0);
                     contactPosition2.Set(0, range_2_Length - in_FlangeThickness[1], 0);
-                    dblInsulLength = (System.Math.Max(this.parB, pipeDiameter) + (2 * this.parInsulationThickness));
+                    branchInsulDiameter = (System.Math.Max(this.parB, taperEndDiameter) + (2 * this.parInsulationThickness));
                 }
 
                 // The branch insulation diameter is cut back to the inlet run length when its
                 // radius would be larger than that run.
-                dblInsulLength = (UtilityFunctions.CompareDoubleGreaterThan((dblInsulLength / 2), range_1_Length)) ? range_1_Length : dblInsulLength;
-                Projection3d Insulation2 = Graphics3D.CreateCylinder(contactPosition1, contactPosition2, dblInsulLength, true);
+                branchInsulDiameter = (UtilityFunctions.CompareDoubleGreaterThan((branchInsulDiameter / 2), range_1_Length)) ? range_1_Length : branchInsulDiameter;
+                Projection3d Insulation2 = Graphics3D.CreateCylinder(contactPosition1, contactPosition2, branchInsulDiameter, true);
                 this.m_Insulation.Outputs.Add("InsBranch", Insulation2);
                 if (PDB == 3492)
                 {
