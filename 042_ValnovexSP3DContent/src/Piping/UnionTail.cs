@@ -163,15 +163,15 @@ namespace Valnovex.SP3D.Content.Piping
                         partDataBasis == 2007  ||
                         partDataBasis == 2008)
                     {
-                        double cylinderOuterdiameter;
-                        // The nut is projected along X by this length, so the name describes a
-                        // thickness rather than a diameter. With HalfNutThickness at zero the nut
+                        double nutThickness;
+                        // The nut is projected along X by this length, which is the nut
+                        // thickness. With HalfNutThickness at zero the nut
                         // falls back to a sixth of Length1, for example 0.02 for a Length1 of
                         // 0.12.
                         if (!UtilityFunctions.CompareDoubleEqualTo(halfNutThickness, 1E-06))
-                            cylinderOuterdiameter = halfNutThickness / 2.0;
+                            nutThickness = halfNutThickness / 2.0;
                         else
-                            cylinderOuterdiameter = length1 / 6;
+                            nutThickness = length1 / 6;
 
                         // The tail covers half of Length1 and its diameter is 1.2 times the port 1
                         // pipe diameter, for example 0.06 for a 0.05 pipe diameter.
@@ -200,7 +200,7 @@ namespace Valnovex.SP3D.Content.Piping
                             arrPoints.Add(new Position(arrPoints[0].X, -arrPoints[0].Y, arrPoints[0].Z));// SIXTH POINT
                             arrPoints.Add(new Position(0, sideOfPolygon / 2, sideOfPolygon / 2 * Math.Tan(Math.PI / 3)));     // Start POINT circling back
                             LineString3d lineString13 = Graphics3D.CreateLineString(arrPoints);
-                            this.m_Physical.Outputs["Nut"] = Graphics3D.CreateProjection(lineString13, new Vector(1, 0, 0), cylinderOuterdiameter, true);
+                            this.m_Physical.Outputs["Nut"] = Graphics3D.CreateProjection(lineString13, new Vector(1, 0, 0), nutThickness, true);
                         }
                         else if (partDataBasis == 2007 || 
                                  partDataBasis == 2008)
@@ -227,7 +227,7 @@ namespace Valnovex.SP3D.Content.Piping
 
                             SymbolGeometryHelper OriginPosition = new SymbolGeometryHelper();
                             UtilityFunctions.SetPosOrien(ref OriginPosition, new Position(0, 0, 0), new Vector(1, 0, 0), new Vector(0, 1, 0));
-                            Projection3d nut_Reg = Graphics3D.CreatePolygon(ref OriginPosition, numSides, sideOfPolygon, cylinderOuterdiameter, true);
+                            Projection3d nut_Reg = Graphics3D.CreatePolygon(ref OriginPosition, numSides, sideOfPolygon, nutThickness, true);
                             this.m_Physical.Outputs["Nut"] =  nut_Reg;
                         }
 
@@ -249,22 +249,22 @@ namespace Valnovex.SP3D.Content.Piping
                     {
                         // This value is used both as the lug cylinder length along X and as half
                         // the lug width in Z.
-                        double bodyCylinderDia = 0.3 * faceToFace / 2;                  // 30 % of the body diameter
-                        double lugCylinderLength = 1.5 * pipeDiam1;
+                        double lugLength = 0.3 * faceToFace / 2;                  // 30 % of the body length
+                        double lugCylinderDiameter = 1.5 * pipeDiam1;
 
                         this.m_Physical.Outputs["Body1"] = Graphics3D.CreateCylinder(new Position(), new Position(faceToFace / 2.0, 0, 0), 1.2 * pipeDiam1, true);
 
                         //Outer cylinder doesn't have to be circumscribing the lug outer diameter, since it will be covered by the insulation.
-                        this.m_Physical.Outputs["LugCyl1"] = Graphics3D.CreateCylinder(new Position(), new Position(bodyCylinderDia, 0, 0), lugCylinderLength, true);
+                        this.m_Physical.Outputs["LugCyl1"] = Graphics3D.CreateCylinder(new Position(), new Position(lugLength, 0, 0), lugCylinderDiameter, true);
 
                         Collection<Position> arrPoints = new Collection<Position>();
                         // Each lug outline is a rectangle in the plane Y = pipeDiam1. It is projected
                         // toward -Y by two thirds of pipeDiam1.
-                        arrPoints.Add(new Position(0, pipeDiam1, -bodyCylinderDia));     // Start POINT
-                        arrPoints.Add(new Position(bodyCylinderDia, pipeDiam1, -bodyCylinderDia));  // Second POINT
-                        arrPoints.Add(new Position(bodyCylinderDia, pipeDiam1, bodyCylinderDia));// Third POINT
-                        arrPoints.Add(new Position(0, pipeDiam1, bodyCylinderDia));// Fourth POINT
-                        arrPoints.Add(new Position(0, pipeDiam1, -bodyCylinderDia));     // Circling back to Start POINT
+                        arrPoints.Add(new Position(0, pipeDiam1, -lugLength));     // Start POINT
+                        arrPoints.Add(new Position(lugLength, pipeDiam1, -lugLength));  // Second POINT
+                        arrPoints.Add(new Position(lugLength, pipeDiam1, lugLength));// Third POINT
+                        arrPoints.Add(new Position(0, pipeDiam1, lugLength));// Fourth POINT
+                        arrPoints.Add(new Position(0, pipeDiam1, -lugLength));     // Circling back to Start POINT
 
                         LineString3d lug = Graphics3D.CreateLineString(arrPoints);
 
@@ -309,13 +309,13 @@ namespace Valnovex.SP3D.Content.Piping
                         partDataBasis == 2007  ||
                         partDataBasis == 2008)
                     {
-                        double cylinderOuterdiameter;
+                        double nutThickness;
                         // This repeats the nut thickness rule from the physical branch, so the
                         // insulated nut keeps the same base length as the nut.
                         if (!UtilityFunctions.CompareDoubleEqualTo(halfNutThickness, 1E-06))
-                            cylinderOuterdiameter = halfNutThickness / 2.0;
+                            nutThickness = halfNutThickness / 2.0;
                         else
-                            cylinderOuterdiameter = length1 / 6;
+                            nutThickness = length1 / 6;
 
                         ReadOnlyCollection<BusinessObject> pipePorts = pipePart.PortDefinitions;
                         PipePortDef pipePortDef = (PipePortDef)pipePorts[0];
@@ -360,7 +360,7 @@ namespace Valnovex.SP3D.Content.Piping
                             lineString13.Transform(transMat);
                             // The added depth is capped so the insulated nut does not run past the
                             // end at length1 / 2 + port2Length.
-                            projInsulateNut = Graphics3D.CreateProjection(lineString13, new Vector(1, 0, 0), cylinderOuterdiameter + Math.Min(insulationThickness, (length1 / 2 + port2Length - cylinderOuterdiameter)), true);
+                            projInsulateNut = Graphics3D.CreateProjection(lineString13, new Vector(1, 0, 0), nutThickness + Math.Min(insulationThickness, (length1 / 2 + port2Length - nutThickness)), true);
 
                         }
                         else if (partDataBasis == 2007 || 
@@ -385,9 +385,9 @@ namespace Valnovex.SP3D.Content.Piping
                             // The circumradius is the half-side divided by cos of the half angle.
                             // The distance used here is the full side divided by that cosine,
                             // which gives a larger cylinder than the polygon.
-                            double angularPitch = sideOfPolygon / Math.Cos(PolyAngle / 2);
-                            double cylinderDiameter = 2.0 * angularPitch + 2 * insulationThickness;
-                            position2.Set(cylinderOuterdiameter + Math.Min(insulationThickness, (length1 / 2 + port2Length - cylinderOuterdiameter)), 0, 0);
+                            double nutCylinderRadius = sideOfPolygon / Math.Cos(PolyAngle / 2);
+                            double cylinderDiameter = 2.0 * nutCylinderRadius + 2 * insulationThickness;
+                            position2.Set(nutThickness + Math.Min(insulationThickness, (length1 / 2 + port2Length - nutThickness)), 0, 0);
                             projInsulateNut = Graphics3D.CreateCylinder(position1, position2, cylinderDiameter, true);
                         }
                         this.m_Insulation.Outputs["InsulatedNut"] = projInsulateNut;
