@@ -351,9 +351,9 @@ namespace Valnovex.SP3D.Content.Piping
                 double[] depth = new double[3];
                 double coverDiameter = 0.0;
                 double portDiameter = 0.0;
-                // At this point coverDiameter is still 0, so the threshold is only 0.5 * A. With A
+                // At this point coverDiameter is still 0, so the length is only 0.5 * A. With A
                 // = 0.609 that is 0.3045. It is recomputed after the cover diameter is known.
-                double portDiameterThreshold = 0.5 * parA + 0.45 * coverDiameter;
+                double portLength = 0.5 * parA + 0.45 * coverDiameter;
                 PipeNozzle port1 = null;
                 PipeNozzle port2 = null;
                 PipeNozzle port3 = null;
@@ -362,7 +362,7 @@ namespace Valnovex.SP3D.Content.Piping
                 if (pipeComponent.IsModelComponent)
                 {
                     port1 = PortHelper.CreateDynamicPipePortWithLength(connection, 1, parNpd1, parNpdUnitType1, (int)parEndPreparation1, (int)parScheduleThickness1, (int)parEndStandard1, (int)parPressureRating1, (int)parFlowDirection1, parId1,
-                                                                 5, new Position(-0.5 * parA, 0, 0), new Vector(-1, 0, 0), portDiameterThreshold);
+                                                                 5, new Position(-0.5 * parA, 0, 0), new Vector(-1, 0, 0), portLength);
                     port2 = PortHelper.CreateDynamicPipePortWithLength(connection, 2, parNpd2, parNpdUnitType2, (int)parEndPreparation2, (int)parScheduleThickness2, (int)parEndStandard2, (int)parPressureRating2, (int)parFlowDirection2, parId2,
                                                                  5, new Position(0.5 * parA, 0, 0), new Vector(1, 0, 0), parFace2toCenter);
                     port3 = PortHelper.CreateDynamicPipePort(connection, 3, parNpd3, parNpdUnitType3, (int)parEndPreparation3, (int)parScheduleThickness3, (int)parEndStandard3, (int)parPressureRating3, (int)parFlowDirection3, parId3,
@@ -658,24 +658,24 @@ namespace Valnovex.SP3D.Content.Piping
                     m_Physical.Outputs["Cylinder9"] = cylinder9;
                 }
                 // Set port locations and directions, and output ports
-                portDiameterThreshold = 0.5 * parA + 0.45 * coverDiameter;
+                portLength = 0.5 * parA + 0.45 * coverDiameter;
                 // The dynamic ports are output only if all three were created. Otherwise the
                 // catalog nozzles are created at the same positions.
                 if (pipeComponent.IsModelComponent && port1 != null && port2 != null && port3 != null)
                 {
                     // Ports 1 and 2 get the recomputed length, replacing the value given when they
                     // were created.
-                    port1.Length = portDiameterThreshold;
+                    port1.Length = portLength;
                     m_Physical.Outputs["Port1"] = port1;
-                    port2.Length = portDiameterThreshold;
+                    port2.Length = portLength;
                     m_Physical.Outputs["Port2"] = port2;
                     m_Physical.Outputs["Port3"] = port3;
                 }
                 else
                 {
-                    PipeNozzle port = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 1, new Position(-0.5 * parA, 0, 0), new Vector(-1, 0, 0), portDiameterThreshold);
+                    PipeNozzle port = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 1, new Position(-0.5 * parA, 0, 0), new Vector(-1, 0, 0), portLength);
                     m_Physical.Outputs["Port1"] = port;
-                    port = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 2, new Position(0.5 * parA, 0, 0), new Vector(1, 0, 0), portDiameterThreshold);
+                    port = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 2, new Position(0.5 * parA, 0, 0), new Vector(1, 0, 0), portLength);
                     m_Physical.Outputs["Port2"] = port;
                     port = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 3, new Position(0, -parC, 0), new Vector(0, -1, 0));
                     m_Physical.Outputs["Port3"] = port;
@@ -747,7 +747,7 @@ namespace Valnovex.SP3D.Content.Piping
                 if (pipeComponent.IsModelComponent)
                 {
                     port1 = PortHelper.CreateDynamicPipePortWithLength(connection, 1, parNpd1, parNpdUnitType1, (int)parEndPreparation1, (int)parScheduleThickness1, (int)parEndStandard1, (int)parPressureRating1, (int)parFlowDirection1, parId1,
-                                                                 5, new Position(-0.5 * parA, 0, 0), new Vector(-1, 0, 0), portDiameterThreshold);
+                                                                 5, new Position(-0.5 * parA, 0, 0), new Vector(-1, 0, 0), portLength);
                     port2 = PortHelper.CreateDynamicPipePortWithLength(connection, 2, parNpd2, parNpdUnitType2, (int)parEndPreparation2, (int)parScheduleThickness2, (int)parEndStandard2, (int)parPressureRating2, (int)parFlowDirection2, parId2,
                                                                  5, new Position(0.5 * parA, 0, 0), new Vector(1, 0, 0), parFace2toCenter);
                     port3 = PortHelper.CreateDynamicPipePort(connection, 3, parNpd3, parNpdUnitType3, (int)parEndPreparation3, (int)parScheduleThickness3, (int)parEndStandard3, (int)parPressureRating3, (int)parFlowDirection3, parId3,
@@ -808,7 +808,7 @@ namespace Valnovex.SP3D.Content.Piping
             double pipeDiam = 0.0, flangeThick = 0.0, flangeDiam = 0.0, cptOffset = 0.0, depth = 0.0;
             try
             {
-                double coverDiameter;
+                double bodyDiameter;
                 double faceToFace = 0.0;
                 double strainerHeight = 0.0;
                 double strainerCenter = 0.0;
@@ -910,7 +910,7 @@ namespace Valnovex.SP3D.Content.Piping
                 port2 = null;
                 port3 = null;
                 // The body diameter is 70% of the cover diameter.
-                coverDiameter = 0.7 * parCoverDiameter;
+                bodyDiameter = 0.7 * parCoverDiameter;
 
                 Position pipeNozzle1Origin = new Position();
                 Vector pipeNozzle1Direction = new Vector();
@@ -941,9 +941,9 @@ namespace Valnovex.SP3D.Content.Piping
                 }
                 // The body is widened to 1.1 times the inlet pipe diameter when it would be
                 // narrower than the pipe.
-                if (UtilityFunctions.CompareDoubleLessThan(coverDiameter, pipeDiam))
+                if (UtilityFunctions.CompareDoubleLessThan(bodyDiameter, pipeDiam))
                 {
-                    coverDiameter = 1.1 * pipeDiam;
+                    bodyDiameter = 1.1 * pipeDiam;
                 }
 
                 // Create outputs
@@ -969,7 +969,7 @@ namespace Valnovex.SP3D.Content.Piping
                     pos1.Set(-parCentertoBottom, -parOffset1, 0);
                     pos2.Set(0.4 * strainerHeight, -parOffset1, 0);
                 }
-                var cylinder = Graphics3D.CreateCylinder(pos1, pos2, coverDiameter, true);
+                var cylinder = Graphics3D.CreateCylinder(pos1, pos2, bodyDiameter, true);
                 m_Physical.Outputs["Cylinder"] = cylinder;
                 
                 if (partDataBasis == 2063 || partDataBasis == 2064 || partDataBasis == 2065)
@@ -1021,8 +1021,8 @@ namespace Valnovex.SP3D.Content.Piping
                                                new Position(parCoverDiameter / 2 - 0.05 * strainerHeight, 0.7 * strainerHeight, 0));
                     Curves.Add(line3);
                     pos1.Set(-(parCoverDiameter / 2) + 0.05 * strainerHeight, 0.7 * strainerHeight, 0);
-                    var crossSection = Graphics3D.CreateComplexString(Curves);
-                    ReadOnlyCollection<BusinessObject> resultHandle = Graphics3D.CreateBySingleSweepWCaps(crossSection, profileCircle, SkinningCornerOptions.NormalizedRatio, SkinningBreakOptions.Smooth, SkinningCrossSectionStart.Barycenter, true);
+                    var handlePath = Graphics3D.CreateComplexString(Curves);
+                    ReadOnlyCollection<BusinessObject> resultHandle = Graphics3D.CreateBySingleSweepWCaps(handlePath, profileCircle, SkinningCornerOptions.NormalizedRatio, SkinningBreakOptions.Smooth, SkinningCrossSectionStart.Barycenter, true);
                     int handleIndex = 1;
                     if (partDataBasis == 2063)
                     {
@@ -1156,13 +1156,13 @@ namespace Valnovex.SP3D.Content.Piping
                 if (partDataBasis == 2063 || partDataBasis == 2064 || partDataBasis == 2065 || partDataBasis == 2066)
                 {
                     strainerCenter = parCentertoBottom - drainOffset;
-                    pipeNozzle2Origin.Set(coverDiameter / 2, -strainerCenter, 0);
+                    pipeNozzle2Origin.Set(bodyDiameter / 2, -strainerCenter, 0);
                     pipeNozzle2Direction.Set(1, 0, 0);
                 }
                 else
                     if (partDataBasis == 2067)
                     {
-                        pipeNozzle2Origin.Set(-parCentertoBottom + drainOffset, -parOffset1 - coverDiameter / 2, 0);
+                        pipeNozzle2Origin.Set(-parCentertoBottom + drainOffset, -parOffset1 - bodyDiameter / 2, 0);
                         pipeNozzle2Direction.Set(0, -1, 0);
                     }
                 // From here on, pipeDiam and the related values describe port 3, until the port 1
@@ -1186,7 +1186,7 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // Resets to 70% of the cover diameter for the insulation, dropping any widening to
                 // 1.1 * pipeDiam.
-                coverDiameter = 0.7 * parCoverDiameter;
+                bodyDiameter = 0.7 * parCoverDiameter;
 
                 pos1 = new Position(0, -parCentertoBottom - parInsulationThickness, 0);
                 pos2 = new Position(0, 0.6 * strainerHeight - parInsulationThickness, 0);
@@ -1207,18 +1207,18 @@ namespace Valnovex.SP3D.Content.Piping
                 {
                     // The insulation diameter is capped at face-to-face, so it does not extend
                     // past the end faces.
-                    insThickLength = UtilityFunctions.CompareDoubleGreaterThan(coverDiameter + 2.0 * parInsulationThickness, faceToFace) ? faceToFace : coverDiameter + 2.0 * parInsulationThickness;
+                    insThickLength = UtilityFunctions.CompareDoubleGreaterThan(bodyDiameter + 2.0 * parInsulationThickness, faceToFace) ? faceToFace : bodyDiameter + 2.0 * parInsulationThickness;
                 }
                 else if (partDataBasis == 2064 || partDataBasis == 2065 || partDataBasis == 2066)
                 {
                     double minFaceToCenter = (UtilityFunctions.CompareDoubleLessThanOrEqualTo(parFace1toCenter, offset)) ? parFace1toCenter : offset;
                     // The cap here is twice the smaller face-to-center distance.
-                    insThickLength = UtilityFunctions.CompareDoubleGreaterThan(coverDiameter + 2.0 * parInsulationThickness, 2 * minFaceToCenter) ? 2 * minFaceToCenter : coverDiameter + 2.0 * parInsulationThickness;
+                    insThickLength = UtilityFunctions.CompareDoubleGreaterThan(bodyDiameter + 2.0 * parInsulationThickness, 2 * minFaceToCenter) ? 2 * minFaceToCenter : bodyDiameter + 2.0 * parInsulationThickness;
                 }
                 else if (partDataBasis == 2067)
                 {
                     // For 2067, the cap applies when the insulated radius exceeds FacetoBranch.
-                    insThickLength = UtilityFunctions.CompareDoubleGreaterThan(coverDiameter / 2 + parInsulationThickness, parFace2toBranch) ? 2 * parFace2toBranch : coverDiameter + 2.0 * parInsulationThickness;
+                    insThickLength = UtilityFunctions.CompareDoubleGreaterThan(bodyDiameter / 2 + parInsulationThickness, parFace2toBranch) ? 2 * parFace2toBranch : bodyDiameter + 2.0 * parInsulationThickness;
                 }
 
                 // Create and output insulation for the vertical cylinder
