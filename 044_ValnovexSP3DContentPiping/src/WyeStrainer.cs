@@ -387,50 +387,50 @@ namespace Valnovex.SP3D.Content.Piping
                     parFace2toCenter = parFacetoFace - parFace1toCenter;
                 }
 
-                double pipeHeight = 0.0, strainerHeight = 0.0;
+                double bodyDiameter = 0.0, strainerDiameter = 0.0;
                 // Body diameter scales port 2's flange diameter by termination class:
                 // 0.6 for class 5, 0.7 for class 20, 0.8 otherwise (0.1 becomes 0.06, 0.07 or
                 // 0.08). When that value is zero or negative, the pipe diameter is used instead.
                 if (!UtilityFunctions.CompareDoubleLessThanOrEqualTo(flangeDiam2, 0.0))
                 {
-                    if (portTermination2 == 5) pipeHeight = 0.6 * flangeDiam2;
-                    else if (portTermination2 == 20) pipeHeight = 0.7 * flangeDiam2;
-                    else pipeHeight = 0.8 * flangeDiam2;
+                    if (portTermination2 == 5) bodyDiameter = 0.6 * flangeDiam2;
+                    else if (portTermination2 == 20) bodyDiameter = 0.7 * flangeDiam2;
+                    else bodyDiameter = 0.8 * flangeDiam2;
                 }
                 else
                 {
-                    pipeHeight = pipeDiam2;
+                    bodyDiameter = pipeDiam2;
                 }
                 // Same termination-class scaling for the strainer leg, based on port 3 data; when
                 // the flange diameter is not positive, the pipe diameter is used instead.
                 if (!UtilityFunctions.CompareDoubleLessThanOrEqualTo(strainerFlangeDiam, 0.0))
                 {
-                    if (portTermination3 == 5) strainerHeight = 0.6 * strainerFlangeDiam;
-                    else if (portTermination3 == 20) strainerHeight = 0.7 * strainerFlangeDiam;
-                    else strainerHeight = 0.8 * strainerFlangeDiam;
+                    if (portTermination3 == 5) strainerDiameter = 0.6 * strainerFlangeDiam;
+                    else if (portTermination3 == 20) strainerDiameter = 0.7 * strainerFlangeDiam;
+                    else strainerDiameter = 0.8 * strainerFlangeDiam;
                 }
                 else
                 {
-                    strainerHeight = strainerPipeDiam;
+                    strainerDiameter = strainerPipeDiam;
                 }
 
                 Position oStartPosition = new Position(-parFace1toCenter, 0.0, 0.0);
                 Position oEndPosition = new Position(parFace2toCenter, 0.0, 0.0);
-                double insulationDiameter = pipeHeight + 2 * parInsulationThickness;
+                double insulationDiameter = bodyDiameter + 2 * parInsulationThickness;
                 // The run insulation is capped at twice the branch's vertical drop. With v 0.0326,
-                // pipeHeight 0.06 and insulation 0.025, min(0.0652, 0.11) gives 0.0652. A model
+                // bodyDiameter 0.06 and insulation 0.025, min(0.0652, 0.11) gives 0.0652. A model
                 // component skips the cap when v is effectively zero, so the diameter cannot
                 // collapse to zero.
                 if (pipePart.IsModelComponent)
                 {
                     if (vOffsetFromFace1 > 1e-6)
                     {
-                        insulationDiameter = Math.Min(2 * vOffsetFromFace1, pipeHeight + 2 * parInsulationThickness);
+                        insulationDiameter = Math.Min(2 * vOffsetFromFace1, bodyDiameter + 2 * parInsulationThickness);
                     }
                 }
                 else
                 {
-                    insulationDiameter = Math.Min(2 * vOffsetFromFace1, pipeHeight + 2 * parInsulationThickness);
+                    insulationDiameter = Math.Min(2 * vOffsetFromFace1, bodyDiameter + 2 * parInsulationThickness);
                 }
                 m_Insulation.Outputs.Add("InsStrainer", Graphics3D.CreateCylinder(oStartPosition, oEndPosition, insulationDiameter, true));
 
@@ -438,15 +438,15 @@ namespace Valnovex.SP3D.Content.Piping
                 // The branch body stops strainerCptOffset short of the branch end,
                 // stepping back along the 45 degree direction (-sin45, +cos45).
                 oEndPosition.Set(xOffsetFromFace1 - strainerCptOffset * Math.Sin(45 * Math.PI / 180), -vOffsetFromFace1 + strainerCptOffset * Math.Cos(45 * Math.PI / 180), 0.0);
-                m_Physical.Outputs.Add("BranchBody", Graphics3D.CreateCylinder(oStartPosition, oEndPosition, strainerHeight, true));
+                m_Physical.Outputs.Add("BranchBody", Graphics3D.CreateCylinder(oStartPosition, oEndPosition, strainerDiameter, true));
 
                 oEndPosition.Set(xOffsetFromFace1, -vOffsetFromFace1, 0);
-                insulationDiameter = strainerHeight + 2 * parInsulationThickness;
+                insulationDiameter = strainerDiameter + 2 * parInsulationThickness;
                 m_Insulation.Outputs.Add("InsBranch", Graphics3D.CreateCylinder(oStartPosition, oEndPosition, insulationDiameter, true));
 
                 oStartPosition.Set(-parFace1toCenter + cptOffset1, 0.0, 0.0);
                 oEndPosition.Set(parFace2toCenter - cptOffset2, 0, 0);
-                m_Physical.Outputs.Add("StrainerCover", Graphics3D.CreateCylinder(oStartPosition, oEndPosition, pipeHeight, true));
+                m_Physical.Outputs.Add("StrainerCover", Graphics3D.CreateCylinder(oStartPosition, oEndPosition, bodyDiameter, true));
 
                 oStartPosition.Set(xOffsetFromFace1, -vOffsetFromFace1, 0.0);
                 oEndPosition.Set(xOffsetFromFace1 - (flangeThick3 + parInsulationThickness) * Math.Sin(45 * Math.PI / 180), -vOffsetFromFace1 + (flangeThick3 + parInsulationThickness) * Math.Cos(45 * Math.PI / 180), 0.0);
@@ -615,12 +615,12 @@ namespace Valnovex.SP3D.Content.Piping
                 // Recomputed from the same inputs, so the value is unchanged from the one set at
                 // the start.
                 portVOffset = parPortVOffset / Math.Sin(parBranchAngle);
-                double branchHeight = pipeDiam3 + parInsulationThickness * 2;
+                double branchInsDiameter = pipeDiam3 + parInsulationThickness * 2;
                 oStartPosition.Set(0.0, 0.0, 0);
                 // The branch insulation stops one branch flange thickness short of the branch end,
                 // where the branch port insulation begins.
                 oEndPosition.Set((portVOffset - flangeThick3) * Math.Cos(parBranchAngle), -(portVOffset - flangeThick3) * Math.Sin(parBranchAngle), 0.0);
-                m_Insulation.Outputs.Add("InsBranch", CommonSymbolFunctions.Graphics3D.CreateCylinder(oStartPosition, oEndPosition, branchHeight, true));
+                m_Insulation.Outputs.Add("InsBranch", CommonSymbolFunctions.Graphics3D.CreateCylinder(oStartPosition, oEndPosition, branchInsDiameter, true));
 
                 if (UtilityFunctions.CompareDoubleEqualTo(flangeThick1, 0)) flangeThick1 = 0.0001;
                 oStartPosition.Set(-parFace1toCenter, 0, 0);
