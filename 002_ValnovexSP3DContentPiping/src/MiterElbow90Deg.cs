@@ -147,20 +147,20 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Physical.Outputs.Add("PNoz2", PNoz);
 
 
-                double cylLen;
+                double insulationDiameter;
                 Position sp = new Position(-parFacetoCenter, 0.0, 0.0);
                 Position ep = new Position();
                 // Keeps the flange insulation on port 1 from running past the elbow centre at the
                 // origin.
                 ep.Set(Math.Min(((-parFacetoCenter) + flangeThick + parInsulationThickness), 0), 0, 0);
-                cylLen = Math.Max(flangeDiam, pipeDiam) + 2 * parInsulationThickness;
+                insulationDiameter = Math.Max(flangeDiam, pipeDiam) + 2 * parInsulationThickness;
                 if (UtilityFunctions.CompareDoubleEqualTo(flangeThick, 0))
                 {
                     // When there is no flange thickness, a 0.1 mm stub stands in so the cylinder
                     // keeps a non-zero length.
                     ep.Set(((-parFacetoCenter) + 0.0001), 0, 0);
                 }
-                m_Insulation.Outputs.Add("InsulatedNozzle1", Graphics3D.CreateCylinder(sp, ep, cylLen, true));
+                m_Insulation.Outputs.Add("InsulatedNozzle1", Graphics3D.CreateCylinder(sp, ep, insulationDiameter, true));
 
                 sp.Set((parFacetoCenter * Math.Cos(parAngle)), parFacetoCenter * Math.Sin(parAngle), 0.0);
                 // Port 2's insulation is clamped to the origin once flange plus insulation reach
@@ -174,12 +174,12 @@ namespace Valnovex.SP3D.Content.Piping
                     ep.Set(((parFacetoCenter - (flangeThick2 + parInsulationThickness)) * Math.Cos(parAngle)), (parFacetoCenter - (flangeThick2 + parInsulationThickness)) * Math.Sin(parAngle), 0.0);
                 }
 
-                cylLen = Math.Max(flangeDiam2, pipeDiam2) + 2 * parInsulationThickness;
+                insulationDiameter = Math.Max(flangeDiam2, pipeDiam2) + 2 * parInsulationThickness;
                 if (UtilityFunctions.CompareDoubleEqualTo(flangeThick2, 0))
                 {
                     ep.Set((parFacetoCenter - 0.0001) * Math.Cos(parAngle), ((parFacetoCenter - 0.0001) * Math.Sin(parAngle)), 0);
                 }
-                m_Insulation.Outputs.Add("InsulatedNozzle2", Graphics3D.CreateCylinder(sp, ep, cylLen, true));
+                m_Insulation.Outputs.Add("InsulatedNozzle2", Graphics3D.CreateCylinder(sp, ep, insulationDiameter, true));
             }
             catch (Exception exception)
             {
@@ -471,13 +471,13 @@ namespace Valnovex.SP3D.Content.Piping
                 double cosy, cosx; 
                 if (parNoOfMiterCuts > 1)
                 {
-                    int temp = (int)(parNoOfMiterCuts - 1);
+                    int middleSegmentCount = (int)(parNoOfMiterCuts - 1);
                     // The middle segments share what is left after both end halves, so (Angle - 2
                     // * endAngle) / (cuts - 1) gives 45 degrees in the example above.
-                    miteredAngle_1 = ((parAngle - 2  * miteredAngle) / temp);
+                    miteredAngle_1 = ((parAngle - 2  * miteredAngle) / middleSegmentCount);
                     theta = parAngle - miteredAngle - miteredAngle_1;
                     psi = theta + miteredAngle_1 / 2;
-                    for (n = 1; n <= temp; n++)
+                    for (n = 1; n <= middleSegmentCount; n++)
                     {
                         center.X = (-parFacetoCenter + parMiterRadius * Math.Sin(psi) - parMiterRadius * Math.Tan(miteredAngle_1 / 2) * Math.Cos(psi));
                         center.Y = (parMiterRadius * (1 - Math.Cos(psi)) - parMiterRadius * Math.Tan(miteredAngle_1 / 2) * Math.Sin(psi));
@@ -568,11 +568,11 @@ namespace Valnovex.SP3D.Content.Piping
                     {
                         for (int i = 0; i <= parNoOfMiterCuts; i++)
                         {
-                            double temp;
+                            double angleDegrees;
                             // A child that does not parse leaves its slot unchanged (zero on a
                             // fresh array), and that slot is then filled by the rebalancing below.
-                            if (double.TryParse(elbowAngleElement.ChildNodes[i].InnerText, out temp))
-                                arrayofMiterAngles[i] = temp * (Math.PI / 180);
+                            if (double.TryParse(elbowAngleElement.ChildNodes[i].InnerText, out angleDegrees))
+                                arrayofMiterAngles[i] = angleDegrees * (Math.PI / 180);
                         }
                         /*The following error handling is to ensure the sum of all miter angles equals to the elbow angle. 
                          * The elbow angles that the user might have given could be at random but in between the angle limits in the catalog. 
@@ -583,7 +583,7 @@ namespace Valnovex.SP3D.Content.Piping
                             // The shortfall is shared equally among the zero slots; for a
                             // 100-degree elbow with values 20, 0 and 20, the middle slot becomes
                             // 60 degrees.
-                            double IterativeMiterAngles = arrayofMiterAngles.Sum();
+                            double miterAngleSum = arrayofMiterAngles.Sum();
                             // If no slot is zero, count is 0 and nothing is changed, so the sum
                             // can still differ from the elbow angle.
                             int count = arrayofMiterAngles.Count(x => UtilityFunctions.CompareDoubleEqualTo(x, 0));
@@ -591,7 +591,7 @@ namespace Valnovex.SP3D.Content.Piping
                             {
                                 if (UtilityFunctions.CompareDoubleEqualTo(arrayofMiterAngles[i], 0))
                                 {
-                                    arrayofMiterAngles[i] = (elbowAng - IterativeMiterAngles) / count;
+                                    arrayofMiterAngles[i] = (elbowAng - miterAngleSum) / count;
                                 }
                             }
                         }
