@@ -198,76 +198,76 @@ namespace Valnovex.SP3D.Content.Piping
                 // Initialize variables
                 double elbowAngle = Math.PI / 4;
 
-                double offsetDistance1=0;
-                double offsetDistance2=0;
-                double nozzleLength1=0;
+                double arcEndToCenter=0;
+                double arcStartToCenter=0;
+                double bendRadius=0;
                 
-                //Calcuate x,y,z offsets
-                double xLowPoint = 0;
-                double outputArcCenterPointX = 0;
-                double outputArcCenterPointY = 0;
-                double outputArcCenterPointZ = 0;
+                //Calcuate tangent lengths and face-to-centre distances
+                double tangentLength1 = 0;
+                double face1ToCenter = 0;
+                double tangentLength2 = 0;
+                double face2ToCenter = 0;
 
                 switch (partDataBasis)
                 {
                     case 1:
                     case 180:
                         UtilityFunctions.CheckParameterForZeroValues(this, "Face2toCenter", "Face1toCenter");
-                        xLowPoint = parTangentLength1;
-                        outputArcCenterPointY = parTangentLength2;
+                        tangentLength1 = parTangentLength1;
+                        tangentLength2 = parTangentLength2;
                         // When the common TangentLength is positive, it replaces TangentLength1
                         // for the port 1 straight. Port 2 still uses TangentLength2.
                         if (UtilityFunctions.CompareDoubleGreaterThan ( parTangentLength, 0.000001))
                         {
-                            xLowPoint = parTangentLength;
+                            tangentLength1 = parTangentLength;
                         }
                         // With a bend radius, each face-to-centre distance is the tangent length
                         // plus R·tan(22.5°). For example, R = 0.2 and a tangent of 0.1 give 0.2 ×
                         // 0.4142 + 0.1 ≈ 0.1828.
                         if (!UtilityFunctions.CompareDoubleEqualTo(parBendRadius, 0.0))
                         {
-                            nozzleLength1 = parBendRadius;
-                            outputArcCenterPointX = (parBendRadius * (Math.Tan(elbowAngle / 2))) + xLowPoint;
-                            outputArcCenterPointZ = (parBendRadius * (Math.Tan(elbowAngle / 2))) + parTangentLength2;
+                            bendRadius = parBendRadius;
+                            face1ToCenter = (parBendRadius * (Math.Tan(elbowAngle / 2))) + tangentLength1;
+                            face2ToCenter = (parBendRadius * (Math.Tan(elbowAngle / 2))) + parTangentLength2;
                         }
                         else
                         {
-                            outputArcCenterPointX = parFace1toCenter;
-                            outputArcCenterPointZ = parFace2toCenter;
+                            face1ToCenter = parFace1toCenter;
+                            face2ToCenter = parFace2toCenter;
                             // Without a bend radius, the radius is derived from the face-to-centre
                             // distances after removing the tangents. The shorter remaining leg
                             // sets the radius, and the excess on the other side is added to that
                             // port's straight.
-                            double distFace1toLow = parFace1toCenter - xLowPoint;
-                            double distFace2toLow = parFace2toCenter - outputArcCenterPointY;
+                            double distFace1toLow = parFace1toCenter - tangentLength1;
+                            double distFace2toLow = parFace2toCenter - tangentLength2;
                             double distF1toF2 = distFace1toLow - distFace2toLow;
                             // Radius = leg / tan(22.5°). For example, a 0.0828 leg gives 0.0828 /
                             // 0.4142 ≈ 0.2.
-                            nozzleLength1 = distFace1toLow / System.Math.Tan(elbowAngle / 2);
+                            bendRadius = distFace1toLow / System.Math.Tan(elbowAngle / 2);
                             // A negative difference means leg 1 is shorter. Leg 1 keeps the radius
                             // and port 2's straight grows by the difference. Otherwise leg 2 sets
                             // the radius and port 1's straight grows.
                             if (UtilityFunctions.CompareDoubleLessThan(distF1toF2, -0.0001))
                             {
-                                outputArcCenterPointY = outputArcCenterPointY + Math.Abs(distF1toF2);
+                                tangentLength2 = tangentLength2 + Math.Abs(distF1toF2);
                             }
                             else
                             {
-                                xLowPoint = xLowPoint + Math.Abs(distF1toF2);
-                                nozzleLength1 = distFace2toLow / System.Math.Tan(elbowAngle / 2);
+                                tangentLength1 = tangentLength1 + Math.Abs(distF1toF2);
+                                bendRadius = distFace2toLow / System.Math.Tan(elbowAngle / 2);
                             }
                         }
                         break;
                     case 160:
                         // This basis uses one tangent length for both ports and a symmetric bend,
-                        // so X and Z are equal.
+                        // so both face-to-centre distances are equal.
                         UtilityFunctions.CheckParameterForZeroValues(this, "BendRadius");
 
-                        xLowPoint = parTangentLength;
-                        outputArcCenterPointY = parTangentLength;
-                        nozzleLength1 = parBendRadius;
-                        outputArcCenterPointX = (parBendRadius * (Math.Tan(elbowAngle / 2))) + parTangentLength;
-                        outputArcCenterPointZ = outputArcCenterPointX;
+                        tangentLength1 = parTangentLength;
+                        tangentLength2 = parTangentLength;
+                        bendRadius = parBendRadius;
+                        face1ToCenter = (parBendRadius * (Math.Tan(elbowAngle / 2))) + parTangentLength;
+                        face2ToCenter = face1ToCenter;
                         break;
                     case 165:
                         // The face-to-centre distance is given and the radius is derived:
@@ -275,51 +275,51 @@ namespace Valnovex.SP3D.Content.Piping
                         // 0.4142 ≈ 0.2414.
                         UtilityFunctions.CheckParameterForZeroValues(this, "TangentLength", "FacetoCenter");
 
-                        xLowPoint = parTangentLength;
-                        outputArcCenterPointY = parTangentLength;
-                        outputArcCenterPointX = parFacetoCenter;
-                        outputArcCenterPointZ = parFacetoCenter;
-                        nozzleLength1 = (parFacetoCenter - parTangentLength) / (Math.Tan(elbowAngle / 2));
+                        tangentLength1 = parTangentLength;
+                        tangentLength2 = parTangentLength;
+                        face1ToCenter = parFacetoCenter;
+                        face2ToCenter = parFacetoCenter;
+                        bendRadius = (parFacetoCenter - parTangentLength) / (Math.Tan(elbowAngle / 2));
                         break;
                     case 170:
                         UtilityFunctions.CheckParameterForZeroValues(this, "TangentLength1", "TangentLength2");
-                        nozzleLength1 = parBendRadius;
-                        xLowPoint = parTangentLength1;
-                        outputArcCenterPointY = parTangentLength2;
-                        outputArcCenterPointX = (parBendRadius * (Math.Tan(elbowAngle / 2))) + parTangentLength1;
-                        outputArcCenterPointZ = (parBendRadius * (Math.Tan(elbowAngle / 2))) + parTangentLength2;
+                        bendRadius = parBendRadius;
+                        tangentLength1 = parTangentLength1;
+                        tangentLength2 = parTangentLength2;
+                        face1ToCenter = (parBendRadius * (Math.Tan(elbowAngle / 2))) + parTangentLength1;
+                        face2ToCenter = (parBendRadius * (Math.Tan(elbowAngle / 2))) + parTangentLength2;
                         break;
                     case 175:
-                        // Port 2 has no straight here (Y = 0), so its face sits at the end of the
+                        // Port 2 has no straight here (tangentLength2 = 0), so its face sits at the end of the
                         // arc, R·tan(22.5°) from the centre.
                         UtilityFunctions.CheckParameterForZeroValues(this, "TangentLength1", "BendRadius");
-                        nozzleLength1 = parBendRadius;
-                        xLowPoint = parTangentLength1;
-                        outputArcCenterPointX = parTangentLength1 + (parBendRadius * (Math.Tan(elbowAngle / 2)));
-                        outputArcCenterPointY = 0.0;
-                        outputArcCenterPointZ = (parBendRadius * (Math.Tan(elbowAngle / 2)));
+                        bendRadius = parBendRadius;
+                        tangentLength1 = parTangentLength1;
+                        face1ToCenter = parTangentLength1 + (parBendRadius * (Math.Tan(elbowAngle / 2)));
+                        tangentLength2 = 0.0;
+                        face2ToCenter = (parBendRadius * (Math.Tan(elbowAngle / 2)));
                         break;
                     case 181:
                         // No straights are given. The radius comes from Face2toCenter, and port
                         // 1's straight is the difference F1 − F2. For example, F1 = 0.3 and F2 =
                         // 0.2 give a radius of ≈ 0.4828 and a 0.1 straight at port 1.
                         UtilityFunctions.CheckParameterForZeroValues(this, "Face1toCenter", "Face2toCenter");
-                        outputArcCenterPointX = parFace1toCenter;
-                        outputArcCenterPointZ = parFace2toCenter;
-                        nozzleLength1 = (parFace2toCenter / Math.Tan(elbowAngle / 2));
-                        xLowPoint = parFace1toCenter - (nozzleLength1 * Math.Tan(elbowAngle / 2));
-                        outputArcCenterPointY = 0.0;
+                        face1ToCenter = parFace1toCenter;
+                        face2ToCenter = parFace2toCenter;
+                        bendRadius = (parFace2toCenter / Math.Tan(elbowAngle / 2));
+                        tangentLength1 = parFace1toCenter - (bendRadius * Math.Tan(elbowAngle / 2));
+                        tangentLength2 = 0.0;
                         break;
                     case 185:
                         // The radius is derived from the port 1 side: (Face1toCenter −
                         // TangentLength1) / tan(22.5°). Port 2's face-to-centre distance then
                         // follows from that radius plus TangentLength2.
                         UtilityFunctions.CheckParameterForZeroValues(this, "Face1toCenter", "TangentLength2");
-                        outputArcCenterPointX = parFace1toCenter;
-                        xLowPoint = parTangentLength1;
-                        outputArcCenterPointY = parTangentLength2;
-                        nozzleLength1 = (parFace1toCenter - parTangentLength1) / (Math.Tan(elbowAngle / 2));
-                        outputArcCenterPointZ = nozzleLength1 * (Math.Tan(elbowAngle / 2)) + parTangentLength2;
+                        face1ToCenter = parFace1toCenter;
+                        tangentLength1 = parTangentLength1;
+                        tangentLength2 = parTangentLength2;
+                        bendRadius = (parFace1toCenter - parTangentLength1) / (Math.Tan(elbowAngle / 2));
+                        face2ToCenter = bendRadius * (Math.Tan(elbowAngle / 2)) + parTangentLength2;
                         break;
                     default:
                         break;
@@ -327,14 +327,14 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // This is the distance from the elbow centre to where the arc starts along −x. The
                 // body and the port 1 insulation both begin at this point.
-                offsetDistance2 = outputArcCenterPointX - xLowPoint;
+                arcStartToCenter = face1ToCenter - tangentLength1;
 
                 //Creat the elbow body
-                Circle3d circularprofile = Graphics3D.CreateCircle(new Position(-offsetDistance2, 0, 0), new Vector(1, 0, 0), boreDia1 / 2);
+                Circle3d circularprofile = Graphics3D.CreateCircle(new Position(-arcStartToCenter, 0, 0), new Vector(1, 0, 0), boreDia1 / 2);
                 // The bore circle at the arc start is revolved 45° about the z axis. The axis
                 // passes through a point offset by the radius in +y, which turns the body from the
                 // −x direction toward the 45° direction.
-                Revolution3d elbow = Graphics3D.CreateRevolution(circularprofile, new Vector(0, 0, 1), new Position(-offsetDistance2, nozzleLength1, 0), elbowAngle, true);
+                Revolution3d elbow = Graphics3D.CreateRevolution(circularprofile, new Vector(0, 0, 1), new Position(-arcStartToCenter, bendRadius, 0), elbowAngle, true);
                 m_Physical.Outputs.Add("Elbow", elbow);
 
                 //Create nozzle 1 at port1
@@ -352,25 +352,25 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // The port 1 nozzle spans the straight tangent, but it is never shorter than the
                 // flange thickness.
-                double nozzleLength = xLowPoint;
+                double nozzleLength = tangentLength1;
                 if ( UtilityFunctions.CompareDoubleLessThan(nozzleLength, flangeThickness1))
                 {
                     nozzleLength = flangeThickness1;
                 }
-                // Port 1 lies on the −x axis at face-to-centre distance X and points away from the
+                // Port 1 lies on the −x axis at face1ToCenter and points away from the
                 // centre.
-                PipeNozzle nozzle1 = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 1, new Position(-outputArcCenterPointX, 0.0, 0), new Vector(-1, 0, 0), nozzleLength, true, true);
+                PipeNozzle nozzle1 = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 1, new Position(-face1ToCenter, 0.0, 0), new Vector(-1, 0, 0), nozzleLength, true, true);
                 m_Physical.Outputs.Add("PNoz1", nozzle1);
 
                 //Create nozzle2 at port2
-                nozzleLength = outputArcCenterPointY;
+                nozzleLength = tangentLength2;
                 if ( UtilityFunctions.CompareDoubleLessThan(nozzleLength , flangeThickness2))
                 {
                     nozzleLength = flangeThickness2;
                 }
-                // Port 2 lies on the 45° line at distance Z. For example, Z = 0.3 places it at
+                // Port 2 lies on the 45° line at face2ToCenter. For example, 0.3 places it at
                 // (0.2121, 0.2121, 0) with a direction of (cos 45°, sin 45°, 0).
-                PipeNozzle nozzle2 = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 2, new Position((outputArcCenterPointZ) * (Math.Cos(elbowAngle)), (outputArcCenterPointZ) * (Math.Sin(elbowAngle)), 0.0), new Vector(Math.Cos(elbowAngle), Math.Sin(elbowAngle), 0), nozzleLength, true, true);
+                PipeNozzle nozzle2 = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 2, new Position((face2ToCenter) * (Math.Cos(elbowAngle)), (face2ToCenter) * (Math.Sin(elbowAngle)), 0.0), new Vector(Math.Cos(elbowAngle), Math.Sin(elbowAngle), 0), nozzleLength, true, true);
                 m_Physical.Outputs.Add("PNoz2", nozzle2);
 
                 if (UtilityFunctions.CompareDoubleEqualTo(flangeThickness1, 0.0))
@@ -386,33 +386,33 @@ namespace Valnovex.SP3D.Content.Piping
                 double insulationBodyRadius = boreDia1 / 2 + parInsulationThickness;
                 // The insulated profile radius is capped at the bend radius, so the revolved
                 // profile never reaches past the revolution axis.
-                if (UtilityFunctions.CompareDoubleGreaterThan(insulationBodyRadius, nozzleLength1))
+                if (UtilityFunctions.CompareDoubleGreaterThan(insulationBodyRadius, bendRadius))
                 {
-                    insulationBodyRadius = nozzleLength1;
+                    insulationBodyRadius = bendRadius;
                 }
                 
                 //Create Cylindrical insulation 1 model
-                Projection3d insulatedTangent1 = Graphics3D.CreateCylinder(new Position(-outputArcCenterPointX + (flangeThickness1), 0, 0), new Position(-offsetDistance2, 0, 0), insulationBodyRadius * 2, true);
+                Projection3d insulatedTangent1 = Graphics3D.CreateCylinder(new Position(-face1ToCenter + (flangeThickness1), 0, 0), new Position(-arcStartToCenter, 0, 0), insulationBodyRadius * 2, true);
 
                 m_Insulation.Outputs.Add("InsulatedTangent1", insulatedTangent1);
                 
                 //Create cylindrical body insulation model
-                Circle3d circularprofile1 = Graphics3D.CreateCircle(new Position(-offsetDistance2, 0, 0), new Vector(1, 0, 0), insulationBodyRadius);
-                Revolution3d insulationPart = Graphics3D.CreateRevolution(circularprofile1, new Vector(0, 0, 1), new Position(-offsetDistance2, nozzleLength1, 0), elbowAngle, true);
+                Circle3d circularprofile1 = Graphics3D.CreateCircle(new Position(-arcStartToCenter, 0, 0), new Vector(1, 0, 0), insulationBodyRadius);
+                Revolution3d insulationPart = Graphics3D.CreateRevolution(circularprofile1, new Vector(0, 0, 1), new Position(-arcStartToCenter, bendRadius, 0), elbowAngle, true);
                 m_Insulation.Outputs.Add("InsulatedBody", insulationPart);
 
                 //Create cylindrical insulation 2 model
-                offsetDistance1 = outputArcCenterPointZ - outputArcCenterPointY;
+                arcEndToCenter = face2ToCenter - tangentLength2;
                 // Port 2 insulation uses its own bore and is not capped by the bend radius.
                 insulationBodyRadius = boreDia2 / 2 + parInsulationThickness;
-                Projection3d insulatedTangent2 = Graphics3D.CreateCylinder(new Position((outputArcCenterPointZ - flangeThickness2) * (Math.Cos(elbowAngle)), (outputArcCenterPointZ - flangeThickness2) * (Math.Sin(elbowAngle)), 0), new Position((offsetDistance1) * Math.Cos(elbowAngle), offsetDistance1 * Math.Sin(elbowAngle), 0), insulationBodyRadius * 2, true);
+                Projection3d insulatedTangent2 = Graphics3D.CreateCylinder(new Position((face2ToCenter - flangeThickness2) * (Math.Cos(elbowAngle)), (face2ToCenter - flangeThickness2) * (Math.Sin(elbowAngle)), 0), new Position((arcEndToCenter) * Math.Cos(elbowAngle), arcEndToCenter * Math.Sin(elbowAngle), 0), insulationBodyRadius * 2, true);
                 m_Insulation.Outputs.Add("InsulatedTangent2", insulatedTangent2);
 
                 //Insulation to Avoid Gap At Port 1
 
                 if (UtilityFunctions.CompareDoubleGreaterThan(flangeDiameter1, 0.000001))
                 {
-                    Projection3d insulatedPort1Cylinder = Graphics3D.CreateCylinder(new Position(-outputArcCenterPointX, 0, 0), new Position(-outputArcCenterPointX + (flangeThickness1 + parInsulationThickness), 0, 0), flangeDiameter1 + parInsulationThickness * 2, true);
+                    Projection3d insulatedPort1Cylinder = Graphics3D.CreateCylinder(new Position(-face1ToCenter, 0, 0), new Position(-face1ToCenter + (flangeThickness1 + parInsulationThickness), 0, 0), flangeDiameter1 + parInsulationThickness * 2, true);
                     m_Insulation.Outputs.Add("InsulatedPort1", insulatedPort1Cylinder);
                 }
 
@@ -420,7 +420,7 @@ namespace Valnovex.SP3D.Content.Piping
 
                 if (UtilityFunctions.CompareDoubleGreaterThan(flangeDiameter2, 0.000001))
                 {
-                    Projection3d insulatedPort2Cylinder = Graphics3D.CreateCylinder(new Position((outputArcCenterPointZ) * (Math.Cos(elbowAngle)), (outputArcCenterPointZ) * (Math.Sin(elbowAngle)), 0), new Position((outputArcCenterPointZ - (flangeThickness2 + parInsulationThickness)) * (Math.Cos(elbowAngle)), (outputArcCenterPointZ - (flangeThickness2 + parInsulationThickness)) * (Math.Sin(elbowAngle)), 0), flangeDiameter2 + parInsulationThickness * 2, true);
+                    Projection3d insulatedPort2Cylinder = Graphics3D.CreateCylinder(new Position((face2ToCenter) * (Math.Cos(elbowAngle)), (face2ToCenter) * (Math.Sin(elbowAngle)), 0), new Position((face2ToCenter - (flangeThickness2 + parInsulationThickness)) * (Math.Cos(elbowAngle)), (face2ToCenter - (flangeThickness2 + parInsulationThickness)) * (Math.Sin(elbowAngle)), 0), flangeDiameter2 + parInsulationThickness * 2, true);
                     m_Insulation.Outputs.Add("InsulatedPort2", insulatedPort2Cylinder);
                 }
             }
