@@ -372,28 +372,28 @@ namespace Valnovex.SP3D.Content.Piping
                 //create insulation
 
                 //if too much insulation thickness results in shifted elbow geometry then reign in to stay on tangent
-                double InsulationRatio;
+                double insulationRadius2;
                 // The insulated bend radius at end 2 is limited by the bend length on leg 1. For
                 // 90 degrees this reduces to (face1ToCenter - tangentLength1) - 0.0001. For
                 // example, 0.10 - 0.02 gives 0.0799 when the insulation plus half the pipe
                 // diameter would reach 0.08 or more.
                 if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(face1ToCenter - tangentLength1, (parInsulationThickness + 0.5 * pipeDiameter2)))
-                    InsulationRatio = ((face1ToCenter - tangentLength1) + ((face2ToCenter - tangentLength2) * Math.Cos(bendAngle)) - 0.0001) / Math.Sin(bendAngle);
+                    insulationRadius2 = ((face1ToCenter - tangentLength1) + ((face2ToCenter - tangentLength2) * Math.Cos(bendAngle)) - 0.0001) / Math.Sin(bendAngle);
                 else
-                    InsulationRatio = parInsulationThickness + 0.5 * pipeDiameter2;
+                    insulationRadius2 = parInsulationThickness + 0.5 * pipeDiameter2;
 
                 //reign it in if deflection goes past tangent
-                double InsulationRatio2;
+                double insulationRadius1;
                 // This is the same limit for the radius at end 1, taken from leg 2. For 90 degrees
                 // the Cos term drops out, leaving (face2ToCenter - tangentLength2) - 0.0001.
                 if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(face2ToCenter - tangentLength2, parInsulationThickness + 0.5 * pipeDiameter1))
-                    InsulationRatio2 = ((face2ToCenter - tangentLength2) * Math.Sin(bendAngle) + InsulationRatio * Math.Cos(bendAngle) - 0.0001);
+                    insulationRadius1 = ((face2ToCenter - tangentLength2) * Math.Sin(bendAngle) + insulationRadius2 * Math.Cos(bendAngle) - 0.0001);
                 else
-                    InsulationRatio2 = parInsulationThickness + 0.5 * pipeDiameter1;
+                    insulationRadius1 = parInsulationThickness + 0.5 * pipeDiameter1;
 
 
                 //create insulation elbow, insulation tangent1, insulation port 1, insulation tangent2, insulation port 2
-                bodyOutputs = CreateElbow(pipeComponent, InsulationRatio2, InsulationRatio, Aspects.Insulation);
+                bodyOutputs = CreateElbow(pipeComponent, insulationRadius1, insulationRadius2, Aspects.Insulation);
                 i = 0;
                 foreach (BusinessObject bo in bodyOutputs)
                 {
@@ -406,14 +406,14 @@ namespace Valnovex.SP3D.Content.Piping
 
                 //insulation tangent1
                 if (UtilityFunctions.CompareDoubleGreaterThanOrEqualTo(tangentLength1, flangeThickness1 + 0.000001))
-                    m_InsulationAspect.Outputs.Add("InsTangent1", Graphics3D.CreateCylinder(new Position(-face1ToCenter, 0, 0), new Position(-face1ToCenter + tangentLength1, 0, 0), InsulationRatio2 * 2.0, true));
+                    m_InsulationAspect.Outputs.Add("InsTangent1", Graphics3D.CreateCylinder(new Position(-face1ToCenter, 0, 0), new Position(-face1ToCenter + tangentLength1, 0, 0), insulationRadius1 * 2.0, true));
 
                 //insulation tangent2
                 if (UtilityFunctions.CompareDoubleGreaterThan(tangentLength2, flangeThickness2 + 0.000001))
-                    m_InsulationAspect.Outputs.Add("InsTangent2", Graphics3D.CreateCylinder(new Position(face2ToCenter * Math.Cos(bendAngle), face2ToCenter * Math.Sin(bendAngle), 0), new Position((face2ToCenter - tangentLength2) * Math.Cos(bendAngle), (face2ToCenter - tangentLength2) * Math.Sin(bendAngle), 0), InsulationRatio * 2.0, true));
+                    m_InsulationAspect.Outputs.Add("InsTangent2", Graphics3D.CreateCylinder(new Position(face2ToCenter * Math.Cos(bendAngle), face2ToCenter * Math.Sin(bendAngle), 0), new Position((face2ToCenter - tangentLength2) * Math.Cos(bendAngle), (face2ToCenter - tangentLength2) * Math.Sin(bendAngle), 0), insulationRadius2 * 2.0, true));
 
                 //create insulation port 1
-                //make sure insultion doesn't intersect through end of cylinder, also change insulationratio for port test in case no elbow insulation
+                //make sure insultion doesn't intersect through end of cylinder, also change the insulation thickness for port test in case no elbow insulation
                 if (UtilityFunctions.CompareDoubleGreaterThanOrEqualTo(flangeThickness1 + parInsulationThickness, face1ToCenter))
                     parInsulationThickness = face1ToCenter - flangeThickness1;
 
@@ -429,7 +429,7 @@ namespace Valnovex.SP3D.Content.Piping
                     m_InsulationAspect.Outputs.Add("InsPort1", Graphics3D.CreateCylinder(new Position(-face1ToCenter, 0, 0), new Position(-face1ToCenter + flangeThickness1 + parInsulationThickness, 0, 0), flangeDiameter1 + (2.0 * parInsulationThickness), true));
                 }
 
-                //make sure insultion doesn't intersect through end of cylinder, also change insulationratio for port test in case no elbow insulation
+                //make sure insultion doesn't intersect through end of cylinder, also change the insulation thickness for port test in case no elbow insulation
                 if (UtilityFunctions.CompareDoubleGreaterThanOrEqualTo(flangeThickness2 + parInsulationThickness, face2ToCenter))
                     parInsulationThickness = face2ToCenter - flangeThickness2;
 
