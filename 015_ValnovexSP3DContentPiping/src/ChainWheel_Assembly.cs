@@ -173,22 +173,22 @@ namespace Valnovex.SP3D.Content.Piping
                                                      -parWidth + parSprocketRimWidth / 2, 0), 2 * Math.PI, true));
                 // The spoke diameter is half the rim width. The spokes run from the hub to the
                 // inner rim radius.
-                double spokeDist = parSprocketRimWidth / 2;
+                double spokeDiameter = parSprocketRimWidth / 2;
                 Position s = new Position(0, -parWidth + parSprocketRimWidth / 2, 0);
                 // Spoke 1 points to -Z and spokes 2 and 3 sit at 30 degrees either side of +X and
                 // -X toward +Z. The three ends are therefore 120 degrees apart.
                 Position e = new Position(0, -parWidth + parSprocketRimWidth / 2,
                     (-1) * (parSprocketRimOutSideDia / 2 - rimThickness));
-                m_Physical.Outputs.Add("SpokeCyl1", Graphics3D.CreateCylinder(s, e, spokeDist, true));
+                m_Physical.Outputs.Add("SpokeCyl1", Graphics3D.CreateCylinder(s, e, spokeDiameter, true));
                 s.Set(0, -parWidth + parSprocketRimWidth / 2, 0);
                 e.Set((parSprocketRimOutSideDia / 2 - (rimThickness)) * Math.Cos((30 * Math.PI) / 180), -parWidth + parSprocketRimWidth / 2,
                     (1) * (parSprocketRimOutSideDia / 2 - (rimThickness)) * Math.Sin((30 * Math.PI) / 180));
-                m_Physical.Outputs.Add("SpokeCyl2", Graphics3D.CreateCylinder(s, e, spokeDist, true));
+                m_Physical.Outputs.Add("SpokeCyl2", Graphics3D.CreateCylinder(s, e, spokeDiameter, true));
 
                 s.Set(0, -parWidth + parSprocketRimWidth / 2, 0);
                 e.Set(-(parSprocketRimOutSideDia / 2 - (rimThickness)) * Math.Cos((30 * Math.PI) / 180), -parWidth + parSprocketRimWidth / 2,
                     (parSprocketRimOutSideDia / 2 - (rimThickness)) * Math.Sin((30 * Math.PI) / 180));
-                m_Physical.Outputs.Add("SpokeCyl3", Graphics3D.CreateCylinder(s, e, spokeDist, true)); 
+                m_Physical.Outputs.Add("SpokeCyl3", Graphics3D.CreateCylinder(s, e, spokeDiameter, true)); 
 
                 
               
@@ -348,20 +348,20 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Physical.Outputs.Add("SprocketRim", Graphics3D.CreateRevolution(lineString, new Vector(0, 1, 0),new Position(0,0 + parSprocketRimWidth / 2, 0), 2 * Math.PI, true));
                
                 // The spoke diameter is half the rim width.
-                double dist = parSprocketRimWidth / 2;
+                double spokeDiameter = parSprocketRimWidth / 2;
                 Position s = new Position(0, parSprocketRimWidth / 2, 0);
                 Position e = new Position(0, parSprocketRimWidth / 2,
                    (-i) * (parSprocketRimOutSideDia / 2 - rimThickness));
-                m_Physical.Outputs.Add("SpokeCyl1", Graphics3D.CreateCylinder(s, e, dist, true));
+                m_Physical.Outputs.Add("SpokeCyl1", Graphics3D.CreateCylinder(s, e, spokeDiameter, true));
                 s.Set(0, parSprocketRimWidth / 2, 0);
                 e.Set((parSprocketRimOutSideDia / 2 - (rimThickness)) * Math.Cos((30 * Math.PI) / 180), parSprocketRimWidth / 2,
                    (i) * (parSprocketRimOutSideDia / 2 - (rimThickness)) * Math.Sin((30 * Math.PI) / 180));
-                m_Physical.Outputs.Add("SpokeCyl2", Graphics3D.CreateCylinder(s, e, dist, true));
+                m_Physical.Outputs.Add("SpokeCyl2", Graphics3D.CreateCylinder(s, e, spokeDiameter, true));
 
                 s.Set(0, parSprocketRimWidth / 2, 0);
                 e.Set(-(parSprocketRimOutSideDia / 2 - (rimThickness)) * Math.Cos((30 * Math.PI) / 180), parSprocketRimWidth / 2,
                    (i) * (parSprocketRimOutSideDia / 2 - (rimThickness)) * Math.Sin((30 * Math.PI) / 180));
-                m_Physical.Outputs.Add("SpokeCyl3", Graphics3D.CreateCylinder(s, e, dist, true));
+                m_Physical.Outputs.Add("SpokeCyl3", Graphics3D.CreateCylinder(s, e, spokeDiameter, true));
                
                 // Output of Left Hanging Chain as a Cylinder
                 double lengthOfHangingChain = 2 * parHeight;
@@ -496,22 +496,22 @@ namespace Valnovex.SP3D.Content.Piping
                 LineString3d lineString = Graphics3D.CreateLineString(points);
                 m_Physical.Outputs.Add("SprocketRim", Graphics3D.CreateRevolution(lineString, new Vector(0, 1, 0), new Position(0, 0 + parSprocketRimWidth / 2, 0), 2 * Math.PI, true));
                
-                double dist = parSprocketRimWidth / 2;
+                double spokeDiameter = parSprocketRimWidth / 2;
                 Position s = new Position( 0 , parSprocketRimWidth / 2, 0);
                 // Spoke 1 points to -Z, and spokes 2 and 3 sit 30 degrees above the X axis, so the
                 // three are 120 degrees apart.
                 Position e = new Position(0 , parSprocketRimWidth / 2 ,
                     0 - (parSprocketRimOutSideDia / 2 - rimThickness));
-                m_Physical.Outputs.Add("SpokeCyl1", Graphics3D.CreateCylinder(s, e, dist, true));
+                m_Physical.Outputs.Add("SpokeCyl1", Graphics3D.CreateCylinder(s, e, spokeDiameter, true));
                 s.Set(0 , parSprocketRimWidth / 2, 0);
                 e.Set((parSprocketRimOutSideDia / 2 - (rimThickness)) * Math.Cos((30 * Math.PI) / 180),parSprocketRimWidth / 2,
                     (parSprocketRimOutSideDia / 2 - (rimThickness)) * Math.Sin((30 * Math.PI) / 180));
-                m_Physical.Outputs.Add("SpokeCyl2", Graphics3D.CreateCylinder(s, e, dist, true));
+                m_Physical.Outputs.Add("SpokeCyl2", Graphics3D.CreateCylinder(s, e, spokeDiameter, true));
 
                 s.Set( 0 ,parSprocketRimWidth / 2, 0);
                 e.Set( -(parSprocketRimOutSideDia / 2 - (rimThickness)) * Math.Cos((30 * Math.PI) / 180),parSprocketRimWidth / 2,
                     (parSprocketRimOutSideDia / 2 - (rimThickness)) * Math.Sin((30 * Math.PI) / 180));
-                m_Physical.Outputs.Add("SpokeCyl3", Graphics3D.CreateCylinder(s, e, dist, true));
+                m_Physical.Outputs.Add("SpokeCyl3", Graphics3D.CreateCylinder(s, e, spokeDiameter, true));
                
                 // Output of Left Hanging Chain as a Cylinder
                 double lengthOfHangingChain = 2 * parHeight;
