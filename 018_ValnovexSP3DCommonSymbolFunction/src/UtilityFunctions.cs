@@ -696,7 +696,7 @@ namespace Valnovex.SP3D.CommonSymbolFunctions
 
         public static bool CheckOperatorExists(PipeComponent pipeComponent)
         {
-            bool flag = false;
+            bool operatorExists = false;
             CatalogOutfittingHelper outfittingHelper = new CatalogOutfittingHelper();
             MultiPortValveOperatorRequirement multiPortValveOperatorRequirement = outfittingHelper.GetMultiPortValveOperatorRequirement(pipeComponent);
             // A requirement other than these two values always returns false. Lookup errors count
@@ -706,7 +706,7 @@ namespace Valnovex.SP3D.CommonSymbolFunctions
                 try
                 {
                     if (pipeComponent.ValveOperator != null)
-                        flag = true;
+                        operatorExists = true;
                 }
                 catch
                 {
@@ -717,13 +717,13 @@ namespace Valnovex.SP3D.CommonSymbolFunctions
                 try
                 {
                     if (pipeComponent.ValveOperatorsForMultiPortComponent != null)
-                        flag = true;
+                        operatorExists = true;
                 }
                 catch
                 {
                 }
             }
-            return flag;
+            return operatorExists;
         }
 
         public static ComponentOcc CreateOperator(CustomSymbolDefinition customSymbolDefinition, SP3DConnection connection, PipeComponent pipeComponent, Position position, Vector xAxis, Vector yAxis)
