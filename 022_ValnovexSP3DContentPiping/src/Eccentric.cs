@@ -146,11 +146,11 @@ namespace Valnovex.SP3D.Content.Piping
                 UtilityFunctions.GetPipingPortData(1, pipeComponent, out pipeDiameter1, out flangeThickness1, out flangeDiameter1, out cptOffset1, out depth1, true);
                 UtilityFunctions.GetPipingPortData(2, pipeComponent, out pipeDiameter2, out flangeThickness2, out flangeDiameter2, out cptOffset2, out depth2, true);
 
-                double DEd1F1 = 0.74 * pipeDiameter1;
-                double DEd2F1 = 0.73 * pipeDiameter2;
+                double coneFaceDiameter1 = 0.74 * pipeDiameter1;
+                double coneFaceDiameter2 = 0.73 * pipeDiameter2;
                 double eccentricOffset = UtilityFunctions.GetEccentricOffset(pipeComponent);
-                double r1 = System.Math.Max(pipeDiameter1, flangeDiameter1) + 2 * parInsulationThickness;
-                double r2 = System.Math.Max(pipeDiameter2, flangeDiameter2) + 2 * parInsulationThickness;
+                double insulationDiameter1 = System.Math.Max(pipeDiameter1, flangeDiameter1) + 2 * parInsulationThickness;
+                double insulationDiameter2 = System.Math.Max(pipeDiameter2, flangeDiameter2) + 2 * parInsulationThickness;
                 double alpha = 0; // used in case of reducer pdb 2122
                 double deltaX1 = 0; // used in case of reducer pdb 2122
                 double deltaX2 = 0; // used in case of reducer pdb 2122
@@ -174,12 +174,12 @@ namespace Valnovex.SP3D.Content.Piping
                         {
                             alpha = 0.9162978572970231; // 52.5 degrees in radians
 
-                            deltaX1 = (pipeDiameter1 - DEd1F1) / (2 * System.Math.Tan(alpha));
+                            deltaX1 = (pipeDiameter1 - coneFaceDiameter1) / (2 * System.Math.Tan(alpha));
 
                             pos1.Set(-parFacetoFace / 2 + deltaX1 * 1.5, eccentricOffset / 2, 0);
                             pos2.Set(-parFacetoFace / 2 + deltaX1 * 1.5, eccentricOffset / 2, 0);
 
-                            deltaX2 = (pipeDiameter2 - DEd2F1) / (2 * System.Math.Tan(alpha));
+                            deltaX2 = (pipeDiameter2 - coneFaceDiameter2) / (2 * System.Math.Tan(alpha));
 
                             pos3.Set(parFacetoFace / 2 - deltaX2 * 1.5, -eccentricOffset / 2, 0);
                             pos4.Set(parFacetoFace / 2 - deltaX2 * 1.5, -eccentricOffset / 2, 0);
@@ -189,9 +189,9 @@ namespace Valnovex.SP3D.Content.Piping
                 }
 
                 Circle3d c1 = Graphics3D.CreateCircle(pos1, new Vector(1, 0, 0), pipeDiameter1 * 0.5);
-                Circle3d c2 = Graphics3D.CreateCircle(pos2, new Vector(1, 0, 0), r1 / 2);
+                Circle3d c2 = Graphics3D.CreateCircle(pos2, new Vector(1, 0, 0), insulationDiameter1 / 2);
                 Circle3d c3 = Graphics3D.CreateCircle(pos3, new Vector(1, 0, 0), pipeDiameter2 * 0.5);
-                Circle3d c4 = Graphics3D.CreateCircle(pos4, new Vector(1, 0, 0), r2 / 2);
+                Circle3d c4 = Graphics3D.CreateCircle(pos4, new Vector(1, 0, 0), insulationDiameter2 / 2);
                 this.m_Physical.Outputs.Add("Body", Graphics3D.CreateRuledSurface(c1, c3, true));
                 this.m_Insulation.Outputs.Add("InsulatedBody", Graphics3D.CreateRuledSurface(c2, c4, true));
 
@@ -204,7 +204,7 @@ namespace Valnovex.SP3D.Content.Piping
                     posPipeStart.Set(-parFacetoFace / 2, eccentricOffset / 2, 0);
                     posPipeEnd.Set(-parFacetoFace / 2 + deltaX1, eccentricOffset / 2, 0);
 
-                    this.m_Physical.Outputs.Add("LeftCone", Graphics3D.CreateCone(posPipeStart, posPipeEnd, DEd1F1 / 2, pipeDiameter1 / 2, true));
+                    this.m_Physical.Outputs.Add("LeftCone", Graphics3D.CreateCone(posPipeStart, posPipeEnd, coneFaceDiameter1 / 2, pipeDiameter1 / 2, true));
 
                     posPipeStart.Set(parFacetoFace / 2 - deltaX2 * 1.5, -eccentricOffset / 2, 0);
                     posPipeEnd.Set(parFacetoFace / 2 - deltaX2, -eccentricOffset / 2, 0);
@@ -214,7 +214,7 @@ namespace Valnovex.SP3D.Content.Piping
                     posPipeStart.Set(parFacetoFace / 2 - deltaX2, -eccentricOffset / 2, 0);
                     posPipeEnd.Set(parFacetoFace / 2, -eccentricOffset / 2, 0);
 
-                    this.m_Physical.Outputs.Add("RightCone", Graphics3D.CreateCone(posPipeStart, posPipeEnd, pipeDiameter2 / 2, DEd2F1 / 2, true));
+                    this.m_Physical.Outputs.Add("RightCone", Graphics3D.CreateCone(posPipeStart, posPipeEnd, pipeDiameter2 / 2, coneFaceDiameter2 / 2, true));
 
 
                     posPipeStart.Set(-parFacetoFace / 2 + deltaX1 * 1.5, eccentricOffset / 2, 0);
