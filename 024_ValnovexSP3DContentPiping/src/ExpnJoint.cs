@@ -986,11 +986,11 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // Disc diameter is the full specialty diameter less half a tube diameter, so the
                 // disc reaches past the torus centre line.
-                double distZ = (parPipingSpecialtyDiameter) - (tangentDist / 2.0);
+                double discDiameter = (parPipingSpecialtyDiameter) - (tangentDist / 2.0);
                 pos1.Set(-parFacetoFace / 4.0, 0, 0);
                 pos2.Set(-((parFacetoFace / 4.0) - tangentDist), 0, 0);
 
-                Projection3d cylinder2 = Graphics3D.CreateCylinder(pos1, pos2, distZ, true);
+                Projection3d cylinder2 = Graphics3D.CreateCylinder(pos1, pos2, discDiameter, true);
                 m_PhysicalAspect.Outputs["ObjCyl_2"] = (Projection3d)cylinder2;
 
                 // ObjCyl_1 and ObjCyl_2 are already used, so copies start at ObjCyl_3.
@@ -1007,7 +1007,7 @@ namespace Valnovex.SP3D.Content.Piping
                     // The ring and disc are rebuilt on every pass because Transform moves the
                     // object in place; transforming one object again would stack the offsets.
                     revolution1 = Graphics3D.CreateRevolution(circle1, vec, pos, 2.0 * Math.PI, true);
-                    cylinder2 = Graphics3D.CreateCylinder(pos1, pos2, distZ, true);
+                    cylinder2 = Graphics3D.CreateCylinder(pos1, pos2, discDiameter, true);
                     double distZ1 = 2.0 * Count * tangentDist;
                     // The matrix is reused, so it must be reset to identity before each
                     // translation.
@@ -1597,10 +1597,10 @@ namespace Valnovex.SP3D.Content.Piping
                 Revolution3d revolution1 = Graphics3D.CreateRevolution(circle1, vec, position, 2.0 * Math.PI, true);
                 m_PhysicalAspect.Outputs["LHSFlange"] = (Revolution3d)revolution1;
 
-                double distZ = (parPipingSpecialtyDiameter) - (distX / 2.0);
+                double discDiameter = (parPipingSpecialtyDiameter) - (distX / 2.0);
                 pos.Set(-parFacetoFace / 4, 0, 0);
                 pos1.Set(-(parFacetoFace / 4.0 - distX), 0, 0);
-                Projection3d cylinder2 = Graphics3D.CreateCylinder(pos, pos1, distZ, true);
+                Projection3d cylinder2 = Graphics3D.CreateCylinder(pos, pos1, discDiameter, true);
                 m_PhysicalAspect.Outputs["ObjCyl_" + count] = (Projection3d)cylinder2;
 
                 count++;
@@ -1609,7 +1609,7 @@ namespace Valnovex.SP3D.Content.Piping
                 for (int i = 1; i <= 4; i++)
                 {
                     revolution1 = Graphics3D.CreateRevolution(circle1, vec, position, 2.0 * Math.PI, true);
-                    cylinder2 = Graphics3D.CreateCylinder(pos, pos1, distZ, true);
+                    cylinder2 = Graphics3D.CreateCylinder(pos, pos1, discDiameter, true);
                     //Transform the multiply elements corresponding to spparation distance(distancing, ctr ctr the elements i.e 0.2)
                     double multiplyDist = (2 * i * distX);
                     matrix.SetIdentity();
