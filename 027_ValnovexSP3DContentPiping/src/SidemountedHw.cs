@@ -397,8 +397,8 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Physical.Outputs.Add("GearBoxCylinder3", Graphics3D.CreateCylinder(firstPosition, secondPosition, 0.5 * gearDiameter));
 
                 // Basis 11 puts the handwheel on +Z. Bases 1 and 15 put it on -Z.
-                int val = UtilityFunctions.CompareDoubleEqualTo(pipePart.DimensionalBasis, 11) ? 1 : -1;
-                firstPosition.Set(secondPosition.X, handwheelOffsetValCen, val * parHwZOffsetOpFrmStem);
+                int zSign = UtilityFunctions.CompareDoubleEqualTo(pipePart.DimensionalBasis, 11) ? 1 : -1;
+                firstPosition.Set(secondPosition.X, handwheelOffsetValCen, zSign * parHwZOffsetOpFrmStem);
                 // The stem stops 7.5% of the wheel diameter short of gearLength. That point is
                 // where the torus rim is centred.
                 secondPosition.Set(gearLength - 0.15 * handwheelDiameter / 2, firstPosition.Y, firstPosition.Z);
@@ -436,7 +436,7 @@ namespace Valnovex.SP3D.Content.Piping
                 try
                 {
 			        //Create Valve Accessory at hand wheel stem
-                    Position accessoryPosition = new Position(gearLength - 0.15 * handwheelDiameter / 2, handwheelOffsetValCen, val * parHwZOffsetOpFrmStem);
+                    Position accessoryPosition = new Position(gearLength - 0.15 * handwheelDiameter / 2, handwheelOffsetValCen, zSign * parHwZOffsetOpFrmStem);
                     this.m_Physical.Outputs.Add("ValveAccessory", UtilityFunctions.CreateAccessoryGivenIndex(connection, pipePart, 1, accessoryPosition, new Vector(0, 0, 1), new Vector(-1, 0, 0)));
                 }
                 catch
