@@ -115,14 +115,14 @@ namespace Valnovex.SP3D.Content.Piping
                 UtilityFunctions.CheckParameterForZeroValues(this, "Height");
 
                 // A zero Diameter falls back to 35% of HandleLength, e.g. length 0.2 gives a
-                // radius argument of 0.07.
-                double radOfCylinder1 = !UtilityFunctions.CompareDoubleEqualTo(parDiameter, 0) ? parDiameter : 0.35 * parHandleLength;
+                // diameter of 0.07.
+                double bodyDiameter = !UtilityFunctions.CompareDoubleEqualTo(parDiameter, 0) ? parDiameter : 0.35 * parHandleLength;
 
                 Position cylPos1 = new Position (0, parOffsetFrmValCen, 0);
 
                 Position cylPos2 = new Position (0, parOffsetFrmValCen + 0.5 * parHeight, 0);
 
-                m_Physical.Outputs.Add("Output1", Graphics3D.CreateCylinder(cylPos1, cylPos2, radOfCylinder1, true));
+                m_Physical.Outputs.Add("Output1", Graphics3D.CreateCylinder(cylPos1, cylPos2, bodyDiameter, true));
 
                 // Needs 1.1 * HandleLength greater than 0.7 * Height, otherwise the square root is
                 // NaN; e.g. length 0.2, height 0.3 gives sqrt(0.0484 - 0.0441) ≈ 0.066.
@@ -136,23 +136,23 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // The handle starts 0.1 * HandleLength behind the body edge along the tilt, so it
                 // overlaps the body.
-                cylPos1.Set(0.5 * radOfCylinder1 - 0.1 * parHandleLength * Math.Cos(alpha1), parOffsetFrmValCen + 0.3 * parHeight - 0.1 * parHandleLength * Math.Sin(alpha1), 0);
+                cylPos1.Set(0.5 * bodyDiameter - 0.1 * parHandleLength * Math.Cos(alpha1), parOffsetFrmValCen + 0.3 * parHeight - 0.1 * parHandleLength * Math.Sin(alpha1), 0);
 
                 // The end is pulled back by half the handle diameter across the tilt so the handle
                 // top stays at the operator height.
-                cylPos2.Set(0.5 * radOfCylinder1 + 1.1 * parHandleLength * Math.Cos(alpha1) + 0.5 * handleDiameter * Math.Sin(alpha1), parOffsetFrmValCen + parHeight - 0.5 * handleDiameter * Math.Cos(alpha1), 0);
+                cylPos2.Set(0.5 * bodyDiameter + 1.1 * parHandleLength * Math.Cos(alpha1) + 0.5 * handleDiameter * Math.Sin(alpha1), parOffsetFrmValCen + parHeight - 0.5 * handleDiameter * Math.Cos(alpha1), 0);
 
                 m_Physical.Outputs.Add("Handle", Graphics3D.CreateCylinder(cylPos1, cylPos2, handleDiameter, true));
 
-                cylPos1.Set(0.5 * radOfCylinder1 + 1.1 * parHandleLength * Math.Cos(alpha1), parOffsetFrmValCen, 0);
+                cylPos1.Set(0.5 * bodyDiameter + 1.1 * parHandleLength * Math.Cos(alpha1), parOffsetFrmValCen, 0);
 
-                cylPos2.Set(0.5 * radOfCylinder1 + 1.1 * parHandleLength * Math.Cos(alpha1), parOffsetFrmValCen + parHeight, 0);
+                cylPos2.Set(0.5 * bodyDiameter + 1.1 * parHandleLength * Math.Cos(alpha1), parOffsetFrmValCen + parHeight, 0);
 
                 // Clearance radius equals the horizontal reach of the handle tip; it is doubled
                 // below to give the cylinder diameter.
-                double diameterCylinderMaintZone = 0.5 * radOfCylinder1 + 1.1 * parHandleLength * Math.Cos(alpha1);
+                double maintZoneRadius = 0.5 * bodyDiameter + 1.1 * parHandleLength * Math.Cos(alpha1);
 
-                m_Maintenance.Outputs.Add("Output2", Graphics3D.CreateCylinder(cylPos1, cylPos2, 2 * diameterCylinderMaintZone, true));
+                m_Maintenance.Outputs.Add("Output2", Graphics3D.CreateCylinder(cylPos1, cylPos2, 2 * maintZoneRadius, true));
             }
             catch (Exception e)
             {
