@@ -580,9 +580,9 @@ namespace Valnovex.SP3D.Content.Piping
                 surface.Add(line4);
 
 
-                var str = Graphics3D.CreateComplexString(surface);
+                var plateOutline = Graphics3D.CreateComplexString(surface);
 
-                var proj = Graphics3D.CreateProjection(str, new Vector(0, 1, 0), parLeverHeight1 * 0.15);
+                var proj = Graphics3D.CreateProjection(plateOutline, new Vector(0, 1, 0), parLeverHeight1 * 0.15);
 
                 // Set output 4
                 m_Physical.Outputs["Plate"] = proj;
@@ -1052,11 +1052,11 @@ namespace Valnovex.SP3D.Content.Piping
                 var item22 = Graphics3D.CreateComplexString(bodyCurve);
 
                 // Project the lever body along Z
-                var lenghtw5 = Graphics3D.CreateProjection(item22,
+                var leverBody = Graphics3D.CreateProjection(item22,
                                               new Vector(0, 0, 1),
                                               0.2 * lenghtr);
 
-                m_Physical.Outputs["Lever"] = lenghtw5;
+                m_Physical.Outputs["Lever"] = leverBody;
             }
 
             catch (Exception e)
@@ -1106,20 +1106,20 @@ namespace Valnovex.SP3D.Content.Piping
 
                 var output14 = Graphics3D.CreateTrapezoid(orientation, lengthe, lenghtc, lenghtf, lenghtc, parLength, true);
 
-                var output16 = new Matrix4X4();
-                output16.Rotate(Math.PI / 2.0, new Vector(1.0, 0.0, 0.0));
+                var trapezoidMatrix = new Matrix4X4();
+                trapezoidMatrix.Rotate(Math.PI / 2.0, new Vector(1.0, 0.0, 0.0));
                 // The second and third rotations turn about the matrix's own current Y and Z axes,
                 // which the previous rotation has already moved. Reordering these calls, or
                 // replacing them with fixed world axes, changes the final orientation of the
                 // trapezoid.
-                output16.Rotate(Math.PI / 2.0, output16.YAxis);
-                output16.Rotate(Math.PI / 2.0, output16.ZAxis);
+                trapezoidMatrix.Rotate(Math.PI / 2.0, trapezoidMatrix.YAxis);
+                trapezoidMatrix.Rotate(Math.PI / 2.0, trapezoidMatrix.ZAxis);
                 // The translation is applied after the three rotations, so the trapezoid is first
                 // oriented about the origin and then moved. It ends up centred in Y on the band of
                 // height lenghtc that sits on top of the stem.
-                output16.Translate(new Vector(-parLength / 2.0, parOffsetFrmValCen + lenghta + lenghtb + lenghtc / 2.0, 0.0));
+                trapezoidMatrix.Translate(new Vector(-parLength / 2.0, parOffsetFrmValCen + lenghta + lenghtb + lenghtc / 2.0, 0.0));
 
-                output14.Transform(output16);
+                output14.Transform(trapezoidMatrix);
                 m_Physical.Outputs["LeverPart3"] = output14;
 
                 // The grips sit at the two ends of the trapezoid, inset by half their own diameter
