@@ -37,7 +37,7 @@ namespace Valnovex.SP3D.Content.Piping
                 double insulationLength = parClampLength;
                 // Insulation diameter spans the hexagon corners plus thickness on both sides; for
                 // parClampWidth 0.1 and thickness 0.025 it is about 0.1155 + 0.05 = 0.1655.
-                double insulationHeight = parClampWidth / System.Math.Cos(PAR_CLAMP_ANGLE / 2) + 2 * parInsulationThickness;
+                double insulationDiameter = parClampWidth / System.Math.Cos(PAR_CLAMP_ANGLE / 2) + 2 * parInsulationThickness;
                 if (UtilityFunctions.CompareDoubleGreaterThan(parInsulationThickness, 1e-06))
                 {
                     // The cylinder also extends by the insulation thickness past each end of the
@@ -51,10 +51,10 @@ namespace Valnovex.SP3D.Content.Piping
                     // there is no insulation.
                     rootPosition.Set(-0.001, 0, 0);
                     stretchCenterPosition.Set(0.001, 0, 0);
-                    insulationHeight = 0.001;	//In case of zero insulation thickness, set insulation handle to negligible width
+                    insulationDiameter = 0.001;	//In case of zero insulation thickness, set insulation handle to negligible width
                 }
 
-                m_Insulation.Outputs.Add("ClampBodyInsulation", Graphics3D.CreateCylinder(rootPosition, stretchCenterPosition, insulationHeight, true));
+                m_Insulation.Outputs.Add("ClampBodyInsulation", Graphics3D.CreateCylinder(rootPosition, stretchCenterPosition, insulationDiameter, true));
             }
             catch (Exception)
             {
@@ -86,7 +86,7 @@ namespace Valnovex.SP3D.Content.Piping
 
                 Position rootPosition = new Position();
                 Position stretchCenterPosition = new Position();
-                double insulationHeight = parClampDiameter + 2 * parInsulationThickness;
+                double insulationDiameter = parClampDiameter + 2 * parInsulationThickness;
                         
                 if (UtilityFunctions.CompareDoubleGreaterThan(parInsulationThickness, 1e-06))
                 {
@@ -97,10 +97,10 @@ namespace Valnovex.SP3D.Content.Piping
                 {
                     rootPosition.Set(-0.001, 0, 0);
                     stretchCenterPosition.Set(0.001, 0, 0);
-                    insulationHeight = 0.001;	//In case of zero insulation thickness, set insulation handle to negligible width
+                    insulationDiameter = 0.001;	//In case of zero insulation thickness, set insulation handle to negligible width
                 }
 
-                m_Insulation.Outputs.Add("ClampBodyInsulation", Graphics3D.CreateCylinder(rootPosition, stretchCenterPosition, insulationHeight, true));
+                m_Insulation.Outputs.Add("ClampBodyInsulation", Graphics3D.CreateCylinder(rootPosition, stretchCenterPosition, insulationDiameter, true));
             }
             catch (Exception)
             {

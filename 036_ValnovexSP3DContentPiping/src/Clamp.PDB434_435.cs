@@ -100,12 +100,12 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Physical.Outputs.Add("Handle", Graphics3D.CreateCylinder(tempStartUpperPos, tempEndUpperPos, 2.5 * lugA, true));
 
                 //Insulation
-                double heightInsulation = 2 * System.Math.Max(lugA, 0.06 * parClampDiameter) + 2.1 * clampExtThicknessHalf + 2 * parInsulationThickness;
+                double insulationDiameter = 2 * System.Math.Max(lugA, 0.06 * parClampDiameter) + 2.1 * clampExtThicknessHalf + 2 * parInsulationThickness;
                 //Insulation 
                 if (UtilityFunctions.CompareDoubleGreaterThan(parInsulationThickness, 0.000001))
                 {
                     // The insulated cylinder is the clamp width grown by the insulation thickness
-                    // on each side. Its diameter, heightInsulation, already includes twice the
+                    // on each side. Its diameter, insulationDiameter, already includes twice the
                     // thickness.
                     tempStartUpperPos.Set(-width / 2 - parInsulationThickness, 0, 0);
                     tempEndUpperPos.Set(+width / 2 + parInsulationThickness, 0, 0);
@@ -116,9 +116,9 @@ namespace Valnovex.SP3D.Content.Piping
                     // ClampBodyInsulation output present. Any thickness up to 1e-6 counts as none.
                     tempStartUpperPos.Set(-0.001, 0, 0);
                     tempEndUpperPos.Set(0.001, 0, 0);
-                    heightInsulation = 0.001;
+                    insulationDiameter = 0.001;
                 }
-                m_Insulation.Outputs.Add("ClampBodyInsulation", Graphics3D.CreateCylinder(tempStartUpperPos, tempEndUpperPos, heightInsulation, true));
+                m_Insulation.Outputs.Add("ClampBodyInsulation", Graphics3D.CreateCylinder(tempStartUpperPos, tempEndUpperPos, insulationDiameter, true));
                 //Second insulation
                 tempStartUpperPos.Set(-width / 2 - parInsulationThickness,
                                     -(parClampDiameter / 2.0),
@@ -264,7 +264,7 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Physical.Outputs.Add("Handle", Graphics3D.CreateCone(tempStartUpperPos, tempEndUpperPos, 0.25 * width, 0.1 * lugA, true));
 
                 //Insulation
-                double heightInsulation = 2 * System.Math.Max(lugA, 0.06 * parClampDiameter) + 2.1 * clampExtThicknessHalf + 2 * parInsulationThickness;
+                double insulationDiameter = 2 * System.Math.Max(lugA, 0.06 * parClampDiameter) + 2.1 * clampExtThicknessHalf + 2 * parInsulationThickness;
                 // Same insulated-or-placeholder switch for the body cylinder as in RunPDB434, with
                 // the same 1e-6 threshold.
                 if (UtilityFunctions.CompareDoubleGreaterThan(parInsulationThickness, 0.000001))
@@ -276,9 +276,9 @@ namespace Valnovex.SP3D.Content.Piping
                 {
                     tempStartUpperPos.Set(-0.001, 0, 0);
                     tempEndUpperPos.Set(0.001, 0, 0);
-                    heightInsulation = 0.001;
+                    insulationDiameter = 0.001;
                 }
-                m_Insulation.Outputs.Add("ClampBodyInsulation", Graphics3D.CreateCylinder(tempStartUpperPos, tempEndUpperPos, heightInsulation, true));
+                m_Insulation.Outputs.Add("ClampBodyInsulation", Graphics3D.CreateCylinder(tempStartUpperPos, tempEndUpperPos, insulationDiameter, true));
                 //Second insulation
                 tempStartUpperPos.Set(width / 2 + parInsulationThickness,
                                     -clampExtThicknessHalf * Math.Cos(angleNut) + lugB / 2 + parInsulationThickness,

@@ -172,7 +172,7 @@ namespace Valnovex.SP3D.Content.Piping
                 // +width.
                 m_Physical.Outputs.Add("Handle", Graphics3D.CreateProjection(Graphics3D.CreateComplexString(cs), new Vector(1, 0, 0), 2 * width, true));
                 //Insulation
-                double insuRadius = (Math.Max(width, 0.06 * parClampDiameter) * 2 + r_innerbolt * 2.1 + parInsulationThickness * 2);
+                double insulationDiameter = (Math.Max(width, 0.06 * parClampDiameter) * 2 + r_innerbolt * 2.1 + parInsulationThickness * 2);
                 //Clamp Body Insulation(same size as clamp)
                 if (UtilityFunctions.CompareDoubleGreaterThan(parInsulationThickness, 1.0e-6))
                 {
@@ -185,11 +185,11 @@ namespace Valnovex.SP3D.Content.Piping
                 {
                     posStart.Set(-0.001, 0, 0);
                     posEnd.Set(0.001, 0, 0);
-                    // This overrides the radius computed above, so the placeholder stays 1 mm no
+                    // This overrides the diameter computed above, so the placeholder stays 1 mm no
                     // matter how large the diameter is.
-                    insuRadius = 0.001;
+                    insulationDiameter = 0.001;
                 }
-                m_Insulation.Outputs.Add("ClampBodyInsulation", Graphics3D.CreateCylinder(posStart, posEnd, insuRadius, true));
+                m_Insulation.Outputs.Add("ClampBodyInsulation", Graphics3D.CreateCylinder(posStart, posEnd, insulationDiameter, true));
 
                 //Clamp Support Insulation
                 posStart.Set(-joinlength / 2 - parInsulationThickness, -0.3 * parClampDiameter,
@@ -243,7 +243,7 @@ namespace Valnovex.SP3D.Content.Piping
                 double sumAngle;// twice of beta
                 double joinlength;//Width of joint that connects clamp body with pipe
                 double ar_4by5C_1 = Math.PI * 2;//angle of the outer circle
-                double insuRadius;
+                double insulationDiameter;
                 Collection<Position> numPoints1; //Points to build the clamp body
                 Position posStart; //A Position representing the start point of an inndividual object
                 Position posEnd; //A Position representing the end point of an individual object
@@ -297,12 +297,12 @@ namespace Valnovex.SP3D.Content.Piping
                 // reversed relative to the stem.
                 m_Physical.Outputs.Add("Handle", Graphics3D.CreateCylinder(posStart, posEnd, joinlength * 0.5, true));
 
-                insuRadius = 0.12 * parClampDiameter + 2.1 * r_innerbolt + parInsulationThickness * 2;
+                insulationDiameter = 0.12 * parClampDiameter + 2.1 * r_innerbolt + parInsulationThickness * 2;
                 // 0.12*D equals 2 * 0.06*D. The branch uses 2*width in its place when width is not
                 // smaller than 0.06*D.
                 if (UtilityFunctions.CompareDoubleGreaterThanOrEqualTo(width, 0.06 * parClampDiameter))
                 {
-                    insuRadius = width * 2 + 2.1 * r_innerbolt + parInsulationThickness * 2;
+                    insulationDiameter = width * 2 + 2.1 * r_innerbolt + parInsulationThickness * 2;
                 }
 
                 if (UtilityFunctions.CompareDoubleGreaterThan(parInsulationThickness, 1.0e-6))
@@ -315,11 +315,11 @@ namespace Valnovex.SP3D.Content.Piping
                     posStart.Set(-0.001, 0, 0);
                     posEnd.Set(0.001, 0, 0);
                     // Without insulation, a 1 mm cylinder still adds the ClampBodyInsulation
-                    // output, replacing the radius computed above.
-                    insuRadius = 0.001;
+                    // output, replacing the diameter computed above.
+                    insulationDiameter = 0.001;
                 }
 
-                m_Insulation.Outputs.Add("ClampBodyInsulation", Graphics3D.CreateCylinder(posStart, posEnd, insuRadius, true));
+                m_Insulation.Outputs.Add("ClampBodyInsulation", Graphics3D.CreateCylinder(posStart, posEnd, insulationDiameter, true));
 
                 // The box pads the upper support and stem outward by the insulation thickness,
                 // except at its lower face z = 0.5*D.

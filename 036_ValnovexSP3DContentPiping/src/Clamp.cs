@@ -302,7 +302,7 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Physical.Outputs.Add("Handle", Graphics3D.CreateCylinder(Pos1, pos2, boltSize, true));
 
                 //Create the insulation
-                double insulationRadius = 2 * Math.Max(boltSize, (0.06 * parClampDiameter)) + 2.1 * radius2 + 2 * parInsulationThickness;
+                double insulationDiameter = 2 * Math.Max(boltSize, (0.06 * parClampDiameter)) + 2.1 * radius2 + 2 * parInsulationThickness;
                 // A thickness at or below 1e-6 counts as none. A 2 mm dummy cylinder is still
                 // emitted, so the insulation aspect always has a ClampBodyInsulation output.
                 if (UtilityFunctions.CompareDoubleGreaterThan(parInsulationThickness, 0.000001))
@@ -314,10 +314,10 @@ namespace Valnovex.SP3D.Content.Piping
                 {
                     Pos1.Set(-0.001, 0, 0);
                     pos2.Set(0.001, 0, 0);
-                    insulationRadius = 0.001;
+                    insulationDiameter = 0.001;
                 }
 
-                m_Insulation.Outputs.Add("ClampBodyInsulation", Graphics3D.CreateCylinder(Pos1, pos2, insulationRadius, true));
+                m_Insulation.Outputs.Add("ClampBodyInsulation", Graphics3D.CreateCylinder(Pos1, pos2, insulationDiameter, true));
 
                 //Parameters of clamp support insulation is not defined yet so doing an approx
                 double weldThickness1 = parClampDiameter * 0.01 * 2.0;
@@ -443,7 +443,7 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Physical.Outputs.Add("Handle", Graphics3D.CreateProjection(Graphics3D.CreateComplexString(handleCurve), new Vector(1.0, 0.0, 0.0), 2 * boltSize , true));
 
                 //Create the insulation
-                double insulationRadius = 2 * Math.Max(boltSize, (0.06 * parClampDiameter)) + 2.1 * radius2 + 2 * parInsulationThickness;
+                double insulationDiameter = 2 * Math.Max(boltSize, (0.06 * parClampDiameter)) + 2.1 * radius2 + 2 * parInsulationThickness;
                 if (UtilityFunctions.CompareDoubleGreaterThan(parInsulationThickness, 0.000001))
                 {
                     Pos1.Set(-length / 2 - parInsulationThickness, 0, 0);
@@ -453,10 +453,10 @@ namespace Valnovex.SP3D.Content.Piping
                 {
                     Pos1.Set(-0.001, 0, 0);
                     pos2.Set(0.001, 0, 0);
-                    insulationRadius = 0.001;
+                    insulationDiameter = 0.001;
                 }
 
-                m_Insulation.Outputs.Add("ClampBodyInsulation", Graphics3D.CreateCylinder(Pos1, pos2, insulationRadius, true));
+                m_Insulation.Outputs.Add("ClampBodyInsulation", Graphics3D.CreateCylinder(Pos1, pos2, insulationDiameter, true));
                 // The support box here is sized from a fixed 20° angle instead of alpha. Its top
                 // edge reaches the top of the handle (7.5·boltSize) plus the insulation thickness.
                 Pos1.Set(-length / 2 - parInsulationThickness, -0.3 * parClampDiameter, -radius2 * Math.Sin(20.0 / 180 * Math.PI) - parInsulationThickness);
