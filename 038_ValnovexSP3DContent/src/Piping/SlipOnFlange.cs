@@ -106,9 +106,9 @@ namespace Valnovex.SP3D.Content.Piping
         void Run(ReferenceData.Middle.PipeComponent pipeComponent, SP3DConnection connection)
         {
             bool Preconnected;
-            double dCPTemp, SocketOffset = 0, dPipeDia = 0, StartOverLe, StartOverRe;
+            double fallbackDiameter, SocketOffset = 0, dPipeDia = 0, port2Length, port2CylinderDiameter;
             double FlangeDia = 0, defDist, CompanyPracticeGap;
-            double dLRF, dPort2FlangeThick = 0;
+            double port1SocketOffset, dPort2FlangeThick = 0;
             double dFlangeThick = 0, dDepth = 0;
 
             Preconnected = true;
@@ -164,16 +164,16 @@ namespace Valnovex.SP3D.Content.Piping
             pNozzle = PortHelper.CreatePipeNozzle(pipeComponent, connection, true, 2, new Position(defDist, 0, 0), new Vector(1, 0, 0), false, true);
             m_Physical.Outputs["PNoz2"] = pNozzle;
 
-            // Switches to port 1 data; dLRF keeps port 1's socket offset for the length of the second
+            // Switches to port 1 data; port1SocketOffset keeps that port's socket offset for the length of the second
             // cylinder.
             UtilityFunctions.GetPipingPortData(1, pipeComponent, ref dPipeDia, ref dFlangeThick, ref FlangeDia, ref SocketOffset, ref dDepth, Preconnected);
 
-            dLRF = SocketOffset;
+            port1SocketOffset = SocketOffset;
 
 
             // Diameter fallback used when port 2 has no flange diameter; for pipe 0.1 and flange 0.2
             // this gives 0.1 + 0.3 * 0.1 = 0.13.
-            dCPTemp = dPipeDia + (0.3 * (FlangeDia - dPipeDia));
+            fallbackDiameter = dPipeDia + (0.3 * (FlangeDia - dPipeDia));
 
 
             // A zero length would give a degenerate cylinder, so a minimal 0.0001 length is used
@@ -200,25 +200,25 @@ namespace Valnovex.SP3D.Content.Piping
 
             // Length falls back from port 2's flange thickness to its depth and then to
             // 0.0001 when either is below that threshold.
-            StartOverLe = dFlangeThick;
+            port2Length = dFlangeThick;
             if (dFlangeThick < 0.0001)
             {
-                StartOverLe = dDepth;
+                port2Length = dDepth;
                 if (dDepth < 0.0001)
                 {
-                    StartOverLe = 0.0001;
+                    port2Length = 0.0001;
                 }
             }
             BottomPoint.Set(0, 0, 0);
-            TopPoint.Set(StartOverLe + dLRF, 0, 0);
+            TopPoint.Set(port2Length + port1SocketOffset, 0, 0);
 
             if ((FlangeDia == 0))
             {
-                StartOverRe = dCPTemp;
+                port2CylinderDiameter = fallbackDiameter;
             }
             else
             {
-                StartOverRe = FlangeDia;
+                port2CylinderDiameter = FlangeDia;
             }
             if ((TopPoint.X == 0))
             {
@@ -226,13 +226,13 @@ namespace Valnovex.SP3D.Content.Piping
             }
             // Last fallback keeps the cylinder diameter nonzero when both OD and the computed
             // value are zero.
-            if ((StartOverRe == 0))
+            if ((port2CylinderDiameter == 0))
             {
-                StartOverRe = dPipeDia;
+                port2CylinderDiameter = dPipeDia;
             }
 
             Projection3d catCyl_Port2 = null;
-            catCyl_Port2 = Graphics3D.CreateCylinder(BottomPoint, TopPoint, StartOverRe, true);
+            catCyl_Port2 = Graphics3D.CreateCylinder(BottomPoint, TopPoint, port2CylinderDiameter, true);
             m_Physical.Outputs["CylinderPort2"] = catCyl_Port2;
             //Create Insulation object
             UtilityFunctions.GetPipingPortData(1, pipeComponent, ref dPipeDia, ref dFlangeThick, ref FlangeDia, ref SocketOffset, ref dDepth, true);
