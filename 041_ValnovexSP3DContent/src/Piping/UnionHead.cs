@@ -398,8 +398,8 @@ namespace Valnovex.SP3D.Content.Piping
                 // Create a cylinder for the head
                 Position faceStart = new Position(0, 0, 0);
                 Position faceEnd = new Position(-parLength1, 0, 0);
-                double HeadDIA = 1.2 * pipeDia1;
-                Projection3d bodyCyl = Graphics3D.CreateCylinder(faceStart, faceEnd, HeadDIA);
+                double headDiameter = 1.2 * pipeDia1;
+                Projection3d bodyCyl = Graphics3D.CreateCylinder(faceStart, faceEnd, headDiameter);
                 m_Physical.Outputs.Add("Head", bodyCyl);
 
                 // The number of polygon sides drives both the width formula and the insulation
@@ -422,8 +422,8 @@ namespace Valnovex.SP3D.Content.Piping
                 // The nut's local origin is at -parHeadThick, with +X as its axis and +Y as its
                 // reference direction.
                 UtilityFunctions.SetPosOrien(ref activeEntity, new Position(-parHeadThick, 0.0, 0.0), new Vector(1.0, 0.0, 0.0), new Vector(0.0, 1.0, 0.0));
-                Projection3d CreateNut = Graphics3D.CreatePolygon(ref activeEntity, Sides, parHexDiam, parHeadThick);
-                m_Physical.Outputs.Add("Nut", CreateNut);
+                Projection3d nut = Graphics3D.CreatePolygon(ref activeEntity, Sides, parHexDiam, parHeadThick);
+                m_Physical.Outputs.Add("Nut", nut);
 
                 //  Create the nozzles...
                 PipePortDef portDef1 = (PipePortDef)pipeComponent.PortDefinitions[0];
@@ -522,8 +522,8 @@ namespace Valnovex.SP3D.Content.Piping
                 //Create the nut with starting point at centre.
                 SymbolGeometryHelper activeEntity = new SymbolGeometryHelper();
                 UtilityFunctions.SetPosOrien(ref activeEntity, new Position(-parHeadThick, 0.0, 0.0), new Vector(1.0, 0.0, 0.0), new Vector(0.0, 1.0, 0.0));
-                Projection3d CreateNut = Graphics3D.CreatePolygon(ref activeEntity, Sides, parHexDiam, parHeadThick);
-                m_Physical.Outputs.Add("Nut", CreateNut);
+                Projection3d nut = Graphics3D.CreatePolygon(ref activeEntity, Sides, parHexDiam, parHeadThick);
+                m_Physical.Outputs.Add("Nut", nut);
 
                 //  Create the nozzles...
                 PipePortDef portDef1 = (PipePortDef)pipeComponent.PortDefinitions[0];
