@@ -48,9 +48,9 @@ namespace Valnovex.SP3D.Content.Piping
                 double majorRadius = 1.4 * pipeDiam;
                 // The minor axis is passed as a ratio to the major radius. For example, parWidth
                 // 0.2 and pipeDiam 0.1 give 0.06 / 0.14, about 0.43.
-                double minorRadius = (0.3 * parWidth) / majorRadius;
+                double axisRatio = (0.3 * parWidth) / majorRadius;
                 Vector normal = new Vector (0, 0, -1);
-                EllipticalArc3d arc1 = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateEllipticalArc (startPos, normal, majorAxis, minorRadius, 0, Math.PI /2 );
+                EllipticalArc3d arc1 = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateEllipticalArc (startPos, normal, majorAxis, axisRatio, 0, Math.PI /2 );
                 profileElements.Add (arc1);
 
                 bottomPos.Set (-0.5 * parWidth, 0.7 * pipeDiam, 0);
@@ -198,11 +198,11 @@ namespace Valnovex.SP3D.Content.Piping
                 double majorRadius = 0.6 * bigDiam + parValCenLineToBot;
                 // The minor axis is passed as a ratio. For example, parWidth 0.2 gives 0.04 /
                 // 0.184, about 0.22.
-                double minorRadius = (0.2 * parWidth) / majorRadius;
+                double axisRatio = (0.2 * parWidth) / majorRadius;
                 double tmpStart = 0;
                 double tmpEnd = Math.PI / 2;
                 Vector normal = new Vector(0, 0, -1);
-                EllipticalArc3d arc1 = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateEllipticalArc(startPos, normal, majorAxis, minorRadius, tmpStart, tmpEnd);
+                EllipticalArc3d arc1 = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateEllipticalArc(startPos, normal, majorAxis, axisRatio, tmpStart, tmpEnd);
                 profileElements.Add(arc1);
 
                 bottomPos.Set(-0.5 * parWidth, 0.6 * bigDiam, 0);

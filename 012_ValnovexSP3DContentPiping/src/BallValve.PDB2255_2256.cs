@@ -156,10 +156,10 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Insulation.Outputs["BallInsulation"] = insLeftCone;
 
                 //Insulation around the top cone
-                double ballRadius = Math.Min(0.5 * parWidth + parInsulationThickness, parFacetoFace / 2);
-                oPosition.Set(-ballRadius, -parValCenLineToBot - parInsulationThickness,
+                double insTopBoxHalfLength = Math.Min(0.5 * parWidth + parInsulationThickness, parFacetoFace / 2);
+                oPosition.Set(-insTopBoxHalfLength, -parValCenLineToBot - parInsulationThickness,
                     -0.5 * parWidth - parInsulationThickness);
-                fPosition.Set(ballRadius, 0.5 * pipeDiam, 0.5 * parWidth + parInsulationThickness);
+                fPosition.Set(insTopBoxHalfLength, 0.5 * pipeDiam, 0.5 * parWidth + parInsulationThickness);
                 Projection3d insBox = Graphics3D.CreateBox(oPosition, fPosition);
                 m_Insulation.Outputs["InsTopBox"] = insBox;
 
@@ -285,7 +285,7 @@ namespace Valnovex.SP3D.Content.Piping
                 Projection3d hexagonProj;
                 // The hexagon size is 0.225*pipeDiam*cos30°, about 0.195*pipeDiam. For example,
                 // pipeDiam 0.1 gives about 0.0195.
-                double r1 = (0.225 * pipeDiam) * Math.Cos(Math.PI / 6);
+                double hexSideLength = (0.225 * pipeDiam) * Math.Cos(Math.PI / 6);
 
                 // Every hexagon is built at the origin, facing along X, then moved by a
                 // translation. The helper's position and orientation are set once, before the
@@ -302,7 +302,7 @@ namespace Valnovex.SP3D.Content.Piping
                         {
                             // The hexagon depth of 0.05*faceToFace carries the sign of parR, so
                             // each nut grows in the same direction as its end's X.
-                            hexagonProj = Graphics3D.CreatePolygon(ref myInitGeom, 6, r1,
+                            hexagonProj = Graphics3D.CreatePolygon(ref myInitGeom, 6, hexSideLength,
                                 Math.Pow(-1, parR) * 0.05 * faceToFace, true);
 
                             //Translate the hexagon

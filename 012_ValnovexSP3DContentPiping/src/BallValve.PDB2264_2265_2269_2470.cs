@@ -240,15 +240,15 @@ namespace Valnovex.SP3D.Content.Piping
                             axisTipPoint.Set(0, 0, 0);
                         }
                     }
-                    double insulationThick = portPipeDiam[0] + 2 * parInsulationThickness;
+                    double insulationDiameter = portPipeDiam[0] + 2 * parInsulationThickness;
                     // The larger of the pipe outside diameter and the flange diameter is used, so
                     // the insulation covers whichever is bigger.
                     if (UtilityFunctions.CompareDoubleGreaterThan(portFlangeDiam[0], portPipeDiam[0]))
                     {
-                        insulationThick = portFlangeDiam[0] + 2 * parInsulationThickness;
+                        insulationDiameter = portFlangeDiam[0] + 2 * parInsulationThickness;
                     }
 
-                    Projection3d portInsulationCylinder = Graphics3D.CreateCylinder(axisBasePoint, axisTipPoint, insulationThick, true);
+                    Projection3d portInsulationCylinder = Graphics3D.CreateCylinder(axisBasePoint, axisTipPoint, insulationDiameter, true);
 
                     m_Insulation.Outputs["InsPort1"] = portInsulationCylinder;
                 }
@@ -286,9 +286,9 @@ namespace Valnovex.SP3D.Content.Piping
                         }
                     }
 
-                    double insulationThick = System.Math.Max(portFlangeDiam[1], portPipeDiam[1]) + 2 * parInsulationThickness;
+                    double insulationDiameter = System.Math.Max(portFlangeDiam[1], portPipeDiam[1]) + 2 * parInsulationThickness;
 
-                    Projection3d portInsulationCylinder = Graphics3D.CreateCylinder(axisBasePoint, axisTipPoint, insulationThick, true);
+                    Projection3d portInsulationCylinder = Graphics3D.CreateCylinder(axisBasePoint, axisTipPoint, insulationDiameter, true);
 
                     m_Insulation.Outputs["InsPort2"] = portInsulationCylinder;
                 }
