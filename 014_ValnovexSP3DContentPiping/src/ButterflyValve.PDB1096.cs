@@ -27,18 +27,18 @@ namespace Valnovex.SP3D.Content.Piping
             double distFrValveCenLine;
             double d4;
             double handlerHeight;
-            double radius;
+            double insulationDiameter;
             double height;
             double distFrmBottom;
-            double curveAngle;
+            double padThickness;
             double blockThickness;
             double curveCenterHeight;
             double curveCenterDistance;
-            double curve1Radius;
+            double box2Length;
             double angleAtTips;
             Valnovex.SP3D.Common.Middle.Position origin;
             Valnovex.SP3D.Common.Middle.Position end;
-            double chamferInner;
+            double insBox2Length;
 
             try
             {
@@ -76,18 +76,18 @@ namespace Valnovex.SP3D.Content.Piping
                 origin = new Position(-distFrValveCenLine, 0, 0);
                 end = new Position(insulationShopLength, 0, 0);
                 m_Physical.Outputs["ValveBody"] = Graphics3D.CreateCylinder(origin, end, handlerHeight, true);
-                radius = Math.Max(Math.Max(port1Diameter, port1FlangeDiameter), Math.Max(port2FlangeDiameter, port2Diameter)) + 2 * parInsulationThickness;
-                m_Insulation.Outputs["InsulCylinder"] = Graphics3D.CreateCylinder(origin, end, radius, true);
+                insulationDiameter = Math.Max(Math.Max(port1Diameter, port1FlangeDiameter), Math.Max(port2FlangeDiameter, port2Diameter)) + 2 * parInsulationThickness;
+                m_Insulation.Outputs["InsulCylinder"] = Graphics3D.CreateCylinder(origin, end, insulationDiameter, true);
                 height = .4 * handlerHeight;
                 // The top block starts where a chord of width height meets the body circle, so it
                 // sits on the body surface; with handlerHeight 0.3 and height 0.12 this gives 0.5
                 // * sqrt(0.09 - 0.0144) ≈ 0.137.
                 distFrmBottom = .5 * Math.Sqrt(Math.Pow(handlerHeight, 2) - Math.Pow(height, 2));
-                // curveAngle is the mounting pad thickness, one fifth of the stem length above the
+                // padThickness is the mounting pad thickness, one fifth of the stem length above the
                 // body's half diameter, so the top block stops below the pad.
-                curveAngle = .2 * (parOffsetFrmValCen - .5 * handlerHeight);
+                padThickness = .2 * (parOffsetFrmValCen - .5 * handlerHeight);
                 origin.Set(-d4 / 2, distFrmBottom, -height / 2);
-                end.Set(d4 / 2, parOffsetFrmValCen - curveAngle, height / 2);
+                end.Set(d4 / 2, parOffsetFrmValCen - padThickness, height / 2);
                 m_Physical.Outputs["Box 1"] = Graphics3D.CreateBox(origin, end);
                 blockThickness = d4 + 2 * parInsulationThickness;
                 // Insulated blocks are capped at the face-to-face length so the insulation does
@@ -97,35 +97,35 @@ namespace Valnovex.SP3D.Content.Piping
                     blockThickness = parFacetoFace;
                 }
                 origin.Set(-blockThickness / 2, distFrmBottom, -height / 2 - parInsulationThickness);
-                end.Set(blockThickness / 2, parOffsetFrmValCen - curveAngle, height / 2 + parInsulationThickness);
+                end.Set(blockThickness / 2, parOffsetFrmValCen - padThickness, height / 2 + parInsulationThickness);
                 m_Insulation.Outputs["InsBox 1"] = Graphics3D.CreateBox(origin, end);
                 curveCenterHeight = .3 * handlerHeight;
                 // Same chord rule as the top block, with a 0.3 ratio, so the bottom block meets
                 // the body below the centre line.
                 curveCenterDistance = .5 * Math.Sqrt(Math.Pow(handlerHeight, 2) - Math.Pow(curveCenterHeight, 2));
-                curve1Radius = 1.4 * Math.Min(distFrValveCenLine, parFacetoFace);
-                origin.Set(-curve1Radius / 2, -curveCenterDistance, -curveCenterHeight / 2);
-                end.Set(curve1Radius / 2, -parValCenLineToBot, curveCenterHeight / 2);
+                box2Length = 1.4 * Math.Min(distFrValveCenLine, parFacetoFace);
+                origin.Set(-box2Length / 2, -curveCenterDistance, -curveCenterHeight / 2);
+                end.Set(box2Length / 2, -parValCenLineToBot, curveCenterHeight / 2);
                 m_Physical.Outputs["Box 2"] = Graphics3D.CreateBox(origin, end);
-                chamferInner = curve1Radius + 2 * parInsulationThickness;
-                if(UtilityFunctions.CompareDoubleGreaterThan(chamferInner, parFacetoFace))
+                insBox2Length = box2Length + 2 * parInsulationThickness;
+                if(UtilityFunctions.CompareDoubleGreaterThan(insBox2Length, parFacetoFace))
                 {
-                    chamferInner = parFacetoFace;
+                    insBox2Length = parFacetoFace;
                 }
-                origin.Set(-chamferInner / 2, -curveCenterDistance, -curveCenterHeight / 2 - parInsulationThickness);
-                end.Set(chamferInner / 2, -parValCenLineToBot - parInsulationThickness,curveCenterHeight / 2 + parInsulationThickness);
+                origin.Set(-insBox2Length / 2, -curveCenterDistance, -curveCenterHeight / 2 - parInsulationThickness);
+                end.Set(insBox2Length / 2, -parValCenLineToBot - parInsulationThickness,curveCenterHeight / 2 + parInsulationThickness);
                 m_Insulation.Outputs["InsBox 2"] = Graphics3D.CreateBox(origin, end);
                 // A zero pad width falls back to 1.1 times the larger of block length and block
                 // depth; a positive plate diameter overrides both.
-                double mountingCylinderHeight = ((UtilityFunctions.CompareDoubleEqualTo(parMountingPadWidth, 0))? 1.1 * Math.Max(d4, height): parMountingPadWidth);
+                double padDiameter = ((UtilityFunctions.CompareDoubleEqualTo(parMountingPadWidth, 0))? 1.1 * Math.Max(d4, height): parMountingPadWidth);
                 if(!(UtilityFunctions.CompareDoubleLessThanOrEqualTo(parPlateDiameter, 0)))
                 {
-                    mountingCylinderHeight = parPlateDiameter;
+                    padDiameter = parPlateDiameter;
                 }
-                origin.Set(0, parOffsetFrmValCen - curveAngle, 0);
+                origin.Set(0, parOffsetFrmValCen - padThickness, 0);
                 end.Set(0, parOffsetFrmValCen, 0);
-                m_Physical.Outputs["Mounting Pad"] = Graphics3D.CreateCylinder(origin, end, mountingCylinderHeight, true);
-                m_Insulation.Outputs["InsMounting Pad"] = Graphics3D.CreateCylinder(origin, end, (mountingCylinderHeight + 2 * parInsulationThickness), true);
+                m_Physical.Outputs["Mounting Pad"] = Graphics3D.CreateCylinder(origin, end, padDiameter, true);
+                m_Insulation.Outputs["InsMounting Pad"] = Graphics3D.CreateCylinder(origin, end, (padDiameter + 2 * parInsulationThickness), true);
                 // The disc tip profile uses a chord of half-width 0.05 * port1FlangeDiameter
                 // on a circle of radius port1Diameter / 2; if that half-width exceeds the radius
                 // the square root is NaN.
@@ -134,7 +134,7 @@ namespace Valnovex.SP3D.Content.Piping
                 // The arc closing the tip spans from the chord out to half the flange
                 // diameter.
                 double curveRadiusActual = .5 * port1FlangeDiameter - curveCLDistance;
-                double curve2Radius = .05 * port1FlangeDiameter / curveRadiusActual;
+                double axisRatio = .05 * port1FlangeDiameter / curveRadiusActual;
                 // The first tip is placed at 45 degrees in the Y-Z plane and projected 0.1 *
                 // parFacetoFace back along -X from X = 0.05 * parFacetoFace, so it is centred on
                 // the valve.
@@ -144,7 +144,7 @@ namespace Valnovex.SP3D.Content.Piping
                 ICurve curve1 = Graphics3D.CreateLine(origin, end);
                 Collection<ICurve> curveLists = new Collection<ICurve>();
                 curveLists.Add(curve1);
-                EllipticalArc3d curve2 = Graphics3D.CreateEllipticalArc(new Position(.05 * parFacetoFace, curveCLDistance * Math.Sin(angleAtTips), curveCLDistance * Math.Cos(angleAtTips)),new Vector(1, 0, 0), new Vector(0, curveRadiusActual * Math.Sin(angleAtTips), curveRadiusActual * Math.Cos(angleAtTips)), curve2Radius, - Math.PI / 2, Math.PI);
+                EllipticalArc3d curve2 = Graphics3D.CreateEllipticalArc(new Position(.05 * parFacetoFace, curveCLDistance * Math.Sin(angleAtTips), curveCLDistance * Math.Cos(angleAtTips)),new Vector(1, 0, 0), new Vector(0, curveRadiusActual * Math.Sin(angleAtTips), curveRadiusActual * Math.Cos(angleAtTips)), axisRatio, - Math.PI / 2, Math.PI);
                 curveLists.Add(curve2);
                 ComplexString3d curveContainer=Graphics3D.CreateComplexString(curveLists);
                 m_Physical.Outputs["Curve Body"] = Graphics3D.CreateProjection(curveContainer,new Vector(-1, 0, 0),(0.1 * parFacetoFace),true);
@@ -181,7 +181,7 @@ namespace Valnovex.SP3D.Content.Piping
                     if (symbolOccurrence.SupportsInterface("IJUAValCenLineToBot"))
                         symbolOccurrence.SetPropertyValue(parValCenLineToBot, "IJUAValCenLineToBot", "ValCenLineToBot");
                     if (symbolOccurrence.SupportsInterface("IJUAPlateDiameter"))
-                        symbolOccurrence.SetPropertyValue(mountingCylinderHeight, "IJUAPlateDiameter", "PlateDiameter");
+                        symbolOccurrence.SetPropertyValue(padDiameter, "IJUAPlateDiameter", "PlateDiameter");
                     if (symbolOccurrence.SupportsInterface("IJUATrenchDepth"))
                         symbolOccurrence.SetPropertyValue(parTrenchDepth, "IJUATrenchDepth", "TrenchDepth");
                     // Width is passed on only when it is above 0.0001, so an unset width leaves

@@ -13,8 +13,8 @@ namespace Valnovex.SP3D.Content.Piping
         #region PDB1097
         private void RunPDB1097(PipeComponent pipeComponent, SP3DConnection connection)
         {
-            double facetoFace, insulationThickness, face1toCenter, valCenLineToBot, offsetFrmValCen;
-            double width, mounting_Pad_Width, halfWidth, trenchDepth, depth = 0;
+            double halfFaceToFace, insulationThickness, face1toCenter, valCenLineToBot, offsetFrmValCen;
+            double width, box1Length, halfWidth, trenchDepth, depth = 0;
             double pipeDiam1 = 0, pipeDiam2 = 0, flangeThick1 = 0, flangeThick2 = 0, flangeDiam1 = 0, flangeDiam2 = 0, cptOffset1 = 0, cptOffset2 = 0;
             try
             {
@@ -29,21 +29,21 @@ namespace Valnovex.SP3D.Content.Piping
                                                     ref depth, true);
 
                 //Extracting the parameters needed for construction of symbol
-                facetoFace = parFacetoFace / 2;
+                halfFaceToFace = parFacetoFace / 2;
                 // Both faces sit half the face-to-face distance from the centre, so the valve is
                 // symmetric about x = 0.
                 face1toCenter = parFacetoFace/2;
                 offsetFrmValCen = parOffsetFrmValCen;
-                mounting_Pad_Width = parFacetoFace;
+                box1Length = parFacetoFace;
                 // The slab thickness of the rounded corner shapes is 20% of face-to-face.
-                trenchDepth = 0.20 * mounting_Pad_Width;
+                trenchDepth = 0.20 * box1Length;
                 valCenLineToBot = parValCenLineToBot;
                 // The body diameter comes from port 1's pipe diameter, not from parWidth.
                 width = pipeDiam1;
                 halfWidth = parWidth / 2;
                 insulationThickness = parInsulationThickness;
 
-                Position pos1 = new Position((-facetoFace), 0, 0);
+                Position pos1 = new Position((-halfFaceToFace), 0, 0);
                 Position pos2 = new Position((face1toCenter), 0, 0);
 
                 //Create Cylinder Valve Body
@@ -51,10 +51,10 @@ namespace Valnovex.SP3D.Content.Piping
 
                 //Inserulation Volume
                 //Create Cylinder Valve Body
-                double insulationWidth = Math.Max(Math.Max(flangeDiam1, pipeDiam1), Math.Max(flangeDiam2, pipeDiam2)) + 2 * insulationThickness;
+                double insulationDiameter = Math.Max(Math.Max(flangeDiam1, pipeDiam1), Math.Max(flangeDiam2, pipeDiam2)) + 2 * insulationThickness;
                 // The insulated body diameter uses the largest of either port's flange or pipe
                 // diameter.
-                m_Insulation.Outputs["InsulCylinder"] = Graphics3D.CreateCylinder(pos1, pos2, insulationWidth, true);
+                m_Insulation.Outputs["InsulCylinder"] = Graphics3D.CreateCylinder(pos1, pos2, insulationDiameter, true);
 
                 double diameter1 = 0.4 * width;
                 // This is the distance from the body axis to a chord of length diameter1 on a
@@ -66,14 +66,14 @@ namespace Valnovex.SP3D.Content.Piping
                 // example, offset 0.3 and width 0.2 give 0.2*(0.3-0.1) = 0.04.
                 double trimWidth = 0.2 * (parOffsetFrmValCen - (0.5 * width));
 
-                pos1.Set(-mounting_Pad_Width / 2, height1, (-diameter1 / 2)); 
-                pos2.Set(mounting_Pad_Width / 2, parOffsetFrmValCen - trimWidth, diameter1 / 2);
+                pos1.Set(-box1Length / 2, height1, (-diameter1 / 2)); 
+                pos2.Set(box1Length / 2, parOffsetFrmValCen - trimWidth, diameter1 / 2);
 
                 // Insert your code for output Box 1(Integer)
                 m_Physical.Outputs["Box 1"] = Graphics3D.CreateBox(pos1, pos2);
 
                 //Inserulation Volume
-                double insulationWidth1 = mounting_Pad_Width + 2 * insulationThickness;
+                double insulationWidth1 = box1Length + 2 * insulationThickness;
                 // Insulation is capped at face-to-face so it never extends past the port faces.
                 if (UtilityFunctions.CompareDoubleGreaterThan(insulationWidth1, parFacetoFace))
                 {
@@ -87,16 +87,16 @@ namespace Valnovex.SP3D.Content.Piping
                 // Insert your code for output Box 2(Integer)
                 double diameter2 = 0.3 * width;
                 double height2 = 0.5 * Math.Sqrt(Math.Pow(width, 2) - Math.Pow(diameter2, 2));
-                // The pad is 1.4 times the shorter face distance. It uses parFace1toCenter, not
+                // Box 2 is 1.4 times the shorter face distance. It uses parFace1toCenter, not
                 // the derived face1toCenter, for the second face.
-                double mounting_Pad_Width_1 = 1.4 * (Math.Min(face1toCenter, parFacetoFace - parFace1toCenter));
+                double box2Length = 1.4 * (Math.Min(face1toCenter, parFacetoFace - parFace1toCenter));
 
-                pos1.Set(-mounting_Pad_Width_1 / 2, -height2, -diameter2 / 2);
-                pos2.Set(mounting_Pad_Width_1 / 2, -parValCenLineToBot, diameter2 / 2);
+                pos1.Set(-box2Length / 2, -height2, -diameter2 / 2);
+                pos2.Set(box2Length / 2, -parValCenLineToBot, diameter2 / 2);
                 m_Physical.Outputs["Box 2"] = Graphics3D.CreateBox(pos1, pos2);
 
                 //Inserulation Volume
-                double insulationWidth2 = mounting_Pad_Width_1 + 2 * insulationThickness;
+                double insulationWidth2 = box2Length + 2 * insulationThickness;
                 if (UtilityFunctions.CompareDoubleGreaterThan(insulationWidth2, parFacetoFace))
                 {
                     insulationWidth2 = parFacetoFace;
@@ -269,7 +269,7 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Insulation.Outputs["InsCurve Body 6"] = shellCurve;
 
                 // The ports sit on the body faces and point outward along -X and +X.
-                m_Physical.Outputs["PNoz1"] = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 1, new Position(-facetoFace, 0, 0), new Vector(-1, 0, 0), true, true);
+                m_Physical.Outputs["PNoz1"] = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 1, new Position(-halfFaceToFace, 0, 0), new Vector(-1, 0, 0), true, true);
                 m_Physical.Outputs["PNoz2"] = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 2, new Position(face1toCenter, 0, 0), new Vector(1, 0, 0), true, true);
 
                 // The operator stem points along +Y. Its secondary direction turns about Y by the

@@ -51,7 +51,7 @@ namespace Valnovex.SP3D.Content.Piping
                 // 2, which goes to the full distance.
                 double dValCenLineToBotn = 0.9 * parValCenLineToBot;
 		        double dValBodyDia = pipeDiameter1;
-	            double dVALBODYRAD2 = parWidth / 2;
+	            double halfWidth = parWidth / 2;
                 #endregion
 
                 
@@ -132,24 +132,24 @@ namespace Valnovex.SP3D.Content.Piping
                 // earlier.
                 val3 = 1.2 * dRemVal;
                 // This equals sqrt(0.25 - 0.16) * r = 0.3 * r, so the root never goes negative for
-                // any body radius. For r = 0.2, val1 = 0.06.
-                double val1 = Math.Sqrt(Math.Pow(dValBodyDia / 2, 2) - Math.Pow(dInclinecz, 2));
+                // any body radius. For r = 0.2, innerEdgeY = 0.06.
+                double innerEdgeY = Math.Sqrt(Math.Pow(dValBodyDia / 2, 2) - Math.Pow(dInclinecz, 2));
                 // The chamfer is 20% of the smaller of two clearances, 0.2r and 0.25r. For r = 0.2
                 // that gives 0.2 * 0.04 = 0.008.
-                double val0 = 0.2 * Math.Min(dInclinecz - 0.5 * dInclinei, val3 - val1);
+                double chamfer = 0.2 * Math.Min(dInclinecz - 0.5 * dInclinei, val3 - innerEdgeY);
 		
                 ComplexString3d complexString;
                 Collection<Position> positionList = new Collection<Position>();
 
                 Valnovex.SP3D.Common.Middle.Projection3d projection3d = null;
 
-                positionList.Add(new Position(dLengthZr / 2, val1, dInclinei / 2));
+                positionList.Add(new Position(dLengthZr / 2, innerEdgeY, dInclinei / 2));
                 positionList.Add(new Position(dLengthZr / 2, val3, dInclinei / 2));
-                positionList.Add(new Position(dLengthZr / 2, val3, dInclinecz - val0));
-                positionList.Add(new Position(dLengthZr / 2, val3 - val0, dInclinecz));
-                positionList.Add(new Position(dLengthZr / 2, val1, dInclinecz));
+                positionList.Add(new Position(dLengthZr / 2, val3, dInclinecz - chamfer));
+                positionList.Add(new Position(dLengthZr / 2, val3 - chamfer, dInclinecz));
+                positionList.Add(new Position(dLengthZr / 2, innerEdgeY, dInclinecz));
                 complexString = GetOutline(positionList,
-                    new Position(dLengthZr / 2, (val3 - val0), dInclinecz - val0));
+                    new Position(dLengthZr / 2, (val3 - chamfer), dInclinecz - chamfer));
                 m_Physical.Outputs["Curve Body 1"] = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateProjection(complexString,
                     new Vector(-1, 0, 0), dLengthZr);
 
@@ -172,15 +172,15 @@ namespace Valnovex.SP3D.Content.Piping
                 // The same list is reused for every outline; clearing it keeps points from the
                 // last outline out of this one.
                 positionList.Clear();
-                positionList.Add(new Position(r_CurveBody1_Length / 2, val1, dInclinei / 2));
+                positionList.Add(new Position(r_CurveBody1_Length / 2, innerEdgeY, dInclinei / 2));
                 // Only the outer edges are pushed out by the insulation thickness; the inner edges
                 // stay on the body so the insulation wraps it.
                 positionList.Add(new Position(r_CurveBody1_Length / 2, val3 + parInsulationThickness, dInclinei / 2));
-                positionList.Add(new Position(r_CurveBody1_Length / 2, val3 + parInsulationThickness, dInclinecz - val0));
-                positionList.Add(new Position(r_CurveBody1_Length / 2, val3 - val0, dInclinecz + parInsulationThickness));
-                positionList.Add(new Position(r_CurveBody1_Length / 2, val1, dInclinecz + parInsulationThickness));
+                positionList.Add(new Position(r_CurveBody1_Length / 2, val3 + parInsulationThickness, dInclinecz - chamfer));
+                positionList.Add(new Position(r_CurveBody1_Length / 2, val3 - chamfer, dInclinecz + parInsulationThickness));
+                positionList.Add(new Position(r_CurveBody1_Length / 2, innerEdgeY, dInclinecz + parInsulationThickness));
                 complexString = GetOutline(positionList,
-                    new Position(r_CurveBody1_Length / 2, (val3 - val0), dInclinecz - val0));
+                    new Position(r_CurveBody1_Length / 2, (val3 - chamfer), dInclinecz - chamfer));
                 m_Insulation.Outputs["InsCurve Body 1"] = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateProjection(complexString,
                     new Vector(-1, 0, 0), r_CurveBody1_Length);
 
@@ -198,19 +198,19 @@ namespace Valnovex.SP3D.Content.Piping
 		        // Curve Body 3
 		
                 double dInclinecz1 = 0.4 * dValBodyDia;
-                double val1_1 = Math.Sqrt(Math.Pow(dValBodyDia / 2, 2) - Math.Pow(dInclinecz1, 2));
-                // val1_1 is again 0.3r, and val0 is recomputed for the lower side. The chamfer is
+                double lowerInnerEdgeY = Math.Sqrt(Math.Pow(dValBodyDia / 2, 2) - Math.Pow(dInclinecz1, 2));
+                // lowerInnerEdgeY is again 0.3r, and chamfer is recomputed for the lower side. The chamfer is
                 // positive only while 0.9 * ValCenLineToBot exceeds 0.3r.
-                val0 = 0.2 * Math.Min(dInclinecz1 - 0.5 * dInclineiv, dValCenLineToBotn - val1_1);
+                chamfer = 0.2 * Math.Min(dInclinecz1 - 0.5 * dInclineiv, dValCenLineToBotn - lowerInnerEdgeY);
                 positionList.Clear();
 
-                positionList.Add(new Position(dLengthZr / 2, -val1_1, dInclineiv / 2));
-                positionList.Add(new Position(dLengthZr / 2, -val1_1, dInclinecz1));
-                positionList.Add(new Position(dLengthZr / 2, -(dValCenLineToBotn - val0), dInclinecz1));
-                positionList.Add(new Position(dLengthZr / 2, -dValCenLineToBotn, dInclinecz1 - val0));
+                positionList.Add(new Position(dLengthZr / 2, -lowerInnerEdgeY, dInclineiv / 2));
+                positionList.Add(new Position(dLengthZr / 2, -lowerInnerEdgeY, dInclinecz1));
+                positionList.Add(new Position(dLengthZr / 2, -(dValCenLineToBotn - chamfer), dInclinecz1));
+                positionList.Add(new Position(dLengthZr / 2, -dValCenLineToBotn, dInclinecz1 - chamfer));
                 positionList.Add(new Position(dLengthZr / 2, -dValCenLineToBotn, dInclineiv / 2));
                 complexString = GetOutline(positionList,
-                    new Position(dLengthZr / 2, -dValCenLineToBotn + val0, dInclinecz1 - val0));
+                    new Position(dLengthZr / 2, -dValCenLineToBotn + chamfer, dInclinecz1 - chamfer));
                 m_Physical.Outputs["Curve Body 3"] = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateProjection(complexString,
                     new Vector(-1, 0, 0), dLengthZr);
 
@@ -226,15 +226,15 @@ namespace Valnovex.SP3D.Content.Piping
 
                 positionList.Clear();
 
-                positionList.Add(new Position(r_CurveBody1_Length / 2, -val1_1, dInclineiv / 2));
-                positionList.Add(new Position(r_CurveBody1_Length / 2, -val1_1, dInclinecz1 + parInsulationThickness));
-                positionList.Add(new Position(r_CurveBody1_Length / 2, -(dValCenLineToBotn - val0), dInclinecz1 + parInsulationThickness));
+                positionList.Add(new Position(r_CurveBody1_Length / 2, -lowerInnerEdgeY, dInclineiv / 2));
+                positionList.Add(new Position(r_CurveBody1_Length / 2, -lowerInnerEdgeY, dInclinecz1 + parInsulationThickness));
+                positionList.Add(new Position(r_CurveBody1_Length / 2, -(dValCenLineToBotn - chamfer), dInclinecz1 + parInsulationThickness));
                 // Here the bottom edges move down by the thickness, matching how box 2 insulation
                 // extends below ValCenLineToBot.
-                positionList.Add(new Position(r_CurveBody1_Length / 2, -dValCenLineToBotn - parInsulationThickness, dInclinecz1 - val0));
+                positionList.Add(new Position(r_CurveBody1_Length / 2, -dValCenLineToBotn - parInsulationThickness, dInclinecz1 - chamfer));
                 positionList.Add(new Position(r_CurveBody1_Length / 2, -dValCenLineToBotn - parInsulationThickness, dInclineiv / 2));
                 complexString = GetOutline(positionList,
-                    new Position(r_CurveBody1_Length / 2, -dValCenLineToBotn + val0, dInclinecz1 - val0));
+                    new Position(r_CurveBody1_Length / 2, -dValCenLineToBotn + chamfer, dInclinecz1 - chamfer));
                 m_Insulation.Outputs["InsCurve Body 3"] = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateProjection(complexString,
                     new Vector(-1, 0, 0), r_CurveBody1_Length);
 
@@ -253,14 +253,14 @@ namespace Valnovex.SP3D.Content.Piping
                 double dBallMinorRad = 0.5 * Math.Sqrt(Math.Pow(dValBodyDia, 2) - Math.Pow(dInclinecy2, 2));
                 // val3 is reused once more, now as the chamfer of the side curve. It is 20% of the
                 // smaller of the side clearance and half the side thickness.
-                val3 = 0.2 * Math.Min(dVALBODYRAD2 - dBallMinorRad, dInclinecy2 / 2);
+                val3 = 0.2 * Math.Min(halfWidth - dBallMinorRad, dInclinecy2 / 2);
                 positionList.Clear();
 
                 positionList.Add(new Position(dLengthZr / 2, -dInclinecy2 / 2, -dBallMinorRad));
-                positionList.Add(new Position(dLengthZr / 2, -dInclinecy2 / 2, -(dVALBODYRAD2 - val3)));
-                positionList.Add(new Position(dLengthZr / 2, -(dInclinecy2 / 2 - val3), -dVALBODYRAD2));
-                positionList.Add(new Position(dLengthZr / 2, dInclinecy2 / 2 - val3, -dVALBODYRAD2));
-                positionList.Add(new Position(dLengthZr / 2, dInclinecy2 / 2, -(dVALBODYRAD2 - val3)));
+                positionList.Add(new Position(dLengthZr / 2, -dInclinecy2 / 2, -(halfWidth - val3)));
+                positionList.Add(new Position(dLengthZr / 2, -(dInclinecy2 / 2 - val3), -halfWidth));
+                positionList.Add(new Position(dLengthZr / 2, dInclinecy2 / 2 - val3, -halfWidth));
+                positionList.Add(new Position(dLengthZr / 2, dInclinecy2 / 2, -(halfWidth - val3)));
                 positionList.Add(new Position(dLengthZr / 2, dInclinecy2 / 2, -dBallMinorRad));
                 complexString = GetOutline(positionList);
                 m_Physical.Outputs["Curve Body 5"] = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateProjection(complexString,
@@ -283,10 +283,10 @@ namespace Valnovex.SP3D.Content.Piping
                 // The side outline grows outward in both y and -z, while its inner z edge stays at
                 // dBallMinorRad against the body.
                 positionList.Add(new Position(r_CurveBody1_Length / 2, -dInclinecy2 / 2 - parInsulationThickness, -dBallMinorRad));
-                positionList.Add(new Position(r_CurveBody1_Length / 2, -dInclinecy2 / 2 - parInsulationThickness  , -(dVALBODYRAD2 - val3)));
-                positionList.Add(new Position(r_CurveBody1_Length / 2, -(dInclinecy2 / 2 - val3), -dVALBODYRAD2 - parInsulationThickness));
-                positionList.Add(new Position(r_CurveBody1_Length / 2, dInclinecy2 / 2 - val3, -dVALBODYRAD2 - parInsulationThickness));
-                positionList.Add(new Position(r_CurveBody1_Length / 2, dInclinecy2 / 2 + parInsulationThickness, -(dVALBODYRAD2 - val3)));
+                positionList.Add(new Position(r_CurveBody1_Length / 2, -dInclinecy2 / 2 - parInsulationThickness  , -(halfWidth - val3)));
+                positionList.Add(new Position(r_CurveBody1_Length / 2, -(dInclinecy2 / 2 - val3), -halfWidth - parInsulationThickness));
+                positionList.Add(new Position(r_CurveBody1_Length / 2, dInclinecy2 / 2 - val3, -halfWidth - parInsulationThickness));
+                positionList.Add(new Position(r_CurveBody1_Length / 2, dInclinecy2 / 2 + parInsulationThickness, -(halfWidth - val3)));
                 positionList.Add(new Position(r_CurveBody1_Length / 2, dInclinecy2 / 2 + parInsulationThickness, -dBallMinorRad));
                 complexString = GetOutline(positionList);
                 m_Insulation.Outputs["InsCurve Body 5"] = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateProjection(complexString,

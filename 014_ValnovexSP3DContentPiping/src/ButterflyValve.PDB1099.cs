@@ -124,7 +124,7 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // Plate cut dims
                 double partialChord = (0.5 * valveDiameter) - tan;
-                double bodyAngle1 = (0.05 * valveDiameter) / partialChord;
+                double axisRatio = (0.05 * valveDiameter) / partialChord;
                 bodyAngle = Math.PI / 2 - plateAngle;
 
                 // Curve Body
@@ -135,9 +135,9 @@ namespace Valnovex.SP3D.Content.Piping
                 Collection<ICurve> bodyCurves = new Collection<ICurve>();
                 bodyCurves.Add(Graphics3D.CreateLine(origin1, origin2));
                 // The arc is centred on the flat cut, with its major axis along that cut and its
-                // minor axis along X. bodyAngle1 is passed as the minor-to-major ratio, so a
+                // minor axis along X. axisRatio is passed as the minor-to-major ratio, so a
                 // shorter partialChord makes the arc flatter across X.
-                EllipticalArc3d bodyArc = Graphics3D.CreateEllipticalArc(new Position(projLength / 2, tan * Math.Sin(bodyAngle), tan * Math.Cos(bodyAngle)), new Vector(1.0, 0.0, 0.0), new Vector(0.0, partialChord * Math.Sin(bodyAngle), partialChord * Math.Cos(bodyAngle)), bodyAngle1, -Math.PI / 2, Math.PI);
+                EllipticalArc3d bodyArc = Graphics3D.CreateEllipticalArc(new Position(projLength / 2, tan * Math.Sin(bodyAngle), tan * Math.Cos(bodyAngle)), new Vector(1.0, 0.0, 0.0), new Vector(0.0, partialChord * Math.Sin(bodyAngle), partialChord * Math.Cos(bodyAngle)), axisRatio, -Math.PI / 2, Math.PI);
                 bodyCurves.Add(bodyArc);
                 ComplexString3d originLines = Graphics3D.CreateComplexString(bodyCurves);
                 m_Physical.Outputs.Add("Curve Body", Graphics3D.CreateProjection(originLines, new Vector(-1, 0, 0), projLength, true));

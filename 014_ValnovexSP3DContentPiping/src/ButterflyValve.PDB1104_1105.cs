@@ -57,9 +57,9 @@ namespace Valnovex.SP3D.Content.Piping
                 //-----------------------------------------------------------------
                 //Create Insulation Cylinder
                 //-----------------------------------------------------------------
-                double insulLength = Math.Max(Math.Max(port1FlangeDia, port1PipeDia), Math.Max(port2FlangeDia, port2PipeDia)) + (2 * parInsulationThickness);
+                double insulationDiameter = Math.Max(Math.Max(port1FlangeDia, port1PipeDia), Math.Max(port2FlangeDia, port2PipeDia)) + (2 * parInsulationThickness);
 
-                m_Insulation.Outputs.Add("InsulCylinder", Graphics3D.CreateCylinder(pos1, pos2, insulLength, true));
+                m_Insulation.Outputs.Add("InsulCylinder", Graphics3D.CreateCylinder(pos1, pos2, insulationDiameter, true));
 
                 //--------------------------------------------------------------------
                 //create plate 1 - in the upper side
@@ -319,9 +319,9 @@ namespace Valnovex.SP3D.Content.Piping
                 //-----------------------------------------------------------------
                 //Create Insulation Cylinder
                 //-----------------------------------------------------------------
-                double insulLength = Math.Max(Math.Max(port1FlangeDia, port1PipeDia), Math.Max(port2FlangeDia, port2PipeDia)) + (2 * parInsulationThickness);
+                double insulationDiameter = Math.Max(Math.Max(port1FlangeDia, port1PipeDia), Math.Max(port2FlangeDia, port2PipeDia)) + (2 * parInsulationThickness);
 
-                m_Insulation.Outputs.Add("InsulCylinder", Graphics3D.CreateCylinder(pos1, pos2, insulLength, true));
+                m_Insulation.Outputs.Add("InsulCylinder", Graphics3D.CreateCylinder(pos1, pos2, insulationDiameter, true));
                 //---------------------------------------------------------------------------
                 //create plate 1 - in the upper side
                 //---------------------------------------------------------------------------
@@ -353,8 +353,8 @@ namespace Valnovex.SP3D.Content.Piping
 
                 pos1.Set(0, -pos5, 0);
                 pos2.Set(0, -a1_2 - parInsulationThickness, 0);
-                insulLength = Math.Min(pos4 + (2 * parInsulationThickness), parFacetoFace);  //Taken minimum value for symmetry
-                m_Insulation.Outputs.Add("InsBottom Cylinder", Graphics3D.CreateCylinder(pos1, pos2, insulLength, true));
+                insulationDiameter = Math.Min(pos4 + (2 * parInsulationThickness), parFacetoFace);  //Taken minimum value for symmetry
+                m_Insulation.Outputs.Add("InsBottom Cylinder", Graphics3D.CreateCylinder(pos1, pos2, insulationDiameter, true));
 
                 //-----------------------------------------------------------------------
                 //create mounting 

@@ -38,19 +38,19 @@ namespace Valnovex.SP3D.Content.Piping
                 UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiameter1, ref flangeThickness1, ref flangeDiameter1, ref cptOffset1, ref depth1, true);
                 UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiameter2, ref flangeThickness2, ref flangeDiameter2, ref cptOffset2, ref depth2, true);
 
-                double facetoface = parFacetoFace / 2;
+                double halfFaceToFace = parFacetoFace / 2;
                 double centerCoordinate = parFacetoFace / 2;
-                double valvecenterTofacetoholethickness = parOffsetFrmValCen;
+                double offsetFrmValCen = parOffsetFrmValCen;
                 double valvebodyfacetoholethickness = parFacetoFace;
                 double thinnerWidth = 0.2 * valvebodyfacetoholethickness;
-                double valvebodydiameter = parValCenLineToBot;
+                double valCenLineToBot = parValCenLineToBot;
 
                 double valvebodydiamtertoruleroutput = pipeDiameter1;
                 double valvebodydiameterradius = parWidth / 2;
 
 
                 //Create output valve cylinder
-                Position position = new Position(-facetoface, 0, 0);
+                Position position = new Position(-halfFaceToFace, 0, 0);
                 Position position2 = new Position(centerCoordinate, 0, 0);
                 m_Physical.Outputs.Add("ValveBody", Graphics3D.CreateCylinder(position, position2, valvebodydiamtertoruleroutput, true));
 
@@ -87,9 +87,9 @@ namespace Valnovex.SP3D.Content.Piping
                 // Creates Second Box for Valve.
                 double y2 = 0.3 * valvebodydiamtertoruleroutput;
                 double z1 = 0.5 * Math.Sqrt(Math.Pow(valvebodydiamtertoruleroutput, 2) - Math.Pow(y2, 2));
-                // facetoface is already half of parFacetoFace, so the bottom box is 1.4 * half =
+                // halfFaceToFace is already half of parFacetoFace, so the bottom box is 1.4 * half =
                 // 0.7 of face to face wide.
-                Double diff2 = 1.4 * Math.Min(facetoface, this.parFacetoFace);
+                Double diff2 = 1.4 * Math.Min(halfFaceToFace, this.parFacetoFace);
 
                 position.Set(-diff2 / 2, -z1, -y2 / 2);
                 position2.Set(diff2 / 2, -this.parValCenLineToBot, y2 / 2);
@@ -170,16 +170,16 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // The lower profile reaches down to parValCenLineToBot. Its chamfer is limited by
                 // that depth minus z4, and by the Z span above the bottom box.
-                pointForCurveBodyArc1 = 0.2 * (Math.Min((y1 - (0.5 * y2)), (valvebodydiameter - z4)));
+                pointForCurveBodyArc1 = 0.2 * (Math.Min((y1 - (0.5 * y2)), (valCenLineToBot - z4)));
 
                 points.Clear();
                 points.Add(new Position(thinnerWidth / 2, -z4, y2 / 2));
                 points.Add(new Position(thinnerWidth / 2, -z4, y1));
-                points.Add(new Position(thinnerWidth / 2, -(valvebodydiameter - pointForCurveBodyArc1), y1));
-                points.Add(new Position(thinnerWidth / 2, -valvebodydiameter, y1 - pointForCurveBodyArc1));
-                points.Add(new Position(thinnerWidth / 2, -valvebodydiameter, y2 / 2));
+                points.Add(new Position(thinnerWidth / 2, -(valCenLineToBot - pointForCurveBodyArc1), y1));
+                points.Add(new Position(thinnerWidth / 2, -valCenLineToBot, y1 - pointForCurveBodyArc1));
+                points.Add(new Position(thinnerWidth / 2, -valCenLineToBot, y2 / 2));
 
-                curveComplexString = GetOutline(points, new Position(thinnerWidth / 2, -valvebodydiameter + pointForCurveBodyArc1, y1 - pointForCurveBodyArc1));
+                curveComplexString = GetOutline(points, new Position(thinnerWidth / 2, -valCenLineToBot + pointForCurveBodyArc1, y1 - pointForCurveBodyArc1));
 
 
                 m_Physical.Outputs.Add("Curve Body 3", Graphics3D.CreateProjection(curveComplexString, new Vector(-1, 0, 0), thinnerWidth, true));
@@ -195,11 +195,11 @@ namespace Valnovex.SP3D.Content.Piping
                 points.Clear();
                 points.Add(new Position(diameter / 2, -z4, y2 / 2));
                 points.Add(new Position(diameter / 2, -z4, y1 + this.parInsulationThickness));
-                points.Add(new Position(diameter / 2, -(valvebodydiameter - pointForCurveBodyArc1), y1 + this.parInsulationThickness));
-                points.Add(new Position(diameter / 2, -valvebodydiameter - parInsulationThickness, y1 - pointForCurveBodyArc1));
-                points.Add(new Position(diameter / 2, -valvebodydiameter - parInsulationThickness, y2 / 2));
+                points.Add(new Position(diameter / 2, -(valCenLineToBot - pointForCurveBodyArc1), y1 + this.parInsulationThickness));
+                points.Add(new Position(diameter / 2, -valCenLineToBot - parInsulationThickness, y1 - pointForCurveBodyArc1));
+                points.Add(new Position(diameter / 2, -valCenLineToBot - parInsulationThickness, y2 / 2));
 
-                curveComplexString = GetOutline(points, new Position(diameter / 2, -valvebodydiameter + pointForCurveBodyArc1, y1 - pointForCurveBodyArc1));
+                curveComplexString = GetOutline(points, new Position(diameter / 2, -valCenLineToBot + pointForCurveBodyArc1, y1 - pointForCurveBodyArc1));
 
                 m_Insulation.Outputs.Add("InsCurve Body 3", Graphics3D.CreateProjection(curveComplexString, new Vector(-1, 0, 0), diameter, true));
 
@@ -259,18 +259,18 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Insulation.Outputs.Add("Curve Body 6", girthBox4b2);
 
                 // Creates Girth Part for the Symbol.
-                double boxSize = (Math.PI / 2) - Math.Atan((0.4 * valvebodydiamtertoruleroutput) / z3);
-                double boxSize2 = 1.1 * Math.Atan(0.5 * y1 / z5);
+                double ribStartAngle = (Math.PI / 2) - Math.Atan((0.4 * valvebodydiamtertoruleroutput) / z3);
+                double ribEndAngle = 1.1 * Math.Atan(0.5 * y1 / z5);
 
                 // newAngle is the midpoint of the rib's angular span. The copies below are rotated
                 // about X by multiples of it, so the ribs come out mirrored around that axis.
-                double newAngle = (boxSize + boxSize2) / 2;
+                double newAngle = (ribStartAngle + ribEndAngle) / 2;
 
                 // Both chord ends lie on a circle of diameter valvebodydiamtertoruleroutput, at
-                // angles boxSize and boxSize2 from the Z axis in the Y-Z plane; each end is offset
+                // angles ribStartAngle and ribEndAngle from the Z axis in the Y-Z plane; each end is offset
                 // 0.05 * parFacetoFace along X.
-                position.Set(0.05 * this.parFacetoFace, valvebodydiamtertoruleroutput * Math.Sin(boxSize) / 2, valvebodydiamtertoruleroutput * Math.Cos(boxSize) / 2);
-                position2.Set(0.05 * this.parFacetoFace, valvebodydiamtertoruleroutput * Math.Sin(boxSize2) / 2, valvebodydiamtertoruleroutput * Math.Cos(boxSize2) / 2);
+                position.Set(0.05 * this.parFacetoFace, valvebodydiamtertoruleroutput * Math.Sin(ribStartAngle) / 2, valvebodydiamtertoruleroutput * Math.Cos(ribStartAngle) / 2);
+                position2.Set(0.05 * this.parFacetoFace, valvebodydiamtertoruleroutput * Math.Sin(ribEndAngle) / 2, valvebodydiamtertoruleroutput * Math.Cos(ribEndAngle) / 2);
 
                 Position middleCentre = new Position(position.X, (position.Y + position2.Y) / 2, (position.Z + position2.Z) / 2);
                 // Radius is half of port 1's flange diameter minus the distance of the chord
@@ -331,7 +331,7 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // Port 1 faces -X at the left face and port 2 faces +X at the right face. Together
                 // they span parFacetoFace, centred on the origin.
-                m_Physical.Outputs.Add("PNoz1", PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 1, new Position(-facetoface, 0, 0), new Vector(-1, 0, 0), true, true));
+                m_Physical.Outputs.Add("PNoz1", PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 1, new Position(-halfFaceToFace, 0, 0), new Vector(-1, 0, 0), true, true));
                 m_Physical.Outputs.Add("PNoz2", PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 2, new Position(centerCoordinate, 0, 0), new Vector(1, 0, 0), true, true));
 
                 // The operator sits at the valve centre with Y up. Its direction turns in the X-Z
@@ -343,7 +343,7 @@ namespace Valnovex.SP3D.Content.Piping
                     // A property is written only when the operator supports the matching
                     // interface, so operator types without that attribute are skipped.
                     if (busObject.SupportsInterface("IJUAOffsetFrmValCen"))
-                        busObject.SetPropertyValue(valvecenterTofacetoholethickness, "IJUAOffsetFrmValCen", "OffsetFrmValCen");
+                        busObject.SetPropertyValue(offsetFrmValCen, "IJUAOffsetFrmValCen", "OffsetFrmValCen");
 
                     if (busObject.SupportsInterface("IJUAValCenLineToBot"))
                         busObject.SetPropertyValue(this.parValCenLineToBot, "IJUAValCenLineToBot", "ValCenLineToBot");

@@ -18,10 +18,10 @@ namespace Valnovex.SP3D.Content.Piping
             double pipeDiameter2 = 0.0, flangeThickness2 = 0.0, portOffset2 = 0.0, flangeDiameter2 = 0.0, portDepth2 = 0.0;
             try
             {
-                double CylinderDia, facetoface, offsetfrmvalcentoops, actpipedia, actpipedib, dblValveHeight;
+                double halfFaceToFace, facetoface, offsetfrmvalcentoops, actpipedia, actpipedib, dblValveHeight;
                 double dblPlateDmtr, dblhandleradius, dblhandwheelThickness, dblInsulCylDia;
-                double DimA, StemTorque, dblDimCenlinetobot;
-                double dblTrnchHt;
+                double DimA, padThickness, dblDimCenlinetobot;
+                double padDiameter;
 
                 //Validate If 'B' and 'FacetoFace' are greater than zero
                 string[] param = { "FacetoFace", "B" };
@@ -34,17 +34,17 @@ namespace Valnovex.SP3D.Content.Piping
                 UtilityFunctions.GetPipingPortData(2, pipeComponent, ref pipeDiameter2, ref flangeThickness2, ref flangeDiameter2, ref portOffset2, ref portDepth2, true);
 
                 facetoface = parFacetoFace;
-                CylinderDia = facetoface / 2;
+                halfFaceToFace = facetoface / 2;
                 offsetfrmvalcentoops = facetoface / 2;
                 // Face-to-face minus both flange thicknesses. For example, 0.20 - 0.02 - 0.02 =
                 // 0.16, which then sets the stem box half-widths (0.08 each) and the trench width.
                 actpipedib = facetoface - flangeThickness1 - flangeThickness2;
                 actpipedia = pipediameter;
                 DimA = parA - parB;
-                // This is the stem length below the mounting pad: half the gap between DimA and
+                // This is the mounting pad thickness: half the gap between DimA and
                 // the larger of flange or pipe radius. For example, A=0.5 and B=0.1 give DimA=0.4;
                 // a larger diameter of 0.3 gives 0.5*(0.4-0.15)=0.125, so the pad starts at 0.275.
-                StemTorque = 0.5 * (DimA - 0.5 * System.Math.Max(flangediameter, pipediameter));
+                padThickness = 0.5 * (DimA - 0.5 * System.Math.Max(flangediameter, pipediameter));
                 dblValveHeight = 0.30 * actpipedia;
                 // This is the half-chord of the body circle at z = ±ValveHeight/2, so the stem
                 // boxes start on the body surface. For diameter 0.3, the height is 0.09 and the
@@ -53,24 +53,24 @@ namespace Valnovex.SP3D.Content.Piping
                 dblhandleradius = 0.5 * System.Math.Sqrt(System.Math.Pow(actpipedia, 2) - System.Math.Pow(dblValveHeight, 2));
                 dblhandwheelThickness = (actpipedib / 2);
                 dblPlateDmtr = (actpipedib / 2);
-                dblTrnchHt = System.Math.Max(actpipedib, dblValveHeight);
+                padDiameter = System.Math.Max(actpipedib, dblValveHeight);
                 dblDimCenlinetobot = 0.9 * actpipedib;
 
-                //Cylinder1 creation at Point1(-CylinderDia, 0, 0) and Point 2(CylinderDia, 0, 0)
-                Position position1 = new Position(-CylinderDia, 0, 0);
+                //Cylinder1 creation at Point1(-halfFaceToFace, 0, 0) and Point 2(halfFaceToFace, 0, 0)
+                Position position1 = new Position(-halfFaceToFace, 0, 0);
                 Position position2 = new Position(offsetfrmvalcentoops, 0, 0);
                 m_Physical.Outputs.Add("ValveBody", Graphics3D.CreateCylinder(position1, position2, actpipedia, true));
 
                 //Calculating insulation Cylinder diameter dblInsulCylDia
                 dblInsulCylDia = System.Math.Max(System.Math.Max(flangediameter, pipediameter), System.Math.Max(flangeDiameter2, pipeDiameter2)) + (2 * (parInsulationThickness));
 
-                //'Insulation Cylinder creation at Point1(-CylinderDia, 0, 0) and Point 2(CylinderDia, 0, 0)
+                //'Insulation Cylinder creation at Point1(-halfFaceToFace, 0, 0) and Point 2(halfFaceToFace, 0, 0)
                 m_Insulation.Outputs.Add("InsulCylinder", Graphics3D.CreateCylinder(position1, position2, dblInsulCylDia, true));
 
                 //Box 1 (Vertical Box) creation at Point1(-dblhandwheelThickness, dblhandleradius, -dblValveHeight/2)
-                //and Point 2(dblPlateDmtr, (DimA - StemTorque), dblValveHeight/2)
+                //and Point 2(dblPlateDmtr, (DimA - padThickness), dblValveHeight/2)
                 position1.Set(-dblhandwheelThickness, dblhandleradius, -dblValveHeight / 2);
-                position2.Set(dblPlateDmtr, (DimA - StemTorque), dblValveHeight / 2);
+                position2.Set(dblPlateDmtr, (DimA - padThickness), dblValveHeight / 2);
                 m_Physical.Outputs.Add("Box 1", Graphics3D.CreateBox(position1, position2));
 
                 //'Calculating dblsolid_X0 , dblSolid_X1
@@ -78,24 +78,24 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // This clamps the insulated half-width to half the face-to-face, so the insulation
                 // box never extends past the port faces.
-                solidX0 = (System.Math.Min(dblhandwheelThickness + parInsulationThickness, CylinderDia));
+                solidX0 = (System.Math.Min(dblhandwheelThickness + parInsulationThickness, halfFaceToFace));
                 solidX1 = (System.Math.Min(dblPlateDmtr + parInsulationThickness, offsetfrmvalcentoops));
 
                 //Insulation Box 1 (Vertical Box) creation at Point1(-solidX0, dblhandleradius, -dblValveHeight/2 - theInsul_thickness)
-                //and Point 2(solidX1, (DimA - StemTorque), dblValveHeight/2 + theInsul_thickness)
+                //and Point 2(solidX1, (DimA - padThickness), dblValveHeight/2 + theInsul_thickness)
                 position1.Set(-solidX0, dblhandleradius, (-dblValveHeight / 2 - parInsulationThickness));
-                position2.Set(solidX1, (DimA - StemTorque), (dblValveHeight / 2 + parInsulationThickness));
+                position2.Set(solidX1, (DimA - padThickness), (dblValveHeight / 2 + parInsulationThickness));
                 m_Insulation.Outputs.Add("InsBox 1", Graphics3D.CreateBox(position1, position2));
 
-                //Mounting Pad creation at Point1( 0, (DimA - StemTorque), 0) and Point 2( 0, DimA, 0)
-                position1.Set(0, (DimA - StemTorque), 0);
+                //Mounting Pad creation at Point1( 0, (DimA - padThickness), 0) and Point 2( 0, DimA, 0)
+                position1.Set(0, (DimA - padThickness), 0);
                 position2.Set(0, DimA, 0);
                 // The pad diameter is the larger of the net body width and the valve height.
-                m_Physical.Outputs.Add("Mounting Pad", Graphics3D.CreateCylinder(position1, position2, dblTrnchHt, true));
+                m_Physical.Outputs.Add("Mounting Pad", Graphics3D.CreateCylinder(position1, position2, padDiameter, true));
 
-                //Insulation Mounting Pad creation at Point1( 0, (DimA - StemTorque), 0) and Point 2( 0, DimA, 0)
-                dblInsulCylDia = dblTrnchHt + 2 * (parInsulationThickness);
-                position1.Set(0, (DimA - StemTorque), 0);
+                //Insulation Mounting Pad creation at Point1( 0, (DimA - padThickness), 0) and Point 2( 0, DimA, 0)
+                dblInsulCylDia = padDiameter + 2 * (parInsulationThickness);
+                position1.Set(0, (DimA - padThickness), 0);
                 position2.Set(0, DimA, 0);
                 m_Insulation.Outputs.Add("InsMounting Pad", Graphics3D.CreateCylinder(position1, position2, dblInsulCylDia, true));
 
@@ -104,7 +104,7 @@ namespace Valnovex.SP3D.Content.Piping
                 actpipe = pipediameter;
 
                 // The top cylinder diameter is fixed at 20% of the pad diameter.
-                actheloper = 0.2 * dblTrnchHt;
+                actheloper = 0.2 * padDiameter;
 
                 //Cylinder 4 using Helper Operater, created at Two position one at DimA and one at parA
                 position1.Set(0, DimA, 0);
@@ -148,7 +148,7 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Insulation.Outputs.Add("InsBox 3", Graphics3D.CreateBox(position1, position2));
 
                 //Calling function to creat Port in butterfly Valve at Port 1 and Port 2
-                PipeNozzle oPort1 = (PipeNozzle)PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 1, new Position(-CylinderDia, 0, 0), new Vector(-1, 0, 0), true, true);
+                PipeNozzle oPort1 = (PipeNozzle)PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 1, new Position(-halfFaceToFace, 0, 0), new Vector(-1, 0, 0), true, true);
                 m_Physical.Outputs.Add("PNoz1", oPort1);
                 PipeNozzle oPort2 = (PipeNozzle)PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 2, new Position((offsetfrmvalcentoops), 0, 0), new Vector(1, 0, 0), true, true);
                 m_Physical.Outputs.Add("PNoz2", oPort2);
@@ -173,7 +173,7 @@ namespace Valnovex.SP3D.Content.Piping
                     //For VALMiscOperator2
                     //Setting property to custom objects PlateDiameter
                     if (opValveHandle.SupportsInterface("IJUAPlateDiameter"))
-                        opValveHandle.SetPropertyValue(dblTrnchHt, "IJUAPlateDiameter", "PlateDiameter");
+                        opValveHandle.SetPropertyValue(padDiameter, "IJUAPlateDiameter", "PlateDiameter");
 
                     //Setting property to custom objects TrenchDepth
                     if (opValveHandle.SupportsInterface("IJUATrenchDepth"))

@@ -69,8 +69,8 @@ namespace Valnovex.SP3D.Content.Piping
                 position1.Set(0.0, this.parOffsetFrmValCen - this.parB, 0.0);
                 // The insulated size is capped at face-to-face. For example, with face-to-face 0.2
                 // and insulation 0.05, 0.14 + 0.1 = 0.24, so 0.2 is used.
-                double radiusofOutput2 = Math.Min((0.7 * this.parFacetoFace) + (2 * this.parInsulationThickness), this.parFacetoFace);
-                this.m_Insulation.Outputs["InsOutput2"] = Graphics3D.CreateCylinder(position1, position2, radiusofOutput2, true);
+                double insOutput2Diameter = Math.Min((0.7 * this.parFacetoFace) + (2 * this.parInsulationThickness), this.parFacetoFace);
+                this.m_Insulation.Outputs["InsOutput2"] = Graphics3D.CreateCylinder(position1, position2, insOutput2Diameter, true);
 
                 position1.Set(0.0, this.parOffsetFrmValCen, 0.0);
                 position2.Set(0.0, this.parOffsetFrmValCen - this.parB, 0.0);
@@ -83,15 +83,15 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // This is the distance from the edge of the body down to the bottom. For example,
                 // ValCenLineToBot 0.3 with a body size of 0.2 gives 0.3 - 0.1 = 0.2.
-                double d13 = this.parValCenLineToBot - dFlangeDiameters[0] / 2; // Valve cap length
+                double capLength = this.parValCenLineToBot - dFlangeDiameters[0] / 2; // Valve cap length
 
                 position1.Set(0.0, 0.0, 0.0);
                 // The cylinder takes the first 45% of the cap length below the body, and the cone
                 // at the next step fills the rest down to the bottom.
-                position2.Set(0.0, -(dFlangeDiameters[0] / 2) - (0.45 * d13), 0.0);
+                position2.Set(0.0, -(dFlangeDiameters[0] / 2) - (0.45 * capLength), 0.0);
                 this.m_Physical.Outputs["Output4"] = Graphics3D.CreateCylinder(position1, position2, 0.8 * this.parFacetoFace, true);
 
-                position1.Set(0.0, -(dFlangeDiameters[0] / 2) - (0.45 * d13), 0.0);
+                position1.Set(0.0, -(dFlangeDiameters[0] / 2) - (0.45 * capLength), 0.0);
                 position2.Set(0.0, -(this.parValCenLineToBot), 0.0);
                 this.m_Physical.Outputs["Output5"] = Graphics3D.CreateCone(position1, position2, 0.4 * this.parFacetoFace, 0.3 * this.parFacetoFace, true);
 
@@ -99,8 +99,8 @@ namespace Valnovex.SP3D.Content.Piping
                 position2.Set(0.0, -this.parValCenLineToBot - this.parInsulationThickness, 0.0);
                 // Capped at face-to-face in the same way as the bonnet insulation, and it runs one
                 // insulation thickness below the bottom.
-                double radiusofInsulOutput4 = Math.Min((0.8 * this.parFacetoFace) + (2 * this.parInsulationThickness), this.parFacetoFace);
-                this.m_Insulation.Outputs["InsOutput4"] = Graphics3D.CreateCylinder(position1, position2, radiusofInsulOutput4, true);
+                double insOutput4Diameter = Math.Min((0.8 * this.parFacetoFace) + (2 * this.parInsulationThickness), this.parFacetoFace);
+                this.m_Insulation.Outputs["InsOutput4"] = Graphics3D.CreateCylinder(position1, position2, insOutput4Diameter, true);
 
                 // The flat disc closes the narrow end of the cone at the bottom, and its normal
                 // points down and away from the valve.
