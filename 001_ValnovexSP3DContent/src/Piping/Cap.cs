@@ -128,7 +128,7 @@ namespace Valnovex.SP3D.Content.Piping
                 UtilityFunctions.GetPipingPortData(1, pipeComponent, out pipeDiam, out flangeThick, out flangeDiam, out cptOffset, out depth, true);
                 Position startPosition = new Position();
                 Position endPosition = new Position();
-                double diameter = 0;
+                double nozzleLength = 0;
 
                 double difference = 0;
                 switch (partDataBasis)
@@ -144,13 +144,13 @@ namespace Valnovex.SP3D.Content.Piping
                             // The nozzle length and the ellipse centre share 0.75 of face-to-end,
                             // so the dome takes the remaining quarter; e.g. face-to-end 0.04 gives
                             // a 0.03 nozzle and a 0.01 dome.
-                            diameter = 0.75 * parFacetoEnd;
+                            nozzleLength = 0.75 * parFacetoEnd;
                             double radius = parFacetoEnd / 4;
                             //Create startPos for the ellipse
-                            EllipticalArc3d ellipticalArc = Graphics3D.CreateEllipticalArc(new Position(diameter, 0, 0), new Vector(0, 0, -1), new Vector(0, pipeDiam / 2, 0), radius / (pipeDiam / 2), 0, Math.PI / 2);
+                            EllipticalArc3d ellipticalArc = Graphics3D.CreateEllipticalArc(new Position(nozzleLength, 0, 0), new Vector(0, 0, -1), new Vector(0, pipeDiam / 2, 0), radius / (pipeDiam / 2), 0, Math.PI / 2);
                             Revolution3d revolution = Graphics3D.CreateRevolution(ellipticalArc, new Vector(1, 0, 0), new Position(0, 0, 0), 2 * Math.PI, true);
                             m_Physical.Outputs.Add("Body", revolution);
-                            PipeNozzle pNoz = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 1, new Position(0, 0, 0), new Vector(-1, 0, 0), diameter, false, true);
+                            PipeNozzle pNoz = PortHelper.CreatePipeNozzleWithLength(pipeComponent, connection, 1, new Position(0, 0, 0), new Vector(-1, 0, 0), nozzleLength, false, true);
                             m_Physical.Outputs.Add("PNoz1", pNoz);
                         }
                         else
@@ -251,11 +251,11 @@ namespace Valnovex.SP3D.Content.Piping
                 curveCollection.Add(Graphics3D.CreateLine(startPos, endPos));
 
                 //Delarc1
-                double sweep = (parCapLength - tanLen) / ((pipeDiam - parCapInsideDia) / 2);
+                double axisRatio = (parCapLength - tanLen) / ((pipeDiam - parCapInsideDia) / 2);
 
                 curveCollection.Add(Graphics3D.CreateEllipticalArc(new Position(-(depth - cptOffset) + tanLen, parCapInsideDia / 2, 0),
                                              new Vector(0, 0, -1), new Vector(0, (pipeDiam - parCapInsideDia) / 2, 0),
-                                             sweep, 0,
+                                             axisRatio, 0,
                                              Math.PI / 2));
 
 
@@ -276,12 +276,12 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // Same ratio as the body arc with the insulation thickness added to both axes, so
                 // the insulation shell stays roughly parallel to the cap surface.
-                sweep = (parCapLength - tanLen + parInsulationThickness) / ((pipeDiam - parCapInsideDia) / 2 + parInsulationThickness);
+                axisRatio = (parCapLength - tanLen + parInsulationThickness) / ((pipeDiam - parCapInsideDia) / 2 + parInsulationThickness);
 
                 //Delarc1
                 curveCollection.Add(Graphics3D.CreateEllipticalArc(new Position(-(depth - cptOffset) + tanLen, parCapInsideDia / 2, 0),
                                              new Vector(0, 0, -1), new Vector(0, (pipeDiam - parCapInsideDia) / 2 + parInsulationThickness, 0),
-                                             sweep, 0,
+                                             axisRatio, 0,
                                              Math.PI / 2));
 
                 complexString = Graphics3D.CreateComplexString(startPos, curveCollection);
