@@ -237,45 +237,45 @@ namespace Valnovex.SP3D.Content.Piping
                     tangentLength2 = flangeThickness2;
                 }
 
-                double tempinsuldiameter, insuldiameter1, insuldiameter2, insuldiameter3;
+                double port1InsulationRadius, port2InsulationRadius, bendInsulationRadius2, bendInsulationRadius1;
 
-                tempinsuldiameter = (0.5 * pipeDiameter) + parInsulationThickness;
-                insuldiameter1 = (0.5 * pipeDiameter2) + parInsulationThickness;
+                port1InsulationRadius = (0.5 * pipeDiameter) + parInsulationThickness;
+                port2InsulationRadius = (0.5 * pipeDiameter2) + parInsulationThickness;
 
-                insuldiameter2 = (0.5 * pipeDiameter2) + parInsulationThickness;
+                bendInsulationRadius2 = (0.5 * pipeDiameter2) + parInsulationThickness;
                 // When the straight run on side 1 is shorter than the insulation radius, the
                 // radius is shrunk so the insulated bend does not reach past the port face.
                 // Math.Cos and Math.Sin take parAngle in radians. At π/2 this reduces to
                 // face1ToCenter − tangentLength1 − 0.0001.
-                if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(face1ToCenter - tangentLength1, insuldiameter2))
+                if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(face1ToCenter - tangentLength1, bendInsulationRadius2))
                 {
-                    insuldiameter2 = ((face1ToCenter - tangentLength1) + ((face2ToCenter - tangentLength2) * (Math.Cos(parAngle))) - 0.0001) / (Math.Sin(parAngle));
+                    bendInsulationRadius2 = ((face1ToCenter - tangentLength1) + ((face2ToCenter - tangentLength2) * (Math.Cos(parAngle))) - 0.0001) / (Math.Sin(parAngle));
                 }
 
-                insuldiameter3 = (0.5 * pipeDiameter) + parInsulationThickness;
+                bendInsulationRadius1 = (0.5 * pipeDiameter) + parInsulationThickness;
                 // Same clamp for side 2. At π/2 the cosine term drops out, leaving face2ToCenter −
                 // tangentLength2 − 0.0001.
-                if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(face2ToCenter - tangentLength2, insuldiameter3))
+                if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(face2ToCenter - tangentLength2, bendInsulationRadius1))
                 {
-                    insuldiameter3 = ((face2ToCenter - tangentLength2) * (Math.Sin(parAngle))) + (insuldiameter2 * (Math.Cos(parAngle))) - 0.0001;
+                    bendInsulationRadius1 = ((face2ToCenter - tangentLength2) * (Math.Sin(parAngle))) + (bendInsulationRadius2 * (Math.Cos(parAngle))) - 0.0001;
                 } 
 
-                double insuldepth3 = flangeDiameter + 2 * parInsulationThickness;
-                double insuldepth4 = flangeDiameter2 + 2 * parInsulationThickness;
+                double port1InsulationDiameter = flangeDiameter + 2 * parInsulationThickness;
+                double port2InsulationDiameter = flangeDiameter2 + 2 * parInsulationThickness;
 
                 // With equal end diameters, one revolved body is used. The radius is reset to the
                 // plain pipe value here, so the side-2 clamp above has no effect on this path.
                 if (UtilityFunctions.CompareDoubleEqualTo(pipeDiameter, pipeDiameter2))
                 {
-                    insuldiameter3 = (0.5 * pipeDiameter) + parInsulationThickness;
+                    bendInsulationRadius1 = (0.5 * pipeDiameter) + parInsulationThickness;
                     Geometry3d Ecup1;
-                    Ecup1 = CreateElbowWithRevolution(pipeComponent, insuldiameter3);
+                    Ecup1 = CreateElbowWithRevolution(pipeComponent, bendInsulationRadius1);
                     m_InsulationAspect.Outputs.Add("InsulatedBody", Ecup1);
                 }
                 else
                 {
                     ReadOnlyCollection<BusinessObject> elbow1Geometries;
-                    elbow1Geometries = CreateElbow(pipeComponent, insuldiameter3, insuldiameter2, AspectID.Insulation);
+                    elbow1Geometries = CreateElbow(pipeComponent, bendInsulationRadius1, bendInsulationRadius2, AspectID.Insulation);
                     int count1 = 0;
                     // Output names must be unique. The first piece is "InsulatedBody" and later
                     // pieces are "InsulatedBody1", "InsulatedBody2" and so on.
@@ -291,12 +291,12 @@ namespace Valnovex.SP3D.Content.Piping
 
                 if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(tangentLength1, flangeThickness) == false)
                 {
-                    m_InsulationAspect.Outputs.Add("InsulatedPort1", Graphics3D.CreateCylinder(new Position(-face1ToCenter, 0, 0), new Position(-face1ToCenter + tangentLength1, 0, 0), (tempinsuldiameter * 2), true));
+                    m_InsulationAspect.Outputs.Add("InsulatedPort1", Graphics3D.CreateCylinder(new Position(-face1ToCenter, 0, 0), new Position(-face1ToCenter + tangentLength1, 0, 0), (port1InsulationRadius * 2), true));
                 }
 
                 if (UtilityFunctions.CompareDoubleLessThanOrEqualTo(tangentLength2, flangeThickness2) == false)
                 {
-                    m_InsulationAspect.Outputs.Add("InsulatedPort2", Graphics3D.CreateCylinder(new Position(face2ToCenter * Math.Cos(parAngle), face2ToCenter * Math.Sin(parAngle), 0), new Position((face2ToCenter - tangentLength2) * Math.Cos(parAngle), (face2ToCenter - tangentLength2) * Math.Sin(parAngle), 0), (insuldiameter1 * 2), true));
+                    m_InsulationAspect.Outputs.Add("InsulatedPort2", Graphics3D.CreateCylinder(new Position(face2ToCenter * Math.Cos(parAngle), face2ToCenter * Math.Sin(parAngle), 0), new Position((face2ToCenter - tangentLength2) * Math.Cos(parAngle), (face2ToCenter - tangentLength2) * Math.Sin(parAngle), 0), (port2InsulationRadius * 2), true));
                 }
 
                 if (UtilityFunctions.CompareDoubleEqualTo(pipeDiameter, pipeDiameter2) == false)
@@ -304,9 +304,9 @@ namespace Valnovex.SP3D.Content.Piping
                     // A bend radius smaller than the insulation radius would leave the revolved
                     // insulation self-intersecting. In that case a box covers the bend region for
                     // reducing elbows.
-                    if (UtilityFunctions.CompareDoubleLessThan(elbowRadius, tempinsuldiameter))
+                    if (UtilityFunctions.CompareDoubleLessThan(elbowRadius, port1InsulationRadius))
                     {
-                        m_InsulationAspect.Outputs.Add("InsulatedBox", Graphics3D.CreateBox(new Position(-face1ToCenter + tangentLength1, -tempinsuldiameter, tempinsuldiameter), new Position(((face2ToCenter - tangentLength2) * Math.Cos(parAngle)) + (pipeDiameter2 / 2) * Math.Sin(parAngle) + parInsulationThickness, ((face2ToCenter - tangentLength2) * Math.Sin(parAngle)) + (0.5 * pipeDiameter2) * Math.Cos(parAngle), -pipeDiameter2 / 2 - parInsulationThickness)));
+                        m_InsulationAspect.Outputs.Add("InsulatedBox", Graphics3D.CreateBox(new Position(-face1ToCenter + tangentLength1, -port1InsulationRadius, port1InsulationRadius), new Position(((face2ToCenter - tangentLength2) * Math.Cos(parAngle)) + (pipeDiameter2 / 2) * Math.Sin(parAngle) + parInsulationThickness, ((face2ToCenter - tangentLength2) * Math.Sin(parAngle)) + (0.5 * pipeDiameter2) * Math.Cos(parAngle), -pipeDiameter2 / 2 - parInsulationThickness)));
                     }
                 }
                     
@@ -322,7 +322,7 @@ namespace Valnovex.SP3D.Content.Piping
                     // degenerate.
                     if (UtilityFunctions.CompareDoubleEqualTo(flangeThickness, 0))
                         flangeThickness = 0.0001;
-                    m_InsulationAspect.Outputs.Add("InsPort1", Graphics3D.CreateCylinder(new Position(-face1ToCenter, 0, 0), new Position(-face1ToCenter + flangeThickness + parInsulationThickness, 0, 0), insuldepth3, true));
+                    m_InsulationAspect.Outputs.Add("InsPort1", Graphics3D.CreateCylinder(new Position(-face1ToCenter, 0, 0), new Position(-face1ToCenter + flangeThickness + parInsulationThickness, 0, 0), port1InsulationDiameter, true));
                 }
 
                 if (UtilityFunctions.CompareDoubleGreaterThan(flangeThickness2 + parInsulationThickness, face2ToCenter))
@@ -332,7 +332,7 @@ namespace Valnovex.SP3D.Content.Piping
                 {
                     if (UtilityFunctions.CompareDoubleEqualTo(flangeThickness2, 0))
                         flangeThickness2 = 0.0001;
-                    m_InsulationAspect.Outputs.Add("InsPort2", Graphics3D.CreateCylinder(new Position(face2ToCenter * Math.Cos(parAngle), face2ToCenter * Math.Sin(parAngle), 0), new Position((face2ToCenter - flangeThickness2 - parInsulationThickness) * Math.Cos(parAngle), (face2ToCenter - flangeThickness2 - parInsulationThickness) * Math.Sin(parAngle), 0), insuldepth4, true));
+                    m_InsulationAspect.Outputs.Add("InsPort2", Graphics3D.CreateCylinder(new Position(face2ToCenter * Math.Cos(parAngle), face2ToCenter * Math.Sin(parAngle), 0), new Position((face2ToCenter - flangeThickness2 - parInsulationThickness) * Math.Cos(parAngle), (face2ToCenter - flangeThickness2 - parInsulationThickness) * Math.Sin(parAngle), 0), port2InsulationDiameter, true));
                 }
             }
             catch (Exception e)

@@ -181,24 +181,24 @@ namespace Valnovex.SP3D.Content.Piping
                 // Recomputed with the possibly nudged tangent so the tangent insulation and the
                 // body insulation meet at the same X.
                 newFace1ToCenter = face1ToCenter - tangentLength1;
-                double insulationDiameter = port1Diameter / 2 + this.parInsulationThickness;
+                double insulationRadius = port1Diameter / 2 + this.parInsulationThickness;
                 // The tangent insulation starts behind the flange, one flange thickness in from
                 // the port 1 face, and ends at the start of the bend.
                 Position insulatedPortmaxPos = new Position(-face1ToCenter + port1FlangeThickness, 0, 0); //Measured from the face of flange to the elbow radius
                 Position insulatedPortminPos = new Position(-newFace1ToCenter, 0, 0);
                 /// Create a cylinder insulator
-                Projection3d insulatedPort1 = Graphics3D.CreateCylinder(insulatedPortmaxPos,insulatedPortminPos, 2 * insulationDiameter, true);
+                Projection3d insulatedPort1 = Graphics3D.CreateCylinder(insulatedPortmaxPos,insulatedPortminPos, 2 * insulationRadius, true);
                 this.m_InsulationAspect.Outputs.Add("InsulatedTangent1", insulatedPort1);
 
-                insulationDiameter = port1Diameter / 2 + this.parInsulationThickness; //Insulation thickness + outer radius
+                insulationRadius = port1Diameter / 2 + this.parInsulationThickness; //Insulation thickness + outer radius
                 // The swept insulation circle is capped at the bend radius so it never crosses the
                 // revolve axis, which would make the revolved body intersect itself.
-                if (UtilityFunctions.CompareDoubleGreaterThan(insulationDiameter, elbowRadius))
+                if (UtilityFunctions.CompareDoubleGreaterThan(insulationRadius, elbowRadius))
                 {
-                    insulationDiameter = elbowRadius;
+                    insulationRadius = elbowRadius;
                 }
                 
-                Circle3d helptToCreateTheElbowInsulation = Graphics3D.CreateCircle(new Position(-newFace1ToCenter, 0, 0), new Vector(1, 0, 0), insulationDiameter);
+                Circle3d helptToCreateTheElbowInsulation = Graphics3D.CreateCircle(new Position(-newFace1ToCenter, 0, 0), new Vector(1, 0, 0), insulationRadius);
                 centerOfRevolve = new Position(-newFace1ToCenter, elbowRadius, 0);
                 axisOfRevolve = new Vector(0, 0, 1);
                 revolveSurface = Graphics3D.CreateRevolution(helptToCreateTheElbowInsulation, axisOfRevolve, centerOfRevolve, this.parAngle, true);
@@ -216,9 +216,9 @@ namespace Valnovex.SP3D.Content.Piping
                 // face by the flange thickness.
                 insulatedPortmaxPos.Set((face2ToCenter - port2FlangeThickness) * Math.Cos(this.parAngle), (face2ToCenter - port2FlangeThickness) * Math.Sin(this.parAngle), 0);
                 insulatedPortminPos.Set((newFace1ToCenter) * Math.Cos(this.parAngle), (newFace1ToCenter) * Math.Sin(this.parAngle), 0);
-                insulationDiameter = port2Diameter / 2 + this.parInsulationThickness;
+                insulationRadius = port2Diameter / 2 + this.parInsulationThickness;
                 /// Create a cylinder insulator
-                Projection3d insultedPort2 = Graphics3D.CreateCylinder(insulatedPortmaxPos, insulatedPortminPos, 2 * insulationDiameter, true);
+                Projection3d insultedPort2 = Graphics3D.CreateCylinder(insulatedPortmaxPos, insulatedPortminPos, 2 * insulationRadius, true);
                 this.m_InsulationAspect.Outputs.Add("InsulatedTangent2", insultedPort2);
                 
                

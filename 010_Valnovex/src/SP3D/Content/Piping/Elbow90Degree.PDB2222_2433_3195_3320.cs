@@ -191,7 +191,7 @@ namespace Valnovex.SP3D.Content.Piping
                 // measured from the port face to the outer edge of the bend. For example,
                 // parFacetoCenter = 0.1 and pipeDiameter = 0.05 with parB unset gives parB =
                 // 0.1375 and a section radius of 0.0375, which is 0.75 × pipeDiameter.
-                double arcRad = 2.0 * (parB - parFacetoCenter);
+                double sectionDiameter = 2.0 * (parB - parFacetoCenter);
 
                 // The path turns the corner at the origin through a quarter arc of radius epsilon,
                 // centred at (-epsilon, epsilon). The two straight legs stop epsilon short of the
@@ -201,7 +201,7 @@ namespace Valnovex.SP3D.Content.Piping
                 // The circle's normal is +X, along the first leg, so the section starts
                 // perpendicular to the path.
                 Circle3d circ = Graphics3D.CreateCircle(
-                    new Position(-parFacetoCenter + parA, 0, 0), new Vector(1, 0, 0), arcRad / 2.0);
+                    new Position(-parFacetoCenter + parA, 0, 0), new Vector(1, 0, 0), sectionDiameter / 2.0);
 
                 // The path runs from the inner end of the first half-elbow cylinder to the corner,
                 // then up to the inner end of the second one. Its start must match the circle's
@@ -266,15 +266,15 @@ namespace Valnovex.SP3D.Content.Piping
                 // inner end of the half-elbow cylinder plus the insulation thickness. When the
                 // insulation is thicker than parA, that sum would pass the port face, so the box
                 // stops at face-to-center.
-                double val = parFacetoCenter - parA + parInsulationThickness;
+                double insBoxHalfWidth = parFacetoCenter - parA + parInsulationThickness;
                 if (UtilityFunctions.CompareDoubleGreaterThan(parInsulationThickness, parA))
                 {
-                    val = parFacetoCenter;
+                    insBoxHalfWidth = parFacetoCenter;
                 }
 
-                // The box spans from -val to parB - parFacetoCenter + insulation on X, and the
+                // The box spans from -insBoxHalfWidth to parB - parFacetoCenter + insulation on X, and the
                 // mirror of that on Y. Its Z extent is symmetric about the elbow plane.
-                pos1.Set(-val, val, parB - parFacetoCenter + parInsulationThickness);
+                pos1.Set(-insBoxHalfWidth, insBoxHalfWidth, parB - parFacetoCenter + parInsulationThickness);
                 pos2.Set(parB - parFacetoCenter + parInsulationThickness, parFacetoCenter - parB - parInsulationThickness, -pos1.Z);
                 m_InsulationAspect.Outputs["InsOutput2"] = Graphics3D.CreateBox(pos1, pos2);
 
