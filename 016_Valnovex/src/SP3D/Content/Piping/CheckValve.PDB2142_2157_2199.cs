@@ -49,14 +49,14 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // Operator Base
 
-                double handwheelAngle = Math.PI / 4;
+                double stemAngle = Math.PI / 4;
                 // The position objects are reused: each Set overwrites them, so the next shape's
                 // ends must be set before that shape is built.
                 posBodyEnd1.Set(0, 0, 0);
-                // The axis is inclined at handwheelAngle (45 degrees), so X = Y / tan(45) = Y.
+                // The axis is inclined at stemAngle (45 degrees), so X = Y / tan(45) = Y.
                 // With HeightFrmValCen = 1 and Diameter = 0.4, Y = 0.95 - 0.2*0.7071, about 0.809,
                 // and the end is (0.809, 0.809, 0).
-                posBodyEnd2.Set((0.95 * parHeightFrmValCen - 0.5 * parDiameter * Math.Cos(handwheelAngle)) / Math.Tan(handwheelAngle), 0.95 * parHeightFrmValCen - 0.5 * parDiameter * Math.Cos(handwheelAngle), 0);
+                posBodyEnd2.Set((0.95 * parHeightFrmValCen - 0.5 * parDiameter * Math.Cos(stemAngle)) / Math.Tan(stemAngle), 0.95 * parHeightFrmValCen - 0.5 * parDiameter * Math.Cos(stemAngle), 0);
 
                 m_Physical.Outputs.Add("OperatorBase", Graphics3D.CreateCylinder(posBodyEnd1, posBodyEnd2, pipeDiameter, true));
                 m_Insulation.Outputs.Add("OperatorBaseIns",
@@ -64,17 +64,17 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // Mounting Flange
 
-                posBodyEnd1.Set((0.95 * parHeightFrmValCen - 0.5 * parDiameter * Math.Cos(handwheelAngle)) / Math.Tan(handwheelAngle), 0.95 * parHeightFrmValCen - 0.5 * parDiameter * Math.Cos(handwheelAngle), 0);
+                posBodyEnd1.Set((0.95 * parHeightFrmValCen - 0.5 * parDiameter * Math.Cos(stemAngle)) / Math.Tan(stemAngle), 0.95 * parHeightFrmValCen - 0.5 * parDiameter * Math.Cos(stemAngle), 0);
                 // The flange takes the last 5% of HeightFrmValCen along the same 45 degree axis,
                 // starting where the operator base ends.
-                posBodyEnd2.Set((parHeightFrmValCen - 0.5 * parDiameter * Math.Cos(handwheelAngle)) / Math.Tan(handwheelAngle), parHeightFrmValCen - 0.5 * parDiameter * Math.Cos(handwheelAngle), 0);
+                posBodyEnd2.Set((parHeightFrmValCen - 0.5 * parDiameter * Math.Cos(stemAngle)) / Math.Tan(stemAngle), parHeightFrmValCen - 0.5 * parDiameter * Math.Cos(stemAngle), 0);
 
                 m_Physical.Outputs.Add("MountingFlange", Graphics3D.CreateCylinder(posBodyEnd1, posBodyEnd2, parDiameter, true));
 
                 // The insulation cylinder is extended by InsulationThickness at both ends along
                 // the inclined axis, using cos and sin of the 45 degree angle.
-                posBodyEnd1.Set((0.95 * parHeightFrmValCen - 0.5 * parDiameter * Math.Cos(handwheelAngle)) / Math.Tan(handwheelAngle) - parInsulationThickness * Math.Cos(handwheelAngle), 0.95 * parHeightFrmValCen - 0.5 * parDiameter * Math.Cos(handwheelAngle) - parInsulationThickness * Math.Sin(handwheelAngle), 0);
-                posBodyEnd2.Set((parHeightFrmValCen - 0.5 * parDiameter * Math.Cos(handwheelAngle)) / Math.Tan(handwheelAngle) + parInsulationThickness * Math.Cos(handwheelAngle), parHeightFrmValCen - 0.5 * parDiameter * Math.Cos(handwheelAngle) + parInsulationThickness * Math.Sin(handwheelAngle), 0);
+                posBodyEnd1.Set((0.95 * parHeightFrmValCen - 0.5 * parDiameter * Math.Cos(stemAngle)) / Math.Tan(stemAngle) - parInsulationThickness * Math.Cos(stemAngle), 0.95 * parHeightFrmValCen - 0.5 * parDiameter * Math.Cos(stemAngle) - parInsulationThickness * Math.Sin(stemAngle), 0);
+                posBodyEnd2.Set((parHeightFrmValCen - 0.5 * parDiameter * Math.Cos(stemAngle)) / Math.Tan(stemAngle) + parInsulationThickness * Math.Cos(stemAngle), parHeightFrmValCen - 0.5 * parDiameter * Math.Cos(stemAngle) + parInsulationThickness * Math.Sin(stemAngle), 0);
 
                 m_Insulation.Outputs.Add("MountingFlangeIns",
                 Graphics3D.CreateCylinder(posBodyEnd1, posBodyEnd2, parDiameter + 2 * parInsulationThickness, true));
@@ -85,8 +85,8 @@ namespace Valnovex.SP3D.Content.Piping
                 positionCollection.Add(new Position(0.5 * parFacetoFace, 0, -parEqualizerClearance + .1 * pipeDiameter));  // 2nd control point
                 // The 3rd and 4th points lie at 0.75 of the operator base length along the
                 // inclined axis, so the equalizer rises from the body up to the operator base.
-                positionCollection.Add(new Position(0.75 * (0.95 * parHeightFrmValCen - 0.5 * parDiameter * Math.Cos(handwheelAngle)) / Math.Tan(handwheelAngle), 0.75 * (0.95 * parHeightFrmValCen - 0.5 * parDiameter * Math.Cos(handwheelAngle)), -parEqualizerClearance + .1 * pipeDiameter));  // 3rd control point
-                positionCollection.Add(new Position(0.75 * (0.95 * parHeightFrmValCen - 0.5 * parDiameter * Math.Cos(handwheelAngle)) / Math.Tan(handwheelAngle), 0.75 * (0.95 * parHeightFrmValCen - 0.5 * parDiameter * Math.Cos(handwheelAngle)), -.4 * pipeDiameter));  // 4th control point
+                positionCollection.Add(new Position(0.75 * (0.95 * parHeightFrmValCen - 0.5 * parDiameter * Math.Cos(stemAngle)) / Math.Tan(stemAngle), 0.75 * (0.95 * parHeightFrmValCen - 0.5 * parDiameter * Math.Cos(stemAngle)), -parEqualizerClearance + .1 * pipeDiameter));  // 3rd control point
+                positionCollection.Add(new Position(0.75 * (0.95 * parHeightFrmValCen - 0.5 * parDiameter * Math.Cos(stemAngle)) / Math.Tan(stemAngle), 0.75 * (0.95 * parHeightFrmValCen - 0.5 * parDiameter * Math.Cos(stemAngle)), -.4 * pipeDiameter));  // 4th control point
                 LineString3d controlPoints = Graphics3D.CreateLineString(positionCollection);
 
                 // The sweep cross-section is centred on the first control point and normal to Z,
@@ -102,7 +102,7 @@ namespace Valnovex.SP3D.Content.Piping
                 // Only the first solid returned by the sweep is kept as the output.
                 m_Physical.Outputs.Add("Equalizer_1", oSpheres[0]);
 
-                // Nominal diameter of the insulation of the equalizer should not be more
+                // Radius of the insulation of the equalizer should not be more
                 // than the length of the shortest leg or the value of the clearance parameter
 
                 m_Physical.Outputs.Add("PNoz1",
@@ -119,26 +119,26 @@ namespace Valnovex.SP3D.Content.Piping
 
                         // The insulated radius adds InsulationThickness to the 0.1*pipeDiameter
                         // equalizer radius.
-                        double insulatedEqualizerNominalDiameter = 0.1 * pipeDiameter + parInsulationThickness;
+                        double insulatedEqualizerRadius = 0.1 * pipeDiameter + parInsulationThickness;
 
                         // Only the X and Y distance between points 0 and 2 is measured; it is the
                         // horizontal span of the loop and is treated as its shortest leg.
                         double shortestLegLength = Math.Sqrt((Math.Pow(((positionCollection[0]).X - (positionCollection[2]).X), 2)) +
                             (Math.Pow(((positionCollection[0]).Y - (positionCollection[2]).Y), 2)));
 
-                        if (UtilityFunctions.CompareDoubleGreaterThan(insulatedEqualizerNominalDiameter, shortestLegLength) ||
-                        UtilityFunctions.CompareDoubleGreaterThan(insulatedEqualizerNominalDiameter, parEqualizerClearance))
+                        if (UtilityFunctions.CompareDoubleGreaterThan(insulatedEqualizerRadius, shortestLegLength) ||
+                        UtilityFunctions.CompareDoubleGreaterThan(insulatedEqualizerRadius, parEqualizerClearance))
                         {
                             // The radius is capped so the insulated sweep cannot fold over a
                             // corner. If the leg is longer than the clearance, 99% of the
                             // clearance is used; otherwise 49% of the leg is used. For example,
                             // with leg = 0.3 and clearance = 0.2, the radius is 0.198.
-                            insulatedEqualizerNominalDiameter = (UtilityFunctions.CompareDoubleGreaterThan(shortestLegLength, parEqualizerClearance)) ? 0.99 * parEqualizerClearance : 0.49 * shortestLegLength;
+                            insulatedEqualizerRadius = (UtilityFunctions.CompareDoubleGreaterThan(shortestLegLength, parEqualizerClearance)) ? 0.99 * parEqualizerClearance : 0.49 * shortestLegLength;
                         }
 
                         oPath = Graphics3D.CreateCircle(new Position(0.5 * parFacetoFace, 0, -.4 * pipeDiameter),
                                                               new Vector(0, 0, 1),
-                                                              insulatedEqualizerNominalDiameter);
+                                                              insulatedEqualizerRadius);
 
                         oSpheres = Graphics3D.CreateBySingleSweepWCaps(controlPoints, oPath,
                                             SkinningCornerOptions.RoundCornerCCB, SkinningBreakOptions.FilletBreak,
@@ -398,25 +398,25 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // Equalizer Insulation
 
-                double insulatedEqualizerNominalDiameter = 0.1 * pipeDiameter + parInsulationThickness;
+                double insulatedEqualizerRadius = 0.1 * pipeDiameter + parInsulationThickness;
                 double shortestLegLength = Math.Sqrt((Math.Pow(((equalizerPoints[0]).X - (equalizerPoints[2]).X), 2)) +
                     (Math.Pow(((equalizerPoints[0]).Y - (equalizerPoints[2]).Y), 2)));
 
                 // This uses half the leg length, unlike the 2142 style. If half the leg is longer
                 // than the clearance, the radius becomes 99% of the clearance; otherwise it
                 // becomes 44% of the leg.
-                if (UtilityFunctions.CompareDoubleGreaterThan(insulatedEqualizerNominalDiameter, 0.5 * shortestLegLength) ||
-                UtilityFunctions.CompareDoubleGreaterThan(insulatedEqualizerNominalDiameter, parEqualizerClearance))
+                if (UtilityFunctions.CompareDoubleGreaterThan(insulatedEqualizerRadius, 0.5 * shortestLegLength) ||
+                UtilityFunctions.CompareDoubleGreaterThan(insulatedEqualizerRadius, parEqualizerClearance))
                 {
                     if (UtilityFunctions.CompareDoubleGreaterThan(0.5 * shortestLegLength, parEqualizerClearance))
-                        insulatedEqualizerNominalDiameter = 0.99 * parEqualizerClearance;
+                        insulatedEqualizerRadius = 0.99 * parEqualizerClearance;
                     else
-                        insulatedEqualizerNominalDiameter = 0.44 * shortestLegLength;
+                        insulatedEqualizerRadius = 0.44 * shortestLegLength;
                 }
 
                 oSectionCurve = Graphics3D.CreateCircle(new Position(0.4 * parFacetoFace, 0, -.4 * pipeDiameter),
                                                               new Vector(0, 0, 1),
-                                                              insulatedEqualizerNominalDiameter);
+                                                              insulatedEqualizerRadius);
 
                 oSpheres = Graphics3D.CreateBySingleSweepWCaps(equalizerRiser, oSectionCurve,
                                     SkinningCornerOptions.RoundCornerCCB, SkinningBreakOptions.FilletBreak,
@@ -491,9 +491,9 @@ namespace Valnovex.SP3D.Content.Piping
                     // the port face by the flange thickness plus InsulationThickness.
                     posEnd1.Set(-0.5 * parFacetoFace, 0, 0);
                     posEnd2.Set(-0.5 * parFacetoFace + flangeThickness + parInsulationThickness, 0, 0);
-                    double maxPipeCollarHeight = Math.Max(flangeDiameter, pipeDiameter) + (parInsulationThickness * 2);
+                    double collarInsDiameter = Math.Max(flangeDiameter, pipeDiameter) + (parInsulationThickness * 2);
                     m_Insulation.Outputs.Add("Port1Ins",
-                        Graphics3D.CreateCylinder(posEnd1, posEnd2, maxPipeCollarHeight, true));
+                        Graphics3D.CreateCylinder(posEnd1, posEnd2, collarInsDiameter, true));
                 }
 
                 // Handle Port2 for pipe collar insulation
@@ -501,9 +501,9 @@ namespace Valnovex.SP3D.Content.Piping
                 {
                     posEnd1.Set(0.5 * parFacetoFace, 0, 0);
                     posEnd2.Set(0.5 * parFacetoFace - flangeThickness - parInsulationThickness, 0, 0);
-                    double maxPipeCollarHeight = Math.Max(flangeDiameter, pipeDiameter) + (parInsulationThickness * 2);
+                    double collarInsDiameter = Math.Max(flangeDiameter, pipeDiameter) + (parInsulationThickness * 2);
                     m_Insulation.Outputs.Add("Port2Ins",
-                        Graphics3D.CreateCylinder(posEnd1, posEnd2, maxPipeCollarHeight, true));
+                        Graphics3D.CreateCylinder(posEnd1, posEnd2, collarInsDiameter, true));
                 }
             }
             catch (Exception)

@@ -194,27 +194,27 @@ namespace Valnovex.SP3D.Content.Piping
 
             ls3d = Graphics3D.CreateLineString(controlPoints);
 
-            double lineDiameter = 0.1 * pipeDiameter + this.parInsulationThickness;
+            double insEqualizerRadius = 0.1 * pipeDiameter + this.parInsulationThickness;
             // This is the plan distance from the stem axis to the equalizer start. With
             // parFace2toCenter 0.25 and an offset of 0.4: sqrt(0.2² + 0.32²) ≈ 0.377.
-            double minRadius = Math.Sqrt(Math.Pow(0.8 * this.parFace2toCenter - 0, 2) + Math.Pow(0 - 0.8 * offsetFromValveCenter, 2));
+            double planDistance = Math.Sqrt(Math.Pow(0.8 * this.parFace2toCenter - 0, 2) + Math.Pow(0 - 0.8 * offsetFromValveCenter, 2));
             // An insulated equalizer radius larger than half that distance, or larger than the
             // clearance, is reduced so the swept tube stays buildable around its bends.
-            if (UtilityFunctions.CompareDoubleGreaterThan(lineDiameter, 0.5 * minRadius) || UtilityFunctions.CompareDoubleGreaterThan(lineDiameter, this.parEqualizerClearance))
+            if (UtilityFunctions.CompareDoubleGreaterThan(insEqualizerRadius, 0.5 * planDistance) || UtilityFunctions.CompareDoubleGreaterThan(insEqualizerRadius, this.parEqualizerClearance))
             {
-                if (UtilityFunctions.CompareDoubleGreaterThan(0.5 * minRadius, this.parEqualizerClearance))
+                if (UtilityFunctions.CompareDoubleGreaterThan(0.5 * planDistance, this.parEqualizerClearance))
                 {
                     // Half the distance exceeds the clearance, so the clearance is the tighter
                     // limit and the radius is kept just under it.
-                    lineDiameter = 0.99 * this.parEqualizerClearance;
+                    insEqualizerRadius = 0.99 * this.parEqualizerClearance;
                 }
                 else
                 {
                     // Otherwise the radius is kept a little below half the plan distance.
-                    lineDiameter = 0.44 * minRadius;
+                    insEqualizerRadius = 0.44 * planDistance;
                 }
             }
-            circle = Graphics3D.CreateCircle(new Position(0.8 * this.parFace2toCenter, 0, -0.4 * pipeDiameter), new Vector(0, 0, 1), lineDiameter);
+            circle = Graphics3D.CreateCircle(new Position(0.8 * this.parFace2toCenter, 0, -0.4 * pipeDiameter), new Vector(0, 0, 1), insEqualizerRadius);
             ReadOnlyCollection<BusinessObject> outputs2 = Graphics3D.CreateBySingleSweepWCaps(ls3d, circle, SkinningCornerOptions.SKINNING_ROUNDED, SkinningBreakOptions.SKINNING_SQUARE, SkinningCrossSectionStart.SKINNING_START_TO_PATH, false);
 
             i = 1;
@@ -228,7 +228,7 @@ namespace Valnovex.SP3D.Content.Piping
             //Port1 Insulation
             UtilityFunctions.GetPipingPortData(1, pipeComponent, ref pipeDiameter, ref flangeThickness, ref flangeDiameter,
                 ref cptOffset, ref depth, true);
-            double lineLength;
+            double insDiameter;
             // Only flanged ends get end insulation. A thickness of 1e-6 or less is treated as no
             // flange.
             if (UtilityFunctions.CompareDoubleGreaterThan(flangeThickness, 0.000001))
@@ -246,9 +246,9 @@ namespace Valnovex.SP3D.Content.Piping
                 }
                 // The insulation diameter covers the larger of the flange and the pipe, plus
                 // insulation on both sides.
-                lineLength = Math.Max(flangeDiameter, pipeDiameter) + 2.0 * this.parInsulationThickness;
+                insDiameter = Math.Max(flangeDiameter, pipeDiameter) + 2.0 * this.parInsulationThickness;
 
-                cyl = Graphics3D.CreateCylinder(posStart, posEnd, lineLength, true);
+                cyl = Graphics3D.CreateCylinder(posStart, posEnd, insDiameter, true);
                 m_Insulation.Outputs.Add("Port1Ins", cyl);
             }
 
@@ -267,9 +267,9 @@ namespace Valnovex.SP3D.Content.Piping
                 {
                     posEnd.Set(this.parFace2toCenter - flangeThickness - this.parInsulationThickness, 0, 0);
                 }
-                lineLength = Math.Max(flangeDiameter, pipeDiameter) + 2.0 * this.parInsulationThickness;
+                insDiameter = Math.Max(flangeDiameter, pipeDiameter) + 2.0 * this.parInsulationThickness;
 
-                cyl = Graphics3D.CreateCylinder(posStart, posEnd, lineLength, true);
+                cyl = Graphics3D.CreateCylinder(posStart, posEnd, insDiameter, true);
                 m_Insulation.Outputs.Add("Port2Ins", cyl);
             }
         }

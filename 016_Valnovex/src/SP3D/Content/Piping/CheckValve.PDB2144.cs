@@ -108,10 +108,10 @@ namespace Valnovex.SP3D.Content.Piping
                 //Create the operator
                 Matrix4X4 rotMat = new Matrix4X4();
                 double angle1 = angle;
-                Vector yAxis = new Vector(0, 0, 1);
+                Vector zAxis = new Vector(0, 0, 1);
                 // This rotates by -(π/2 - π/4) = -π/4 about Z, which tilts the operator onto the
                 // 45° cone axis.
-                rotMat.Rotate(-(Math.PI / 2.0 - angle1), yAxis);
+                rotMat.Rotate(-(Math.PI / 2.0 - angle1), zAxis);
 
                 double angle2 = parHandwheelAngle;
                 // The handwheel angle turns about the already rotated Y axis, so these two
@@ -171,28 +171,28 @@ namespace Valnovex.SP3D.Content.Piping
 
                 line = Graphics3D.CreateLineString(linePoints);
 
-                double tempRadius = 0.1 * pipeDiam + parInsulationThickness;
+                double insEqualizerRadius = 0.1 * pipeDiam + parInsulationThickness;
                 // This is the XY distance between the equalizer's drop point and its rise point,
                 // meaning the horizontal run of the path.
-                double BendRadiusofNozzle2Equalizer = Math.Sqrt(Math.Pow((0.67 * parFace2toCenter - 0.75 * parOffsetFrmValCen / Math.Tan(angle)), 2) + Math.Pow((0 - 0.75 * parOffsetFrmValCen), 2));
+                double horizontalRun = Math.Sqrt(Math.Pow((0.67 * parFace2toCenter - 0.75 * parOffsetFrmValCen / Math.Tan(angle)), 2) + Math.Pow((0 - 0.75 * parOffsetFrmValCen), 2));
 
                 // The insulated profile radius is held below both the run length and the equalizer
                 // clearance. When it exceeds either, it falls to 99% of the clearance or 49% of
                 // the run, depending on which is smaller.
-                if (UtilityFunctions.CompareDoubleGreaterThan(tempRadius, BendRadiusofNozzle2Equalizer) || UtilityFunctions.CompareDoubleGreaterThan(tempRadius, parEqualizerClearance))
+                if (UtilityFunctions.CompareDoubleGreaterThan(insEqualizerRadius, horizontalRun) || UtilityFunctions.CompareDoubleGreaterThan(insEqualizerRadius, parEqualizerClearance))
                 {
-                    if (UtilityFunctions.CompareDoubleGreaterThan(BendRadiusofNozzle2Equalizer, parEqualizerClearance))
+                    if (UtilityFunctions.CompareDoubleGreaterThan(horizontalRun, parEqualizerClearance))
                     {
-                        tempRadius = 0.99 * parEqualizerClearance;
+                        insEqualizerRadius = 0.99 * parEqualizerClearance;
                     }
                     else
                     {
-                        tempRadius = 0.49 * BendRadiusofNozzle2Equalizer;
+                        insEqualizerRadius = 0.49 * horizontalRun;
                     }
                 }
 
                 circle = Graphics3D.CreateCircle(new Position(0.67 * parFace2toCenter, 0, -0.4 * pipeDiam),
-                    new Vector(0, 0, 1), tempRadius);
+                    new Vector(0, 0, 1), insEqualizerRadius);
 
                 equalizers = Graphics3D.CreateBySingleSweepWCaps(line, circle,
                     SkinningCornerOptions.ShortestDistance, SkinningBreakOptions.createNaturalFaceted,

@@ -268,16 +268,16 @@ namespace Valnovex.SP3D.Content.Piping
                 // This is the box half-width, taken as the half-chord of 15 degrees on radius
                 // 0.5D. With D 0.2 it is about 0.026, and the box base at radius 0.4D is about
                 // 0.076.
-                double yMax = 0.5 * port1FlangeDia * Math.Sin(15 * Math.PI / 180);
-                webHeight = Math.Sqrt(Math.Pow(0.4 * port1FlangeDia, 2) - Math.Pow(yMax, 2));
-                Origin.Set(-parFacetoFace / 2, webHeight, -yMax);
-                Point2.Set(parFacetoFace / 2, 0.5 * port1FlangeDia, yMax);
+                double boxHalfWidth = 0.5 * port1FlangeDia * Math.Sin(15 * Math.PI / 180);
+                webHeight = Math.Sqrt(Math.Pow(0.4 * port1FlangeDia, 2) - Math.Pow(boxHalfWidth, 2));
+                Origin.Set(-parFacetoFace / 2, webHeight, -boxHalfWidth);
+                Point2.Set(parFacetoFace / 2, 0.5 * port1FlangeDia, boxHalfWidth);
                 int WebNum = 1;
                 this.m_Physical.Outputs["LugBody_" + WebNum.ToString()] = Graphics3D.CreateBox(Origin, Point2);
 
                 // This is the mirror of the top box, below the body.
-                Origin.Set(-parFacetoFace / 2, -webHeight, -yMax);
-                Point2.Set(parFacetoFace / 2, -0.5 * port1FlangeDia, yMax);
+                Origin.Set(-parFacetoFace / 2, -webHeight, -boxHalfWidth);
+                Point2.Set(parFacetoFace / 2, -0.5 * port1FlangeDia, boxHalfWidth);
                 WebNum = WebNum + 1;
                 this.m_Physical.Outputs["LugBody_" + WebNum.ToString()] = Graphics3D.CreateBox(Origin, Point2);
 

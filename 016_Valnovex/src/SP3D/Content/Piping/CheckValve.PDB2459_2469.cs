@@ -23,7 +23,7 @@ namespace Valnovex.SP3D.Content.Piping
             double port1Diameter = 0, port1FlangeThickness = 0, port1FlangeDiameter = 0, port1Depth = 0;
             double port1CptOffset = 0, port2Diameter = 0, port2FlangeThickness = 0, port2FlangeDiameter = 0;
             double port2Depth = 0, port2CptOffset = 0, bodyDiameter = 0, bodyValInsDia = 0;
-            double supHeight = 0;
+            double stubInsDiameter = 0;
 
             try
             {
@@ -183,10 +183,10 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // Nut size is one sixteenth of 80% of the inner length. For example,
                 // 0.8*(0.5-0.1)/16 = 0.02.
-                double facetoface = 0.8 * (parFacetoFace - port1FlangeThickness - port2FlangeThickness) / 16;
+                double nutSize = 0.8 * (parFacetoFace - port1FlangeThickness - port2FlangeThickness) / 16;
                 // Scaling by tan 60° turns the across-flats value into the diameter passed for the
                 // hexagon. For example, 0.02*1.732 = 0.0346.
-                double circumdiameter = facetoface * Math.Tan(Math.PI / 3);
+                double circumdiameter = nutSize * Math.Tan(Math.PI / 3);
                 double hexHalfLength = 0.2 * (parHeightFrmValCen - 0.5 * bodyDiameter);
 
                 // The four nuts sit at the corners of the top of the bonnet. Iterations 1 and 2
@@ -199,19 +199,19 @@ namespace Valnovex.SP3D.Content.Piping
                         // All nut centres sit at 80% of the rise, which is the top of Body4. They
                         // are set 2 nut widths in from x = ±0.4*FacetoFace adjusted by the flange
                         // thickness, and 1.5 widths in from z = ±0.6*bodyDiameter.
-                        vTrans.Set(-(0.4 * parFacetoFace - port1FlangeThickness) + 2 * facetoface, 0.5 * bodyDiameter + 0.8 * (parHeightFrmValCen - 0.5 * bodyDiameter), -(0.6 * bodyDiameter - 1.5 * facetoface));
+                        vTrans.Set(-(0.4 * parFacetoFace - port1FlangeThickness) + 2 * nutSize, 0.5 * bodyDiameter + 0.8 * (parHeightFrmValCen - 0.5 * bodyDiameter), -(0.6 * bodyDiameter - 1.5 * nutSize));
                     }
                     else if (i == 2)
                     {
-                        vTrans.Set(-(0.4 * parFacetoFace - port1FlangeThickness) + 2 * facetoface, 0.5 * bodyDiameter + 0.8 * (parHeightFrmValCen - 0.5 * bodyDiameter), 0.6 * bodyDiameter - 1.5 * facetoface);
+                        vTrans.Set(-(0.4 * parFacetoFace - port1FlangeThickness) + 2 * nutSize, 0.5 * bodyDiameter + 0.8 * (parHeightFrmValCen - 0.5 * bodyDiameter), 0.6 * bodyDiameter - 1.5 * nutSize);
                     }
                     else if (i == 3)
                     {
-                        vTrans.Set(0.4 * parFacetoFace - port2FlangeThickness - 2 * facetoface, 0.5 * bodyDiameter + 0.8 * (parHeightFrmValCen - 0.5 * bodyDiameter), -(0.6 * bodyDiameter - 1.5 * facetoface));
+                        vTrans.Set(0.4 * parFacetoFace - port2FlangeThickness - 2 * nutSize, 0.5 * bodyDiameter + 0.8 * (parHeightFrmValCen - 0.5 * bodyDiameter), -(0.6 * bodyDiameter - 1.5 * nutSize));
                     }
                     else if (i == 4)
                     {
-                        vTrans.Set(0.4 * parFacetoFace - port2FlangeThickness - 2 * facetoface, 0.5 * bodyDiameter + 0.8 * (parHeightFrmValCen - 0.5 * bodyDiameter), 0.6 * bodyDiameter - 1.5 * facetoface);
+                        vTrans.Set(0.4 * parFacetoFace - port2FlangeThickness - 2 * nutSize, 0.5 * bodyDiameter + 0.8 * (parHeightFrmValCen - 0.5 * bodyDiameter), 0.6 * bodyDiameter - 1.5 * nutSize);
                     }
 
                     // Create Nut Polygon
@@ -246,11 +246,11 @@ namespace Valnovex.SP3D.Content.Piping
                 // radius is 0.35*lengthOpLevel, so the minor radius equals 0.25*bodyDiameter. For
                 // example, with length 0.4 and body 0.2, the ratio 0.05/0.14 = 0.357 gives a minor
                 // radius of 0.05.
-                double major = (0.25 * bodyDiameter) / (0.35 * lengthOpLevel);
+                double axisRatio = (0.25 * bodyDiameter) / (0.35 * lengthOpLevel);
 
                 // create an arc
                 EllipticalArc3d arc = Graphics3D.CreateEllipticalArc(new Position(0, -0.5 * bodyDiameter, 0),new Vector(0, 0, 1),new Vector(-0.35 * lengthOpLevel, 0, 0),
-                                                                        major,0,Math.PI);
+                                                                        axisRatio,0,Math.PI);
 
                 // The arc spans 0 to π from (0.35L, ...) to (-0.35L, ...). This joins the end of
                 // the first line, at -0.35L, to the start of the second, at +0.35L.
@@ -339,8 +339,8 @@ namespace Valnovex.SP3D.Content.Piping
                         // face.
                         ptPosAxis.Set(-(parFacetoFace / 2), 0, 0);
                     }
-                    supHeight = port2FlangeDiameter + (2 * parInsulationThickness);
-                    m_Insulation.Outputs.Add("InsVal_" + count, Graphics3D.CreateCylinder(ptPos, ptPosAxis, supHeight, true));
+                    stubInsDiameter = port2FlangeDiameter + (2 * parInsulationThickness);
+                    m_Insulation.Outputs.Add("InsVal_" + count, Graphics3D.CreateCylinder(ptPos, ptPosAxis, stubInsDiameter, true));
                 }
             }
             catch (Exception e)
@@ -562,11 +562,11 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // This is the same minor-to-major ratio as in the other style, so the lever hump
                 // is 0.25*bodyDiameter high.
-                double major = (0.25 * bodyDiameter) / (0.35 * lengthOpLevel);
+                double axisRatio = (0.25 * bodyDiameter) / (0.35 * lengthOpLevel);
 
                 // create an arc
                 EllipticalArc3d arc = Graphics3D.CreateEllipticalArc(new Position(0, -0.5 * bodyDiameter, 0),new Vector(0, 0, 1),new Vector(-0.35 * lengthOpLevel, 0, 0),
-                                                                        major,0,Math.PI);
+                                                                        axisRatio,0,Math.PI);
                 curves.Add(arc);
 
                 ptPos.Set(0.7 * lengthOpLevel / 2, -bodyDiameter / 2, 0);

@@ -31,17 +31,17 @@ namespace Valnovex.SP3D.Content.Piping
                 double Port1PipeDiam = 0, Port2PipeDiam = 0, Port1CptOffset = 0, Port2CptOffset = 0, Port1FlangeDiam = 0, Port2FlangeDiam = 0,
                     Port1FlangeThick = 0, Port2FlangeThick = 0, Port1Depth = 0, Port2Depth = 0, Port1ProjToFlgEnd = 0, Port2ProjToFlgEnd = 0, Port1FacingProjection = 0;
 
-                double BodyRadialLength = 0;
-                double radOfdia, insMinFrAllow;
-                double CptangleAppend = 0;
-                double cutBackDiaOfNut, heightOfNut;
+                double bodyDiameter = 0;
+                double body3Diameter, nutHeight;
+                double majorAxisFraction = 0;
+                double cutBackDiaOfNut, nutSideLength;
 
-                radOfdia = 0;
-                radOfdia = 0;
-                insMinFrAllow = 0;
-                CptangleAppend = 0.35;
+                body3Diameter = 0;
+                body3Diameter = 0;
+                nutHeight = 0;
+                majorAxisFraction = 0.35;
 
-                double nozzle1OD;
+                double insDiameter;
 
                 ReadOnlyCollection<BusinessObject> PDefColl = pipeComponent.PortDefinitions;// 'thie is the port defination
 
@@ -63,60 +63,60 @@ namespace Valnovex.SP3D.Content.Piping
                 // flange diameter of the two ports. Otherwise the larger pipe diameter is used.
                 // The value is passed as the cylinder diameter, and the vertical offsets below use
                 // half of it as the radius.
-                BodyRadialLength = (termClassOfPort1 == 15 || termClassOfPort2 == 15) ? Math.Max(Port1FlangeDiam, Port2FlangeDiam) : Math.Max(Port1PipeDiam, Port2PipeDiam);
+                bodyDiameter = (termClassOfPort1 == 15 || termClassOfPort2 == 15) ? Math.Max(Port1FlangeDiam, Port2FlangeDiam) : Math.Max(Port1PipeDiam, Port2PipeDiam);
 
                 // The body is two cylinders meeting at the valve centre, one per half of the face
                 // to face length.
                 Position pos1 = new Position(-parFacetoFace / 2, 0, 0);
                 Position pos2 = new Position(0, 0, 0);
 
-                m_Physical.Outputs.Add("Body", Graphics3D.CreateCylinder(pos1, pos2, BodyRadialLength, true));
+                m_Physical.Outputs.Add("Body", Graphics3D.CreateCylinder(pos1, pos2, bodyDiameter, true));
                 pos1.Set(parFacetoFace / 2, 0, 0);
                 pos2.Set(0, 0, 0);
-                m_Physical.Outputs.Add("Body2", Graphics3D.CreateCylinder(pos1, pos2, BodyRadialLength, true));
+                m_Physical.Outputs.Add("Body2", Graphics3D.CreateCylinder(pos1, pos2, bodyDiameter, true));
                 //---------Body3---------------------------------
-                radOfdia = 0.35 * (parFacetoFace - Port1FlangeThick - Port2FlangeThick);
+                body3Diameter = 0.35 * (parFacetoFace - Port1FlangeThick - Port2FlangeThick);
                 // Everything above the body is sized from the gap between the body radius and
                 // parHeightFrmValCen. Body3 takes 20 percent of that gap, Body4 reaches 50
                 // percent, Body5 reaches 85 percent, and the nuts start at 85 percent. For
-                // example, with BodyRadialLength 0.2 and height 0.5 the gap is 0.4, so Body3 runs
+                // example, with bodyDiameter 0.2 and height 0.5 the gap is 0.4, so Body3 runs
                 // from y 0.1 to 0.18.
-                pos1.Set(0, 0.5 * BodyRadialLength, 0);
-                pos2.Set(0, 0.5 * BodyRadialLength + 0.2 * (parHeightFrmValCen - (0.5 * BodyRadialLength)), 0);
-                m_Physical.Outputs.Add("Body3", Graphics3D.CreateCylinder(pos1, pos2, radOfdia, true));
+                pos1.Set(0, 0.5 * bodyDiameter, 0);
+                pos2.Set(0, 0.5 * bodyDiameter + 0.2 * (parHeightFrmValCen - (0.5 * bodyDiameter)), 0);
+                m_Physical.Outputs.Add("Body3", Graphics3D.CreateCylinder(pos1, pos2, body3Diameter, true));
                 //-------------Body4--------------------------------------
-                pos1.Set(-(0.45 * parFacetoFace - Port1FlangeThick), 0.5 * BodyRadialLength + 0.2 * (parHeightFrmValCen - 0.5 * BodyRadialLength), 0.75 * BodyRadialLength);
-                pos2.Set((0.45 * parFacetoFace - Port2FlangeThick), 0.5 * BodyRadialLength + 0.5 * (parHeightFrmValCen - 0.5 * BodyRadialLength), -0.75 * BodyRadialLength);
+                pos1.Set(-(0.45 * parFacetoFace - Port1FlangeThick), 0.5 * bodyDiameter + 0.2 * (parHeightFrmValCen - 0.5 * bodyDiameter), 0.75 * bodyDiameter);
+                pos2.Set((0.45 * parFacetoFace - Port2FlangeThick), 0.5 * bodyDiameter + 0.5 * (parHeightFrmValCen - 0.5 * bodyDiameter), -0.75 * bodyDiameter);
                 m_Physical.Outputs.Add("Body4", Graphics3D.CreateBox(pos1, pos2));
 
                 //--------------Body5------------------------------------
-                pos1.Set(-(0.45 * parFacetoFace - Port1FlangeThick), 0.5 * BodyRadialLength + 0.5 * (parHeightFrmValCen - 0.5 * BodyRadialLength), 0.75 * BodyRadialLength);
-                pos2.Set((0.45 * parFacetoFace - Port2FlangeThick), 0.5 * BodyRadialLength + 0.85 * (parHeightFrmValCen - 0.5 * BodyRadialLength), -0.75 * BodyRadialLength);
+                pos1.Set(-(0.45 * parFacetoFace - Port1FlangeThick), 0.5 * bodyDiameter + 0.5 * (parHeightFrmValCen - 0.5 * bodyDiameter), 0.75 * bodyDiameter);
+                pos2.Set((0.45 * parFacetoFace - Port2FlangeThick), 0.5 * bodyDiameter + 0.85 * (parHeightFrmValCen - 0.5 * bodyDiameter), -0.75 * bodyDiameter);
                 m_Physical.Outputs.Add("Body5", Graphics3D.CreateBox(pos1, pos2));
 
                 //----------------Body6-----------------------------------
                 double lenOfTrhoBody = parFacetoFace - Port1FlangeThick - Port2FlangeThick;
-                double tHicknessofBody = 0.7 * BodyRadialLength;
+                double tHicknessofBody = 0.7 * bodyDiameter;
 
                 Collection<ICurve> numberOfCurves = new Collection<ICurve>();
 
                 // create a line curve 1
-                pos1.Set(-lenOfTrhoBody / 2, -BodyRadialLength / 2, 0);
-                pos2.Set((-0.7 * lenOfTrhoBody) / 2, -BodyRadialLength / 2, 0);
+                pos1.Set(-lenOfTrhoBody / 2, -bodyDiameter / 2, 0);
+                pos2.Set((-0.7 * lenOfTrhoBody) / 2, -bodyDiameter / 2, 0);
                 numberOfCurves.Add(Graphics3D.CreateLine(pos1, pos2));
 
 
                 // create a Elliptical Arc curve 2
-                double angleMult = (0.25 * BodyRadialLength) / (CptangleAppend * lenOfTrhoBody);
+                double axisRatio = (0.25 * bodyDiameter) / (majorAxisFraction * lenOfTrhoBody);
                 // The sweep from 0 to π covers the half-ellipse centred on the underside, and the
                 // major-axis half length of 0.35 × lenOfTrhoBody matches the line ends at ±0.7 ×
                 // lenOfTrhoBody / 2.
-                numberOfCurves.Add(Graphics3D.CreateEllipticalArc(new Position(0, -(0.5 * BodyRadialLength), 0), new Vector(0, 0, 1), new Vector((-lenOfTrhoBody) * 0.35, 0, 0), angleMult, 0, Math.PI));
+                numberOfCurves.Add(Graphics3D.CreateEllipticalArc(new Position(0, -(0.5 * bodyDiameter), 0), new Vector(0, 0, 1), new Vector((-lenOfTrhoBody) * 0.35, 0, 0), axisRatio, 0, Math.PI));
 
 
                 // create a line curve 3
-                pos1.Set((0.7 * lenOfTrhoBody) / 2, -BodyRadialLength / 2, 0);
-                pos2.Set(lenOfTrhoBody / 2, -BodyRadialLength / 2, 0);
+                pos1.Set((0.7 * lenOfTrhoBody) / 2, -bodyDiameter / 2, 0);
+                pos2.Set(lenOfTrhoBody / 2, -bodyDiameter / 2, 0);
                 numberOfCurves.Add(Graphics3D.CreateLine(pos1, pos2));
 
                 //Creation of complex string from the objects using Graphics3D.CreateComplextring function.
@@ -125,16 +125,16 @@ namespace Valnovex.SP3D.Content.Piping
                 ObjCollString1.Add(Graphics3D.CreateComplexString(numberOfCurves));
 
                 // create a line curve 3
-                pos1.Set(-lenOfTrhoBody / 2, 0.5 * BodyRadialLength, 0);
-                pos2.Set(lenOfTrhoBody / 2, 0.5 * BodyRadialLength, 0);
+                pos1.Set(-lenOfTrhoBody / 2, 0.5 * bodyDiameter, 0);
+                pos2.Set(lenOfTrhoBody / 2, 0.5 * bodyDiameter, 0);
                 ObjCollString1.Add(Graphics3D.CreateLine(pos1, pos2));
 
                 //Creation of Circle from the points using Graphics3D.CreateCircle function.
-                Circle3d cir1 = Graphics3D.CreateCircle(new Position(-lenOfTrhoBody / 2, 0.5 * (BodyRadialLength), 0), new Position(-lenOfTrhoBody / 2, -0.5 * (BodyRadialLength), 0), new Position(-lenOfTrhoBody / 2, 0, 0.5 * (BodyRadialLength)));
+                Circle3d cir1 = Graphics3D.CreateCircle(new Position(-lenOfTrhoBody / 2, 0.5 * (bodyDiameter), 0), new Position(-lenOfTrhoBody / 2, -0.5 * (bodyDiameter), 0), new Position(-lenOfTrhoBody / 2, 0, 0.5 * (bodyDiameter)));
                 ObjCollString2.Add(cir1);
 
                 //Creation of Circle from the points using Graphics3D.CreateCircle function.
-                Circle3d cir2 = Graphics3D.CreateCircle(new Position(lenOfTrhoBody / 2, 0.5 * (BodyRadialLength), 0), new Position(lenOfTrhoBody / 2, -0.5 * (BodyRadialLength), 0), new Position(lenOfTrhoBody / 2, 0, 0.5 * (BodyRadialLength)));
+                Circle3d cir2 = Graphics3D.CreateCircle(new Position(lenOfTrhoBody / 2, 0.5 * (bodyDiameter), 0), new Position(lenOfTrhoBody / 2, -0.5 * (bodyDiameter), 0), new Position(lenOfTrhoBody / 2, 0, 0.5 * (bodyDiameter)));
                 ObjCollString2.Add(cir2);
 
                 //Creation of skinning by using list of profiles (complex string) and guiding curve (circle) using Graphics3D.CreateBySkinning function.
@@ -149,16 +149,16 @@ namespace Valnovex.SP3D.Content.Piping
                 Vector rotate = new Vector(0, 0, 1);
 
                 cutBackDiaOfNut = 0;
-                heightOfNut = 0;
+                nutSideLength = 0;
 
 
                 // The nut size scales with the length inside the end connections. Each nut is a
-                // hexagon whose height is the cut-back value times tan 60°, and it is extruded by
+                // hexagon whose side is the cut-back value times tan 60°, and it is extruded by
                 // 15 percent of the bonnet gap. For example, a FacetoFace of 0.5 with both
                 // flange thicknesses at 0.05 gives (0.35 − 0.1) / 16 ≈ 0.0156.
                 cutBackDiaOfNut = (0.7 * this.parFacetoFace - Port1FlangeThick - Port2FlangeThick) / 16;
-                heightOfNut = cutBackDiaOfNut * (Math.Tan(Math.PI / 3));
-                insMinFrAllow = 0.15 * (parHeightFrmValCen - 0.5 * BodyRadialLength);
+                nutSideLength = cutBackDiaOfNut * (Math.Tan(Math.PI / 3));
+                nutHeight = 0.15 * (parHeightFrmValCen - 0.5 * bodyDiameter);
 
                 // The eight nuts sit at the 85 percent level on top of Body5. There are four near
                 // each end, placed at ±Z offsets, with X inset by 2 or 7 nut sizes from that end.
@@ -168,38 +168,38 @@ namespace Valnovex.SP3D.Content.Piping
 
                     if (j == 1)
                     {
-                        translate.Set(-(0.4 * this.parFacetoFace - Port1FlangeThick) + (2 * cutBackDiaOfNut), 0.5 * BodyRadialLength + 0.85 * (this.parHeightFrmValCen - (0.5 * BodyRadialLength)), -(0.6 * BodyRadialLength - 1.5 * cutBackDiaOfNut));
+                        translate.Set(-(0.4 * this.parFacetoFace - Port1FlangeThick) + (2 * cutBackDiaOfNut), 0.5 * bodyDiameter + 0.85 * (this.parHeightFrmValCen - (0.5 * bodyDiameter)), -(0.6 * bodyDiameter - 1.5 * cutBackDiaOfNut));
                     }
                     else if (j == 2)
                     {
-                        translate.Set(-(0.4 * this.parFacetoFace - Port1FlangeThick) + (2 * cutBackDiaOfNut), 0.5 * BodyRadialLength + 0.85 * (this.parHeightFrmValCen - (0.5 * BodyRadialLength)), 0.6 * BodyRadialLength - 1.5 * cutBackDiaOfNut);
+                        translate.Set(-(0.4 * this.parFacetoFace - Port1FlangeThick) + (2 * cutBackDiaOfNut), 0.5 * bodyDiameter + 0.85 * (this.parHeightFrmValCen - (0.5 * bodyDiameter)), 0.6 * bodyDiameter - 1.5 * cutBackDiaOfNut);
                     }
                     else if (j == 3)
                     {
-                        translate.Set(0.4 * this.parFacetoFace - Port2FlangeThick - 2 * cutBackDiaOfNut, 0.5 * BodyRadialLength + 0.85 * (this.parHeightFrmValCen - (0.5 * BodyRadialLength)), -(0.6 * BodyRadialLength - 1.5 * cutBackDiaOfNut));
+                        translate.Set(0.4 * this.parFacetoFace - Port2FlangeThick - 2 * cutBackDiaOfNut, 0.5 * bodyDiameter + 0.85 * (this.parHeightFrmValCen - (0.5 * bodyDiameter)), -(0.6 * bodyDiameter - 1.5 * cutBackDiaOfNut));
                     }
                     else if (j == 4)
                     {
-                        translate.Set(0.4 * this.parFacetoFace - Port2FlangeThick - 2 * cutBackDiaOfNut, 0.5 * BodyRadialLength + 0.85 * (this.parHeightFrmValCen - (0.5 * BodyRadialLength)), 0.6 * BodyRadialLength - 1.5 * cutBackDiaOfNut);
+                        translate.Set(0.4 * this.parFacetoFace - Port2FlangeThick - 2 * cutBackDiaOfNut, 0.5 * bodyDiameter + 0.85 * (this.parHeightFrmValCen - (0.5 * bodyDiameter)), 0.6 * bodyDiameter - 1.5 * cutBackDiaOfNut);
                     }
                     else if (j == 5)
                     {
-                        translate.Set(0.4 * this.parFacetoFace - Port2FlangeThick - 7 * cutBackDiaOfNut, 0.5 * BodyRadialLength + 0.85 * (this.parHeightFrmValCen - (0.5 * BodyRadialLength)), 0.6 * BodyRadialLength - 1.5 * cutBackDiaOfNut);
+                        translate.Set(0.4 * this.parFacetoFace - Port2FlangeThick - 7 * cutBackDiaOfNut, 0.5 * bodyDiameter + 0.85 * (this.parHeightFrmValCen - (0.5 * bodyDiameter)), 0.6 * bodyDiameter - 1.5 * cutBackDiaOfNut);
                     }
                     else if (j == 6)
                     {
-                        translate.Set(-(0.4 * this.parFacetoFace - Port1FlangeThick) + 7 * cutBackDiaOfNut, 0.5 * BodyRadialLength + 0.85 * (this.parHeightFrmValCen - (0.5 * BodyRadialLength)), 0.6 * BodyRadialLength - 1.5 * cutBackDiaOfNut);
+                        translate.Set(-(0.4 * this.parFacetoFace - Port1FlangeThick) + 7 * cutBackDiaOfNut, 0.5 * bodyDiameter + 0.85 * (this.parHeightFrmValCen - (0.5 * bodyDiameter)), 0.6 * bodyDiameter - 1.5 * cutBackDiaOfNut);
                     }
                     else if (j == 7)
                     {
-                        translate.Set(0.4 * this.parFacetoFace - Port2FlangeThick - 7 * cutBackDiaOfNut, 0.5 * BodyRadialLength + 0.85 * (this.parHeightFrmValCen - (0.5 * BodyRadialLength)), -(0.6 * BodyRadialLength - 1.5 * cutBackDiaOfNut));
+                        translate.Set(0.4 * this.parFacetoFace - Port2FlangeThick - 7 * cutBackDiaOfNut, 0.5 * bodyDiameter + 0.85 * (this.parHeightFrmValCen - (0.5 * bodyDiameter)), -(0.6 * bodyDiameter - 1.5 * cutBackDiaOfNut));
                     }
                     else if (j == 8)
                     {
-                        translate.Set(-(0.4 * this.parFacetoFace - Port1FlangeThick) + 7 * cutBackDiaOfNut, 0.5 * BodyRadialLength + 0.85 * (this.parHeightFrmValCen - (0.5 * BodyRadialLength)), -(0.6 * BodyRadialLength - 1.5 * cutBackDiaOfNut));
+                        translate.Set(-(0.4 * this.parFacetoFace - Port1FlangeThick) + 7 * cutBackDiaOfNut, 0.5 * bodyDiameter + 0.85 * (this.parHeightFrmValCen - (0.5 * bodyDiameter)), -(0.6 * bodyDiameter - 1.5 * cutBackDiaOfNut));
                     }
 
-                    Projection3d NutValve = Graphics3D.CreatePolygon(ref oSymbolGeometryHelper, 6, heightOfNut, insMinFrAllow, true);
+                    Projection3d NutValve = Graphics3D.CreatePolygon(ref oSymbolGeometryHelper, 6, nutSideLength, nutHeight, true);
 
                     // The transform is reset before each step so the rotation about Z is applied
                     // before the translation. Reversing the order would swing the translated nut
@@ -223,27 +223,27 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Physical.Outputs.Add("PNoz2", PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 2, new Position((parFacetoFace) / 2, 0, 0), new Vector(1, 0, 0), true, true));
                 //End Physical
 
-                nozzle1OD = BodyRadialLength + 2 * parInsulationThickness;
+                insDiameter = bodyDiameter + 2 * parInsulationThickness;
 
                 pos1.Set(-(parFacetoFace) / 2, 0, 0);
                 pos2.Set((parFacetoFace) / 2, 0, 0);
                 // The insulation around the run uses the body diameter plus twice the insulation
                 // thickness, over the full face to face length.
-                m_Insulation.Outputs.Add("InsulatedBody", Graphics3D.CreateCylinder(pos1, pos2, nozzle1OD, true));
+                m_Insulation.Outputs.Add("InsulatedBody", Graphics3D.CreateCylinder(pos1, pos2, insDiameter, true));
 
-                pos1.Set(-0.45 * (parFacetoFace - Port1FlangeThick) - parInsulationThickness, 0.5 * BodyRadialLength - parInsulationThickness, 0.75 * BodyRadialLength + parInsulationThickness);
-                pos2.Set(0.45 * (parFacetoFace - Port2FlangeThick) + parInsulationThickness, parHeightFrmValCen + parInsulationThickness, -0.75 * BodyRadialLength - parInsulationThickness);
+                pos1.Set(-0.45 * (parFacetoFace - Port1FlangeThick) - parInsulationThickness, 0.5 * bodyDiameter - parInsulationThickness, 0.75 * bodyDiameter + parInsulationThickness);
+                pos2.Set(0.45 * (parFacetoFace - Port2FlangeThick) + parInsulationThickness, parHeightFrmValCen + parInsulationThickness, -0.75 * bodyDiameter - parInsulationThickness);
                 m_Insulation.Outputs.Add("Body2", Graphics3D.CreateBox(pos1, pos2));
                 //Insulation for body3
-                nozzle1OD = 0.35 * (parFacetoFace - Port1FlangeThick - Port2FlangeThick) + 2 * parInsulationThickness;
-                pos1.Set(0, 0.5 * BodyRadialLength, 0);
-                pos2.Set(0, 0.5 * BodyRadialLength + 0.2 * (parHeightFrmValCen - (0.5 * BodyRadialLength)), 0);
-                m_Insulation.Outputs.Add("InsBody3", Graphics3D.CreateCylinder(pos1, pos2, nozzle1OD, true));
+                insDiameter = 0.35 * (parFacetoFace - Port1FlangeThick - Port2FlangeThick) + 2 * parInsulationThickness;
+                pos1.Set(0, 0.5 * bodyDiameter, 0);
+                pos2.Set(0, 0.5 * bodyDiameter + 0.2 * (parHeightFrmValCen - (0.5 * bodyDiameter)), 0);
+                m_Insulation.Outputs.Add("InsBody3", Graphics3D.CreateCylinder(pos1, pos2, insDiameter, true));
 
-                nozzle1OD = 0.75 * (parFacetoFace - Port1FlangeThick - Port2FlangeThick) + 2 * parInsulationThickness;
-                pos1.Set(0, 0.5 * BodyRadialLength, 0);
-                pos2.Set(0, -0.75 * BodyRadialLength - parInsulationThickness, 0);
-                m_Insulation.Outputs.Add("InsValvBody", Graphics3D.CreateCylinder(pos1, pos2, nozzle1OD, true));
+                insDiameter = 0.75 * (parFacetoFace - Port1FlangeThick - Port2FlangeThick) + 2 * parInsulationThickness;
+                pos1.Set(0, 0.5 * bodyDiameter, 0);
+                pos2.Set(0, -0.75 * bodyDiameter - parInsulationThickness, 0);
+                m_Insulation.Outputs.Add("InsValvBody", Graphics3D.CreateCylinder(pos1, pos2, insDiameter, true));
 
                 int portN = 1;
                 // An end cylinder is added only when the port has both a non-zero flange
@@ -257,8 +257,8 @@ namespace Valnovex.SP3D.Content.Piping
                     // flange thickness plus the insulation exceeds FacetoFace.
                     if (UtilityFunctions.CompareDoubleGreaterThan(parInsulationThickness + Port1FlangeThick, parFacetoFace))
                         pos2.Set((parFacetoFace) / 2, 0, 0);
-                    nozzle1OD = Port1FlangeDiam + 2 * parInsulationThickness;
-                    m_Insulation.Outputs.Add("InsVal_" + portN, Graphics3D.CreateCylinder(pos1, pos2, nozzle1OD, true));
+                    insDiameter = Port1FlangeDiam + 2 * parInsulationThickness;
+                    m_Insulation.Outputs.Add("InsVal_" + portN, Graphics3D.CreateCylinder(pos1, pos2, insDiameter, true));
                     portN++;
                 }
 
@@ -269,9 +269,9 @@ namespace Valnovex.SP3D.Content.Piping
 
                     if (UtilityFunctions.CompareDoubleGreaterThan(Port2FlangeThick + parInsulationThickness, parFacetoFace))
                         pos2.Set((-parFacetoFace) / 2, 0, 0);
-                    nozzle1OD = Port2FlangeDiam + 2 * parInsulationThickness;
+                    insDiameter = Port2FlangeDiam + 2 * parInsulationThickness;
 
-                    m_Insulation.Outputs.Add("InsVal_" + portN, Graphics3D.CreateCylinder(pos1, pos2, nozzle1OD, true));
+                    m_Insulation.Outputs.Add("InsVal_" + portN, Graphics3D.CreateCylinder(pos1, pos2, insDiameter, true));
                 }
 
             }
@@ -310,9 +310,9 @@ namespace Valnovex.SP3D.Content.Piping
                 // The body is sized by the largest of both ports' pipe and flange diameters. bntOd
                 // then takes 80 percent of half that size plus the bonnet height, and the bonnet,
                 // nuts and skinned body are all scaled from it.
-                double BodyRadialLength = Math.Max(Math.Max(Port1PipeDiam, Port1FlangeDiam), Math.Max(Port2PipeDiam, Port2FlangeDiam));
+                double bodyDiameter = Math.Max(Math.Max(Port1PipeDiam, Port1FlangeDiam), Math.Max(Port2PipeDiam, Port2FlangeDiam));
 
-                double bntOd = 0.8 * (0.5 * BodyRadialLength + parHeightFrmValCen);
+                double bntOd = 0.8 * (0.5 * bodyDiameter + parHeightFrmValCen);
 
                 Position pos1 = new Position(-parValveFacetoFace / 2, 0, 0);
                 Position pos2 = new Position(parValveFacetoFace / 2, 0, 0);
@@ -342,11 +342,11 @@ namespace Valnovex.SP3D.Content.Piping
                 Vector rotate = new Vector(0, 0, 1);
 
                 double cutBackDiaOfNut = 0.05 * parValveFacetoFace;
-                double cutVerticalOfNut = cutBackDiaOfNut * (Math.Tan(Math.PI / 3));
+                double nutSideLength = cutBackDiaOfNut * (Math.Tan(Math.PI / 3));
                 // The nut extrusion is 20 percent of the gap between 0.45 × bntOd and
                 // parHeightFrmValCen, and the nuts sit on the top of Body5 at the 80 percent
                 // level.
-                double insMinFrAllow = 0.2 * (parHeightFrmValCen - (0.45 * bntOd));
+                double nutHeight = 0.2 * (parHeightFrmValCen - (0.45 * bntOd));
 
                 for (int j = 1; j <= 4; j++)
                 {
@@ -367,7 +367,7 @@ namespace Valnovex.SP3D.Content.Piping
                         translate.Set(0.3 * parValveFacetoFace, 0.45 * bntOd + 0.8 * (parHeightFrmValCen - (0.45 * bntOd)), 0.32 * bntOd - 2 * cutBackDiaOfNut);
                     }
 
-                    Projection3d NutValve = Graphics3D.CreatePolygon(ref oSymbolGeometryHelper, 6, cutVerticalOfNut, insMinFrAllow, true);
+                    Projection3d NutValve = Graphics3D.CreatePolygon(ref oSymbolGeometryHelper, 6, nutSideLength, nutHeight, true);
 
                     nutXForm.SetIdentity();
                     nutXForm.Rotate(Math.PI / 2, rotate);
@@ -391,9 +391,9 @@ namespace Valnovex.SP3D.Content.Piping
                 numberOfCurves.Add(Graphics3D.CreateLine(pos1, pos2));
 
                 // create a Elliptical Arc curve 2
-                double angleMult = (0.25 * bntOd) / (0.35 * lenOfTrhoBody);
+                double axisRatio = (0.25 * bntOd) / (0.35 * lenOfTrhoBody);
                 Vector majoraxs = new Vector((-lenOfTrhoBody) * 0.35, 0, 0);
-                numberOfCurves.Add(Graphics3D.CreateEllipticalArc(new Position(0, -(0.5 * bntOd), 0), new Vector(0, 0, 1), majoraxs, angleMult, 0, Math.PI));
+                numberOfCurves.Add(Graphics3D.CreateEllipticalArc(new Position(0, -(0.5 * bntOd), 0), new Vector(0, 0, 1), majoraxs, axisRatio, 0, Math.PI));
 
 
                 // create a line curve 3

@@ -29,21 +29,21 @@ namespace Valnovex.SP3D.Content.Piping
         {
             try
             {
-                double valveFacetoFace;
+                double nippleLength;
                 if (partDataBasis == 2858)
                 {
                     // In the nipple style, each end piece takes the nipple length directly, and
                     // end-to-end is not read.
-                    valveFacetoFace = parNippleLength;
+                    nippleLength = parNippleLength;
                 }
                 else
                 {
-                    // The local valveFacetoFace is the length of each end piece, not of the body.
+                    // The local nippleLength is the length of each end piece, not of the body.
                     // In the end-to-end style, the body width is removed and the rest is split
                     // equally between the two sides. For example, end-to-end 0.5 and body
                     // face-to-face 0.3 give 0.1 per side. If end-to-end is less than the body
                     // width, the result is negative.
-                    valveFacetoFace = (parEndtoEnd - parValveFacetoFace) / 2;
+                    nippleLength = (parEndtoEnd - parValveFacetoFace) / 2;
                 }
 
                 //end1OD    => D at End1
@@ -80,14 +80,14 @@ namespace Valnovex.SP3D.Content.Piping
                 oPos.Set(-parValveFacetoFace / 2, 0, 0);
                 // The end piece runs outward from the left body face by the end-piece length. Its
                 // outer face is where PNoz1 is placed.
-                oBasePos.Set(-parValveFacetoFace / 2 - valveFacetoFace, 0, 0);
+                oBasePos.Set(-parValveFacetoFace / 2 - nippleLength, 0, 0);
                 // Body2
                 m_Physical.Outputs["Body2"] = Graphics3D.CreateCylinder(oPos, oBasePos, Math.Max(end1OD, end1FlangeDiam), true);
 
                 // This mirrors the left end piece. Its outer face at +(F/2 + end-piece length) is
                 // where PNoz2 is placed.
                 oPos.Set((parValveFacetoFace / 2), 0, 0);
-                oBasePos.Set((parValveFacetoFace / 2 + valveFacetoFace), 0, 0);
+                oBasePos.Set((parValveFacetoFace / 2 + nippleLength), 0, 0);
 
                 // Body3
                 m_Physical.Outputs["Body3"] = Graphics3D.CreateCylinder(oPos, oBasePos, Math.Max(end2OD, end2FlangeDiam), true);
@@ -182,11 +182,11 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // Place End Nozzles
                 m_Physical.Outputs["PNoz1"] = PortHelper.CreatePipeNozzle((Part)pipeComponent, connection, false, 
-                    1, new Position(-parValveFacetoFace / 2 - valveFacetoFace, 0, 0), new Vector(-1, 0, 0), true);
+                    1, new Position(-parValveFacetoFace / 2 - nippleLength, 0, 0), new Vector(-1, 0, 0), true);
                 // The nozzle directions point outward along -X and +X. Their positions must match
                 // the outer faces of Body2 and Body3.
                 m_Physical.Outputs["PNoz2"] = PortHelper.CreatePipeNozzle((Part)pipeComponent, connection, false, 
-                    2, new Position((parValveFacetoFace / 2 + valveFacetoFace), 0, 0), new Vector(1, 0, 0), true);
+                    2, new Position((parValveFacetoFace / 2 + nippleLength), 0, 0), new Vector(1, 0, 0), true);
                 // This runs after both nozzles have been placed as outputs.
                 RunCheckVWithNippleEnds (pipeComponent, connection);
             }
@@ -207,16 +207,16 @@ namespace Valnovex.SP3D.Content.Piping
             try
             {
                 SymbolGeometryHelper geomHelper = new SymbolGeometryHelper();
-                double valveFacetoFace;
+                double nippleLength;
                 if (partDataBasis == 2860)
                 {
-                    valveFacetoFace = parNippleLength;
+                    nippleLength = parNippleLength;
                 }
                 else
                 {
                     // In the end-to-end style this follows the same rule as the other style:
                     // (end-to-end − body face-to-face)/2 per side.
-                    valveFacetoFace = (parEndtoEnd - parValveFacetoFace) / 2;
+                    nippleLength = (parEndtoEnd - parValveFacetoFace) / 2;
                 }
                 //end1OD    => D at End1
                 //end1FlangeThick flange thickness at end1
@@ -249,11 +249,11 @@ namespace Valnovex.SP3D.Content.Piping
                 //Insulating region on both ends
                 //can be make dependent on insulation thickness
                 oPos.Set(-parValveFacetoFace / 2, 0, 0);
-                oBasePos.Set(-parValveFacetoFace / 2 - valveFacetoFace, 0, 0);
+                oBasePos.Set(-parValveFacetoFace / 2 - nippleLength, 0, 0);
                 // Body2
                 m_Physical.Outputs["Body2"] = Graphics3D.CreateCylinder(oPos, oBasePos, Math.Max(end1OD, end1FlangeDiam), true);
                 oPos.Set(parValveFacetoFace / 2, 0, 0);
-                oBasePos.Set((parValveFacetoFace / 2 + valveFacetoFace), 0, 0);
+                oBasePos.Set((parValveFacetoFace / 2 + nippleLength), 0, 0);
                 // Body3
                 m_Physical.Outputs["Body3"] = Graphics3D.CreateCylinder(oPos, oBasePos, Math.Max(end2OD, end2FlangeDiam), true);
 
@@ -285,15 +285,15 @@ namespace Valnovex.SP3D.Content.Piping
                 Vector axisVec = new Vector(0.0, 0.0, 1.0);    // Side vector sideways               
                 // The nut spacing unit is 0.9F/16, and the hex side is that unit times tan(60°).
                 // For example, F = 0.32 gives 0.018 and about 0.0312.
-                double height = 0.9 * parValveFacetoFace / 16;
-                double hexSide = height * System.Math.Tan(Math.PI / 3);
+                double nutUnit = 0.9 * parValveFacetoFace / 16;
+                double hexSide = nutUnit * System.Math.Tan(Math.PI / 3);
                 // The nut size scales with the cover gap, not with F, so the nuts grow taller as
                 // parHeightFrmValCen increases.
-                double hexDia = 0.15 * (parHeightFrmValCen - 0.45 * tallCylinderHeight);
+                double nutHeight = 0.15 * (parHeightFrmValCen - 0.45 * tallCylinderHeight);
 
                 // Hexgon Nut1
-                translateVec.Set((-0.45 * parValveFacetoFace) + 2 * height, 0.45 * tallCylinderHeight + 0.85 * (parHeightFrmValCen - 0.45 * tallCylinderHeight), -(0.3 * tallCylinderHeight - 1.5 * height));
-                Projection3d hexNut = Graphics3D.CreatePolygon(ref geomHelper, 6, hexSide, hexDia, true);
+                translateVec.Set((-0.45 * parValveFacetoFace) + 2 * nutUnit, 0.45 * tallCylinderHeight + 0.85 * (parHeightFrmValCen - 0.45 * tallCylinderHeight), -(0.3 * tallCylinderHeight - 1.5 * nutUnit));
+                Projection3d hexNut = Graphics3D.CreatePolygon(ref geomHelper, 6, hexSide, nutHeight, true);
                 // The rotation is applied at the origin first and the translation second. If the
                 // order were reversed, the rotation would swing the already translated nut around
                 // the Z axis to a different place.
@@ -308,10 +308,10 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Physical.Outputs["Nut_1"] = hexNut;
 
                 // Hexgon Nut2
-                translateVec.Set((-0.45 * parValveFacetoFace) + 2 * height, 0.45 * tallCylinderHeight + 0.85 * (parHeightFrmValCen - 0.45 * tallCylinderHeight), 0.3 * tallCylinderHeight - 1.5 * height);
+                translateVec.Set((-0.45 * parValveFacetoFace) + 2 * nutUnit, 0.45 * tallCylinderHeight + 0.85 * (parHeightFrmValCen - 0.45 * tallCylinderHeight), 0.3 * tallCylinderHeight - 1.5 * nutUnit);
                 // Each nut is a new polygon. Reusing the previous object would move the output
                 // that is already stored.
-                hexNut = Graphics3D.CreatePolygon(ref geomHelper, 6, hexSide, hexDia, true);
+                hexNut = Graphics3D.CreatePolygon(ref geomHelper, 6, hexSide, nutHeight, true);
                 matrix.SetIdentity();
                 matrix.Rotate(Math.PI / 2, axisVec);
                 hexNut.Transform(matrix);
@@ -321,8 +321,8 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Physical.Outputs["Nut_2"] = hexNut;
 
                 // Hexgon Nut3
-                translateVec.Set(0.45 * parValveFacetoFace - 2 * height, 0.45 * tallCylinderHeight + 0.85 * (parHeightFrmValCen - 0.45 * tallCylinderHeight), -(0.3 * tallCylinderHeight - 1.5 * height));
-                hexNut = Graphics3D.CreatePolygon(ref geomHelper, 6, hexSide, hexDia, true);
+                translateVec.Set(0.45 * parValveFacetoFace - 2 * nutUnit, 0.45 * tallCylinderHeight + 0.85 * (parHeightFrmValCen - 0.45 * tallCylinderHeight), -(0.3 * tallCylinderHeight - 1.5 * nutUnit));
+                hexNut = Graphics3D.CreatePolygon(ref geomHelper, 6, hexSide, nutHeight, true);
                 matrix.SetIdentity();
                 matrix.Rotate(Math.PI / 2, axisVec);
                 hexNut.Transform(matrix);
@@ -332,8 +332,8 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Physical.Outputs["Nut_3"] = hexNut;
 
                 // Hexgon Nut4
-                translateVec.Set(0.45 * parValveFacetoFace - 2 * height, 0.45 * tallCylinderHeight + 0.85 * (parHeightFrmValCen - 0.45 * tallCylinderHeight), 0.3 * tallCylinderHeight - 1.5 * height);
-                hexNut = Graphics3D.CreatePolygon(ref geomHelper, 6, hexSide, hexDia, true);
+                translateVec.Set(0.45 * parValveFacetoFace - 2 * nutUnit, 0.45 * tallCylinderHeight + 0.85 * (parHeightFrmValCen - 0.45 * tallCylinderHeight), 0.3 * tallCylinderHeight - 1.5 * nutUnit);
+                hexNut = Graphics3D.CreatePolygon(ref geomHelper, 6, hexSide, nutHeight, true);
                 matrix.SetIdentity();
                 matrix.Rotate(Math.PI / 2, axisVec);
                 hexNut.Transform(matrix);
@@ -343,8 +343,8 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Physical.Outputs["Nut_4"] = hexNut;
                 
                 // Hexgon Nut5
-                translateVec.Set(0.45 * parValveFacetoFace - 6 * height, 0.45 * tallCylinderHeight + 0.85 * (parHeightFrmValCen - 0.45 * tallCylinderHeight), 0.3 * tallCylinderHeight - 1.5 * height);                
-                hexNut = Graphics3D.CreatePolygon(ref geomHelper, 6, hexSide, hexDia, true);
+                translateVec.Set(0.45 * parValveFacetoFace - 6 * nutUnit, 0.45 * tallCylinderHeight + 0.85 * (parHeightFrmValCen - 0.45 * tallCylinderHeight), 0.3 * tallCylinderHeight - 1.5 * nutUnit);                
+                hexNut = Graphics3D.CreatePolygon(ref geomHelper, 6, hexSide, nutHeight, true);
                 matrix.SetIdentity();
                 matrix.Rotate(Math.PI / 2, axisVec);
                 hexNut.Transform(matrix);
@@ -354,8 +354,8 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Physical.Outputs["Nut_5"] = hexNut;
 
                 // Hexgon Nut6
-                translateVec.Set(-(0.45 * parValveFacetoFace) + 6 * height, 0.45 * tallCylinderHeight + 0.85 * (parHeightFrmValCen - 0.45 * tallCylinderHeight), 0.3 * tallCylinderHeight - 1.5 * height);
-                hexNut = Graphics3D.CreatePolygon(ref geomHelper, 6, hexSide, hexDia, true);
+                translateVec.Set(-(0.45 * parValveFacetoFace) + 6 * nutUnit, 0.45 * tallCylinderHeight + 0.85 * (parHeightFrmValCen - 0.45 * tallCylinderHeight), 0.3 * tallCylinderHeight - 1.5 * nutUnit);
+                hexNut = Graphics3D.CreatePolygon(ref geomHelper, 6, hexSide, nutHeight, true);
                 matrix.SetIdentity();
                 matrix.Rotate(Math.PI / 2, axisVec);
                 hexNut.Transform(matrix);
@@ -365,8 +365,8 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Physical.Outputs["Nut_6"] = hexNut;
 
                 // Hexgon Nut7
-                translateVec.Set(0.45 * parValveFacetoFace - 6 * height, 0.45 * tallCylinderHeight + 0.85 * (parHeightFrmValCen - 0.45 * tallCylinderHeight), -(0.3 * tallCylinderHeight - 1.5 * height));
-                hexNut = Graphics3D.CreatePolygon(ref geomHelper, 6, hexSide, hexDia, true);
+                translateVec.Set(0.45 * parValveFacetoFace - 6 * nutUnit, 0.45 * tallCylinderHeight + 0.85 * (parHeightFrmValCen - 0.45 * tallCylinderHeight), -(0.3 * tallCylinderHeight - 1.5 * nutUnit));
+                hexNut = Graphics3D.CreatePolygon(ref geomHelper, 6, hexSide, nutHeight, true);
                 matrix.SetIdentity();
                 matrix.Rotate(Math.PI / 2, axisVec);
                 hexNut.Transform(matrix);
@@ -376,8 +376,8 @@ namespace Valnovex.SP3D.Content.Piping
                 m_Physical.Outputs["Nut_7"] = hexNut;
 
                 // Hexgon Nut8
-                translateVec.Set(-(0.45 * parValveFacetoFace) + 6 * height, 0.45 * tallCylinderHeight + 0.85 * (parHeightFrmValCen - 0.45 * tallCylinderHeight), -(0.3 * tallCylinderHeight - 1.5 * height));
-                hexNut = Graphics3D.CreatePolygon(ref geomHelper, 6, hexSide, hexDia, true);
+                translateVec.Set(-(0.45 * parValveFacetoFace) + 6 * nutUnit, 0.45 * tallCylinderHeight + 0.85 * (parHeightFrmValCen - 0.45 * tallCylinderHeight), -(0.3 * tallCylinderHeight - 1.5 * nutUnit));
+                hexNut = Graphics3D.CreatePolygon(ref geomHelper, 6, hexSide, nutHeight, true);
                 matrix.SetIdentity();
                 matrix.Rotate(Math.PI / 2, axisVec);
                 hexNut.Transform(matrix);
@@ -429,9 +429,9 @@ namespace Valnovex.SP3D.Content.Piping
 
                 // Place End Nozzles
                 m_Physical.Outputs["PNoz1"] = PortHelper.CreatePipeNozzle((Part)pipeComponent, connection, false, 
-                    1, new Position(-parValveFacetoFace / 2 - valveFacetoFace, 0, 0), new Vector(-1, 0, 0), true);
+                    1, new Position(-parValveFacetoFace / 2 - nippleLength, 0, 0), new Vector(-1, 0, 0), true);
                 m_Physical.Outputs["PNoz2"] = PortHelper.CreatePipeNozzle((Part)pipeComponent, connection, false, 
-                    2, new Position((parValveFacetoFace / 2 + valveFacetoFace), 0, 0), new Vector(1, 0, 0), true);
+                    2, new Position((parValveFacetoFace / 2 + nippleLength), 0, 0), new Vector(1, 0, 0), true);
                 // This runs only after both nozzles exist.
                 RunCheckVWithNippleEnds(pipeComponent, connection);
             }

@@ -234,60 +234,60 @@ namespace Valnovex.SP3D.Content.Piping
                 {
                     maxPipDiam = flangeDiam1;
                 }
-                double maxInsDiam = 0;
+                double port2EndDiam = 0;
                 if (UtilityFunctions.CompareDoubleGreaterThan(pipeDiam2, flangeDiam2))
                 {
-                    maxInsDiam = 1.6 * pipeDiam2;
+                    port2EndDiam = 1.6 * pipeDiam2;
                 }
                 else
                 {
-                    maxInsDiam = flangeDiam2;
+                    port2EndDiam = flangeDiam2;
                 }
-                double maxPortDiam = Math.Max(maxPipDiam, maxInsDiam);
-                // For example, maxPortDiam 0.1 and parHeightFrmValCen 0.2 give flangeDiam = 0.8 *
-                // (0.05 + 0.2) = 0.2. With an insulation thickness of 0.025, insHeight = 0.34 +
+                double maxPortDiam = Math.Max(maxPipDiam, port2EndDiam);
+                // For example, maxPortDiam 0.1 and parHeightFrmValCen 0.2 give bodyDiameter = 0.8 *
+                // (0.05 + 0.2) = 0.2. With an insulation thickness of 0.025, insBodyDiameter = 0.34 +
                 // 0.05 = 0.39.
-                double flangeDiam = 0.8 * (0.5 * maxPortDiam + parHeightFrmValCen);
-                double insHeight = 1.7 * flangeDiam + 2 * parInsulationThickness;
-                // The insulated body height is limited so that its radius never exceeds the height
+                double bodyDiameter = 0.8 * (0.5 * maxPortDiam + parHeightFrmValCen);
+                double insBodyDiameter = 1.7 * bodyDiameter + 2 * parInsulationThickness;
+                // The insulated body diameter is limited so that its radius never exceeds the height
                 // from the valve centre. In the example above, half of 0.39 is 0.195, which is
                 // under 0.2, so the value is kept.
-                if (UtilityFunctions.CompareDoubleGreaterThan(insHeight / 2, parHeightFrmValCen))
+                if (UtilityFunctions.CompareDoubleGreaterThan(insBodyDiameter / 2, parHeightFrmValCen))
                 {
-                    insHeight = 2 * parHeightFrmValCen;
+                    insBodyDiameter = 2 * parHeightFrmValCen;
 
                 }
                 Position startPosition = new Position(-parValveFacetoFace / 2, 0, 0);
                 Position endPosition = new Position(parValveFacetoFace / 2, 0, 0);
-                m_Insulation.Outputs.Add("InsulatedBody", Graphics3D.CreateCylinder(startPosition, endPosition, insHeight));
+                m_Insulation.Outputs.Add("InsulatedBody", Graphics3D.CreateCylinder(startPosition, endPosition, insBodyDiameter));
 
                 startPosition.Set(-parValveFacetoFace / 2, 0, 0);
                 endPosition.Set(-parValveFacetoFace / 2 - nippleLength, 0, 0);
                 m_Insulation.Outputs.Add("INSBody2", Graphics3D.CreateCylinder(startPosition, endPosition, maxPipDiam + 2 * parInsulationThickness));
                 startPosition.Set(parValveFacetoFace / 2, 0, 0);
                 endPosition.Set(parValveFacetoFace / 2 + nippleLength, 0, 0);
-                m_Insulation.Outputs.Add("INSBody3", Graphics3D.CreateCylinder(startPosition, endPosition, maxInsDiam + 2 * parInsulationThickness));
+                m_Insulation.Outputs.Add("INSBody3", Graphics3D.CreateCylinder(startPosition, endPosition, port2EndDiam + 2 * parInsulationThickness));
 
                 // These bases get only the bonnet box. The two bases below also get a spindle
                 // cylinder, which is why their box is named InsBody5 instead of InsBody4.
                 if (partDataBasis == 2856 || partDataBasis == 2857 ||
                     partDataBasis == 2858 || partDataBasis == 2859)
                 {
-                    startPosition.Set(-parValveFacetoFace * 0.4 - parInsulationThickness, flangeDiam * 0.45, flangeDiam * 0.35 + parInsulationThickness);
-                    endPosition.Set(parValveFacetoFace * 0.4 + parInsulationThickness, parHeightFrmValCen, -flangeDiam * 0.35 - parInsulationThickness);
+                    startPosition.Set(-parValveFacetoFace * 0.4 - parInsulationThickness, bodyDiameter * 0.45, bodyDiameter * 0.35 + parInsulationThickness);
+                    endPosition.Set(parValveFacetoFace * 0.4 + parInsulationThickness, parHeightFrmValCen, -bodyDiameter * 0.35 - parInsulationThickness);
                     m_Insulation.Outputs.Add("InsBody4", Graphics3D.CreateBox(startPosition, endPosition));
                 }
 
                 if (partDataBasis == 2860 || partDataBasis == 2861)
                 {
-                    // The spindle sleeve runs from half the flange diameter up by a quarter of the
+                    // The spindle sleeve runs from half the body diameter up by a quarter of the
                     // remaining height to the top.
                     double spindleDiam = 0.5 * parValveFacetoFace + 2 * parInsulationThickness;
-                    startPosition.Set(0, flangeDiam * 0.5, 0);
-                    endPosition.Set(0, flangeDiam * 0.5 + 0.25 * (parHeightFrmValCen - flangeDiam * 0.45), 0);
+                    startPosition.Set(0, bodyDiameter * 0.5, 0);
+                    endPosition.Set(0, bodyDiameter * 0.5 + 0.25 * (parHeightFrmValCen - bodyDiameter * 0.45), 0);
                     m_Insulation.Outputs.Add("InsBody4", Graphics3D.CreateCylinder(startPosition, endPosition, spindleDiam));
-                    startPosition.Set(-parValveFacetoFace * 0.4 - parInsulationThickness, flangeDiam * 0.45, flangeDiam * 0.35 + parInsulationThickness);
-                    endPosition.Set(parValveFacetoFace * 0.4 + parInsulationThickness, parHeightFrmValCen, -flangeDiam * 0.35 - parInsulationThickness);
+                    startPosition.Set(-parValveFacetoFace * 0.4 - parInsulationThickness, bodyDiameter * 0.45, bodyDiameter * 0.35 + parInsulationThickness);
+                    endPosition.Set(parValveFacetoFace * 0.4 + parInsulationThickness, parHeightFrmValCen, -bodyDiameter * 0.35 - parInsulationThickness);
                     m_Insulation.Outputs.Add("InsBody5", Graphics3D.CreateBox(startPosition, endPosition));
                 }
                 // Output of insulated aspect.

@@ -137,20 +137,20 @@ namespace Valnovex.SP3D.Content.Piping
 
                     m_Physical.Outputs["MountFlange"] = Graphics3D.CreateBox(Origin, Point);
 
-                    double baseWidth = 0;
+                    double mountBoxHeight = 0;
                     if (partDataBasis == 2046)
                     {
                         // The mount box starts at the top of the flange plate and ends exactly at
-                        // the operator height: D/2 + t/2 + baseWidth = temp.
-                        baseWidth = temp - port1Diameter / 2 - boxThickness / 2;
+                        // the operator height: D/2 + t/2 + mountBoxHeight = temp.
+                        mountBoxHeight = temp - port1Diameter / 2 - boxThickness / 2;
                         Origin.Set(-0.2 * parFacetoFace, port1Diameter / 2 + boxThickness / 2, 0.3 * port1Diameter);
-                        Point.Set(0.2 * parFacetoFace, Origin.Y + baseWidth, -0.3 * port1Diameter);
+                        Point.Set(0.2 * parFacetoFace, Origin.Y + mountBoxHeight, -0.3 * port1Diameter);
                     }
                     if (partDataBasis == 2047)
                     {
-                        baseWidth = parLength2 - port1Diameter / 2 - boxThickness / 2;
+                        mountBoxHeight = parLength2 - port1Diameter / 2 - boxThickness / 2;
                         Origin.Set(-0.5 * parFacetoFace + axialPosition, port1Diameter / 2 + boxThickness / 2, 0.3 * port1Diameter);
-                        Point.Set(Origin.X + 0.4 * parFacetoFace, Origin.Y + baseWidth, -0.3 * port1Diameter);
+                        Point.Set(Origin.X + 0.4 * parFacetoFace, Origin.Y + mountBoxHeight, -0.3 * port1Diameter);
                     }
                     m_Physical.Outputs["MountBox"] = Graphics3D.CreateBox(Origin, Point);
                 }
@@ -287,18 +287,18 @@ namespace Valnovex.SP3D.Content.Piping
 
                     m_Insulation.Outputs["InsMountFlange"] = Graphics3D.CreateBox(Origin, Point);
 
-                    double baseWidth = 0;
+                    double mountBoxHeight = 0;
                     if (partDataBasis == 2046)
                     {
-                        baseWidth = temp - port1Diameter / 2 - boxThickness / 2;
+                        mountBoxHeight = temp - port1Diameter / 2 - boxThickness / 2;
                         Origin.Set(-0.2 * parFacetoFace - parInsulationThickness, port1Diameter / 2 + boxThickness / 2, 0.3 * port1Diameter + parInsulationThickness);
-                        Point.Set(0.2 * parFacetoFace + parInsulationThickness, Origin.Y + baseWidth + parInsulationThickness, -0.3 * port1Diameter - parInsulationThickness);
+                        Point.Set(0.2 * parFacetoFace + parInsulationThickness, Origin.Y + mountBoxHeight + parInsulationThickness, -0.3 * port1Diameter - parInsulationThickness);
                     }
                     if (partDataBasis == 2047)
                     {
-                        baseWidth = parLength2 - port1Diameter / 2 - boxThickness / 2;
+                        mountBoxHeight = parLength2 - port1Diameter / 2 - boxThickness / 2;
                         Origin.Set(-0.5 * parFacetoFace + axialPosition - parInsulationThickness, port1Diameter / 2 + boxThickness / 2, 0.3 * port1Diameter + parInsulationThickness);
-                        Point.Set(Origin.X + 0.4 * parFacetoFace + parInsulationThickness, Origin.Y + baseWidth + parInsulationThickness, -0.3 * port1Diameter - parInsulationThickness);
+                        Point.Set(Origin.X + 0.4 * parFacetoFace + parInsulationThickness, Origin.Y + mountBoxHeight + parInsulationThickness, -0.3 * port1Diameter - parInsulationThickness);
                     }
 
                     m_Insulation.Outputs["InsMountBox"] = Graphics3D.CreateBox(Origin, Point);
