@@ -434,11 +434,9 @@ namespace Valnovex.SP3D.Content.Piping
                 if (!UtilityFunctions.CompareDoubleEqualTo(flangeThick2, 0))
                 {
                     P3Pos1.Set(parFacetoFace - parFace1toCenter, 0, 0);
-                    P3Pos2.Set(parFacetoFace - parFace1toCenter - flangeThick2, 0, 0);
+                    P3Pos2.Set(parFacetoFace - parFace1toCenter - flangeThick2 - parInsulationThickness, 0, 0);
                     insThick = (flangeThick2 + parInsulationThickness);
-                    // This diameter adds the insulation thickness once, not twice as the other
-                    // cylinders do.
-                    insdiam = (flangeDiam2 + parInsulationThickness);
+                    insdiam = (flangeDiam2 + (2 * parInsulationThickness));
                     P3Cylinder = Graphics3D.CreateCylinder(P3Pos1, P3Pos2, insdiam, true);
                     i = i + 1;
                     m_Insulation.Outputs.Add("ObjIns_" + i.ToString(), P3Cylinder);

@@ -188,7 +188,7 @@ namespace Valnovex.SP3D.Content.Piping
                     // flange thickness.
                     pointLCS.Set(parFacetoFace - parFace1toCenter, 0, 0);
                     pointRCS.Set(parFacetoFace - parFace1toCenter - flangeThick2, 0, 0);
-                    insDiam = flangeDiam2 + parInsulationThickness;
+                    insDiam = flangeDiam2 + 2 * parInsulationThickness;
                     objOutputBody = Graphics3D.CreateCylinder(pointLCS, pointRCS, insDiam, true);
                     m_Insulation.Outputs.Add("ObjIns_", objOutputBody);
                 }
@@ -383,7 +383,7 @@ namespace Valnovex.SP3D.Content.Piping
                 {
                     pointLCS.Set(parFacetoFace - Crotchlength, 0, 0);
                     pointRCS.Set(parFacetoFace - Crotchlength - flangeThick2, 0, 0);
-                    insDiam = flangeDiam2 + parInsulationThickness;
+                    insDiam = flangeDiam2 + 2 * parInsulationThickness;
                     objOutputBody = Graphics3D.CreateCylinder(pointLCS, pointRCS, insDiam, true);
                     ObjNo++;
                     m_Insulation.Outputs.Add("ObjIns_" + ObjNo.ToString(), objOutputBody);

@@ -180,7 +180,7 @@ namespace Valnovex.SP3D.Content.Piping
 
                     maxPosition.Set((length1 - this.parFace1toCenter) - flangeThick2, 0, 0);
 
-                    cylDiameter1 = flangeDiam2 + this.parInsulationThickness;
+                    cylDiameter1 = flangeDiam2 + (2 * this.parInsulationThickness);
 
                     Projection3d cylinder = Valnovex.SP3D.CommonSymbolFunctions.Graphics3D.CreateCylinder(minPosition, maxPosition, cylDiameter1, true);
                     count = count + 1;

@@ -235,6 +235,21 @@ namespace Content.Tests
         }
 
         [Fact]
+        public void TeePort2FlangeInsulationWrapsItsFlangeOnBothSides()
+        {
+            // Port 2's 0.3 flange with 0.025 insulation gives a 0.35 cylinder; 832's also runs in by the flange plus the insulation.
+            var flanged = ReducingPorts.Concat(Port(4, 0.1, 0.015, 0.2)).Append("InsulationThickness=0.025");
+            string[] run = { "FacetoFace=0.4", "Face1toCenter=0.2", "Face3toCenter=0.2" };
+            var reduced = Output<Projection3d>(Run("Tee", "832", flanged, run), "Insulation", "ObjIns_3");
+            Assert.Equal(0.175, RadiusOf(reduced), 9);
+            Assert.Equal(0.02 + 0.025, reduced.Length, 9);
+            Assert.Equal(0.175, RadiusOf(Output<Projection3d>(Run("Tee", "836", flanged, run), "Insulation", "ObjIns_")), 9);
+            Assert.Equal(0.175, RadiusOf(Output<Projection3d>(Run("Tee", "838", flanged, run), "Insulation", "ObjIns_3")), 9);
+            var supported = Run("Tee", "839", flanged, "Face1toCenter=0.2", "Face3toCenter=0.2", "BaseWidth=0.2", "RibThickness=0.01", "BasetoCenter=0.3", "BaseThickness=0.02");
+            Assert.Equal(0.175, RadiusOf(Output<Projection3d>(supported, "Insulation", "ObjIns_3")), 9);
+        }
+
+        [Fact]
         public void TeeInsulatesTheBranchFromPortThree()
         {
             // 843 and 852 (the piece that reads port data with a named flag).
