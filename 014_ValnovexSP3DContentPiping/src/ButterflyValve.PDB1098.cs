@@ -298,7 +298,7 @@ namespace Valnovex.SP3D.Content.Piping
                 aMatrix.SetIdentity();
                 aMatrix.SetIndexValue(10, (-1));
                 projection3d.Transform(aMatrix);
-                m_Insulation.Outputs["Curve Body 6"] = projection3d;
+                m_Insulation.Outputs["InsCurve Body 6"] = projection3d;
 
                 // Place Port 1
                 m_Physical.Outputs["PNoz1"] = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 1,

@@ -254,9 +254,7 @@ namespace Valnovex.SP3D.Content.Piping
                 matrix2.SetIdentity();
                 matrix2.SetIndexValue(10, -1);
                 girthBox4b2.Transform(matrix2);
-                // This insulation mirror is added under the name "Curve Body 6", the same name
-                // used by the physical output above.
-                m_Insulation.Outputs.Add("Curve Body 6", girthBox4b2);
+                m_Insulation.Outputs.Add("InsCurve Body 6", girthBox4b2);
 
                 // Creates Girth Part for the Symbol.
                 double ribStartAngle = (Math.PI / 2) - Math.Atan((0.4 * valvebodydiamtertoruleroutput) / z3);

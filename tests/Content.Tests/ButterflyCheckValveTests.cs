@@ -53,11 +53,13 @@ namespace Content.Tests
             Assert.Equal(0.02, Output<Projection3d>(v1107, "Physical", "Box 3").Length, 9);
             Assert.Equal(0.07, Output<Projection3d>(v1107, "Insulation", "InsBox 3").Length, 9);
             Assert.Equal(0.07, Output<Projection3d>(v1107, "Insulation", "InsBox 4").Length, 9);
-            // 2013: the mirrored insulation body is as deep as the one it mirrors (was the physical depth).
+            // 2013: the mirrored insulation body is as deep as the one it mirrors (was the physical depth), under its own name.
             var v2013 = Run(new[] { "ButterflyValve", "2013", "FacetoFace=0.1", "InsulationThickness=0.025", "OffsetFrmValCen=0.4", "ValCenLineToBot=0.2", "Width=0.15" }.Concat(Ports(0.1, 0.1)));
             Assert.Equal(0.02, Output<Projection3d>(v2013, "Physical", "Curve Body 6").Length, 9);
             Assert.Equal(0.07, Output<Projection3d>(v2013, "Insulation", "InsCurve Body 5").Length, 9);
-            Assert.Equal(0.07, Output<Projection3d>(v2013, "Insulation", "Curve Body 6").Length, 9);
+            Assert.Equal(0.07, Output<Projection3d>(v2013, "Insulation", "InsCurve Body 6").Length, 9);
+            var v1098 = Run(new[] { "ButterflyValve", "1098", "FacetoFace=0.1", "InsulationThickness=0.025", "OffsetFrmValCen=0.4", "ValCenLineToBot=0.2" }.Concat(Ports(0.1, 0.1)));
+            Assert.Contains("InsCurve Body 6", v1098.AspectDefinitions.Single(a => a.Name == "Insulation").Outputs.Select(o => o.Key));
         }
 
         [Fact]
