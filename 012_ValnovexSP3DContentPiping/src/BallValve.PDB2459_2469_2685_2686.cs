@@ -322,13 +322,14 @@ namespace Valnovex.SP3D.Content.Piping
                 Position curOrigin = new Position();
                 Vector Direction = new Vector();
                 // For 2459 and 2469, port 1 is set in from the end face by the socket depth less
-                // the setback offset. Port 2 stays at the face.
+                // the setback offset, so it is not passed as a face position to be shifted again.
+                // Port 2 is given at its face, and the nozzle helper shifts it the same way.
                 if (PDB == 2459 || PDB == 2469)
                     curOrigin.Set(-0.5 * parEndtoEnd + portArray5Depth[0] - portArray3SptOffset[0], 0, 0);
                 else
                     curOrigin.Set(-0.7 * parValveFacetoFace, 0, 0);
                 Direction.Set(-1, 0, 0);
-                PipeNozzle pNoz1 = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 1, curOrigin, Direction, true, true);
+                PipeNozzle pNoz1 = PortHelper.CreatePipeNozzle(pipeComponent, connection, false, 1, curOrigin, Direction, !(PDB == 2459 || PDB == 2469), true);
                 m_Physical.Outputs["PNoz1"] = pNoz1;
                 // Port 2
                 if (PDB == 2459 || PDB == 2469)
