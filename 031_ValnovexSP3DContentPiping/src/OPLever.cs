@@ -261,7 +261,7 @@ namespace Valnovex.SP3D.Content.Piping
         {
             try
             {
-                UtilityFunctions.CheckParameterForZeroValues(this, new[] { "LeverLength", "LeverLength1" });
+                UtilityFunctions.CheckParameterForZeroValues(this, new[] { "LeverLength", "LeverHeight1" });
 
                 // declare and initialize variables
                 var angleP = 0.0;

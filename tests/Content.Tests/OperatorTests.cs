@@ -99,6 +99,16 @@ namespace Content.Tests
         }
 
         [Fact]
+        public void LeverType1DefaultsItsSplitAndChecksTheHeightItDividesBy()
+        {
+            // An unset LeverLength1 takes 40 % of the lever without a warning; a zero LeverHeight1 is reported.
+            var lever = Run("OPLever", "60", "Part=ValveOperator", "LeverLength=0.18", "LeverHeight1=0.05", "OffsetFrmValCen=0.1");
+            Assert.Null(lever.ToDoListMessage);
+            lever = Run("OPLever", "60", "Part=ValveOperator", "LeverLength=0.18", "LeverLength1=0.06", "OffsetFrmValCen=0.1");
+            Assert.Contains("LeverHeight1", lever.ToDoListMessage.Text);
+        }
+
+        [Fact]
         public void WrenchBaseAndHandleFollowTheirWidthAndLength()
         {
             var wrench = Run("Wrench", "176", "Part=ValveOperator", "BaseWidth=0.1", "Height=0.18", "HandleLength=0.2");
