@@ -1147,8 +1147,8 @@ namespace Valnovex.SP3D.CommonSymbolFunctions
                     }
                 }
                 // The collection is reused for every point, so it is cleared before the next
-                // intersection fills it.
-                boCollection.Clear();
+                // intersection fills it; a point with no intersection may leave it null.
+                boCollection?.Clear();
             }
             LineString3d oLineString = new LineString3d(linePointsCol);
             return oLineString;
