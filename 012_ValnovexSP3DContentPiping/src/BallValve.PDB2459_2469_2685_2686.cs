@@ -382,10 +382,14 @@ namespace Valnovex.SP3D.Content.Piping
 
                 //Create Operator
                 ComponentOcc op = UtilityFunctions.CreateOperator(this, connection, pipeComponent, new Position(0,0,0), new Vector(System.Math.Cos(parHandwheelAngle), 0, System.Math.Sin(parHandwheelAngle)), new Vector(0, 1, 0));
-                // Set Off Center if this IF is TRUE
-                if (op.SupportsInterface("IJUAOffsetFrmValCen"))
-					      op.SetPropertyValue(parOffsetFrmValCen, "IJUAOffsetFrmValCen", "OffsetFrmValCen");
-                m_Physical.Outputs["ValveOperator"] = op;
+                // A part with no operator gets none, and the rest still stands.
+                if (op != null)
+                {
+                    // Set Off Center if this IF is TRUE
+                    if (op.SupportsInterface("IJUAOffsetFrmValCen"))
+                        op.SetPropertyValue(parOffsetFrmValCen, "IJUAOffsetFrmValCen", "OffsetFrmValCen");
+                    m_Physical.Outputs["ValveOperator"] = op;
+                }
             }
             catch (System.Exception ex)
             {

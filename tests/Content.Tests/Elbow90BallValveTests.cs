@@ -126,8 +126,8 @@ namespace Content.Tests
             AssertAt(Output<PipeNozzle>(unequal, "Physical", "PNoz1").Location, -0.15, 0, 0);
             AssertAt(Output<PipeNozzle>(unequal, "Physical", "PNoz2").Location, 0.15, 0, 0);
 
-            // PDB 2459 with socket ends: each port sits in from its end face by the depth less the offset, once.
-            var socketed = Run(new[] { "BallValve", "2459", "EndtoEnd=0.3", "ValveFacetoFace=0.2", "Operator=Handwheel" }.Concat(Ports(0.1, 0.1,
+            // PDB 2459 with socket ends and no operator part: each port sits in from its end face by the depth less the offset, once.
+            var socketed = Run(new[] { "BallValve", "2459", "EndtoEnd=0.3", "ValveFacetoFace=0.2" }.Concat(Ports(0.1, 0.1,
                 "Port1.SeatingOrGrooveOrSocketDepth=0.02", "Port1.FlangeProjectionOrSocketOffset=0.003", "Port2.SeatingOrGrooveOrSocketDepth=0.02", "Port2.FlangeProjectionOrSocketOffset=0.003")));
             AssertAt(Output<PipeNozzle>(socketed, "Physical", "PNoz1").Location, -0.15 + 0.017, 0, 0);
             AssertAt(Output<PipeNozzle>(socketed, "Physical", "PNoz2").Location, 0.15 - 0.017, 0, 0);

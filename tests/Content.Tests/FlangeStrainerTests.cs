@@ -148,6 +148,9 @@ namespace Content.Tests
             AssertAlong(operatorOcc.XAxis, 0, 0, 1);
             Assert.Equal(0.03, operatorOcc.GetPropertyValue("IJUAOffsetFrmValCen", "OffsetFrmValCen"));
             Assert.Equal(0.2, operatorOcc.GetPropertyValue("IJUAValveOperator", "OperatorHeight"));
+            // Without an operator part, the body still stands.
+            var bare = Run(Args("NeedleValve", "1", new[] { "FacetoFace=0.1", "OperatorHeight=0.2", "OffsetFrmValCen=0.03" }, Port(1, 0.05), Port(2, 0.05)));
+            Assert.Equal(0.12, Output<Projection3d>(bare, "Physical", "Body").Length, 9);
         }
 
         [Fact]

@@ -346,14 +346,14 @@ namespace Valnovex.SP3D.Content.Piping
                 var valveOperator = UtilityFunctions.CreateOperator(this, connection, pipePart, new Position(0, 0, 0), // position at center of valve body
                                                             new Vector(Math.Cos(parHandwheelAngle), 0, Math.Sin(parHandwheelAngle)), new Vector(0, 1, 0)); // handwheel direction calculated from input angle
                 // set offset for valve operator
-                if (valveOperator.SupportsInterface("IJUAOffsetFrmValCen"))
+                if (valveOperator != null && valveOperator.SupportsInterface("IJUAOffsetFrmValCen"))
                     valveOperator.SetPropertyValue(parOffsetFrmValCen, "IJUAOffsetFrmValCen", "OffsetFrmValCen");
 
                 // The operator height is only pushed to the operator when the catalog supplies
                 // one, which leaves the operator's own default otherwise.
                 if (UtilityFunctions.CompareDoubleGreaterThan(parOperatorHeight, 0.000001))
                 {
-                    if (valveOperator.SupportsInterface("IJUAValveOperator"))
+                    if (valveOperator != null && valveOperator.SupportsInterface("IJUAValveOperator"))
                         valveOperator.SetPropertyValue(parOperatorHeight, "IJUAValveOperator", "OperatorHeight");
                 }
 
