@@ -1145,10 +1145,10 @@ namespace Valnovex.SP3D.CommonSymbolFunctions
                         Position linePosition = new Position(endPoint.X, endPoint.Y, endPoint.Z);
                         linePointsCol.Add(linePosition);
                     }
+                    // The collection is reused for every point, so it is cleared before the next
+                    // intersection fills it.
+                    boCollection.Clear();
                 }
-                // The collection is reused for every point, so it is cleared before the next
-                // intersection fills it; a point with no intersection may leave it null.
-                boCollection?.Clear();
             }
             LineString3d oLineString = new LineString3d(linePointsCol);
             return oLineString;

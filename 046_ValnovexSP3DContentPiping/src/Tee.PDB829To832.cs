@@ -434,8 +434,8 @@ namespace Valnovex.SP3D.Content.Piping
                 if (!UtilityFunctions.CompareDoubleEqualTo(flangeThick2, 0))
                 {
                     P3Pos1.Set(parFacetoFace - parFace1toCenter, 0, 0);
-                    P3Pos2.Set(parFacetoFace - parFace1toCenter - flangeThick2 - parInsulationThickness, 0, 0);
                     insThick = (flangeThick2 + parInsulationThickness);
+                    P3Pos2.Set(parFacetoFace - parFace1toCenter - insThick, 0, 0);
                     insdiam = (flangeDiam2 + (2 * parInsulationThickness));
                     P3Cylinder = Graphics3D.CreateCylinder(P3Pos1, P3Pos2, insdiam, true);
                     i = i + 1;
